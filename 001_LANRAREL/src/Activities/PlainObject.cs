@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Activities
+{
+    /// <summary>
+    /// A chart object with no extra data or behaviour.
+    /// </summary>
+    internal class PlainObject : ChartObject
+    {
+        public PlainObject()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace ActivityControllers
+{
+
+    /// <summary>
+    /// List row data that carries one award entry.
+    /// </summary>
+    public class ActivityEntryAlt : DanceGame.ListItemData
+    {
+        public Activities.AwardEntry activityAlt;
+        public ActivityEntryAlt() { }
+    }
+}

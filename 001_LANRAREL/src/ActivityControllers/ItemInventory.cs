@@ -1,0 +1,604 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using LANRAREL.Rpcdata;
+using Gameplay;
+using Object = UnityEngine.Object;
+
+namespace ActivityControllers
+{
+	/// <summary>
+	/// Slot array whose first GetOffset() indices hold worn items and the rest hold bag items.
+	/// Queries that take only bag items filter on PosInInventory &gt;= GetOffset().
+	/// </summary>
+	public class ItemInventory
+	{
+		public const int PageSize = 8;
+		
+		protected IvtrItem[] Slots;
+		
+		public static SlotChangedHandler OnCountChanged;
+		public static SlotChangedHandler OnSlotAdded;
+		public static SlotChangedHandler OnSlotRemoved;
+		public static SlotChangedHandler OnSlotStacked;
+		
+		/// <summary>
+		/// babyFlag carries the slot item's isBabyItem value.
+		/// </summary>
+		public delegate void SlotChangedHandler(int slotIndex, int babyFlag);
+		
+		private int m_nCapacity;
+		private int m_nSize;
+		private int m_nBabyCapacity;
+		
+		Dictionary<int, int> m_typeCountDic = new Dictionary<int, int>();
+		
+		public ItemInventory()
+		{
+		}
+		
+		private static CreateDateComparer itemComparer = new CreateDateComparer();
+		
+		#region item method
+		//初始化容器体积
+		public void ResetSlots(int capacity)
+		{
+			UnityEngine.Debug.Log("inventory: " + capacity);
+			// The requested capacity counts bag slots only, so the worn range is added on top.
+			// With capacity 40 and offset 8, the array gets 48 slots.
+			this.SetCapacity(capacity + this.GetOffset());
+
+			// Replaces the array without raising removal events and leaves the occupied count as
+			// it was.
+			Slots = new IvtrItem[this.GetCapacity()];
+		}
+		
+		//添加物品到第index格
+		public void SetItem(int slotIndex, IvtrItem item)
+		{
+			// Indices at or past capacity are ignored, but a negative index is not checked here.
+			if (slotIndex >= this.GetCapacity())
+			{
+				return;
+			}
+			//变化格子数
+			if (slotIndex >= this.GetOffset())
+			{
+				if (Slots[slotIndex] == null && item != null)
+				{
+					this.SetOccupiedCount(this.GetOccupiedCount() + 1);
+				}
+				else if (Slots[slotIndex] != null && item == null)
+				{
+					this.SetOccupiedCount(this.GetOccupiedCount() - 1);
+				}
+			}
+			if (item != null)
+			{
+				item.PosInInventory = slotIndex;
+				if (Slots[slotIndex] == null)
+				{ 
+					Slots[slotIndex] = item;
+					PlayerGuideManager2.GetInstance().FinishGuidesOfKind(PlayerGuideManager2.GuideStatusKind.ItemInBag);
+					if (OnSlotAdded != null)
+					{
+						OnSlotAdded(slotIndex, Slots[slotIndex].isBabyItem);
+					}
+				}
+				else
+				{
+					// A non-empty slot only stacks items of the same Type. A different type is
+					// logged and left in place, but the occupied count and PosInInventory were
+					// already updated above.
+					if (Slots[slotIndex].Type == item.Type)
+					{
+						Slots[slotIndex].Count += item.Count;
+						if (OnCountChanged != null)
+						{
+							OnCountChanged(slotIndex, Slots[slotIndex].isBabyItem);
+						}
+						if (OnSlotStacked != null)
+						{
+							OnSlotStacked(slotIndex, Slots[slotIndex].isBabyItem);
+						}
+						
+						// Stacking is not capped, so Count can go past item.Capacity and the
+						// overflow is only logged.
+						if (Slots[slotIndex].Count > item.Capacity)
+						{
+							Debug.Log("Inventory capacity been reached.");
+						}
+					}
+					else					
+					{
+						Debug.Log("Different items should not be placed in the same slot.");
+					}
+				}
+			}
+			else
+			{					
+				// Count is zeroed before the removal event so that handlers see an empty stack
+				// while the slot still holds the item.
+				Slots[slotIndex].Count = 0;
+				if (OnSlotRemoved != null)
+				{
+					OnSlotRemoved(slotIndex, Slots[slotIndex].isBabyItem);
+				}				
+				Slots[slotIndex] = null;
+				PlayerGuideManager2.GetInstance().FinishGuidesOfKind(PlayerGuideManager2.GuideStatusKind.ItemInBag);
+			}
+		}
+		
+		public void SetItemCount(int slotIndex, int count)
+		{
+			// Unlike SetItem, the index is not bounds-checked here.
+			IvtrItem currentItem = Slots[slotIndex];
+			if (currentItem == null)
+			{
+				return;
+			}
+			
+			currentItem.Count = count;
+			// A count of zero empties the slot and lowers the occupied count. This runs even for
+			// slots below GetOffset(), where SetItem would not change the count.
+			if (currentItem.Count == 0)
+			{
+				if (OnSlotRemoved != null)
+				{
+					OnSlotRemoved(slotIndex, currentItem.isBabyItem);
+				}
+				Slots[slotIndex] = null;
+				// A negative count keeps the item and raises OnCountChanged.
+				this.SetOccupiedCount(this.GetOccupiedCount() - 1);
+				PlayerGuideManager2.GetInstance().FinishGuidesOfKind(PlayerGuideManager2.GuideStatusKind.ItemInBag);
+			}
+			else if (OnCountChanged != null)
+			{
+				OnCountChanged(slotIndex, currentItem.isBabyItem);
+			}
+		}
+		
+		public void RebaseSlots(int k)
+		{
+			this.SetCapacity(k + this.GetOffset());
+			IvtrItem[] tmparray = Slots;
+			Slots = new IvtrItem[this.GetCapacity()];
+			// CopyTo needs the new capacity to be at least the old length. Shrinking makes it
+			// throw after Slots has already been replaced.
+			tmparray.CopyTo(Slots, 0);
+		}
+		
+		//增加当前容器大小k格
+		public void ExpandCapacity(int k)
+		{
+			this.SetCapacity(this.GetCapacity() + k);
+			// Only the capacity value changes here. Whether Slots itself grows depends on
+			// ExtendedArray.Resize, because its result is not assigned back.
+			ExtendedArray.Resize<IvtrItem>(Slots, this.GetCapacity());
+		}
+		
+		//获得当前容器物品类别为type的总数
+		public int CountItemsOfType(Metadata.ItemType type)
+		{
+			int num = 0;
+			// Worn slots are counted too, unlike the ID-based counts.
+			foreach (IvtrItem item in Slots)
+			{
+				if (item != null && item.Type == type)
+				{
+					num += item.Count;//已有物品叠加总数
+				}
+			}
+			return num;
+		}
+		
+		public IEnumerable<IvtrItem> GetBagItemsById(int itemid)
+		{
+			List<IvtrItem> result = new List<IvtrItem>();
+			for (int i = 0; i < Slots.Length; i++)
+			{
+				IvtrItem item = Slots[i];
+				if (item != null && item.PosInInventory >= GetOffset() && item.ID == itemid)
+				{
+					result.Add(item);
+				}
+			}
+			result.Sort(itemComparer);
+			return result;
+		}
+		
+		public IEnumerable<IvtrItem> GetWornItemsById(int itemid)
+		{
+			List<IvtrItem> result = new List<IvtrItem>();
+			for (int i = 0; i < Slots.Length; i++)
+			{
+				IvtrItem item = Slots[i];
+				if (item != null && item.PosInInventory < GetOffset() && item.ID == itemid)
+				{
+					result.Add(item);
+				}
+			}
+			result.Sort(itemComparer);
+			return result.ToArray();
+		}
+		
+		public int CountAvailableById(int itemid)
+		{
+			if (Slots == null)
+			{
+				return 0;
+			}
+			int num = 0;
+			for (int i = 0; i < Slots.Length; i++)
+			{
+				IvtrItem item = Slots[i];
+				// Only bag items count, and items that are OutOfDate are skipped.
+				if (item != null && item.PosInInventory >= GetOffset() && item.ID == itemid && !item.OutOfDate)
+				{
+					num += item.Count;
+				}
+			}
+			return num;
+		}
+		#endregion
+		
+		#region utils method
+		//通过物品类型查找物品
+		public IvtrItem[] GetItemsByTemplateType(Metadata.ItemType elementType)
+		{
+			List<IvtrItem> list = new List<IvtrItem>();
+
+			for (int i = 0; i != this.Slots.Length; ++i)
+			{
+				if (Slots[i] == null)
+				{
+					continue;
+				}
+				if (Slots[i].BackupTemplate.element_type == elementType)
+				{
+					list.Add(this.Slots[i]);
+				}
+			}
+			return list.ToArray();
+		}
+		
+		//查找指定位置的物品
+		public IvtrItem GetItemAt(int slotIndex)
+		{
+			// The only lookup that returns null for out-of-range indices instead of throwing.
+			if (slotIndex < 0 || slotIndex >= this.GetCapacity())
+			{
+				return null;
+			}
+			return Slots[slotIndex];
+		}
+		
+		public IvtrItem[] GetZeroTypeBagItems()
+		{
+			List<IvtrItem> list = new List<IvtrItem>();
+			for (int i = 0; i < Slots.Length; i++)
+			{
+				IvtrItem item = Slots[i];
+				if (item != null && item.Type == default(Metadata.ItemType) && item.PosInInventory >= GetOffset())
+				{
+					list.Add(item);
+				}
+			}
+			return list.ToArray();
+		}
+		
+		//通过类型规则排序获得所有可用物品
+		public IvtrItem[] FilterItems(int firstRuleParam, int secondRuleParam, ItemSortRule rule)
+		{
+			List<IvtrItem> list = new List<IvtrItem>();
+			if(Slots == null || Slots.Length == 0)
+			{
+				return list.ToArray();
+			}
+			// A firstRuleParam of 0 means all categories. A secondRuleParam of 255 means every
+			// subcategory inside firstRuleParam.
+			if (firstRuleParam == 0)
+			{
+				for (int i = 0; i < Slots.Length; i++)
+				{
+					IvtrItem item = Slots[i];
+					if (item != null && item.IsValidForSortRule(rule)
+					    && item.PosInInventory >= GetOffset())
+					{
+						list.Add(item);
+					}
+				}
+				list.Sort(itemComparer);
+			}
+			else if (secondRuleParam == 255)
+			{
+				for (int i = 0; i < Slots.Length; i++)
+				{
+					IvtrItem item = Slots[i];
+					if (item != null && item.SubCategory0 == firstRuleParam && item.IsValidForSortRule(rule)
+					    && item.PosInInventory >= GetOffset())
+					{
+						list.Add(item);
+					}
+				}
+				list.Sort(itemComparer);
+			}
+			else
+			{
+				for (int i = 0; i < Slots.Length; i++)
+				{
+					IvtrItem item = Slots[i];
+					if (item != null && item.SubCategory0 == firstRuleParam && item.SubCagegory1 == secondRuleParam && item.IsValidForSortRule(rule)
+					    && item.PosInInventory >= GetOffset())
+					{
+						list.Add(item);
+					}
+				}
+				list.Sort(itemComparer);
+			}
+			return list.ToArray();
+		}
+		
+		//通过类型规则排序获得第几页的所有物品
+		public IvtrItem[] GetPagedItems(int pageNo, int firstRuleIndex, int secondRuleIndex, ItemSortRule rule)
+		{
+			IvtrItem[] result = new IvtrItem[PageSize];
+			IvtrItem[] tmp = this.FilterItems(firstRuleIndex, secondRuleIndex, rule);
+			// Positions are counted from 1. Page 0 takes items 1..8 and page 1 takes items 9..16.
+			int minIndex = pageNo * PageSize + 1;
+			int maxIndex = minIndex + PageSize;
+			int count = 0;
+			int indexa = 0;
+			for (int i = 0; i < tmp.Length; i++)
+			{
+				if (tmp[i] == null)
+				{
+					continue;
+				}
+				indexa++;
+				if (indexa < minIndex)
+				{
+					continue;
+				}
+				if (indexa >= maxIndex)
+				{
+					break;
+				}
+				// Unused trailing entries stay null, so callers always receive PageSize elements.
+				result[count++] = tmp[i];
+			}
+			return result;
+		}
+		
+		public int GetPageCount(int firstRuleIndex, int secondRuleIndex, ItemSortRule rule)
+		{
+			int totalCount = this.CountFiltered(firstRuleIndex, secondRuleIndex, rule);
+			// Rounds up, so 17 matches give 3 pages and 0 give 0.
+			return (totalCount + PageSize - 1) / PageSize;
+		}
+		
+		public int GetPageCountForName(string name)
+		{
+			int num = this.CountByName(name);
+			return (num + PageSize - 1) / PageSize;
+		}
+		
+		public int CountByName(string name)
+		{
+			if (ExtendedString.IsNullOrEmpty(name))
+			{
+				return 0;
+			}
+			List<IvtrItem> list = new List<IvtrItem>();
+			for (int i = 0; i < Slots.Length; i++)
+			{
+				IvtrItem item = Slots[i];
+				if (item != null && item.Name.Contains(name) && item.PosInInventory >= GetOffset())
+				{
+					list.Add(item);
+				}
+			}
+			return list.Count;
+		}
+		
+		//根据物品名称查找物品
+		public IvtrItem[] GetItemsByName(string name)
+		{
+			List<IvtrItem> list = new List<IvtrItem>();
+			for (int i = 0; i < Slots.Length; i++)
+			{
+				IvtrItem item = Slots[i];
+				if (item != null && item.Name.Contains(name) && item.PosInInventory >= GetOffset())
+				{
+					list.Add(item);
+				}
+			}
+			list.Sort(itemComparer);
+			return list.ToArray();
+		}
+		
+		public IvtrItem[] GetNamePage(int pageNo, string name)
+		{
+			List<IvtrItem> list = new List<IvtrItem>();
+			for (int i = 0; i < Slots.Length; i++)
+			{
+				IvtrItem item = Slots[i];
+				if (item != null && item.Name.Contains(name) && item.PosInInventory >= GetOffset())
+				{
+					list.Add(item);
+				}
+			}
+			list.Sort(itemComparer);
+			IvtrItem[] listtmp = list.ToArray();
+			IvtrItem[] result = new IvtrItem[8];
+			// The list is built before this check. A null name makes Contains throw first, so only
+			// an empty name reaches this return.
+			if (ExtendedString.IsNullOrEmpty(name))
+			{
+				return result;
+			}
+			// Unlike GetPagedItems, this counts from 0, so page 1 covers list indices 8..15.
+			int start = pageNo * 8;
+			int end = start + 8;
+			if (start >= listtmp.Length)
+			{
+				return result;
+			}
+			int count = 0;
+			for (int j = start; j < end && j < listtmp.Length; j++)
+			{
+				result[count++] = listtmp[j];
+				if (count >= 8)
+				{
+					break;
+				}
+			}
+			return result;
+		}
+		
+		//通过规则查找物品个数
+		public int CountFiltered(int firstRuleParam, int secondRuleParam, ItemSortRule rule)
+		{
+			List<IvtrItem> list = new List<IvtrItem>();
+			if (firstRuleParam == 0)
+			{
+				for (int i = 0; i < Slots.Length; i++)
+				{
+					IvtrItem item = Slots[i];
+					if (item != null && item.IsValidForSortRule(rule)
+					    && item.PosInInventory >= GetOffset())
+					{
+						list.Add(item);
+					}
+				}
+			}
+			else if (secondRuleParam == 255)
+			{
+				for (int i = 0; i < Slots.Length; i++)
+				{
+					IvtrItem item = Slots[i];
+					if (item != null && item.SubCategory0 == firstRuleParam && item.IsValidForSortRule(rule)
+					    && item.PosInInventory >= GetOffset())
+					{
+						list.Add(item);
+					}
+				}
+			}
+			else
+			{
+				for (int i = 0; i < Slots.Length; i++)
+				{
+					IvtrItem item = Slots[i];
+					if (item != null && item.SubCategory0 == firstRuleParam && item.SubCagegory1 == secondRuleParam && item.IsValidForSortRule(rule)
+					    && item.PosInInventory >= GetOffset())
+					{
+						list.Add(item);
+					}
+				}
+			}
+			return list.Count;
+		}
+		#endregion
+		
+		//清空容器
+		public void ClearAll()
+		{
+			this.SetOccupiedCount(0);
+			m_typeCountDic.Clear();
+			if (Slots == null)
+			{
+				return;
+			}
+			// The typed count dictionary and occupied count are reset even when Slots is null.
+			for (int i = 0; i < this.GetCapacity(); i++)
+			{
+				Slots[i] = null;
+			}
+		}
+		
+		public void UpdateActiveState(LANRAREL.Common.IntVector activeSlots, LANRAREL.Common.IntVector inactiveSlots, int mark = 0)
+		{
+			//增加物品显示状态
+			foreach (int id in activeSlots)
+			{		
+				if (Slots[id] != null)
+				{
+					Slots[id].Active = true;
+				}
+			}
+			
+			// The second pass only runs for mark 1 and resets ExtraData on active slots. Index -1
+			// is skipped here but not in the first loop.
+			if (mark == 1 && LocalPlayer.MarkLevelUp().RigLink() != null)
+			{			
+				foreach (int id in activeSlots)
+				{	
+					if(id == -1)
+						continue;
+					IvtrItem item = Slots[id];
+					if (item == null && id >= 0)
+					{
+						Debug.LogError("no such Item!");
+						continue;
+					}
+					item.ExtraData = 0;
+				}
+			}
+			
+			//使物品关闭其侦听状态
+			foreach (int id in inactiveSlots)
+			{
+				if (Slots[id] != null)
+				{
+					Slots[id].Active = false;
+					Slots[id].ExtraData = 0;
+				}
+			}
+			ItemBagController itemController = UIControllerManager.GetUIController<ItemBagController>("UIItemBagController");
+			// The adult bag list is cleared so it rebuilds with the new active flags.
+			if (itemController != null && itemController.IsBagDialogShown() && itemController.IsAdultBag())
+			{
+				
+				itemController.ClearItemList();
+			}
+		}
+		
+		#region Properties
+		public int GetCapacity()
+		{
+			return this.m_nCapacity;
+		}
+		
+		private void SetCapacity(int value)
+		{
+			this.m_nCapacity = value;
+		}
+		
+		public int GetOccupiedCount()
+		{
+			return this.m_nSize;
+		}
+		
+		public void SetOccupiedCount(int value)
+		{
+			this.m_nSize = value;
+		}
+		
+		public int GetPageTotal()
+		{
+			// Pages of 8 over occupied bag slots. 9 items give 2 pages.
+			return (this.GetOccupiedCount() + 8 - 1) / 8;
+		}
+		
+		protected void SetOffset(int value)
+		{
+			this.m_nBabyCapacity = value;
+		}
+		
+		public int GetOffset()
+		{
+			return this.m_nBabyCapacity;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,80 @@
+using System.Text;
+using App.Layout;
+using LANRAREL;
+using LANRAREL.Common;
+using LANRAREL.Common.Security;
+using LANRAREL.IO;
+using UnityEngine;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Sdk channel that sends the platform user id and token in the web response.
+	/// </summary>
+	public class LaohuPlatform : PlatformObject
+	{
+		private Octets identity;
+
+		private Octets passwordHash;
+
+		public override ChannelType GetChannelType()
+		{
+			return ChannelType.Sdk;
+		}
+
+		public new static OsType IsLoggedIn()
+		{
+			return OsType.Mobile;
+		}
+
+		public override Octets BuildChallengeResponse(Challenge challenge, GLinkClient client)
+		{
+			// The challenge answer is HMAC-MD5 of the nonce keyed with MD5 of the session token;
+			// the account is read but not hashed.
+			MD5Hash md5 = new MD5Hash();
+			if (NetworkSession.Instance().Account() == null)
+			{
+				NetworkSession.Instance().Account(string.Empty);
+			}
+			if (NetworkSession.Instance().Token() == null)
+			{
+				NetworkSession.Instance().Token(string.Empty);
+			}
+			string account = NetworkSession.Instance().Account();
+			string token = NetworkSession.Instance().Token();
+			byte[] accountBytes = Encoding.UTF8.GetBytes(account);
+			byte[] tokenBytes = Encoding.UTF8.GetBytes(token);
+			identity = new Octets();
+			identity.replace(accountBytes);
+			Octets hash = new Octets();
+			hash.replace(tokenBytes);
+			HMAC_MD5Hash hmac = new HMAC_MD5Hash();
+			md5.Update(hash);
+			md5.Final(hash);
+			// Snapshot taken before hash is overwritten by the HMAC result; this plain MD5 is the
+			// return value.
+			passwordHash = new Octets(hash);
+			hmac.SetParameter(hash);
+			hmac.Update(challenge.nonce);
+			hmac.Final(hash);
+			WebResponse response = Protocol.Create(1000) as WebResponse;
+			response.server_id = NetworkSession.Instance().ProfileIndex();
+			// Userid comes from the platform user account, not from the session account.
+			response.userid = new Octets(Encoding.UTF8.GetBytes(GetInstance().GetUserAccount().UserId));
+			response.response = hash;
+			response.timestamp = (int)WatchDog.GetTime();
+			response.melvotix_userid = 0;
+			response.from_zone = 0;
+			response.from_aid = 0;
+			response.fatigue = 0;
+			response.token = new Octets(Encoding.UTF8.GetBytes(GetInstance().GetUserAccount().Token));
+			response.agent = new Octets(Encoding.UTF8.GetBytes("linetl"));
+			response.appid = 2004;
+			response.os_type = (int)IsLoggedIn();
+			Debug.Log("Got Here!");
+			response.unique_device_identity = new Octets(Encoding.UTF8.GetBytes(PatchConfig.DeviceId));
+			client.SendProtocol(response);
+			return passwordHash;
+		}
+	}
+}

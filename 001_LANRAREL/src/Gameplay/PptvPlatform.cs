@@ -1,0 +1,79 @@
+using System.Text;
+using App.Layout;
+using LANRAREL;
+using LANRAREL.Common;
+using LANRAREL.Common.Security;
+using LANRAREL.IO;
+using UnityEngine;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Sdk channel that sends user id and token with a zero timestamp.
+	/// </summary>
+	public class PptvPlatform : PlatformObject
+	{
+		private Octets identity;
+
+		private Octets passwordHash;
+
+		public override ChannelType GetChannelType()
+		{
+			return ChannelType.Sdk;
+		}
+
+		public new static OsType IsLoggedIn()
+		{
+			return OsType.Mobile;
+		}
+
+		public override Octets BuildChallengeResponse(Challenge challenge, GLinkClient client)
+		{
+			// Challenge answer is HMAC-MD5(nonce) keyed by MD5 of the session token.
+			MD5Hash md5 = new MD5Hash();
+			if (NetworkSession.Instance().Account() == null)
+			{
+				NetworkSession.Instance().Account(string.Empty);
+			}
+			if (NetworkSession.Instance().Token() == null)
+			{
+				NetworkSession.Instance().Token(string.Empty);
+			}
+			string account = NetworkSession.Instance().Account();
+			string token = NetworkSession.Instance().Token();
+			byte[] accountBytes = Encoding.UTF8.GetBytes(account);
+			byte[] tokenBytes = Encoding.UTF8.GetBytes(token);
+			identity = new Octets();
+			identity.replace(accountBytes);
+			Octets hash = new Octets();
+			hash.replace(tokenBytes);
+			DebugLog.irv("_OnProtocol_Challenge: name={0}, name.Length={1}", account, account.Length);
+			HMAC_MD5Hash hmac = new HMAC_MD5Hash();
+			md5.Update(hash);
+			md5.Final(hash);
+			// Copy taken before hmac.Final overwrites hash; the caller gets the plain MD5.
+			passwordHash = new Octets(hash);
+			hmac.SetParameter(hash);
+			hmac.Update(challenge.nonce);
+			hmac.Final(hash);
+			WebResponse response = Protocol.Create(1000) as WebResponse;
+			response.server_id = NetworkSession.Instance().ProfileIndex();
+			response.userid = new Octets(Encoding.UTF8.GetBytes(GetInstance().GetUserAccount().UserId));
+			response.response = hash;
+			// Timestamp is sent as zero for this channel.
+			response.timestamp = 0;
+			response.melvotix_userid = 0;
+			response.from_zone = 0;
+			response.from_aid = 0;
+			response.fatigue = 0;
+			response.token = new Octets(Encoding.UTF8.GetBytes(GetInstance().GetUserAccount().Token));
+			response.agent = new Octets(Encoding.UTF8.GetBytes("linetl"));
+			response.appid = 2004;
+			response.os_type = (int)IsLoggedIn();
+			Debug.Log("Got Here!");
+			response.unique_device_identity = new Octets(Encoding.UTF8.GetBytes(PatchConfig.DeviceId));
+			client.SendProtocol(response);
+			return passwordHash;
+		}
+	}
+}

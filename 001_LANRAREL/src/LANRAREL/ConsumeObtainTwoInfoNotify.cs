@@ -1,0 +1,40 @@
+using System;
+using LANRAREL.Common;
+
+namespace LANRAREL
+{
+    // Automatically generated.  DO NOT EDIT!
+    public class  ConsumeObtainTwoInfoNotify : Command
+    {
+        public  const int    COMMAND_TYPE       = 2840;
+        public int id;
+	public int today_consume;
+	public int obtain_reward_mask;
+
+        public ConsumeObtainTwoInfoNotify() : base(2840) {
+		id = 0;
+		today_consume = 0;
+		obtain_reward_mask = 0;
+	}
+
+        public override Object Clone()
+        {
+            return new ConsumeObtainTwoInfoNotify(){id = id, today_consume = today_consume, obtain_reward_mask = obtain_reward_mask};
+        }
+
+        public override OctetsStream marshal(OctetsStream _os_)
+        {
+            _os_.marshal(id);
+            _os_.marshal(today_consume);
+            _os_.marshal(obtain_reward_mask);
+            return _os_;
+        }
+        public override OctetsStream unmarshal(OctetsStream _os_)
+        {
+            id = _os_.unmarshal_int();
+            today_consume = _os_.unmarshal_int();
+            obtain_reward_mask = _os_.unmarshal_int();
+            return _os_;
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using LANRAREL.Common;
+using LANRAREL.Rpcdata;
+using LANRAREL.IO;
+
+namespace LANRAREL
+{
+	/// <summary>
+	/// Faction sign-in request: a role id and localsid only.
+	/// </summary>
+	public class FactionSignIn : Protocol
+	{
+		public const int PROTOCOL_TYPE = 4237; //protocol constant
+		public long roleid;
+		public uint localsid;
+
+		// The constructor of protocol
+ 		public FactionSignIn() : base(PROTOCOL_TYPE, 128, 1) 
+		{
+			roleid = 0;
+			localsid = 0;
+		}
+		
+		// Clone
+		public override object Clone()
+		{
+			FactionSignIn _Protocol_ = new FactionSignIn();
+			_Protocol_.roleid = roleid;
+			_Protocol_.localsid = localsid;
+			return _Protocol_;
+		}
+		
+		// Marshal Protocol Octets Stream OutPut
+		public override OctetsStream marshal(OctetsStream _Os_)
+		{
+			// roleid then localsid is the wire layout and must stay in step with unmarshal.
+			_Os_.marshal(roleid);
+			_Os_.marshal(localsid);
+			return _Os_;
+		}
+		
+		// Unmarshal Protocol Octets Stream InPut
+		public override OctetsStream unmarshal(OctetsStream _Os_)
+		{
+			roleid = _Os_.unmarshal_long();
+			localsid = _Os_.unmarshal_uint();
+			return _Os_;
+		}
+
+	}
+}

@@ -1,0 +1,45 @@
+using LANRAREL.IO;
+using LANRAREL.Common;
+
+namespace LANRAREL
+{
+	/// <summary>
+	/// Request for a role's contact list.
+	/// </summary>
+	public class GetContactList : LANRAREL.IO.Protocol
+	{
+		
+		public const int PROTOCOL_TYPE = 331;
+		public long roleid;
+		public uint localsid;
+		
+		/// <summary>
+		/// The first base argument must stay equal to PROTOCOL_TYPE.
+		/// </summary>
+		public GetContactList() : base(331, 64, 1)
+		{		
+			roleid = 0L;
+			localsid = 0u;
+		}
+		
+		public override object Clone()
+		{
+			return new GetContactList(){roleid = roleid, localsid = localsid};
+		}
+		
+		public override OctetsStream marshal(OctetsStream os)
+		{
+			// The order must match unmarshal: roleid, then localsid as a uint.
+			os.marshal(roleid);
+			os.marshal(localsid);
+			return os;
+		}
+		
+		public override OctetsStream unmarshal(OctetsStream os)
+		{
+			roleid = os.unmarshal_long();
+			localsid = os.unmarshal_uint();
+			return os;
+		}
+	}
+}

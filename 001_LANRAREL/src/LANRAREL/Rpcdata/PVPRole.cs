@@ -1,0 +1,66 @@
+ 
+using System.Net.Sockets;
+using LANRAREL.Common;
+
+namespace LANRAREL.Rpcdata
+{
+	/// <summary>
+	/// Six ints in a fixed order; adding a field needs the same change on the server.
+	/// </summary>
+	public class PVPRole : MarshalData 
+	{
+	    public int      pvp_level;
+	    public int      pvp_exp;
+	    public int      victory_num;
+	    public int      loss_num;
+	    public int      goal;
+	    public int      star;
+		
+		public PVPRole() 
+		{
+		    pvp_level = (int)0;
+		    pvp_exp = (int)0;
+		    victory_num = (int)0;
+		    loss_num = (int)0;
+		    goal = (int)0;
+		    star = (int)0;
+		}
+
+        public override object Clone()
+        {
+            return new PVPRole()
+            {
+                pvp_level = pvp_level,
+                pvp_exp = pvp_exp,
+                victory_num = victory_num,
+                loss_num = loss_num,
+                goal = goal,
+                star = star
+            };
+		}
+
+		public override OctetsStream marshal(OctetsStream os)
+		{
+		    // Order is the wire contract; unmarshal reads these six ints identically.
+		    os.marshal(pvp_level);
+		    os.marshal(pvp_exp);
+		    os.marshal(victory_num);
+		    os.marshal(loss_num);
+		    os.marshal(goal);
+		    os.marshal(star);
+		    return os;
+		}
+
+		public override OctetsStream unmarshal(OctetsStream os)
+		{
+		    // Must stay in step with marshal.
+		    pvp_level = (int)os.unmarshal_int();
+		    pvp_exp = (int)os.unmarshal_int();
+		    victory_num = (int)os.unmarshal_int();
+		    loss_num = (int)os.unmarshal_int();
+		    goal = (int)os.unmarshal_int();
+		    star = (int)os.unmarshal_int();
+		    return os;
+		}
+	}
+}

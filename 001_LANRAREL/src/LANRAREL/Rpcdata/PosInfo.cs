@@ -1,0 +1,57 @@
+ 
+using System.Net.Sockets;
+using LANRAREL.Common;
+
+namespace LANRAREL.Rpcdata
+{
+	/// <summary>
+	/// Position as three floats plus a one-byte direction, so direction has only 256 distinct
+	/// values.
+	/// </summary>
+	public class PosInfo : MarshalData 
+	{
+	    public float    x;
+	    public float    y;
+	    public float    z;
+	    public byte     dir;
+		
+		public PosInfo() 
+		{
+		    x = (float)0;
+		    y = (float)0;
+		    z = (float)0;
+		    dir = (byte)0;
+		}
+
+        public override object Clone()
+        {
+            return new PosInfo()
+            {
+                x = x,
+                y = y,
+                z = z,
+                dir = dir
+            };
+		}
+
+		public override OctetsStream marshal(OctetsStream os)
+		{
+		    // Order x, y, z, dir must match unmarshal.
+		    os.marshal(x);
+		    os.marshal(y);
+		    os.marshal(z);
+		    os.marshal(dir);
+		    return os;
+		}
+
+		public override OctetsStream unmarshal(OctetsStream os)
+		{
+		    // Mirrors marshal order.
+		    x = (float)os.unmarshal_float();
+		    y = (float)os.unmarshal_float();
+		    z = (float)os.unmarshal_float();
+		    dir = (byte)os.unmarshal_byte();
+		    return os;
+		}
+	}
+}

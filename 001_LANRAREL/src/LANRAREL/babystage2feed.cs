@@ -1,0 +1,37 @@
+namespace LANRAREL
+{
+	//协议类，由gnproto1.2工具自动生成，禁止修改
+	public class BabyStage2Feed : Command
+	{	
+		public const int COMMAND_TYPE = 4410;
+		public long babyid;
+		public byte foodid;
+		
+		public BabyStage2Feed() : base(4410)
+		{
+			babyid = 0;
+			foodid = 0;
+		}
+		
+		public override object Clone()
+		{
+			return new BabyStage2Feed(){babyid = babyid, foodid = foodid};
+		}
+		
+		public override LANRAREL.Common.OctetsStream marshal(LANRAREL.Common.OctetsStream os)
+		{
+			os.marshal(babyid);
+			// foodid is one byte, so it is limited to 0 to 255; it follows babyid and is not
+			// checked here.
+			os.marshal(foodid);
+			return os;
+		}
+		
+		public override LANRAREL.Common.OctetsStream unmarshal(LANRAREL.Common.OctetsStream os)
+		{
+			babyid = os.unmarshal_long();
+			foodid = os.unmarshal_byte();
+			return os;
+		}
+	}
+}

@@ -1,0 +1,21 @@
+namespace ListItems
+{
+	using DanceGame;
+	using Gameplay;
+	using UnityEngine;
+
+	public class IconItem : ListItemData
+	{
+		public SongEntry Model;
+		
+		public Texture Icon;
+		public bool IsReady;
+
+		public IconItem( SongEntry model )
+		{
+			// Only Model is set here; Icon stays null, IsReady false.
+			Model = model;
+		}
+	
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty marker component that carries no data.
+/// </summary>
+public class MBAttachMarker : MonoBehaviour {
+
+}

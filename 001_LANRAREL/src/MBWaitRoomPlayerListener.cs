@@ -1,0 +1,40 @@
+using Gameplay;
+using UnityEngine;
+
+internal class MBWaitRoomPlayerListener : MonoBehaviour
+{
+	private Player _player;
+	private bool _isMouseEntered;
+
+	private void OnMouseEnter()
+	{
+		_isMouseEntered = true;
+	}
+
+	private void OnMouseExit()
+	{
+		_isMouseEntered = false;
+	}
+
+	private void Update()
+	{
+		if(_isMouseEntered)
+		{
+			// Left and right button release both take the same action, and only while the cursor
+			// is over this object.
+			if(Input.GetMouseButtonUp(0))
+			{
+                LocalPlayer.MarkLevelUp().StartMallEntryFor(_player);
+			}
+			else if(Input.GetMouseButtonUp(1))
+			{
+                LocalPlayer.MarkLevelUp().StartMallEntryFor(_player);
+			}
+		}
+	}
+
+	public void SetPlayer(Player player)
+	{
+		_player = player;
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using ICSharpCode.SharpZipLib.Zip;
+using com.tencent.pandora;
+using UI;
+using game;
+
+
+public class UILevelScoreMultiStartScript : MonoBehaviour
+{
+    void Awake()
+    {
+        // Adding it in Awake means it exists before any Start call runs.
+        this.gameObject.AddComponent<UIScoreListCareerMultiRoot>();
+    }
+}

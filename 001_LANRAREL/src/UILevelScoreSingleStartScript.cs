@@ -1,0 +1,15 @@
+using UnityEngine;
+using ICSharpCode.SharpZipLib.Zip;
+using com.tencent.pandora;
+using UI;
+using game;
+
+
+public class UILevelScoreSingleStartScript : MonoBehaviour
+{
+    void Awake()
+    {
+        // Awake runs once, so repeated scene use never stacks duplicate controllers here.
+        this.gameObject.AddComponent<UIScoreListCareerSingleRoot>();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIVIPStartScript : MonoBehaviour
+{
+    void Awake()
+    {
+        // Each Awake adds another UIVIPRoot; nothing checks for an existing one.
+        gameObject.AddComponent<UIVIPRoot>();
+    }
+
+}
