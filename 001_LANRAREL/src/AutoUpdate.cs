@@ -123,7 +123,7 @@ partial class AutoUpdate : MonoBehaviour {
 	
 	public IEnumerator CheckUpdate() {
 
-		Debug.Log("CheckUpdate "+App.Layout.PatchConfig.AndroidPatchRoot());
+		Debug.Log("CheckUpdate "+App.Layout.PatchConfig.AndroidPatchRoot);
 
 		// With no network the check stops at once; updatetips chooses the mobile-data or Wifi
 		// wording for the later prompt.
@@ -149,7 +149,7 @@ partial class AutoUpdate : MonoBehaviour {
 
 		// time suffix
 		string suffix = ("?version=" + System.DateTime.Now.Ticks.ToString());
-		string url = App.Layout.PatchConfig.ApkVersionPath() + suffix;
+		string url = App.Layout.PatchConfig.ApkVersionPath + suffix;
 		
 		using(WWW www = new WWW(url))
 		{
@@ -167,14 +167,14 @@ partial class AutoUpdate : MonoBehaviour {
 			
 			// Trim() already removes CR and LF, so the second trim changes nothing.
 			string ver = www.text.Trim().Trim('\r', '\n');
-			string currentVersion = App.Layout.PatchConfig.SystemId();
+			string currentVersion = App.Layout.PatchConfig.SystemId;
             VersionCompareResult result = CompareVersion(ver, currentVersion);
 			Debug.Log("ServerVersion=" + ver + ", CurrentVersion=" + currentVersion + ", result=" + result);
             switch (result)
             {
                 case VersionCompareResult.ServerNewer:
 				    {  // 有新的版本
-					    string savefile = App.Layout.PatchConfig.WritableRoot();
+					    string savefile = App.Layout.PatchConfig.WritableRoot;
 					    if(string.IsNullOrEmpty(savefile))
 					    {
 						    yield return Game.StartCoroutine(MessageBox (tips[2]));
@@ -199,12 +199,12 @@ partial class AutoUpdate : MonoBehaviour {
                         // An older server version counts as success only when review mode is
                         // already on; otherwise review mode is switched on and Result is left
                         // unchanged.
-                        if (App.Layout.PatchConfig.UseAppReview())
+                        if (App.Layout.PatchConfig.UseAppReview)
                         {
                             Result = true;
                         }
                         else {
-                            App.Layout.PatchConfig.UseAppReview(true);
+                            App.Layout.PatchConfig.UseAppReview = true;
                         }
                     }
 				    break;
@@ -222,6 +222,32 @@ partial class AutoUpdate : MonoBehaviour {
 
 	}
 	
+	/// <summary>
+	/// Downloads the new package into the writable root as "Touch_&lt;ver&gt;.apk" and hands it to the
+	/// system installer. A failed download shows tips[3] and sets Result false; after the hand-over
+	/// Result stays false too, since the installed package replaces this one.
+	/// </summary>
+	IEnumerator DownloadApk(string ver) {
+		string savefile = App.Layout.PatchConfig.WritableRoot + "/Touch_" + ver + ".apk";
+		using(WWW www = new WWW(App.Layout.PatchConfig.ApkPath))
+		{
+			while(!www.isDone)
+			{
+				yield return null;
+			}
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				Debug.Log(www.error);
+				yield return Game.StartCoroutine(MessageBox(tips[3]));
+				Result = false;
+				yield break;
+			}
+			System.IO.File.WriteAllBytes(savefile, www.bytes);
+		}
+		ApiManager.SystemApi.Install(savefile);
+		Result = false;
+	}
+
 	public IEnumerator UpdatePackageTip() {
 		// confirm is cleared before the check, so if no prompt is shown it stays null and the game
 		// continues.

@@ -1,5 +1,4 @@
 using Metadata;
-using Network;
 using App.Layout;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Metadata;
-using Network;
 using ListItems;
 using Gameplay;
 using App.Layout;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using XScript;
 using System.IO;
-using XLibrary;
 using LANRAREL;
 
 

@@ -197,7 +197,7 @@ public class ItemBagListItemUI : UIListItemBase
 		}
 		else
 		{
-			icons[i] = "ID=" + slots[i].pictureItem.ID + ",name=" + Metadata.Template.GetValue<Metadata.ItemBase>(slots[i].pictureItem.ID).name;
+			icons[i] = "ID=" + slots[i].pictureItem.ID + ",name=" + Metadata.Template.GetValue<Metadata.IvtrItemTemplate>(slots[i].pictureItem.ID).name;
 			slots[i].pictureItem.Render(slots[i]._Texture_itemIcon.gameObject);
 		}
 		// The expired label and sprite are shown only when the item is out of date.

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using XScript;
-using XLibrary;
 using System.Collections;
 
 using LANRAREL;
@@ -159,20 +157,20 @@ public abstract class ItemDisplay
     /// </summary>
     public void Render(GameObject win)
     {
-        Render(win, DefaultItemDisplayRotation, Gameplay.www.b);
+        Render(win, DefaultItemDisplayRotation, DisplayDirection.Default);
     }
 
-    public void Render(GameObject win, Gameplay.www dir)
+    public void Render(GameObject win, DisplayDirection dir)
     {
         Render(win, DefaultItemDisplayRotation, dir);
     }
 
-    public void Render(GameObject win, Quaternion rotation, Gameplay.www dir)
+    public void Render(GameObject win, Quaternion rotation, DisplayDirection dir)
     {
         Render(win, new Vector3(Scale, Scale, Scale), rotation, dir);
     }
 
-    public void Render(GameObject win, Vector3 scale, Gameplay.www dir)
+    public void Render(GameObject win, Vector3 scale, DisplayDirection dir)
     {
         // The target's own layer name is passed on as the render layer.
         Render(win, LayerMask.LayerToName(win.layer), scale, DefaultItemDisplayRotation, dir);
@@ -180,15 +178,15 @@ public abstract class ItemDisplay
 
     public void Render(GameObject win, Vector3 scale, Quaternion rotation)
     {
-        Render(win, scale, rotation, Gameplay.www.b);
+        Render(win, scale, rotation, DisplayDirection.Default);
     }
 
-    public void Render(GameObject win, Vector3 scale, Quaternion rotation, Gameplay.www dir)
+    public void Render(GameObject win, Vector3 scale, Quaternion rotation, DisplayDirection dir)
     {
         Render(win, LayerMask.LayerToName(win.layer), scale, rotation, dir);
     }
 
-    public void Render(GameObject win, string layer, Vector3 scale, Quaternion rotation, Gameplay.www dir)
+    public void Render(GameObject win, string layer, Vector3 scale, Quaternion rotation, DisplayDirection dir)
     {
         UITexture tex = win.GetComponent<UITexture>();
         if (null != tex)
@@ -257,7 +255,7 @@ public abstract class ItemDisplay
         Gameplay.ItemDisplayCache.Remove(this);
     }
 
-    protected virtual IEnumerator _Render(UnityEngine.GameObject win, string layer, UnityEngine.Vector3 scale, UnityEngine.Quaternion rotation, Gameplay.www dir)
+    protected virtual IEnumerator _Render(UnityEngine.GameObject win, string layer, UnityEngine.Vector3 scale, UnityEngine.Quaternion rotation, DisplayDirection dir)
     {
         // Each frame this polls IsDone, which may also start downloads, and it waits until the
         // item is ready.

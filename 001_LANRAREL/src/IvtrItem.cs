@@ -3,8 +3,6 @@ using System.Diagnostics;
 using Metadata;
 using LANRAREL;
 using Debug = UnityEngine.Debug;
-using UIControllerExtra;
-using WhereBall;
 using UnityEngine;
 using System.Collections;
 using ActivityControllers;
@@ -59,7 +57,7 @@ public class IvtrItem
         Gender = tmp.gender;
         SellPrice = tmp.price;
         // Only sell_coin_type 0 maps to plain gold; every other value is treated as unbound gold.
-        SellMoneyType = tmp.sell_coin_type == 0 ? MoneyType.E_MT_GOLD : MoneyType.E_MT_UNBIND_GOLD;
+        SellMoneyType = tmp.sell_coin_type == 0 ? MoneyType.GameCoin : MoneyType.RBinding;
 
         WatchLocation = WearLocationLookup.GetWatchPosition(Pos);
 
@@ -393,7 +391,7 @@ public class IvtrItem
         {
             return shopItem.MoneyType;
         }
-        return MoneyType.E_MT_KING;
+        return MoneyType.Invalid;
     }
 
     /// <summary>

@@ -66,7 +66,7 @@ internal class MBCameraWaiting : MonoBehaviour {
 
 		// Camera control pauses while any of these panels or the loading screen is open.
 		if (null == LocalPlayer.MarkLevelUp().GetGameObject() || IsShopReady || IsItemBagShown || IsRankOpen || IsPersonalInfoVisible || IsSocialVisible || IsBabyInfoOpen ||
-			FocusHelper.FocusType == FocusType.None || MBLoadingUIRoot.Instance.Opened)
+			FocusHelper.FocusType == FocusHelper.FocusType2.None || MBLoadingUIRoot.Instance.Opened)
 			return;
 
 		// While the joystick moves the player the camera keeps its angle and just follows.

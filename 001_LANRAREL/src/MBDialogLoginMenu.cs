@@ -66,7 +66,7 @@ public class MBDialogLoginMenu : MBDlgBase
     /// </summary>
     bool _ServerTimeJudgement() 
     {
-        if (PatchConfig.UseAppReview()) return false;
+        if (PatchConfig.UseAppReview) return false;
         var config = Metadata.Config.Item<Metadata.OpenDate>();
         // Compared with local device time, so the result depends on the device clock and time
         // zone.

@@ -1029,7 +1029,7 @@ public class MBDlgBase : MonoBehaviour
         // MBDialog throws here.
         Param = gameObject.GetComponent<MBDialog>();
 
-        if (Param.zorder == MBDialog.DialogZone.small_dialog_container)
+        if (Param.zorder == MBDialog.DialogZone.Back)
         {
             RecieveBackButtonMessage = false;
         }

@@ -23,7 +23,7 @@ class MBMarkStarHitLong : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		NoteProcessor gameManager = NoteProcessor.I();
+		NoteProcessor gameManager = NoteProcessor.GetInstance();
 		_fadeTime = gameManager.LastFrameTime();
 		_inverseFadeTime = 1.0f / _fadeTime;
 	}

@@ -1,5 +1,3 @@
-using HeroData;
-using MessagePacket;
 using UnityEngine;
 
 public class MBMarryFastBuyStartScript : MonoBehaviour

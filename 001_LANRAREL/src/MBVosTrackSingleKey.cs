@@ -139,6 +139,15 @@ class MBVosTrackSingleKey : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Whether the key of a started lane is held; false for a lane that has not started.
+    /// </summary>
+    public static bool IsKeyDown(int idxTrack)
+    {
+        var track = _GetTrackByIndex(idxTrack);
+        return null != track && Input.GetKey(track.key);
+    }
+
     public static void OnKeyDown(int idxTrack, HitMark mark)
     {
         var track = _GetTrackByIndex(idxTrack);

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Metadata;
-using Network;
 using UnityEngine;
 
 /// <summary>

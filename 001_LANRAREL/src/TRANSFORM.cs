@@ -1,4 +1,5 @@
 using UnityEngine;
+using Metadata;
 
 [System.Serializable]
 public class TRANSFORM {

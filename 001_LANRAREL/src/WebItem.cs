@@ -44,8 +44,8 @@ public abstract class WebItem : IDisposable, IEquatable<WebItem>
         }
         if (null != lt && null != rt)
         {
-            // Url is empty until a download exists, so two items without downloads compare equal.
-            if (lt.Url != rt.Url)
+            // url is empty until a download exists, so two items without downloads compare equal.
+            if (lt.url != rt.url)
                 return false;
 
             return true;
@@ -235,7 +235,7 @@ public abstract class WebItem : IDisposable, IEquatable<WebItem>
     
     public override string ToString()
     {
-        return string.Format("Type={0}, filename={1}, retryNumber={2}, GetLocation()={3}, isDone={4}, isHandled={5}, web_error={6}, url={7}, isCancelDownload={8}", this.GetType().ToString(), filename, retryNumber.ToString(), GetLocation().ToString(), isDone.ToString(), isHandled.ToString(), error, Url, isCancelDownload.ToString());
+        return string.Format("Type={0}, filename={1}, retryNumber={2}, GetLocation()={3}, isDone={4}, isHandled={5}, web_error={6}, url={7}, isCancelDownload={8}", this.GetType().ToString(), filename, retryNumber.ToString(), GetLocation().ToString(), isDone.ToString(), isHandled.ToString(), error, url, isCancelDownload.ToString());
     }
     public override int GetHashCode()
     {
@@ -386,7 +386,7 @@ public abstract class WebItem : IDisposable, IEquatable<WebItem>
     {
         get{ return _web != null ? _web.uploadProgress : 0; }
     }
-    public string Url
+    public string url
     {
         // Yields the name only while a download exists.
         get { return _web != null ? _fname : string.Empty ; }

@@ -727,7 +727,7 @@ namespace Activities
         }
 
 
-        public class Segment : dd
+        public class Segment : ActionCue
         {
             private const int DeltaLevelCount = 6;
 

@@ -67,7 +67,7 @@ namespace Activities
 			{
 				return;
 			}
-			NoteProcessor processor = NoteProcessor.GetCurrent();
+			NoteProcessor processor = NoteProcessor.GetInstance();
 			if (processor == null)
 			{
 				return;
@@ -123,7 +123,7 @@ namespace Activities
 		
 		private void SendAerationBegin()
 		{
-			NoteProcessor processor = NoteProcessor.GetCurrent();
+			NoteProcessor processor = NoteProcessor.GetInstance();
 			HitResultRecorder recorder = processor.JudgeEffects();
 			PlayerAeratinBegin playerAeratinBegin = new PlayerAeratinBegin();
 			// The server receives the current judged-result count as the index where the section

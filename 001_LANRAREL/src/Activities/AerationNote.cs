@@ -55,7 +55,7 @@ namespace Activities
 
 			this.InitTiming();
 
-			NoteProcessor noteProcessor = NoteProcessor.I();
+			NoteProcessor noteProcessor = NoteProcessor.GetInstance();
 			AerationController aerationController = noteProcessor.EffectController();
 
 			// A count of zero takes the sort key from the effect controller, so a positive count
@@ -64,7 +64,7 @@ namespace Activities
 				this.SetLength(aerationController.GetSortKey(this));
 			}
 
-			this.GetEnd();
+			this.Prepare();
 
 			if( controller != null ) {
 				controller.Tick();
@@ -78,7 +78,7 @@ namespace Activities
 				aerationController.OnEntryStarted(this);
 			}
 
-			// Running is set last, so GetPosition keeps retrying activation only if it returns
+			// Running is set last, so Step keeps retrying activation only if it returns
 			// early above.
 			this.State(NoteState.Running);
 		}
@@ -124,7 +124,7 @@ namespace Activities
 		/// Per-frame step: the first call activates the note, later calls feed progress to the
 		/// controller.
 		/// </summary>
-		public new void GetPosition()
+		public void Step()
 		{
 			switch( this.State() )
 			{
@@ -175,7 +175,7 @@ namespace Activities
 			// Only a swipe controller takes a direction; for other types the note stays unbound.
 			MarkStarHitSlip slip = controller as MarkStarHitSlip;
 			if(slip != null) {
-				slip.Direction(type);
+				slip.Direction = type;
 
 				isSwipeBound = true;
 			}
@@ -195,14 +195,14 @@ namespace Activities
 			this.NoteGroup(group);
 		}
 
-		public new void GetEnd()
+		public void Prepare()
 		{
 			if( controller != null ) {
 				controller.Prepare();
 			}
 		}
 
-		public new void IsLong()
+		public void Begin()
 		{
 			if( controller != null ) {
 				controller.Begin();

@@ -407,7 +407,7 @@ namespace Activities
 			List<Player> playersForSort = new List<Player>();
 			foreach (Player player in players)
 			{
-				if(player.HasTransform() != null) 
+				if(player.GetTransform() != null) 
 				{
 					playersForSort.Add(player);
                 }

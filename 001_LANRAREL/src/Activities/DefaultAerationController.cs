@@ -57,7 +57,7 @@ namespace Activities
 
 		private void MarkFrozenNotes()
 		{
-			NoteProcessor processor = NoteProcessor.GetCurrent();
+			NoteProcessor processor = NoteProcessor.GetInstance();
 			if (processor == null)
 			{
 				return;
@@ -91,7 +91,7 @@ namespace Activities
 		
 		public override void ResolveOverlaps()
 		{
-			NoteProcessor processor = NoteProcessor.GetCurrent();
+			NoteProcessor processor = NoteProcessor.GetInstance();
 			if (processor != null)
 			{
 				NoteTrack track = processor.MainTrack();
@@ -122,7 +122,7 @@ namespace Activities
 		
 		public override void UpdateAerationState()
 		{
-			NoteProcessor processor = NoteProcessor.GetCurrent();
+			NoteProcessor processor = NoteProcessor.GetInstance();
 			MusicPlayback playback = MusicPlayback.GetCurrent();
 			if (this.wordGroup == null || processor == null || playback == null)
 			{
@@ -159,7 +159,7 @@ namespace Activities
 				if (note.State() == AerationNote.NoteState.Running)
 				{
 					note.SetLength(0);
-					note.IsLong();
+					note.Begin();
 				}
 			}
 		}
@@ -167,7 +167,7 @@ namespace Activities
 		private void CountAerationNotes(ShowTimeObject m)
 		{
 			base.AerationIndex(0);
-			NoteProcessor processor = NoteProcessor.GetCurrent();
+			NoteProcessor processor = NoteProcessor.GetInstance();
 			int i = 0;
 			this.CountNotesInRange(m, processor.LaneOne().Children(), ref i);
 			int j = 0;

@@ -41,7 +41,7 @@ namespace Activities {
         {
         }
         
-        protected virtual void OnAdvance()
+        public virtual void OnAdvance()
         {
         }
         
@@ -76,6 +76,10 @@ namespace Activities {
                     case global::DanceGame.TrackType.Words:
                     result = new WordGroup();
                     result.SetKind(global::DanceGame.TrackType.Words);
+                    break;
+                    case global::DanceGame.TrackType.Hit:
+                    result = new HitNote();
+                    result.SetKind(global::DanceGame.TrackType.Hit);
                     break;
             }
             // An unlisted kind yields null, and no depth is assigned.

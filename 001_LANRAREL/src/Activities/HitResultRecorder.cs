@@ -292,7 +292,7 @@ namespace Activities
             }
             IEnumerable<int> _GetNoteStartPositions()
             {
-                NoteProcessor processor = NoteProcessor.I();
+                NoteProcessor processor = NoteProcessor.GetInstance();
                 foreach (var note in processor.NoteMarks())
                 {
                     // The judge centre sits 288 ticks after the note mark.
@@ -307,7 +307,7 @@ namespace Activities
 
             private void _InitPositions()
             {
-                NoteProcessor processor = NoteProcessor.I();
+                NoteProcessor processor = NoteProcessor.GetInstance();
 
                 // Once the start sentinel is passed, MoveNext fails. The previous window values
                 // then stay as they are.
@@ -327,7 +327,7 @@ namespace Activities
 
             IEnumerable<int> _GetNoteEndPositions()
             {
-                NoteProcessor processor = NoteProcessor.I();
+                NoteProcessor processor = NoteProcessor.GetInstance();
 
                 foreach (var note in processor.NoteMarks())
                 {

@@ -72,7 +72,7 @@ namespace Activities
 				DoOverTime();
 			}
 
-			else if (!Note().IsActive)
+			else if (!Note().IsActive())
 			{
 				if (time >= Combo)
 				{
@@ -94,7 +94,7 @@ namespace Activities
 				DoOverTime();
 			}
 
-			else if (!Note().IsActive)
+			else if (!Note().IsActive())
 			{
 				if (time >= Combo)
 				{

@@ -83,7 +83,7 @@ namespace Activities
 				DoOverTime();
 			}
 
-			else if (!Note().IsActive)
+			else if (!Note().IsActive())
 			{
 
 				if (!_hitStart)
@@ -136,7 +136,7 @@ namespace Activities
 				DoOverTime();
 			}
 
-			else if (!Note().IsActive)
+			else if (!Note().IsActive())
 			{
 				if (!_hitStart)
 				{
@@ -458,9 +458,9 @@ namespace Activities
 
 			// Paused notes are drawn linked to their parent note by a pooled line, which Detach
 			// returns to the pool.
-			if (Note().IsPaused)
+			if (Note().IsPaused())
 			{
-				Transform oldTr = Note().Parent.GetTransform();
+				Transform oldTr = Note().Parent().GetTransform();
 				if (oldTr != null)
 				{
 					MBStarResource starRes = MBStarResource.Instance;

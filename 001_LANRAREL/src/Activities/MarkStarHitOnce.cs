@@ -75,7 +75,7 @@ namespace Activities
 				DoOverTime();
 			}
 
-			else if (!Note().IsActive)
+			else if (!Note().IsActive())
 			{
 				if (time >= Combo)
 				{
@@ -97,7 +97,7 @@ namespace Activities
 			{
 				DoOverTime();
 			}
-			else if (!Note().IsActive)
+			else if (!Note().IsActive())
 			{
 				if (time >= Combo)
 				{
@@ -312,9 +312,9 @@ namespace Activities
 
 			// A paused note gets a connection line to its parent's transform; the line is released
 			// in Detach.
-			if (Note().IsPaused)
+			if (Note().IsPaused())
 			{
-				Transform oldTr = Note().Parent.GetTransform();
+				Transform oldTr = Note().Parent().GetTransform();
 				if (oldTr != null)
 				{
 					MBStarResource starRes = MBStarResource.Instance;

@@ -72,7 +72,7 @@ namespace Activities
 				DoOverTime();
 			}
 
-			else if (!Note().IsActive)
+			else if (!Note().IsActive())
 			{
 				if (time >= Combo)
 				{
@@ -145,7 +145,7 @@ namespace Activities
 				DoOverTime();
 			}
 
-			else if (!Note().IsActive)
+			else if (!Note().IsActive())
 			{
 				if (time >= Combo)
 				{
@@ -336,9 +336,9 @@ namespace Activities
 
 			mb.MoveTo(localPos, duration);
 
-			if (Note().IsPaused)
+			if (Note().IsPaused())
 			{
-				Transform oldTr = Note().Parent.GetTransform();
+				Transform oldTr = Note().Parent().GetTransform();
 				if (oldTr != null)
 				{
 					MBStarResource starRes = MBStarResource.Instance;

@@ -495,7 +495,7 @@ namespace Activities
 					return;
 				}
 
-				NoteProcessor mbMusicPlayer = NoteProcessor.I();
+				NoteProcessor mbMusicPlayer = NoteProcessor.GetInstance();
 				Vector3 vector = mbMusicPlayer.LastHeartPosition();
 				vector += note.GetLocalPosition();
 
@@ -782,33 +782,25 @@ namespace Activities
 			secondaryData = value;
 		}
 
-		public int Combo()
+		public int Combo
 		{
-			return combo;
+			get { return combo; }
+			protected set { combo = value; }
 		}
 
-		protected void Combo(int value)
+		public int Index
 		{
-			combo = value;
-		}
-
-		public int Index()
-		{
-			return index;
-		}
-
-		protected void Index(int value)
-		{
-			index = value;
+			get { return index; }
+			protected set { index = value; }
 		}
 
 		protected int HitWindow = 40;
 
 		protected JudgeType JudgeAtLane(int dir, JudgeInfo result)
 		{
-			NoteProcessor gameManager = NoteProcessor.I();
+			NoteProcessor gameManager = NoteProcessor.GetInstance();
 			// The judge runs every time; a blocking tutorial only stops it being applied.
-			JudgeType ret = gameManager.a(dir, result);
+			JudgeType ret = gameManager.JudgeNote(dir, result);
 
 			TutorialBase tutorial = TutorialManager.Instance().CurrentTutorial();
 			if( null == tutorial || !tutorial.IsBlocking() ) {

@@ -359,17 +359,17 @@ namespace Activities
         private Vector3 GetHeartCenter()
         {
             LocalPlayer localPlayer = LocalPlayer.MarkLevelUp();
-            Transform transform = ((Player)localPlayer).HasTransform();
+            Transform transform = ((Player)localPlayer).GetTransform();
             if (null == transform)
             {
                 return Vector3.zero;
             }
 
             Vector3 center = transform.position;
-            if ((null != this.pairedPlayer) && (null != this.pairedPlayer.HasTransform()))
+            if ((null != this.pairedPlayer) && (null != this.pairedPlayer.GetTransform()))
             {
                 // When paired, hearts gather at the midpoint between the two players.
-                center = (center + this.pairedPlayer.HasTransform().position) * 0.5f;
+                center = (center + this.pairedPlayer.GetTransform().position) * 0.5f;
             }
 
             return center;
@@ -378,7 +378,7 @@ namespace Activities
         public void SpawnFloatingHearts(int count)
         {
             var localPlayer = LocalPlayer.MarkLevelUp();
-            Transform playerTransform = ((Player)localPlayer).HasTransform();
+            Transform playerTransform = ((Player)localPlayer).GetTransform();
             if ((playerTransform == null) || (count <= 0))
             {
                 return;
@@ -402,11 +402,11 @@ namespace Activities
         public void GetSongTimer()
         {
             LocalPlayer localPlayer = LocalPlayer.MarkLevelUp();
-            Transform setAvatar = ((Player)localPlayer).HasTransform();
+            Transform setAvatar = ((Player)localPlayer).GetTransform();
             Transform keyAvatar = null;
             if (this.pairedPlayer != null)
             {
-                keyAvatar = this.pairedPlayer.HasTransform();
+                keyAvatar = this.pairedPlayer.GetTransform();
             }
 
             MBStarResource resource_ = MBStarResource.Instance;
@@ -478,7 +478,7 @@ namespace Activities
             while (note != null)
             {
                 var showTime = showTimes.GetChildAfter(note.GetPosition()) as ShowTimeObject;
-                var rightMark = (this.MainTrack().GetChildBefore(showTime.GetPosition())) as AerationNote;
+                var rightMark = (this.MainTrack().GetChildBefore(((ChartObject)showTime).GetPosition())) as AerationNote;
                 pairs.Add(new NoteProcessor.MarkPair
                 {
                     leftMark = note,
@@ -1201,12 +1201,12 @@ namespace Activities
                 mul = this.NoteDeltaTime();
             }
 
-            SetLeftJudgeBound((int)(base.GetSongTimer().a(section.left * mul)));
-            SetRightJudgeBound((int)(base.GetSongTimer().a(section.right * mul)));
+            SetLeftJudgeBound((int)(base.GetSongTimer().GetTicksForSeconds(section.left * mul)));
+            SetRightJudgeBound((int)(base.GetSongTimer().GetTicksForSeconds(section.right * mul)));
 
             // This bound is twice the right window, worked out from the unrounded value, so it can
             // differ by one tick from 2 * RightJudgeBound.
-            this.SetDoubleRightBound((int)(base.GetSongTimer().a(section.right * mul * 2)));
+            this.SetDoubleRightBound((int)(base.GetSongTimer().GetTicksForSeconds(section.right * mul * 2)));
         }
 
 

@@ -33,7 +33,7 @@ namespace Activities
         {
             var mp = MusicPlayback.GetCurrent();
             int time = mp.GetCurrentBeat();
-            NoteProcessor round = NoteProcessor.I();
+            NoteProcessor round = NoteProcessor.GetInstance();
             int segmentTime = round.ScaledTick();
             int endSegment = (Children().Count);
 
@@ -49,18 +49,18 @@ namespace Activities
                     break;
                 }
 
-                mk.GetPosition();
+                mk.Step();
             }
         }
 
-        protected override void OnAdvance()
+        public override void OnAdvance()
         {
             AerationNote mk = Current() as AerationNote;
 
             if (mk != null)
             {
-                NoteProcessor round = NoteProcessor.I();
-                round.a(mk);
+                NoteProcessor round = NoteProcessor.GetInstance();
+                round.AdvanceNextTick(mk);
             }
         }
 

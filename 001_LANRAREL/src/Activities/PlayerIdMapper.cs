@@ -1024,12 +1024,12 @@ namespace Activities
 			this.applies = re.apply_factions.ToList();
 			
 			LeftMessageIconController.RemoveMessages(delegate (LeftMessage message) {
-				return message is ClubMessage2 && (message as ClubMessage2).ClubEventType == ClubMessage2.Type.Invite;
+				return message is LeftMessage.ClubMessage2 && (message as LeftMessage.ClubMessage2).ClubEventType == LeftMessage.ClubMessage2.Type.Invite;
 			});
 			
 			foreach (LANRAREL.Rpcdata.RoleFactionInvite rfi in this.invites)
 			{
-				ClubMessage2 msg = new ClubMessage2();
+				LeftMessage.ClubMessage2 msg = new LeftMessage.ClubMessage2();
 				msg.ClubId = rfi.factionid;
 				msg.ClubName = rfi.factionname.ToString();
 				// Invites from this list carry no inviter name.
@@ -1095,16 +1095,16 @@ namespace Activities
 			
 			// Old application icons are removed first, so at most one is added back.
 			LeftMessageIconController.RemoveMessages(delegate (LeftMessage message) {
-				return message is ClubMessage2 && (message as ClubMessage2).ClubEventType == ClubMessage2.Type.Apply;
+				return message is LeftMessage.ClubMessage2 && (message as LeftMessage.ClubMessage2).ClubEventType == LeftMessage.ClubMessage2.Type.Apply;
 			});
 			// This check reads the config rows through GetTitleManagePowers, while
 			// HasManageOperation uses the sets built by LoadConfig.
 			if (factionapplylist.Count > 0 && this.GetTitleManagePowers(this.CurrentTitle()).ToHashSet().Contains(Metadata.ClubManageOperation.ManageApply))
 			{
 				Debug.Log("Added Faction Apply");
-				ClubMessage2 msg = new ClubMessage2();
+				LeftMessage.ClubMessage2 msg = new LeftMessage.ClubMessage2();
 				msg.ClubId = this.factionId;
-				msg.ClubEventType = ClubMessage2.Type.Apply;
+				msg.ClubEventType = LeftMessage.ClubMessage2.Type.Apply;
 				LeftMessageIconController.AddMessage(msg);
 			}
 		}
@@ -1230,7 +1230,7 @@ namespace Activities
 					this.selfContribution = 0;
 					
 					LeftMessageIconController.RemoveMessages(delegate(LeftMessage input) {
-						return input is ClubMessage2;
+						return input is LeftMessage.ClubMessage2;
 					});
 					
 					foreach (var pair in this.factions)
@@ -1574,27 +1574,27 @@ namespace Activities
 				RequestSender.SendRoleFactionEx();
 				
 				LeftMessageIconController.RemoveMessages(delegate(LeftMessage input) {
-					return input is ClubMessage2
-						&& ((input as ClubMessage2).ClubEventType == ClubMessage2.Type.Recommend
-							|| (input as ClubMessage2).ClubEventType == ClubMessage2.Type.Invite);
+					return input is LeftMessage.ClubMessage2
+						&& ((input as LeftMessage.ClubMessage2).ClubEventType == LeftMessage.ClubMessage2.Type.Recommend
+							|| (input as LeftMessage.ClubMessage2).ClubEventType == LeftMessage.ClubMessage2.Type.Invite);
 				});
 				
 				// The icon type depends on the auto-join flag, which is then cleared so it covers
 				// one join only.
 				if(this.IsAutoJoin())
 				{
-					ClubMessage2 msg = new ClubMessage2();
+					LeftMessage.ClubMessage2 msg = new LeftMessage.ClubMessage2();
 					msg.ClubId = notify.factionid;
 					msg.ClubName = this.factionName;
-					msg.ClubEventType = ClubMessage2.Type.AgreeInvite;
+					msg.ClubEventType = LeftMessage.ClubMessage2.Type.AgreeInvite;
 					LeftMessageIconController.AddMessage(msg);
 				}
 				else
 				{
-					ClubMessage2 msg = new ClubMessage2();
+					LeftMessage.ClubMessage2 msg = new LeftMessage.ClubMessage2();
 					msg.ClubId = notify.factionid;
 					msg.ClubName = this.factionName;
-					msg.ClubEventType = ClubMessage2.Type.ClubJoin;
+					msg.ClubEventType = LeftMessage.ClubMessage2.Type.ClubJoin;
 					LeftMessageIconController.AddMessage(msg);
 				}
 				this.SetAutoJoin(false);
@@ -1626,7 +1626,7 @@ namespace Activities
 		public void HandleInviteNotify(LANRAREL.IO.Protocol rpc)
 		{
 			LANRAREL.FactionInviteNotify notify = rpc as LANRAREL.FactionInviteNotify;
-			ClubMessage2 msg = new ClubMessage2();
+			LeftMessage.ClubMessage2 msg = new LeftMessage.ClubMessage2();
 			msg.ClubId = notify.factionid;
 			msg.ClubName = notify.factionname.ToString();
 			msg.InviterName = notify.invitername.ToString();
@@ -1637,11 +1637,11 @@ namespace Activities
 		{
 			Debug.Log("OnClubRecommendNotify");
 			LANRAREL.FactionRecommendNotify notify = rpc as LANRAREL.FactionRecommendNotify;
-			ClubMessage2 msg = new ClubMessage2();
+			LeftMessage.ClubMessage2 msg = new LeftMessage.ClubMessage2();
 			msg.ClubId = notify.faction_info.factionid;
 			msg.ClubName = notify.faction_info.factionname.ToString();
 			msg.InviterName = notify.rolename.ToString();
-			msg.ClubEventType = ClubMessage2.Type.Recommend;
+			msg.ClubEventType = LeftMessage.ClubMessage2.Type.Recommend;
 			LeftMessageIconController.AddMessage(msg);
 		}
 
@@ -1690,9 +1690,9 @@ namespace Activities
 
 			if (this.GetTitleManagePowers(this.CurrentTitle()).ToHashSet().Contains(Metadata.ClubManageOperation.ManageApply))
 			{
-				ClubMessage2 msg = new ClubMessage2();
+				LeftMessage.ClubMessage2 msg = new LeftMessage.ClubMessage2();
 				msg.ClubId = this.factionId;
-				msg.ClubEventType = ClubMessage2.Type.Apply;
+				msg.ClubEventType = LeftMessage.ClubMessage2.Type.Apply;
 				LeftMessageIconController.AddMessage(msg);
 			}
 		}

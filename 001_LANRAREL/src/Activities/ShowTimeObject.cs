@@ -312,7 +312,7 @@ namespace Activities
                 #region 查卡题挑战：自动显示
                 if (mode.IsDualFlag() && !bc.IsFinishedState())
                 {
-                    NoteProcessor tt = NoteProcessor.I();
+                    NoteProcessor tt = NoteProcessor.GetInstance();
                     // The answer dialog only opens when the chain count is between zero and the
                     // section count and exceeds the extra score.
                     if (tt != null && tt.ChainCount() != 0 && tt.ChainCount() != tt.Sections().Length && tt.ChainCount() > tt.ExtraScore())
@@ -422,7 +422,7 @@ namespace Activities
 
             private System.Collections.IEnumerator _WatingSyncplay()
             {
-                NoteProcessor processor = NoteProcessor.I();
+                NoteProcessor processor = NoteProcessor.GetInstance();
 
                 // Waits one frame at a time until the processor phase matches the chain count. The
                 // camera then locks only if the processor is still in the prepared state.

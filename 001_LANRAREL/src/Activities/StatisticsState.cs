@@ -175,7 +175,7 @@ namespace Activities
                 }
                 if (playPose)
                 {
-                    if (player.CurrentGender() == PlayerAttribute.Gender.Male)
+                    if (player.CurrentGender() == Metadata.Gender.Male)
                     {
                         // Poses are indexed by position in score order, so each pose array needs
                         // at least as many entries as there are scores.
@@ -202,7 +202,7 @@ namespace Activities
                         continue;
                     }
                     string poseName;
-                    if (partner.CurrentGender() == PlayerAttribute.Gender.Male)
+                    if (partner.CurrentGender() == Metadata.Gender.Male)
                     {
                         poseName = boyPoses[index];
                     }
@@ -240,7 +240,7 @@ namespace Activities
                         actionName = animationTemplate.name;
                     }
                 } else {
-                    actionName = (voteWinner.CurrentGender() == PlayerAttribute.Gender.Male ? CourseController.GetCourseConfig().end_voteVinnerActionName_boy : CourseController.GetCourseConfig().end_voteVinnerActionName_girl);
+                    actionName = (voteWinner.CurrentGender() == Metadata.Gender.Male ? CourseController.GetCourseConfig().end_voteVinnerActionName_boy : CourseController.GetCourseConfig().end_voteVinnerActionName_girl);
                 }
                 var voteAnimation = PlayPose(voteWinner, actionName, true);
                 var playRoom = UIControllerProvider.GetPlayRoom();
@@ -268,7 +268,7 @@ namespace Activities
                     winner.ShowGfx(PlayerGfxType.DanceEndNO1);
                     var course = CourseController.GetCourseConfig();
                     var poseName = "";
-                    if (winner.CurrentGender() == PlayerAttribute.Gender.Male)
+                    if (winner.CurrentGender() == Metadata.Gender.Male)
                     {
                         poseName = course.end_poseRank_boy[0];
                     }
@@ -305,7 +305,7 @@ namespace Activities
                             DebugLog.irv(template != null);
                             poseName = template.name;
                         } else {
-                            if (needMovePlayer.CurrentGender() == PlayerAttribute.Gender.Male)
+                            if (needMovePlayer.CurrentGender() == Metadata.Gender.Male)
                             {
                                 poseName = course.end_winner_boy;
                             }

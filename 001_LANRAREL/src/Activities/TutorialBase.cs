@@ -290,12 +290,9 @@ namespace Activities
             this.mActive = active;
         }
         
-        public float SceneTime
+        public float SceneTime()
         {
-            get
-            {
-                return this.mTimeOffset;
-            }
+            return this.mTimeOffset;
         }
 
         protected void SetSceneTime(float t)
@@ -352,7 +349,7 @@ namespace Activities
 
             public override void OnEnter()
             {
-                TutorialManager.Instance.EndTutorial();
+                TutorialManager.Instance().EndTutorial();
             }
 
         }

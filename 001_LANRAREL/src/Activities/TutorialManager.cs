@@ -197,7 +197,7 @@ namespace Activities
                 case Metadata.WorldType.WaitRoom:
                     // From a wait room the player leaves first, and the pending flag carries the
                     // start over to the next step. Other world types do nothing.
-                    Instance.SetBubblePending(true);
+                    Instance().SetBubblePending(true);
                     RequestSender.SendRoomLeave();
                     break;
             }
@@ -216,14 +216,11 @@ namespace Activities
         /// <summary>
         /// Reads mFinishInitTutorial, not the bubble flag. Demo mode always counts as finished.
         /// </summary>
-        public bool IsBubbleFinished
+        public bool IsBubbleFinished()
         {
-            get
-            {
-                if (Game.Instance.ClientMode == ClientMode2.Demo)
-                    return true;
-                return this.mFinishInitTutorial;
-            }
+            if (Game.Instance.ClientMode == ClientMode2.Demo)
+                return true;
+            return this.mFinishInitTutorial;
         }
 
         /// <summary>
@@ -235,14 +232,11 @@ namespace Activities
             CustomizeData.Instance().Save();
         }
 
-        public bool IsSkipTutorial
+        public bool IsSkipTutorial()
         {
-            get
-            {
-                if (Game.Instance.ClientMode == ClientMode2.Demo)
-                    return true;
-                return this.mFinishGuardTutorial;
-            }
+            if (Game.Instance.ClientMode == ClientMode2.Demo)
+                return true;
+            return this.mFinishGuardTutorial;
         }
 
         public void SetSkipTutorial(bool skip)
@@ -309,16 +303,16 @@ namespace Activities
             this.mHintPending = pending;
         }
 
-        public TutorialBase CurrentTutorial
+        public TutorialBase CurrentTutorial()
         {
-            get { return this.mTutorialController; }
+            return this.mTutorialController;
         }
 
-        public static TutorialManager Instance { get { return ins; } }
+        public static TutorialManager Instance() { return ins; }
 
-        public bool IsTutorialActive
+        public bool IsTutorialActive()
         {
-            get { return this.mTutorialController != null && this.mTutorialController.IsActive; }
+            return this.mTutorialController != null && this.mTutorialController.IsActive;
         }
 
         private void OnInterruptConfirmed(MessageContext context)

@@ -259,7 +259,7 @@ namespace Activities {
         /// </summary>
         public override bool TryFinish()
         {
-            TutorialManager.Instance.EndTutorial();
+            TutorialManager.Instance().EndTutorial();
             this.TryFinishTutorial();
             return true;
         }
@@ -301,10 +301,10 @@ namespace Activities {
             switch (this.mTemplate.gameMode)
             {
                 case Metadata.GameMode.StarTouch:
-                    TutorialManager.Instance.SetBubbleFinished(true);
+                    TutorialManager.Instance().SetBubbleFinished(true);
                     break;
                 case Metadata.GameMode.StarNormal:
-                    TutorialManager.Instance.SetSkipTutorial(true);
+                    TutorialManager.Instance().SetSkipTutorial(true);
                     break;
                 default:
                     break;

@@ -8,7 +8,6 @@ using Activities;
 using App.Layout;
 using LANRAREL;
 using LANRAREL.IO;
-using GMath;
 using UnityEngine;
 
 namespace ActivityControllers
@@ -179,7 +178,7 @@ namespace ActivityControllers
 		}
 		private IEnumerator WaitAndLogin ()
 		{
-			while ( !PlatformObject.GetInstance ().HasStatusFlag ( LoginCondition.Ready ) )
+			while ( !PlatformObject.GetInstance ().HasStatusFlag ( PlatformStatus.Ready ) )
 			{
 				yield return null;
 			}

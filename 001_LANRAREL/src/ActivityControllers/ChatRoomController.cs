@@ -66,7 +66,7 @@ namespace ActivityControllers
 			uiChatRoot.ForceEndRecord();
 		}
 		
-		public void ShowChatDialog(DialogWord word)
+		public void ShowChatDialog(ChatMode word)
 		{
 			if(uiChatRoot == null)
 				return;

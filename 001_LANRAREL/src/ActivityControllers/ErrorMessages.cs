@@ -42,13 +42,11 @@ namespace ActivityControllers {
 			return message;
 		}
 
-		public static ErrorMessages Instance {
-			get {
-				if (instance == null) {
-					instance = new ErrorMessages();
-				}
-				return instance;
+		public static ErrorMessages Instance() {
+			if (instance == null) {
+				instance = new ErrorMessages();
 			}
+			return instance;
 		}
 
 		public CommonString CommonStrings {

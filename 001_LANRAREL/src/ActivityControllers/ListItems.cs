@@ -67,6 +67,7 @@ namespace ActivityControllers
 			bool isShow = cond;
 			if ( isShow )
 			{
+				MailManager.Instance ().FetchMails ();
 				DialogManager.Instance ().GetUI ( typeof ( UIMailRoot ) , delegate ( Component obj )
 				{
 					this.mailRoot.Show ( isShow );

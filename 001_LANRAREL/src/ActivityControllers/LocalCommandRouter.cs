@@ -121,7 +121,7 @@ namespace ActivityControllers
                     score = 0
                 };
                 manager.SetRoomKind(PlayerRole.Solo);
-                ((DanceSender)NoteRegistry.GetInstance()).AddPlayer(rankPlayer);
+                ((uuuu)NoteRegistry.GetInstance()).a(rankPlayer);
                 GameDataSend send2 = new GameDataSend();
                 DanceStart start = new DanceStart
                 {

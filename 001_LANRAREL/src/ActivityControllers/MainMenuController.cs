@@ -322,7 +322,7 @@ namespace ActivityControllers
                         list_社交列表.AddItem(tmp);
                     }
                 }
-                foreach (RankPlayer player in LookerManager.GetLookers())
+                foreach (RankPlayer player in LookerManager.GetInstance().GetLookers())
                 {
                     if (((Player)LocalPlayer.MarkLevelUp()).GetId() != player.Id)
                     {
@@ -383,17 +383,17 @@ namespace ActivityControllers
         {
             // Outside both the wait room and the play room, no confirmation is shown.
             if (WaitRoomWorld.Instance != null)
-                ShowConfirm(ErrorMessages.Instance.CommonStrings.switch_to_waithall, BackToWaitHall);
+                ShowConfirm(ErrorMessages.Instance().CommonStrings.switch_to_waithall, BackToWaitHall);
             else if (PlayRoomScene.Instance != null)
-                ShowConfirm(ErrorMessages.Instance.CommonStrings.switch_to_login, BackToLogin);
+                ShowConfirm(ErrorMessages.Instance().CommonStrings.switch_to_login, BackToLogin);
         }
 
         private void OfflineQuit()
         {
             if (WaitRoomWorld.Instance != null)
-                ShowConfirm(ErrorMessages.Instance.CommonStrings.switch_to_waithall, BackToWaitHall);
+                ShowConfirm(ErrorMessages.Instance().CommonStrings.switch_to_waithall, BackToWaitHall);
             else if (PlayRoomScene.Instance != null)
-                ShowConfirm(ErrorMessages.Instance.CommonStrings.quit_game, QuitGame);
+                ShowConfirm(ErrorMessages.Instance().CommonStrings.quit_game, QuitGame);
         }
 
         private void SetupActionMenu_Items()

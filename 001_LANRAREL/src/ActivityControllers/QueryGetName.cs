@@ -101,7 +101,7 @@ class QueryGetIDByName : QueryBase
             rd = null;
             ticket = 0;
             // A failed name lookup also shows the server error to the player.
-            ListItems.SysMessageController.Popup(ActivityControllers.ErrorMessages.Instance.GetErrorMessage(pro.retcode), ListItems.PopupMessage.MessageBoxStyle.Default, true);
+            ListItems.SysMessageController.Popup(ActivityControllers.ErrorMessages.Instance().GetErrorMessage(pro.retcode), ListItems.PopupMessage.MessageBoxStyle.Default, true);
             return Gameplay.HandleResult.Handled;
         }
 

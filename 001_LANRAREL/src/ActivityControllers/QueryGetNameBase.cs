@@ -351,7 +351,7 @@ class QueryGetPlayerInfo_Re : QueryBase
             // Return code 60 fails without a popup.
             if (pro.retcode != 60) // 这个异常 需要屏蔽 策划要求的. 哎.  
             {
-                ListItems.SysMessageController.Popup(ErrorMessages.Instance.GetErrorMessage(pro.retcode), ListItems.PopupMessage.MessageBoxStyle.Default, true);
+                ListItems.SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(pro.retcode), ListItems.PopupMessage.MessageBoxStyle.Default, true);
             }
             return Gameplay.HandleResult.Handled;
         }

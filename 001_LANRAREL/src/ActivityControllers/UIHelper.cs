@@ -188,8 +188,8 @@ namespace ActivityControllers {
 				return;
 			}
 			// The atlas is reassigned only when it differs, which avoids needless widget rebuilds.
-			if (sprite.atlas != AtlasProvider.GetAtlas("UIatlas_common")) {
-				sprite.atlas = AtlasProvider.GetAtlas("UIatlas_common");
+			if (sprite.atlas != AtlasCache.GetAtlas("UIatlas_common")) {
+				sprite.atlas = AtlasCache.GetAtlas("UIatlas_common");
 			}
 			switch (type) {
 			case MoneyType.GameCoin:

@@ -146,7 +146,7 @@ namespace DanceGame
 			float forceVoteDelay = 0.5f;
 			transform.localEulerAngles = new Vector3(0f, 180f, 0f);
 			Player[] dancers = DanceDirector.GetInstance().GetCurrentState().GetDancers();
-			Vector3 overview = new Vector3(0f, dancers[0].HasTransform().localPosition.y + this.cameraHeight, 25f);
+			Vector3 overview = new Vector3(0f, dancers[0].GetTransform().localPosition.y + this.cameraHeight, 25f);
 			int teamSize = GameModeRules.GetInstance().GetModeLevel(mode);
 			int maxPlayers = RoomState.GetInstance().GetMaxPlayers();
 			CameraPresets formation = PoseFormation.GetFormationType(mode);
@@ -390,7 +390,7 @@ namespace DanceGame
 			Vector3 result;
 			if (hasPlayer)
 			{
-				Transform transform = player.HasTransform();
+				Transform transform = player.GetTransform();
 				float y = transform.localPosition.y;
 				Vector3 vector = transform.localPosition + transform.parent.forward * distance;
 				result = new Vector3(vector.x, y + this.cameraHeight, vector.z);

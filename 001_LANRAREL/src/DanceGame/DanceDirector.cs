@@ -58,7 +58,7 @@ namespace DanceGame {
 			processor = null;
 			switch(GetKind()) {
 			case DanceType.a:
-				processor = new gggg();
+				processor = new AuDanceProcessor();
 				break;
 			case DanceType.c:
 				UnityEngine.Application.LoadLevelAdditive("vos4key");
@@ -578,23 +578,23 @@ namespace DanceGame {
                 // Any state not listed, and state b, use the normal idle action. State d uses the
                 // tutorial config instead of the common one.
                 default:
-                    action = gender == Metadata.Gender.Gender_Male ? this.commonActionConfig.dance_leisure_action.male_action : this.commonActionConfig.dance_leisure_action.female_action;
+                    action = gender == Metadata.Gender.Male ? this.commonActionConfig.dance_leisure_action.male_action : this.commonActionConfig.dance_leisure_action.female_action;
                     beatLength = this.commonActionConfig.dance_leisure_action.beat_length;
                     break;
                 case LeisureState.a:
-                    action = gender == Metadata.Gender.Gender_Male ? this.commonActionConfig.dance_leisure_action_waitMusicStart.male_action : this.commonActionConfig.dance_leisure_action_waitMusicStart.female_action;
+                    action = gender == Metadata.Gender.Male ? this.commonActionConfig.dance_leisure_action_waitMusicStart.male_action : this.commonActionConfig.dance_leisure_action_waitMusicStart.female_action;
                     beatLength = this.commonActionConfig.dance_leisure_action_waitMusicStart.beat_length;
                     break;
                 case LeisureState.b:
-                    action = gender == Metadata.Gender.Gender_Male ? this.commonActionConfig.dance_leisure_action.male_action : this.commonActionConfig.dance_leisure_action.female_action;
+                    action = gender == Metadata.Gender.Male ? this.commonActionConfig.dance_leisure_action.male_action : this.commonActionConfig.dance_leisure_action.female_action;
                     beatLength = this.commonActionConfig.dance_leisure_action.beat_length;
                     break;
                 case LeisureState.c:
-                    action = gender == Metadata.Gender.Gender_Male ? this.commonActionConfig.dance_leisure_action_waitMusicEnd.male_action : this.commonActionConfig.dance_leisure_action_waitMusicEnd.female_action;
+                    action = gender == Metadata.Gender.Male ? this.commonActionConfig.dance_leisure_action_waitMusicEnd.male_action : this.commonActionConfig.dance_leisure_action_waitMusicEnd.female_action;
                     beatLength = this.commonActionConfig.dance_leisure_action_waitMusicEnd.beat_length;
                     break;
                 case LeisureState.d:
-                    action = gender == Metadata.Gender.Gender_Male ? this.tutorialConfig.maleLeisureAction : this.tutorialConfig.femaleLeisureAction;
+                    action = gender == Metadata.Gender.Male ? this.tutorialConfig.maleLeisureAction : this.tutorialConfig.femaleLeisureAction;
                     beatLength = this.tutorialConfig.leisureBeatLength;
                     break;
             }

@@ -50,7 +50,7 @@ namespace DanceGame
 			danceScore.roleid = LocalPlayer.MarkLevelUp().GetId();
 			// The accuracy is a fraction where 1.0 means perfect. For example, 0.9 lands in grade
 			// 3 and 0.69 in grade 5.
-			danceScore.accuracy = (float) NoteProcessor.I().JudgeEffects().b();
+			danceScore.accuracy = (float) NoteProcessor.GetInstance().JudgeEffects().b();
 			danceScore.score = ((DanceRole) StarPlayer.Instance()).n();
 			danceScore.combo = ((DanceRole) StarPlayer.Instance()).u();
 			// Misses are taken from slot 3 of the per-grade judge counts.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Activities;
 using ActivityControllers;
-using ApiManager;
 using App.Layout;
 using Gameplay;
 using ListItems;
@@ -270,7 +269,7 @@ namespace DanceGame
 
 		private List<MBDlgBase> dialogs = new List<MBDlgBase>();
 
-		private static o.ExitHandler exitHandler;
+		private static MessageBus.MessageHandler exitHandler;
 
 		static DialogManager()
 		{
@@ -759,7 +758,7 @@ namespace DanceGame
 			// One handler delegate is reused across resets.
 			if (DialogManager.exitHandler == null)
 			{
-				DialogManager.exitHandler = new o.ExitHandler(DialogManager.OnPlatformExit);
+				DialogManager.exitHandler = new MessageBus.MessageHandler(DialogManager.OnPlatformExit);
 			}
 			MessageBus.a(channel, messageId, timeout, DialogManager.exitHandler);
 		}
@@ -1418,7 +1417,7 @@ namespace DanceGame
 
 		private static bool OnPlatformExit(string[] args)
 		{
-			PlatformApi.l();
+			ApiManager.PlatformApi.NotifyExited();
 			Application.Quit();
 			return true;
 		}

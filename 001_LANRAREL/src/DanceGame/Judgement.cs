@@ -141,7 +141,7 @@ namespace DanceGame
                     room.UpdatePlayRoomRank();
                 }
 
-                NoteProcessor processor = NoteProcessor.Current();
+                NoteProcessor processor = NoteProcessor.GetInstance();
                 AerationController controller = processor.EffectController;
                 if (controller.IsStarted)
                 {
@@ -149,7 +149,7 @@ namespace DanceGame
                     // and the phase drops to -1 before the state is refreshed.
                     if ((int)player.Say != 0)
                     {
-                        if (controller.GetSortKey(player.CurrentGrade) > 0)
+                        if (controller.GetSortKey(player.CurrentGrade()) > 0)
                         {
                             room.UpdateExplosion();
                         }
@@ -203,13 +203,13 @@ namespace DanceGame
             {
                 // Each graded hit lowers MaxStreak by one, which is used here as a remaining count
                 // for the lover display.
-                if (player.CurrentGrade.Count > 0)
+                if (player.CurrentGrade().AerationCount() > 0)
                 {
-                    player.MaxStreak = player.MaxStreak - 1;
+                    player.MaxStreak(player.MaxStreak() - 1);
 
                     if (UIPlayRoomLoverExplosion.Instance != null)
                     {
-                        UIPlayRoomLoverExplosion.Instance.UpdateSweetTouchNum(player.MaxStreak);
+                        UIPlayRoomLoverExplosion.Instance.UpdateSweetTouchNum(player.MaxStreak());
                     }
                 }
             }
@@ -283,9 +283,9 @@ namespace DanceGame
             if (player != null)
             {
                 // Unlike the lovers handler, this one tolerates a null CurrentGrade.
-                if (player.CurrentGrade != null && player.CurrentGrade.Count > 0)
+                if (player.CurrentGrade() != null && player.CurrentGrade().AerationCount() > 0)
                 {
-                    player.MaxStreak = player.MaxStreak - 1;
+                    player.MaxStreak(player.MaxStreak() - 1);
                 }
             }
             return true;

@@ -31,7 +31,7 @@ namespace DanceGame {
             Metadata.EquipInfo[] eis;
             Metadata.Gender xgender;
             //新手模式取教程配置
-            if (TutorialManager.Instance.HasTutorial()) {
+            if (TutorialManager.Instance().HasTutorial()) {
                 Metadata.TutorialConfig tutorialconfig = Metadata.Config.Item<Metadata.TutorialConfig>();
                 xgender = tutorialconfig.npcGender;
                 eis = config.tutorial_partner_equips;

@@ -27,7 +27,7 @@ namespace DanceGame {
         public StarPlayer(long t, Metadata.Gender g) : base(t, g) {
             // The most recently constructed StarPlayer becomes the shared instance and the
             // registry owner.
-            Instance = this;
+            instance = this;
             ActorRegistry.GetInstance().Owner = this;
         }
 
@@ -52,7 +52,7 @@ namespace DanceGame {
             JudgeIndex = 0;
             ShotCount = 0;
             MissCount = -1;
-            CoolCharges = -1;
+            coolCharges = -1;
             isBubbleJudge = GameModeRules.GetInstance().IsMode101();
             JudgeHistory = new List<JudgeGrade>();
             base.CurrentJudge = JudgeGrade.None;
@@ -75,13 +75,13 @@ namespace DanceGame {
                 // Difficulty is 1-based, so level 3 selects index 2. An out-of-range level only
                 // logs an error and leaves JudgeSections unchanged.
                 if (lv >= 1 && lv <= smjc.starTouchJudgeSections.Length) {
-                    JudgeSections = smjc.starTouchJudgeSections[lv - 1];
+                    judgeSections = smjc.starTouchJudgeSections[lv - 1];
                 } else {
                     DebugLog.Error("starModeJudgeConfig2 starTouchJudgeSections config is wrong!");
                 }
             } else {
                 if (lv >= 1 && lv <= smjc.starJudgeSections.Length) {
-                    JudgeSections = smjc.starJudgeSections[lv - 1];
+                    judgeSections = smjc.starJudgeSections[lv - 1];
                 } else {
                     DebugLog.Error("starModeJudgeConfig2 starJudgeSections config is wrong!");
                 }
@@ -265,7 +265,7 @@ namespace DanceGame {
         }
 
         public float ApplyNoteJudge(NoteController.JudgeInfo index) {
-            CurrentGrade = index.Note;
+            currentGrade = index.Note;
             // In bubble mode, only the last timing window is checked and any hit inside it counts
             // as Perfect.
             base.CurrentJudge = JudgeByTiming(index.Time, isBubbleJudge);
@@ -339,10 +339,10 @@ namespace DanceGame {
         public JudgeType JudgeBubbleSpace(float v) {
             JudgeType result = JudgeType.Miss;
             var judgeSections = JudgeSectionTable;
-            var bbb = NoteProcessor.GetCurrent();
+            var bbb = NoteProcessor.GetInstance();
             if (judgeSections == null || judgeSections.Length == 0 || bbb == null) return result;
 
-            CurrentGrade = null;
+            currentGrade = null;
 
             base.CurrentJudge = JudgeGrade.Miss;
 
@@ -373,8 +373,8 @@ namespace DanceGame {
 
             DebugLog.Info("CalBubbleSpaceScore " + base.Score);
 
-            // Result stays Miss (0) when no window matched, which extends the miss chain.
-            if (result == 0) {
+            // Result stays Miss when no window matched, which extends the miss chain.
+            if (result == JudgeType.Miss) {
                 base.MissChain = base.MissChain + 1;
             } else {
                 base.MissChain = 0;
@@ -389,10 +389,10 @@ namespace DanceGame {
         public void ApplyBubbleAeration(int v) {
             base.AddAeration(v);
 
-            var timer = NoteProcessor.GetCurrent();
+            var timer = NoteProcessor.GetInstance();
             if (timer != null && timer.EffectController() != null) {
                 // MaxStreak is overwritten with the return value of SpawnBubbles.
-                MaxStreak = timer.EffectController().SpawnBubbles(aerationNumber, MusicPlayback.GetCurrent().GetCurrentBeat());
+                maxStreak = timer.EffectController().SpawnBubbles(aerationNumber, MusicPlayback.GetCurrent().GetCurrentBeat());
             }
 
             // Reaching the aeration level subtracts that level's start from BubbleTime, so any
@@ -417,13 +417,13 @@ namespace DanceGame {
             JudgeGrade code = JudgeGrade.Miss;
 
             //检查bpm相关
-            var tm = NoteProcessor.GetCurrent();
+            var tm = NoteProcessor.GetInstance();
 
             //气泡空间，则使用最后一个判定区间
             if (lastOnly) {
                 // Only the final section is used, so its bounds define the whole bubble-mode hit
                 // window.
-                var section = JudgeSections[JudgeSections.Length - 1];
+                var section = judgeSections[judgeSections.Length - 1];
 
                 float d = 1f;
                 if (section.isDependOnBpm) d = tm.NoteDeltaTime();
@@ -436,7 +436,7 @@ namespace DanceGame {
 
             // Sections are checked in order and the first matching window wins, so overlapping
             // windows resolve to the earlier entry.
-            foreach (var i in JudgeSections) {
+            foreach (var i in judgeSections) {
                 float d = 1f;
                 if (i.isDependOnBpm) d = tm.NoteDeltaTime();
 
@@ -487,16 +487,16 @@ namespace DanceGame {
                 base.BubbleScore = base.BubbleScore + add;
             } else {
                 AerationIncrement = ScoreCalculator.GetScoreCalculator().CalculateNoteTotalScore(j);
-                AerationBonus = ScoreCalculator.GetScoreCalculator().GetAeratinAmplifiedScore(this);
+                aerationBonus = ScoreCalculator.GetScoreCalculator().GetAeratinAmplifiedScore(this);
                 float md = 0f;
                 // The heart amplify bonus needs a note with aeration, spawned bubbles (MaxStreak
                 // above zero) and a non-miss judgement. It is indexed by the 1-based difficulty.
-                if (CurrentGrade.AerationCount() > 0 && MaxStreak > 0 && base.CurrentJudge != JudgeGrade.Miss) {
+                if (currentGrade.AerationCount() > 0 && maxStreak > 0 && base.CurrentJudge != JudgeGrade.Miss) {
                     md = starLoversConfig.heartInfos[RoomState.GetInstance().GetDefaultMusicDifficulty() - 1].aerationAmplify;
                 }
 
                 //吐气加分==判定加分+连击加分+爱恋值吐气加分+爱恋值爆点加分
-                base.Score = base.Score + AerationIncrement + AerationBonus + md;
+                base.Score = base.Score + AerationIncrement + aerationBonus + md;
             }
         }
 
@@ -505,9 +505,10 @@ namespace DanceGame {
             private set;
         }
 
-        public float AerationBonus {
-            get;
-            private set;
+        private float aerationBonus;
+
+        public float AerationBonus() {
+            return aerationBonus;
         }
 
         public int JudgeCounts {
@@ -526,9 +527,14 @@ namespace DanceGame {
             private set;
         }
 
-        public SeededRandom Aeration {
-            get;
-            set;
+        private SeededRandom aeration;
+
+        public new SeededRandom Aeration() {
+            return aeration;
+        }
+
+        public void Aeration(SeededRandom value) {
+            aeration = value;
         }
 
         public int ShotCount {
@@ -541,20 +547,27 @@ namespace DanceGame {
             set;
         }
 
-        public int CoolCharges {
-            get;
-            set;
+        private int coolCharges;
+
+        public int CoolCharges() {
+            return coolCharges;
         }
 
-        public AerationNote CurrentGrade {
-            get;
-            private set;
+        public void CoolCharges(int value) {
+            coolCharges = value;
+        }
+
+        private AerationNote currentGrade;
+
+        public AerationNote CurrentGrade() {
+            return currentGrade;
         }
 
         //判定区间
-        public Metadata.JudgeSection[] JudgeSections {
-            get;
-            private set;
+        private Metadata.JudgeSection[] judgeSections;
+
+        public Metadata.JudgeSection[] JudgeSections() {
+            return judgeSections;
         }
 
         public Metadata.JudgeSection[][] JudgeSectionTable {
@@ -567,9 +580,14 @@ namespace DanceGame {
             set;
         }
 
-        public int MaxStreak {
-            get;
-            set;
+        private int maxStreak;
+
+        public int MaxStreak() {
+            return maxStreak;
+        }
+
+        public void MaxStreak(int value) {
+            maxStreak = value;
         }
 
         public int[] ScoreCounters {
@@ -582,18 +600,20 @@ namespace DanceGame {
             protected set;
         }
 
-        public float Tempo {
-            get;
-            protected set;
+        private float tempo;
+
+        public float Tempo() {
+            return tempo;
         }
 
-        public int[] JudgeCountsByGrade {
-            get { return judgeCountsByGrade; }
+        public int[] JudgeCountsByGrade() {
+            return judgeCountsByGrade;
         }
 
-        public static StarPlayer Instance {
-            get;
-            private set;
+        private static StarPlayer instance;
+
+        public static StarPlayer Instance() {
+            return instance;
         }
     }
 }

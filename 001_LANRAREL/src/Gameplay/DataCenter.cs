@@ -329,13 +329,13 @@ namespace Gameplay
         /// </summary>
         public void Login(string accountName, string accountToken)
         {
-            bool flag = accountName != this.Account;
+            bool flag = accountName != this.Account();
             if (flag)
             {
                 Game.Reset();
             }
-            this.Account = accountName;
-            this.Token = accountToken;
+            this.Account(accountName);
+            this.Token(accountToken);
             ActivityControllers.LoginController.StartLoginCoroutine();
         }
 
@@ -413,84 +413,69 @@ namespace Gameplay
             }
         }
 
-        public string Account
+        public string Account()
         {
-            get
-            {
-                return this.account;
-            }
-            set
-            {
-                this.account = value;
-            }
+            return this.account;
         }
 
-        public string Token
+        public void Account(string value)
         {
-            get
-            {
-                return this.token;
-            }
-            set
-            {
-                this.token = value;
-            }
+            this.account = value;
         }
 
-        public int ProfileSlot
+        public string Token()
         {
-            get
-            {
-                return this.profileSlot;
-            }
-            set
-            {
-                this.profileSlot = value;
-            }
+            return this.token;
         }
 
-        public int ProfileIndex
+        public void Token(string value)
         {
-            get
-            {
-                return this.profileIndex;
-            }
-            set
-            {
-                this.profileIndex = value;
-            }
+            this.token = value;
         }
 
-        public string Channel
+        public int ProfileSlot()
         {
-            get
-            {
-                return this.channel;
-            }
-            set
-            {
-                this.channel = value;
-            }
+            return this.profileSlot;
         }
 
-        public bool IsLoggedIn
+        public void ProfileSlot(int value)
         {
-            get
-            {
-                return this.isLoggedIn;
-            }
-            set
-            {
-                this.isLoggedIn = value;
-            }
+            this.profileSlot = value;
         }
 
-        public static NetworkSession Instance
+        public int ProfileIndex()
         {
-            get
-            {
-                return NetworkSession.instance;
-            }
+            return this.profileIndex;
+        }
+
+        public void ProfileIndex(int value)
+        {
+            this.profileIndex = value;
+        }
+
+        public string Channel()
+        {
+            return this.channel;
+        }
+
+        public void Channel(string value)
+        {
+            this.channel = value;
+        }
+
+        public bool IsLoggedIn()
+        {
+            return this.isLoggedIn;
+        }
+
+        public void IsLoggedIn(bool value)
+        {
+            this.isLoggedIn = value;
+        }
+
+        public static NetworkSession Instance()
+        {
+            return NetworkSession.instance;
         }
     }
 }

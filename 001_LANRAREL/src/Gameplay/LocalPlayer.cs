@@ -272,7 +272,7 @@ namespace Gameplay
 		private void UpdateMovement()
 		{
 			// No movement while the game camera has focus.
-			if (FocusHelper.FocusType == FocusHelper.Type.GameCameraFocus)
+			if (FocusHelper.FocusType == FocusHelper.FocusType2.GameCameraFocus)
 			{
 				return;
 			}

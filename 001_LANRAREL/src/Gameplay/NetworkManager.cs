@@ -104,6 +104,6 @@ namespace Gameplay {
             }
         }
 
-        public static NetworkManager Instance => instance;
+        public static NetworkManager Instance() => instance;
     }
 }

@@ -21,7 +21,7 @@ namespace Gameplay
             client.SendProtocol(packet);
             // Only a successful network state consumes a sequence id, so ids stay contiguous with
             // what the tracker holds.
-            if (Game.Instance.NetworkState == ErrorType.Success)
+            if (Game.Instance.NetworkState == LANRAREL.NetworkState.Available)
             {
                 uint sequence = SequenceTracker.NextId();
                 // Every command still occupies a sequence slot; untracked types get an empty

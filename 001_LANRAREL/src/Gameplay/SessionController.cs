@@ -1357,7 +1357,7 @@ namespace Gameplay
 			});
 			if (errorInfo.retcode != 0)
 			{
-				if (WorldBase.Current().WorldType() == WorldType.Login)
+				if (WorldBase.Current().WorldType() == WorldType.LoginWorld)
 				{
 					WaitingHintPage.GetInstance().StartRoutine();
 					LoginController.EnableAllInterfaces();
@@ -1410,7 +1410,7 @@ namespace Gameplay
 		private void ReturnToLogin()
 		{
 			WorldType worldType = WorldBase.Current().WorldType();
-			if (worldType != WorldType.Login)
+			if (worldType != WorldType.LoginWorld)
 			{
 				DebugLog.irv("LoginWorld.Start()", new object[0]);
 				LoginWorldState.Enter(true);
@@ -1806,8 +1806,8 @@ namespace Gameplay
 				Debug.Log("selectrole_re retcode: " + selectRole_Re.retcode);
 				if (PlatformObject.GetInstance() != null)
 				{
-					KKK channelType = PlatformObject.GetInstance().GetChannelType();
-					if (channelType == KKK.a)
+					ChannelType channelType = PlatformObject.GetInstance().GetChannelType();
+					if (channelType == ChannelType.Inner)
 					{
 						SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(selectRole_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 					}

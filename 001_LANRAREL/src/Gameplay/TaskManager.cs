@@ -237,11 +237,11 @@ namespace Gameplay
 			TaskEntry taskInfo = ExtendedIDictionary.Get<int, TaskEntry>(TaskManager.GetInstance().GetCompletedTasks(), taskTemp.id);
 			if (taskInfo != null)
 			{
-				if (taskTemp.clear_mode1 != CompleteMode.ENoneClear && taskInfo.GetRepeatCount1() >= taskTemp.max_repeat1)
+				if (taskTemp.clear_mode1 != TaskClearMode.ENoneClear && taskInfo.GetRepeatCount1() >= taskTemp.max_repeat1)
 				{
 					return false;
 				}
-				if (taskTemp.clear_mode2 != CompleteMode.ENoneClear && taskInfo.GetRepeatCount2() >= taskTemp.max_repeat2)
+				if (taskTemp.clear_mode2 != TaskClearMode.ENoneClear && taskInfo.GetRepeatCount2() >= taskTemp.max_repeat2)
 				{
 					return false;
 				}
@@ -450,12 +450,12 @@ namespace Gameplay
 			TaskEntry taskInfo = ExtendedIDictionary.Get<int, TaskEntry>(TaskManager.GetInstance().GetCompletedTasks(), taskTemp.id);
 			if (taskInfo != null)
 			{
-				if (taskTemp.clear_mode1 != CompleteMode.ENoneClear && taskInfo.GetRepeatCount1() >= taskTemp.max_repeat1)
+				if (taskTemp.clear_mode1 != TaskClearMode.ENoneClear && taskInfo.GetRepeatCount1() >= taskTemp.max_repeat1)
 				{
 					UnityEngine.Debug.Log("********task" + taskId.ToString() + "can not accept, task repeat1" + taskInfo.GetRepeatCount1().ToString() + "but max task repeat1 is " + taskTemp.max_repeat1.ToString());
 					return false;
 				}
-				if (taskTemp.clear_mode2 != CompleteMode.ENoneClear && taskInfo.GetRepeatCount2() >= taskTemp.max_repeat2)
+				if (taskTemp.clear_mode2 != TaskClearMode.ENoneClear && taskInfo.GetRepeatCount2() >= taskTemp.max_repeat2)
 				{
 					UnityEngine.Debug.Log("********task" + taskId.ToString() + "can not accept, task repeat2" + taskInfo.GetRepeatCount2().ToString() + "but max task repeat2 is " + taskTemp.max_repeat2.ToString());
 					return false;
@@ -706,11 +706,11 @@ namespace Gameplay
 			if (taskInfo == null)
 			{
 				taskInfo = new TaskEntry(taskTemp.id, TaskState2.Completed);
-				if (taskTemp.clear_mode1 != CompleteMode.ENoneClear)
+				if (taskTemp.clear_mode1 != TaskClearMode.ENoneClear)
 				{
 					taskInfo.SetRepeatCount1(1);
 				}
-				if (taskTemp.clear_mode2 != CompleteMode.ENoneClear)
+				if (taskTemp.clear_mode2 != TaskClearMode.ENoneClear)
 				{
 					taskInfo.SetRepeatCount2(1);
 				}
@@ -718,11 +718,11 @@ namespace Gameplay
 			}
 			else
 			{
-				if (taskTemp.clear_mode1 != CompleteMode.ENoneClear)
+				if (taskTemp.clear_mode1 != TaskClearMode.ENoneClear)
 				{
 					taskInfo.SetRepeatCount1(taskInfo.GetRepeatCount1() + 1);
 				}
-				if (taskTemp.clear_mode2 != CompleteMode.ENoneClear)
+				if (taskTemp.clear_mode2 != TaskClearMode.ENoneClear)
 				{
 					taskInfo.SetRepeatCount2(taskInfo.GetRepeatCount2() + 1);
 				}

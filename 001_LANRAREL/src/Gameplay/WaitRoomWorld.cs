@@ -214,7 +214,7 @@ namespace Gameplay
                 WaitingRoomController waitingRoom = UIControllerProvider.GetWaitingRoom();
                 waitingRoom.ShowRoom();
                 ChatRoomController chat = UIControllerProvider.GetChat();
-                chat.ShowChatDialog(ActivityControllers.LLL.b);
+                chat.ShowChatDialog(ActivityControllers.ChatMode.BUTTON);
             }
         }
 

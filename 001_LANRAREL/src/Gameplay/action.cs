@@ -236,7 +236,7 @@ namespace Gameplay
                     return false;
                 if (this.IsActionBlocked(particular))
                     return false;
-                if (interactive.hornType != Metadata.NonDanceActionHornType.None)
+                if (interactive.hornType != Metadata.HornType.None)
                 {
                     ActivityControllers.MainMenuController mainMenu = UIControllerManager.GetUIController<ActivityControllers.MainMenuController>("UIMainMenuController");
                     Debug.Log("~~~~~~~~~~~~~~~~~~~~~TODO:" + interactive.hornType);

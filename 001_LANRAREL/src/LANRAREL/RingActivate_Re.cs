@@ -4,7 +4,7 @@ namespace LANRAREL {
 /// <summary>
 /// Reply to a ring activation; the level is sent as a 16-bit value after the result code.
 /// </summary>
-public class RingActivate_Re : LANRAREL.Common.Command {
+public class RingActivate_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 3109;
 	public int retcode;
 	public System.Int16 active_level;

@@ -5,7 +5,7 @@ namespace LANRAREL {
 /// Notice of a role's ring state; the long role id comes first so the reader can tell whose ring
 /// changed.
 /// </summary>
-public class RingInfoUpdateNotify : LANRAREL.Common.Command {
+public class RingInfoUpdateNotify : LANRAREL.Command {
 	public const int COMMAND_TYPE = 3117;
 	public long roleid;
 	public System.Int16 active_ring_level;

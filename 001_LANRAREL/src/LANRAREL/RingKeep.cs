@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request to keep the ring; it has no payload, so only the type number identifies it.
 /// </summary>
-public class RingKeep : LANRAREL.Common.Command {
+public class RingKeep : LANRAREL.Command {
 	public const int COMMAND_TYPE = 3110;
 	public RingKeep():base(3110) {
 	}

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Reply to a ring keep request, carrying only the result code.
 /// </summary>
-public class RingKeep_Re : LANRAREL.Common.Command {
+public class RingKeep_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 3111;
 	public int retcode;
 	public RingKeep_Re():base(3111) {

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request to upgrade the ring; the body is empty and the type number alone carries the request.
 /// </summary>
-public class RingUpgrade : LANRAREL.Common.Command {
+public class RingUpgrade : LANRAREL.Command {
 	public const int COMMAND_TYPE = 3106;
 	public RingUpgrade():base(3106) {
 	}

@@ -4,7 +4,7 @@ namespace LANRAREL {
 /// <summary>
 /// Reply to a ring upgrade, with the result code followed by the new level as a 16-bit value.
 /// </summary>
-public class RingUpgrade_Re : LANRAREL.Common.Command {
+public class RingUpgrade_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 3107;
 	public int retcode;
 	public System.Int16 ring_level;

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Client request for an in-room action aimed at another role.
 /// </summary>
-public class RoomAction : LANRAREL.Common.Command {
+public class RoomAction : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1202;
 	public long targetroleid;
 	public int actionid;

@@ -4,7 +4,7 @@ namespace LANRAREL {
 /// Answer to an action invitation; the leading sbyte ack comes before the inviter's id and action
 /// details.
 /// </summary>
-public class RoomActionAck : LANRAREL.Common.Command {
+public class RoomActionAck : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1207;
 	public sbyte ack;
 	public long inviterroleid;

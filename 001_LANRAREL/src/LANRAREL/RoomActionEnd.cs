@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request to end the current room action; the type number is the whole message.
 /// </summary>
-public class RoomActionEnd : LANRAREL.Common.Command {
+public class RoomActionEnd : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1204;
 	public RoomActionEnd():base(1204) {
 	}

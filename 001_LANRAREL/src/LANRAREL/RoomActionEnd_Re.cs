@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Result of ending an action, naming both roles involved; is_normal is a single signed byte.
 /// </summary>
-public class RoomActionEnd_Re : LANRAREL.Common.Command {
+public class RoomActionEnd_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1205;
 	public int retcode;
 	public sbyte is_normal;

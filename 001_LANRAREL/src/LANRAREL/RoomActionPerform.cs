@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request to perform the pending action, carrying one signed-byte flag.
 /// </summary>
-public class RoomActionPerform : LANRAREL.Common.Command {
+public class RoomActionPerform : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1210;
 	public sbyte end_action;
 	public RoomActionPerform():base(1210) {

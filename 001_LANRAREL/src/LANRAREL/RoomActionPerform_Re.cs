@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Result of performing an action, with both inviter and invitee ids and the popularity gained.
 /// </summary>
-public class RoomActionPerform_Re : LANRAREL.Common.Command {
+public class RoomActionPerform_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1211;
 	public int retcode;
 	public sbyte end_action;

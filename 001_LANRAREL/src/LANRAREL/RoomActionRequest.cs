@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Invitation passed to the target role, naming the inviter and the action being asked for.
 /// </summary>
-public class RoomActionRequest : LANRAREL.Common.Command {
+public class RoomActionRequest : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1206;
 	public long inviterroleid;
 	public int actionid;

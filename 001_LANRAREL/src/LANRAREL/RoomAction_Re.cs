@@ -4,7 +4,7 @@ namespace LANRAREL {
 /// Reply to a room action request, echoing both role ids and the action fields after the result
 /// code.
 /// </summary>
-public class RoomAction_Re : LANRAREL.Common.Command {
+public class RoomAction_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1203;
 	public int retcode;
 	public long roleid;

@@ -4,7 +4,7 @@ namespace LANRAREL {
 /// <summary>
 /// Broadcast of changed officer titles for a faction.
 /// </summary>
-public class RoomBroadCastFactionModifyTitleName : LANRAREL.Common.Command {
+public class RoomBroadCastFactionModifyTitleName : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1212;
 	public long factionid;
 	public RpcDataVector<GFactionOfficerTitle> faction_officer_title_vec;

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request to create a room; the password is raw bytes rather than a string.
 /// </summary>
-public class RoomCreate : LANRAREL.Common.Command {
+public class RoomCreate : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1001;
 	public int hallid;
 	public int roomtype;

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Reply to room creation, echoing the requested settings along with the new room id.
 /// </summary>
-public class RoomCreate_Re : LANRAREL.Common.Command {
+public class RoomCreate_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1002;
 	public int retcode;
 	public int hallid;

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request for details of the current room; it has no body.
 /// </summary>
-public class RoomDetailInfo : LANRAREL.Common.Command {
+public class RoomDetailInfo : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1013;
 	public RoomDetailInfo():base(1013) {
 	}

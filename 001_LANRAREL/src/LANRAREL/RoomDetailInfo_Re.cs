@@ -4,7 +4,7 @@ namespace LANRAREL {
 /// <summary>
 /// Full room state: the name, music bytes, limits, member list and action list.
 /// </summary>
-public class RoomDetailInfo_Re : LANRAREL.Common.Command {
+public class RoomDetailInfo_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1014;
 	public int retcode;
 	public int roomid;

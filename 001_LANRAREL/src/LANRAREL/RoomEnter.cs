@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request to join a room, with the password as raw bytes.
 /// </summary>
-public class RoomEnter : LANRAREL.Common.Command {
+public class RoomEnter : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1003;
 	public int roomid;
 	public Octets password;

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Reply to a join request, giving the hall and room entered.
 /// </summary>
-public class RoomEnter_Re : LANRAREL.Common.Command {
+public class RoomEnter_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1004;
 	public int retcode;
 	public int hallid;

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request to leave the given room.
 /// </summary>
-public class RoomLeave : LANRAREL.Common.Command {
+public class RoomLeave : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1005;
 	public int roomid;
 	public RoomLeave():base(1005) {

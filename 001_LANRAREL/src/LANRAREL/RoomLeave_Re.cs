@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Reply to leaving a room; the role id is a long placed between the two ints.
 /// </summary>
-public class RoomLeave_Re : LANRAREL.Common.Command {
+public class RoomLeave_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1006;
 	public int retcode;
 	public long roleid;

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request for the room list; the filter flag is sent as a full int.
 /// </summary>
-public class RoomList : LANRAREL.Common.Command {
+public class RoomList : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1017;
 	public int only_waitingroom;
 	public RoomList():base(1017) {

@@ -4,7 +4,7 @@ namespace LANRAREL {
 /// <summary>
 /// Reply holding the list of room summaries.
 /// </summary>
-public class RoomList_Re : LANRAREL.Common.Command {
+public class RoomList_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1018;
 	public RpcDataVector<RoomBriefInfo> list;
 	public RoomList_Re():base(1018) {

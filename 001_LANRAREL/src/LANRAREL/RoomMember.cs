@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request for one member's info, by role id.
 /// </summary>
-public class RoomMember : LANRAREL.Common.Command {
+public class RoomMember : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1015;
 	public long roleid;
 	public RoomMember():base(1015) {

@@ -4,7 +4,7 @@ namespace LANRAREL {
 /// <summary>
 /// Reply carrying a single member's info.
 /// </summary>
-public class RoomMember_Re : LANRAREL.Common.Command {
+public class RoomMember_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1016;
 	public RoomRoleInfo info;
 	public RoomMember_Re():base(1016) {

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Generic room notice; the meaning of para1 and para2 depends on oper.
 /// </summary>
-public class RoomNotify : LANRAREL.Common.Command {
+public class RoomNotify : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1019;
 	public int oper;
 	public int roomid;

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Generic room operation with six positional arguments whose meaning depends on oper.
 /// </summary>
-public class RoomOperate : LANRAREL.Common.Command {
+public class RoomOperate : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1007;
 	public sbyte oper;
 	public long argument1;

@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Reply to a room operation, echoing the arguments and then adding a result int at the end.
 /// </summary>
-public class RoomOperate_Re : LANRAREL.Common.Command {
+public class RoomOperate_Re : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1008;
 	public int retcode;
 	public sbyte oper;

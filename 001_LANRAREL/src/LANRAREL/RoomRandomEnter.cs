@@ -3,7 +3,7 @@ namespace LANRAREL {
 /// <summary>
 /// Request to enter a random room using two rule, category and subcategory filter sets.
 /// </summary>
-public class RoomRandomEnter : LANRAREL.Common.Command {
+public class RoomRandomEnter : LANRAREL.Command {
 	public const int COMMAND_TYPE = 1200;
 	public int hallid;
 	public byte ruletype1;

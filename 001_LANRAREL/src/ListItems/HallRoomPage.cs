@@ -547,7 +547,7 @@ namespace ListItems
 
         public void SetMainHallState()
         {
-            chatRoomController.ShowChatDialog(global::ActivityControllers.MainHallState.b);
+            chatRoomController.ShowChatDialog(global::ActivityControllers.ChatMode.BUTTON);
         }
 
         /// <summary>

@@ -6,12 +6,12 @@ namespace ListItems
 
 	public class IconItem : ListItemData
 	{
-		public SongEntry Model;
+		public MusicInfo Model;
 		
 		public Texture Icon;
 		public bool IsReady;
 
-		public IconItem( SongEntry model )
+		public IconItem( MusicInfo model )
 		{
 			// Only Model is set here; Icon stays null, IsReady false.
 			Model = model;

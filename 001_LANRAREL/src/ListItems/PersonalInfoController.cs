@@ -25,7 +25,7 @@ namespace ListItems
         public PersonalInfoController(string uctlName) : base(uctlName)
         {
             PhotoCache.Instance.AddFacePhotoHandler(new PhotoCache.FacePhotoHandler(this.OnGetPhoto));
-            FriendActionHelper.AddInfoHandler(new Action<RoleInfoState>(this.OnRoleInfo));
+            FriendActionHelper.AddInfoHandler(new Action<SocialPlayerState>(this.OnRoleInfo));
             CoupleManager.Instance().LoverNameReceived += new CoupleManager.LoverNameHandler(this.OnGetLoverName);
             CoupleManager.Instance().LoverAdded += new Action<long, bool>(this.OnLoverChanged);
             CoupleManager.Instance().LoverRemoved += new Action<long, bool>(this.OnLoverChanged);
@@ -188,7 +188,7 @@ namespace ListItems
             }
         }
 
-        private void OnRoleInfo(RoleInfoState state)
+        private void OnRoleInfo(SocialPlayerState state)
         {
             // Role info is ignored entirely while the world type is PlayRoom.
             if (WorldBase.Current().WorldType() != Metadata.WorldType.PlayRoom)
@@ -218,7 +218,7 @@ namespace ListItems
             }
         }
 
-        private void ShowRoleInfo(RoleInfoState state)
+        private void ShowRoleInfo(SocialPlayerState state)
         {
             DialogManager.Instance().GetUI(typeof(UIPersonalInfoRoot), delegate (Component obj)
             {
@@ -340,7 +340,7 @@ namespace ListItems
         public override void Unsubscribe()
         {
             PhotoCache.Instance.RemoveFacePhotoHandler(new PhotoCache.FacePhotoHandler(this.OnGetPhoto));
-            FriendActionHelper.RemoveInfoHandler(new Action<RoleInfoState>(this.OnRoleInfo));
+            FriendActionHelper.RemoveInfoHandler(new Action<SocialPlayerState>(this.OnRoleInfo));
             CoupleManager.Instance().LoverNameReceived -= new CoupleManager.LoverNameHandler(this.OnGetLoverName);
             CoupleManager.Instance().LoverAdded -= new Action<long, bool>(this.OnLoverChanged);
             CoupleManager.Instance().LoverRemoved -= new Action<long, bool>(this.OnLoverChanged);

@@ -28,7 +28,7 @@ namespace ListItems
 		/// Streaming parser: each server element starts a zone, subserver elements add to it, and
 		/// the zone is added when its end tag is reached.
 		/// </summary>
-		private class ServerListParser : SmallXmlParser.S
+		private class ServerListParser : SmallXmlParser.IContentHandler
 		{
 			public ServerAddress currentServer;
 			public List<ServerAddress.SubServer> currentSubServers = new List<ServerAddress.SubServer>();
@@ -41,10 +41,10 @@ namespace ListItems
 			{
 			}
 			
-			public void OnStartElement(string tagName, SmallXmlParser.T tagData)
+			public void OnStartElement(string tagName, SmallXmlParser.IAttrList tagData)
 			{
-				string[] keys = tagData.c();
-				string[] values = tagData.d();
+				string[] keys = tagData.GetNames();
+				string[] values = tagData.GetValues();
 				
 				if (tagName == "server")
 				{

@@ -63,7 +63,7 @@ namespace ListItems {
 
 		public static PopupMessage PopupById (int errorId)
 		{
-			return SysMessageController.Popup (global::ActivityControllers.ErrorMessages.Instance.GetErrorMessage (errorId), PopupMessage.MessageBoxStyle.Default, true);
+			return SysMessageController.Popup (global::ActivityControllers.ErrorMessages.Instance().GetErrorMessage (errorId), PopupMessage.MessageBoxStyle.Default, true);
 		}
 
 		public static PopupMessage Popup (string text)

@@ -181,22 +181,22 @@ public class UIChooseMusicRoot : MBRootBase
 
       // The order of these rows is the on-screen category order. Each row shares the same
       // onchecked handler.
-      var proxy = list_category.AddItem(new MusicGroupData(MusicGroup.All));
+      var proxy = list_category.AddItem(new MusicGroupData(MusicCategory.All));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.New));
+      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.New));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.Favorite));
+      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.Favorite));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.DLC));
+      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.DLC));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.LA));
+      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.LA));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.All_In));
+      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.All_In));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;    
    }
 
@@ -323,7 +323,7 @@ public class UIChooseMusicRoot : MBRootBase
          {
             if (!songids.Contains(item.songid))
             {
-               var tmp = list_songs.AddItem<MusicCoverLoader>(new UIMusicItemView(item) { isChecked = item.songid == _controller.selectedMusicId });
+               var tmp = list_songs.AddItem<MusicCoverLoader>(new MusicItem(item) { isChoose = item.songid == _controller.selectedMusicId });
 
                var proxy = tmp.GetHandler() as MusicItemMediator;
 
@@ -345,9 +345,9 @@ public class UIChooseMusicRoot : MBRootBase
          {
             selected = list_songs[0];
 
-            (selected.GetItemData() as UIMusicItemView).isChecked = true;
+            (selected.GetItemData() as MusicItem).isChoose = true;
 
-            (selected.GetItemData() as UIMusicItemView).ResetCallback();
+            (selected.GetItemData() as MusicItem).Refresh();
          }
       }
 
@@ -382,12 +382,12 @@ public class UIChooseMusicRoot : MBRootBase
       }
    }
 
-   void OnCollectionMusic(UIMusicItemView item, bool isEnable)
+   void OnCollectionMusic(MusicItem item, bool isEnable)
    {
       // The favourites request is sent only when the requested state differs from the current one.
-      if (SongLookup.IsCollection(item.item.songid) != isEnable)
+      if (SongLookup.IsCollection(item.song.songid) != isEnable)
       {
-         _controller.ApplyMusicCollection(item.item.songid, isEnable);
+         _controller.ApplyMusicCollection(item.song.songid, isEnable);
       }
    }
 
@@ -402,7 +402,7 @@ public class UIChooseMusicRoot : MBRootBase
 
       // Live add/remove only matters while the Favorite group is showing; other groups are left
       // unchanged.
-      if(_controller.musicSource != MusicGroup.Favorite)
+      if(_controller.musicSource != MusicCategory.Favorite)
       {
          return;
       }
@@ -411,7 +411,7 @@ public class UIChooseMusicRoot : MBRootBase
       {
          var item = new SongItem();
          item.songid = song.SongId;
-         var proxy = this.list_songs.AddItem<MusicCoverLoader>(new UIMusicItemView(item)).GetHandler() as MusicItemMediator;
+         var proxy = this.list_songs.AddItem<MusicCoverLoader>(new MusicItem(item)).GetHandler() as MusicItemMediator;
          proxy.ItemSelectedCallback = OnSelectUIItem;
          proxy.CollectionCallback = OnCollectionMusic;
       }
@@ -421,7 +421,7 @@ public class UIChooseMusicRoot : MBRootBase
          // not checked in this pass.
          for (int i = 0; i < this.list_songs.Length; ++i)
          {
-            if ((this.list_songs[i].GetItemData() as UIMusicItemView).item.songid == song.SongId)
+            if ((this.list_songs[i].GetItemData() as MusicItem).song.songid == song.SongId)
             {
                this.list_songs.RemoveAtOnce(i);
             }
@@ -441,6 +441,6 @@ namespace ListItems
 
       public delegate void ItemSelectedHandler(global::Gameplay.SongItem item, bool ischecked);
 
-      public delegate void CollectionHandler(UIMusicItemView item, bool isEnable);
+      public delegate void CollectionHandler(MusicItem item, bool isEnable);
    }
 }

@@ -32,12 +32,12 @@ class UILoverScoreRankItem : UIListItemBase
         {
             UILabel labelName1 = ExtendedTransform.GetChildByName(this.transform, "Label_name1").
                 GetComponent<UILabel>();
-            labelName1.color = ActivityControllers.ColorUtil.HexToColor(ActivityControllers.GenderLabels.GetColorCode(sd.LeftGender));
+            labelName1.color = ActivityControllers.ColorUtil.HexToColor(ActivityControllers.GenderLabels.GetColorHex(sd.LeftGender));
             labelName1.text = sd.LeftName;
 
             UILabel labelName2 = ExtendedTransform.GetChildByName(this.transform, "Label_name2").
                 GetComponent<UILabel>();
-            labelName2.color = ActivityControllers.ColorUtil.HexToColor(ActivityControllers.GenderLabels.GetColorCode(sd.RightGender));
+            labelName2.color = ActivityControllers.ColorUtil.HexToColor(ActivityControllers.GenderLabels.GetColorHex(sd.RightGender));
             labelName2.text = sd.RightName;
 
             ExtendedTransform.GetChildByName(this.transform, "Label_score1")

@@ -583,7 +583,7 @@ namespace ListItems
 			FriendActionHelper.OnFanModified += new Action<RecentContact>(this.OnFanModify);
 			FriendActionHelper.OnFanRemoved += new Action<RecentContact>(this.OnFanDelete);
 			FriendActionHelper.OnListAdded += new Action<SocialPlayer.SocialCategory>(this.OnListAdd);
-			FriendActionHelper.AddInfoHandler(new Action<SocialStats>(this.OnInfoUpdate));
+			FriendActionHelper.AddInfoHandler(new Action<SocialPlayerState>(this.OnInfoUpdate));
 			FriendActionHelper.OnFriendStatusChanged += new Action<long, bool>(this.OnFriendStatus);
 			CoupleManager.Instance().OnLoverAdded += new Action<long, bool>(this.OnLoverChanged);
 			CoupleManager.Instance().OnLoverRemoved += new Action<long, bool>(this.OnLoverChanged);
@@ -744,7 +744,7 @@ namespace ListItems
 			}
 		}
 
-		private void OnInfoUpdate(SocialStats emd)
+		private void OnInfoUpdate(SocialPlayerState emd)
 		{
 			bool flag = this.socialRoot;
 			if (flag)
@@ -888,7 +888,7 @@ namespace ListItems
 			FriendActionHelper.OnFanModified -= new Action<RecentContact>(this.OnFanModify);
 			FriendActionHelper.OnFanRemoved -= new Action<RecentContact>(this.OnFanDelete);
 			FriendActionHelper.OnListAdded -= new Action<SocialPlayer.SocialCategory>(this.OnListAdd);
-			FriendActionHelper.RemoveInfoHandler(new Action<SocialStats>(this.OnInfoUpdate));
+			FriendActionHelper.RemoveInfoHandler(new Action<SocialPlayerState>(this.OnInfoUpdate));
 			FriendActionHelper.OnFriendStatusChanged -= new Action<long, bool>(this.OnFriendStatus);
 			CoupleManager.Instance().OnLoverAdded -= new Action<long, bool>(this.OnLoverChanged);
 			CoupleManager.Instance().OnLoverRemoved -= new Action<long, bool>(this.OnLoverChanged);

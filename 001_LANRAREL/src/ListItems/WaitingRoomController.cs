@@ -409,7 +409,7 @@ namespace ListItems
             // joystickTargets, through OnJoystickVisibilityChanged.
             DialogManager.Instance().RegisterVisibilityRule("WaitingRoom.Joystick", joystickTargets, OnJoystickVisibilityChanged);
             mainMenuController.b(true);
-            chatController.ShowChatDialog(LLL.b);
+            chatController.ShowChatDialog(ChatMode.BUTTON);
             // In any network state other than Offline or Online, the player list keeps its
             // previous visibility.
             if (Game.Instance.NetworkState == NetworkState.Offline)

@@ -10,7 +10,7 @@ namespace Metadata
 	[Serializable]
 	internal struct ButtonUI : ISerializableMetadataLoadable
 	{
-		public MessageType type;	//提示框类型
+		public ListItems.PopupMessage.MessageBoxStyle type;	//提示框类型
 		public string[] strings;	//对应类型显示的按钮
 
 		/// <summary>
@@ -28,7 +28,7 @@ namespace Metadata
 				}
 			}
 			
-			this.type = (MessageType)Enum.Parse(typeof(MessageType), reader.ReadString());
+			this.type = (ListItems.PopupMessage.MessageBoxStyle)Enum.Parse(typeof(ListItems.PopupMessage.MessageBoxStyle), reader.ReadString());
 		}
 	}
 }

@@ -8,9 +8,7 @@ using System.IO;
 
 using Metadata;
 
-using Data.Serialization;
 
-using Data.Core;
 
 
 

@@ -1,5 +1,4 @@
 using System;
-using Helpers;
 using UnityEngine;
 
 namespace Metadata

@@ -1,6 +1,5 @@
 using System;
 
-using Common; 
 
 /// <summary>
 /// 可增加物品时, 待修改的地方:

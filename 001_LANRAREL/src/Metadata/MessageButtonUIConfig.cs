@@ -17,7 +17,7 @@ namespace Metadata
 		/// Returns the strings of the first button whose type matches, or null when none matches or
 		/// nothing was loaded.
 		/// </summary>
-		public string[] GetSprites(MessageType type)
+		public string[] GetSprites(ListItems.PopupMessage.MessageBoxStyle type)
 		{
 			if(buttons == null) return null;
 			foreach(var button in buttons)

@@ -1,6 +1,5 @@
 using System;
 
-using Common;
 
 // 动作修改时需要修改的地方:1,该类所在文件; 2,"name_xxx.txt",编辑器的GUI和Writer去掉对应部分的复选框
 

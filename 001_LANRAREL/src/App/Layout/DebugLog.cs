@@ -73,5 +73,116 @@ namespace App.Layout
                 Debug.LogError(AppendFrameInfo(s));
             }
         }
+
+        /// <summary>
+        /// Formats only when there are arguments, so a message without any may hold braces.
+        /// </summary>
+        private static string Format(string l, object[] args)
+        {
+            return (args == null || args.Length == 0) ? l : string.Format(l, args);
+        }
+
+        public static void irv(bool l)
+        {
+            AssertCondition(l);
+        }
+
+        public static void irv(object l)
+        {
+            LogMessage(l);
+        }
+
+        public static void irv(string l, params object[] args)
+        {
+            Log(l, args);
+        }
+
+        public static void Log(object l)
+        {
+            LogMessage(l);
+        }
+
+        public static void Log(string l, params object[] args)
+        {
+            LogMessage(Format(l, args));
+        }
+
+        public static void Log(bool condition, string l, params object[] args)
+        {
+            if (condition)
+            {
+                Log(l, args);
+            }
+        }
+
+        public static void LogFormat(string l, params object[] args)
+        {
+            Log(l, args);
+        }
+
+        public static void Info(string l, params object[] args)
+        {
+            Log(l, args);
+        }
+
+        public static void Config(string l, params object[] args)
+        {
+            Log(l, args);
+        }
+
+        public static void Debug(string l)
+        {
+            LogDebugFormatted(l);
+        }
+
+        public static void Warning(string l, params object[] args)
+        {
+            UnityEngine.Debug.LogWarning(AppendFrameInfo(Format(l, args)));
+        }
+
+        public static void LogWarning(string l, params object[] args)
+        {
+            Warning(l, args);
+        }
+
+        public static void c(object l)
+        {
+            LogErrorMessage(l);
+        }
+
+        public static void c(string l, params object[] args)
+        {
+            LogErrorMessage(Format(l, args));
+        }
+
+        public static void Error(string l, params object[] args)
+        {
+            c(l, args);
+        }
+
+        public static void LogError(object l)
+        {
+            c(l);
+        }
+
+        public static void LogError(string l, params object[] args)
+        {
+            c(l, args);
+        }
+
+        public static void LogErrorFormat(string l, params object[] args)
+        {
+            c(l, args);
+        }
+
+        public static void ErrorFormat(string l, params object[] args)
+        {
+            c(l, args);
+        }
+
+        public static void Assert(bool l)
+        {
+            AssertCondition(l);
+        }
     }
 }

@@ -54,7 +54,7 @@ namespace App.Layout
       tween.Reset();
       ((Behaviour) tween).enabled = false;
       // This replaces any finish handler the tween had, so each tween reports only here.
-      tween.onFinished = new UITweener.VV(this.OnTweenFinished);
+      tween.onFinished = new UITweener.OnFinished(this.OnTweenFinished);
       tween.style = UITweener.UU.a;
     }
 

@@ -160,7 +160,7 @@ namespace App.Layout
             else if (!ui.IsDownloaded)
             {
                 UiLoader.ClearUiState();
-                global::ListItems.SysMessageController.Popup(global::ActivityControllers.ErrorMessages.Instance.CommonStrings.weak_network, global::ListItems.PopupMessage.MessageBoxStyle.Default, true);
+                global::ListItems.SysMessageController.Popup(global::ActivityControllers.ErrorMessages.Instance().CommonStrings.weak_network, global::ListItems.PopupMessage.MessageBoxStyle.Default, true);
             }
             else
             {
@@ -364,7 +364,7 @@ namespace App.Layout
 
 		private static HashSet<string> needNotDownloadAssetBundles = new HashSet<string>();
 
-		private class UiListParser : SmallXmlParser.S
+		private class UiListParser : SmallXmlParser.IContentHandler
 		{
             public static List<string> paths = new List<string>();
 
@@ -386,12 +386,12 @@ namespace App.Layout
             {
             }
 
-            public void OnStartElement(string name, SmallXmlParser.T attrs)
+            public void OnStartElement(string name, SmallXmlParser.IAttrList attrs)
             {
                 if (name == "ui")
                 {
-                    string[] names = attrs.c();
-                    string[] values = attrs.d();
+                    string[] names = attrs.GetNames();
+                    string[] values = attrs.GetValues();
                     for (int i = 0; i < names.Length; i++)
                     {
                         string text = names[i];

@@ -18,16 +18,16 @@ namespace App.Layout {
         /// One multicast delegate per event type; AddHandler chains extra handlers onto the
         /// existing entry.
         /// </summary>
-        public Dictionary<EventType, ClickHandler> clickHandlers = new Dictionary<EventType, ClickHandler>();
-        public Dictionary<EventType, BoolHandler> boolHandlers = new Dictionary<EventType, BoolHandler>();
-        public Dictionary<EventType, IntHandler> intHandlers = new Dictionary<EventType, IntHandler>();
-        public Dictionary<EventType, FloatHandler> floatHandlers = new Dictionary<EventType, FloatHandler>();
-        public Dictionary<EventType, Vector2Handler> vector2Handlers = new Dictionary<EventType, Vector2Handler>();
-        public Dictionary<EventType, StringHandler> stringHandlers = new Dictionary<EventType, StringHandler>();
-        public Dictionary<EventType, AtlasStringHandler> atlasHandlers = new Dictionary<EventType, AtlasStringHandler>();
-        public Dictionary<EventType, GameObjectHandler> gameObjectHandlers = new Dictionary<EventType, GameObjectHandler>();
-        public Dictionary<EventType, ObjectHandler> objectHandlers = new Dictionary<EventType, ObjectHandler>();
-        public Dictionary<EventType, ColorHandler> colorHandlers = new Dictionary<EventType, ColorHandler>();
+        public Dictionary<WindowEvent, ClickHandler> clickHandlers = new Dictionary<WindowEvent, ClickHandler>();
+        public Dictionary<WindowEvent, BoolHandler> boolHandlers = new Dictionary<WindowEvent, BoolHandler>();
+        public Dictionary<WindowEvent, IntHandler> intHandlers = new Dictionary<WindowEvent, IntHandler>();
+        public Dictionary<WindowEvent, FloatHandler> floatHandlers = new Dictionary<WindowEvent, FloatHandler>();
+        public Dictionary<WindowEvent, Vector2Handler> vector2Handlers = new Dictionary<WindowEvent, Vector2Handler>();
+        public Dictionary<WindowEvent, StringHandler> stringHandlers = new Dictionary<WindowEvent, StringHandler>();
+        public Dictionary<WindowEvent, AtlasStringHandler> atlasHandlers = new Dictionary<WindowEvent, AtlasStringHandler>();
+        public Dictionary<WindowEvent, GameObjectHandler> gameObjectHandlers = new Dictionary<WindowEvent, GameObjectHandler>();
+        public Dictionary<WindowEvent, ObjectHandler> objectHandlers = new Dictionary<WindowEvent, ObjectHandler>();
+        public Dictionary<WindowEvent, ColorHandler> colorHandlers = new Dictionary<WindowEvent, ColorHandler>();
 
 
         public delegate void ClickHandler(WindowBase<T> go, GameObject param0);
@@ -98,7 +98,7 @@ namespace App.Layout {
         /// Dispatches on the runtime delegate type; a delegate of any other type is silently
         /// dropped.
         /// </summary>
-        public void AddHandler(EventType type, Delegate action) {
+        public void AddHandler(WindowEvent type, Delegate action) {
             if (action is ClickHandler) {
                 AddHandler(type, (ClickHandler)action);
             }
@@ -135,7 +135,7 @@ namespace App.Layout {
         /// TryGetValue leaves actionTemp null for a missing key, so the first handler is added and
         /// later ones are combined into the stored delegate.
         /// </summary>
-        public void AddHandler(EventType type, ClickHandler action) {
+        public void AddHandler(WindowEvent type, ClickHandler action) {
             ClickHandler actionTemp;
             clickHandlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -147,7 +147,7 @@ namespace App.Layout {
             }
         }
 
-        public void AddHandler(EventType type, BoolHandler action) {
+        public void AddHandler(WindowEvent type, BoolHandler action) {
             BoolHandler actionTemp;
             boolHandlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -159,7 +159,7 @@ namespace App.Layout {
             }
         }
 
-        public void AddHandler(EventType type, IntHandler action) {
+        public void AddHandler(WindowEvent type, IntHandler action) {
             IntHandler actionTemp;
             intHandlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -171,7 +171,7 @@ namespace App.Layout {
             }
         }
 
-        public void AddHandler(EventType type, FloatHandler action) {
+        public void AddHandler(WindowEvent type, FloatHandler action) {
             FloatHandler actionTemp;
             floatHandlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -183,7 +183,7 @@ namespace App.Layout {
             }
         }
 
-        public void AddHandler(EventType type, Vector2Handler action) {
+        public void AddHandler(WindowEvent type, Vector2Handler action) {
             Vector2Handler actionTemp;
             vector2Handlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -195,7 +195,7 @@ namespace App.Layout {
             }
         }
 
-        public void AddHandler(EventType type, AtlasStringHandler action) {
+        public void AddHandler(WindowEvent type, AtlasStringHandler action) {
             AtlasStringHandler actionTemp;
             atlasHandlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -207,7 +207,7 @@ namespace App.Layout {
             }
         }
 
-        public void AddHandler(EventType type, StringHandler action) {
+        public void AddHandler(WindowEvent type, StringHandler action) {
             StringHandler actionTemp;
             stringHandlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -219,7 +219,7 @@ namespace App.Layout {
             }
         }
 
-        public void AddHandler(EventType type, GameObjectHandler action) {
+        public void AddHandler(WindowEvent type, GameObjectHandler action) {
             GameObjectHandler actionTemp;
             gameObjectHandlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -231,7 +231,7 @@ namespace App.Layout {
             }
         }
 
-        public void AddHandler(EventType type, ObjectHandler action) {
+        public void AddHandler(WindowEvent type, ObjectHandler action) {
             ObjectHandler actionTemp;
             objectHandlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -243,7 +243,7 @@ namespace App.Layout {
             }
         }
 
-        public void AddHandler(EventType type, ColorHandler action) {
+        public void AddHandler(WindowEvent type, ColorHandler action) {
             ColorHandler actionTemp;
             colorHandlers.TryGetValue(type, out actionTemp);
             if (actionTemp == null) {
@@ -272,7 +272,7 @@ namespace App.Layout {
         /// <summary>
         /// Raising an event type with no handler of the matching signature does nothing.
         /// </summary>
-        public void Raise(EventType type) {
+        public void Raise(WindowEvent type) {
             ClickHandler action;
             clickHandlers.TryGetValue(type, out action);
             if (action != null) {
@@ -280,7 +280,7 @@ namespace App.Layout {
             }
         }
 
-        public void Raise(EventType type, bool param) {
+        public void Raise(WindowEvent type, bool param) {
             BoolHandler action;
             boolHandlers.TryGetValue(type, out action);
             if (action != null) {
@@ -288,7 +288,7 @@ namespace App.Layout {
             }
         }
 
-        public void Raise(EventType type, int param) {
+        public void Raise(WindowEvent type, int param) {
             IntHandler action;
             intHandlers.TryGetValue(type, out action);
             if (action != null) {
@@ -296,7 +296,7 @@ namespace App.Layout {
             }
         }
 
-        public void Raise(EventType type, float param) {
+        public void Raise(WindowEvent type, float param) {
             FloatHandler action;
             floatHandlers.TryGetValue(type, out action);
             if (action != null) {
@@ -304,7 +304,7 @@ namespace App.Layout {
             }
         }
 
-        public void Raise(EventType type, Vector2 param) {
+        public void Raise(WindowEvent type, Vector2 param) {
             Vector2Handler action;
             vector2Handlers.TryGetValue(type, out action);
             if (action != null) {
@@ -312,7 +312,7 @@ namespace App.Layout {
             }
         }
 
-        public void Raise(EventType type, UIAtlas param0, string param1) {
+        public void Raise(WindowEvent type, UIAtlas param0, string param1) {
             AtlasStringHandler action;
             atlasHandlers.TryGetValue(type, out action);
             if (action != null) {
@@ -320,7 +320,7 @@ namespace App.Layout {
             }
         }
 
-        public void Raise(EventType type, string param) {
+        public void Raise(WindowEvent type, string param) {
             StringHandler action;
             stringHandlers.TryGetValue(type, out action);
             if (action != null) {
@@ -328,7 +328,7 @@ namespace App.Layout {
             }
         }
 
-        public void Raise(EventType type, GameObject param) {
+        public void Raise(WindowEvent type, GameObject param) {
             GameObjectHandler action;
             gameObjectHandlers.TryGetValue(type, out action);
             if (action != null) {
@@ -336,7 +336,7 @@ namespace App.Layout {
             }
         }
 
-        public void Raise(EventType type, object param) {
+        public void Raise(WindowEvent type, object param) {
             ObjectHandler action;
             objectHandlers.TryGetValue(type, out action);
             if (action != null) {
@@ -344,7 +344,7 @@ namespace App.Layout {
             }
         }
 
-        public void Raise(EventType type, Color param) {
+        public void Raise(WindowEvent type, Color param) {
             ColorHandler action;
             colorHandlers.TryGetValue(type, out action);
             if (action != null) {
@@ -382,7 +382,7 @@ namespace App.Layout {
         /// A method qualifies only when its first two parameters are exactly WindowBase&lt;T&gt;
         /// and GameObject; anything else is skipped without error.
         /// </summary>
-        private void SetEventByRefelection(EventType evType, MethodInfo m) {
+        private void SetEventByRefelection(WindowEvent evType, MethodInfo m) {
             var p = m.GetParameters();
             if (p == null || (p.Length != 2 && p.Length != 3 && p.Length != 4)) {
                 return;
@@ -957,7 +957,7 @@ namespace App.Layout {
             if (null == GetWebTexture()) {
                 return;
             }
-            mTexture.material = new Material(ee.a());
+            mTexture.material = new Material(Shader.Find("Unlit/Transparent Colored"));
         }
 
         IEnumerator WebCoroutine(WebItem webitem, DownloadCallback endAct) {

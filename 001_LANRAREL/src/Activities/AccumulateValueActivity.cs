@@ -1,0 +1,6 @@
+namespace Activities
+{
+    public class AccumulateValueActivity : ActivityAward
+    {
+    }
+}

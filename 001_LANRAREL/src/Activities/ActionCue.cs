@@ -1,0 +1,11 @@
+namespace Activities
+{
+    public interface ActionCue
+    {
+        int GetStartTick();
+
+        string GetClipName();
+
+        int GetActionBeat();
+    }
+}

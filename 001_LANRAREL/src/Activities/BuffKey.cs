@@ -1,0 +1,7 @@
+namespace Activities
+{
+    public enum BuffKey
+    {
+        b
+    }
+}

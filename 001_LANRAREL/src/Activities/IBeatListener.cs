@@ -1,0 +1,7 @@
+namespace Activities
+{
+	public interface IBeatListener
+	{
+		void OnBeat(int tick);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Activities
+{
+	public interface IBpmProvider
+	{
+		int GetBpm();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Activities
+{
+    public interface ILevelListener
+    {
+        void ChangeToLevel(int level);
+
+        bool GetVisible(GameObject go, int level, out bool visible);
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MBController_BPM_CreateObject : MonoBehaviour
+{
+}

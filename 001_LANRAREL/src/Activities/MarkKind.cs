@@ -1,0 +1,11 @@
+namespace Activities
+{
+    public enum MarkKind
+    {
+        None2 = -1,
+        c,
+        Soft,
+        Hard,
+        Aeration
+    }
+}

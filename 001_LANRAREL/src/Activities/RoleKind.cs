@@ -1,0 +1,8 @@
+namespace Activities
+{
+    public enum RoleKind
+    {
+        kSeat,
+        c
+    }
+}

@@ -1,0 +1,6 @@
+namespace Activities
+{
+    public class WebTouchTrialActivity : ActivityAward
+    {
+    }
+}

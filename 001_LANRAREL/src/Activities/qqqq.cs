@@ -1,0 +1,8 @@
+namespace Activities
+{
+    public enum qqqq
+    {
+        a,
+        b
+    }
+}

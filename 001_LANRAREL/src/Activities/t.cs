@@ -1,0 +1,13 @@
+namespace Activities
+{
+    public enum t
+    {
+        Welcome,
+        StageOne,
+        StageTwo,
+        StageThree,
+        StageFour,
+        StageFive,
+        StageSix
+    }
+}

@@ -1,0 +1,62 @@
+using DanceGame;
+using LANRAREL;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// Takes each game command the server sends: the money notices update the local player and
+	/// tell the cash subscribers; every command then goes to the handlers registered for its type
+	/// on the MessageBus.
+	/// </summary>
+	public class CommandDispatcher
+	{
+		public delegate void VoidCallback();
+
+		private static CommandDispatcher instance;
+		private static VoidCallback cashChanged;
+
+		public static CommandDispatcher Instance
+		{
+			get
+			{
+				if (instance == null)
+				{
+					instance = new CommandDispatcher();
+				}
+				return instance;
+			}
+		}
+
+		public void SubscribeCashChanged(VoidCallback callback)
+		{
+			cashChanged += callback;
+		}
+
+		public HandleResult DispatchCommand(Command command)
+		{
+			if (command == null)
+			{
+				return HandleResult.FAILED;
+			}
+			CashNotify cash = command as CashNotify;
+			BindCashNotify bindCash = command as BindCashNotify;
+			if (cash != null || bindCash != null)
+			{
+				if (cash != null)
+				{
+					LocalPlayer.MarkLevelUp().ApplyShadowAt(cash.cash);
+				}
+				else
+				{
+					LocalPlayer.MarkLevelUp().HasVisibilityFlagBits(bindCash.cash);
+				}
+				if (cashChanged != null)
+				{
+					cashChanged();
+				}
+			}
+			MessageBus.b(command);
+			return HandleResult.OK;
+		}
+	}
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+
+namespace App.Layout
+{
+	/// <summary>
+	/// Float checks for positions and distances: near zero, not a number, and a step that moves a
+	/// value towards a target.
+	/// </summary>
+	public static class FloatUtil
+	{
+		private const float Step = 0.01f;
+
+		public static bool a(float value)
+		{
+			return value.IsZero();
+		}
+
+		public static bool IsZero(float value)
+		{
+			return a(value);
+		}
+
+		public static bool a(long id)
+		{
+			return id == 0L;
+		}
+
+		public static bool IsZero(long id)
+		{
+			return a(id);
+		}
+
+		/// <summary>
+		/// A position that is not set yet: all zero, or holding a NaN.
+		/// </summary>
+		public static bool a(Vector3 v)
+		{
+			return (a(v.x) && a(v.y) && a(v.z)) || IsInvalid(v);
+		}
+
+		public static bool IsInvalid(Vector3 v)
+		{
+			return itx(v.x) || itx(v.y) || itx(v.z);
+		}
+
+		public static bool itx(float value)
+		{
+			return float.IsNaN(value) || float.IsInfinity(value);
+		}
+
+		/// <summary>
+		/// True when a difference is too small to follow.
+		/// </summary>
+		public static bool b(float value)
+		{
+			return Mathf.Abs(value) < Step;
+		}
+
+		/// <summary>
+		/// Moves value half way to target.
+		/// </summary>
+		public static void a(ref float value, float target)
+		{
+			value += (target - value) * 0.5f;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace DanceGame
+{
+	public static class BabyRequests
+	{
+	}
+}

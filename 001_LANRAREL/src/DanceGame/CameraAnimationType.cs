@@ -1,0 +1,12 @@
+namespace DanceGame
+{
+	public enum CameraAnimationType
+	{
+		None2,
+		Disabled,
+		Opening,
+		StartMove,
+		Voting,
+		Finale
+	}
+}

@@ -1,0 +1,11 @@
+namespace DanceGame
+{
+	public enum DanceStatus
+	{
+		a,
+		b,
+		c,
+		d,
+		Playing = d
+	}
+}

@@ -1,0 +1,11 @@
+namespace DanceGame
+{
+	public enum FlowEvent
+	{
+		a,
+		c,
+		Exit,
+		LeaveRoom,
+		Quit
+	}
+}

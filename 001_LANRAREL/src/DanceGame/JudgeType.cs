@@ -1,0 +1,9 @@
+public enum JudgeType
+{
+	Perfect,
+	Cool,
+	Nice,
+	Good,
+	Bad,
+	Miss
+}

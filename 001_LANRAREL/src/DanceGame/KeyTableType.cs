@@ -1,0 +1,12 @@
+namespace DanceGame
+{
+	public enum KeyTableType
+	{
+		Random,
+		RandomAlt,
+		Action,
+		ActionAlt,
+		Dual,
+		DualAlt
+	}
+}

@@ -1,0 +1,11 @@
+namespace DanceGame
+{
+	public enum LeisureState
+	{
+		a,
+		b,
+		c,
+		d,
+		Tutorial = d
+	}
+}

@@ -1,0 +1,6 @@
+namespace DanceGame
+{
+	public class ListItemData
+	{
+	}
+}

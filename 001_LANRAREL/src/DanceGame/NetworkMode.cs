@@ -1,0 +1,9 @@
+namespace DanceGame
+{
+	public enum NetworkMode
+	{
+		Unknow,
+		Wifi,
+		Mobile
+	}
+}

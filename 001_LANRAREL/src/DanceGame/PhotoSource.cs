@@ -1,0 +1,8 @@
+namespace DanceGame
+{
+	public enum PhotoSource
+	{
+		Camera,
+		Album
+	}
+}

@@ -1,0 +1,14 @@
+public enum PlayerGfxType
+{
+	Cookie,
+	CookieLover,
+	LightShowTime,
+	LightShowTimeLover,
+	AllCombo,
+	DanceEndNO1,
+	DanceEndVoteWinner,
+	PlayerLevelUp,
+	PlayerSelected,
+	Shop,
+	Count
+}

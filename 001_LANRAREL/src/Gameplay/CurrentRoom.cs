@@ -1,0 +1,139 @@
+using Activities;
+using Metadata;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// The play-room world where a dance runs. Entering it makes it WorldBase.Current, takes the
+	/// room's current scene as state id and starts the star course, whose loading state loads that
+	/// scene.
+	/// </summary>
+	internal class CurrentRoom : WorldBase
+	{
+		public enum GameEventType
+		{
+			a,
+			b,
+			c,
+			d,
+			e,
+			DanceStopped = b
+		}
+
+		public enum EnterKind
+		{
+			WaitHall,
+			CreateRole
+		}
+
+		public enum GameModeType
+		{
+			a,
+			b
+		}
+
+		private int roomId;
+
+		private EnterKind enterKind;
+
+		private GameEventType lastEvent;
+
+		private CurrentRoom(int roomId, EnterKind kind)
+		{
+			this.roomId = roomId;
+			this.enterKind = kind;
+		}
+
+		public override WorldType WorldType()
+		{
+			return Metadata.WorldType.PlayRoom;
+		}
+
+		public static CurrentRoom d()
+		{
+			return Current() as CurrentRoom;
+		}
+
+		public static CurrentRoom GetInstance()
+		{
+			return d();
+		}
+
+		public static CurrentRoom Instance()
+		{
+			return d();
+		}
+
+		public static CurrentRoom GetCurrent()
+		{
+			return d();
+		}
+
+		public static CurrentRoom a(int roomId)
+		{
+			return Enter(roomId, EnterKind.WaitHall);
+		}
+
+		public static CurrentRoom Enter(int roomId, EnterKind kind, GameMode mode)
+		{
+			CourseController.Instance.SetMode(mode);
+			RoomState.GetInstance().SetGameMode(mode);
+			return Enter(roomId, kind);
+		}
+
+		/// <summary>
+		/// b enters straight from the create-role room, a from the wait hall.
+		/// </summary>
+		public static CurrentRoom a(GameModeType type)
+		{
+			return Enter(-1, type == GameModeType.b ? EnterKind.CreateRole : EnterKind.WaitHall);
+		}
+
+		private static CurrentRoom Enter(int roomId, EnterKind kind)
+		{
+			CurrentRoom room = new CurrentRoom(roomId, kind);
+			room.SetStateId(RoomState.GetInstance().GetCurrentScene().id);
+			CourseController.Instance.c(null);
+			return room;
+		}
+
+		public int GetRoomId()
+		{
+			return roomId;
+		}
+
+		public EnterKind GetEnterKind()
+		{
+			return enterKind;
+		}
+
+		public bool IsLoaded()
+		{
+			SceneLoader loader = SceneLoader.Find(Game.Instance.playRoom, StateId());
+			return loader != null && loader.Progress() >= 1f;
+		}
+
+		/// <summary>
+		/// Reloads the scene of the current state id when a dancer's data changed after loading.
+		/// </summary>
+		public void Refresh()
+		{
+			SceneLoader.Load(Game.Instance.playRoom, StateId());
+		}
+
+		public void a(GameEventType type)
+		{
+			lastEvent = type;
+		}
+
+		public void NotifyEvent(GameEventType type)
+		{
+			a(type);
+		}
+
+		public GameEventType LastEvent()
+		{
+			return lastEvent;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace Gameplay
+{
+	public enum ItemSortRule
+	{
+		all,
+		expire,
+		isoutofdate,
+		nonexpire,
+		canSell
+	}
+}

@@ -1,0 +1,9 @@
+namespace Gameplay
+{
+	public enum MusicPlayMode
+	{
+		None,
+		SequenceLoop,
+		LayBack
+	}
+}

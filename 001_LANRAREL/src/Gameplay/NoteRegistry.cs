@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+
+namespace Gameplay
+{
+	/// <summary>
+	/// The dancers of the current room, keyed by role id.
+	/// </summary>
+	public class NoteRegistry : ActivityControllers.uuuu
+	{
+		private static readonly NoteRegistry instance = new NoteRegistry();
+
+		public static NoteRegistry b()
+		{
+			return instance;
+		}
+
+		public static NoteRegistry GetInstance()
+		{
+			return instance;
+		}
+
+		public static NoteRegistry Instance()
+		{
+			return instance;
+		}
+
+		public List<RankPlayer> GetPlayers()
+		{
+			return c();
+		}
+
+		public List<RankPlayer> GetRankPlayers()
+		{
+			return c();
+		}
+
+		public List<RankPlayer> GetMembers()
+		{
+			return c();
+		}
+
+		public RankPlayer FindPlayer(long roleId)
+		{
+			return b(roleId);
+		}
+
+		public RankPlayer GetPlayer(long roleId)
+		{
+			return b(roleId);
+		}
+
+		public RankPlayer GetRoomMember(long roleId)
+		{
+			return b(roleId);
+		}
+
+		public void AddPlayer(RankPlayer player)
+		{
+			a(player);
+		}
+	}
+}

@@ -1,0 +1,39 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// One member of the current room as the room lists hold it: role id, name, gender, level,
+	/// team, state and score.
+	/// </summary>
+	public class RankPlayer
+	{
+		public long roleId;
+
+		public string name;
+
+		public sbyte gender;
+
+		public int level;
+
+		public int team;
+
+		public int status;
+
+		public int score;
+
+		public long a { get { return roleId; } set { roleId = value; } }
+		public long RoleId { get { return roleId; } set { roleId = value; } }
+		public long Roleid { get { return roleId; } set { roleId = value; } }
+		public long roleid { get { return roleId; } set { roleId = value; } }
+		public string ilw { get { return name; } set { name = value; } }
+		public string Name { get { return name; } set { name = value; } }
+		public string roleName { get { return name; } set { name = value; } }
+		public sbyte ilx { get { return gender; } set { gender = value; } }
+		public sbyte Gender { get { return gender; } set { gender = value; } }
+		public int b { get { return level; } set { level = value; } }
+		public int Level { get { return level; } set { level = value; } }
+		public int e { get { return team; } set { team = value; } }
+		public int TeamNum { get { return team; } set { team = value; } }
+		public int TeamId { get { return team; } set { team = value; } }
+		public int Score { get { return score; } set { score = value; } }
+	}
+}

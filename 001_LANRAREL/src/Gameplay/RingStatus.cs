@@ -1,0 +1,10 @@
+namespace Gameplay
+{
+	public enum RingStatus
+	{
+		None,
+		Divorced,
+		Relegation,
+		TimedUpgrade
+	}
+}

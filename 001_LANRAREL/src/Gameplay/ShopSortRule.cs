@@ -1,0 +1,11 @@
+namespace Gameplay
+{
+	public enum ShopSortRule
+	{
+		Default,
+		PriceHigh,
+		PriceLow,
+		GameCoinFirst,
+		BindRFirst
+	}
+}

@@ -1,0 +1,18 @@
+namespace Metadata
+{
+	public enum TaskType
+	{
+		NormalTask
+	}
+
+	public enum TaskShowType
+	{
+		EAll
+	}
+
+	public enum TaskRelation
+	{
+		AND,
+		OR
+	}
+}

@@ -1,0 +1,10 @@
+namespace Gameplay
+{
+	public enum TeamData
+	{
+		Normal,
+		RED,
+		GREEN,
+		BLUE
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace LANRAREL.IO
+{
+	public class ProtocolException : Exception
+	{
+		public ProtocolException(string message) : base(message)
+		{
+		}
+	}
+}

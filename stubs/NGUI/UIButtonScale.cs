@@ -1,0 +1,6 @@
+// Stand-in for the UI widget library's UIButtonScale: a button effect the scripts only turn on and off; nothing is drawn.
+using UnityEngine;
+
+public class UIButtonScale : MonoBehaviour
+{
+}

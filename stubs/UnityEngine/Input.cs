@@ -1,0 +1,178 @@
+// Stand-in for the Unity engine's Input and Screen: no device here, so there are no touches,
+// keys or buttons unless a caller (a test or the start) sets them; keys pressed or released
+// count as "down"/"up" for the frame that follows, as the engine reports them.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum KeyCode
+	{
+		None = 0,
+		Backspace = 8,
+		Tab = 9,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		A = 97,
+		B = 98,
+		C = 99,
+		D = 100,
+		E = 101,
+		F = 102,
+		G = 103,
+		H = 104,
+		I = 105,
+		J = 106,
+		K = 107,
+		L = 108,
+		M = 109,
+		N = 110,
+		O = 111,
+		P = 112,
+		Q = 113,
+		R = 114,
+		S = 115,
+		T = 116,
+		U = 117,
+		V = 118,
+		W = 119,
+		X = 120,
+		Y = 121,
+		Z = 122,
+		BackQuote = 96,
+		Alpha0 = 48,
+		Alpha1 = 49,
+		Alpha2 = 50,
+		Alpha3 = 51,
+		Alpha4 = 52,
+		Alpha5 = 53,
+		Alpha6 = 54,
+		Alpha7 = 55,
+		Alpha8 = 56,
+		Alpha9 = 57,
+		Keypad0 = 256,
+		Keypad1 = 257,
+		Keypad2 = 258,
+		Keypad3 = 259,
+		Keypad4 = 260,
+		Keypad5 = 261,
+		Keypad6 = 262,
+		Keypad7 = 263,
+		Keypad8 = 264,
+		Keypad9 = 265,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276,
+		F1 = 282,
+		F2 = 283,
+		F3 = 284,
+		F4 = 285,
+		F5 = 286,
+		F6 = 287,
+		F7 = 288,
+		F8 = 289,
+		F9 = 290,
+		F10 = 291,
+		F11 = 292,
+		F12 = 293,
+		RightShift = 303,
+		LeftShift = 304,
+		RightControl = 305,
+		LeftControl = 306,
+		RightAlt = 307,
+		LeftAlt = 308,
+		Mouse0 = 323,
+		Mouse1 = 324,
+		Mouse2 = 325
+	}
+
+	public enum TouchPhase
+	{
+		Began,
+		Moved,
+		Stationary,
+		Ended,
+		Canceled
+	}
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public static class Input
+	{
+		private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+		private static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+		private static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
+		private static Touch[] m_Touches = new Touch[0];
+
+		/// <summary>The touches of this frame (none unless a caller sets them).</summary>
+		public static Touch[] touches { get { return (Touch[])m_Touches.Clone(); } set { m_Touches = value ?? new Touch[0]; } }
+		public static int touchCount { get { return m_Touches.Length; } }
+		public static Touch GetTouch(int index) { return m_Touches[index]; }
+		public static Vector3 mousePosition { get; set; }
+		public static string inputString { get; set; }
+		public static bool multiTouchEnabled { get; set; }
+
+		/// <summary>For callers that stand in for the device: presses (true) or releases (false) a key or mouse button.</summary>
+		public static void SetKey(KeyCode key, bool down)
+		{
+			if (down && held.Add(key)) pressed.Add(key);
+			if (!down && held.Remove(key)) released.Add(key);
+		}
+
+		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
+		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+
+		/// <summary>No virtual axes or buttons are set up here.</summary>
+		public static float GetAxis(string axisName) { return 0f; }
+		public static bool GetButtonDown(string buttonName) { return false; }
+		public static bool GetButtonUp(string buttonName) { return false; }
+
+		/// <summary>Internal: the frame is over, so what was pressed or released is no longer new.</summary>
+		internal static void EndFrame()
+		{
+			pressed.Clear();
+			released.Clear();
+		}
+
+		internal static void Reset()
+		{
+			held.Clear();
+			EndFrame();
+			m_Touches = new Touch[0];
+			mousePosition = Vector3.zero;
+			inputString = string.Empty;
+		}
+	}
+
+	public static class Screen
+	{
+		private static int m_Width = 1280;
+		private static int m_Height = 720;
+
+		public static int width { get { return m_Width; } }
+		public static int height { get { return m_Height; } }
+		public static bool fullScreen { get; set; }
+		public static float dpi { get { return 96f; } }
+		public static int sleepTimeout { get; set; }
+
+		public static void SetResolution(int width, int height, bool fullscreen)
+		{
+			m_Width = width;
+			m_Height = height;
+			fullScreen = fullscreen;
+		}
+	}
+}

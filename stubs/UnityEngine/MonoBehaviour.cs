@@ -1,0 +1,96 @@
+// Stand-in for the Unity engine's MonoBehaviour: the script base class whose messages (Awake,
+// OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy...) the frame loop calls by name.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken;
+		internal bool started;
+		internal bool live;
+
+		public bool useGUILayout { get; set; }
+
+		public MonoBehaviour() { useGUILayout = true; }
+
+		internal override void Refresh()
+		{
+			if (destroyed || m_GameObject == null) return;
+			if (!awoken && m_GameObject.activeInHierarchy)
+			{
+				awoken = true;
+				Messages.Call(this, "Awake");
+			}
+			if (destroyed) return;
+			bool active = m_GameObject.activeInHierarchy, should = enabled && active;
+			if (should && !live)
+			{
+				live = true;
+				Messages.Call(this, "OnEnable");
+			}
+			else if (!should && live)
+			{
+				live = false;
+				Messages.Call(this, "OnDisable");
+			}
+			if (!active) FrameLoop.StopCoroutines(this, null);
+		}
+
+		internal override void OnRemoved()
+		{
+			if (live)
+			{
+				live = false;
+				Messages.Call(this, "OnDisable");
+			}
+			if (awoken) Messages.Call(this, "OnDestroy");
+			FrameLoop.StopCoroutines(this, null);
+			FrameLoop.CancelInvokes(this, null);
+			FrameLoop.Behaviours.Remove(this);
+		}
+
+		internal override Component CloneFor(GameObject owner)
+		{
+			MonoBehaviour copy = (MonoBehaviour)Activator.CreateInstance(GetType(), true);
+			copy.m_GameObject = owner;
+			copy.m_Enabled = m_Enabled;
+			return copy;
+		}
+
+		public static void print(object message) { Debug.Log(message); }
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return FrameLoop.StartCoroutine(this, routine, null); }
+
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			IEnumerator routine = Messages.Call(this, methodName, value, true) as IEnumerator;
+			return routine != null ? FrameLoop.StartCoroutine(this, routine, methodName) : null;
+		}
+
+		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+
+		public void StopCoroutine(string methodName) { FrameLoop.StopCoroutines(this, methodName); }
+
+		public void StopCoroutine(IEnumerator routine) { FrameLoop.StopCoroutines(this, routine); }
+
+		public void StopCoroutine(Coroutine routine) { FrameLoop.StopCoroutines(this, routine); }
+
+		public void StopAllCoroutines() { FrameLoop.StopCoroutines(this, null); }
+
+		public void Invoke(string methodName, float time) { FrameLoop.AddInvoke(this, methodName, time, -1f); }
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { FrameLoop.AddInvoke(this, methodName, time, repeatRate); }
+
+		public void CancelInvoke() { FrameLoop.CancelInvokes(this, null); }
+
+		public void CancelInvoke(string methodName) { FrameLoop.CancelInvokes(this, methodName); }
+
+		public bool IsInvoking() { return FrameLoop.IsInvoking(this, null); }
+
+		public bool IsInvoking(string methodName) { return FrameLoop.IsInvoking(this, methodName); }
+	}
+}

@@ -1,0 +1,191 @@
+// Stand-in for the Unity engine's rendering parts: renderers, materials, shaders, meshes, lights
+// and render settings are blank placeholders that keep their fields; nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum FogMode
+	{
+		Linear = 1,
+		Exponential = 2,
+		ExponentialSquared = 3
+	}
+
+	public class Shader : Object
+	{
+		/// <summary>A shader by name (a placeholder that keeps the name).</summary>
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object
+	{
+		private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+
+		public Material(Shader shader) { this.shader = shader; color = Color.white; }
+		public Material(Material source)
+		{
+			shader = source.shader;
+			name = source.name;
+			color = source.color;
+			mainTexture = source.mainTexture;
+			renderQueue = source.renderQueue;
+			properties = new Dictionary<string, object>(source.properties);
+		}
+
+		internal override Object InstantiateCopy() { return new Material(this); }
+
+		public Shader shader { get; set; }
+		public Color color { get; set; }
+		public Texture mainTexture { get; set; }
+		public Vector2 mainTextureOffset { get; set; }
+		public Vector2 mainTextureScale { get; set; }
+		public int renderQueue { get; set; }
+
+		public bool HasProperty(string propertyName) { return properties.ContainsKey(propertyName); }
+		public void SetColor(string propertyName, Color color) { properties[propertyName] = color; }
+		public Color GetColor(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (Color)v : Color.clear; }
+		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
+		public float GetFloat(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (float)v : 0f; }
+		public void SetTexture(string propertyName, Texture texture) { properties[propertyName] = texture; }
+		public Texture GetTexture(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (Texture)v : null; }
+		public void SetVector(string propertyName, Vector4 vector) { properties[propertyName] = vector; }
+		public Vector4 GetVector(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (Vector4)v : Vector4.zero; }
+	}
+
+	public class Renderer : Component
+	{
+		private Material[] m_Materials = new Material[0];
+		private bool m_Instanced;
+		private bool m_Enabled = true;
+
+		internal override Component CloneFor(GameObject owner)
+		{
+			Renderer copy = (Renderer)base.CloneFor(owner);
+			copy.m_Materials = (Material[])m_Materials.Clone();
+			return copy;
+		}
+
+		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+		public bool isVisible { get { return false; } }
+		public bool castShadows { get; set; }
+		public bool receiveShadows { get; set; }
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		public Material sharedMaterial
+		{
+			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
+			set { if (m_Materials.Length > 0) m_Materials[0] = value; else m_Materials = new Material[] { value }; m_Instanced = false; }
+		}
+
+		public Material[] sharedMaterials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; m_Instanced = false; } }
+
+		/// <summary>This renderer's own copy of its first material (made on first use, as the engine does).</summary>
+		public Material material
+		{
+			get { Material[] own = materials; return own.Length > 0 ? own[0] : null; }
+			set { sharedMaterial = value; m_Instanced = true; }
+		}
+
+		public Material[] materials
+		{
+			get
+			{
+				if (!m_Instanced)
+					for (int i = 0; i < m_Materials.Length; i++)
+						if (m_Materials[i] != null) m_Materials[i] = new Material(m_Materials[i]) { name = m_Materials[i].name + " (Instance)" };
+				m_Instanced = true;
+				return (Material[])m_Materials.Clone();
+			}
+			set { sharedMaterials = value; m_Instanced = true; }
+		}
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh { get; set; }
+		public Transform[] bones { get; set; }
+		public Transform rootBone { get; set; }
+		public bool updateWhenOffscreen { get; set; }
+	}
+
+	public class LineRenderer : Renderer
+	{
+		public void SetVertexCount(int count) { }
+		public void SetPosition(int index, Vector3 position) { }
+		public void SetWidth(float start, float end) { }
+		public void SetColors(Color start, Color end) { }
+		public bool useWorldSpace { get; set; }
+	}
+
+	public class TrailRenderer : Renderer
+	{
+		public float time { get; set; }
+		public float startWidth { get; set; }
+		public float endWidth { get; set; }
+	}
+
+	public class Mesh : Object
+	{
+		public Vector3[] vertices { get; set; }
+		public Vector2[] uv { get; set; }
+		public int[] triangles { get; set; }
+		public Color[] colors { get; set; }
+		public Color32[] colors32 { get; set; }
+		public Vector3[] normals { get; set; }
+		public Bounds bounds { get; set; }
+
+		public Mesh() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; colors32 = new Color32[0]; normals = new Vector3[0]; }
+
+		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; colors32 = new Color32[0]; normals = new Vector3[0]; }
+		public void RecalculateBounds()
+		{
+			if (vertices.Length == 0) { bounds = new Bounds(); return; }
+			Bounds b = new Bounds(vertices[0], Vector3.zero);
+			foreach (Vector3 v in vertices) b.Encapsulate(v);
+			bounds = b;
+		}
+		public void RecalculateNormals() { }
+	}
+
+	public class MeshFilter : Component
+	{
+		public Mesh sharedMesh { get; set; }
+		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+	}
+
+	public enum LightType
+	{
+		Spot,
+		Directional,
+		Point
+	}
+
+	public class Light : Behaviour
+	{
+		public LightType type { get; set; }
+		public Color color { get; set; }
+		public float intensity { get; set; }
+		public float range { get; set; }
+	}
+
+	public static class RenderSettings
+	{
+		public static bool fog { get; set; }
+		public static FogMode fogMode { get; set; }
+		public static Color fogColor { get; set; }
+		public static float fogDensity { get; set; }
+		public static float fogStartDistance { get; set; }
+		public static float fogEndDistance { get; set; }
+		public static Color ambientLight { get; set; }
+		public static Material skybox { get; set; }
+	}
+
+	public static class Graphics
+	{
+		public static void DrawTexture(Rect screenRect, Texture texture, int leftBorder, int rightBorder, int topBorder, int bottomBorder) { }
+	}
+}

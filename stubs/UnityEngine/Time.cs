@@ -1,0 +1,50 @@
+// Stand-in for the Unity engine's Time: game time advanced by the frame loop's fixed step,
+// realtimeSinceStartup from the real clock.
+using System.Diagnostics;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		private static readonly Stopwatch clock = Stopwatch.StartNew();
+		private static double gameTime;
+		private static double unscaled;
+		private static double levelLoadTime;
+		private static float lastDelta;
+		private static float lastUnscaledDelta;
+		private static float scale = 1f;
+
+		public static float time { get { return (float)gameTime; } }
+		public static float deltaTime { get { return lastDelta; } }
+		public static float smoothDeltaTime { get { return lastDelta; } }
+		public static float unscaledTime { get { return (float)unscaled; } }
+		public static float unscaledDeltaTime { get { return lastUnscaledDelta; } }
+		public static float timeSinceLevelLoad { get { return (float)(gameTime - levelLoadTime); } }
+		public static float fixedTime { get { return (float)gameTime; } }
+		public static float fixedDeltaTime { get { return FrameLoop.FrameSeconds; } set { FrameLoop.FrameSeconds = value; } }
+		public static float maximumDeltaTime { get; set; }
+		public static int frameCount { get; private set; }
+		public static int captureFramerate { get; set; }
+		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
+		public static float timeScale { get { return scale; } set { scale = value; } }
+
+		internal static void Advance(float seconds)
+		{
+			frameCount++;
+			lastUnscaledDelta = seconds;
+			lastDelta = seconds * scale;
+			unscaled += seconds;
+			gameTime += lastDelta;
+		}
+
+		internal static void LevelLoaded() { levelLoadTime = gameTime; }
+
+		internal static void Reset()
+		{
+			gameTime = unscaled = levelLoadTime = 0d;
+			lastDelta = lastUnscaledDelta = 0f;
+			scale = 1f;
+			frameCount = 0;
+		}
+	}
+}
