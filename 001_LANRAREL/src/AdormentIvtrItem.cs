@@ -29,18 +29,18 @@ internal class AdormentIvtrItem : IvtrItem
         }
 
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
-        if (WorldBase.Current.WorldType == Metadata.WorldType.WaitRoom)
+        if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom)
         {
             // Wait room uses the presenter on the hall page, handled in a coroutine because item
             // loading is asynchronous.
             Game.StartCoroutine(_CoEquipChangeInWaitRoom(elements));
         }
-        else if (WorldBase.Current.WorldType == Metadata.WorldType.RoleCreateRoom)
+        else if (WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom)
         {
             Game.StartCoroutine(_CoEquipChangeInRoleCreateRoom(elements));
             // In the role-create room both the hall presenter and the local player's active
             // controller are updated.
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController;
+            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -48,7 +48,7 @@ internal class AdormentIvtrItem : IvtrItem
         }
         else
         {
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController;
+            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -77,12 +77,12 @@ internal class AdormentIvtrItem : IvtrItem
     {
         HallRoomPage controller = UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
         // No hall page or stage means nothing to update.
-        if (controller == null || controller.CurrentStage == null)
+        if (controller == null || controller.CurrentStage() == null)
         {
             yield break;
         }
-        CharacterPresenter player = controller.CurrentStage;
-        AvatarBuilder character = player.Character;
+        CharacterPresenter player = controller.CurrentStage();
+        AvatarBuilder character = player.Character();
 
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
         foreach (int element in elements)
@@ -92,7 +92,7 @@ internal class AdormentIvtrItem : IvtrItem
 
         // Waits until the new items are loaded before removing old ones, so the character is never
         // shown bare.
-        while (!character.AreItemsReady)
+        while (!character.AreItemsReady())
         {
             yield return null;
         }
@@ -105,7 +105,7 @@ internal class AdormentIvtrItem : IvtrItem
                 removeItems.Add(item);
             }
             
-            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController.TakeItemAt(Pos);
+            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController().TakeItemAt(Pos);
             if (item2 != null)
             {
                 removeItems.Add(item2);
@@ -114,17 +114,17 @@ internal class AdormentIvtrItem : IvtrItem
 
         // Outside the role-create room the coroutine stops here, so the collected displays are not
         // destroyed.
-        if (WorldBase.Current.WorldType != Metadata.WorldType.RoleCreateRoom)
+        if (WorldBase.Current().WorldType() != Metadata.WorldType.RoleCreateRoom)
         {
             yield break;
         }
         // Re-entering resets the presenter's placement, so position and rotation are saved and put
         // back.
-        Vector3 pos = player.Position;
-        Quaternion rot = player.Rotation;
+        Vector3 pos = player.Position();
+        Quaternion rot = player.Rotation();
         player.Enter(Metadata.WorldType.RoleCreateRoom);
-        player.Position = pos;
-        player.Rotation = rot;
+        player.Position(pos);
+        player.Rotation(rot);
 
         foreach (ItemDisplay remove in removeItems)
         {
@@ -136,12 +136,12 @@ internal class AdormentIvtrItem : IvtrItem
     private System.Collections.IEnumerator _CoEquipChangeInRoleCreateRoom(List<int> elements)
     {
         HallRoomPage controller = UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
-        if (controller == null || controller.CurrentStage == null)
+        if (controller == null || controller.CurrentStage() == null)
         {
             yield break;
         }
-        CharacterPresenter player = controller.CurrentStage;
-        AvatarBuilder character = player.Character;
+        CharacterPresenter player = controller.CurrentStage();
+        AvatarBuilder character = player.Character();
 
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
         foreach (int element in elements)
@@ -151,7 +151,7 @@ internal class AdormentIvtrItem : IvtrItem
 
         // Same flow as the wait-room coroutine: load, wait, clear the slot when inactive,
         // re-enter.
-        while (!character.AreItemsReady)
+        while (!character.AreItemsReady())
         {
             yield return null;
         }
@@ -164,22 +164,22 @@ internal class AdormentIvtrItem : IvtrItem
                 removeItems.Add(item);
             }
 
-            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController.TakeItemAt(Pos);
+            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController().TakeItemAt(Pos);
             if (item2 != null)
             {
                 removeItems.Add(item2);
             }
         }
 
-        if (WorldBase.Current.WorldType != Metadata.WorldType.RoleCreateRoom)
+        if (WorldBase.Current().WorldType() != Metadata.WorldType.RoleCreateRoom)
         {
             yield break;
         }
-        Vector3 pos = player.Position;
-        Quaternion rot = player.Rotation;
+        Vector3 pos = player.Position();
+        Quaternion rot = player.Rotation();
         player.Enter(Metadata.WorldType.RoleCreateRoom);
-        player.Position = pos;
-        player.Rotation = rot;
+        player.Position(pos);
+        player.Rotation(rot);
 
         foreach (ItemDisplay remove in removeItems)
         {

@@ -45,18 +45,18 @@ class AdormentShopItem : ShopItem
         if (selected)
         {
             // Selecting an item that is already worn adds nothing new to display.
-            ItemDisplay item = demoPlayer.Character().b(ItemID);
+            ItemDisplay item = demoPlayer.Character().FindItemById(ItemID);
 
             if (item == null)
             {
-                dispay.AddRange(demoPlayer.Character().a(ItemID));
+                dispay.AddRange(demoPlayer.Character().AddItemByIdReplacing(ItemID));
             }
             if (UIControllerManager.GetUIController<ShopController>("UIShopController").GetGender() == LocalPlayer.MarkLevelUp().CurrentGender())
             {
-                demoPlayer.Character().a(LocalPlayer.MarkLevelUp().ActiveController());
+                demoPlayer.Character().CopyItemsFrom(LocalPlayer.MarkLevelUp().ActiveController());
                 DefaultEquips.ApplyDefaultEquips(demoPlayer.Character());
             }
-            else if (demoPlayer.Character().R() == Gender.Female)
+            else if (demoPlayer.Character().CharacterGender() == Gender.Female)
             {
                 DefaultEquips.ApplyFemaleDefaults(demoPlayer.Character());
             }
@@ -68,20 +68,20 @@ class AdormentShopItem : ShopItem
         }
         else
         {
-            ItemDisplay iTemp = demoPlayer.Character().b(ItemID);
+            ItemDisplay iTemp = demoPlayer.Character().FindItemById(ItemID);
             if (iTemp != null)
             {
-                ItemDisplay idp = demoPlayer.Character().c(iTemp.Pos);
+                ItemDisplay idp = demoPlayer.Character().TakeItemAt(iTemp.Pos);
                 if (idp != null)
                 {
                     dispay.Add(idp);
                 }
                 if (UIControllerManager.GetUIController<ShopController>("UIShopController").GetGender() == LocalPlayer.MarkLevelUp().CurrentGender())
                 {
-                    demoPlayer.Character().a(LocalPlayer.MarkLevelUp().ActiveController());
+                    demoPlayer.Character().CopyItemsFrom(LocalPlayer.MarkLevelUp().ActiveController());
                     DefaultEquips.ApplyDefaultEquips(demoPlayer.Character());
                 }
-                else if (demoPlayer.Character().R() == Gender.Female)
+                else if (demoPlayer.Character().CharacterGender() == Gender.Female)
                 {
                     DefaultEquips.ApplyFemaleDefaults(demoPlayer.Character());
                 }

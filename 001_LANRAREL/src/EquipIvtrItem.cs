@@ -26,14 +26,14 @@ internal class EquipIvtrItem : IvtrItem
         // Unlike adornments, no slot is explicitly cleared here; removal relies on replacement
         // alone.
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
-        if (WorldBase.Current.WorldType == Metadata.WorldType.WaitRoom)
+        if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom)
         {
             Game.StartCoroutine(_CoEquipChangeInWaitRoom(elements));
         }
-        else if (WorldBase.Current.WorldType == Metadata.WorldType.RoleCreateRoom)
+        else if (WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom)
         {
             Game.StartCoroutine(_CoEquipChangeInRoleCreateRoom(elements));
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController;
+            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -41,7 +41,7 @@ internal class EquipIvtrItem : IvtrItem
         }
         else
         {
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController;
+            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -58,12 +58,12 @@ internal class EquipIvtrItem : IvtrItem
     private System.Collections.IEnumerator _CoEquipChangeInRoleCreateRoom(List<int> elements)
     {
         HallRoomPage controller = UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
-        if (controller == null || controller.CurrentStage == null)
+        if (controller == null || controller.CurrentStage() == null)
         {
             yield break;
         }
-        CharacterPresenter player = controller.CurrentStage;
-        AvatarBuilder character = player.Character;
+        CharacterPresenter player = controller.CurrentStage();
+        AvatarBuilder character = player.Character();
 
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
         foreach (int element in elements)
@@ -72,22 +72,22 @@ internal class EquipIvtrItem : IvtrItem
         }
 
         // New items must finish loading before the replaced displays are destroyed.
-        while (!character.AreItemsReady)
+        while (!character.AreItemsReady())
         {
             yield return null;
         }
 
         // Only the role-create room re-enters the presenter; elsewhere the collected displays are
         // left undestroyed.
-        if (WorldBase.Current.WorldType != Metadata.WorldType.RoleCreateRoom)
+        if (WorldBase.Current().WorldType() != Metadata.WorldType.RoleCreateRoom)
         {
             yield break;
         }
-        Vector3 pos = player.Position;
-        Quaternion rot = player.Rotation;
+        Vector3 pos = player.Position();
+        Quaternion rot = player.Rotation();
         player.Enter(Metadata.WorldType.RoleCreateRoom);
-        player.Position = pos;
-        player.Rotation = rot;
+        player.Position(pos);
+        player.Rotation(rot);
 
         foreach (ItemDisplay remove in removeItems)
         {
@@ -99,12 +99,12 @@ internal class EquipIvtrItem : IvtrItem
     private System.Collections.IEnumerator _CoEquipChangeInWaitRoom(List<int> elements)
     {
         HallRoomPage controller = UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
-        if (controller == null || controller.CurrentStage == null)
+        if (controller == null || controller.CurrentStage() == null)
         {
             yield break;
         }
-        CharacterPresenter player = controller.CurrentStage;
-        AvatarBuilder character = player.Character;
+        CharacterPresenter player = controller.CurrentStage();
+        AvatarBuilder character = player.Character();
 
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
         foreach (int element in elements)
@@ -112,7 +112,7 @@ internal class EquipIvtrItem : IvtrItem
             removeItems.AddRange(character.AddItemByIdReplacing(element));
         }
 
-        while (!character.AreItemsReady)
+        while (!character.AreItemsReady())
         {
             yield return null;
         }

@@ -116,10 +116,10 @@ class EquipShopItem : ShopItem
 		{
 			// Equip only when the model does not already wear this item, so a repeat select does
 			// not add a second display.
-			var exist = demoPlayer.Character().FindElement(ItemID) as CharacterElement;
+			var exist = demoPlayer.Character().FindItemById(ItemID) as CharacterElement;
 			if (exist == null)
 			{
-				heroDisplays.AddRange(demoPlayer.Character().EquipItem(ItemID));
+				heroDisplays.AddRange(demoPlayer.Character().AddItemByIdReplacing(ItemID));
 			}
 			
 			ShopController ui = UIControllerManager.GetUIController<ShopController>("UIShopController");
@@ -129,12 +129,12 @@ class EquipShopItem : ShopItem
 				// look before the defaults are applied; otherwise it gets gender defaults only.
 				if (ui.GetGender() == LocalPlayer.MarkLevelUp().CurrentGender())
 				{
-					demoPlayer.Character().CopyFrom(LocalPlayer.MarkLevelUp().ActiveController());
+					demoPlayer.Character().CopyItemsFrom(LocalPlayer.MarkLevelUp().ActiveController());
 					DefaultEquips.ApplyDefaultEquips(demoPlayer.Character());
 				}
 				else 
 				{
-					if (demoPlayer.Character().GetGender() == Metadata.Gender.Female)
+					if (demoPlayer.Character().CharacterGender() == Metadata.Gender.Female)
 					{
 						DefaultEquips.ApplyFemaleDefaults(demoPlayer.Character());
 					}
@@ -145,7 +145,7 @@ class EquipShopItem : ShopItem
 				}
 			} else { //宝宝
 				UnityEngine.Debug.Log("~~~~~~~~~~~~~~~~~BabyShopItem Selected");
-				if (demoPlayer.Character().GetGender() == Metadata.Gender.Female)
+				if (demoPlayer.Character().CharacterGender() == Metadata.Gender.Female)
 				{
 					DefaultEquips.ApplyBabyGirlDefaults(demoPlayer.Character());
 				}
@@ -163,10 +163,10 @@ class EquipShopItem : ShopItem
 		{
 			// On deselect the model is reset only if it is wearing this item; the display at that
 			// slot is handed to CoShow.
-			var charElement = demoPlayer.Character().FindElement(ItemID) as CharacterElement;
+			var charElement = demoPlayer.Character().FindItemById(ItemID) as CharacterElement;
 			if (charElement != null)
 			{
-				var item = demoPlayer.Character().GetDisplayAt(charElement.Pos);
+				var item = demoPlayer.Character().TakeItemAt(charElement.Pos);
 				if (item != null)
 				{
 					heroDisplays.Add(item);
@@ -176,12 +176,12 @@ class EquipShopItem : ShopItem
 				if (ui.shopMode != 1) { //非宝宝
 					if (UIControllerManager.GetUIController<ShopController>("UIShopController").GetGender() == LocalPlayer.MarkLevelUp().CurrentGender())
 					{
-						demoPlayer.Character().CopyFrom(LocalPlayer.MarkLevelUp().ActiveController());
+						demoPlayer.Character().CopyItemsFrom(LocalPlayer.MarkLevelUp().ActiveController());
 						DefaultEquips.ApplyDefaultEquips(demoPlayer.Character());
 					}
 					else 
 					{
-						if (demoPlayer.Character().GetGender() == Metadata.Gender.Female)
+						if (demoPlayer.Character().CharacterGender() == Metadata.Gender.Female)
 						{
 							DefaultEquips.ApplyFemaleDefaults(demoPlayer.Character());
 						}
@@ -192,7 +192,7 @@ class EquipShopItem : ShopItem
 					}
 				} else { //宝宝
 					UnityEngine.Debug.Log("~~~~~~~~~~~~~~~~~BabyShopItem unSelected");
-					if (demoPlayer.Character().GetGender() == Metadata.Gender.Female)
+					if (demoPlayer.Character().CharacterGender() == Metadata.Gender.Female)
 					{
 						DefaultEquips.ApplyBabyGirlDefaults(demoPlayer.Character());
 					}

@@ -28,14 +28,14 @@ internal class FlyAdornmentIvtrItem : IvtrItem
         }
 
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
-        if (WorldBase.Current.WorldType == Metadata.WorldType.WaitRoom)
+        if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom)
         {
             Game.StartCoroutine(_CoEquipChangeInWaitRoom(elements));
         }
-        else if (WorldBase.Current.WorldType == Metadata.WorldType.RoleCreateRoom)
+        else if (WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom)
         {
             Game.StartCoroutine(_CoEquipChangeInRoleCreateRoom(elements));
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController;
+            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -43,7 +43,7 @@ internal class FlyAdornmentIvtrItem : IvtrItem
         }
         else
         {
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController;
+            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -69,12 +69,12 @@ internal class FlyAdornmentIvtrItem : IvtrItem
     private System.Collections.IEnumerator _CoEquipChangeInWaitRoom(List<int> elements)
     {
         HallRoomPage controller = UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
-        if (controller == null || controller.CurrentStage == null)
+        if (controller == null || controller.CurrentStage() == null)
         {
             yield break;
         }
-        CharacterPresenter player = controller.CurrentStage;
-        AvatarBuilder character = player.Character;
+        CharacterPresenter player = controller.CurrentStage();
+        AvatarBuilder character = player.Character();
 
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
         foreach (int element in elements)
@@ -83,7 +83,7 @@ internal class FlyAdornmentIvtrItem : IvtrItem
         }
 
         // Waits for asynchronous item loading before removing anything.
-        while (!character.AreItemsReady)
+        while (!character.AreItemsReady())
         {
             yield return null;
         }
@@ -97,7 +97,7 @@ internal class FlyAdornmentIvtrItem : IvtrItem
                 removeItems.Add(item);
             }
             
-            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController.TakeItemAt(Pos);
+            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController().TakeItemAt(Pos);
             if (item2 != null)
             {
                 removeItems.Add(item2);
@@ -106,16 +106,16 @@ internal class FlyAdornmentIvtrItem : IvtrItem
 
         // The wait-room coroutine exits here unless the world changed to the role-create room
         // meanwhile.
-        if (WorldBase.Current.WorldType != Metadata.WorldType.RoleCreateRoom)
+        if (WorldBase.Current().WorldType() != Metadata.WorldType.RoleCreateRoom)
         {
             yield break;
         }
         // Re-entry resets the transform, so the current one is saved and restored.
-        Vector3 pos = player.Position;
-        Quaternion rot = player.Rotation;
+        Vector3 pos = player.Position();
+        Quaternion rot = player.Rotation();
         player.Enter(Metadata.WorldType.RoleCreateRoom);
-        player.Position = pos;
-        player.Rotation = rot;
+        player.Position(pos);
+        player.Rotation(rot);
 
         foreach (ItemDisplay remove in removeItems)
         {
@@ -127,12 +127,12 @@ internal class FlyAdornmentIvtrItem : IvtrItem
     private System.Collections.IEnumerator _CoEquipChangeInRoleCreateRoom(List<int> elements)
     {
         HallRoomPage controller = UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
-        if (controller == null || controller.CurrentStage == null)
+        if (controller == null || controller.CurrentStage() == null)
         {
             yield break;
         }
-        CharacterPresenter player = controller.CurrentStage;
-        AvatarBuilder character = player.Character;
+        CharacterPresenter player = controller.CurrentStage();
+        AvatarBuilder character = player.Character();
 
         List<ItemDisplay> removeItems = new List<ItemDisplay>();
         foreach (int element in elements)
@@ -140,7 +140,7 @@ internal class FlyAdornmentIvtrItem : IvtrItem
             removeItems.AddRange(character.AddItemByIdReplacing(element));
         }
 
-        while (!character.AreItemsReady)
+        while (!character.AreItemsReady())
         {
             yield return null;
         }
@@ -153,22 +153,22 @@ internal class FlyAdornmentIvtrItem : IvtrItem
                 removeItems.Add(item);
             }
 
-            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController.TakeItemAt(Pos);
+            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController().TakeItemAt(Pos);
             if (item2 != null)
             {
                 removeItems.Add(item2);
             }
         }
 
-        if (WorldBase.Current.WorldType != Metadata.WorldType.RoleCreateRoom)
+        if (WorldBase.Current().WorldType() != Metadata.WorldType.RoleCreateRoom)
         {
             yield break;
         }
-        Vector3 pos = player.Position;
-        Quaternion rot = player.Rotation;
+        Vector3 pos = player.Position();
+        Quaternion rot = player.Rotation();
         player.Enter(Metadata.WorldType.RoleCreateRoom);
-        player.Position = pos;
-        player.Rotation = rot;
+        player.Position(pos);
+        player.Rotation(rot);
 
         foreach (ItemDisplay remove in removeItems)
         {

@@ -58,7 +58,7 @@ public class InventoryCategoryListItemUI : UIListItemBase {
         {
             _spriteSelected.spriteName = data.Category.CheckmarkSprite;
             _spriteUnselected.spriteName = data.Category.BackgroundSprite;
-            if (Proxy.h())
+            if (Proxy.IsHighlighted())
             {
                 check.isChecked = true;
             }

@@ -88,7 +88,7 @@ public class ItemBagListItemUI : UIListItemBase
 		ItemPictureSlots itemPictureSlots = (ItemPictureSlots)Proxy.GetItemData();
 		if (itemPictureSlots != null && itemPictureSlots.slots[0] != null)
 		{
-			IvtrItem ivtrItem = Game.Instance.Inventory.GetItem(itemPictureSlots.slots[0].slotIndex);
+			IvtrItem ivtrItem = Game.Instance.Inventory.GetItemAt(itemPictureSlots.slots[0].slotIndex);
 			if (ivtrItem != null)
 			{
 				ItemHintController.Show(ivtrItem.ID, slots[0]._Checkbox_item.collider as BoxCollider);
@@ -100,7 +100,7 @@ public class ItemBagListItemUI : UIListItemBase
 		ItemPictureSlots itemPictureSlots = (ItemPictureSlots)Proxy.GetItemData();
 		if (itemPictureSlots != null && itemPictureSlots.slots[1] != null)
 		{
-			IvtrItem ivtrItem = Game.Instance.Inventory.GetItem(itemPictureSlots.slots[1].slotIndex);
+			IvtrItem ivtrItem = Game.Instance.Inventory.GetItemAt(itemPictureSlots.slots[1].slotIndex);
 			if (ivtrItem != null)
 			{
 				ItemHintController.Show(ivtrItem.ID, slots[1]._Checkbox_item.collider as BoxCollider);
@@ -112,7 +112,7 @@ public class ItemBagListItemUI : UIListItemBase
 		ItemPictureSlots itemPictureSlots = (ItemPictureSlots)Proxy.GetItemData();
 		if (itemPictureSlots != null && itemPictureSlots.slots[2] != null)
 		{
-			IvtrItem ivtrItem = Game.Instance.Inventory.GetItem(itemPictureSlots.slots[2].slotIndex);
+			IvtrItem ivtrItem = Game.Instance.Inventory.GetItemAt(itemPictureSlots.slots[2].slotIndex);
 			if (ivtrItem != null)
 			{
 				ItemHintController.Show(ivtrItem.ID, slots[2]._Checkbox_item.collider as BoxCollider);
@@ -132,7 +132,7 @@ public class ItemBagListItemUI : UIListItemBase
 		if (itemPictureSlots.slots[slot] != null)
 		{
 			ItemBagController uIController = UIControllerManager.GetUIController<ItemBagController>("UIItemBagController");
-			IvtrItem ivtrItem = Game.Instance.Inventory.GetItem(itemPictureSlots.slots[slot].slotIndex);
+			IvtrItem ivtrItem = Game.Instance.Inventory.GetItemAt(itemPictureSlots.slots[slot].slotIndex);
 			uIController.OpenItemContextMenu(ivtrItem.PosInInventory);
 			// Asks the proxy to refresh the row, since opening the menu may change what the row
 			// should show.
@@ -144,7 +144,7 @@ public class ItemBagListItemUI : UIListItemBase
 	/// Fills one slot from bound data, or hides it when item is null. The three widget arguments
 	/// must all be non-null, otherwise nothing in the slot is touched.
 	/// </summary>
-	private void UpdateItemInSlot(ItemSlot item, int i, UICheckbox check, UILabel name, UILabel expire)
+	private void UpdateItemInSlot(ActivityControllers.ItemSlot item, int i, UICheckbox check, UILabel name, UILabel expire)
 	{
 		if (check == null || name == null || expire == null)
 		{
@@ -163,7 +163,7 @@ public class ItemBagListItemUI : UIListItemBase
 		NGUITools.SetActive(check.gameObject, true);
 		NGUITools.SetActive(name.gameObject, true);
 		NGUITools.SetActive(expire.gameObject, true);
-		IvtrItem ivtrItem = Game.Instance.Inventory.GetItem(item.slotIndex);
+		IvtrItem ivtrItem = Game.Instance.Inventory.GetItemAt(item.slotIndex);
 		name.text = ivtrItem.Name;
 		// A stack count is shown only for items whose template lets them pile above one.
 		if (ivtrItem.BackupTemplate.pilelimit > 1)

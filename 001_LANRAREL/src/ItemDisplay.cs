@@ -202,7 +202,7 @@ public abstract class ItemDisplay
     {
         if (null != ModelTexture)
         {
-            Gameplay.TextureCache2.ReleaseTexture(ModelTexture);
+            Gameplay.TextureCache.ReleaseEntry(ModelTexture.url);
             ModelTexture = null;
         }
     }
@@ -278,8 +278,7 @@ public abstract class ItemDisplay
                 yield break;
         }
 
-        bool io;
-        Texture2D texture = Gameplay.TextureCache2.GetTexture(ModelTexture, out io);
+        Texture2D texture = Gameplay.TextureCache.AcquireFromWeb(ModelTexture);
         uitex.material.mainTexture = texture;
 
         // The window is shown only after a texture is assigned; on any early exit it keeps its

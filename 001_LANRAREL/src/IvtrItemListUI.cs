@@ -72,7 +72,7 @@ public class IvtrItemListUI : UIListItemBase
 		ItemSelectData itemholder	= Proxy.GetItemData() as ItemSelectData;
 		if(itemholder != null)
 		{
-		    IvtrItem item		= Game.Instance.Inventory.g(itemholder.ItemPos);
+		    IvtrItem item		= Game.Instance.Inventory.GetItemAt(itemholder.ItemPos);
 		    // Count is capped at the stack size currently in the inventory slot; an empty slot
 		    // blocks any increase.
 		    if (item != null && itemholder.SelectedCount < item.Count)
@@ -102,7 +102,7 @@ public class IvtrItemListUI : UIListItemBase
 	        ItemSelectData  itemHolder = Proxy.GetItemData() as ItemSelectData;
 			if(itemHolder != null)
 			{
-				IvtrItem item	= Game.Instance.Inventory.g(itemHolder.ItemPos);
+				IvtrItem item	= Game.Instance.Inventory.GetItemAt(itemHolder.ItemPos);
 				if(item != null)
 				{
 	           		// Typed input is clamped between 0 and the slot's stack size; the previous
@@ -123,7 +123,7 @@ public class IvtrItemListUI : UIListItemBase
 		ItemSelectData  itemHolder = Proxy.GetItemData() as ItemSelectData;
 		if(itemHolder != null)
 		{
-			IvtrItem item	= Game.Instance.Inventory.g(itemHolder.ItemPos);
+			IvtrItem item	= Game.Instance.Inventory.GetItemAt(itemHolder.ItemPos);
 			if(item != null)
 			{
 		    	ItemHintController.Show(item.ID, check.collider as BoxCollider);
@@ -138,7 +138,7 @@ public class IvtrItemListUI : UIListItemBase
 		{
 			InitCtrl();
 		    bool isSelected 	= (this.Parent.Controller as UIItemSelectDlg).HasItem(data.ItemPos);
-			IvtrItem	ivItem	= Game.Instance.Inventory.g(data.ItemPos);
+			IvtrItem	ivItem	= Game.Instance.Inventory.GetItemAt(data.ItemPos);
 		    displayer.Bind(data.ItemPos);
 		       
 		    NGUITools.SetActive(check.gameObject, true);

@@ -22,18 +22,18 @@ class MBBabyAI : MonoBehaviour
             }
             
             Player baby = ItemRegistry.GetInstance().FindById(_activeBaby.BabyId());
-            if (baby != null && null != baby.GetTransform() && null != _activeBaby.GetTransform())
+            if (baby != null && null != baby.GetTransform() && null != ((SceneNode)_activeBaby).GetTransform())
             {
                 // Offset from the baby toward the player it follows; its length decides whether
                 // the baby moves this frame.
-                Vector3 vector = baby.GetTransform().position - _activeBaby.GetTransform().position;
+                Vector3 vector = baby.GetTransform().position - ((SceneNode)_activeBaby).GetTransform().position;
                 if (vector.magnitude > _followDistance)
                 {
                     float speed = _moveSpeed;
                     _activeBaby.GetTransform();
                     // Steps at most speed times frame time along the offset, e.g. speed 5 at 0.02
                     // s moves 0.1 units per frame.
-                    _activeBaby.ToLocalPoint(_activeBaby.GetTransform().position + vector.normalized * speed * Time.smoothDeltaTime);
+                    _activeBaby.ToLocalPoint(((SceneNode)_activeBaby).GetTransform().position + vector.normalized * speed * Time.smoothDeltaTime);
 
                     // Faces the baby along the offset, then the roll is cleared so it stays
                     // upright.

@@ -40,9 +40,9 @@ class MBBubbleController : MonoBehaviour
     /// </summary>
     IEnumerator _lpfnFireTo(Gameplay.Player dstPlayer)
     {
-        if (dstPlayer != null && null != dstPlayer.HasTransform())
+        if (dstPlayer != null && null != dstPlayer.GetTransform())
         {
-            Transform dstTransform = dstPlayer.HasTransform();
+            Transform dstTransform = dstPlayer.GetTransform();
             // Three random waypoints lie 60-80, 20-40 and 40-60 units away. The last slot is
             // filled with the target position every frame.
             Vector3[] points = new Vector3[]{
@@ -54,7 +54,7 @@ class MBBubbleController : MonoBehaviour
             };
 
             App.Layout.BezierCurve bezier = new App.Layout.BezierCurve();
-            bezier.ControlPoints(points);
+            bezier.ControlPoints = points;
 
             float length = Random.Range(1f, 1.5f);
             float timeFactor = 0f;

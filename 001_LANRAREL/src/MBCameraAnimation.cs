@@ -59,7 +59,7 @@ class MBCameraAnimation : MonoBehaviour
 		if (type == CameraAnimationType.Voting)
 		{
 			yield return StartCoroutine(
-				AnimationClipProvider.GetInstance().PlayModeAnimation(RoomState.GetInstance().GetGameMode(), transform));
+				AnimationClipProvider.GetInstance().PlayVoteAnimation(RoomState.GetInstance().GetGameMode(), transform));
 		}
 		else
 		{
@@ -130,7 +130,7 @@ class MBCameraAnimation : MonoBehaviour
 				RoomState.GetInstance().GetRoomKind() == PlayerRole.PLAYER_WATCH)
 			{
 				DebugLog.Info("PlayerType: {0}", RoomState.GetInstance().GetRoomKind());
-				AnimationClipProvider.GetInstance().FinishVoting();
+				AnimationClipProvider.GetInstance().PlayVisitorAnimation();
 			}
 		}
 
@@ -162,7 +162,7 @@ class MBCameraAnimation : MonoBehaviour
                 if (NoteRegistry.GetInstance().GetPlayers()[i] == null)
                     continue;
                 
-                Player player = ItemRegistry.GetInstance().FindById(NoteRegistry.GetInstance().GetPlayers()[i].Id);
+                Player player = ItemRegistry.GetInstance().FindById(NoteRegistry.GetInstance().GetPlayers()[i].RoleId);
                 if (player != null)
                     player.GetPosition();
 			}
@@ -209,9 +209,9 @@ class MBCameraAnimation : MonoBehaviour
 		List<Transform> playerTrans = new List<Transform>();
 		foreach (RankPlayer player in NoteRegistry.GetInstance().GetPlayers())
 		{
-			if (player.Team == teamID)
+			if (player.TeamId == teamID)
 			{
-				Player playerInTeam = ItemRegistry.GetInstance().FindById(player.Id);
+				Player playerInTeam = ItemRegistry.GetInstance().FindById(player.RoleId);
 				if (playerInTeam == null || playerInTeam.GetGameObject() == null)
 					continue;
 				playerTrans.Add(playerInTeam.HeadTransform());
@@ -263,12 +263,12 @@ class MBCameraAnimation : MonoBehaviour
 		switch (type)
 		{
 		case CameraAnimationType.Opening:
-			return _manager.GetClips(stageName, RoomState.GetInstance().GetGameMode(), type);
+			return _manager.GetSceneClips(stageName, RoomState.GetInstance().GetGameMode(), type);
 		case CameraAnimationType.Finale:
 			DanceProcessorBase processor = DanceProcessorBase.GetInstance();
 			// Finale activates the players before its clips are fetched.
 			processor.ActivatePlayers();
-			return _manager.GetClips(stageName, RoomState.GetInstance().GetGameMode(), type);
+			return _manager.GetSceneClips(stageName, RoomState.GetInstance().GetGameMode(), type);
 		default:
 			DebugLog.Error("unexpected CameraAnimationType");
 			break;
@@ -382,7 +382,7 @@ class MBCameraAnimation : MonoBehaviour
 		if (_isLoversMode && MarkKind.Soft == mark.GetTrack())
 		{
 			_SetCameraRootPos(_spawnPoint);
-			clipNames = _manager.GetLoverClipNames();
+			clipNames = _manager.GetRandomRestAnimations();
 		}
 		else if (mark.IsLong())
 		{

@@ -366,11 +366,11 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 	
 	void _OnExecuteAutoPlay(string[] splitedCommand)
 	{
-		SystemSettings.IsAutoPlay(!SystemSettings.IsAutoPlay());
+		SystemSettings.IsAutoPlay = !SystemSettings.IsAutoPlay;
 		
 		SystemSettings.Save();
 		
-		_AddLog("autoplay=" + SystemSettings.IsAutoPlay());
+		_AddLog("autoplay=" + SystemSettings.IsAutoPlay);
 	}
 	
 	void _OnExecuteClear(string[] splitedCommand)
@@ -627,7 +627,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 		musicPlay.scorelist = new RpcDataVector<PlayerDanceScore>();
 		PlayerDanceScore score = new PlayerDanceScore();
 		score.roleid = LocalPlayer.MarkLevelUp().GetId();
-		score.accuracy = (float)NoteProcessor.GetInstance().JudgeEffects().GetAccuracy();
+		score.accuracy = (float)NoteProcessor.GetInstance().JudgeEffects().GetScore();
 		score.score = ((DanceRole)StarPlayer.Instance()).GetScore();
 		// Accuracy bands go from 1 (best) to 5: 1.0 gives 1, 0.95 and up gives 2, 0.85 and up
 		// gives 3, 0.7 and up gives 4, below that 5. For example, 0.9 gives 3.
@@ -1003,11 +1003,11 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 	
 	void _OnExecuteHideNote(string[] splitedCommand)
 	{
-		SystemSettings.IsVoiceEnabled(!SystemSettings.IsVoiceEnabled());
+		SystemSettings.IsVoiceEnabled = !SystemSettings.IsVoiceEnabled;
 		
 		SystemSettings.Save();
 		
-		_AddLog("hidenote=" + SystemSettings.IsVoiceEnabled());
+		_AddLog("hidenote=" + SystemSettings.IsVoiceEnabled);
 	}
 	
 	void _OnExecuteWebRoot(string[] splitedCommand)

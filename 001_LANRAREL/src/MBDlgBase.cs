@@ -749,7 +749,7 @@ public class MBDlgBase : MonoBehaviour
         // back to null, so the next DoModal makes a fresh one.
         if (__modalPanel == null)
         {
-            __modalPanel = DialogManager.Instance.AddModal(Name, DlgModalType);
+            __modalPanel = DialogManager.Instance().AcquireModalPanel(Name, DlgModalType);
             UIModalPanel modalpanel = __modalPanel.GetComponent<UIModalPanel>();
             if (modalpanel != null)
             {
@@ -771,7 +771,7 @@ public class MBDlgBase : MonoBehaviour
     {
         if (__modalPanel != null)
         {
-            DialogManager.Instance.ReleaseModalPanel(Name, __modalPanel);
+            DialogManager.Instance().ReleaseModalPanel(Name, __modalPanel);
         }
     }
     private void _OnShowModal()
@@ -962,11 +962,11 @@ public class MBDlgBase : MonoBehaviour
         if (isShow)
         {
             // player guide
-            if (WorldBase.Current != null && WorldBase.Current.WorldType != 0 && PlayerGuideManager.Instance != null)
+            if (WorldBase.Current() != null && WorldBase.Current().WorldType() != 0 && PlayerGuideManager.Instance() != null)
             {
                 // The guide event key is "Open" followed by the parent's name and the dialog's
                 // name, with no separator between them.
-                PlayerGuideManager.Instance.TryTriggerEvent("Open" + this.transform.parent.name + Name);
+                PlayerGuideManager.Instance().TryTriggerEvent("Open" + this.transform.parent.name + Name);
             }
 
             OnShowDialog();
@@ -984,9 +984,9 @@ public class MBDlgBase : MonoBehaviour
         else
         {
             // player guide
-            if (WorldBase.Current != null && WorldBase.Current.WorldType != 0 && PlayerGuideManager.Instance != null)
+            if (WorldBase.Current() != null && WorldBase.Current().WorldType() != 0 && PlayerGuideManager.Instance() != null)
             {
-                PlayerGuideManager.Instance.TryTriggerEvent("Close" + this.transform.parent.name + Name);
+                PlayerGuideManager.Instance().TryTriggerEvent("Close" + this.transform.parent.name + Name);
             }
 
             OnHideDialog();
@@ -1075,7 +1075,7 @@ public class MBDlgBase : MonoBehaviour
 
         if (gameObject.GetComponent<UIXYAnchor>() != null)
         {
-            gameObject.GetComponent<UIXYAnchor>().uiCamera = DialogManager.Instance.UiCamera;
+            gameObject.GetComponent<UIXYAnchor>().uiCamera = DialogManager.Instance().UiCamera;
         }
 
         // IsReady is set before deactivating so that any Show call made during deactivation is not
@@ -1088,7 +1088,7 @@ public class MBDlgBase : MonoBehaviour
         _InitAnimation();
 
         //each dialog is registered to DialogManager no matter which geometry root it belong to
-        DialogManager.Instance.CacheComponent(this);
+        DialogManager.Instance().CacheComponent(this);
     }
 
     /// <summary>

@@ -113,7 +113,7 @@ class MBFloatingHeartController : MonoBehaviour
         Vector3 relativePosition = _GetRandomPositionOnHeart(a, b, angle);
 
         App.Layout.BezierCurve bezier = new App.Layout.BezierCurve();
-        bezier.ControlPoints(points);
+        bezier.ControlPoints = points;
         float length = 1.5f;
         float timeFactor = 0f;
         while (timeFactor <= length)
@@ -155,7 +155,7 @@ class MBFloatingHeartController : MonoBehaviour
         while (_isFloating)
         {
             Vector3 center = _transform.position;
-            bezier.ControlPoints(new Vector3[] { center, center + _GetRandomPoint(), center + _GetRandomPoint() });
+            bezier.ControlPoints = new Vector3[] { center, center + _GetRandomPoint(), center + _GetRandomPoint() };
 
             float timeFactor = 0f;
             float length = 3f;

@@ -71,7 +71,7 @@ class MBMarkStarHitLong : MonoBehaviour
 		_audio = audio;
 		_audio.enabled = true;
 		// The fade starts from the music volume setting, not the source's previous volume.
-		_audio.volume = SystemSettings.MusicVolume();
+		_audio.volume = SystemSettings.MusicVolume;
 		
 		StartCoroutine(_FadeOutAudioRoutine());
 	}

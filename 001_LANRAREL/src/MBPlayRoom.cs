@@ -31,7 +31,7 @@ public class MBPlayRoom : MonoBehaviour
 				// Alt+V switches the camera, only for players and spectators.
 				if (Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt))
 				{
-					AnimationClipProvider.GetInstance().SwitchCamera();
+					AnimationClipProvider.GetInstance().PlayNextVisitorAnimation();
 				}
 			}
 		}

@@ -124,10 +124,10 @@ internal class MBPlayRoomMusicDetailInfoNew : MonoBehaviour
         // The track is looked up by the room's selected scene index; a failed lookup returning
         // null would throw on the first property access.
         MusicInfo config = MusicCatalog.Instance().FindTrack(RoomState.GetInstance().GetSelectedSceneIndex());
-        UIHelper.SetLabelString(_labelSong, config.MusicName);
-        UIHelper.SetLabelString(_labelSinger, config.MusicAuthor);
-        UIHelper.SetLabelString(_labelBPM, config.BPM.ToString());
-        int level = config.Difficulty;
+        UIHelper.SetLabelString(_labelSong, config.SongName);
+        UIHelper.SetLabelString(_labelSinger, config.singer_name);
+        UIHelper.SetLabelString(_labelBPM, config.bpm.ToString());
+        int level = config.DiffLevel;
 
         // Star i is lit when i < level. For example, difficulty 3 lights stars 0 to 2 and hides 3
         // to 5; a level of 0 or less hides them all.

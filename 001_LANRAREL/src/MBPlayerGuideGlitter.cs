@@ -30,7 +30,7 @@ public class MBPlayerGuideGlitter : MonoBehaviour
         // Only an unplanned disable restarts the guide. Planned removal sets NormalDisable first
         // so the recycled marker does not restart it.
         if (!NormalDisable)
-            PlayerGuideManager.Instance.StartGuideOnParent(gameObject);
+            PlayerGuideManager.Instance().StartGuideOnParent(gameObject);
         this.ParentList = null;
     }
 

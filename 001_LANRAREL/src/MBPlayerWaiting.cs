@@ -18,7 +18,7 @@ internal class MBPlayerWaiting : MonoBehaviour
 		yield return StartCoroutine(SceneLoader.WaitForLoad(Game.Instance.waitRoom, WaitRoomWorld.Instance().StateId()));
 
 		player = ItemRegistry.GetInstance().GetHolder();
-		while(!player.ActiveController().G())
+		while(!player.ActiveController().AreItemsReady())
 		{
 			yield return null;
 		}
@@ -52,9 +52,9 @@ internal class MBPlayerWaiting : MonoBehaviour
 		player.GetBody().useConeFriction = false;
 		player.GetBody().useGravity = true;
 
-		player.Rig().c();
-		player.Rig().a("walk", WrapMode.Loop);
-		player.Rig().a("stand", WrapMode.Loop);
+		player.Rig().StopAll();
+		player.Rig().SetWrapMode("walk", WrapMode.Loop);
+		player.Rig().SetWrapMode("stand", WrapMode.Loop);
 
 		PlayerStopMove stopMove = new PlayerStopMove();
 		// Clears the low four bits of the action flags and sets the low two, keeping the high
@@ -77,7 +77,7 @@ internal class MBPlayerWaiting : MonoBehaviour
 		BabyController activeBaby = player.RigLink();
 		if(null != activeBaby)
 		{
-			RequestSender.SendBabyGet(activeBaby.BabyId(), activeBaby.GetId(), BabyRequestType.b);
+			RequestSender.SendBabyGet(activeBaby.BabyId(), ((EntityBase)activeBaby).GetId(), BabyRequestType.b);
 		}
 		enabled = true;
 	}

@@ -61,7 +61,7 @@ public class MBRootMarryFastBuy : MBRootBase
         if (ImpProposing != null)
         {
             // This assumes one highlighted row; with no highlight, index 0 throws.
-            int itemID = (PackageRingList.HighlightItems[0].k() as ListItems.RingItem).Id;
+            int itemID = (PackageRingList.HighlightItems[0].GetItemData() as ListItems.RingItem).Id;
             ImpProposing(itemID);
 
             ImpProposing = null;

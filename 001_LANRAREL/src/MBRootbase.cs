@@ -49,7 +49,7 @@ public class MBRootBase : MonoBehaviour, App.Layout.IAlphaTarget
         // so only names stored in lower case are found.
         if (__allDlg.TryGetValue(name.ToLower(), out dlg))
         {
-            DialogManager.Instance.AddDialog(dlg.gameObject, type);
+            DialogManager.Instance().AddDialog(dlg.gameObject, type);
             // The dialog list keys by the name as passed. Dictionary.Add throws if the same name
             // is created twice.
             __dlgList.Add(name, dlg.gameObject.GetComponent<MBDlgBase>());
@@ -70,7 +70,7 @@ public class MBRootBase : MonoBehaviour, App.Layout.IAlphaTarget
         MBDialog dlg = null;
         if (__allDlg.TryGetValue(name.ToLower(), out dlg))
         {
-            DialogManager.Instance.AddDialog(dlg.gameObject, typeof(T));
+            DialogManager.Instance().AddDialog(dlg.gameObject, typeof(T));
             // GetComponent returns the component AddDialog attached. If the object already had an
             // MBDlgBase, the lookup may return that one.
             __dlgList.Add(name, dlg.gameObject.GetComponent<MBDlgBase>());
@@ -112,7 +112,7 @@ public class MBRootBase : MonoBehaviour, App.Layout.IAlphaTarget
 
 
         //each root should register them to DialogManager
-        DialogManager.Instance.CacheComponent(this);
+        DialogManager.Instance().CacheComponent(this);
 
         //root object will be auto mark as do not destroy
         string levelName = UIRootObjectMananger.GetLevelName(gameObject);
@@ -120,7 +120,7 @@ public class MBRootBase : MonoBehaviour, App.Layout.IAlphaTarget
         {
             // Roots at level priority 2 are left to be destroyed on scene load; other roots with a
             // level name survive it.
-            if (DialogManager.Instance.GetLevelPriority(levelName) != 2)
+            if (DialogManager.Instance().GetLevelPriority(levelName) != 2)
             {
                 DontDestroyOnLoad(gameObject);
             }

@@ -76,7 +76,7 @@ internal class MBStarCountdown1New : MonoBehaviour
                 }
                 break;
             case CountdownKind.CountFromEnd:
-                NoteProcessor processor = NoteProcessor.Instance();
+                NoteProcessor processor = NoteProcessor.GetInstance();
                 if (processor == null)
                 {
                     return;
@@ -136,7 +136,7 @@ internal class MBStarCountdown1New : MonoBehaviour
     }
     public void InitMaxRound()
     {
-        NoteProcessor processor = NoteProcessor.Instance();
+        NoteProcessor processor = NoteProcessor.GetInstance();
         if (processor != null)
         {
             NoteProcessor.MarkPair[] phases = processor.Sections();
@@ -146,7 +146,7 @@ internal class MBStarCountdown1New : MonoBehaviour
     }
     public void UpdateCurRound()
     {
-        NoteProcessor processor = NoteProcessor.Instance();
+        NoteProcessor processor = NoteProcessor.GetInstance();
         if (processor != null)
         {
             // ChainCount is treated as completed rounds, so +1 gives the round that is in

@@ -35,7 +35,7 @@ public class PictureItem : ItemDisplay
             url = _itemTemp.boy_icon_name;
             path = _itemTemp.boy_icon_name;
         }
-        texture = TextureCache.AcquireCached(url);
+        texture = Gameplay.TextureCache.AcquireCached(url);
         if (texture == null)
         {
             if (string.IsNullOrEmpty(path))
@@ -52,7 +52,7 @@ public class PictureItem : ItemDisplay
                     {
                         if (obj.noerror && !_destroyed)
                         {
-                            texture = TextureCache.AcquireFromWeb(obj);
+                            texture = Gameplay.TextureCache.AcquireFromWeb(obj);
                             obj.assetBundle.Unload(false);
                         }
                         obj.Dispose();
@@ -128,7 +128,7 @@ public class PictureItem : ItemDisplay
     {
         if (texture != null)
         {
-            TextureCache.ReleaseEntry(url);
+            Gameplay.TextureCache.ReleaseEntry(url);
             texture = null;
         }
         if (ModelTexture != null)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Metadata;
 using UnityEngine;
 using LANRAREL.Rpcdata;
@@ -196,9 +197,9 @@ public class dialog_mailBox : MBDlgBase
 
         UIEventListener.Get(this.Button_delete.gameObject).onClick += new UIEventListener.ClickHandler(delegate(GameObject g)
         {
-            // fqw marks an item as selected. With exactly one selected, the single-delete prompt
+            // IsMarked marks an item as selected. With exactly one selected, the single-delete prompt
             // is used; otherwise the bulk prompt is used.
-            int count = list_mail.Count(p => ((MailListItem)p.GetItemData()).fqw);
+            int count = list_mail.Count(p => ((MailListItem)p.GetItemData()).IsMarked);
             if (count > 0)
             {
                 SysMessageController.Popup(count == 1 ? mailString.deleteRemind : mailString.deleteAllRemind, PopupMessage.MessageBoxStyle.Confirm)
@@ -210,9 +211,9 @@ public class dialog_mailBox : MBDlgBase
                     for (int j = 0; j < list_mail.Length; ++j)
                     {
                         ListItemProxy item = list_mail[j];
-                        if (((MailListItem)item.GetItemData()).fqw)
+                        if (((MailListItem)item.GetItemData()).IsMarked)
                         {
-                            MailManager.p().h(((MailListItem)item.GetItemData()).a);
+                            MailManager.p().h(((MailListItem)item.GetItemData()).MailData);
                         }
                     }
 
@@ -228,16 +229,16 @@ public class dialog_mailBox : MBDlgBase
                 for (int j = 0; j < list_mail.Length; ++j)
                 {
                     ListItemProxy item = list_mail[j];
-                    ((MailListItem)item.GetItemData()).fqw = true;
+                    ((MailListItem)item.GetItemData()).IsMarked = true;
                     ((MailListItem)item.GetItemData()).a();
                 }
             }
-            else if(list_mail.All(p => ((MailListItem)p.GetItemData()).fqw))
+            else if(list_mail.All(p => ((MailListItem)p.GetItemData()).IsMarked))
             {
                 for (int j = 0; j < list_mail.Length; ++j)
                 {
                     ListItemProxy item = list_mail[j];
-                    ((MailListItem)item.GetItemData()).fqw = false;
+                    ((MailListItem)item.GetItemData()).IsMarked = false;
                     ((MailListItem)item.GetItemData()).a();
                 } 
             }

@@ -84,7 +84,7 @@ public class dialog_receiveMailAttatchment : MBDlgBase
             // Only attachments not yet in state a are listed.
             if (i.state != (int)MailManager.AttachmentState.a)
             {
-                list_attachment.AddItem<ItemSlotLoader>(new ItemSlot(i.itemid, i.itemnum));
+                list_attachment.AddItem<ItemSlotLoader>(new ListItems.ItemSlot(i.itemid, i.itemnum));
                 bAllReceived = false;
             }
         }

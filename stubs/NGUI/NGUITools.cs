@@ -8,16 +8,20 @@ public static class NGUITools
 	/// <summary>Volume of PlaySound, 0 to 1; 0 silences it.</summary>
 	public static float soundVolume = 1f;
 
-	public static AudioSource PlaySound(AudioClip clip)
+	public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f); }
+
+	/// <summary>Plays the clip once at volume times soundVolume.</summary>
+	public static AudioSource PlaySound(AudioClip clip, float volume)
 	{
-		if (clip == null || soundVolume < 0.01f) return null;
+		volume *= soundVolume;
+		if (clip == null || volume < 0.01f) return null;
 		if (mAudio == null)
 		{
 			GameObject go = new GameObject("NGUI Sound");
 			Object.DontDestroyOnLoad(go);
 			mAudio = go.AddComponent<AudioSource>();
 		}
-		mAudio.PlayOneShot(clip, soundVolume);
+		mAudio.PlayOneShot(clip, volume);
 		return mAudio;
 	}
 

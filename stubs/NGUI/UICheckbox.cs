@@ -14,8 +14,8 @@ public class UICheckbox : MonoBehaviour
 	public GameObject eventReceiver;
 	public string functionName;
 	public StateChangeHandler onStateChange;
-	bool mChecked;
-	bool mSet;
+	[SerializeField] bool mChecked;
+	[SerializeField] bool mSet;
 
 	/// <summary>Unchecking a radio button that cannot leave its group empty is refused; Reset does it.</summary>
 	public bool isChecked

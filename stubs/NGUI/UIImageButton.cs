@@ -9,7 +9,7 @@ public class UIImageButton : MonoBehaviour
 	public string hoverSprite;
 	public string pressedSprite;
 	public string disabledSprite;
-	bool mEnabled = true;
+	[SerializeField] bool mEnabled = true;
 
 	/// <summary>A disabled button shows disabledSprite and its collider is turned off.</summary>
 	public bool isEnabled

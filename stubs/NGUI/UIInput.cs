@@ -19,8 +19,8 @@ public class UIInput : MonoBehaviour
 	public string functionName = "OnSubmit";
 	public SubmitHandler onSubmit;
 	public Validator validator;
-	string mText = "";
-	string mDefaultText = "";
+	[SerializeField] string mText = "";
+	[SerializeField] string mDefaultText = "";
 	bool mSelected;
 
 	/// <summary>The text the field holds; setting it does not send OnInputChanged.</summary>

@@ -6,7 +6,7 @@ public class UIPanel : MonoBehaviour
 	public UIDrawCall.Clipping clipping;
 	public Vector4 clipRange;
 	public Vector2 clipSoftness = new Vector2(40f, 40f);
-	float mAlpha = 1f;
+	[SerializeField] float mAlpha = 1f;
 
 	public float alpha
 	{

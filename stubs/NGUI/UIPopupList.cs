@@ -27,7 +27,7 @@ public class UIPopupList : MonoBehaviour
 	public GameObject eventReceiver;
 	public string functionName = "OnSelectionChange";
 	public SelectionHandler onSelectionChange;
-	string mSelection;
+	[SerializeField] string mSelection;
 
 	public string selection
 	{

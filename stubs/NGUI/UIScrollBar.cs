@@ -9,8 +9,8 @@ public class UIScrollBar : MonoBehaviour
 	public UISprite background;
 	public UISprite foreground;
 	public ChangeHandler onChange;
-	float mScroll;
-	float mSize = 1f;
+	[SerializeField] float mScroll;
+	[SerializeField] float mSize = 1f;
 
 	public float scrollValue
 	{

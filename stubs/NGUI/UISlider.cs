@@ -12,7 +12,7 @@ public class UISlider : MonoBehaviour
 	public ValueChangeHandler onValueChange;
 	public int numberOfSteps;
 	public Vector2 fullSize = Vector2.zero;
-	float mValue = 1f;
+	[SerializeField] float mValue = 1f;
 
 	public float sliderValue
 	{

@@ -12,7 +12,7 @@ public class UISprite : UIWidget
 	public FillDirection fillDirection;
 	public bool invert;
 	public bool fillCenter = true;
-	float mFillAmount = 1f;
+	[SerializeField] float mFillAmount = 1f;
 
 	public float fillAmount
 	{

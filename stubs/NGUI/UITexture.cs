@@ -5,7 +5,7 @@ public class UITexture : UIWidget
 {
 	public Material material;
 	public Shader shader;
-	Texture mTexture;
+	[SerializeField] Texture mTexture;
 
 	/// <summary>The texture set on the widget, else the one of its material.</summary>
 	public Texture mainTexture

@@ -31,8 +31,6 @@ namespace UnityEngine
 	{
 		public virtual bool isDone { get; internal set; }
 		public virtual float progress { get { return isDone ? 1f : 0f; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; }
 	}
 
 	/// <summary>A running coroutine: a stack of iterators (nested ones yielded directly), the value
@@ -85,6 +83,7 @@ namespace UnityEngine
 				{
 					Debug.LogException(e);
 					done = true;
+					FrameLoop.ResumeWaiters(this);
 					return;
 				}
 				if (!moved)

@@ -100,9 +100,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -119,7 +116,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return m_Touches[index]; }
 		public static Vector3 mousePosition { get; set; }
 		public static string inputString { get; set; }
-		public static bool multiTouchEnabled { get; set; }
 
 		/// <summary>For callers that stand in for the device: presses (true) or releases (false) a key or mouse button.</summary>
 		public static void SetKey(KeyCode key, bool down)
@@ -164,15 +160,5 @@ namespace UnityEngine
 
 		public static int width { get { return m_Width; } }
 		public static int height { get { return m_Height; } }
-		public static bool fullScreen { get; set; }
-		public static float dpi { get { return 96f; } }
-		public static int sleepTimeout { get; set; }
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			m_Width = width;
-			m_Height = height;
-			fullScreen = fullscreen;
-		}
 	}
 }

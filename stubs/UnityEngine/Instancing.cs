@@ -17,7 +17,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(source.name, false);
 			go.layer = source.layer;
 			go.tag = source.tag;
-			go.isStatic = source.isStatic;
 			go.hideFlags = source.hideFlags;
 			go.m_Active = source.m_Active;
 			map[source] = go;

@@ -8,12 +8,12 @@ namespace UnityEngine
 {
 	internal static class Messages
 	{
-		private static readonly Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
+		private static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> cache = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
 		/// <summary>The most derived method of that name taking no or one argument (no argument preferred).</summary>
 		internal static MethodInfo Find(Type type, string name)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name;
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
 			MethodInfo found;
 			lock (cache)
 			{

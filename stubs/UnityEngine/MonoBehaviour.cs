@@ -11,10 +11,6 @@ namespace UnityEngine
 		internal bool started;
 		internal bool live;
 
-		public bool useGUILayout { get; set; }
-
-		public MonoBehaviour() { useGUILayout = true; }
-
 		internal override void Refresh()
 		{
 			if (destroyed || m_GameObject == null) return;
@@ -71,13 +67,9 @@ namespace UnityEngine
 			return routine != null ? FrameLoop.StartCoroutine(this, routine, methodName) : null;
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
-		public void StopCoroutine(string methodName) { FrameLoop.StopCoroutines(this, methodName); }
 
-		public void StopCoroutine(IEnumerator routine) { FrameLoop.StopCoroutines(this, routine); }
 
-		public void StopCoroutine(Coroutine routine) { FrameLoop.StopCoroutines(this, routine); }
 
 		public void StopAllCoroutines() { FrameLoop.StopCoroutines(this, null); }
 
@@ -89,8 +81,6 @@ namespace UnityEngine
 
 		public void CancelInvoke(string methodName) { FrameLoop.CancelInvokes(this, methodName); }
 
-		public bool IsInvoking() { return FrameLoop.IsInvoking(this, null); }
 
-		public bool IsInvoking(string methodName) { return FrameLoop.IsInvoking(this, methodName); }
 	}
 }

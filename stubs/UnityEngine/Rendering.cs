@@ -37,8 +37,6 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public Color color { get; set; }
 		public Texture mainTexture { get; set; }
-		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; }
 		public int renderQueue { get; set; }
 
 		public bool HasProperty(string propertyName) { return properties.ContainsKey(propertyName); }
@@ -48,8 +46,6 @@ namespace UnityEngine
 		public float GetFloat(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (float)v : 0f; }
 		public void SetTexture(string propertyName, Texture texture) { properties[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (Texture)v : null; }
-		public void SetVector(string propertyName, Vector4 vector) { properties[propertyName] = vector; }
-		public Vector4 GetVector(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (Vector4)v : Vector4.zero; }
 	}
 
 	public class Renderer : Component
@@ -66,9 +62,6 @@ namespace UnityEngine
 		}
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isVisible { get { return false; } }
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Material sharedMaterial
@@ -106,10 +99,13 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh { get; set; }
 		public Transform[] bones { get; set; }
-		public Transform rootBone { get; set; }
 		public bool updateWhenOffscreen { get; set; }
+	}
+
+	public class TrailRenderer : Renderer
+	{
+		public float time { get; set; }
 	}
 
 	public class LineRenderer : Renderer
@@ -117,59 +113,27 @@ namespace UnityEngine
 		public void SetVertexCount(int count) { }
 		public void SetPosition(int index, Vector3 position) { }
 		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
-		public bool useWorldSpace { get; set; }
 	}
 
-	public class TrailRenderer : Renderer
-	{
-		public float time { get; set; }
-		public float startWidth { get; set; }
-		public float endWidth { get; set; }
-	}
 
+	/// <summary>Geometry kept as given; nothing is drawn.</summary>
 	public class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; }
 		public Vector2[] uv { get; set; }
 		public int[] triangles { get; set; }
-		public Color[] colors { get; set; }
-		public Color32[] colors32 { get; set; }
 		public Vector3[] normals { get; set; }
-		public Bounds bounds { get; set; }
-
-		public Mesh() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; colors32 = new Color32[0]; normals = new Vector3[0]; }
-
-		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; colors32 = new Color32[0]; normals = new Vector3[0]; }
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(); return; }
-			Bounds b = new Bounds(vertices[0], Vector3.zero);
-			foreach (Vector3 v in vertices) b.Encapsulate(v);
-			bounds = b;
-		}
-		public void RecalculateNormals() { }
 	}
 
 	public class MeshFilter : Component
 	{
-		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
-	}
-
-	public enum LightType
-	{
-		Spot,
-		Directional,
-		Point
+		public Mesh mesh { get; set; }
 	}
 
 	public class Light : Behaviour
 	{
-		public LightType type { get; set; }
 		public Color color { get; set; }
 		public float intensity { get; set; }
-		public float range { get; set; }
 	}
 
 	public static class RenderSettings

@@ -1,8 +1,7 @@
-// Stand-in for the Unity engine's asset loading, caches, system info, scriptable objects and the
-// Android bridge: there are no built-in assets, so a load gives what the engine gives for a
-// missing asset (null); the Android bridge does nothing.
+// Stand-in for the Unity engine's assets (Resources, AssetBundle, TextAsset), caches, system info,
+// scriptable objects and the Android bridge: there are no built-in assets, so a load gives what the
+// engine gives for a missing asset (null); the Android bridge does nothing.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -15,31 +14,55 @@ namespace UnityEngine
 		public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
 		public static void UnloadAsset(Object assetToUnload) { }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
-		public static Object[] FindObjectsOfTypeAll(Type type) { return Object.FindObjectsOfType(type); }
 	}
 
-	/// <summary>A bundle of engine assets. None can be read here (engine assets are not part of this
-	/// code), so WWW.assetBundle gives null as the engine does for data that is no bundle.</summary>
+	/// <summary>A bundle of assets. The engine's bundle format can't be read here, so the data of a
+	/// download is taken as a bundle holding one TextAsset with that data (its main asset); art
+	/// asked of it is missing (null), as the engine gives for a missing asset.</summary>
 	public sealed class AssetBundle : Object
 	{
-		public Object mainAsset { get { return null; } }
-		public bool Contains(string name) { return false; }
-		public Object Load(string name) { return null; }
-		public Object Load(string name, Type type) { return null; }
-		public Object[] LoadAll() { return new Object[0]; }
-		public Object[] LoadAll(Type type) { return new Object[0]; }
+		private readonly Object main;
+
+		internal AssetBundle(Object mainAsset) { main = mainAsset; }
+
+		public Object mainAsset { get { return main; } }
+
+		public Object Load(string name, Type type) { return main.name == name && type.IsInstanceOfType(main) ? main : null; }
+
+		public Object[] LoadAll(Type type) { return type.IsInstanceOfType(main) ? new Object[] { main } : new Object[0]; }
+
 		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
-	/// <summary>The download cache: versions fetched through WWW.LoadFromCacheOrDownload in this run.</summary>
+	/// <summary>A text or data file kept as an asset.</summary>
+	public class TextAsset : Object
+	{
+		private readonly byte[] data;
+
+		internal TextAsset(string name, byte[] data)
+		{
+			this.name = name;
+			this.data = data;
+		}
+
+		public byte[] bytes { get { return data; } }
+
+		public string text
+		{
+			get
+			{
+				using (System.IO.StreamReader reader = new System.IO.StreamReader(new System.IO.MemoryStream(data), System.Text.Encoding.UTF8, true))
+					return reader.ReadToEnd();
+			}
+		}
+	}
+
+	/// <summary>The engine's download cache for bundles: none are kept here, so it stays empty.</summary>
 	public static class Caching
 	{
-		private static readonly HashSet<string> cached = new HashSet<string>();
-
 		public static long spaceOccupied { get { return 0L; } }
-		public static bool IsVersionCached(string url, int version) { lock (cached) return cached.Contains(url + "#" + version); }
-		public static bool CleanCache() { lock (cached) cached.Clear(); return true; }
-		internal static void Add(string url, int version) { lock (cached) cached.Add(url + "#" + version); }
+		public static bool IsVersionCached(string url, int version) { return false; }
+		public static bool CleanCache() { return true; }
 	}
 
 	public static class SystemInfo

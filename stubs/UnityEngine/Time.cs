@@ -17,14 +17,8 @@ namespace UnityEngine
 		public static float time { get { return (float)gameTime; } }
 		public static float deltaTime { get { return lastDelta; } }
 		public static float smoothDeltaTime { get { return lastDelta; } }
-		public static float unscaledTime { get { return (float)unscaled; } }
-		public static float unscaledDeltaTime { get { return lastUnscaledDelta; } }
-		public static float timeSinceLevelLoad { get { return (float)(gameTime - levelLoadTime); } }
-		public static float fixedTime { get { return (float)gameTime; } }
 		public static float fixedDeltaTime { get { return FrameLoop.FrameSeconds; } set { FrameLoop.FrameSeconds = value; } }
-		public static float maximumDeltaTime { get; set; }
 		public static int frameCount { get; private set; }
-		public static int captureFramerate { get; set; }
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 		public static float timeScale { get { return scale; } set { scale = value; } }
 

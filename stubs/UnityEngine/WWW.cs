@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's WWW downloads and WWWForm: file:// reads the file at once, http(s)
 // makes a real request with System.Net.Http, in the background; isDone once it finished (a coroutine that
 // yields the WWW waits for that). Pictures, sounds and bundles are the engine's formats: textures
-// are blank, clips are silent, and no data is a bundle here.
+// are blank, clips are silent, and a bundle holds the data as one TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +19,7 @@ namespace UnityEngine
 		private byte[] data = new byte[0];
 		private string m_Error;
 		private Texture2D m_Texture;
+		private AssetBundle m_Bundle;
 
 		public WWW(string url) : this(url, null, null) { }
 
@@ -29,15 +30,8 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
-			responseHeaders = new Dictionary<string, string>();
 			if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) ReadFile();
 			else Task.Run(() => Fetch(postData, headers));
-		}
-
-		public static WWW LoadFromCacheOrDownload(string url, int version)
-		{
-			Caching.Add(url, version);
-			return new WWW(url);
 		}
 
 		public string url { get; private set; }
@@ -45,7 +39,6 @@ namespace UnityEngine
 		public float progress { get { return done ? 1f : 0f; } }
 		public float uploadProgress { get { return done ? 1f : 0f; } }
 		public string error { get { return m_Error; } }
-		public Dictionary<string, string> responseHeaders { get; private set; }
 		public byte[] bytes { get { return done ? data : new byte[0]; } }
 		public int size { get { return bytes.Length; } }
 
@@ -73,13 +66,14 @@ namespace UnityEngine
 
 		public Texture2D textureNonReadable { get { return texture; } }
 
-		/// <summary>Null, as the engine gives for data that is no asset bundle (none can be read here).</summary>
+		/// <summary>The download as a bundle holding one TextAsset with its data; null until done or on error.</summary>
 		public AssetBundle assetBundle
 		{
 			get
 			{
-				if (done && m_Error == null) Debug.LogError("The asset bundle '" + url + "' can't be loaded: no engine data here.");
-				return null;
+				if (m_Bundle == null && done && m_Error == null)
+					m_Bundle = new AssetBundle(new TextAsset(Path.GetFileNameWithoutExtension(url.Split('?')[0]), data));
+				return m_Bundle;
 			}
 		}
 
@@ -112,7 +106,6 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
-		public static string UnEscapeURL(string s) { return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' ')); }
 
 		/// <summary>A local file is read at once.</summary>
 		private void ReadFile()
@@ -150,7 +143,6 @@ namespace UnityEngine
 								if (h.Key != "Content-Type") request.Headers.TryAddWithoutValidation(h.Key, h.Value);
 						using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
 						{
-							foreach (var h in response.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 							data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 							if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
 						}

@@ -297,6 +297,15 @@ namespace Activities
 			return aerationCount;
 		}
 
+		/// <summary>
+		/// The room's music difficulty, counted from 0, which the note score and blood tables
+		/// are indexed by.
+		/// </summary>
+		public int GetDifficulty()
+		{
+			return Gameplay.RoomState.GetInstance().GetDefaultMusicDifficulty() - 1;
+		}
+
 		public new void SetLength(int value)
 		{
 			aerationCount = value;

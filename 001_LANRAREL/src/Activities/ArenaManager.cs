@@ -355,7 +355,7 @@ namespace Activities
 					Dictionary<int, ArenaProgress.GameScore> scores = this.Progress.GameScores;
 					int conditionId = (int)notify.conditions [i];
 					ArenaProgress.GameScore value = new ArenaProgress.GameScore ();
-					value.score = notify.scores [i];
+					value.score = (double)notify.scores [i];
 					// Only a result byte of exactly 1 counts as passed.
 					value.is_passed = (byte)notify.results [i] == 1;
 					scores [conditionId] = value;
@@ -636,6 +636,16 @@ namespace Activities
 				}
 			}
 		}
+		private IEnumerator<int> EnumerateStarIds (int setId, bool useNewStars)
+		{
+			ArenaStarSet set;
+			if (!this.starSetsById.TryGetValue (setId, out set)) {
+				yield break;
+			}
+			foreach (ArenaStar current in (useNewStars ? set.NewStars : set.ActiveStars)) {
+				yield return current.Template.id;
+			}
+		}
 		private IEnumerator<int> EnumerateArenaIds (bool flag)
 		{
 			ArenaGroup info = this.GetCurrentGroup ();
@@ -834,6 +844,14 @@ namespace Activities
 			{
 				return this.IsEntered && this.EntryCount > 0;
 			}
+			// The result screens read the arena id, award item, its count, money, exp and the
+			// entered flag under these names.
+			public int b () { return this.Level; }
+			public int j () { return this.MaxCombo; }
+			public int k () { return this.Kills; }
+			public int l () { return this.Deaths; }
+			public int n () { return this.Streak; }
+			public bool o () { return this.IsEntered; }
 			/// <summary>
 			/// EntryCount and LastRank reset to -1, while Level, BuffPoint and the stats are kept.
 			/// </summary>

@@ -1,7 +1,10 @@
 namespace Activities
 {
+    /// <summary>
+    /// A buff's type (BuffTemplate.buff_type).
+    /// </summary>
     public enum BuffKey
     {
-        b
+        b = 2
     }
 }

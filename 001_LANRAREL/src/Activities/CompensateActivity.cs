@@ -60,7 +60,7 @@ public class CompensateActivity : ActivityAward {
 			if (Callback != null) {
 				Callback();
 			}
-			ActivityManager.Instance().NotifyChanged();
+			ActivityManager.GetInstance().RaiseAwardStatusChanged();
 		}
 	}
 	/// <summary>
@@ -77,8 +77,8 @@ public class CompensateActivity : ActivityAward {
 		if (Callback != null) {
 			Callback();
 		}
-		ActivityManager.Instance().MarkActivityUpdated(Template.id);
-		ActivityManager.Instance().NotifyChanged();
+		ActivityManager.GetInstance().RaiseActivityIdChanged(Template.id);
+		ActivityManager.GetInstance().RaiseAwardStatusChanged();
 	}
 }
 

@@ -85,7 +85,7 @@ namespace Activities
                         DancerPlayerModelInfoHandler.TryAdd(new global::DanceGame.StarPlayer(player.GetId(), player.CurrentGender()));
 
                         // Only the local dancer gets a seeded generator on its owner.
-                        DancerPlayerModelInfoHandler.Owner().Aeration(new global::DanceGame.SeededRandom((uint)i.seed));
+                        DancerPlayerModelInfoHandler.Owner.Aeration(new global::DanceGame.SeededRandom((uint)i.seed));
                     }
                     else
                     {
@@ -158,7 +158,7 @@ namespace Activities
 
             // Uses a new generator with the same seed as the owner's generator, so both start from
             // the same sequence.
-            DancerPlayerModelInfoHandler.Randomizer(new global::DanceGame.SeededRandom((uint)i.seed));
+            DancerPlayerModelInfoHandler.Randomizer = new global::DanceGame.SeededRandom((uint)i.seed);
 
             // Vote state is reset for the new round: -1 means no id, and the result list is
             // emptied.
@@ -250,7 +250,7 @@ namespace Activities
                     continue;
                 }
 
-                ItemDisplay itemDisplay = player.ActiveController().c(56);
+                ItemDisplay itemDisplay = player.ActiveController().TakeItemAt(56);
 
                 if (itemDisplay == null)
                 {
@@ -284,7 +284,7 @@ namespace Activities
                     continue;
                 }
 
-                player.ActiveController().a(_materialListForIdle[player.GetId()]);
+                player.ActiveController().AddItemReplacing(_materialListForIdle[player.GetId()]);
                 player.EnsureFlyPose();
 
                 _materialListForIdle.Remove(player.GetId());

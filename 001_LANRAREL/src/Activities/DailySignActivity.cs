@@ -137,8 +137,8 @@ public class DailySignActivity : ActivityAward {
 		if (Callback != null) {
 			Callback();
 		}
-		ActivityManager.Instance().MarkActivityUpdated(Template.id);
-		ActivityManager.Instance().NotifyChanged();
+		ActivityManager.GetInstance().RaiseActivityIdChanged(Template.id);
+		ActivityManager.GetInstance().RaiseAwardStatusChanged();
 	}
 	private void OnObtainReward(SignUpObtainReward_Re o) {
 		string p = Template.reward_hint;
@@ -169,7 +169,7 @@ public class DailySignActivity : ActivityAward {
 		}
 		global::ActivityControllers.ChatMessenger.AddSystemMessage(p);
 		global::ListItems.SysMessageController.Popup(p);
-		ActivityManager.Instance().NotifyChanged();
+		ActivityManager.GetInstance().RaiseAwardStatusChanged();
 	}
 	private void OnSignUp(SignUp_Re o) {
 		string p = Template.reward_hint;
@@ -188,7 +188,7 @@ public class DailySignActivity : ActivityAward {
 		}
 		global::ListItems.SysMessageController.Popup(p);
 		global::ActivityControllers.ChatMessenger.AddSystemMessage(p);
-		ActivityManager.Instance().NotifyChanged();
+		ActivityManager.GetInstance().RaiseAwardStatusChanged();
 	}
 	/// <summary>
 	/// Completed if any streak reward is Completed or today is still unsigned.
@@ -220,7 +220,7 @@ public class DailySignActivity : ActivityAward {
 			foreach (DailySignActivity.DailySignRewardSlot r in rewardSlots) {
 				r.Refresh();
 			}
-			ActivityManager.Instance().NotifyChanged();
+			ActivityManager.GetInstance().RaiseAwardStatusChanged();
 		} else {
 			p = global::ActivityControllers.ErrorMessages.Instance().GetErrorMessage(o.retcode);
 		}

@@ -156,9 +156,9 @@ namespace Activities
             dd.TryAdd(new StarPlayer(((Player)LocalPlayer.MarkLevelUp()).GetId(), LocalPlayer.MarkLevelUp().CurrentGender()));
 
             // Fixed seeds make every tutorial run play out the same way.
-            dd.Owner().Aeration(new SeededRandom(114u));
-            dd.Randomizer(new SeededRandom(228u));
-            ((DanceRole)dd.Owner()).g(1);
+            dd.Owner.Aeration(new SeededRandom(114u));
+            dd.Randomizer = new SeededRandom(228u);
+            ((DanceRole)dd.Owner).g(1);
 
             RoomState cc = RoomState.GetInstance();
             cc.SetMaxPlayers(1);
@@ -244,7 +244,7 @@ namespace Activities
 
                 m_music.Stop();
                 m_music.clip = m_clip_back_;
-                m_music.volume = SystemSettings.MusicVolume();
+                m_music.volume = SystemSettings.MusicVolume;
                 m_music.Play();
                 // loop is set after Play, so it takes effect on the clip that is already playing.
                 m_music.loop = true;
@@ -261,13 +261,13 @@ namespace Activities
                 {
                     // The offset is set only on a real switch to dance music; HardwareAudioLatency
                     // is read in milliseconds and scaled by 0.001 to get seconds.
-                    m_musicLogicTimeOffset = UnityEngine.Time.time + 0.001f * SystemSettings.HardwareAudioLatency();
+                    m_musicLogicTimeOffset = UnityEngine.Time.time + 0.001f * SystemSettings.HardwareAudioLatency;
                 }
 
                 m_music.Stop();
                 // PlayOneShot leaves clip unchanged, so the check at line 995 compares against the
                 // clip that was set before.
-                m_music.PlayOneShot(m_clip_dance_, SystemSettings.MusicVolume());
+                m_music.PlayOneShot(m_clip_dance_, SystemSettings.MusicVolume);
                 m_music.time = m_musicTimeBak;
             }
         }

@@ -63,7 +63,7 @@ namespace Activities
             return 5;
         }
 
-        public string StateName()                   //	返回字符      返回状态名称
+        public string Name()                   //	返回字符      返回状态名称
         {
             return "StarGameCourse.State.VoteBeauty";
         }
@@ -76,11 +76,11 @@ namespace Activities
         public void OnEnter(HostOptions q)          //	无返回值      状态开始执行
         {
             //初始化结果特效
-            if (resultFrameVFX == null && CommonPrefabs.Instance.Window() != null)
+            if (resultFrameVFX == null && CommonPrefabs.Instance.Window != null)
             {
                 // Instantiated once and reused across rounds; it stays hidden until ShowResult
                 // moves it onto a winner.
-                resultFrameVFX = UnityEngine.Object.Instantiate(CommonPrefabs.Instance.Window()) as UnityEngine.GameObject;
+                resultFrameVFX = UnityEngine.Object.Instantiate(CommonPrefabs.Instance.Window) as UnityEngine.GameObject;
                 ExtendedGameObject.SetActiveDeeply(resultFrameVFX, false);
             }
 
@@ -101,7 +101,7 @@ namespace Activities
         }
 
 
-        public void OnBegin(HostOptions q)
+        public void OnLeave(HostOptions q)
         {
             if (CurrentRoom.d() == null)
             {

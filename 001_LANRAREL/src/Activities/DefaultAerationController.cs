@@ -98,8 +98,8 @@ namespace Activities
 				ChartObject[] marks = this.Create().ToArray();
 				foreach (NoteProcessor.MarkPair pair in processor.Sections())
 				{
-					int start = ((ChartObject)pair.first).GetPosition();
-					int end = ((ChartObject)pair.last).GetEnd();
+					int start = ((ChartObject)pair.leftMark).GetPosition();
+					int end = ((ChartObject)pair.rightMark).GetEnd();
 					ChartObject m = this.FindOverlapping(marks, start, end);
 					if (m != null)
 					{

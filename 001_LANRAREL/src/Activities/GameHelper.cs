@@ -98,7 +98,7 @@ namespace Activities
                         uIController.SetItemFilter(delegate (ItemPictureController item) {
                             for (int i = 1; i < intparams.Length; i++)
                             {
-                                if (((DanceGame.ListItemData) item).b()[0].f() == intparams[i])
+                                if (item.shopItem.ItemID == intparams[i])
                                 {
                                     return true;
                                 }

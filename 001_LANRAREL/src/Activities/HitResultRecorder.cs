@@ -318,8 +318,8 @@ namespace Activities
                     _SlimJudgeEnd = _CurrentSegmentStart + processor.RightJudgeBound();
                 }
 
-                if (processor.LaneOne().h() == null && processor.LaneTwo().h() == null && processor.LaneThree().h() == null &&
-                    processor.LaneFour().h() == null && processor.LaneFive().h() == null && processor.LaneSix().h() == null)
+                if (processor.LaneOne().Current() == null && processor.LaneTwo().Current() == null && processor.LaneThree().Current() == null &&
+                    processor.LaneFour().Current() == null && processor.LaneFive().Current() == null && processor.LaneSix().Current() == null)
                 {
                     DebugLog.irv("bubble mode, no note anymore!");
                 }

@@ -15,36 +15,27 @@ namespace Activities
         public int EndTime;
         public Metadata.ActivityTemplate Template;
         public ActivityAward.StateChangedHandler Callback;
-        public bool IsInTimeWindow
+        public bool IsInTimeWindow()
         {
-            get
-            {
-                var nTime = Game.Instance.CurrentTimeServer;
-                // Half-open window: open from BeginTime up to but not including EndTime, measured
-                // in the server's clock rather than the local one.
-                return nTime < EndTime && nTime >= BeginTime;
-            }
+            var nTime = Game.Instance.CurrentTimeServer;
+            // Half-open window: open from BeginTime up to but not including EndTime, measured
+            // in the server's clock rather than the local one.
+            return nTime < EndTime && nTime >= BeginTime;
         }
-        public bool IsActive
+        public bool IsActive()
         {
-            get
-            {
-                // Hidden if either the template marks it invisible or SetEnabled(false) was
-                // called; both must allow it.
-                return mVisableCmd && Template.is_visible;
-            }
+            // Hidden if either the template marks it invisible or SetEnabled(false) was
+            // called; both must allow it.
+            return mVisableCmd && Template.is_visible;
         }
         public void SetEnabled(bool bVisable)
         {
             mVisableCmd = bVisable;
         }
         private bool mVisableCmd = true;
-        public int InfoId
+        public int InfoId()
         {
-            get
-            {
-                return mOngoingId_;
-            }
+            return mOngoingId_;
         }
         private void SetOngoingId(int nId)
         {
@@ -84,7 +75,7 @@ namespace Activities
         public virtual void ObtainReward(int nIndex)
         {
             LANRAREL.ActivityObtainReward data = new LANRAREL.ActivityObtainReward();
-            data.id = InfoId;
+            data.id = InfoId();
             // The index is narrowed to a byte, so values above 255 wrap (256 is sent as 0).
             data.index = (byte)nIndex;
             ProtocolSender.SendCommand(data);
@@ -96,7 +87,7 @@ namespace Activities
             // nVal on to the subclass.
             if (nErrorCode != 0)
             {
-                ChatMessenger.ShowMessage(ErrorMessages.Instance.GetErrorMessage(nErrorCode));
+                ChatMessenger.ShowMessage(ErrorMessages.Instance().GetErrorMessage(nErrorCode));
                 SysMessageController.PopupById(nErrorCode);
             }
             else
@@ -116,9 +107,9 @@ namespace Activities
             // a check.
             ActivityAward b = obj as ActivityAward;
 
-            if (other.IsInTimeWindow && !b.IsInTimeWindow)
+            if (other.IsInTimeWindow() && !b.IsInTimeWindow())
                 return 1;
-            else if (!other.IsInTimeWindow && b.IsInTimeWindow)
+            else if (!other.IsInTimeWindow() && b.IsInTimeWindow())
                 return -1;
 
             if (other.Template.priority > b.Template.priority)

@@ -499,7 +499,7 @@ namespace Activities
 				Vector3 vector = mbMusicPlayer.LastHeartPosition();
 				vector += note.GetLocalPosition();
 
-				MBStarResource.NoteShowType showObjectType = this.ChooseVisualKind(note, star);
+				MBStarResource.StarVisualKind showObjectType = this.ChooseVisualKind(note, star);
 
 				MBStarResource resourceManager = MBStarResource.Instance;
 
@@ -570,45 +570,45 @@ namespace Activities
 			}
 
 			/// <summary>
-			/// Defaults to Normal2; touch mode ignores the group, and unmatched groups also give
-			/// Normal2.
+			/// Defaults to Normal; touch mode ignores the group, and unmatched groups also give
+			/// Normal.
 			/// </summary>
-			public MBStarResource.NoteShowType ChooseVisualKind(PositionMarker note, AerationNote star)
+			public MBStarResource.StarVisualKind ChooseVisualKind(PositionMarker note, AerationNote star)
 			{
-				MBStarResource.NoteShowType ret = MBStarResource.NoteShowType.Normal2;
+				MBStarResource.StarVisualKind ret = MBStarResource.StarVisualKind.Normal;
 
 				if( GameModeRules.GetInstance().IsTouch() ) {
 					if( star.IsPaused() ) {
-						ret = MBStarResource.NoteShowType.StarTouchPartner;
+						ret = MBStarResource.StarVisualKind.StarTouchPartner;
 					}
 					else {
-						ret = MBStarResource.NoteShowType.StarTouch2;
+						ret = MBStarResource.StarVisualKind.StarTouch;
 					}
 				}
 				else if( 0 == NoteGroup ) {
 					if( star.IsPaused() ) {
 						if( ((ChartObject)star).IsLong() ) {
-							ret = MBStarResource.NoteShowType.LongPartner;
+							ret = MBStarResource.StarVisualKind.LongPartner;
 						}
 						else {
-							ret = MBStarResource.NoteShowType.NormalPartner;
+							ret = MBStarResource.StarVisualKind.NormalPartner;
 						}
 					}
 					else {
 						if( ((ChartObject)star).IsLong() ) {
-							ret = MBStarResource.NoteShowType.Long;
+							ret = MBStarResource.StarVisualKind.Long;
 						}
 						else {
-							ret = MBStarResource.NoteShowType.Normal2;
+							ret = MBStarResource.StarVisualKind.Normal;
 						}
 					}
 				}
 				else if(NoteGroup == DynamicNoteGroup.Star || NoteGroup == DynamicNoteGroup.StarGolden) {
 					if( star.IsPaused() ) {
-						ret = MBStarResource.NoteShowType.StarPartner;
+						ret = MBStarResource.StarVisualKind.StarPartner;
 					}
 					else {
-						ret = MBStarResource.NoteShowType.Star2;
+						ret = MBStarResource.StarVisualKind.Star;
 					}
 				}
 

@@ -1,6 +1,64 @@
+using System.Collections.Generic;
+using DanceGame;
+using LANRAREL;
+using LANRAREL.Rpcdata;
+
 namespace Activities
 {
+    /// <summary>
+    /// The local player's buffs as the last buff notify listed them, grouped by buff type.
+    /// </summary>
     public class NoteStore
     {
+        private static readonly NoteStore instance = new NoteStore();
+
+        public Dictionary<BuffKey, List<Buff>> ddk = new Dictionary<BuffKey, List<Buff>>();
+
+        public static NoteStore b()
+        {
+            return instance;
+        }
+
+        /// <summary>
+        /// How many buffs the player has.
+        /// </summary>
+        public int a()
+        {
+            int count = 0;
+            foreach (List<Buff> buffs in ddk.Values)
+            {
+                count += buffs.Count;
+            }
+            return count;
+        }
+
+        public void RegisterHandlers()
+        {
+            MessageBus.Register("NoteStore", BuffNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnBuffNotify));
+        }
+
+        /// <summary>
+        /// A buff whose item is no buff template is left out.
+        /// </summary>
+        private bool OnBuffNotify(Command command)
+        {
+            ddk.Clear();
+            foreach (Buff buff in ((BuffNotify)command).buffs)
+            {
+                Metadata.BuffTemplate template = Metadata.Template.GetValue(buff.itemid) as Metadata.BuffTemplate;
+                if (template == null)
+                {
+                    continue;
+                }
+                List<Buff> buffs;
+                if (!ddk.TryGetValue((BuffKey)template.buff_type, out buffs))
+                {
+                    buffs = new List<Buff>();
+                    ddk.Add((BuffKey)template.buff_type, buffs);
+                }
+                buffs.Add(buff);
+            }
+            return false;
+        }
     }
 }

@@ -184,7 +184,7 @@ namespace Activities
                 // not handled.
                 return EResult.a;
             }
-            return EResult.b;
+            return EResult.Deferred;
         }
 
         public static void HandleAwardResponse(PlayerScheduleAward_Re h)

@@ -1886,6 +1886,11 @@ namespace Activities
 			return PlayerIdMapper.instance;
 		}
 
+		public static PlayerIdMapper Instance()
+		{
+			return GetInstance();
+		}
+
 		/// <summary>
 		/// Builds one power set per ClubTitle value from config; a missing or empty row leaves the
 		/// slot null.

@@ -74,7 +74,7 @@ namespace Activities
             if (sceneAwardActivityTemplate != null)
             {
             	StageTemplate stageTemplate = Metadata.Template.GetValue(sceneAwardActivityTemplate.stage_id) as StageTemplate;
-                using (List<ChapterTemplate>.Enumerator enumerator = stageTemplate.chapters.GetEnumerator())
+                using (IEnumerator<ChapterTemplate> enumerator = ((IEnumerable<ChapterTemplate>)stageTemplate.chapters).GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {

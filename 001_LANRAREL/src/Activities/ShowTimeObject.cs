@@ -320,7 +320,7 @@ namespace Activities
                         var nav = UIPlayRoomAnswer.Instance;
                         if (nav != null)
                         {
-                            tt.l(tt.ChainCount());
+                            tt.SetExtraScore(tt.ChainCount());
                             nav.DoModal();
                         }
                     }

@@ -186,6 +186,15 @@ namespace Activities
                 return IsFinished() && GetComboCount() > 0;
             }
 
+            // The result screens read the stage id, award item, its count, money, exp and the
+            // finished flag under these names.
+            public int b() { return starCount; }
+            public int j() { return missCount; }
+            public int k() { return perfectCount; }
+            public int l() { return energySpent; }
+            public int n() { return reviveCount; }
+            public bool o() { return finished; }
+
             /// <summary>
             /// Combo count and kill count are set to -1 to mean no result yet, so HasEarnedStars
             /// stays false until a finish sets a combo count of 0 or more.
@@ -520,9 +529,7 @@ namespace Activities
             {
                 foreach (int current in this.EnumerateChapterStageIds(stageId, false, true))
                 {
-                    // EnumerateChapterStageIds is called with a chapter id even though its
-                    // parameter is named stageId.
-                    foreach (int current2 in this.EnumerateChapterStageIds(current, false, false))
+                    foreach (int current2 in this.EnumerateSubStageIds(current, false, false))
                     {
                         if (this.IsStageCleared(current2))
                         {
@@ -599,7 +606,7 @@ namespace Activities
                     this.GetSession().gameScores[(int)p1.conditions[i]] = new StageManager.StageSession.GameScore
                     {
                         score = (double)p1.scores[i],
-                        is_passed = (p1.results[i] == 1)
+                        is_passed = ((byte)p1.results[i] == 1)
                     };
                 }
                 this.GetSession().SetKillCount((int)p1.grade);
@@ -1589,6 +1596,25 @@ namespace Activities
         }
 
         /// <summary>
+        /// With opened set, only the cleared sub-stages, the ones a player may enter.
+        /// </summary>
+        private IEnumerator<int> CreateSubStageIdEnumerator(int chapterId, bool hidden, bool opened)
+        {
+            StageManager.ChapterState chapter = this.GetChapterState(chapterId);
+            if (chapter == null)
+            {
+                yield break;
+            }
+            foreach (StageManager.SubStageState subStage in (hidden ? chapter.hiddenSubStates : chapter.visibleSubStates))
+            {
+                if (!opened || subStage.isCleared)
+                {
+                    yield return subStage.template.id;
+                }
+            }
+        }
+
+        /// <summary>
         /// Ratio of the badge weight at the reached grade to the weight at the top grade. For
         /// example, weights 3 and 6 give 0.5. A zero top weight gives 1, and no grade gives 0.
         /// </summary>
@@ -1724,6 +1750,22 @@ namespace Activities
             return new EnumerableWrapper<int>(this.CreateChapterIdEnumerator(stageId, hidden, opened));
         }
 
+        private IEnumerator<int> CreateChapterIdEnumerator(int stageId, bool hidden, bool opened)
+        {
+            StageManager.StageState stage = this.GetStageState(stageId);
+            if (stage == null)
+            {
+                yield break;
+            }
+            foreach (StageManager.ChapterState chapter in (hidden ? stage.hiddenChapters : stage.normalChapters))
+            {
+                if (!opened || chapter.HasClearedSubStage())
+                {
+                    yield return chapter.chapterTemplate.id;
+                }
+            }
+        }
+
         public int GetStageIdAt(int index, bool extra)
         {
             if (index < 0)
@@ -1750,6 +1792,34 @@ namespace Activities
         public IEnumerable<StageManager.StarReward> EnumerateStarRewards(bool isElite, bool? hasGot)
         {
             return new EnumerableWrapper<StageManager.StarReward>(this.CreateStarRewardEnumerator(isElite, hasGot));
+        }
+
+        /// <summary>
+        /// hidden picks the extra stages instead of the main ones.
+        /// </summary>
+        private IEnumerator<int> CreateStageIdEnumerator(bool hidden, bool opened)
+        {
+            foreach (StageManager.StageState stage in (hidden ? this.extraStages : this.mainStages))
+            {
+                if (!opened || stage.HasClearedChapter())
+                {
+                    yield return stage.stageTemplate.id;
+                }
+            }
+        }
+
+        /// <summary>
+        /// hasGot null gives every reward, otherwise only the claimed or the unclaimed ones.
+        /// </summary>
+        private IEnumerator<StageManager.StarReward> CreateStarRewardEnumerator(bool isElite, bool? hasGot)
+        {
+            foreach (StageManager.StarReward reward in (isElite ? this.eliteStarRewards : this.normalStarRewards))
+            {
+                if (hasGot == null || reward.isClaimed == hasGot.Value)
+                {
+                    yield return reward;
+                }
+            }
         }
 
         public StageManager.StarReward FindStarReward(int badgeCount, bool isElite)

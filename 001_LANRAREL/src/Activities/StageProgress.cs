@@ -28,6 +28,12 @@ namespace Activities
         {
             return currentDay;
         }
+
+        // The activity screens read the day, the day's awards and the template under these names.
+        public int GetCurrentStage() { return currentDay; }
+        public int GetCurrentActivityGetAwardState() { return currentDay; }
+        public List<AwardEntry> c(int day) { return SetInfoId(day); }
+        public Metadata.ActivityTemplate cfc { get { return Template; } }
         public override void OnRefresh()
         {
             StartServerActivityTemplate startServerActivityTemplate = Template as StartServerActivityTemplate;

@@ -23,15 +23,15 @@ namespace Activities
         {
             teamFormConfig = Config.Item<TeamFormConfig>();
         }
-        public int GetStateId()
+        public int Priority()
         {
             return 7;
         }
-        public string GetStateName()
+        public string Name()
         {
             return "StarGameCourse.State.Statistics";
         }
-        public void HandleMusicEnd(HostOptions options)
+        public void OnEnter(HostOptions options)
         {
             MusicEndMessage message = options as MusicEndMessage;
             var musicEnd = message.Logger;
@@ -136,7 +136,7 @@ namespace Activities
             bool hasWinner = true;
             List<PlayerDanceScore> scores = RoomState.GetInstance().GetDanceScores();
             // This re-sorts the room's own score list in place. It replaces the rank order set in
-            // HandleMusicEnd, so later readers of GetDanceScores see score order.
+            // OnEnter, so later readers of GetDanceScores see score order.
             scores.Sort(CompareByScoreDescending);
             // When the top two scores compare equal under FloatUtil.a, nobody gets the top-scorer
             // spotlight. The first player then takes the ordinary pose at index 0.
@@ -463,7 +463,7 @@ namespace Activities
                 return player.PlayClipAt(clipName, 1.0f, wrapMode);
             }
         }
-        public void ReleasePlayers(HostOptions options)
+        public void OnLeave(HostOptions options)
         {
             ExtendedEnumerable.ForEach<Player>(ItemRegistry.GetInstance(), TeardownPlayer);
             DancePartnerManager.Instance().DespawnPartners();

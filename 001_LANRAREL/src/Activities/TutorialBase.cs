@@ -191,7 +191,7 @@ namespace Activities
                 
                 // Each dancer waits for its items before entering the world, so dancers appear one
                 // after another.
-                while (!player.ActiveController.AreItemsReady())
+                while (!player.ActiveController().AreItemsReady())
                     yield return null;
 
                 player.EnterWorld(pos, Quaternion.identity, Metadata.WorldType.PlayRoom);
@@ -202,7 +202,7 @@ namespace Activities
             dancingPlayers[0].ToLocalDirection(PoseFormation.GetFormationPosition(CameraPresets.Default, playerCount, 1, idxScene));
             
             dancingPlayers[0].GetTransform().position = dancingPlayers[0].AltOffset();
-            string clipName = LocalPlayer.MarkLevelUp().Rig.GetIdleClipName();
+            string clipName = LocalPlayer.MarkLevelUp().Rig().CurrentClipName;
             if (null != clipName)
             {
                 AnimationState state = LocalPlayer.MarkLevelUp().GetGameObject().animation[clipName];
@@ -213,11 +213,11 @@ namespace Activities
                         if (!player.PrepareClip(clipName))
                             continue;
 
-                        AnimationState pState = player.Rig.GetAnimationState(clipName);
+                        AnimationState pState = player.Rig()[clipName];
                         pState.time = state.time;
                         pState.speed = state.speed;
                         pState.wrapMode = state.wrapMode;
-                        player.Rig.Play(clipName);
+                        player.Rig().PlayClip(clipName);
                     }
                 }
             }
@@ -258,7 +258,7 @@ namespace Activities
                 Vector3 position = PoseFormation.GetFormationPosition(CameraPresets.Default, dancerCount, index + 1, idxScene);
                 player.ToLocalDirection(position);
 
-                while (!player.ActiveController.AreItemsReady())
+                while (!player.ActiveController().AreItemsReady())
                     yield return null;
 
                 player.EnterWorld(position, Quaternion.identity, Metadata.WorldType.PlayRoom);

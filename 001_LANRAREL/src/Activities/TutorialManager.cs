@@ -79,7 +79,7 @@ namespace Activities
             {
                 string message = null;
 
-                TutorialTemplate template = this.CurrentTutorial.GetTemplate() as TutorialTemplate;
+                TutorialTemplate template = this.CurrentTutorial().GetTemplate() as TutorialTemplate;
                 if (template != null)
                 {
                     message = template.interruptConfirm;
@@ -96,7 +96,7 @@ namespace Activities
         {
             LocalPlayer player = new LocalPlayer(this.mTutorialConfig.npcName, Gender.Female);
             player.SetId(1L);
-            player.DisplayLevel = (short)0;
+            player.DisplayLevel((short)0);
             
             RoomState.GetInstance().SetRoomKind(PlayerRole.Solo);
             
@@ -105,9 +105,9 @@ namespace Activities
             rank.RoleId = LocalPlayer.MarkLevelUp().GetId();
             rank.Name = LocalPlayer.MarkLevelUp().DisplayName();
             rank.Gender = (sbyte)LocalPlayer.MarkLevelUp().CurrentGender();
-            rank.Level = (sbyte)LocalPlayer.MarkLevelUp().DisplayLevel;
+            rank.Level = (sbyte)LocalPlayer.MarkLevelUp().DisplayLevel();
             rank.Score = 0;
-            ((RankBoard)NoteRegistry.GetInstance()).AddPlayer(rank);
+            NoteRegistry.GetInstance().AddPlayer(rank);
 
             AvatarBuilder equip = new AvatarBuilder(this.mTutorialConfig.npcGender);
 
@@ -117,7 +117,7 @@ namespace Activities
                 equipWeapons.AddRange(equip.AddItemByIdReplacing(info.id));
             }
 
-            player.ActiveController = equip;
+            player.ActiveController(equip);
 
             // The item displays returned by the builder are destroyed once the builder has been
             // assigned.
@@ -173,7 +173,7 @@ namespace Activities
                 return false;
             }
 
-            if (!this.IsSkipTutorial)
+            if (!this.IsSkipTutorial())
             {
                 // No subChapter means the prompt is always offered. Otherwise the range from min
                 // to max is inclusive at both ends.
@@ -229,7 +229,7 @@ namespace Activities
         public void SetBubbleFinished(bool finished)
         {
             this.mFinishInitTutorial = finished;
-            CustomizeData.Instance().Save();
+            CustomizeData.Instance.Save();
         }
 
         public bool IsSkipTutorial()
@@ -242,7 +242,7 @@ namespace Activities
         public void SetSkipTutorial(bool skip)
         {
             this.mFinishGuardTutorial = skip;
-            CustomizeData.Instance().Save();
+            CustomizeData.Instance.Save();
         }
 
         public bool IsRoleOrWaitState()
@@ -319,7 +319,7 @@ namespace Activities
         {
             // Finishes only while in the play room; confirming anywhere else does nothing.
             if (WorldBase.Current().WorldType() == Metadata.WorldType.PlayRoom)
-                this.CurrentTutorial.TryFinish();
+                this.CurrentTutorial().TryFinish();
         }
 
         private void OnStarNormalStartConfirmed(MessageContext context)

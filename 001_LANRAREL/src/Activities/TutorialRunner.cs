@@ -335,7 +335,7 @@ namespace Activities {
             // The registry is rebuilt so that the local player is its only actor. Fixed seeds give
             // the same random sequence on every run.
             registry.TryAdd(new StarPlayer(LocalPlayer.MarkLevelUp().GetId(), LocalPlayer.MarkLevelUp().CurrentGender()));
-            registry.Owner.Aeration = new SeededRandom(114u);
+            registry.Owner.Aeration(new SeededRandom(114u));
             registry.Randomizer = new SeededRandom(228u);
             ((DanceRole)registry.Owner).SetSlot(1);
 
@@ -361,7 +361,7 @@ namespace Activities {
         private IEnumerator PreloadTutorialData()
         {
             ((WorldBase)CurrentRoom.Instance()).SetStateId(this.mTemplate.sceneId);
-            CourseController.Instance.SetReadyRoomId(null);
+            CourseController.Instance.c(null);
             this.mUIMTSController = UIControllerProvider.GetStarTutorial();
             yield return Game.StartCoroutine(this.mUIMTSController.StartRoutine());
 
@@ -469,8 +469,8 @@ namespace Activities {
                 // = now + 0.72 s.
                 if (this.mCurrentAudioClip.clip != this.m_DanceAudioClip)
                 {
-                    this.m_NextSchedule = UnityEngine.Time.time + 0.001f * SystemSettings.HardwareAudioLatency();
-                    MusicLatencyConfig latencyConfig = MusicCatalog.Instance().LatencyConfig();
+                    this.m_NextSchedule = UnityEngine.Time.time + 0.001f * SystemSettings.HardwareAudioLatency;
+                    MusicLatencyConfig latencyConfig = MusicCatalog.Instance().LatencyConfig;
                     if (null != latencyConfig)
                         this.m_NextSchedule += 0.56f + 0.001f * latencyConfig.android_latency_newhand;
                 }

@@ -372,7 +372,7 @@ namespace ActivityControllers
 				PlayerPrefs.SetString ( "User Name" , string.Empty );
 			}
 			Debug.Log ( "1" );
-			HostPlayerData.Current ().SetCurrentUserId ( string.IsNullOrEmpty ( text ) ? string.Empty : text );
+			HostPlayerData.Current.SetCurrentUserId ( string.IsNullOrEmpty ( text ) ? string.Empty : text );
 			Debug.Log ( "1" );
 			if ( this.loginDialog.GetRememberPassword () )
 			{

@@ -181,8 +181,8 @@ namespace ActivityControllers
             RefreshActivityList();
             RefreshStepsController();
             MainMenuController menuController = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-            menuController.UpdateMailInfo();
-            menuController.UpdateSelfObjInfo();
+            menuController.MainMenuHide();
+            menuController.ActionMenuHide();
             global::Gameplay.PlayerGuideManager.Instance().TryTriggerEvent("OpenActivity");
             ui.JumpToSelectedActivity();
         }

@@ -101,7 +101,7 @@ internal class ChooseMusicController : ControllerBase {
 	}
 	public void ShowGameModeSelector()
 	{
-		SelectListController ui = UIControllerManager.GetUIController<SelectListController>("UICoveredSelectController");
+		SelectListController ui = UIControllerProvider.GetCoveredSelect();
 		ui.Show(
 			Metadata.Config.Item<Metadata.CoverSelectConfig>().gameModeSelect,
 			ExtendedEnumerable.MapTo(RoomState.GetAvailableGameModes(), mode => new SelectListController.SelectItem() { Value = mode, Title = ModeVisualCatalog.Instance().GetCover(mode) }),

@@ -5,8 +5,8 @@ namespace Gameplay
 {
 	/// <summary>
 	/// Takes each game command the server sends: the money notices update the local player and
-	/// tell the cash subscribers; every command then goes to the handlers registered for its type
-	/// on the MessageBus.
+	/// tell the cash subscribers, a level-up of the local player shows the level hints; every
+	/// command then goes to the handlers registered for its type on the MessageBus.
 	/// </summary>
 	public class CommandDispatcher
 	{
@@ -54,6 +54,12 @@ namespace Gameplay
 				{
 					cashChanged();
 				}
+			}
+			PlayerLevelUp levelUp = command as PlayerLevelUp;
+			if (levelUp != null && levelUp.roleid == LocalPlayer.MarkLevelUp().GetId())
+			{
+				LocalPlayer.MarkLevelUp().DisplayLevel(levelUp.level);
+				ListItems.UIControllerProvider.GetLevelupHint().OnLevelUp(levelUp.level);
 			}
 			MessageBus.b(command);
 			return HandleResult.OK;

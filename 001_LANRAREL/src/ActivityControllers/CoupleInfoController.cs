@@ -33,8 +33,8 @@ namespace ActivityControllers
             // These subscriptions are made for the controller's whole lifetime. Unsubscribe must
             // remove each one, or the manager keeps calling back into a dead controller.
             CoupleManager.s().dkx += this.OnCoupleInfoUpdated;
-            CoupleManager.s().dka += new System.Action<long, bool>(this.OnLoveResult);
-            CoupleManager.s().dkb += new System.Action<long, bool>(this.OnBreakLoveResult);
+            CoupleManager.s().LoverAdded += new System.Action<long, bool>(this.OnLoveResult);
+            CoupleManager.s().LoverRemoved += new System.Action<long, bool>(this.OnBreakLoveResult);
         }
 
         public void SetRingShopView(UICoupleInfoRingShop k)
@@ -52,17 +52,17 @@ namespace ActivityControllers
             CoupleManager.s().dkx -= this.OnCoupleInfoUpdated;
             // Removing a newly built delegate still works, because delegates compare equal by
             // target and method.
-            CoupleManager.s().dka -= new System.Action<long, bool>(this.OnLoveResult);
-            CoupleManager.s().dkb -= new System.Action<long, bool>(this.OnBreakLoveResult);
+            CoupleManager.s().LoverAdded -= new System.Action<long, bool>(this.OnLoveResult);
+            CoupleManager.s().LoverRemoved -= new System.Action<long, bool>(this.OnBreakLoveResult);
         }
 
         private void OnCoupleInfoUpdated()
         {
-            CoupleManager.CoupleInfo ff = CoupleManager.s().dkv;
+            CoupleManager.CoupleInfo ff = CoupleManager.s().CurrentCouple;
             // The screen opens only when the update matches the role that RequestMarry asked about
             // and the partner data is complete. Other updates are ignored, and the request stays
             // pending.
-            if (this.pendingRoleId != 0 && ff != null && ff.dlj.dle == this.pendingRoleId && ff.b != null && ff.b.dle != 0 && !string.IsNullOrEmpty(ff.b.dlf) && ff.dlk != null)
+            if (this.pendingRoleId != 0 && ff != null && ff.Owner.RoleId == this.pendingRoleId && ff.Partner != null && ff.Partner.RoleId != 0 && !string.IsNullOrEmpty(ff.Partner.Name) && ff.loverInfo != null)
             {
                 if (this.showInfo)
                 {
@@ -158,14 +158,14 @@ namespace ActivityControllers
             this.showInfo = l;
             this.pendingRoleId = k;
             CoupleManager.s().n();
-            CoupleManager.s().i(k);
+            CoupleManager.s().RequestCoupleInfo(k);
         }
 
         private void OnShowCouple(Component k)
         {
             if (this.coupleView != null)
             {
-                this.coupleView.Show(CoupleManager.s().dkv);
+                this.coupleView.Show(CoupleManager.s().CurrentCouple);
             }
         }
 
@@ -173,7 +173,7 @@ namespace ActivityControllers
         {
             if (this.coupleView != null)
             {
-                this.coupleView.ClickMarryButton(CoupleManager.s().dkv);
+                this.coupleView.ClickMarryButton(CoupleManager.s().CurrentCouple);
             }
         }
 

@@ -2,7 +2,8 @@ namespace ActivityControllers
 {
 	/// <summary>
 	/// The kinds of invitation carried by InvationPost, InvationRequest and InvationAck (itype).
-	/// a is the lover request, b the marriage proposal, c the breakup and f the wedding invitation.
+	/// a asks to become lovers, b asks the lover to break up, c breaks up without consent and f
+	/// proposes marriage.
 	/// </summary>
 	public enum InvitationType
 	{

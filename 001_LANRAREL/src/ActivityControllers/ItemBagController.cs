@@ -42,6 +42,7 @@ namespace ActivityControllers
 	        UIControllerManager.AddUIController(new ItemUseController("UIItemUseController"));
 	        UIControllerManager.AddUIController(new GiftBagController("UIGiftbagController"));
 	        UIControllerManager.AddUIController(new ItemSelector("UIItemSelectController"));
+	        UIControllerManager.AddUIController(new ItemQuickUseController("UIItemQuickUseController"));
 	    }
 
 	    /// <summary>

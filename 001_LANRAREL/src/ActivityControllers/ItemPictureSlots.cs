@@ -61,9 +61,9 @@ namespace ActivityControllers
         /// <summary>
         /// Clears the displays only when switching from inactive to open.
         /// </summary>
-        protected override void SetActive(bool isOpen) {
-             if(base.c() == false && isOpen) {
-                base.SetActive(isOpen);
+        protected override void OnVisibilityChanged(bool isOpen) {
+             if(base.IsActive() == false && isOpen) {
+                base.OnVisibilityChanged(isOpen);
                 for(int i = 0; i < slots.Length; i++) {
                     if(slots[i] != null)
                         slots[i].ClearDisplay();

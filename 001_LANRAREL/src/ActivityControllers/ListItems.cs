@@ -146,13 +146,13 @@ namespace ActivityControllers
 		}
 		public void StartConnection ()
 		{
-			if ( this.Options.Mode == MainMenuController.LoadMode.None )
+			if ( this.Options.Kind == MainMenuController.MenuActionKind.Menu )
 			{
 				return;
 			}
 			if ( this.Connection == null || !TextureLoader.NeedsReload ( this.Connection ) )
 			{
-				this.Connection = new TextureLoader ( this.Options.TexturePath );
+				this.Connection = new TextureLoader ( this.Options.IconUrl );
 			}
 			if ( !this.Connection.IsRenderable () )
 			{
@@ -161,7 +161,7 @@ namespace ActivityControllers
 		}
 		public void StopConnection ()
 		{
-			if ( this.Options.Mode == MainMenuController.LoadMode.None )
+			if ( this.Options.Kind == MainMenuController.MenuActionKind.Menu )
 			{
 				return;
 			}

@@ -65,7 +65,7 @@ namespace ActivityControllers
             GameDataSend send = new GameDataSend();
             RoomLeave_Re _re = new RoomLeave_Re
             {
-                roleid = HostPlayerData.Current().GetCurrentRoleId()
+                roleid = HostPlayerData.Current.GetCurrentRoleId()
             };
             send.data = _re.Encode();
             this.client.OnRecvProtocol(null, send);
@@ -105,7 +105,7 @@ namespace ActivityControllers
                     this.sceneIndex = (int) notify.para1;
                     break;
             }
-            notify.roleid = HostPlayerData.Current().GetCurrentRoleId();
+            notify.roleid = HostPlayerData.Current.GetCurrentRoleId();
             send.data = notify.Encode();
             this.client.OnRecvProtocol(null, send);
             if (operate.oper == 4)

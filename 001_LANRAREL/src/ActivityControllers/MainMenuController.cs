@@ -46,15 +46,15 @@ namespace ActivityControllers
             m_DlgReleaseTrack.Add("dialog_chat", true);
             FocusHelper.onFocusTypeChanged += OnBeginDance;
             _bDancingMode = true;
-            NonDanceActionManager.Instance.Refreshed += SyncCommonActionNumSync;
+            NonDanceActionManager.Instance().Refreshed += SyncCommonActionNumSync;
             // This condition drives the visibility rule registered in ShowActionMenu.
-            ActionsBuyArray.Add(new DialogManager.Condition2(DialogManager.Instance.HasActiveBackHandler));
+            ActionsBuyArray.Add(new DialogManager.Condition2(DialogManager.Instance().HasActiveBackHandler));
         }
 
         public override void Unsubscribe()
         {
             FocusHelper.onFocusTypeChanged -= OnBeginDance;
-            NonDanceActionManager.Instance.Refreshed -= SyncCommonActionNumSync;
+            NonDanceActionManager.Instance().Refreshed -= SyncCommonActionNumSync;
         }
 
         private void HiLightRenewItemGlitter()
@@ -83,7 +83,7 @@ namespace ActivityControllers
         private void OnBeginDance()
         {
             // In a PlayRoom, dance focus leaves both menus as they are.
-            if (WorldBase.Current.WorldType != Metadata.WorldType.PlayRoom)
+            if (WorldBase.Current().WorldType != Metadata.WorldType.PlayRoom)
                 if (FocusHelper.FocusType == FocusHelper.FocusType2.Dance)
                 {
                     MainMenuHide();
@@ -93,7 +93,7 @@ namespace ActivityControllers
 
         public override IEnumerator CreateRoutine()
         {
-            return DialogManager.Instance.EnsureUI(typeof(UIMainMenuRoot));
+            return DialogManager.Instance().EnsureUI(typeof(UIMainMenuRoot));
         }
 
         public void ShowMainMenu(bool state)
@@ -167,9 +167,9 @@ namespace ActivityControllers
                 // While the action menu is shown, the dialog manager hides it whenever the
                 // back-handler condition is met, through HideOtherControllerPanel.
                 if (state)
-                    DialogManager.Instance.RegisterVisibilityRule("MainMenu.ActionMenu", ActionsBuyArray, new DialogManager.VisibilityChangedHandler(HideOtherControllerPanel));
+                    DialogManager.Instance().RegisterVisibilityRule("MainMenu.ActionMenu", ActionsBuyArray, new DialogManager.VisibilityChangedHandler(HideOtherControllerPanel));
                 else
-                    DialogManager.Instance.UnregisterVisibilityRule("MainMenu.ActionMenu");
+                    DialogManager.Instance().UnregisterVisibilityRule("MainMenu.ActionMenu");
                 RefreshCommandButtons();
             }
         }
@@ -216,8 +216,8 @@ namespace ActivityControllers
             item_任务按钮_新任务 = dlg_左栏菜单.GetDlgItem("ctrlgroup_taskGuide/ctrlgroup_newTask");
             item_任务按钮_进行中 = dlg_左栏菜单.GetDlgItem("ctrlgroup_taskGuide/ctrlgroup_inProgress");
 
-            ListItemBindingRegistry.Instance.RegisterBinding("MainMenu", list_左栏, new ListItemBindingRegistry.ItemMatchPredicate(MatchMenuItem), null, null);
-            ListItemBindingRegistry.Instance.RegisterBinding("ActionMenu", list_右栏, new ListItemBindingRegistry.ItemMatchPredicate(MatchActionItem), null, null);
+            ListItemBindingRegistry.Instance().RegisterBinding("MainMenu", list_左栏, new ListItemBindingRegistry.ItemMatchPredicate(MatchMenuItem), null, null);
+            ListItemBindingRegistry.Instance().RegisterBinding("ActionMenu", list_右栏, new ListItemBindingRegistry.ItemMatchPredicate(MatchActionItem), null, null);
         }
 
         public void SetupMainMenu_Social(MBDlgBase dlgSocial)
@@ -241,7 +241,7 @@ namespace ActivityControllers
         public void BackButtonKeyHandler()
         {
             bool beback = false;
-            foreach (MBDlgBase one in DialogManager.Instance.GetZoneDialogs(MBDialog.DialogZone.Modal))
+            foreach (MBDlgBase one in DialogManager.Instance().GetZoneDialogs(MBDialog.DialogZone.Modal))
             {
                 if (!one.BackButtonHandler())
                     continue;
@@ -253,7 +253,7 @@ namespace ActivityControllers
             }
             if (beback == false)
             {
-                foreach (MBDlgBase one in DialogManager.Instance.GetZoneDialogs(MBDialog.DialogZone.Modeless))
+                foreach (MBDlgBase one in DialogManager.Instance().GetZoneDialogs(MBDialog.DialogZone.Modeless))
                 {
                     if (!one.BackButtonHandler())
                         continue;
@@ -298,6 +298,24 @@ namespace ActivityControllers
         {
             _bActionState = state;
             RefreshCommandButtons();
+        }
+
+        /// <summary>
+        /// The action menu state as an interaction ends.
+        /// </summary>
+        public void f(bool state)
+        {
+            SetMainMenu(state);
+        }
+
+        public void SetMenuVisible(bool state)
+        {
+            ShowMainMenu(state);
+        }
+
+        public void DisableMenu(bool disable)
+        {
+            ShowMainMenu(!disable);
         }
 
         private void RefreshCommandButtons()
@@ -352,7 +370,7 @@ namespace ActivityControllers
                     if (null != list_社交列表 && list_社交列表.Length > 0)
                         dlg_社交列表.DoModal();
                     else
-                        SysMessageController.Popup(NonDanceActionManager.Instance.GetMsgConfig().error_no_player_in_room, PopupMessage.MessageBoxStyle.Default, true);
+                        SysMessageController.Popup(NonDanceActionManager.Instance().GetMsgConfig().error_no_player_in_room, PopupMessage.MessageBoxStyle.Default, true);
                 }
             }
         }
@@ -403,7 +421,7 @@ namespace ActivityControllers
                 list_右栏.RemoveAll();
                 if (_bDancingMode)
                 {
-                    foreach (Metadata.NonDanceActionSingleTemplate template in NonDanceActionManager.Instance.GetSingleTemplates())
+                    foreach (Metadata.NonDanceActionSingleTemplate template in NonDanceActionManager.Instance().GetSingleTemplates())
                     {
                         var tmp = new ConnectionTask
                         {
@@ -418,11 +436,11 @@ namespace ActivityControllers
                         };
                         list_右栏.AddItem<ConnectionRangeBehaviour>(tmp);
                     }
-                    ListItemBindingRegistry.Instance.ReleaseListView(list_右栏);
+                    ListItemBindingRegistry.Instance().ReleaseListView(list_右栏);
                 }
                 else
                 {
-                    foreach (Metadata.NonDanceActionInteractiveTemplate[] templates in NonDanceActionManager.Instance.GetInteractiveTemplateSets())
+                    foreach (Metadata.NonDanceActionInteractiveTemplate[] templates in NonDanceActionManager.Instance().GetInteractiveTemplateSets())
                     {
                         int index = (int)LocalPlayer.MarkLevelUp().CurrentGender;
                         // Each template set is indexed by the player's gender, with a fallback
@@ -449,7 +467,7 @@ namespace ActivityControllers
                         list_右栏.AddItem<ConnectionRangeBehaviour>(tmp);
                     }
                     UnityEngine.Debug.Log("Interactive Action: " + list_右栏.Length);
-                    ListItemBindingRegistry.Instance.ReleaseListView(list_右栏);
+                    ListItemBindingRegistry.Instance().ReleaseListView(list_右栏);
                 }
                 // Each rebuild scrolls the list back to the first item.
                 list_右栏.MoveToItem(0, -1f, 0f);
@@ -474,7 +492,7 @@ namespace ActivityControllers
                     var tmp = new ConnectionTask { Options = item };
                     list_左栏.AddItem(tmp);
                 }
-                ListItemBindingRegistry.Instance.ReleaseListView(list_左栏);
+                ListItemBindingRegistry.Instance().ReleaseListView(list_左栏);
             }
         }
 
@@ -577,7 +595,7 @@ namespace ActivityControllers
         private static void OnOptionOpen(object Context)
         {
             SystemSettingsController sysOption = UIControllerManager.GetUIController<SystemSettingsController>("UISystemSettingController");
-            sysOption.ShowSettings(!sysOption.IsVisible());
+            sysOption.ShowSettings(!sysOption.IsVisible);
         }
 
         private static void OnMailOpen(object Context)
@@ -611,16 +629,24 @@ namespace ActivityControllers
             OnShareOpen(null);
         }
 
+        /// <summary>
+        /// No platform offers sharing, so the button shows the not-yet-available hint.
+        /// </summary>
+        private static void OnShareOpen(object Context)
+        {
+            SysMessageController.Popup(Metadata.Config.Item<Metadata.CommonString>().develop_hint);
+        }
+
         private static void OnActions(object Context)
         {
             Metadata.NonDanceActionSingleTemplate item = Context as Metadata.NonDanceActionSingleTemplate;
             Metadata.NonDanceActionInteractiveTemplate InteractiveItem = Context as Metadata.NonDanceActionInteractiveTemplate;
-            Dictionary<Metadata.Template, int> _actionItemIndex = NonDanceActionManager.Instance.GetRestrictCache();
+            Dictionary<Metadata.Template, int> _actionItemIndex = NonDanceActionManager.Instance().GetRestrictCache();
             string errMessage = string.Empty;
             if (item != null)
             {
                 // 一般的单个动作指令
-                NonDanceActionManager.Instance.TryStart(item, out errMessage);
+                NonDanceActionManager.Instance().TryStart(item, out errMessage);
                 // A single action starts at once, so the right menu is folded away afterwards.
                 MainMenuController main = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
                 if (null != main)
@@ -689,7 +715,7 @@ namespace ActivityControllers
         public void NotifyInteractiveActionOneSelected(Int64 playerRoleID)
         {
             // This default is overwritten by the out parameter of TryStart below.
-            string strerr = NonDanceActionManager.Instance.GetMsgConfig().error_no_selected_player;
+            string strerr = NonDanceActionManager.Instance().GetMsgConfig().error_no_selected_player;
 
             Player player = ItemRegistry.GetInstance().FindById(playerRoleID);
             if (null != player)
@@ -699,7 +725,7 @@ namespace ActivityControllers
             // was found.
             SetupActionMenu_Player_State(false);
 
-            NonDanceActionManager.Instance.TryStart(SelectedRadioActionItem, out strerr);
+            NonDanceActionManager.Instance().TryStart(SelectedRadioActionItem, out strerr);
 
             if (!string.IsNullOrEmpty(strerr))
                 SysMessageController.Popup(strerr, PopupMessage.MessageBoxStyle.Default);
@@ -763,7 +789,7 @@ namespace ActivityControllers
         {
             // In a wait room whose kind is not StarTouch, the arena stays locked and only a hint
             // is shown.
-            if (WorldBase.Current.WorldType == Metadata.WorldType.WaitRoom && RoomState.GetInstance().GetRoomKind() != Gameplay.PlayerRole.StarTouch)
+            if (WorldBase.Current().WorldType == Metadata.WorldType.WaitRoom && RoomState.GetInstance().GetRoomKind() != Gameplay.PlayerRole.StarTouch)
             {
                 Metadata.StarCraftConfig starCraft = Metadata.Config.Item<Metadata.StarCraftConfig>();
                 SysMessageController.Popup(starCraft.arena_star_lock_hint);
@@ -983,12 +1009,12 @@ namespace ActivityControllers
 
         private static void SpandMenuHide(GameObject go)
         {
-            PlayerGuideManager.Instance.TryTriggerEvent("SpandMenu");
+            PlayerGuideManager.Instance().TryTriggerEvent("SpandMenu");
         }
 
         private static void SpandActionMenuHide(GameObject go)
         {
-            PlayerGuideManager.Instance.TryTriggerEvent("SpandActionMenu");
+            PlayerGuideManager.Instance().TryTriggerEvent("SpandActionMenu");
         }
 
         private static void OnTaskGuideClick(GameObject go)
@@ -1047,7 +1073,7 @@ namespace ActivityControllers
 
         private static void BackToLogin()
         {
-            NetworkSession.Instance.Logout();
+            NetworkSession.Instance().Logout();
             LoginWorldState.Enter(true);
             // Clearing the cache makes the next setup rebuild the left menu for the new session.
             ActionsSpand = null;

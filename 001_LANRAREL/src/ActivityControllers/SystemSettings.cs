@@ -42,11 +42,11 @@ namespace ActivityControllers
                 // unmuted.
                 if (IsMute)
                 {
-                    Gameplay.BackgroundMusicPlayer.Instance.SetVolume(0f);
+                    Gameplay.BackgroundMusicPlayer.Instance().SetVolume(0f);
                 }
                 else
                 {
-                    Gameplay.BackgroundMusicPlayer.Instance.SetVolume(value);
+                    Gameplay.BackgroundMusicPlayer.Instance().SetVolume(value);
                 }
             }
         }
@@ -249,12 +249,12 @@ namespace ActivityControllers
                 if (m_bIsMute)
                 {
                     NGUITools.soundVolume = 0f;
-                    Gameplay.BackgroundMusicPlayer.Instance.SetVolume(0f);
+                    Gameplay.BackgroundMusicPlayer.Instance().SetVolume(0f);
                 }
                 else
                 {
                     NGUITools.soundVolume = m_fSoundVolume;
-                    Gameplay.BackgroundMusicPlayer.Instance.SetVolume(m_fMusicVolume);
+                    Gameplay.BackgroundMusicPlayer.Instance().SetVolume(m_fMusicVolume);
                 }
             }
         }

@@ -345,7 +345,7 @@ namespace ActivityControllers {
 		}
 
 		public static void SetRollingLabelText(GameObject go, string text) {
-			go.GetComponent<MBRollingLabel>().Text = text;
+			go.GetComponent<MarqueeLabelEffect>().text = text;
 		}
 
 		public static void SetSpriteName(GameObject go, string spriteName) {

@@ -304,7 +304,7 @@ namespace ActivityControllers
 		{
 			// A substage with the "play next" marker loses it once the changed stage compares as
 			// later than it (CompareStages returns -1).
-			foreach (var p in SubchapterEntries)
+			foreach (var p in SubchapterEntries())
 			{
 				if (p.IsPendingPlay && global::Activities.StageManager.GetInstance().CompareStages(p.Id, i) == -1)
 				{
@@ -368,7 +368,7 @@ namespace ActivityControllers
 			// are ignored.
 			if (currentChapter == global::Activities.StageManager.GetInstance().GetChapterId(stageId))
 			{
-				foreach (var p in SubchapterEntries)
+				foreach (var p in SubchapterEntries())
 				{
 					if (p.Id == stageId)
 					{
@@ -395,15 +395,15 @@ namespace ActivityControllers
 		{
 			// Besides a multiplayer-enabled, cleared stage, this needs either a world that is not
 			// the wait room, or a room kind equal to PlayerRole.c.
-			return IsSubchapterMultiplayer() && global::Activities.StageManager.GetInstance().IsStageCleared(CurrentSubchapter) && (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.WaitRoom || global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c);
+			return IsSubchapterMultiplayer() && global::Activities.StageManager.GetInstance().IsStageCleared(CurrentSubchapter()) && (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.WaitRoom || global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c);
 		}
 		public int GetEnergyCost()
 		{
-			return global::Activities.StageManager.GetInstance().GetEnergyNeeded(CurrentSubchapter);
+			return global::Activities.StageManager.GetInstance().GetEnergyNeeded(CurrentSubchapter());
 		}
 		public bool CanEnterSubchapter()
 		{
-			return global::Activities.StageManager.GetInstance().IsStageCleared(CurrentSubchapter) && (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.WaitRoom || global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c);
+			return global::Activities.StageManager.GetInstance().IsStageCleared(CurrentSubchapter()) && (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.WaitRoom || global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c);
 		}
 
 		public void ShowPlayerMenu(long playerId, Gender gender, string name)
@@ -882,29 +882,29 @@ namespace ActivityControllers
             get { return currentSection; }
         }
 
-        public int CurrentChapter
+        public int CurrentChapter()
         {
-            get { return currentChapter; }
+            return currentChapter;
         }
-        public int CurrentSubchapter
+        public int CurrentSubchapter()
         {
-            get { return currentSubchapter; }
+            return currentSubchapter;
         }
-        public List<StageEntry> StageEntries
+        public List<StageEntry> StageEntries()
         {
-            get { return stageEntries; }
+            return stageEntries;
         }
-        public List<SubchapterEntry> SubchapterEntries
+        public List<SubchapterEntry> SubchapterEntries()
         {
-            get { return subchapterEntries; }
+            return subchapterEntries;
         }
-        public List<RankEntry> RankEntries
+        public List<RankEntry> RankEntries()
         {
-            get { return rankEntries; }
+            return rankEntries;
         }
-        public List<ProvocateRecord> ProvocateEntries
+        public List<ProvocateRecord> ProvocateEntries()
         {
-            get { return provocateEntries; }
+            return provocateEntries;
         }
 
         public class StageEntry : global::DanceGame.ListItemData
@@ -1127,14 +1127,14 @@ namespace ActivityControllers
 				shopDialog.RefreshUI();
 		}
 
-		public List<BadgeEntry> NormalBadges
+		public List<BadgeEntry> NormalBadges()
 		{
-			get { return normalBadges; }
+			return normalBadges;
 		}
 
-		public List<BadgeEntry> EliteBadges
+		public List<BadgeEntry> EliteBadges()
 		{
-			get { return eliteBadges; }
+			return eliteBadges;
 		}
 		public int NormalNextIndex()
 		{

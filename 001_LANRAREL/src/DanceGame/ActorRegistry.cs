@@ -302,7 +302,7 @@ namespace DanceGame
                     }
                 }
             }
-            var bots = DancePartnerManager.Instance.Partners;
+            var bots = DancePartnerManager.Instance().Partners();
             if (bots != null)
             {
                 // Partner i takes pose slot i+1, so the pose array needs one more entry than the
@@ -325,7 +325,7 @@ namespace DanceGame
                 {
                     // Each dancer returns to its stored AltOffset; the effects shown at placement
                     // are hidden under the same position rules.
-                    node.GetTransform().position = node.AltOffset;
+                    node.GetTransform().position = node.AltOffset();
                     if (team.pos == 1)
                     {
                         node.HideGfx(type());
@@ -338,12 +338,12 @@ namespace DanceGame
             }
             // Current-player focus returns to the value from LocalPlayer.MarkLevelUp().
             DanceProcessorBase.GetInstance().SetCurrentPlayer(LocalPlayer.MarkLevelUp());
-            var bots = DancePartnerManager.Instance.Partners;
+            var bots = DancePartnerManager.Instance().Partners();
             if (bots != null)
             {
                 for (int i = 0; i != bots.Length; ++i)
                 {
-                    bots[i].GetTransform().position = bots[i].AltOffset;
+                    bots[i].GetTransform().position = bots[i].AltOffset();
                 }
             }
             // Cleared only after every dancer and partner has been moved back.

@@ -409,7 +409,7 @@ namespace DanceGame
 		private float GetPoseLength(int round, Player player)
 		{
 			string actionName = (player.CurrentGender() == Gender.Male) ? CourseController.GetCourseConfig().vote_poseActionName_boy[round] : CourseController.GetCourseConfig().vote_poseActionName_girl[round];
-			AnimationClip animationClip = player.ActiveController().GetClip(actionName);
+			AnimationClip animationClip = player.ActiveController().GetAnimationClip(actionName);
 			bool found = null != animationClip;
 			float result;
 			if (found)

@@ -1,3 +1,41 @@
+using App.Layout;
+
+/// <summary>
+/// Icons of the currencies an award or a recharge pays in; every amount of one currency shares
+/// its icon.
+/// </summary>
 public static class CurrencyFormatter
 {
+	public const string ExpIcon = "icon_exp";
+	public const string MoneyIcon = "icon_money";
+	public const string BindMoneyIcon = "icon_bindmoney";
+	public const string GameMoneyIcon = "icon_gamecoin";
+
+	public static string FormatNumber(long exp)
+	{
+		return ExpIcon;
+	}
+
+	public static string FormatMoney(long cash)
+	{
+		return MoneyIcon;
+	}
+
+	public static string FormatBindMoney(long bindCash)
+	{
+		return BindMoneyIcon;
+	}
+
+	public static string FormatGameMoney(long gameCoin)
+	{
+		return GameMoneyIcon;
+	}
+
+	/// <summary>
+	/// The icon of a recharge of the given amount of money.
+	/// </summary>
+	public static TextureLoader b(long money)
+	{
+		return new TextureLoader(FormatMoney(money));
+	}
 }

@@ -237,7 +237,7 @@ namespace DanceGame {
 			SetCompletionPending(s);
 			SetAutoPlayEnabled(false);
 
-			foreach(var role in ActorRegistry.GetInstance().Entries().Values) {
+			foreach(var role in ActorRegistry.GetInstance().Entries.Values) {
 				UpdateActorExpression(role);
 			}
 			
@@ -291,8 +291,8 @@ namespace DanceGame {
 						SetDelayRemaining(GetMusic().GetStartTime() + ActionTimeline.InitialTime());
 						SetStatus(DanceStatus.c);
 						//	延迟歌曲音效播放时间
-						audioDelay = 0.715f - 0.001f * SystemSettings.HardwareAudioLatency();
-						Metadata.MusicLatencyConfig latency = MusicCatalog.Instance().LatencyConfig();
+						audioDelay = 0.715f - 0.001f * SystemSettings.HardwareAudioLatency;
+						Metadata.MusicLatencyConfig latency = MusicCatalog.Instance().LatencyConfig;
 						if(latency != null) {
 							if(TutorialManager.Instance().HasTutorial()) {//	新手调整
 								SetDelayRemaining(GetDelayRemaining() + 0.001f * latency.dw_conductor_delay_newhand);

@@ -31,7 +31,7 @@ namespace DanceGame
         {
             // The host is switched to state 6 first, so that the cast below finds a dancing scene
             // action.
-            if (((GameHost)CourseController.Instance).a().a() != 6) {
+            if (((GameHost)CourseController.Instance).a().Priority() != 6) {
                 ((GameHost)CourseController.Instance).a(6, (HostOptions)null);
             }
             DancingSceneAction action = ((GameHost)CourseController.Instance).a() as DancingSceneAction;
@@ -50,7 +50,7 @@ namespace DanceGame
 			danceScore.roleid = LocalPlayer.MarkLevelUp().GetId();
 			// The accuracy is a fraction where 1.0 means perfect. For example, 0.9 lands in grade
 			// 3 and 0.69 in grade 5.
-			danceScore.accuracy = (float) NoteProcessor.GetInstance().JudgeEffects().b();
+			danceScore.accuracy = (float) NoteProcessor.GetInstance().JudgeEffects().GetScore();
 			danceScore.score = ((DanceRole) StarPlayer.Instance()).n();
 			danceScore.combo = ((DanceRole) StarPlayer.Instance()).u();
 			// Misses are taken from slot 3 of the per-grade judge counts.
@@ -357,6 +357,10 @@ namespace DanceGame
 		}
 		public float GetTempo() {
 			return tempo;
+		}
+
+		public int GetBpm() {
+			return (int)GetTempo();
 		}
 
 		private void SetTempo(float s) {

@@ -319,7 +319,7 @@ namespace DanceGame
 				ActorRegistry registry = ActorRegistry.GetInstance();
 				global::Gameplay.ItemRegistry items = global::Gameplay.ItemRegistry.GetInstance();
 				List<DanceRole> list = new List<DanceRole>();
-				foreach (DanceRole role in registry.Entries().Values)
+				foreach (DanceRole role in registry.Entries.Values)
 				{
 					if (role != null)
 					{

@@ -430,7 +430,7 @@ namespace DanceGame
 		{
 			for (int i = 0; i < dialog.Param.Mutex.Length; i++)
 			{
-				if (dialog.Param.Mutex[i] != MBDialog.MutexSlot.b)
+				if (dialog.Param.Mutex[i] != MBDialog.MutexSlot.NoMutex)
 				{
 					if (this.mutexSlots[(int)dialog.Param.Mutex[i]] != null && this.mutexSlots[(int)dialog.Param.Mutex[i]].Name != dialog.Name)
 					{
@@ -453,7 +453,7 @@ namespace DanceGame
 			this.CloseMutexConflicts(dialog);
 			for (int i = 0; i < dialog.Param.Mutex.Length; i++)
 			{
-				if (dialog.Param.Mutex[i] != MBDialog.MutexSlot.b)
+				if (dialog.Param.Mutex[i] != MBDialog.MutexSlot.NoMutex)
 				{
 					this.mutexSlots[(int)dialog.Param.Mutex[i]] = dialog;
 				}
@@ -469,7 +469,7 @@ namespace DanceGame
 			}
 			for (int i = 0; i < dialog.Param.Mutex.Length; i++)
 			{
-				if (dialog.Param.Mutex[i] != MBDialog.MutexSlot.b)
+				if (dialog.Param.Mutex[i] != MBDialog.MutexSlot.NoMutex)
 				{
 					this.mutexSlots[(int)dialog.Param.Mutex[i]] = null;
 				}
@@ -558,7 +558,7 @@ namespace DanceGame
 
 		public bool HasActiveBackHandler()
 		{
-			foreach (MBDlgBase current in Instance.GetZoneDialogs(MBDialog.DialogZone.b))
+			foreach (MBDlgBase current in Instance().GetZoneDialogs(MBDialog.DialogZone.Normal))
 			{
 				if (current.RecieveBackButtonMessage)
 				{
@@ -650,25 +650,25 @@ namespace DanceGame
 
 		public static bool IsDialogShowing(string name)
 		{
-			return DialogManager.Instance != null && DialogManager.Instance.IsShowing(name);
+			return DialogManager.Instance() != null && DialogManager.Instance().IsShowing(name);
 		}
 
 		public static MBDlgBase FindDialog(string name)
 		{
-			if (DialogManager.Instance != null)
+			if (DialogManager.Instance() != null)
 			{
-				return DialogManager.Instance.FindDialogByName(name);
+				return DialogManager.Instance().FindDialogByName(name);
 			}
 			return null;
 		}
 
 		public static MBDlgBase GetTopDialog(MBDialog.DialogZone zone)
 		{
-			if (DialogManager.Instance == null)
+			if (DialogManager.Instance() == null)
 			{
 				return null;
 			}
-			return DialogManager.Instance.GetTopDialogInZone(zone);
+			return DialogManager.Instance().GetTopDialogInZone(zone);
 		}
 
 		public static void RegisterRoot(MBRootBase root)
@@ -678,9 +678,9 @@ namespace DanceGame
 
 		public static void HideAllDialogs()
 		{
-			DialogManager.Instance.ClearVisibilityRules();
-			DialogManager.Instance.ClearZones();
-			using (List<MBDlgBase>.Enumerator enumerator = DialogManager.Instance.dialogs.GetEnumerator())
+			DialogManager.Instance().ClearVisibilityRules();
+			DialogManager.Instance().ClearZones();
+			using (List<MBDlgBase>.Enumerator enumerator = DialogManager.Instance().dialogs.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -728,8 +728,8 @@ namespace DanceGame
 					list.Add(current);
 				}
 			}
-			DialogManager.Instance.ClearAllDialogs();
-			PlayerGuideManager.Instance.ReleaseGlitters();
+			DialogManager.Instance().ClearAllDialogs();
+			PlayerGuideManager.Instance().ReleaseGlitters();
 			using (List<MBRootBase>.Enumerator enumerator2 = list.GetEnumerator())
 			{
 				while (enumerator2.MoveNext())
@@ -743,14 +743,17 @@ namespace DanceGame
 			}
 			Debug.Log("3");
 			UiLoader.MarkPreloadedReady();
-			DialogManager.Instance.ClearLoadingLevels();
+			DialogManager.Instance().ClearLoadingLevels();
 			UIControllerManager.ClearUIController();
 			MessageBus.a();
 			PlatformObject.GetInstance().InitializeStatus();
 			RechargeService.RegisterServiceHandlers();
-			ActivityManager.l().d();
+			ActivityManager.EnsureInstance();
+			ActivityManager.GetInstance().RegisterProtocolHandlers();
+			NoteStore.b().RegisterHandlers();
 			LotteryDisplay.InitializeDisplayers();
 			FriendActionHelper.i();
+			BuffManager.EnsureInstance();
 			BuffManager.GetInstance().Refresh();
 			string channel = "Game";
 			int messageId = SystemMessageReciever.MSG_PLATFORM_EXIT;
@@ -886,7 +889,7 @@ namespace DanceGame
 				"AnsyncUIOperation to ",
 				type.ToString(),
 				", WorldType:",
-				WorldBase.Current.WorldType,
+				WorldBase.Current().WorldType(),
 				", stacktrace\r\n",
 				StackTraceUtility.ExtractStackTrace()
 			}));
@@ -958,7 +961,7 @@ namespace DanceGame
 				"EnsureUI to ",
 				type.ToString(),
 				", WorldType:",
-				WorldBase.Current.WorldType,
+				WorldBase.Current().WorldType(),
 				", stacktrace\r\n",
 				StackTraceUtility.ExtractStackTrace()
 			}));
@@ -972,7 +975,7 @@ namespace DanceGame
 		{
 			// The world type is captured at the start, and callbacks are skipped if the world has
 			// changed by the time the level is ready.
-			Metadata.WorldType worldType = WorldBase.Current.WorldType;
+			Metadata.WorldType worldType = WorldBase.Current().WorldType();
 			string levelName = string.Empty;
 			for (int i = 0; i < types.Length; i++)
 			{
@@ -990,7 +993,7 @@ namespace DanceGame
 						{
 							yield return null;
 						}
-						if (this.GetCachedComponent(currentType) != null && worldType == WorldBase.Current.WorldType)
+						if (this.GetCachedComponent(currentType) != null && worldType == WorldBase.Current().WorldType())
 						{
 							callback(this.GetCachedComponent(currentType));
 						}
@@ -1020,7 +1023,7 @@ namespace DanceGame
 					// ClearLoadingLevels during a reset drops the loading entry. The second load
 					// step then goes ahead only if the entry survived and the world did not
 					// change.
-					if (this.loadingLevels.ContainsKey(levelName) && WorldBase.Current.WorldType == worldType)
+					if (this.loadingLevels.ContainsKey(levelName) && WorldBase.Current().WorldType() == worldType)
 					{
 						yield return Game.StartCoroutine(UiLoader.LoadLevel(levelName));
 						// If the entry vanished during loading, the newly loaded UI is out of
@@ -1047,7 +1050,7 @@ namespace DanceGame
 					{
 						yield return null;
 					}
-					if (this.GetCachedComponent(currentType) != null && worldType == WorldBase.Current.WorldType)
+					if (this.GetCachedComponent(currentType) != null && worldType == WorldBase.Current().WorldType())
 					{
 						callback(this.GetCachedComponent(currentType));
 					}
@@ -1186,7 +1189,7 @@ namespace DanceGame
 			// Dialogs are tried from the top down, and the first handler that returns true takes
 			// the press. With force set, the receive flag is turned on only for that call, and the
 			// dialog's own setting is put back afterwards.
-			foreach (MBDlgBase current in DialogManager.Instance.GetZoneDialogsByIndex(zone))
+			foreach (MBDlgBase current in DialogManager.Instance().GetZoneDialogsByIndex(zone))
 			{
 				bool recieveBackButtonMessage = current.RecieveBackButtonMessage;
 				if (force)
@@ -1257,10 +1260,8 @@ namespace DanceGame
 			}
 		}
 
-		public static DialogManager Instance
+		public static DialogManager Instance()
 		{
-			get
-			{
 				// The manager is created lazily on first access, and its constructor wires the
 				// static dialog event callbacks to this instance.
 				if (DialogManager.instance == null)
@@ -1268,7 +1269,6 @@ namespace DanceGame
 					DialogManager.instance = new DialogManager();
 				}
 				return DialogManager.instance;
-			}
 		}
 
 		public void AddDialog(GameObject target, Type dialogType)
@@ -1395,7 +1395,7 @@ namespace DanceGame
 			this.OccupyMutexSlots(dialog);
 			if (dialog.WillActivePlayerGuide)
 			{
-				PlayerGuideManager.Instance.ActivateReadyGuides();
+				PlayerGuideManager.Instance().ActivateReadyGuides();
 			}
 		}
 

@@ -142,8 +142,8 @@ namespace DanceGame
                 }
 
                 NoteProcessor processor = NoteProcessor.GetInstance();
-                AerationController controller = processor.EffectController;
-                if (controller.IsStarted)
+                AerationController controller = processor.EffectController();
+                if (controller.IsStarted())
                 {
                     // A zero Say value ends the running effect: the explosion result is cleared
                     // and the phase drops to -1 before the state is refreshed.
@@ -157,8 +157,8 @@ namespace DanceGame
                     else
                     {               
                         room.SetExplosionResult(false);
-                        controller.IsStarted = false;
-                        controller.Phase = -1;
+                        controller.IsStarted(false);
+                        controller.Phase(-1);
                         controller.UpdateAerationState();
                     }
                 }

@@ -423,6 +423,10 @@ namespace DanceGame
                     _listView.Dirty = true;
                 }
                 _visible = visible;
+                if (_itemData != null)
+                {
+                    _itemData.ShowOnRow(visible);
+                }
             }
         }
         /// <summary>
@@ -637,6 +641,36 @@ namespace DanceGame
         public bool IsPositionSet()
         {
             return _positionSet;
+        }
+
+        // The rows call the same members under these names.
+        public ListItemData Data { get { return _itemData; } }
+        public ListItemData data { get { return _itemData; } }
+        public ListItemData DummyItemData { get { return _itemData; } }
+        public ListItemData ListData { get { return _itemData; } }
+        public UIListItemBase listItem { get { return _itemUI; } }
+        public int Index { get { return _itemIndex; } }
+        public bool Selected { get { return IsHighlighted(); } set { SetHighlighted(value); } }
+        public string AnimName { get { return _prefabName; } set { SetPrefabName(value); } }
+        public ListItemData GetData() { return _itemData; }
+        public ListItemData GetInfo() { return _itemData; }
+        public ListItemData k() { return _itemData; }
+        public void a(ListItemData itemData) { SetItemData(itemData); }
+        public int GetIndex() { return _itemIndex; }
+        public int PosIndex() { return _itemIndex; }
+        public int f() { return _itemIndex; }
+        public bool IsSelect() { return IsHighlighted(); }
+        public void SetSelect(bool selected) { SetHighlighted(selected); }
+        public void RefreshContent() { RefreshItemUI(); }
+        public void RefreshItemSelf() { RefreshItemUI(); }
+        public void w() { RefreshLayout(); }
+
+        /// <summary>
+        /// 1 for the first row.
+        /// </summary>
+        public int GetRank()
+        {
+            return _itemIndex + 1;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace DanceGame
         {
         }
 
-        public void OnEnter2(global::App.Layout.HostOptions h)
+        public void OnEnter(global::App.Layout.HostOptions h)
         {
             global::App.Layout.DebugLog.irv("LoadingSceneAction:OnEnter()");
 
@@ -86,7 +86,7 @@ namespace DanceGame
             return global::Gameplay.SceneLoader.Find(Game.Instance.playRoom, (global::Gameplay.CurrentRoom.d() as global::Gameplay.WorldBase).StateId()).Progress();
         }
 
-        public void OnLeave2(global::App.Layout.HostOptions h)
+        public void OnLeave(global::App.Layout.HostOptions h)
         {
             global::App.Layout.DebugLog.irv("LoadingSceneAction:OnLeave()");
         }
@@ -97,13 +97,13 @@ namespace DanceGame
             global::ListItems.PlayRoomController controller = global::ListItems.UIControllerProvider.GetPlayRoom();   //UIController
             yield return Game.StartCoroutine(controller.StartRoutine());
             global::ListItems.ScoreListController scorecontroller = global::ListItems.UIControllerProvider.GetScoreList(); //ResultUIController
-            yield return Game.StartCoroutine(scorecontroller.StartRoutine());
+            yield return Game.StartCoroutine(((global::ListItems.ControllerBase)scorecontroller).StartRoutine());
             global::ListItems.UIControllerProvider.GetSysMessage();
             yield return Game.StartCoroutine(global::ListItems.SysMessageController.StartRoutine());
             global::ActivityControllers.ChapterController chapterController = global::ListItems.UIControllerProvider.GetChapter();           //chapterController
-            yield return chapterController.StartRoutine();
+            yield return ((global::ListItems.ControllerBase)chapterController).StartRoutine();
             global::ListItems.StarArenaController starArenaController = global::ListItems.UIControllerProvider.GetStarArena();         //startArenachapterController
-            yield return starArenaController.StartRoutine();
+            yield return ((global::ListItems.ControllerBase)starArenaController).StartRoutine();
 
             yield return null;
 
@@ -149,7 +149,7 @@ namespace DanceGame
 
             // The dancer list is only rebuilt when this setting is on; otherwise the existing list
             // is used.
-            if (global::ActivityControllers.SystemSettings.ctx)
+            if (DancePartnerManager.Instance().PartnersEnabled)
                 processor.PrepareDancers();
 
             global::Gameplay.Player[] dancingPlayers = processor.GetDancers();
@@ -169,7 +169,7 @@ namespace DanceGame
                     yield break;
                 }
                 // Each pass logs the first item that is still loading, with -1 when none is found.
-                while (!player.ActiveController().G())
+                while (!player.ActiveController().AreItemsReady())
                 {
                     int errorid = -1;
                     foreach (ItemDisplay itemDisplay in player.ActiveController())
@@ -231,7 +231,7 @@ namespace DanceGame
 
                 // The rig reset runs after the old body is destroyed and the dancer enters the
                 // world at the new position.
-                player.Rig().c();
+                player.Rig().StopAll();
 
             }
 

@@ -51,8 +51,8 @@ namespace DanceGame {
                 foreach (Metadata.EquipInfo j in eis) {
                     ids.AddRange(eq.AddItemByIdReplacing(j.id));
                 }
-                partners[i].ActiveController = eq;
-                partners[i].DisplayLevel = 0;
+                partners[i].ActiveController(eq);
+                partners[i].DisplayLevel(0);
             }
 
             // These handles are torn down after the builders are assigned, so each partner keeps
@@ -72,20 +72,20 @@ namespace DanceGame {
             partners = null;
         }
         public void Reset() {}
-        public void ReadPartnerState(LANRAREL.Common.OctetsStream os, uint ver) {
+        public void UnmarshalData(LANRAREL.Common.OctetsStream os, uint ver) {
             try {
                 enabled = os.unmarshal_boolean();
             } catch {
                 enabled = false;
             }
         }
-        public LANRAREL.Common.OctetsStream WritePartnerState(LANRAREL.Common.OctetsStream os) {
+        public LANRAREL.Common.OctetsStream MarshalData(LANRAREL.Common.OctetsStream os) {
             return os.marshal(enabled);
         }
 
         //get
-        public static DancePartnerManager Instance {
-            get { return instance; }
+        public static DancePartnerManager Instance() {
+            return instance;
         }
 
         public bool PartnersEnabled {
@@ -101,8 +101,8 @@ namespace DanceGame {
         }
 
         //get
-        public Player[] Partners {
-            get { return partners; }
+        public Player[] Partners() {
+            return partners;
         }
     }
 }

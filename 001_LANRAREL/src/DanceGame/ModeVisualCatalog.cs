@@ -140,16 +140,13 @@ namespace DanceGame
             return mode;
         }
 
-        public static ModeVisualCatalog Instance
+        public static ModeVisualCatalog Instance()
         {
-            get
+            if (sgInstance == null)
             {
-                if (sgInstance == null)
-                {
-                    sgInstance = new ModeVisualCatalog();
-                }
-                return sgInstance;
+                sgInstance = new ModeVisualCatalog();
             }
+            return sgInstance;
         }
     }
 }

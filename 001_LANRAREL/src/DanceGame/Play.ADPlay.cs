@@ -101,7 +101,7 @@ namespace DanceGame {
             // Unlike the section tables above, these lookups are not range-checked, so an invalid
             // level throws here.
             aerationNumber = sns.bubbleAeratinNumTable[lv - 1];
-            ShotCount = sns.bubbleAeratinVauleIncTable[lv - 1];
+            tempo = sns.bubbleAeratinVauleIncTable[lv - 1];
 
             return true;
         }
@@ -139,7 +139,7 @@ namespace DanceGame {
                 var pp = ItemRegistry.GetInstance().FindById(base.PlayerId);
                 if (pp != null) {
                     var tp = ItemRegistry.GetInstance().FindById(base.PlayerId);
-                    GlowRing = Conductor.Effects.CreateGlowRing(tp.VipLevel);
+                    GlowRing = Conductor.Effects.CreateGlowRing(tp.VipLevel());
                     if (null != GlowRing) {
                         GlowRing.GetComponent<tp_BoneLinker>().TargetPlayer = tp;
                         var bpm_obj = GlowRing.GetComponent<MBController_BPM_CreateObject>();
@@ -391,8 +391,8 @@ namespace DanceGame {
 
             var timer = NoteProcessor.GetInstance();
             if (timer != null && timer.EffectController() != null) {
-                // MaxStreak is overwritten with the return value of SpawnBubbles.
-                maxStreak = timer.EffectController().SpawnBubbles(aerationNumber, MusicPlayback.GetCurrent().GetCurrentBeat());
+                // MaxStreak is overwritten with the return value of StartAeration.
+                maxStreak = timer.EffectController().StartAeration(aerationNumber, MusicPlayback.GetCurrent().GetCurrentBeat());
             }
 
             // Reaching the aeration level subtracts that level's start from BubbleTime, so any

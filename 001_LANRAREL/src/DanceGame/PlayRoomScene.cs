@@ -1,6 +1,37 @@
+using Gameplay;
+using UnityEngine;
+
 namespace DanceGame
 {
-	public static class PlayRoomScene
+	/// <summary>
+	/// The role-create room world: the hall a player enters once a role is chosen and goes back to
+	/// from a dance or the tutorial. Its scene is named after the world type.
+	/// </summary>
+	internal class PlayRoomScene : WorldBase
 	{
+		public static PlayRoomScene Instance
+		{
+			get { return WorldBase.Current() as PlayRoomScene; }
+		}
+
+		public override Metadata.WorldType WorldType()
+		{
+			return Metadata.WorldType.RoleCreateRoom;
+		}
+
+		public static PlayRoomScene c()
+		{
+			PlayRoomScene world = new PlayRoomScene();
+			Application.LoadLevel(Metadata.WorldType.RoleCreateRoom.ToString());
+			return world;
+		}
+
+		/// <summary>
+		/// Leaves the tutorial's dance room for the hall.
+		/// </summary>
+		public static void Clear()
+		{
+			c();
+		}
 	}
 }

@@ -918,7 +918,7 @@ namespace DanceGame
 					{
 						break;
 					}
-					if (keyValuePair.Value.GetState() == global::Gameplay.TaskState2.Accepted)
+					if (keyValuePair.Value.State == global::Gameplay.TaskState2.Accepted)
 					{
 						foreach (int num in metadata.tasks_accepted)
 						{

@@ -117,8 +117,8 @@ namespace DanceGame
 		/// </summary>
 		private float NoteBaseScoreAndModifyCombo(global::Activities.NoteController.JudgeInfo noteData)
 		{
-			float num = config.noteBaseScoreTable[(int)noteData.Note.GetNoteType()];
-			if ((int)noteData.Visual.Kind != 0)
+			float num = config.noteBaseScoreTable[(int)noteData.Note.ControllerType()];
+			if ((int)noteData.Visual.NoteGroup != 0)
 			{
 				num += doubleNoteBonus;
 			}
@@ -129,7 +129,7 @@ namespace DanceGame
 		public float GetAeratinRate(DanceRole section)
 		{
 			StarPlayer player = (StarPlayer)section;
-			if (player.MaxStreak() > 0 && player.CurrentGrade().GetBubbleCount() > 0)
+			if (player.MaxStreak() > 0 && player.CurrentGrade().AerationCount() > 0)
 			{
 				return config.bubbleAeratinLevelTable[player.GetAeratinLevel()].rate;
 			}
@@ -261,7 +261,7 @@ namespace DanceGame
 					section.SetBlood(config.bloodFull);
 					playRoom.SetLowHp(false);
 					global::Activities.NoteProcessor processor = global::Activities.NoteProcessor.GetInstance();
-					processor.SetPlayRange(num3, num3 + 384);
+					processor.ActivateRange(num3, num3 + 384);
 					if (null != MBStarCountdown1New.Instance)
 					{
 						MBStarCountdown1New.Instance.CountDownType = global::ListItems.CountdownKind.Default;

@@ -52,6 +52,14 @@ namespace DanceGame
         {               
         }
 
+        /// <summary>
+        /// Without a platform SDK there is no publish channel.
+        /// </summary>
+        public virtual string getPublishChannel()
+        {
+            return string.Empty;
+        }
+
         public virtual void InitLogSystem (string ip)
         {
         }

@@ -74,13 +74,13 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
 	public AvatarBuilder(Gender gender, AgeGroup ageGroup)
 	{
-		this.CharacterGender = gender;
+		this.CharacterGender(gender);
 		_veiwType = ageGroup;
 	}
 
 	public AvatarBuilder(Gender gender)
 	{
-		this.CharacterGender = gender;
+		this.CharacterGender(gender);
 		_veiwType = AgeGroup.Adult;
 	}
 
@@ -110,7 +110,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 		// not change between save and restore.
 		_savedColors.Clear();
 
-		SkinnedMeshRenderer[] meshes = this.ModelRoot.GetComponentsInChildren<SkinnedMeshRenderer>();
+		SkinnedMeshRenderer[] meshes = this.ModelRoot().GetComponentsInChildren<SkinnedMeshRenderer>();
 		foreach (SkinnedMeshRenderer mesh in meshes)
 		{
 			//    class type
@@ -198,7 +198,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 	/// </summary>
 	public void ApplyShaderTints()
 	{
-		SkinnedMeshRenderer[] meshes = this.ModelRoot.GetComponentsInChildren<SkinnedMeshRenderer>();
+		SkinnedMeshRenderer[] meshes = this.ModelRoot().GetComponentsInChildren<SkinnedMeshRenderer>();
 
 		// A ThinFileShader found on an earlier material within this same pass is reused for later
 		// ThinFileCull or Gauze materials. Results therefore depend on renderer and material
@@ -241,11 +241,11 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 					mat.SetColor("_Diffuse", new Color(0x11/255f, 0x11/255f, 0x11/255f, 1));
 					mat.SetColor("_Specular", new Color(0x11/255f, 0x11/255f, 0x11/255f, 0xE3/255f));
                     // Genders other than Male and Female leave the Fresnel colour unchanged.
-                    if (this.CharacterGender == global::Metadata.Gender.Male)
+                    if (this.CharacterGender() == global::Metadata.Gender.Male)
                     {
                         mat.SetColor("_FresnelColor", new Color(0x1D/255f, 0x40/255f, 0x64/255f, 1));
                     }
-                    if (this.CharacterGender == global::Metadata.Gender.Female)
+                    if (this.CharacterGender() == global::Metadata.Gender.Female)
                     {
                         mat.SetColor("_FresnelColor", new Color(0x46/255f, 0x17/255f, 0x17/255f, 1));
                     }
@@ -288,11 +288,11 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 		mat.SetColor("_Color", new Color(level, level, level, 1));
 		mat.SetColor("_Specular", Color.black);
 		mat.SetFloat("_FresnelWeight", 0.85f);
-        if (this.CharacterGender == global::Metadata.Gender.Male)
+        if (this.CharacterGender() == global::Metadata.Gender.Male)
         {
             mat.SetColor("_FresnelColor", new Color(0x9D/255f, 0xC0/255f, 0xE4/255f, 0.5f));
         }
-        if (this.CharacterGender == global::Metadata.Gender.Female)
+        if (this.CharacterGender() == global::Metadata.Gender.Female)
         {
             mat.SetColor("_FresnelColor", new Color(0xC6/255f, 0x97/255f, 0x97/255f, 0.5f));
         }
@@ -306,7 +306,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 			return;
 		}
 
-		SkinnedMeshRenderer[] meshes = this.ModelRoot.GetComponentsInChildren<SkinnedMeshRenderer>();
+		SkinnedMeshRenderer[] meshes = this.ModelRoot().GetComponentsInChildren<SkinnedMeshRenderer>();
 		
 		// Stops at whichever is shorter, the saved list or the current renderers, so a changed
 		// hierarchy restores only the overlapping prefix.
@@ -459,7 +459,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 	{
 		// The bone cache is not tied to a particular model instance. A new ModelRoot can still hit
 		// transforms cached from an earlier model.
-		if (null == this.ModelRoot) 
+		if (null == this.ModelRoot()) 
 		{
 			return null;
 		}
@@ -468,10 +468,10 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 		_cacheBoneList.TryGetValue(boneName, out outKey);
 		if (null == outKey) 
 		{
-            outKey = ExtendedTransform.GetChildByName(this.ModelRoot.transform, boneName);
+            outKey = ExtendedTransform.GetChildByName(this.ModelRoot().transform, boneName);
 			if (null == outKey) 
 			{
-				DebugLog.Info("bone is null, boneName={0}, Transform={1}", new object[] { boneName, this.ModelRoot.transform });
+				DebugLog.Info("bone is null, boneName={0}, Transform={1}", new object[] { boneName, this.ModelRoot().transform });
 				return null;
 			}
 
@@ -642,35 +642,35 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
     //分配普通默认装备
     private void DefaultEquipNormal()
     {
-        int id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender, 1, 0);
+        int id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender(), 1, 0);
         List<ItemDisplay> lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
             item.DestroyObject();
         }
 
-        id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender, 5, 0);
+        id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender(), 5, 0);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
             item.DestroyObject();
         }
 
-        id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender, 2, 0);
+        id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender(), 2, 0);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
             item.DestroyObject();
         }
 
-        id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender, 4, 0);
+        id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender(), 4, 0);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
             item.DestroyObject();
         }
         
-        id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender, 3, 0);
+        id = AvatarPartResolver.GetEquipIdBySlot(this.CharacterGender(), 3, 0);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
@@ -685,14 +685,14 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
         int id = 0;
         List<ItemDisplay> lisTmp;
 
-        id = (this.CharacterGender == Gender.Male ? defaultEquipCradle.id_allbody_boy : defaultEquipCradle.id_allbody_girl);
+        id = (this.CharacterGender() == Gender.Male ? defaultEquipCradle.id_allbody_boy : defaultEquipCradle.id_allbody_girl);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
             item.DestroyObject();
         }
 
-        id = (this.CharacterGender == Gender.Male ? defaultEquipCradle.id_face_boy : defaultEquipCradle.id_face_girl);
+        id = (this.CharacterGender() == Gender.Male ? defaultEquipCradle.id_face_boy : defaultEquipCradle.id_face_girl);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
@@ -705,14 +705,14 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
         int id = 0;
         List<ItemDisplay> lisTmp;
 
-        id = (this.CharacterGender == Gender.Male ? defaultEquipInfant.id_allbody_boy : defaultEquipInfant.id_allbody_girl);
+        id = (this.CharacterGender() == Gender.Male ? defaultEquipInfant.id_allbody_boy : defaultEquipInfant.id_allbody_girl);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
             item.DestroyObject();
         }
 
-        id = (this.CharacterGender == Gender.Male ? defaultEquipInfant.id_face_boy : defaultEquipInfant.id_face_girl);
+        id = (this.CharacterGender() == Gender.Male ? defaultEquipInfant.id_face_boy : defaultEquipInfant.id_face_girl);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
@@ -725,7 +725,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
         int id = 0;
         List<ItemDisplay> lisTmp;
 
-        id = (this.CharacterGender == Gender.Male ? defaultEquipChild.id_face_boy : defaultEquipChild.id_face_girl);
+        id = (this.CharacterGender() == Gender.Male ? defaultEquipChild.id_face_boy : defaultEquipChild.id_face_girl);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
@@ -736,7 +736,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
         // same holds for slots 5, 2, 4 and 3 below.
         ServerInventory.RegisterDisplay(1, _elements[1]);
 
-        id = (this.CharacterGender == Gender.Male ? defaultEquipChild.id_foot_boy : defaultEquipChild.id_foot_girl);
+        id = (this.CharacterGender() == Gender.Male ? defaultEquipChild.id_foot_boy : defaultEquipChild.id_foot_girl);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
@@ -745,7 +745,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
         ServerInventory.RegisterDisplay(5, _elements[5]);
 
-        id = (this.CharacterGender == Gender.Male ? defaultEquipChild.id_head_boy : defaultEquipChild.id_head_girl);
+        id = (this.CharacterGender() == Gender.Male ? defaultEquipChild.id_head_boy : defaultEquipChild.id_head_girl);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
@@ -754,7 +754,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
         ServerInventory.RegisterDisplay(2, _elements[2]);
 
-        id = (this.CharacterGender == Gender.Male ? defaultEquipChild.id_lower_boy : defaultEquipChild.id_lower_girl);
+        id = (this.CharacterGender() == Gender.Male ? defaultEquipChild.id_lower_boy : defaultEquipChild.id_lower_girl);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
@@ -763,7 +763,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
         ServerInventory.RegisterDisplay(4, _elements[4]);
 
-        id = (this.CharacterGender == Gender.Male ? defaultEquipChild.id_upper_boy : defaultEquipChild.id_upper_girl);
+        id = (this.CharacterGender() == Gender.Male ? defaultEquipChild.id_upper_boy : defaultEquipChild.id_upper_girl);
         lisTmp = this.AddItemReplacing(ItemDisplay.Create(id));
         foreach (ItemDisplay item in lisTmp)
         {
@@ -790,12 +790,12 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 	//设置模型及所有部件的显示
 	public void SetModelActive(bool active)
 	{
-		if (null == this.ModelRoot)
+		if (null == this.ModelRoot())
 		{
 			return;
 		}
 
-		this.ModelRoot.SetActiveRecursively(active);
+		this.ModelRoot().SetActiveRecursively(active);
 		foreach (ItemDisplay element in _elements.Values)
 		{
 			if (null != element.Model)
@@ -820,12 +820,9 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 		}
 	}
 
-	public AgeGroup LifeStage
+	public AgeGroup LifeStage()
 	{
-		get
-		{
-			return _veiwType;
-		}
+		return _veiwType;
 	}
 
 	//按性别套用第一个创建角色模板
@@ -845,7 +842,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 		// With no match, the avatar is left with only its base parts.
 		for (int i = 0; i < patterns.Length; ++i)
 		{
-			if (patterns[i].gender == this.CharacterGender)
+			if (patterns[i].gender == this.CharacterGender())
 			{
 				CreateFromPattern(this, i, true);
 				return;
@@ -1069,7 +1066,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
         _elements[item.Pos] = item;
 
-        if (this.ModelRoot != null)
+        if (this.ModelRoot() != null)
         {
             //加载完成后生成
             AsyncTask.Enqueue(null, item,
@@ -1079,9 +1076,9 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
                 }),
                 new AsyncTask.TaskPredicate((object context) =>
                 {
-                    if (this.ModelRoot != null)
+                    if (this.ModelRoot() != null)
                     {
-                        item.Generate(this, WorldBase.Current.WorldType);
+                        item.Generate(this, WorldBase.Current().WorldType());
                     }
                     return true;
                 }));
@@ -1188,7 +1185,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
     public void PlayAnimationWithCallback(string clipName, LoadCallback onAdd)
     {
-        Animation animation = this.AnimationComponent;
+        Animation animation = this.AnimationComponent();
         if (null == animation)
         {
             return;
@@ -1202,7 +1199,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
         }
 
         //同一个性别
-        string keyName = clipName + this.CharacterGender.ToString();
+        string keyName = clipName + this.CharacterGender().ToString();
         AnimationClip outClip = _clip_map.Get(keyName);
         if (null != outClip)
         {
@@ -1226,7 +1223,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
         {
             if (e.name == clipName)
             {
-                if (Metadata.Gender.Both == e.gender || this.CharacterGender == e.gender)
+                if (Metadata.Gender.Both == e.gender || this.CharacterGender() == e.gender)
                 {
                     //客户端配置路径
                     string path = e.dir + '/' + e.fileName + ".unity3d";
@@ -1304,11 +1301,11 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 	private IEnumerator PlayAnimationDeley(string clipName, UnityEngine.WrapMode wrapMode)
 	{
         bool actived = true;
-        if (null != ModelRoot)
+        if (null != ModelRoot())
         {
             // The model is hidden while the clip loads, and the ride's visibility is recorded so
             // it can be restored afterward.
-            NGUITools.SetActive(ModelRoot, false);
+            NGUITools.SetActive(ModelRoot(), false);
             ItemDisplay ride = GetRideItem();
             if (ride != null && null != ride.Model)
             {
@@ -1316,11 +1313,11 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
             }
         }
 
-        Animation anima = AnimationComponent;
+        Animation anima = AnimationComponent();
         while (null == anima)
         {
             yield return null;
-            anima = AnimationComponent;
+            anima = AnimationComponent();
         }
 
         //等待动作文件加载
@@ -1329,9 +1326,9 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
             yield return null;
         }
 
-        if (null != ModelRoot)
+        if (null != ModelRoot())
         {
-            NGUITools.SetActive(ModelRoot, true);
+            NGUITools.SetActive(ModelRoot(), true);
             ItemDisplay ride = GetRideItem();
             if (ride != null && null != ride.Model)
             {
@@ -1359,14 +1356,14 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
     //返回AnimationClip，可能为null
     public AnimationClip GetAnimationClip(string name)
     {
-        Animation animation = this.AnimationComponent;
+        Animation animation = this.AnimationComponent();
         if (null == animation)
         {
             return null;
         }
 
         // The clip found also becomes the default clip, or null when neither key is cached.
-        AnimationClip clip = _clip_map.Get(name + this.CharacterGender.ToString());
+        AnimationClip clip = _clip_map.Get(name + this.CharacterGender().ToString());
 
         if (null == clip)
         {
@@ -1394,24 +1391,24 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
     //按世界类型生成模型
     public void LoadWorldModel(WorldType type)
     {
-        if (!AreItemsReady)
+        if (!AreItemsReady())
         {
             return;
         }
 
-        if (null == this.ModelRoot)
+        if (null == this.ModelRoot())
         {
             // Instantiating here requires AreItemsReady to have passed, which guarantees
             // CurrentWebItem is non-null.
-            this.ModelRoot = UnityEngine.Object.Instantiate(this.CurrentWebItem.assetBundle.mainAsset) as GameObject;
+            this.ModelRoot(UnityEngine.Object.Instantiate(this.CurrentWebItem.assetBundle.mainAsset) as GameObject);
 
             //重新定位骨骼
             BonesFormat();
         }
 
-        if(null == this.ModelRoot.GetComponent<Animation>())
+        if(null == this.ModelRoot().GetComponent<Animation>())
         {
-            this.ModelRoot.AddComponent<Animation>();
+            this.ModelRoot().AddComponent<Animation>();
         }
 
         List<ItemDisplay> losts = new List<ItemDisplay>();
@@ -1577,7 +1574,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
                 FlyAdornmentTemplate ab = this.GetFlyTemplate();
                 if (ab != null)
                 {
-                    return FlyActionSelector.SelectByGender(ab, this.CharacterGender);
+                    return FlyActionSelector.SelectByGender(ab, this.CharacterGender());
                 }
                 break;
             }
@@ -1586,7 +1583,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
                 FlyAdornmentTemplate ab = this.GetRideTemplate();
                 if (ab != null)
                 {
-                    return FlyActionSelector.SelectByGender(ab, this.CharacterGender);
+                    return FlyActionSelector.SelectByGender(ab, this.CharacterGender());
                 }
                 break;
             }
@@ -1604,12 +1601,12 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
                 // A null template is passed straight to the selector here, unlike
                 // GetActionsForMount.
                 FlyAdornmentTemplate ab = this.GetFlyTemplate();
-                return FlyActionSelector.SelectByGender(ab, this.CharacterGender);
+                return FlyActionSelector.SelectByGender(ab, this.CharacterGender());
             }
         case MountType.Ride:
             {
                 FlyAdornmentTemplate ab = this.GetRideTemplate();
-                return FlyActionSelector.SelectByGender(ab, this.CharacterGender);
+                return FlyActionSelector.SelectByGender(ab, this.CharacterGender());
             }
         }
         return null;
@@ -1644,7 +1641,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
             if (null != component)
             {
-                component.ChangeState(type, this.CharacterGender == Metadata.Gender.Male);
+                component.ChangeState(type, this.CharacterGender() == Metadata.Gender.Male);
             }
         }
     }
@@ -1652,14 +1649,14 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
     //销毁角色模型
     public void ClearModel()
     {
-        if (null == this.ModelRoot)
+        if (null == this.ModelRoot())
         {
             return;
         }
 
         // Scripts are destroyed before the items so nothing on the root acts on parts being torn
         // down.
-        MonoBehaviour[] behaviours = this.ModelRoot.GetComponents<MonoBehaviour>();
+        MonoBehaviour[] behaviours = this.ModelRoot().GetComponents<MonoBehaviour>();
         foreach (MonoBehaviour behaviour in behaviours)
         {
             UnityEngine.Object.Destroy(behaviour);
@@ -1670,20 +1667,20 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
             element.DestroyObject();
         }
 
-        if (null != this.ModelRoot)
+        if (null != this.ModelRoot())
         {
-            if (null != this.ModelRoot.rigidbody)
+            if (null != this.ModelRoot().rigidbody)
             {
-                UnityEngine.Object.DestroyObject(this.ModelRoot.rigidbody);
+                UnityEngine.Object.DestroyObject(this.ModelRoot().rigidbody);
             }
-            UnityEngine.Object.DestroyObject(this.ModelRoot);
+            UnityEngine.Object.DestroyObject(this.ModelRoot());
         }
 
-        this.ModelRoot = null;
+        this.ModelRoot(null);
         // Clearing marks the builder refresh-pending, then resets that flag after CancelDownloads
         // sets it.
         CancelDownloads();
-        this.IsRefreshPending = false;
+        this.IsRefreshPending(false);
     }
 
     public void ClearItems()
@@ -1712,7 +1709,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
     public void CancelDownloads()
     {
-        this.IsRefreshPending = true;
+        this.IsRefreshPending(true);
         foreach (ItemDisplay element in _elements.Values)
         {
             element.CancelDownload();
@@ -1763,7 +1760,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
     //初始化角色骨骼
     private void BonesFormat()
     {
-        if (null == this.ModelRoot)
+        if (null == this.ModelRoot())
         {
             return;
         }
@@ -1779,7 +1776,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
         _bones.Clear();
 
         //从骨架中获取骨骼
-        Transform[] boneTransforms = this.ModelRoot.GetComponentsInChildren<Transform>();
+        Transform[] boneTransforms = this.ModelRoot().GetComponentsInChildren<Transform>();
 
         foreach (Transform boneTransform in boneTransforms)
         {
@@ -1844,37 +1841,34 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
         }
     }
 
-    public bool AreItemsReady
+    public bool AreItemsReady()
     {
-        get
-        {
-            // With no skeleton yet, this asks for the skeleton bundles and reports not ready.
-            // Callers such as LoadWorldModel must poll again later.
-            if (this.CurrentWebItem == null)
-            {
-                ModelSourceInit();
-                return false;
-            }
+    	// With no skeleton yet, this asks for the skeleton bundles and reports not ready.
+    	// Callers such as LoadWorldModel must poll again later.
+    	if (this.CurrentWebItem == null)
+    	{
+    	    ModelSourceInit();
+    	    return false;
+    	}
 
-            // Reading this property also starts every item download, so each poll re-requests
-            // downloads for elements not yet done.
-            this.StartDownloads();
+    	// Reading this property also starts every item download, so each poll re-requests
+    	// downloads for elements not yet done.
+    	this.StartDownloads();
 
-            foreach (ItemDisplay element in _elements.Values)
-            {
-                if (!element.IsDone)
-                {
-                    return false;
-                }
-            }
+    	foreach (ItemDisplay element in _elements.Values)
+    	{
+    	    if (!element.IsDone)
+    	    {
+    	        return false;
+    	    }
+    	}
 
-            return true;
-        }
+    	return true;
     }
 
     public AvatarBuilder CloneBodyOnly()
     {
-        AvatarBuilder clone = new AvatarBuilder(this.CharacterGender);
+        AvatarBuilder clone = new AvatarBuilder(this.CharacterGender());
         foreach(ItemDisplay element in _elements.Values)
         {
             if(!(element is CharacterElement))
@@ -1890,7 +1884,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
     public AvatarBuilder CloneAll()
     {
-        AvatarBuilder clone = new AvatarBuilder(this.CharacterGender);
+        AvatarBuilder clone = new AvatarBuilder(this.CharacterGender());
         foreach (ItemDisplay element in _elements.Values)
         {
             ItemDisplay item = element.Clone();
@@ -1932,35 +1926,26 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
     }
 
 	//脖子骨骼
-	public Transform NeckBone
+	public Transform NeckBone()
 	{
-		get
-		{
-			return this._bip_Neck;
-		}
+		return this._bip_Neck;
 	}
 
-	public Animation AnimationComponent
+	public Animation AnimationComponent()
 	{
-		get
+		GameObject model = this.ModelRoot();
+		if (null == model)
 		{
-			GameObject model = this.ModelRoot;
-			if (null == model)
-			{
-				return null;
-			}
-
-			return model.animation;
+			return null;
 		}
+
+		return model.animation;
 	}
 
 	//客户端模型的骨骼对象缓存
-	public Dictionary<string, Transform> BoneMap
+	public Dictionary<string, Transform> BoneMap()
 	{
-		get
-		{
-			return this._bones;
-		}
+		return this._bones;
 	}
 
     public bool HasFlyAdornment()
@@ -2007,40 +1992,34 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
     {
     }
 
-	public GameObject ModelRoot
+	public GameObject ModelRoot()
 	{
-		get
-		{
-			return _model;
-		}
-		private set
-		{
-			_model = value;
-		}
+		return _model;
 	}
 
-	public Gender CharacterGender
+	private void ModelRoot(GameObject value)
 	{
-		get
-		{
-			return _gender;
-		}
-		set
-		{
-			_gender = value;
-		}
+		_model = value;
 	}
 
-	public bool IsRefreshPending
+	public Gender CharacterGender()
 	{
-		get
-		{
-			return _isRefreshPending;
-		}
-		private set
-		{
-			_isRefreshPending = value;
-		}
+		return _gender;
+	}
+
+	public void CharacterGender(Gender value)
+	{
+		_gender = value;
+	}
+
+	public bool IsRefreshPending()
+	{
+		return _isRefreshPending;
+	}
+
+	private void IsRefreshPending(bool value)
+	{
+		_isRefreshPending = value;
 	}
 
 	public WebItem CurrentWebItem
@@ -2055,7 +2034,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 			// Indexes the per-gender skeleton arrays by the age value, so Adult=0 through Child=3
 			// map to slots 0-3. Toddler=4 would be past the end of the four-slot arrays. A bundle
 			// set by SetWebOverride takes precedence over both arrays.
-			return this.CharacterGender == Gender.Male ? _muscularBundles[(int)_veiwType] : _femaleMuscularBundles[(int)_veiwType];
+			return this.CharacterGender() == Gender.Male ? _muscularBundles[(int)_veiwType] : _femaleMuscularBundles[(int)_veiwType];
 		}
 	}
 

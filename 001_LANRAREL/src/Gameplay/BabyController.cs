@@ -411,10 +411,10 @@ namespace Gameplay
 			if (!this.StartAction (clipName, flag))
 				return null;
 
-			if (this.AnimController ().IsDetached ())
+			if (this.AnimController ().IsDetached)
 				return null;
 
-			AnimationState state = this.AnimController ().GetState (clipName);
+			AnimationState state = this.AnimController ()[clipName];
 			if (!state) {
 				return null;
 			}
@@ -428,7 +428,7 @@ namespace Gameplay
 
 		public AnimationState CrossFadeAnimations (string firstClip, string secondClip, float speed, WrapMode wrapMode, bool flag)
 		{
-			if (string.IsNullOrEmpty (firstClip) || string.IsNullOrEmpty (secondClip) || null == this.babyModel || null == this.AnimController () || this.AnimController ().IsDetached ())
+			if (string.IsNullOrEmpty (firstClip) || string.IsNullOrEmpty (secondClip) || null == this.babyModel || null == this.AnimController () || this.AnimController ().IsDetached)
 				return null;
 
 			if (!this.StartAction (firstClip, flag))
@@ -437,11 +437,11 @@ namespace Gameplay
 			if (!this.StartAction (secondClip, flag))
 				return null;
 
-			if (this.AnimController ().IsDetached ())
+			if (this.AnimController ().IsDetached)
 				return null;
 
-			AnimationState state1 = this.AnimController ().GetState (firstClip);
-			AnimationState state2 = this.AnimController ().GetState (secondClip);
+			AnimationState state1 = this.AnimController ()[firstClip];
+			AnimationState state2 = this.AnimController ()[secondClip];
 
 			if (!state1 || !state2)
 				return null;
@@ -677,13 +677,13 @@ namespace Gameplay
             else if (null != this.AnimController())
             {
                 AnimationController controller = this.AnimController();
-                AnimationState state = animation[controller.CurrentClipName()];
+                AnimationState state = animation[controller.CurrentClipName];
                 if (null != state)
                 {
                     // Continues the looping clip as if it had never been interrupted, using the
                     // time since the controller last played it.
-                    state.time = Time.time - controller.LastPlayTime();
-                    animation.Play(controller.CurrentClipName());
+                    state.time = Time.time - controller.LastPlayTime;
+                    animation.Play(controller.CurrentClipName);
                 }
             }
         }
@@ -1389,7 +1389,7 @@ namespace Gameplay
             {
                 return;
             }
-            AnimationState animationState = this.AnimController().GetState(clipName);
+            AnimationState animationState = this.AnimController()[clipName];
             if (null == animationState)
             {
                 return;
@@ -1407,11 +1407,11 @@ namespace Gameplay
             {
                 return false;
             }
-            if (this.AnimController().IsDetached())
+            if (this.AnimController().IsDetached)
             {
                 return false;
             }
-            AnimationState animationState = this.AnimController().GetState(clipName);
+            AnimationState animationState = this.AnimController()[clipName];
             if (null == animationState)
             {
                 return false;
@@ -1445,18 +1445,18 @@ namespace Gameplay
         }
         public bool IsAnimationReady()
         {
-            return this.babyModel != null && this.AnimController() != null && !this.AnimController().IsDetached();
+            return this.babyModel != null && this.AnimController() != null && !this.AnimController().IsDetached;
         }
         public void GetUp()
         {
             this.babyModel.PlayAnimation(this.WalkAction());
-            this.AnimController().WrapMode(WrapMode.Loop);
+            this.AnimController().WrapMode = WrapMode.Loop;
             this.AnimController().PlayClip(this.WalkAction());
         }
         public void GetLeft()
         {
             this.babyModel.PlayAnimation(this.StandAction());
-            this.AnimController().WrapMode(WrapMode.Loop);
+            this.AnimController().WrapMode = WrapMode.Loop;
             this.AnimController().PlayClip(this.StandAction());
         }
 

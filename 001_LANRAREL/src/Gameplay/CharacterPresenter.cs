@@ -62,7 +62,7 @@ namespace Gameplay
 			mTopFingerId = -1;
 			mTopPosition = Vector2.zero;
 			mName = string.Empty;
-			cachedHeadPosition = global::App.Layout.Defaults.isa;
+			cachedHeadPosition = global::App.Layout.Defaults.MaxVector;
 			mOffsetPos = new Vector3 (10000, 0, 0);			
 
 			mToActivedActionName = string.Empty;					
@@ -83,7 +83,7 @@ namespace Gameplay
 			mTopFingerId = -1;
 			mTopPosition = Vector2.zero;
 			mName = string.Empty;
-			cachedHeadPosition = global::App.Layout.Defaults.isa;
+			cachedHeadPosition = global::App.Layout.Defaults.MaxVector;
 			mOffsetPos = new Vector3 (10000, 0, 0);			
 			
 			mToActivedActionName = string.Empty;					
@@ -106,14 +106,14 @@ namespace Gameplay
 
         public static void SpawnWithCallback(CharacterPresenter self, CharacterSetupHandler handler, Player.PlacementCallback cb)
 		{
-			if( null != self.Character.ModelRoot )
+			if( null != self.Character().ModelRoot() )
             {
 				self.DestroyInstance();
             }
 
-			self.EnterWorld(WorldBase.Current.WorldType, cb, handler);
+			self.EnterWorld(WorldBase.Current().WorldType(), cb, handler);
 
-			self.ModelObject.SetActive(true);
+			self.ModelObject().SetActive(true);
 		}
 		
 		public void UpdateBehaviour (float dt)
@@ -129,25 +129,25 @@ namespace Gameplay
 		/// </summary>
 		private void UpdateAction (float time)
 		{
-			if (Character == null)
+			if (Character() == null)
 			{
 				return;
 			}
 			
-			Animation ani = Character.AnimationComponent;
+			Animation ani = Character().AnimationComponent();
 			if (null == ani)
 			{
 				return;
 			}
 
 			// Nothing is animated while this flag is set; the timers keep their last values.
-			if(LocalPlayer.MarkLevelUp().IsMallPending)
+			if(LocalPlayer.MarkLevelUp().IsMallPending())
 			return;
 						
 			string aniname = string.Empty;
 			float minidletime = 0;
 			float maxidletime = 0;
-			switch (Character.LifeStage)
+			switch (Character().LifeStage())
 			{
 			case AvatarBuilder.AgeGroup.Infant:
 				aniname = mBabyInfantActionConfig.walk_action;
@@ -217,7 +217,7 @@ namespace Gameplay
             UnityEngine.Random.seed = (int)time;
 
 			global::DanceGame.BabyManager tm = global::DanceGame.BabyManager.e();
-			BabyController user = LocalPlayer.MarkLevelUp().RigLink;
+			BabyController user = LocalPlayer.MarkLevelUp().RigLink();
 
 			switch (user.BabyType)
 			{
@@ -252,7 +252,7 @@ namespace Gameplay
 	    
 		public void PlayAnimation (String actname, WrapMode warpmode)
 		{
-			Animation ani = Character.AnimationComponent;
+			Animation ani = Character().AnimationComponent();
 			if (null == ani)
 			{
 				return;
@@ -260,7 +260,7 @@ namespace Gameplay
 
 			if (!ani.IsPlaying (actname)) {
 				
-				Character.PlayAnimationWrapped (actname, warpmode);
+				Character().PlayAnimationWrapped (actname, warpmode);
 			}
 		}
 		
@@ -275,7 +275,7 @@ namespace Gameplay
 			if (adtm == null)
 			{
 				string aniname = string.Empty;
-				switch (Character.LifeStage)
+				switch (Character().LifeStage())
 				{
 					case AvatarBuilder.AgeGroup.Infant:
 						aniname = mBabyInfantActionConfig.stand_action;
@@ -296,7 +296,7 @@ namespace Gameplay
         public void PlayWalkAction()
 		{
 			string aniname = string.Empty;
-			switch (Character.LifeStage)
+			switch (Character().LifeStage())
 			{
 				case AvatarBuilder.AgeGroup.Infant:
 					aniname = mBabyInfantActionConfig.walk_action;
@@ -310,7 +310,7 @@ namespace Gameplay
 		
 		public void PlayMoodExpression()
 		{
-            BabyController user = LocalPlayer.MarkLevelUp().RigLink;
+            BabyController user = LocalPlayer.MarkLevelUp().RigLink();
             if (user == null)
             {
                 return;
@@ -331,7 +331,7 @@ namespace Gameplay
 
 		public void PlayRandomExpression (float time)
 		{
-			BabyController user = LocalPlayer.MarkLevelUp().RigLink;
+			BabyController user = LocalPlayer.MarkLevelUp().RigLink();
             if (user == null)
             {
                 return;
@@ -383,7 +383,7 @@ namespace Gameplay
 			if (lastmoodexpressiontime < 0)
 			{
 				lastmoodexpressiontime = time;
-				BabyController user = LocalPlayer.MarkLevelUp().RigLink;
+				BabyController user = LocalPlayer.MarkLevelUp().RigLink();
 				if (user != null)
 				{
 					float minidletime = 0;
@@ -448,11 +448,11 @@ namespace Gameplay
 
 		private void PlayExpression(string exprName)
 		{
-			if (null == ModelObject) {
+			if (null == ModelObject()) {
 				return;
 			}
 
-			MBFaceExpression faceExpression = ModelObject.GetComponentInChildren<MBFaceExpression>();		
+			MBFaceExpression faceExpression = ModelObject().GetComponentInChildren<MBFaceExpression>();		
 			if (null != faceExpression)
 			{
 				// The infant blend time is used for both infant and child expressions.
@@ -464,10 +464,10 @@ namespace Gameplay
 		{
 			if (clone)
 			{
-				this.Character = character.CloneAll ();				
+				this.Character(character.CloneAll ());				
 			}else
 			{
-				this.Character = character;
+				this.Character(character);
 			}
 			
             this.DestroyDemoPlayerById();
@@ -492,8 +492,8 @@ namespace Gameplay
         }        
 		public void SetRenderersEnabled (bool visble)
 		{
-			if (mCharacter != null && mCharacter.ModelRoot != null) {
-				UnityEngine.Renderer[] renders = mCharacter.ModelRoot.GetComponentsInChildren<UnityEngine.Renderer> ();
+			if (mCharacter != null && mCharacter.ModelRoot() != null) {
+				UnityEngine.Renderer[] renders = mCharacter.ModelRoot().GetComponentsInChildren<UnityEngine.Renderer> ();
 				foreach (UnityEngine.Renderer re in renders) {
 					re.enabled = visble;
 				}
@@ -534,7 +534,7 @@ namespace Gameplay
 		{
 			SetRenderersEnabled (true);
 
-			if (mCharacter == null || !mCharacter.AreItemsReady) {
+			if (mCharacter == null || !mCharacter.AreItemsReady()) {
 				return false;
             }
 
@@ -552,31 +552,31 @@ namespace Gameplay
 			}
 			
 			this.NameTitle = new GameObject ("NameTitle", typeof(GUIText));
-			this.NameTitle.transform.parent = this.ModelTransform;
+			this.NameTitle.transform.parent = this.ModelTransform();
 
 			// update HeadTitle
 			this.UpdateHeadTitle ();
 
 			// update Model
-			if(null != this.ModelObject)
+			if(null != this.ModelObject())
 			{
 				if (handler != null)
 				{
-					handler(this.ModelObject, mCharacter);
+					handler(this.ModelObject(), mCharacter);
 				}
 				else if(pendingSetup != null)
 				{
-					pendingSetup(this.ModelObject, mCharacter);
+					pendingSetup(this.ModelObject(), mCharacter);
 					pendingSetup = null;
                 }
                 else
                 {
-					this.ResetToStandWithFly(this.ModelObject, mCharacter);
+					this.ResetToStandWithFly(this.ModelObject(), mCharacter);
 				}
 				
 				// Makes the preview model kinematic so physics does not drop it while it is
 				// displayed.
-				Rigidbody ry = mCharacter.ModelRoot.GetComponent<Rigidbody> ();
+				Rigidbody ry = mCharacter.ModelRoot().GetComponent<Rigidbody> ();
 				if (null != ry && ry.useGravity)
 				{
 					ry.useGravity =false;
@@ -591,12 +591,12 @@ namespace Gameplay
 		{
 			// Moving 10000 units along x hides the model without destroying it; MoveBackIntoView
 			// subtracts the same offset, so the two calls must be paired.
-			this.Position = Position + mOffsetPos;
+			this.Position(Position() + mOffsetPos);
 		}
 		
 		public void MoveBackIntoView()
 		{
-			this.Position = Position - mOffsetPos;
+			this.Position(Position() - mOffsetPos);
 		}
 		
 		public void Release()
@@ -608,13 +608,13 @@ namespace Gameplay
 		
 		private void DestroyInstance()
 		{			
-			if (null != mCharacter.ModelRoot) {
+			if (null != mCharacter.ModelRoot()) {
 				mCharacter.ClearModel ();
             }
 			
-			if (null != this.ModelTransform
-				&& null != this.ModelTransform.gameObject) {
-				GameObject.Destroy (this.ModelTransform.gameObject);
+			if (null != this.ModelTransform()
+				&& null != this.ModelTransform().gameObject) {
+				GameObject.Destroy (this.ModelTransform().gameObject);
 			}
 		}
 		
@@ -635,11 +635,11 @@ namespace Gameplay
 		
 		public void RotateCharacterAround(Vector3 worldPoint, Vector3 axis, float byAngle)
 		{
-			if (null == this.ModelTransform) {
+			if (null == this.ModelTransform()) {
 				return;
 			}
 			
-			this.ModelTransform.RotateAround (worldPoint, axis, byAngle);
+			this.ModelTransform().RotateAround (worldPoint, axis, byAngle);
 		}
 
 		#region "Getter / Setter"
@@ -675,7 +675,7 @@ namespace Gameplay
 					return null;
 				}
 				
-				return mCharacter.NeckBone;
+				return mCharacter.NeckBone();
 			}
 		}
 		
@@ -688,61 +688,57 @@ namespace Gameplay
 			}
 		}
 
-		public GameObject ModelObject
+		public GameObject ModelObject()
 		{
-			get {
-				if (null == mCharacter) {
-					return null;
-				}
-				
-				return mCharacter.ModelRoot;
+			if (null == mCharacter) {
+				return null;
 			}
+
+			return mCharacter.ModelRoot();
 		}
 		
-		public Transform ModelTransform
+		public Transform ModelTransform()
 		{
-			get {
-				if (null == ModelObject) {
-					return null;
-				}
-				
-				return ModelObject.transform;
+			if (null == ModelObject()) {
+				return null;
 			}
+
+			return ModelObject().transform;
 		}
 		
-		public Vector3 Position
+		public Vector3 Position()
 		{
-			get {
-				if (null == ModelTransform) {
-					return Vector3.zero;
-				}
-				
-				return ModelTransform.position;
+			if (null == ModelTransform()) {
+				return Vector3.zero;
 			}
-			set {
-				if (null != ModelTransform) {
-					ModelTransform.position = value;
-				}
-				
-				if (null != mCharacter) {
-				    mCharacter.SetAIPosition (value);
-	            }
+
+			return ModelTransform().position;
+		}
+
+		public void Position(Vector3 value)
+		{
+			if (null != ModelTransform()) {
+				ModelTransform().position = value;
 			}
-        }
+
+			if (null != mCharacter) {
+			    mCharacter.SetAIPosition (value);
+			         }
+		}
 		
-		public Quaternion Rotation
+		public Quaternion Rotation()
 		{
-			get {
-				if (null == ModelTransform) {
-					return Quaternion.identity;
-				}
-				
-				return ModelTransform.rotation;
+			if (null == ModelTransform()) {
+				return Quaternion.identity;
 			}
-			set {
-				if (null != ModelTransform) {
-					ModelTransform.rotation = value;
-				}
+
+			return ModelTransform().rotation;
+		}
+
+		public void Rotation(Quaternion value)
+		{
+			if (null != ModelTransform()) {
+				ModelTransform().rotation = value;
 			}
 		}
 				
@@ -752,16 +748,17 @@ namespace Gameplay
 			set { mbTopPregnant = value; }
 		}
 		
-		public AvatarBuilder Character { 
-			get {
-				return mCharacter;
-			}
-			set {
-				mCharacter = value;
-				// Every assignment also replaces the static CurrentCharacter, so the most recently
-				// created presenter wins.
-				SetPlayer (value);
-			}
+		public AvatarBuilder Character()
+		{
+			return mCharacter;
+		}
+
+		public void Character(AvatarBuilder value)
+		{
+			mCharacter = value;
+			// Every assignment also replaces the static CurrentCharacter, so the most recently
+			// created presenter wins.
+			SetPlayer (value);
 		}
 		
 		public static AvatarBuilder CurrentCharacter {
@@ -795,47 +792,47 @@ namespace Gameplay
 
 			// A loaded clip plays immediately. Otherwise a coroutine waits for it, and exits at
 			// once if the items are not ready or a refresh is pending.
-			if (null != Character.GetAnimationClip(mToActivedActionName))
+			if (null != Character().GetAnimationClip(mToActivedActionName))
 			{
-				Character.PlayAnimation(mToActivedActionName);
-				Character.AnimationComponent.Play(mToActivedActionName, PlayMode.StopAll);
+				Character().PlayAnimation(mToActivedActionName);
+				Character().AnimationComponent().Play(mToActivedActionName, PlayMode.StopAll);
 			} else 
 			{
-				Character.PlayAnimation(mToActivedActionName);
+				Character().PlayAnimation(mToActivedActionName);
 				StartRoutine(DoUpdateAction());
 			}
 		}
 
 		private IEnumerator DoUpdateAction()
 		{
-			if(false == Character.AreItemsReady
-				|| true ==  Character.IsRefreshPending)
+			if(false == Character().AreItemsReady()
+				|| true ==  Character().IsRefreshPending())
 			{
 				yield break;
 			}
 			
-			while (null ==  Character.GetAnimationClip(mToActivedActionName))
+			while (null ==  Character().GetAnimationClip(mToActivedActionName))
             {
 				yield return null;	
 			}
             
-            Character.AnimationComponent.Play(mToActivedActionName, PlayMode.StopAll);
+            Character().AnimationComponent().Play(mToActivedActionName, PlayMode.StopAll);
 	    }
 
 		private IEnumerator WaitForAction(string actionName)
 		{
-			if(false == Character.AreItemsReady
-				|| true ==  Character.IsRefreshPending)
+			if(false == Character().AreItemsReady()
+				|| true ==  Character().IsRefreshPending())
 			{
 				yield break;
 			}
 			
-			while (null ==  Character.GetAnimationClip(actionName))
+			while (null ==  Character().GetAnimationClip(actionName))
             {
 				yield return null;	
 			}
             
-            Character.AnimationComponent.Play(actionName);
+            Character().AnimationComponent().Play(actionName);
 	    }
 
 		public void ApplyFlyAdornment(FlyAdornmentTemplate template, bool toFly)
@@ -846,11 +843,11 @@ namespace Gameplay
 			}
 
 			FlyAdornmentTemplate.FlyActions flyActions = null;
-			if (mCharacter.CharacterGender == Gender.Male)
+			if (mCharacter.CharacterGender() == Gender.Male)
 			{
 				flyActions = template.maleFlyActions;
 			}
-			else if (mCharacter.CharacterGender == Gender.Female)
+			else if (mCharacter.CharacterGender() == Gender.Female)
 			{
 				flyActions = template.femaleFlyActions;
 			}
@@ -887,7 +884,7 @@ namespace Gameplay
 				ani = Template.GetValue(flyActions.standId) as AnimationTemplate;
 				if (ani != null)
 				{
-					ModelObject.animation.wrapMode = WrapMode.Loop;
+					ModelObject().animation.wrapMode = WrapMode.Loop;
 					SetAnimation(ani.name);
 				}
 			}));
@@ -905,12 +902,12 @@ namespace Gameplay
 						
 			List<ItemDisplay> remainingItemList = new List<ItemDisplay>();
 			
-			dressappline.Character.CollectRemovable(remainingItemList);
-			remainingItemList.AddRange(dressappline.Character.AddItemByIdReplacing(pattern.face));
-			remainingItemList.AddRange(dressappline.Character.AddItemByIdReplacing(pattern.foot));
-			remainingItemList.AddRange(dressappline.Character.AddItemByIdReplacing(pattern.head));
-			remainingItemList.AddRange(dressappline.Character.AddItemByIdReplacing(pattern.lower));
-			remainingItemList.AddRange(dressappline.Character.AddItemByIdReplacing(pattern.upper));
+			dressappline.Character().CollectRemovable(remainingItemList);
+			remainingItemList.AddRange(dressappline.Character().AddItemByIdReplacing(pattern.face));
+			remainingItemList.AddRange(dressappline.Character().AddItemByIdReplacing(pattern.foot));
+			remainingItemList.AddRange(dressappline.Character().AddItemByIdReplacing(pattern.head));
+			remainingItemList.AddRange(dressappline.Character().AddItemByIdReplacing(pattern.lower));
+			remainingItemList.AddRange(dressappline.Character().AddItemByIdReplacing(pattern.upper));
 			
 			foreach(ItemDisplay item in remainingItemList)
 			{
@@ -938,10 +935,10 @@ namespace Gameplay
 
 		public void HandleTouchRotation (float left, float top, float right, float bottom)
         {
-			if (this.ModelObject == null)
+			if (this.ModelObject() == null)
 				return;
 			
-			Transform transform = this.ModelObject.transform;
+			Transform transform = this.ModelObject().transform;
 			// Only a single touch rotates the model. A second finger, or losing focus, releases
 			// the tracked finger.
 			if (Input.touchCount == 1 && FocusHelper.FocusType == FocusHelper.FocusType2.b) {
@@ -992,9 +989,9 @@ namespace Gameplay
 		private IEnumerator CoPlayAndWait(Action handler)
 		{
 			if( mCharacter == null
-				|| false == mCharacter.AreItemsReady 
-				|| mCharacter.IsRefreshPending 
-				|| null ==  mCharacter.AnimationComponent)
+				|| false == mCharacter.AreItemsReady() 
+				|| mCharacter.IsRefreshPending() 
+				|| null ==  mCharacter.AnimationComponent())
 			{
 				yield break;
 			}
@@ -1007,14 +1004,14 @@ namespace Gameplay
 			
 			// Once is needed so isPlaying becomes false after one pass; with Loop the wait below
 			// would never end.
-			ModelObject.animation.wrapMode = WrapMode.Once;
-			mCharacter.AnimationComponent.Play (mToActivedActionName, PlayMode.StopAll);
-			while (mCharacter != null && null != mCharacter.AnimationComponent && mCharacter.AnimationComponent.isPlaying) 
+			ModelObject().animation.wrapMode = WrapMode.Once;
+			mCharacter.AnimationComponent().Play (mToActivedActionName, PlayMode.StopAll);
+			while (mCharacter != null && null != mCharacter.AnimationComponent() && mCharacter.AnimationComponent().isPlaying) 
 			{
 				yield return null;
 			}
 		
-			if (mCharacter == null || null == mCharacter.AnimationComponent)
+			if (mCharacter == null || null == mCharacter.AnimationComponent())
 			{
 				yield break;
 			}
@@ -1024,7 +1021,7 @@ namespace Gameplay
 
 		public void StartFlyState()
 		{
-			if (Character == null)
+			if (Character() == null)
 			{
 				return;
 			}
@@ -1032,11 +1029,11 @@ namespace Gameplay
 			int linkActionId = -1;
 			// A ride item taken from slot 56 is put back straight away; the step reads the current
 			// fly actions before the slot is refilled.
-			ItemDisplay rideItem = Character.TakeItemAt(56);
-			FlyAdornmentTemplate.FlyActions flyActions = Character.GetCurrentActions();
+			ItemDisplay rideItem = Character().TakeItemAt(56);
+			FlyAdornmentTemplate.FlyActions flyActions = Character().GetCurrentActions();
 			if (rideItem != null)
 			{
-				Character.AddItemReplacing(rideItem);
+				Character().AddItemReplacing(rideItem);
 			}
 
 			if (flyActions != null)
@@ -1044,17 +1041,17 @@ namespace Gameplay
 				linkActionId = flyActions.flyToNormalLinkId;
 			}
 
-			CoWatchLocationChange(Character.CurrentMountType, AvatarBuilder.MountType.None, linkActionId);
+			CoWatchLocationChange(Character().CurrentMountType(), AvatarBuilder.MountType.None, linkActionId);
 		}
 
 		public void StopFlyState()
 		{
-			if (Character == null)
+			if (Character() == null)
 			{
 				return;
 			}
 
-			CoWatchLocationChange(AvatarBuilder.MountType.None, Character.CurrentMountType, -1);
+			CoWatchLocationChange(AvatarBuilder.MountType.None, Character().CurrentMountType(), -1);
 		}
 
 		public void ResetToStand(GameObject model, AvatarBuilder character)
@@ -1065,11 +1062,11 @@ namespace Gameplay
 			}
 
 			character.SetEquipVisible(EquipType.Vehicle, false);
-			ModelObject.animation.wrapMode = WrapMode.Loop;
-			Character.PlayAnimation("stand");
-			if (null != Character.GetAnimationClip("stand"))
+			ModelObject().animation.wrapMode = WrapMode.Loop;
+			Character().PlayAnimation("stand");
+			if (null != Character().GetAnimationClip("stand"))
 			{
-				Character.AnimationComponent.Play("stand");
+				Character().AnimationComponent().Play("stand");
 			}
 			else
 			{
@@ -1081,7 +1078,7 @@ namespace Gameplay
 		{
 			// Falls back to "stand" when there are no fly actions. If the clip is not loaded yet,
 			// playback is deferred until it appears.
-			character.AnimationComponent.wrapMode = WrapMode.Loop;
+			character.AnimationComponent().wrapMode = WrapMode.Loop;
 			string actionName = "stand";
 			FlyAdornmentTemplate.FlyActions flyActions = character.GetCurrentActions();
 			if (flyActions != null)
@@ -1101,7 +1098,7 @@ namespace Gameplay
 			character.PlayAnimation(actionName);
 			if (null != character.GetAnimationClip(actionName))
 			{
-				character.AnimationComponent.Play(actionName);
+				character.AnimationComponent().Play(actionName);
 			}
 			else
 			{
@@ -1112,27 +1109,27 @@ namespace Gameplay
 		#region showmonster
 		IEnumerator CoShowActivedEquip(int equipLocationForCoShow)
 		{
-			if(null == Character
-				|| false == Character.AreItemsReady
-				|| true == Character.IsRefreshPending
-				|| null == Character.AnimationComponent) 
+			if(null == Character()
+				|| false == Character().AreItemsReady()
+				|| true == Character().IsRefreshPending()
+				|| null == Character().AnimationComponent()) 
 			{
 				yield break;
 			}
 
 			// Only the wait for "stand" and the null checks follow; the activeEquipAction value it
 			// computes is not played here.
-			if (null == Character.GetAnimationClip ("stand")) {
-				while (null == Character.GetAnimationClip ("stand")) {
+			if (null == Character().GetAnimationClip ("stand")) {
+				while (null == Character().GetAnimationClip ("stand")) {
 					yield return null;
 				}
 
-				Character.AnimationComponent.Play ("stand");
+				Character().AnimationComponent().Play ("stand");
 			}
 
-			int activeActionId = global::ActivityControllers.WearLocationLookup.GetAnimation (equipLocationForCoShow, (int)Character.CharacterGender);
+			int activeActionId = global::ActivityControllers.WearLocationLookup.GetAnimation (equipLocationForCoShow, (int)Character().CharacterGender());
 			AnimationTemplate activeEquipAction = Template.GetValue(activeActionId)as AnimationTemplate;
-			CharacterElement ce = Character.GetBodyElementOrNull();
+			CharacterElement ce = Character().GetBodyElementOrNull();
 			if( null == ce)
 			{
 				yield break;
@@ -1171,19 +1168,19 @@ namespace Gameplay
         
         public void ChangeEquipState(IvtrItem equip, AvatarBuilder.MountType toAdjustState, int equipLocationForCoShow)
         {
-            if (Character == null)
+            if (Character() == null)
             {
                 return;
             }
 
-            Character.OnItemChanged(equip, toAdjustState, equipLocationForCoShow);
+            Character().OnItemChanged(equip, toAdjustState, equipLocationForCoShow);
 
             CoWatchLocationChange(equip, toAdjustState, equipLocationForCoShow);
         }
 
         void CoWatchLocationChange(IvtrItem equip, AvatarBuilder.MountType toAdjustState, int equipLocationForCoShow)
 		{
-			CoWatchLocationChange(equip.Active, equip.WatchLocation, toAdjustState, Character.CurrentMountType, equipLocationForCoShow);
+			CoWatchLocationChange(equip.Active, equip.WatchLocation, toAdjustState, Character().CurrentMountType(), equipLocationForCoShow);
 		}
 
 		void CoWatchLocationChange(AvatarBuilder.MountType previousState, AvatarBuilder.MountType curState, int equipLocationForCoShow)
@@ -1204,7 +1201,7 @@ namespace Gameplay
 
 		private void ModelSetStandState(GameObject model, int stateStandActionID)
 		{
-			Character.SetEquipVisible(EquipType.Vehicle, true);
+			Character().SetEquipVisible(EquipType.Vehicle, true);
 
 			AnimationTemplate aniTemplate = Template.GetValue(stateStandActionID) as AnimationTemplate;
 			if (aniTemplate != null)
@@ -1213,7 +1210,7 @@ namespace Gameplay
 				SetAnimation(aniTemplate.name);
 			}
 
-			Character.ChangeModelState(tp_GFXStateController.StateType.Stand);
+			Character().ChangeModelState(tp_GFXStateController.StateType.Stand);
 		}
 
 		private void ModelPlayActionToModelSetState(GameObject model, AvatarBuilder character, int actionID, int stateStandActionID)
@@ -1261,7 +1258,7 @@ namespace Gameplay
 				// Stored rather than run now; EnterWorld invokes it once after the model is loaded
 				// and then clears it.
 				pendingSetup = delegate(GameObject model, AvatarBuilder character){
-					Character.SetEquipVisible(EquipType.Vehicle, false);
+					Character().SetEquipVisible(EquipType.Vehicle, false);
 					AnimationTemplate tempNormal = Template.GetValue(toNormalStateLinkActonID) as AnimationTemplate;
 					if (tempNormal != null)
 					{
@@ -1282,7 +1279,7 @@ namespace Gameplay
 
 			// Reached only when curState is a mount, so GetCurrentActions is expected to be
 			// non-null here; a null result throws.
-			FlyAdornmentTemplate.FlyActions flyActions = Character.GetCurrentActions();
+			FlyAdornmentTemplate.FlyActions flyActions = Character().GetCurrentActions();
 			int linkActionID = flyActions.normalToFlyLinkId;
 			int stateStandActionID = flyActions.standId;
 			// Mounting from the ground: play the normal-to-fly link once, then show the vehicle

@@ -22,7 +22,7 @@ namespace Gameplay
                     {
                         // Skips rows that already have a texture, so scrolling back and forth does
                         // not download again.
-                        FileUtil.downloadTexture(item.IconUrl, delegate (WebItem webitem)
+                        Game.TryDownloadAssetBundle(item.IconUrl, delegate (WebItem webitem)
                         {
                             item.IconTexture = TextureCache.AcquireFromWeb(webitem);
                             This.RefreshItemUI();

@@ -4,7 +4,7 @@ using Metadata;
 namespace Gameplay
 {
 	/// <summary>
-	/// The play-room world where a dance runs. Entering it makes it WorldBase.Current, takes the
+	/// The play-room world where a dance runs. Entering it makes it WorldBase.Current(), takes the
 	/// room's current scene as state id and starts the star course, whose loading state loads that
 	/// scene.
 	/// </summary>

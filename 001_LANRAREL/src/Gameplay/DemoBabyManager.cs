@@ -28,7 +28,7 @@ namespace Gameplay {
         public static Quaternion PlayerCameraRotation;
         private static Vector3 savedCameraPosition;
         private static Quaternion savedCameraRotation;
-        private static TaskPredicate readyPredicate;
+        private static AsyncTask.TaskPredicate readyPredicate;
         private static Gender lastGender = Gender.Both;
 
         public static CharacterPresenter GetDemoBaby(Gender gender, AvatarBuilder.AgeGroup ageGroup) {
@@ -40,7 +40,7 @@ namespace Gameplay {
                 // The cached demo baby is reused only when both its age group and gender match the
                 // request; a mismatch means the previous caller did not release it, so it is
                 // dropped and rebuilt.
-                if (demoBaby.Character.LifeStage != ageGroup || demoBaby.Character.CharacterGender != gender) {
+                if (demoBaby.Character().LifeStage() != ageGroup || demoBaby.Character().CharacterGender() != gender) {
                     Debug.LogError("~~~~~~~~~~~~~Forgot to destroy DemoBabyInScene");
                     ReleaseDemoBaby();
                 }
@@ -65,7 +65,7 @@ namespace Gameplay {
         /// item in myClothes refills it.
         /// </summary>
         public static void PlaceItemsInWaitRoom(List<ItemDisplay> myClothes, List<int> eqList, Vector3 pos, Quaternion rot) {
-            BabyController baby = LocalPlayer.MarkLevelUp().RigLink;
+            BabyController baby = LocalPlayer.MarkLevelUp().RigLink();
 
             // Logs and returns without doing anything when the local player has no baby.
             if (null == baby) {
@@ -73,12 +73,12 @@ namespace Gameplay {
                 return;
             }
 
-            baby.BabyModel.SetModelActive(true);
+            baby.BabyModel().SetModelActive(true);
             foreach (int eq in eqList) {
-                baby.BabyModel.TakeItemAt(eq);
+                baby.BabyModel().TakeItemAt(eq);
             }
             foreach (ItemDisplay display in myClothes) {
-                baby.BabyModel.AddItemReplacing(display);
+                baby.BabyModel().AddItemReplacing(display);
             }
             baby.MoveToSceneChecked(pos, rot, WorldType.WaitRoom, BabyController.RefreshInventory, true);
 
@@ -87,7 +87,7 @@ namespace Gameplay {
         public static void ReleaseDemoBaby() {
             // Child-age demos are shared with GetGenderPreview, so only non-child demos are
             // released; the field is cleared in both cases.
-            if (demoBaby != null && demoBaby.Character != null && demoBaby.Character.LifeStage != AvatarBuilder.AgeGroup.Child) {
+            if (demoBaby != null && demoBaby.Character() != null && demoBaby.Character().LifeStage() != AvatarBuilder.AgeGroup.Child) {
                 demoBaby.Release();
             }
             demoBaby = null;
@@ -99,23 +99,23 @@ namespace Gameplay {
         /// baby.
         /// </summary>
         public static void ApplyItemsToDemo(List<ItemDisplay> myClothes, List<int> eqList) {
-            if (demoBaby == null || null == demoBaby.ModelObject) {
+            if (demoBaby == null || null == demoBaby.ModelObject()) {
                 return;
             }
             LocalPlayer player = LocalPlayer.MarkLevelUp();
             if (null == player) {
                 return;
             }
-            BabyController baby = LocalPlayer.MarkLevelUp().RigLink;
+            BabyController baby = LocalPlayer.MarkLevelUp().RigLink();
             if (null == baby) {
                 return;
             }
 
             foreach (int eq in eqList) {
-                demoBaby.Character.TakeItemAt(eq);
+                demoBaby.Character().TakeItemAt(eq);
             }
             foreach (ItemDisplay display in myClothes) {
-                demoBaby.Character.AddItemReplacing(display);
+                demoBaby.Character().AddItemReplacing(display);
             }
             BabyController.RefreshInventory();
         }
@@ -157,19 +157,19 @@ namespace Gameplay {
             Quaternion camRot = Quaternion.identity;
             Transform fixedCam = GameObject.Find("FixedCamera").transform;
 
-            BabyController baby = LocalPlayer.MarkLevelUp().RigLink;
-            if (WorldBase.Current.WorldType == WorldType.RoleCreateRoom) {
+            BabyController baby = LocalPlayer.MarkLevelUp().RigLink();
+            if (WorldBase.Current().WorldType() == WorldType.RoleCreateRoom) {
 
                 //新生成的宝宝的位置要与现在服务器上尚未选择的宝宝的位置相同
-                pos = (LocalPlayer.MarkLevelUp().CurrentGender == Gender.Female ? DefaultFemalePosition : DefaultMalePosition);
-                rot = (LocalPlayer.MarkLevelUp().CurrentGender == Gender.Female ? DefaultFemaleRotation : DefaultMaleRotation);
+                pos = (LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? DefaultFemalePosition : DefaultMalePosition);
+                rot = (LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? DefaultFemaleRotation : DefaultMaleRotation);
 
                 camPos = PlayerCameraPosition;
                 camRot = PlayerCameraRotation;
 
-            } else if (WorldBase.Current.WorldType == WorldType.WaitRoom) {
-                if (baby != null && baby.BabyType == AvatarBuilder.AgeGroup.Child) {
-                    pos = ((SceneNode)LocalPlayer.MarkLevelUp().RigLink).GetPosition();
+            } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
+                if (baby != null && baby.BabyType() == AvatarBuilder.AgeGroup.Child) {
+                    pos = ((SceneNode)LocalPlayer.MarkLevelUp().RigLink()).GetPosition();
                 } else {
                     pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
                 }
@@ -200,28 +200,28 @@ namespace Gameplay {
             CharacterPresenter demo = GetGenderPreview(gender);
 
             List<ItemDisplay> elements = null;
-            if (baby != null && baby.BabyType == AvatarBuilder.AgeGroup.Child) {
+            if (baby != null && baby.BabyType() == AvatarBuilder.AgeGroup.Child) {
 
                 // The live baby's outfit is copied only when it has the same gender as the
                 // preview; otherwise, or when there is no child baby, default equipment is used.
-                if (baby.Gender == gender) {
+                if (baby.Gender() == gender) {
                     if (inventory != null) {
-                        demo.Character.LoadInventory(inventory);
+                        demo.Character().LoadInventory(inventory);
                         // The baby's selected item is applied on top of the loaded inventory only
                         // when its count is positive.
-                        if (baby.SelectedItem != null && 0 < baby.SelectedCount) {
-                            demo.Character.LoadInventoryItem(baby.SelectedItem);
+                        if (baby.SelectedItem() != null && 0 < baby.SelectedCount()) {
+                            demo.Character().LoadInventoryItem(baby.SelectedItem());
                         }
                     } else {
                         // These displays come from the live baby's model and are destroyed and
                         // disposed in the deferred callback once the preview is ready.
-                        elements = demo.GetItemDisplays(baby.BabyModel);
+                        elements = demo.GetItemDisplays(baby.BabyModel());
                     }
                 } else {
-                    demo.Character.ApplyDefaultEquip();
+                    demo.Character().ApplyDefaultEquip();
                 }
             } else {
-                demo.Character.ApplyDefaultEquip();
+                demo.Character().ApplyDefaultEquip();
             }
 
             ShopController shopController = UIControllerManager.GetUIController<ShopController>("UIShopController");
@@ -235,7 +235,7 @@ namespace Gameplay {
             fixedCam.position = camPos;
 
             AsyncTask.Enqueue(null, null, (context) => {
-                return demo.Character.AreItemsReady();
+                return demo.Character().AreItemsReady();
             }, (context) => {
 
                 if (IsValid != null && !IsValid()) {
@@ -249,12 +249,12 @@ namespace Gameplay {
                 // A preview that has not been created yet has to be built through EnterWorld; one
                 // that already exists only needs Enter.
                 if (null == demo.pendingSetup) {
-                    demo.EnterWorld(WorldBase.Current.WorldType, null, demo.CreateCharacter);
+                    demo.EnterWorld(WorldBase.Current().WorldType(), null, demo.CreateCharacter);
                 } else {
-                    demo.Enter(WorldBase.Current.WorldType);
+                    demo.Enter(WorldBase.Current().WorldType());
                 }
-                demo.Position = pos;
-                demo.Rotation = rot;
+                demo.Position(pos);
+                demo.Rotation(rot);
                 fixedCam.rotation = camRot;
                 fixedCam.position = camPos;
 
@@ -285,19 +285,19 @@ namespace Gameplay {
             Quaternion camRot = Quaternion.identity;
             Transform fixedCam = GameObject.Find("FixedCamera").transform;
 
-            BabyController activeBaby = LocalPlayer.MarkLevelUp().RigLink;
-            if (WorldBase.Current.WorldType == WorldType.RoleCreateRoom) {
+            BabyController activeBaby = LocalPlayer.MarkLevelUp().RigLink();
+            if (WorldBase.Current().WorldType() == WorldType.RoleCreateRoom) {
 
                 //新生成的宝宝的位置要与现在服务器上尚未选择的宝宝的位置相同
-                pos = (LocalPlayer.MarkLevelUp().CurrentGender == Gender.Female ? DefaultFemalePosition : DefaultMalePosition);
-                rot = (LocalPlayer.MarkLevelUp().CurrentGender == Gender.Female ? DefaultFemaleRotation : DefaultMaleRotation);
+                pos = (LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? DefaultFemalePosition : DefaultMalePosition);
+                rot = (LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? DefaultFemaleRotation : DefaultMaleRotation);
 
                 camPos = PlayerCameraPosition;
                 camRot = PlayerCameraRotation;
 
-            } else if (WorldBase.Current.WorldType == WorldType.WaitRoom) {
+            } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 if (activeBaby != null && activeBaby.BabyType == AvatarBuilder.AgeGroup.Child) {
-                    pos = ((SceneNode)LocalPlayer.MarkLevelUp().RigLink).GetPosition();
+                    pos = ((SceneNode)LocalPlayer.MarkLevelUp().RigLink()).GetPosition();
                 } else {
                     pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
                 }
@@ -325,7 +325,7 @@ namespace Gameplay {
             AsyncTask.Enqueue(null, null, (context) => {
                 // Waits for both the preview and the live baby so that the copied item displays
                 // can be discarded safely.
-                return demo.Character.AreItemsReady() && activeBaby.BabyModel.AreItemsReady();
+                return demo.Character().AreItemsReady() && activeBaby.BabyModel().AreItemsReady();
             }, (context) => {
                 // Unlike BuildDemoBabyScene, the copied displays are freed before the validity
                 // check, so they are released even when the preview is not shown.
@@ -341,9 +341,9 @@ namespace Gameplay {
                     return true;
                 }
 
-                demo.Enter(WorldBase.Current.WorldType);
-                demo.Position = pos;
-                demo.Rotation = rot;
+                demo.Enter(WorldBase.Current().WorldType());
+                demo.Position(pos);
+                demo.Rotation(rot);
                 fixedCam.rotation = camRot;
                 fixedCam.position = camPos;
 
@@ -400,8 +400,8 @@ namespace Gameplay {
 
 
         public static void ExitDemoBaby() {
-            if (WorldBase.Current.WorldType == WorldType.WaitRoom) {
-                LocalPlayer.MarkLevelUp().SetVisibilityFlag(false, Player.VisibilityFlag.Extra);
+            if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
+                LocalPlayer.MarkLevelUp().SetVisibilityFlag(false, Player.VisibilityFlag.All);
             }
             // Saves the baby's transform and hides it in the wait room; in other scenes it hides
             // the hall page's demo baby instead.
@@ -410,13 +410,13 @@ namespace Gameplay {
 
 
         public static void SaveBabyTransform() {
-            if (WorldBase.Current.WorldType == WorldType.WaitRoom) {
-                BabyController wBaby = LocalPlayer.MarkLevelUp().RigLink;   //waitRoomBaby
+            if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
+                BabyController wBaby = LocalPlayer.MarkLevelUp().RigLink();   //waitRoomBaby
 
                 if (null != wBaby) {
                     //记录坐标和朝向
-                    savedBabyPosition = wBaby.BabyModel.ModelRoot.transform.position;
-                    savedBabyRotation = wBaby.BabyModel.ModelRoot.transform.rotation;
+                    savedBabyPosition = wBaby.BabyModel().ModelRoot().transform.position;
+                    savedBabyRotation = wBaby.BabyModel().ModelRoot().transform.rotation;
                     if (null != wBaby) {
                         wBaby.SetDisplayFlag(false, BabyController.DisplayFlag.Extra);
                     }
@@ -432,19 +432,19 @@ namespace Gameplay {
         public static void RestoreBabyInWaitRoom() {
             HidePreviews();
 
-            if (WorldBase.Current.WorldType == WorldType.WaitRoom) {
-                BabyController wBaby = LocalPlayer.MarkLevelUp().RigLink;   //waitRoomBaby
+            if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
+                BabyController wBaby = LocalPlayer.MarkLevelUp().RigLink();   //waitRoomBaby
                 if (null != wBaby) {
                     wBaby.SetDisplayFlag(true, BabyController.DisplayFlag.Extra);
 
                     AsyncTask.Enqueue(null, null, (context) => {
-                        return wBaby.BabyModel.AreItemsReady();
+                        return wBaby.BabyModel().AreItemsReady();
                     }, (context) => {
                         // The baby is moved back only if it is still rendered and the scene is
                         // still the wait room when its items become ready.
-                        if (wBaby.HasDisplayFlag(BabyController.DisplayFlag.Renderers) && WorldBase.Current.WorldType == WorldType.WaitRoom) {
+                        if (wBaby.HasDisplayFlag(BabyController.DisplayFlag.Renderers) && WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                             //设置位置和朝向
-                            wBaby.MoveToSceneDefault(savedBabyPosition, savedBabyRotation, WorldBase.Current.WorldType);
+                            wBaby.MoveToSceneDefault(savedBabyPosition, savedBabyRotation, WorldBase.Current().WorldType());
                         }
                         return true;
                     });
@@ -476,7 +476,7 @@ namespace Gameplay {
             Vector3 _pos = pos;
             Quaternion _rot = rot;
 
-            if (WorldBase.Current.WorldType == WorldType.WaitRoom) {
+            if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 maleDemoPlayer.SetRenderersEnabled(false);
                 femaleDemoPlayer.SetRenderersEnabled(false);
 
@@ -488,15 +488,15 @@ namespace Gameplay {
                 fixedCam.position = savedCameraPosition;
                 fixedCam.rotation = savedCameraRotation;
 
-                LocalPlayer.MarkLevelUp().SetVisibilityFlag(true, Player.VisibilityFlag.Extra);
+                LocalPlayer.MarkLevelUp().SetVisibilityFlag(true, Player.VisibilityFlag.All);
                 // The predicate is created once and reused on every call.
                 if (null == readyPredicate) {
-                    readyPredicate = new TaskPredicate(IsActiveControllerReady);
+                    readyPredicate = new AsyncTask.TaskPredicate(IsActiveControllerReady);
                 }
                 AsyncTask.Enqueue(null, null, readyPredicate, (context) => {
 
-                    if (((Player)LocalPlayer.MarkLevelUp()).HasVisibilityFlag(Player.VisibilityFlag.Renderers) && WorldBase.Current.WorldType == WorldType.WaitRoom) {
-                        ((Player)LocalPlayer.MarkLevelUp()).EnterWorld(_pos, _rot, WorldBase.Current.WorldType);
+                    if (((Player)LocalPlayer.MarkLevelUp()).HasVisibilityFlag(Player.VisibilityFlag.Body) && WorldBase.Current().WorldType() == WorldType.WaitRoom) {
+                        ((Player)LocalPlayer.MarkLevelUp()).EnterWorld(_pos, _rot, WorldBase.Current().WorldType());
                     }
                     return true;
 
@@ -528,7 +528,7 @@ namespace Gameplay {
             Quaternion camRot = Quaternion.identity;
             Transform fixedCam = GameObject.Find("FixedCamera").transform;
 
-            if (WorldBase.Current.WorldType == WorldType.RoleCreateRoom) {
+            if (WorldBase.Current().WorldType() == WorldType.RoleCreateRoom) {
                 // The hard-coded position below is used only when the scene object is missing.
                 GameObject playerObject = GameObject.Find("Player/player");
                 if (playerObject != null) {
@@ -543,7 +543,7 @@ namespace Gameplay {
                 camPos = PlayerCameraPosition;
                 camRot = PlayerCameraRotation;
 
-            } else if (WorldBase.Current.WorldType == WorldType.WaitRoom) {
+            } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 // Saves the wait-room camera so StartDemoPlayer can restore it later.
                 savedCameraPosition = fixedCam.position;
                 savedCameraRotation = fixedCam.rotation;
@@ -568,14 +568,14 @@ namespace Gameplay {
 
             List<ItemDisplay> elements = null;
             if (inventory != null) {
-                AvatarBuilder builder = demo.Character;
+                AvatarBuilder builder = demo.Character();
                 builder.LoadInventory(inventory);
-            } else if (LocalPlayer.MarkLevelUp().CurrentGender == gender) {
-                elements = demo.GetItemDisplays(LocalPlayer.MarkLevelUp().ActiveController);
+            } else if (LocalPlayer.MarkLevelUp().CurrentGender() == gender) {
+                elements = demo.GetItemDisplays(LocalPlayer.MarkLevelUp().ActiveController());
             } else {
                 // Another gender with no inventory gets a random look instead of the player's
                 // outfit.
-                demo.Character.ResetToRandomPattern();
+                demo.Character().ResetToRandomPattern();
             }
 
             ShopController shopController = UIControllerManager.GetUIController<ShopController>("UIShopController");
@@ -590,7 +590,7 @@ namespace Gameplay {
             lastGender = gender;
 
             AsyncTask.Enqueue(null, null, (context) => {
-                return demo.Character.AreItemsReady();
+                return demo.Character().AreItemsReady();
             }, (context) => {
                 if (IsValid != null && !IsValid()) {
                     IsDemoLocked = false;
@@ -601,9 +601,9 @@ namespace Gameplay {
                 // Only the latest requested gender is entered and positioned; the cleanup and
                 // unlocking still run for every request.
                 if (lastGender == gender) {
-                    demo.Enter(WorldBase.Current.WorldType);
-                    demo.Position = pos;
-                    demo.Rotation = rot;
+                    demo.Enter(WorldBase.Current().WorldType());
+                    demo.Position(pos);
+                    demo.Rotation(rot);
                     fixedCam.rotation = camRot;
                     fixedCam.position = camPos;
                 }
@@ -639,7 +639,7 @@ namespace Gameplay {
             Quaternion camRot = Quaternion.identity;
             Transform fixedCam = GameObject.Find("FixedCamera").transform;
 
-            if (WorldBase.Current.WorldType == WorldType.RoleCreateRoom) {
+            if (WorldBase.Current().WorldType() == WorldType.RoleCreateRoom) {
                 GameObject playerObject = GameObject.Find("Player/player");
                 if (playerObject != null) {
                     Transform playerTransform = playerObject.transform;
@@ -653,7 +653,7 @@ namespace Gameplay {
                 camPos = PlayerCameraPosition;
                 camRot = PlayerCameraRotation;
 
-            } else if (WorldBase.Current.WorldType == WorldType.WaitRoom) {
+            } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 savedCameraPosition = fixedCam.position;
                 savedCameraRotation = fixedCam.rotation;
                 pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
@@ -673,12 +673,12 @@ namespace Gameplay {
                 float screendL = Mathf.Atan(1f - screenspotX * 2f) * Mathf.Rad2Deg;
                 camRot = Quaternion.Euler(5.202879f, rot.eulerAngles.y + 180f + screendL, 0f);
             }
-            CharacterPresenter demo = GetDemoPlayer(LocalPlayer.MarkLevelUp().CurrentGender);
+            CharacterPresenter demo = GetDemoPlayer(LocalPlayer.MarkLevelUp().CurrentGender());
 
-            List<ItemDisplay> elements = demo.GetItemDisplays(LocalPlayer.MarkLevelUp().ActiveController);
+            List<ItemDisplay> elements = demo.GetItemDisplays(LocalPlayer.MarkLevelUp().ActiveController());
 
             AsyncTask.Enqueue(null, null, (context) => {
-                return demo.Character.AreItemsReady() && LocalPlayer.MarkLevelUp().ActiveController.AreItemsReady();
+                return demo.Character().AreItemsReady() && LocalPlayer.MarkLevelUp().ActiveController().AreItemsReady();
             }, (context) => {
                 // elements is never null here, so no guard is needed before the loop.
                 foreach (ItemDisplay item in elements) {
@@ -691,9 +691,9 @@ namespace Gameplay {
                     return true;
                 }
 
-                demo.Enter(WorldBase.Current.WorldType);
-                demo.Position = pos;
-                demo.Rotation = rot;
+                demo.Enter(WorldBase.Current().WorldType());
+                demo.Position(pos);
+                demo.Rotation(rot);
                 fixedCam.rotation = camRot;
                 fixedCam.position = camPos;
 
@@ -709,10 +709,10 @@ namespace Gameplay {
         /// player's Extra visibility flag.
         /// </summary>
         public static void HideDemoPlayers() {
-            if (WorldBase.Current.WorldType == WorldType.WaitRoom) {
+            if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 maleDemoPlayer.SetRenderersEnabled(false);
                 femaleDemoPlayer.SetRenderersEnabled(false);
-                LocalPlayer.MarkLevelUp().SetVisibilityFlag(false, Player.VisibilityFlag.Extra);
+                LocalPlayer.MarkLevelUp().SetVisibilityFlag(false, Player.VisibilityFlag.All);
             } else {
                 maleDemoPlayer.SetRenderersEnabled(false);
                 femaleDemoPlayer.SetRenderersEnabled(false);
@@ -736,11 +736,11 @@ namespace Gameplay {
         /// next time.
         /// </summary>
         public static void ClearDemoPlayers() {
-            if (maleDemoPlayer != null && maleDemoPlayer.Character != null) {
-                maleDemoPlayer.Character.ClearModel();
+            if (maleDemoPlayer != null && maleDemoPlayer.Character() != null) {
+                maleDemoPlayer.Character().ClearModel();
             }
-            if (femaleDemoPlayer != null && femaleDemoPlayer.Character != null) {
-                femaleDemoPlayer.Character.ClearModel();
+            if (femaleDemoPlayer != null && femaleDemoPlayer.Character() != null) {
+                femaleDemoPlayer.Character().ClearModel();
             }
             maleDemoPlayer = null;
             femaleDemoPlayer = null;
@@ -783,7 +783,7 @@ namespace Gameplay {
         }
 
         private static bool IsActiveControllerReady(object context) {
-            return LocalPlayer.MarkLevelUp().ActiveController.AreItemsReady();
+            return LocalPlayer.MarkLevelUp().ActiveController().AreItemsReady();
         }
 
         public delegate bool ValidityCheck();

@@ -38,7 +38,7 @@ internal class ElsePlayerController : Player {
 		GetGameObject().SendMessage("SetElsePlayer", this, SendMessageOptions.DontRequireReceiver);
 	}
 
-	public void GetRight() {
+	public override void GetRight() {
 		var coms = GetGameObject().GetComponents<MonoBehaviour>();
 		foreach (var com in coms) {
 			UnityEngine.Object.Destroy(com);
@@ -49,7 +49,7 @@ internal class ElsePlayerController : Player {
 	/// The low nibble of actionFlags selects the state: 1 idle, 2 turn, 3 move, 4 landing. Bit 0x10
 	/// marks a flagged action.
 	/// </summary>
-	protected override void ToAngleByte(float deltaTime) {
+	protected override void OnTick(float deltaTime) {
 		// 静止下的行为
 		if (!PositionDirty()) {
 			((SceneNode)this).SetRotation(GetBody());
@@ -107,9 +107,9 @@ internal class ElsePlayerController : Player {
 
 	private void UpdateIdle() {
 		// wrapmode is Loop.
-		if (Rig().GetWrapMode() != WrapMode.Loop) {
+		if (Rig().WrapMode != WrapMode.Loop) {
 			// play it and all remains are stoped.
-			Rig().SetWrapMode(WrapMode.Loop);
+			Rig().WrapMode = WrapMode.Loop;
 		}
 		// Below half a unit the avatar stays in place instead of creeping toward the target.
 		if (FloatUtil.IsZero(moveDistance)) {
@@ -121,7 +121,7 @@ internal class ElsePlayerController : Player {
 			return;
 		}
 		GetTransform();
-		float t = UnityEngine.Time.smoothDeltaTime * GetForward();
+		float t = UnityEngine.Time.smoothDeltaTime * MoveSpeed();
 		// Far targets (over 10000) or updates older than 0.35 s snap straight to the target;
 		// everything else steps at speed times smoothDeltaTime.
 		if (moveDistance > 10000f) {
@@ -137,7 +137,7 @@ internal class ElsePlayerController : Player {
 		if (FloatUtil.IsZero(moveDistance)) {
 			return;
 		}
-		float t = UnityEngine.Time.smoothDeltaTime * GetForward();
+		float t = UnityEngine.Time.smoothDeltaTime * MoveSpeed();
 		((SceneNode)this).Translate2(moveDirection * t, true);
 	}
 
@@ -154,7 +154,7 @@ internal class ElsePlayerController : Player {
 		if (state == 3) {
 			return;
 		}
-		if (MainOffset() == Defaults.InvalidPosition) {
+		if (MainOffset() == Defaults.MaxVector) {
 			return;
 		}
 		moveDirection = MainOffset() - ((SceneNode)this).GetPosition();
@@ -165,13 +165,13 @@ internal class ElsePlayerController : Player {
 
 	private void UpdateMove() {
 		// wrapmode is Loop.
-		if (Rig().GetWrapMode() != WrapMode.Loop) {
+		if (Rig().WrapMode != WrapMode.Loop) {
 			// play it and all remains are stoped.
-			Rig().SetWrapMode(WrapMode.Loop);
+			Rig().WrapMode = WrapMode.Loop;
 		}
 		HasBody();
 		SetBaseRotation(GetLocalToWorldMatrix());
-		if (MainOffset() == Defaults.InvalidPosition) {
+		if (MainOffset() == Defaults.MaxVector) {
 			return;
 		}
 		var offset = MainOffset() - ((SceneNode)this).GetPosition();
@@ -182,7 +182,7 @@ internal class ElsePlayerController : Player {
 			return;
 		}
 		GetTransform();
-		var t = UnityEngine.Time.smoothDeltaTime * GetForward();
+		var t = UnityEngine.Time.smoothDeltaTime * MoveSpeed();
 		// The step is clamped to the remaining distance so the avatar never overshoots, e.g. a 0.2
 		// step covers only 0.2 of a 3-unit gap.
 		if (distance > t) {

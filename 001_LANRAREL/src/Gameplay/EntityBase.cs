@@ -7,7 +7,7 @@ namespace Gameplay
     /// </summary>
     public class EntityBase
     {
-        protected long Id = Defaults.InvalidId;
+        protected long Id = Defaults.MaxLong;
 
         /// <summary>
         /// Hash follows the Id, so an entity's Id must not change while it is a key in a hash

@@ -30,7 +30,7 @@ namespace Gameplay
 		public override bool TryStart()
 		{
 			// The guide that is already current bypasses the start-type and status checks.
-			if (PlayerGuideManager.GlobalCurrentGuide() == this || (this.MatchesStartType(PlayerGuideManager.Instance().GuideFlags()) && this.HasStatusSatisfied()))
+			if (PlayerGuideManager.GlobalCurrentGuide == this || (this.MatchesStartType(PlayerGuideManager.Instance().GuideFlags) && this.HasStatusSatisfied()))
 			{
 				return base.TryStart();
 			}

@@ -36,8 +36,8 @@ namespace Gameplay
 			// and effect field stays unset.
 			if(Template == null)
 			{
-				state = State.END;
-				actionType = PlayStep.UNNECESSARY;
+				state = NonDanceActionState.Finished;
+				actionType = NonDanceActionType.None;
 				return;
 			}
 			
@@ -64,7 +64,7 @@ namespace Gameplay
 			
 			bipRotation = Template.bip_rotation;
 			
-			state = State.INPROGRESS;
+			state = NonDanceActionState.Waiting;
 			
 			SetActionId(Template.id);
 		}
@@ -82,7 +82,7 @@ namespace Gameplay
 				{
 					UnmarkCannotEnter();
 					
-					state = State.CANCEL;
+					state = NonDanceActionState.Finished;
 					
 					LocalPlayer.MarkLevelUp().SetControlEnabled(true, true);
 				}
@@ -90,7 +90,7 @@ namespace Gameplay
 				{
 					// On arrival the initiator and acceptor are linked, and the entry flag is set.
 					// CheckConditions then checks readiness instead of starting another walk.
-					initiator.ToWorldPoint( ((SceneNode)acceptor).GetPosition() );
+					initiator.FaceTowards( ((SceneNode)acceptor).GetPosition() );
 					UnmarkCannotEnter();
 					
 					initiator.AttachChild(acceptor);
@@ -98,11 +98,11 @@ namespace Gameplay
 					IsEntryStateFinish_StartEnd = true;
 					isComplete = false;
 					
-					state = State.INPROGRESS;
+					state = NonDanceActionState.Waiting;
 					
 					DebugLog.irv("StartFinished, {0} pos: {1}, {2} pos: {3}, targetPos: {4}",
-					             new object[]{ initiator.DisplayName(), initiator.HasTransform().position,
-					                           acceptor.DisplayName(), acceptor.HasTransform().position,
+					             new object[]{ initiator.DisplayName(), initiator.GetTransform().position,
+					                           acceptor.DisplayName(), acceptor.GetTransform().position,
 					                           Target_Position() });
 				}
 			}
@@ -113,7 +113,7 @@ namespace Gameplay
 			// If the base check fails, the state stays INPROGRESS and nothing else is changed.
 			if(base.CanStart() == false)
 			{
-				state = State.INPROGRESS;
+				state = NonDanceActionState.Waiting;
 				return;
 			}
 
@@ -154,8 +154,8 @@ namespace Gameplay
 			AnimationState state_initiator = null, state_acceptor = null;
 
 			DebugLog.irv("_PlayPrepareAction, {0} pos: {1}, {2} pos: {3}, targetPos: {4}",
-			             new object[]{ initiator.DisplayName(), initiator.HasTransform().position,
-			                           acceptor.DisplayName(), acceptor.HasTransform().position,
+			             new object[]{ initiator.DisplayName(), initiator.GetTransform().position,
+			                           acceptor.DisplayName(), acceptor.GetTransform().position,
 			                           Target_Position() });
 
 			if(!string.IsNullOrEmpty(initiatorRequiredAnim))
@@ -191,7 +191,7 @@ namespace Gameplay
 			{
 				// The state is checked again because the action may have been cancelled or moved
 				// on while the coroutine waited. Only a still-pending prepare advances.
-				if(state == State.PREPARE)
+				if(state == NonDanceActionState.Running)
 				{
 					state = GetSecondState();
 				}
@@ -258,7 +258,7 @@ namespace Gameplay
 			
 			Game.StartCoroutineInWorld(WaitThenInvoke(action_sum_length,(situation_done)=>
 			{
-				if(state == State.DONE)
+				if(state == NonDanceActionState.Ending)
 				{
 					StartEffects();
 				}
@@ -274,7 +274,7 @@ namespace Gameplay
 			
 			// The MOVE state means MarkNoEnter is still in force from the walk, so the physics
 			// changes must be undone here.
-			if(state == State.MOVE)
+			if(state == NonDanceActionState.None)
 			{
 				UnmarkCannotEnter();
 			}
@@ -292,7 +292,7 @@ namespace Gameplay
 
 			acceptor.ResetBinding();
 
-			actionType = PlayStep.UNNECESSARY;
+			actionType = NonDanceActionType.None;
 
 			initiator.ClearState();
 			
@@ -379,7 +379,7 @@ namespace Gameplay
 
 			if(!ExtendedString.IsNullOrEmpty(PrepareAcceptorAction))
 			{
-				if(acceptor.Rig().m(PrepareAcceptorAction) == null)
+				if(acceptor.Rig()[PrepareAcceptorAction] == null)
 				{
 					return false;
 				}
@@ -389,19 +389,19 @@ namespace Gameplay
 				}
 			}
 
-			if(!ExtendedString.IsNullOrEmpty(StandAcceptorAction) && acceptor.Rig().m(StandAcceptorAction) == null)
+			if(!ExtendedString.IsNullOrEmpty(StandAcceptorAction) && acceptor.Rig()[StandAcceptorAction] == null)
 			{
 				return false;
 			}
 
-			if(!ExtendedString.IsNullOrEmpty(MoveAcceptorAction) && acceptor.Rig().m(MoveAcceptorAction) == null)
+			if(!ExtendedString.IsNullOrEmpty(MoveAcceptorAction) && acceptor.Rig()[MoveAcceptorAction] == null)
 			{
 				return false;
 			}
 
 			if(!ExtendedString.IsNullOrEmpty(EndAcceptorAction))
 			{
-				if(acceptor.Rig().m(EndAcceptorAction) == null)
+				if(acceptor.Rig()[EndAcceptorAction] == null)
 				{
 					DebugLog.irv("_endActionAcceptor", new object[0]);
 					return false;
@@ -428,7 +428,7 @@ namespace Gameplay
 			}
 			
 			// An acceptor without a game object is rejected.
-			if((acceptor.GetGameObject() == null) || (acceptor.Rig().d()))
+			if((acceptor.GetGameObject() == null) || (acceptor.Rig().IsDetached))
 			{
 				return false;
 			}
@@ -474,7 +474,7 @@ namespace Gameplay
 
 				Vector3 _t_ = Target_Position();
 				((SceneNode)initiator).SetPosition(_t_);
-				acceptor.ToWorldPoint(_t_);
+				acceptor.FaceTowards(_t_);
 
 				Vector3 _delav = ((SceneNode)acceptor).GetPosition() - _t_;
 				((SceneNode)initiator).SetRotation(Quaternion.FromToRotation(Vector3.forward, _delav));
@@ -487,14 +487,14 @@ namespace Gameplay
 				initiator.HasBody();
 				
 				DebugLog.irv("roomEnter, {0} pos: {1}, {2} pos: {3}, targetPos: {4}",
-				             new object[]{ initiator.DisplayName(), initiator.HasTransform().position,
-				                           acceptor.DisplayName(), acceptor.HasTransform().position,
+				             new object[]{ initiator.DisplayName(), initiator.GetTransform().position,
+				                           acceptor.DisplayName(), acceptor.GetTransform().position,
 				                           Target_Position() });
 			}
 			else
 			{
 				MarkNoEnter();
-				state = State.MOVE;
+				state = NonDanceActionState.None;
 				
 				bool useCameraMotion = false;
 				if(( initiator is LocalPlayer) || 
@@ -504,7 +504,7 @@ namespace Gameplay
 				}
 				// The acceptor is pointed at the initiator's start position while the initiator
 				// walks, and it loops its current stand clip until the walk ends.
-				acceptor.ToWorldPoint(((SceneNode)initiator).GetPosition());
+				acceptor.FaceTowards(((SceneNode)initiator).GetPosition());
 
 				initiator.WalkToWithBreak(Target_Position(), EndForActor, useCameraMotion);
 				acceptor.PlayClipAt(acceptor.CurrentStandClipName(), 1.0f, WrapMode.Loop);

@@ -114,11 +114,11 @@ namespace Gameplay
 			this.StartMallEntryFor(null);
 		}
 
-		protected override void ToAngleByte(float time)
+		protected override void OnTick(float time)
 		{
 			if (this.activeState != null)
 			{
-				this.activeState.m();
+				this.activeState.Tick();
 			}
 			// No input or sync while the model is missing or the loading screen is open; the
 			// throttle below is skipped too, so lastSyncTime does not advance.
@@ -146,7 +146,7 @@ namespace Gameplay
 				// Still called here so the mouse-down time keeps being tracked while taps are
 				// otherwise ignored.
 				this.IsGroundClicked();
-				if (this.activeState != null && this.activeState.q() && !this.GetCurrentPosition())
+				if (this.activeState != null && this.activeState.IsRunning() && !this.GetCurrentPosition())
 				{
 					this.StopMoving();
 				}
@@ -411,7 +411,7 @@ namespace Gameplay
 
 		private void ApplyBipRotation()
 		{
-			switch (this.activeState.r())
+			switch (this.activeState.BipRotation())
 			{
 			case Metadata.BipRoationType.None:
 				break;
@@ -461,19 +461,19 @@ namespace Gameplay
 
 		private void ShowTargetMarker(bool show)
 		{
-			if (global::ActivityControllers.CommonPrefabs.Instance.Marker() != null)
+			if (global::ActivityControllers.CommonPrefabs.Instance.Marker != null)
 			{
 				if (show)
 				{
-					global::ActivityControllers.CommonPrefabs.Instance.Marker().transform.position = this.mainOffset;
+					global::ActivityControllers.CommonPrefabs.Instance.Marker.transform.position = this.mainOffset;
 					// Deactivated first so reactivation restarts the marker even when it is
 					// already showing.
-					global::ActivityControllers.CommonPrefabs.Instance.Marker().SetActive(false);
-					global::ActivityControllers.CommonPrefabs.Instance.Marker().SetActive(true);
+					global::ActivityControllers.CommonPrefabs.Instance.Marker.SetActive(false);
+					global::ActivityControllers.CommonPrefabs.Instance.Marker.SetActive(true);
 				}
 				else
 				{
-					global::ActivityControllers.CommonPrefabs.Instance.Marker().SetActive(false);
+					global::ActivityControllers.CommonPrefabs.Instance.Marker.SetActive(false);
 				}
 			}
 		}
@@ -552,9 +552,9 @@ namespace Gameplay
 			this.movementLocked = value;
 		}
 
-		public override float GetForward()
+		public override float MoveSpeed()
 		{
-			return base.GetForward();
+			return base.MoveSpeed();
 		}
 
 		public override void MoveSpeed(float speed)

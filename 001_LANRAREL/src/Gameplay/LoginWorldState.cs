@@ -44,16 +44,16 @@ namespace Gameplay
 			GameSingleton.GetZeroTypeBagItems().ClearAll();
 			((ItemInventory)ServerInventory.GetZeroTypeBagItems()).ClearAll();
 			Game.Instance.Inventory = GameSingleton.GetZeroTypeBagItems();
-			TaskManager.GetInstance().Clear();
+			TaskManager.GetInstance().Reset();
 			PlayerGuideManager.Instance().ClearGuides();
 			ActivityManager.GetInstance().Reset();
-			PlayerIdMapper.GetInstance().Clear();
+			PlayerIdMapper.GetInstance().Reset();
 			ChatMessenger.Reset();
 			RankManager.ClearTableCache();
 			FriendMatchManager.GetInstance().ResetState();
 			if (LocalPlayer.MarkLevelUp() != null)
 			{
-				((Player)LocalPlayer.MarkLevelUp()).SetMovementLocked(Defaults.MovementLocked);
+				LocalPlayer.MarkLevelUp().SetMovementLocked(false);
 			}
 			ItemRegistry.GetInstance().Clear2();
 			// Web player builds set the kick flag to 1, all others to 0.
@@ -89,7 +89,7 @@ namespace Gameplay
 			Game.CurProgress = 0.9f;
 			// The extra UI data loads once per session, only at graphic level 0 and only while not
 			// yet patched.
-			if ((int)SystemSettings.GraphicLevel() == 0 && !PatchConfig.HasPatched)
+			if ((int)SystemSettings.GraphicLevel == 0 && !PatchConfig.HasPatched)
 			{
 				yield return Game.StartCoroutine(UiLoader.LoadLevelWithFlag("UIPrefabs_DanceData", false));
 				yield return Game.StartCoroutine(UiLoader.LoadLevel("UIPrefabs_DanceData"));

@@ -9,52 +9,52 @@ namespace Gameplay
 		public MainMenuState(Player displayWidth, Metadata.Template template, Player queueListData) : base(displayWidth, template, queueListData)
 		{ }
 
-		protected override InternalOrderStatus Enter()
+		protected override NonDanceActionState GetFirstState()
 		{
-			this.GetDisplayWidth.CurrentStandClipName(this.GetData);
-			this.GetDisplayWidth.ExtraClipName(this.GetOrderState);
+			this.initiator.CurrentStandClipName(this.initiatorSecondaryAnim);
+			this.initiator.ExtraClipName(this.initiatorSecondaryEndAnim);
 			skipTransition = true;
 
 			// Only the local player disables the menu; other players entering this state leave the
 			// UI alone.
-			if (this.GetDisplayWidth is LocalPlayer)
+			if (this.initiator is LocalPlayer)
 			{
 				ActivityControllers.MainMenuController uIMainMenuController = UIControllerManager.GetUIController<ActivityControllers.MainMenuController>("UIMainMenuController");
 				uIMainMenuController.DisableMenu(true);
 			}
 
-			return InternalOrderStatus.Execute;
+			return NonDanceActionState.Running;
 		}
 
-		protected override InternalOrderStatus Resume()
+		protected override NonDanceActionState GetSecondState()
 		{
-			isExecuting = false;
+			isComplete = false;
 
 			// Removal runs only when an effect name is set.
-			if (!ExtendedString.IsNullOrEmpty(this.resultType))
+			if (!ExtendedString.IsNullOrEmpty(this.initiatorEndAnim))
 			{
-				this.GetDisplayWidth.RemoveGfxByName(this.resultType);
+				this.initiator.RemoveGfxByName(this.initiatorEndAnim);
 			}
 
-			this.GetDisplayWidth.HasBody();
-			return InternalOrderStatus.Finish;
+			this.initiator.HasBody();
+			return NonDanceActionState.Looping;
 		}
 
-		protected override InternalOrderStatus Exit()
+		protected override NonDanceActionState GetThirdState()
 		{
-			isExecuting = false;
+			isComplete = false;
 
 			// The flag is set only in Enter, so the stand and extra clips are restored only after
 			// Enter replaced them.
 			if (skipTransition)
 			{
-				this.GetDisplayWidth.ResetStandClip();
-				this.GetDisplayWidth.ExtraClipName(string.Empty);
+				this.initiator.ResetStandClip();
+				this.initiator.ExtraClipName(string.Empty);
 			}
-			return InternalOrderStatus.End;
+			return NonDanceActionState.Finished;
 		}
 
-		public override bool CanPause()
+		public override bool CanRun()
 		{
 			return true;
 		}

@@ -33,8 +33,8 @@ namespace Gameplay {
                     DebugLog.Log("haha, not close!!!");
                     return;
                 }
-                linkClient.HostName = "203.0.113.10";
-                linkClient.Port = 20022;
+                linkClient.HostName = PatchConfig.ServerHost;
+                linkClient.Port = PatchConfig.ServerPort;
                 Protocol.Client(linkClient);
                 PollIO.Init();
             } catch (System.Exception e) {

@@ -166,22 +166,22 @@ namespace Gameplay
             switch (type)
             {
                 case NonDanceActionType.Instant:
-                    action = new InstantAction(initiator, template, target);
+                    action = new WorkflowStep(initiator, template, target);
                     break;
                 case NonDanceActionType.Solo:
-                    action = new SoloAction(initiator, template, target);
+                    action = new MainMenuState(initiator, template, target);
                     break;
                 case NonDanceActionType.Paired:
-                    action = new PairedAction(initiator, template, target);
+                    action = new RoomSetupState(initiator, template, target);
                     break;
                 case NonDanceActionType.LinkedInstant:
-                    action = new LinkedInstantAction(initiator, template, target);
+                    action = new RoomExitState(initiator, template, target);
                     break;
                 case NonDanceActionType.LinkedPaired:
-                    action = new LinkedPairedAction(initiator, template, target);
+                    action = new RoomReadyState(initiator, template, target);
                     break;
                 case NonDanceActionType.LinkedSolo:
-                    action = new LinkedSoloAction(initiator, template, target);
+                    action = new RoomSwitchState(initiator, template, target);
                     break;
                 default:
                     DebugLog.c("unexpected non dance action type");
@@ -340,7 +340,7 @@ namespace Gameplay
         {
             if (!ExtendedString.IsNullOrEmpty(this.initiatorRequiredAnim))
             {
-                if (this.initiator.Rig().m(this.initiatorRequiredAnim) == null)
+                if (this.initiator.Rig()[this.initiatorRequiredAnim] == null)
                 {
                     return false;
                 }
@@ -358,7 +358,7 @@ namespace Gameplay
 
             if (!ExtendedString.IsNullOrEmpty(this.initiatorSecondaryAnim))
             {
-                if (this.initiator.Rig().m(this.initiatorSecondaryAnim) == null)
+                if (this.initiator.Rig()[this.initiatorSecondaryAnim] == null)
                 {
                     return false;
                 }
@@ -371,7 +371,7 @@ namespace Gameplay
 
             if (!ExtendedString.IsNullOrEmpty(this.initiatorTertiaryAnim))
             {
-                if (this.initiator.Rig().m(this.initiatorTertiaryAnim) == null)
+                if (this.initiator.Rig()[this.initiatorTertiaryAnim] == null)
                 {
                     return false;
                 }
@@ -385,7 +385,7 @@ namespace Gameplay
             if (!ExtendedString.IsNullOrEmpty(this.acceptorRequiredAnim))
             {
                 // The acceptor animations are checked on the initiator's rig and graphics.
-                if (this.initiator.Rig().m(this.acceptorRequiredAnim) == null)
+                if (this.initiator.Rig()[this.acceptorRequiredAnim] == null)
                 {
                     DebugLog.irv("_endActionInitiator");
                     return false;
@@ -407,7 +407,7 @@ namespace Gameplay
                 return false;
             }
 
-            if (this.initiator.GetGameObject() == null || this.initiator.Rig().d())
+            if (this.initiator.GetGameObject() == null || this.initiator.Rig().IsDetached)
             {
                 return false;
             }
@@ -424,7 +424,7 @@ namespace Gameplay
             Metadata.AnimationTemplate animation = Metadata.Template.GetValue(templateId) as Metadata.AnimationTemplate;
             if (animation != null)
             {
-                if (!actor.Rig().a(animation.name))
+                if (!actor.Rig().HasClip(animation.name))
                 {
                     return false;
                 }
@@ -481,12 +481,12 @@ namespace Gameplay
                 }
             }
 
-            if (!this.initiator.Rig().a("walk"))
+            if (!this.initiator.Rig().HasClip("walk"))
             {
                 return false;
             }
 
-            if (!this.initiator.Rig().a("stand"))
+            if (!this.initiator.Rig().HasClip("stand"))
             {
                 return false;
             }
@@ -496,7 +496,7 @@ namespace Gameplay
 
         protected virtual bool IsActorValid()
         {
-            if (this.initiator.GetGameObject() == null || this.initiator.Rig().d())
+            if (this.initiator.GetGameObject() == null || this.initiator.Rig().IsDetached)
             {
                 return false;
             }

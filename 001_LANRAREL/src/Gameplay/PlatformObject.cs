@@ -257,7 +257,7 @@ namespace Gameplay
 		{
 			// Blocks login when there is no network, and on a named platform until the update
 			// check has passed.
-			if (ApiManager.SystemApi.b() == SystemApi.NetworkType.NoAccess)
+			if (ApiManager.SystemApi.GetNetworkMode() == NetworkMode.Unknow)
 			{
 				Metadata.LoginString loginString = Metadata.Config.Item<Metadata.LoginString>();
 				SysMessageController.Popup(loginString.noNetworkHint);

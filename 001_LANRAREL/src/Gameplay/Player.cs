@@ -14,7 +14,7 @@ using ActivityControllers;
 
 namespace Gameplay
 {
-	public class Player : SceneNode, DanceGame.AvatarBase, zzz
+	public class Player : SceneNode, DanceGame.AvatarBase, IAttachable
 	{
 		private class InteractionState
 		{
@@ -195,15 +195,15 @@ namespace Gameplay
 
 		protected Gender gender = Gender.Both;
 
-		protected string displayName = Defaults.irz;
+		protected string displayName = Defaults.InvalidString;
 
 		protected Color nameColor = Color.white;
 
-		protected int packedIds = Defaults.irw;
+		protected int packedIds = Defaults.MaxInt;
 
-		protected Vector3 savedPosition = Defaults.isa;
+		protected Vector3 savedPosition = Defaults.MaxVector;
 
-		protected Vector3 trackedPosition = Defaults.isa;
+		protected Vector3 trackedPosition = Defaults.MaxVector;
 
 		protected short displayLevel = 1;
 
@@ -237,9 +237,9 @@ namespace Gameplay
 
 		private long savedRoomId;
 
-		protected Vector3 mainOffset = Defaults.isa;
+		protected Vector3 mainOffset = Defaults.MaxVector;
 
-		private Vector3 baseOffset = Defaults.isa;
+		private Vector3 baseOffset = Defaults.MaxVector;
 
 		private Dictionary<int, int> vipChoices = new Dictionary<int, int>();
 
@@ -277,9 +277,9 @@ namespace Gameplay
 		{
 			this.defaultWalkClip = "walk";
 			this.defaultStandClip = "stand";
-			this.CurrentWalkClipName = "walk";
-			this.CurrentStandClipName = "stand";
-			this.MoveSpeed = 16f;
+			this.CurrentWalkClipName("walk");
+			this.CurrentStandClipName("stand");
+			this.MoveSpeed(16f);
 			this.sceneKind = sceneKind;
 			// Layer bits for Player and Ground are inverted, so capsule casts hit everything
 			// except players and the ground. The mask is static and is rewritten by every
@@ -288,7 +288,7 @@ namespace Gameplay
 			obstacleMask = ~obstacleMask;
 			this.vipLevel = 0;
 			this.displayName = name;
-			this.CurrentGender = gender;
+			this.CurrentGender(gender);
 		}
 
 		public void AddAnimationPlayed(AnimationPlayedHandler handler)
@@ -326,7 +326,7 @@ namespace Gameplay
 			{
 				this.characterController.SaveMaterialColors();
 			}
-			NGUITools.SetActive(this.TitleRoot, false);
+			NGUITools.SetActive(this.TitleRoot(), false);
 			this.isHidden = true;
 		}
 
@@ -343,7 +343,7 @@ namespace Gameplay
 			// The local player's title stays hidden even after Show.
 			if (!(this is LocalPlayer))
 			{
-				NGUITools.SetActive(this.TitleRoot, true);
+				NGUITools.SetActive(this.TitleRoot(), true);
 			}
 			this.isHidden = false;
 		}
@@ -564,58 +564,49 @@ namespace Gameplay
 			}
 		}
 
-		public Transform SpineTransform
+		public Transform SpineTransform()
 		{
-			get
+			if (null != this.spineTransform)
 			{
-				if (null != this.spineTransform)
-				{
-					return this.spineTransform;
-				}
-				Transform transform = this.GetTransform();
-				if (null == transform)
-				{
-					return null;
-				}
-				this.spineTransform = ExtendedTransform.GetChildByName(transform, "bip_Spine");
 				return this.spineTransform;
 			}
+			Transform transform = this.GetTransform();
+			if (null == transform)
+			{
+				return null;
+			}
+			this.spineTransform = ExtendedTransform.GetChildByName(transform, "bip_Spine");
+			return this.spineTransform;
 		}
 
-		public Transform HeadNubTransform
+		public Transform HeadNubTransform()
 		{
-			get
+			if (null != this.headNubTransform)
 			{
-				if (null != this.headNubTransform)
-				{
-					return this.headNubTransform;
-				}
-				Transform transform = this.GetTransform();
-				if (null == transform)
-				{
-					return null;
-				}
-				this.headNubTransform = ExtendedTransform.GetChildByName(transform, "bip_HeadNub");
 				return this.headNubTransform;
 			}
+			Transform transform = this.GetTransform();
+			if (null == transform)
+			{
+				return null;
+			}
+			this.headNubTransform = ExtendedTransform.GetChildByName(transform, "bip_HeadNub");
+			return this.headNubTransform;
 		}
 
-		public Transform HeadTransform
+		public Transform HeadTransform()
 		{
-			get
+			if (null != this.headTransform)
 			{
-				if (null != this.headTransform)
-				{
-					return this.headTransform;
-				}
-				Transform transform = this.GetTransform();
-				if (null == transform)
-				{
-					return null;
-				}
-				this.headTransform = ExtendedTransform.GetChildByName(transform, "bip_Head");
 				return this.headTransform;
 			}
+			Transform transform = this.GetTransform();
+			if (null == transform)
+			{
+				return null;
+			}
+			this.headTransform = ExtendedTransform.GetChildByName(transform, "bip_Head");
+			return this.headTransform;
 		}
 
 		protected void RefreshNameTitle()
@@ -623,61 +614,53 @@ namespace Gameplay
 			this.RefreshTitleFor(this.GetId());
 		}
 
-		public short CurrentRank
+		public short CurrentRank()
 		{
-			get
-			{
-				return this.currentRank;
-			}
-			set
-			{
-				this.currentRank = value;
-			}
+			return this.currentRank;
 		}
 
-		public short TitleRank
+		public void CurrentRank(short value)
 		{
-			get
-			{
-				return this.titleRank;
-			}
-			set
-			{
-				this.titleRank = value;
-				this.RefreshNameTitle();
-			}
+			this.currentRank = value;
 		}
 
-		public byte ShapeFlags
+		public short TitleRank()
 		{
-			get
-			{
-				return this.shapeFlags;
-			}
-			set
-			{
-				this.shapeFlags = value;
-				this.RefreshNameTitle();
-			}
+			return this.titleRank;
 		}
 
-		public long Stamp
+		public void TitleRank(short value)
 		{
-			get
-			{
-				return this.stamp;
-			}
-			set
-			{
-				this.stamp = value;
-			}
+			this.titleRank = value;
+			this.RefreshNameTitle();
+		}
+
+		public byte ShapeFlags()
+		{
+			return this.shapeFlags;
+		}
+
+		public void ShapeFlags(byte value)
+		{
+			this.shapeFlags = value;
+			this.RefreshNameTitle();
+		}
+
+		public long Stamp()
+		{
+			return this.stamp;
+		}
+
+		public void Stamp(long value)
+		{
+			this.stamp = value;
 		}
 
 		public bool PlayFaceClip(string clipName)
 		{
 			// Fails when there is no face component or no clip name. Otherwise the clip
 			// cross-fades over 0.2 s.
-			return !(null == this.FaceExpression) && !string.IsNullOrEmpty(clipName) && this.FaceExpression.Play(clipName, 0.2f);
+			return !(null == this.FaceExpression()) && !string.IsNullOrEmpty(clipName) && this.FaceExpression().Play(clipName, 0.2f);
 		}
 
 		public void StartBlink()
@@ -693,16 +676,14 @@ namespace Gameplay
 			this.PlayFaceClip(DefaultClip);
 		}
 
-		public MBFaceExpression FaceExpression
+		public MBFaceExpression FaceExpression()
 		{
-			get
-			{
-				return this.faceExpression;
-			}
-			set
-			{
-				this.faceExpression = value;
-			}
+			return this.faceExpression;
+		}
+
+		public void FaceExpression(MBFaceExpression value)
+		{
+			this.faceExpression = value;
 		}
 
 		public void EnsureFlyPose()
@@ -712,24 +693,24 @@ namespace Gameplay
 			if (!this.ApplyFlyActions())
 			{
 				this.ApplyVipSettings();
-				this.MoveSpeed = 20f;
+				this.MoveSpeed(20f);
 			}
 		}
 
 		public bool ApplyFlyActions()
 		{
-			if (this.ActiveController == null)
+			if (this.ActiveController() == null)
 			{
 				return false;
 			}
-			Metadata.FlyAdornmentTemplate.FlyActions flyActions = this.ActiveController.GetCurrentActions();
+			Metadata.FlyAdornmentTemplate.FlyActions flyActions = this.ActiveController().GetCurrentActions();
 			if (flyActions == null)
 			{
 				return false;
 			}
 			// The move speed is taken from the fly actions even when a template lookup fails and
 			// false is returned. The caller then overwrites it with 20.
-			this.MoveSpeed = flyActions.speed;
+			this.MoveSpeed(flyActions.speed);
 			AnimationTemplate standTemplate = Metadata.Template.GetValue(flyActions.standId) as AnimationTemplate;
 			AnimationTemplate walkTemplate = Metadata.Template.GetValue(flyActions.walkId) as AnimationTemplate;
 			if (standTemplate != null && walkTemplate != null)
@@ -743,11 +724,11 @@ namespace Gameplay
 
 		public string GetFlyPoseClip(Player.AnimationSlot slot)
 		{
-			if (this.ActiveController == null)
+			if (this.ActiveController() == null)
 			{
 				return string.Empty;
 			}
-			Metadata.FlyAdornmentTemplate.FlyActions flyActions = this.ActiveController.GetCurrentActions();
+			Metadata.FlyAdornmentTemplate.FlyActions flyActions = this.ActiveController().GetCurrentActions();
 			if (flyActions == null)
 			{
 				return string.Empty;
@@ -963,7 +944,7 @@ namespace Gameplay
 
 		public static void ShowGfxIfSelected(Player player)
 		{
-			if (LocalPlayer.Instance().SelectedPlayer() == player)
+			if (LocalPlayer.MarkLevelUp().SelectedPlayer() == player)
 			{
 				player.ShowGfx(PlayerGfxType.PlayerSelected);
 			}
@@ -984,7 +965,7 @@ namespace Gameplay
 				{
 					this.AddArrivalCallback(delegate(Player player)
 					{
-						if (this.IsMallPending)
+						if (this.IsMallPending())
 						{
 							StartMallEntryFor(player);
 						}
@@ -1002,24 +983,24 @@ namespace Gameplay
 				this.characterController.PlayAnimation(this.shopAnimClip);
 				// PlayAnimation may load the clip asynchronously, so the coroutine waits until the
 				// state exists.
-				while (this.Rig == null || this.Rig.GetState(this.shopAnimClip) == null)
+				while (this.Rig() == null || this.Rig()[this.shopAnimClip] == null)
 				{
 					yield return null;
 				}
 				// Pending is checked again after the wait, because ExitMall may have run during
 				// it.
-				if (this.IsMallPending && !this.inMall)
+				if (this.IsMallPending() && !this.inMall)
 				{
 					this.inMall = true;
 					// The stand clip in use is saved, so ExitMall can put it back after the shop
 					// pose.
-					this.savedStandClip = this.CurrentStandClipName;
-					this.CurrentStandClipName = this.shopAnimClip;
+					this.savedStandClip = this.CurrentStandClipName();
+					this.CurrentStandClipName(this.shopAnimClip);
 					this.ShowGfx(PlayerGfxType.Shop);
-					this.ActiveController.SetEquipVisible(EquipType.Vehicle, false);
+					this.ActiveController().SetEquipVisible(EquipType.Vehicle, false);
 					DebugLog.irv("{0} EnterMallGfx", new object[]
 					{
-						this.DisplayName
+						this.DisplayName()
 					});
 				}
 			}
@@ -1038,12 +1019,12 @@ namespace Gameplay
 					return;
 				}
 				this.inMall = false;
-				this.CurrentStandClipName = this.savedStandClip;
+				this.CurrentStandClipName(this.savedStandClip);
 				this.HideGfx(PlayerGfxType.Shop);
-				this.ActiveController.SetEquipVisible(EquipType.Vehicle, true);
+				this.ActiveController().SetEquipVisible(EquipType.Vehicle, true);
 				DebugLog.irv("{0} LeaveMallGfx", new object[]
 				{
-					this.DisplayName
+					this.DisplayName()
 				});
 			}
 		}
@@ -1218,7 +1199,7 @@ namespace Gameplay
 			{
 				return;
 			}
-			if (this.SceneKind == PlayerRole.c)
+			if (this.SceneKind() == PlayerRole.c)
 			{
 				switch (WorldBase.Current().WorldType())
 				{
@@ -1234,7 +1215,7 @@ namespace Gameplay
 				case Metadata.WorldType.RoleCreateRoom:
 				{
 					HallRoomPage page = UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
-					if (page == null || null == page.CurrentStage.ModelObject())
+					if (page == null || null == page.CurrentStage().ModelObject())
 					{
 						return;
 					}
@@ -1256,7 +1237,7 @@ namespace Gameplay
 		{
 			// Gender value 0 selects the male pool. Any other value, including Both, selects the
 			// female pool.
-			this.gfxPrefabs = (((int)this.CurrentGender == 0) ? maleGfxPrefabs : femaleGfxPrefabs);
+			this.gfxPrefabs = (((int)this.CurrentGender() == 0) ? maleGfxPrefabs : femaleGfxPrefabs);
 		}
 
 		/// <summary>
@@ -1268,7 +1249,7 @@ namespace Gameplay
 			ShopAnimation shopAnimation = Config.Item<ShopAnimation>();
 			if (shopAnimation != null)
 			{
-				this.shopAnimClip = (((int)this.CurrentGender == 0) ? shopAnimation.boy_anim : shopAnimation.girl_anim);
+				this.shopAnimClip = (((int)this.CurrentGender() == 0) ? shopAnimation.boy_anim : shopAnimation.girl_anim);
 				this.PrepareClip(this.shopAnimClip);
 			}
 		}
@@ -1301,9 +1282,9 @@ namespace Gameplay
 			// RestoreInteractionState then re-applies them on the new model.
 			this.interactionState.mallPending = this.mallPending;
 			this.interactionState.inMall = this.inMall;
-			if (LocalPlayer.Instance().SelectedPlayer() == this)
+			if (LocalPlayer.MarkLevelUp().SelectedPlayer() == this)
 			{
-				LocalPlayer.Instance().SetSelectedPlayer(null);
+				LocalPlayer.MarkLevelUp().SetSelectedPlayer(null);
 				this.interactionState.wasSelected = true;
 			}
 			else
@@ -1316,46 +1297,34 @@ namespace Gameplay
 		private void RestoreInteractionState()
 		{
 			// Mall entry is not restored for role c.
-			if (this.interactionState.mallPending && this.SceneKind != PlayerRole.c)
+			if (this.interactionState.mallPending && this.SceneKind() != PlayerRole.c)
 			{
 				this.BeginMallEntry();
 			}
 			if (this.interactionState.wasSelected)
 			{
-				LocalPlayer.Instance().SetSelectedPlayer(this);
+				LocalPlayer.MarkLevelUp().SetSelectedPlayer(this);
 			}
 		}
 
-		public static Dictionary<string, EffectPool> RegisteredGfxs
+		public static Dictionary<string, EffectPool> RegisteredGfxs()
 		{
-			get
-			{
-				return dynamicGfxPrefabs;
-			}
+			return dynamicGfxPrefabs;
 		}
 
-		public static EffectPool[] MaleGfxPrefabs
+		public static EffectPool[] MaleGfxPrefabs()
 		{
-			get
-			{
-				return femaleGfxPrefabs;
-			}
+			return femaleGfxPrefabs;
 		}
 
-		public static EffectPool[] FemaleGfxPrefabs
+		public static EffectPool[] FemaleGfxPrefabs()
 		{
-			get
-			{
-				return maleGfxPrefabs;
-			}
+			return maleGfxPrefabs;
 		}
 
-		public bool IsMallPending
+		public bool IsMallPending()
 		{
-			get
-			{
-				return this.mallPending;
-			}
+			return this.mallPending;
 		}
 
 		public void ResetPlayer(bool force)
@@ -1398,11 +1367,11 @@ namespace Gameplay
 				return false;
 			}
 			// A detached rig refuses playback. The clip is prepared first so its state can exist.
-			if (this.Rig.IsDetached())
+			if (this.Rig().IsDetached)
 			{
 				return false;
 			}
-			AnimationState animationState = this.Rig.GetState(clipName);
+			AnimationState animationState = this.Rig()[clipName];
 			if (null == animationState)
 			{
 				return false;
@@ -1410,25 +1379,25 @@ namespace Gameplay
 			animationState.speed = 1f;
 			animationState.wrapMode = wrapMode;
 			// Queued with a 0.3 s fade after the other clips complete.
-			return this.Rig.CrossFadeWithQueue(clipName, 0.3f, PlayMode.StopSameLayer, true, QueueMode.CompleteOthers);
+			return this.Rig().CrossFadeWithQueue(clipName, 0.3f, PlayMode.StopSameLayer, true, QueueMode.CompleteOthers);
 		}
 
 		public AnimationState CrossFadeClips(string firstClip, string secondClip, float speed, WrapMode wrapMode)
 		{
 			// The first clip plays once, and the second is queued with a 0.5 s fade using the
 			// caller's wrap mode. The second clip's state is returned.
-			if (string.IsNullOrEmpty(firstClip) || string.IsNullOrEmpty(secondClip) || this.characterController == null || this.Rig == null || this.Rig.IsDetached())
+			if (string.IsNullOrEmpty(firstClip) || string.IsNullOrEmpty(secondClip) || this.characterController == null || this.Rig() == null || this.Rig().IsDetached)
 			{
 				return null;
 			}
 			this.characterController.PlayAnimation(firstClip);
 			this.characterController.PlayAnimation(secondClip);
-			if (this.Rig.IsDetached())
+			if (this.Rig().IsDetached)
 			{
 				return null;
 			}
-			AnimationState animationState = this.Rig.GetState(firstClip);
-			AnimationState animationState2 = this.Rig.GetState(secondClip);
+			AnimationState animationState = this.Rig()[firstClip];
+			AnimationState animationState2 = this.Rig()[secondClip];
 			if (null == animationState || null == animationState2)
 			{
 				return null;
@@ -1437,8 +1406,8 @@ namespace Gameplay
 			animationState.wrapMode = WrapMode.Once;
 			animationState2.speed = speed;
 			animationState2.wrapMode = wrapMode;
-			this.Rig.CrossFadeClip(firstClip);
-			this.Rig.CrossFadeWithQueue(secondClip, 0.5f, PlayMode.StopSameLayer, true, QueueMode.CompleteOthers);
+			this.Rig().CrossFadeClip(firstClip);
+			this.Rig().CrossFadeWithQueue(secondClip, 0.5f, PlayMode.StopSameLayer, true, QueueMode.CompleteOthers);
 			return animationState2;
 		}
 
@@ -1448,18 +1417,18 @@ namespace Gameplay
 			{
 				return null;
 			}
-			if (this.Rig.IsDetached())
+			if (this.Rig().IsDetached)
 			{
 				return null;
 			}
-			AnimationState animationState = this.Rig.GetState(clipName);
+			AnimationState animationState = this.Rig()[clipName];
 			if (null == animationState)
 			{
 				return null;
 			}
 			animationState.speed = speed;
 			animationState.wrapMode = wrapMode;
-			this.Rig.CrossFadeClip(clipName);
+			this.Rig().CrossFadeClip(clipName);
 			return animationState;
 		}
 
@@ -1469,18 +1438,18 @@ namespace Gameplay
 			{
 				return null;
 			}
-			if (this.Rig.IsDetached())
+			if (this.Rig().IsDetached)
 			{
 				return null;
 			}
-			AnimationState animationState = this.Rig.GetState(clipName);
+			AnimationState animationState = this.Rig()[clipName];
 			if (null == animationState)
 			{
 				return null;
 			}
 			animationState.speed = speed;
 			animationState.wrapMode = wrapMode;
-			this.Rig.CrossFadeWithQueue(clipName, fadeLength, playMode, queued, queueMode);
+			this.Rig().CrossFadeWithQueue(clipName, fadeLength, playMode, queued, queueMode);
 			return animationState;
 		}
 
@@ -1498,14 +1467,14 @@ namespace Gameplay
 				// A pending mall visit is ended for the action, and mall entry is queued again for
 				// when the action reaches its callback. The same applies to the target in
 				// two-player mode (mode 1).
-				if (this.IsMallPending)
+				if (this.IsMallPending())
 				{
 					this.ExitMall();
 					this.activeState.AddInitiatorCallback(new Action<Player>(StartMallEntryFor));
 				}
 				if (mode == 1)
 				{
-					if (target.IsMallPending)
+					if (target.IsMallPending())
 					{
 						target.ExitMall();
 						this.activeState.AddAcceptorCallback(new Action<Player>(StartMallEntryFor));
@@ -1530,7 +1499,7 @@ namespace Gameplay
 
 		public bool IsMainPlayerBusy()
 		{
-			return LocalPlayer.Instance().IsBusy();
+			return LocalPlayer.MarkLevelUp().IsBusy();
 		}
 
 		public bool IsFollowing()
@@ -1560,9 +1529,9 @@ namespace Gameplay
 				// The local player leaving a bound action ends the parent's action locally only
 				// when it is the follow type and in state 0. Otherwise the end is sent to the
 				// room.
-				if (isLocal && this == LocalPlayer.Instance())
+				if (isLocal && this == LocalPlayer.MarkLevelUp())
 				{
-					NonDanceActionBase parentState = this.bindParent.ActiveState;
+					NonDanceActionBase parentState = this.bindParent.ActiveState();
 					if (parentState is tt && (int)parentState.State() == 0)
 					{
 						this.bindParent.activeState.EndAction(true, isLocal);
@@ -1617,8 +1586,8 @@ namespace Gameplay
 		{
 			DebugLog.irv("{0} bindwith {1}", new object[]
 			{
-				this.DisplayName,
-				parent.DisplayName
+				this.DisplayName(),
+				parent.DisplayName()
 			});
 			this.bindParent = parent;
 			if (!(this is LocalPlayer) || null == this.GetGameObject())
@@ -1644,7 +1613,7 @@ namespace Gameplay
 		{
 			DebugLog.irv("{0} resetbind", new object[]
 			{
-				this.DisplayName
+				this.DisplayName()
 			});
 			this.bindParent = null;
 			if (!(this is LocalPlayer) || null == this.GetGameObject())
@@ -1666,7 +1635,7 @@ namespace Gameplay
 			}
 		}
 
-		public void AttachChild(zzz child)
+		public void AttachChild(IAttachable child)
 		{
 			this.childPlayer = (child as Player);
 			if (this.childPlayer != null && null != this.childPlayer.GetGameObject())
@@ -1693,7 +1662,7 @@ namespace Gameplay
 		{
 			DebugLog.irv("{0} ResetChildPlayer", new object[]
 			{
-				this.DisplayName
+				this.DisplayName()
 			});
 			if (this.childPlayer != null && null != this.childPlayer.GetGameObject())
 			{
@@ -1768,20 +1737,14 @@ namespace Gameplay
 			this.interactionState.acceptor = null;
 		}
 
-		public Player BindParent
+		public Player BindParent()
 		{
-			get
-			{
-				return this.bindParent;
-			}
+			return this.bindParent;
 		}
 
-		public NonDanceActionBase ActiveState
+		public NonDanceActionBase ActiveState()
 		{
-			get
-			{
-				return this.activeState;
-			}
+			return this.activeState;
 		}
 
 		public Player ChildPlayer
@@ -1875,14 +1838,14 @@ namespace Gameplay
 				segmentState.normalizedTime = beats / segment.frame;
 				animation.Play(segment.GetClipName());
 			}
-			else if (this.Rig != null)
+			else if (this.Rig() != null)
 			{
-				AnimationController controller = this.Rig;
+				AnimationController controller = this.Rig();
 				// With no timeline segment, the controller's current clip resumes at the time
 				// elapsed since it was last played, so it looks as if it had kept running.
-				AnimationState currentState = animation[controller.CurrentClipName()];
-				currentState.time = Time.time - controller.LastPlayTime();
-				animation.Play(controller.CurrentClipName());
+				AnimationState currentState = animation[controller.CurrentClipName];
+				currentState.time = Time.time - controller.LastPlayTime;
+				animation.Play(controller.CurrentClipName);
 			}
 		}
 
@@ -2071,7 +2034,7 @@ namespace Gameplay
 			// The name is centred by shifting it left by half its screen width. A VIP icon then
 			// takes the left part of that span.
 			float offsetX = -this.NameTitle.guiText.GetScreenRect().width / 2f;
-			if (LocalPlayer.IsVipIconShown() && this.VipLevel > 0)
+			if (LocalPlayer.IsVipIconShown() && this.VipLevel() > 0)
 			{
 				offsetX = this.ApplyVipIcon(scale);
 			}
@@ -2081,7 +2044,7 @@ namespace Gameplay
 			bool hasRing = (this.shapeFlags & 1) == 1 && this.titleRank > 0;
 			if (hasRing)
 			{
-				int ringItemId = Config.Item<MarryConfig>().ringpics_level[this.TitleRank - 1];
+				int ringItemId = Config.Item<MarryConfig>().ringpics_level[this.TitleRank() - 1];
 				IvtrItemTemplate ivtrItemTemplate = Metadata.Template.GetValue(ringItemId) as IvtrItemTemplate;
 				if (ivtrItemTemplate != null)
 				{
@@ -2118,7 +2081,7 @@ namespace Gameplay
 			{
 				typeof(GUITexture)
 			});
-			icon.transform.parent = this.TitleRoot.transform;
+			icon.transform.parent = this.TitleRoot().transform;
 			icon.transform.localPosition = Vector3.zero;
 			icon.transform.localScale = Vector3.zero;
 			icon.transform.localRotation = Quaternion.identity;
@@ -2135,7 +2098,7 @@ namespace Gameplay
 			}
 			VIPConfig config = Config.Item<VIPConfig>();
 			MBPlayerTitleTexture component = this.NameTitle.GetComponent<MBPlayerTitleTexture>();
-			component.SetIconTexutre(config.vipIcons[this.VipLevel - 1]);
+			component.SetIconTexutre(config.vipIcons[this.VipLevel() - 1]);
 			float width = config.iconWidth * scale;
 			float height = config.iconHeight * scale;
 			// The icon and name are centred as a unit. The icon's left edge is −(text width + icon
@@ -2159,15 +2122,15 @@ namespace Gameplay
 			// world units.
 			this.ClubBadge.transform.localScale = new Vector3(0.003125f, 0.003125f, 0.003125f);
 			this.ClubBadge.transform.localRotation = Quaternion.identity;
-			string title = PlayerIdMapper.a().a((ClubTitle)this.ClubTitleKind, this.ClubId);
+			string title = PlayerIdMapper.GetInstance().GetTitleName((ClubTitle)this.ClubTitleKind(), this.ClubId());
 			string text = string.Empty;
 			if (!ExtendedString.IsNullOrEmpty(title))
 			{
-				text = PlayerIdMapper.a().f(this.clubId) + PlayerIdMapper.a().f().separate + title;
+				text = PlayerIdMapper.GetInstance().GetFactionName(this.clubId) + PlayerIdMapper.GetInstance().GetStrings().separate + title;
 			}
 			else
 			{
-				text = PlayerIdMapper.a().f(this.clubId);
+				text = PlayerIdMapper.GetInstance().GetFactionName(this.clubId);
 			}
 			this.ClubInfo.guiText.text = text;
 			if (this.clubBadgeLevel > 0)
@@ -2184,7 +2147,7 @@ namespace Gameplay
 				UITexture uiTexture = this.ClubIcon.GetComponent<UITexture>();
 				loader.ApplyWhenReady(uiTexture, new TextureLoader.RenderCondition(OnBadgeShown));
 			}
-			this.ShortNameLabel.GetComponent<UILabel>().text = PlayerIdMapper.a().h(this.ClubId);
+			this.ShortNameLabel.GetComponent<UILabel>().text = PlayerIdMapper.GetInstance().GetFactionSimpleName(this.ClubId());
 			float badgeWidth = clubConfig.badgeWidth * scale;
 			float badgeHeight = clubConfig.badgeHeight * scale;
 			// The badge and the club text are centred together in the same way as the VIP icon:
@@ -2194,7 +2157,7 @@ namespace Gameplay
 			this.ClubInfo.guiText.pixelOffset = new Vector2(left + badgeWidth, badgeHeight / 2f + this.ClubInfo.guiText.GetScreenRect().height / 2f);
 			this.ClubBadge.GetComponent<MB2DFollower>().Offset = new Vector3(left + badgeWidth / 2f, this.ClubInfo.guiText.GetScreenRect().height, 0f);
 			// The badge takes its depth from the head-nub bone of the title's root object.
-			this.ClubBadge.GetComponent<MB2DFollower>().Target3DForZOnly = ExtendedTransform.GetChildByName(this.TitleRoot.transform.root, "bip_HeadNub");
+			this.ClubBadge.GetComponent<MB2DFollower>().Target3DForZOnly = ExtendedTransform.GetChildByName(this.TitleRoot().transform.root, "bip_HeadNub");
 		}
 
 		private void BuildNameTitle()
@@ -2203,16 +2166,16 @@ namespace Gameplay
 			{
 				return;
 			}
-			if (null == this.TitleRoot)
+			if (null == this.TitleRoot())
 			{
-				this.TitleRoot = new GameObject("Title");
+				this.TitleRoot(new GameObject("Title"));
 			}
-			this.TitleRoot.transform.parent = this.GetTransform();
-			this.TitleRoot.transform.localPosition = Vector3.zero;
-			this.TitleRoot.transform.localScale = Vector3.one;
-			if (null == this.TitleRoot.GetComponent<MBPlayerNameTitle>())
+			this.TitleRoot().transform.parent = this.GetTransform();
+			this.TitleRoot().transform.localPosition = Vector3.zero;
+			this.TitleRoot().transform.localScale = Vector3.one;
+			if (null == this.TitleRoot().GetComponent<MBPlayerNameTitle>())
 			{
-				this.TitleRoot.AddComponent<MBPlayerNameTitle>();
+				this.TitleRoot().AddComponent<MBPlayerNameTitle>();
 			}
 			if (null == this.NameTitle)
 			{
@@ -2221,7 +2184,7 @@ namespace Gameplay
 					typeof(GUIText)
 				});
 			}
-			this.NameTitle.transform.parent = this.TitleRoot.transform;
+			this.NameTitle.transform.parent = this.TitleRoot().transform;
 			this.NameTitle.guiText.font = Game.Instance.FontUnicode;
 			this.NameTitle.guiText.material = Game.Instance.fontMaterial;
 			// A single space with font size 0 is measured first, and its default line height times
@@ -2244,7 +2207,7 @@ namespace Gameplay
 						typeof(GUIText)
 					});
 				}
-				this.ClubInfo.transform.parent = this.TitleRoot.transform;
+				this.ClubInfo.transform.parent = this.TitleRoot().transform;
 				this.ClubInfo.guiText.font = Game.Instance.FontUnicode;
 				this.ClubInfo.guiText.material = Game.Instance.fontMaterial;
 				this.ClubInfo.guiText.fontSize = this.NameTitle.guiText.fontSize;
@@ -2262,7 +2225,7 @@ namespace Gameplay
 					this.ClubIcon.transform.localPosition = new Vector3(0f, 0f, 0f);
 					this.ClubIcon.transform.localScale = new Vector3(60f, 60f, 1f);
 				}
-				this.ClubBadge.transform.parent = this.TitleRoot.transform;
+				this.ClubBadge.transform.parent = this.TitleRoot().transform;
 				this.UpdateClubInfo(scale);
 			}
 			else
@@ -2284,16 +2247,14 @@ namespace Gameplay
 			}
 		}
 
-		public GameObject TitleRoot
+		public GameObject TitleRoot()
 		{
-			get
-			{
-				return this.titleRoot;
-			}
-			set
-			{
-				this.titleRoot = value;
-			}
+			return this.titleRoot;
+		}
+
+		public void TitleRoot(GameObject value)
+		{
+			this.titleRoot = value;
 		}
 
 		public GameObject NameTitle
@@ -2363,7 +2324,7 @@ namespace Gameplay
 				if (this.shortNameLabelObject != null && null == this.shortNameLabelObject.GetComponent<UILabel>())
 				{
 					UILabel uILabel = this.shortNameLabelObject.AddComponent<UILabel>();
-					uILabel.font = FontLoader.a();
+					uILabel.font = FontCache.GetDynamicFont();
 					uILabel.effectStyle = UILabel.Effect.Shadow;
 					uILabel.effectColor = Color.black;
 					uILabel.effectDistance = new Vector2(2f, 2f);
@@ -2416,19 +2377,17 @@ namespace Gameplay
 			}
 		}
 
-		public Color NameColor
+		public Color NameColor()
 		{
-			get
+			return this.nameColor;
+		}
+
+		public void NameColor(Color value)
+		{
+			this.nameColor = value;
+			if (null != this.NameTitle)
 			{
-				return this.nameColor;
-			}
-			set
-			{
-				this.nameColor = value;
-				if (null != this.NameTitle)
-				{
-					this.NameTitle.guiText.material.color = this.nameColor;
-				}
+				this.NameTitle.guiText.material.color = this.nameColor;
 			}
 		}
 
@@ -2491,9 +2450,9 @@ namespace Gameplay
 
 		~Player()
 		{
-			PlayerIdMapper.a().b(new PlayerIdMapper.EEEE<long, long, string, long, string>(this.OnClubMemberChanged));
-			PlayerIdMapper.a().b(new PlayerIdMapper.ClubIdChangedHandler(this.OnClubChanged));
-			PlayerIdMapper.a().b(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
+			PlayerIdMapper.GetInstance().RemoveRoleFactionChanged(new PlayerIdMapper.RoleFactionChangedHandler<long, long, string, long, string>(this.OnClubMemberChanged));
+			PlayerIdMapper.GetInstance().RemoveFactionChanged(new PlayerIdMapper.FactionIdHandler(this.OnClubChanged));
+			PlayerIdMapper.GetInstance().RemoveAppliesChanged(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
 			if (this.clubBadgeTexture != null)
 			{
 				this.clubBadgeTexture.Release();
@@ -2510,7 +2469,7 @@ namespace Gameplay
 
 		private void OnClubChanged(long changedClubId)
 		{
-			if (null != this.GetGameObject() && changedClubId == this.ClubId)
+			if (null != this.GetGameObject() && changedClubId == this.ClubId())
 			{
 				this.RefreshTitleFor(this.GetId());
 			}
@@ -2548,7 +2507,7 @@ namespace Gameplay
 			if (worldType == Metadata.WorldType.PlayRoom)
 			{
 				// Entering the play room first removes the item at slot 56.
-				this.ActiveController.TakeItemAt(56);
+				this.ActiveController().TakeItemAt(56);
 			}
 			bool wasActive = true;
 			if (null != this.GetGameObject())
@@ -2562,8 +2521,8 @@ namespace Gameplay
 			bool isWaitRoom = worldType == Metadata.WorldType.WaitRoom;
 			this.characterController.LoadWorldModel(worldType);
 			this.EnsureFlyPose();
-			this.FaceExpression = this.characterController.GetBodyElementOrNull().Model.GetComponent<MBFaceExpression>();
-			if (this.FaceExpression == null)
+			this.FaceExpression(this.characterController.GetBodyElementOrNull().Model.GetComponent<MBFaceExpression>());
+			if (this.FaceExpression() == null)
 			{
 				Debug.LogError("Need MBFaceExpression script on Face");
 			}
@@ -2622,16 +2581,16 @@ namespace Gameplay
 					listener.SetPlayer(this);
 				}
 			}
-			this.Rig = new AnimationController(this.GetGameObject().animation);
+			this.Rig(new AnimationController(this.GetGameObject().animation));
 			this.BuildNameTitle();
 			this.RestoreInteractionState();
 			this.ResumeInteraction();
-			this.mountType = this.ActiveController.CurrentMountType();
+			this.mountType = this.ActiveController().CurrentMountType();
 			// Club handlers are added on every world entry. Teardown and the finalizer remove
 			// them.
-			PlayerIdMapper.a().a(new PlayerIdMapper.EEEE<long, long, string, long, string>(this.OnClubMemberChanged));
-			PlayerIdMapper.a().a(new PlayerIdMapper.ClubIdChangedHandler(this.OnClubChanged));
-			PlayerIdMapper.a().a(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
+			PlayerIdMapper.GetInstance().AddRoleFactionChanged(new PlayerIdMapper.RoleFactionChangedHandler<long, long, string, long, string>(this.OnClubMemberChanged));
+			PlayerIdMapper.GetInstance().AddFactionChanged(new PlayerIdMapper.FactionIdHandler(this.OnClubChanged));
+			PlayerIdMapper.GetInstance().AddAppliesChanged(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
 			return true;
 		}
 
@@ -2651,7 +2610,7 @@ namespace Gameplay
 			{
 				return null;
 			}
-			AnimationState animationState = this.Rig.GetState(clipName);
+			AnimationState animationState = this.Rig()[clipName];
 			if (null == animationState)
 			{
 				return null;
@@ -2662,7 +2621,7 @@ namespace Gameplay
 			MusicPlayback playback = MusicPlayback.GetCurrent();
 			float duration = playback.GetSecondsForTicks(ticks);
 			animationState.speed = animationState.length / duration;
-			this.Rig.CrossFadeClip(clipName);
+			this.Rig().CrossFadeClip(clipName);
 			if (this.animationPlayed != null)
 			{
 				this.animationPlayed(this, animationState);
@@ -2680,7 +2639,7 @@ namespace Gameplay
 		{
 			// True only when there is a clip name, a character and an attached rig. The clip load
 			// is requested, but it may not yet be available.
-			if (string.IsNullOrEmpty(clipName) || this.characterController == null || this.Rig == null || this.Rig.IsDetached())
+			if (string.IsNullOrEmpty(clipName) || this.characterController == null || this.Rig() == null || this.Rig().IsDetached)
 			{
 				return false;
 			}
@@ -2728,11 +2687,11 @@ namespace Gameplay
 				this.DetachChild();
 				this.AttachChild(child);
 			}
-			else if (this.BindParent != null)
+			else if (this.BindParent() != null)
 			{
-				this.BindTo(this.BindParent);
-				this.BindParent.DetachChild();
-				this.BindParent.AttachChild(this);
+				this.BindTo(this.BindParent());
+				this.BindParent().DetachChild();
+				this.BindParent().AttachChild(this);
 			}
 		}
 
@@ -2744,10 +2703,10 @@ namespace Gameplay
 				this.ReleaseChildTransform();
 				this.characterController.ClearModel();
 			}
-			this.FaceExpression = null;
-			PlayerIdMapper.a().b(new PlayerIdMapper.EEEE<long, long, string, long, string>(this.OnClubMemberChanged));
-			PlayerIdMapper.a().b(new PlayerIdMapper.ClubIdChangedHandler(this.OnClubChanged));
-			PlayerIdMapper.a().b(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
+			this.FaceExpression(null);
+			PlayerIdMapper.GetInstance().RemoveRoleFactionChanged(new PlayerIdMapper.RoleFactionChangedHandler<long, long, string, long, string>(this.OnClubMemberChanged));
+			PlayerIdMapper.GetInstance().RemoveFactionChanged(new PlayerIdMapper.FactionIdHandler(this.OnClubChanged));
+			PlayerIdMapper.GetInstance().RemoveAppliesChanged(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
 			if (this.clubBadgeTexture != null)
 			{
 				this.clubBadgeTexture.Release();
@@ -2797,7 +2756,7 @@ namespace Gameplay
 				LocalPlayer sender = this as LocalPlayer;
 				PlayerMove playerMove = new PlayerMove();
 				playerMove.dest = 1;
-				playerMove.stamp = sender.CurrentRank;
+				playerMove.stamp = sender.CurrentRank();
 				playerMove.info.move_mode = this.actionFlags;
 				playerMove.info.roleid = this.GetId();
 				playerMove.info.speed = 0;
@@ -2847,7 +2806,7 @@ namespace Gameplay
 			{
 				VIPPrivilege privilege = config.privileges[privilegeIndex];
 				int choice = this.vipChoices[privilegeIndex];
-				int[] values = ((int)this.CurrentGender == 0) ? privilege.male_values : privilege.female_values;
+				int[] values = ((int)this.CurrentGender() == 0) ? privilege.male_values : privilege.female_values;
 				// A stored choice outside the gender's value array returns 0 instead of indexing
 				// out of range.
 				if (choice < 0 || choice >= values.Length)
@@ -2874,7 +2833,7 @@ namespace Gameplay
 			{
 				if (this.vipChoices.ContainsKey(i))
 				{
-					int[] values = ((int)this.CurrentGender == 0) ? privileges[i].male_values : privileges[i].female_values;
+					int[] values = ((int)this.CurrentGender() == 0) ? privileges[i].male_values : privileges[i].female_values;
 					int choice = this.vipChoices[i];
 					// Out-of-range choices are clamped into the stored dictionary, for example a
 					// choice of 5 with 3 values becomes 2. This keeps the lookups below inside the
@@ -2898,17 +2857,17 @@ namespace Gameplay
 			{
 				VIPPrivilege colorPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 1);
 				int colorIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 1);
-				this.NameColor = ((int)this.CurrentGender == 0) ? ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.male_values, colorIndex)) : ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.female_values, colorIndex));
+				this.NameColor(((int)this.CurrentGender() == 0) ? ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.male_values, colorIndex)) : ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.female_values, colorIndex)));
 			}
 			else
 			{
-				this.NameColor = Color.white;
+				this.NameColor(Color.white);
 			}
 			if (this.vipLevel > 0 && this.vipChoices.ContainsKey(2))
 			{
 				VIPPrivilege standPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 2);
 				int standIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 2);
-				int standTemplateId = ((int)this.CurrentGender == 0) ? ExtendedArray.Get<int>(standPrivilege.male_values, standIndex) : ExtendedArray.Get<int>(standPrivilege.female_values, standIndex);
+				int standTemplateId = ((int)this.CurrentGender() == 0) ? ExtendedArray.Get<int>(standPrivilege.male_values, standIndex) : ExtendedArray.Get<int>(standPrivilege.female_values, standIndex);
 				AnimationTemplate standTemplate = Metadata.Template.GetValue(standTemplateId) as AnimationTemplate;
 				if (standTemplate != null)
 				{
@@ -2923,7 +2882,7 @@ namespace Gameplay
 			{
 				VIPPrivilege walkPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 3);
 				int walkIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 3);
-				int walkTemplateId = ((int)this.CurrentGender == 0) ? ExtendedArray.Get<int>(walkPrivilege.male_values, walkIndex) : ExtendedArray.Get<int>(walkPrivilege.female_values, walkIndex);
+				int walkTemplateId = ((int)this.CurrentGender() == 0) ? ExtendedArray.Get<int>(walkPrivilege.male_values, walkIndex) : ExtendedArray.Get<int>(walkPrivilege.female_values, walkIndex);
 				AnimationTemplate walkTemplate = Metadata.Template.GetValue(walkTemplateId) as AnimationTemplate;
 				if (walkTemplate != null)
 				{
@@ -2980,7 +2939,7 @@ namespace Gameplay
 			float distance = direction.magnitude;
 			direction.Normalize();
 			this.SetRotation(Quaternion.LookRotation(direction, Vector3.up));
-			this.MainOffset = destPos;
+			this.MainOffset(destPos);
 			BoxCollider boxCollider = this.GetGameObject().collider as BoxCollider;
 			DebugLog.irv(null != boxCollider);
 			bool arrived = false;
@@ -3002,8 +2961,8 @@ namespace Gameplay
 				// action state has been cleared.
 				if (null == this.GetGameObject() || this.activeState == null)
 				{
-					this.characterController.PlayAnimation(this.CurrentStandClipName);
-					this.Rig.CrossFadeClip(this.CurrentStandClipName);
+					this.characterController.PlayAnimation(this.CurrentStandClipName());
+					this.Rig().CrossFadeClip(this.CurrentStandClipName());
 					yield break;
 				}
 				direction = destPos - this.GetPosition();
@@ -3013,7 +2972,7 @@ namespace Gameplay
 				this.SetRotation(Quaternion.LookRotation(direction, Vector3.up));
 				// Walking with break uses 1.5 times MoveSpeed per frame. The last step is clamped
 				// to the remaining distance so the player lands exactly on the destination.
-				float step = Time.smoothDeltaTime * this.MoveSpeed * 1.5f;
+				float step = Time.smoothDeltaTime * this.MoveSpeed() * 1.5f;
 				if (distance < step)
 				{
 					arrived = true;
@@ -3076,32 +3035,24 @@ namespace Gameplay
 			this.BuildNameTitle();
 		}
 
-		public Gender CurrentGender
+		public Gender CurrentGender()
 		{
-			get
-			{
-				return this.gender;
-			}
-			private set
-			{
-				this.gender = value;
-			}
+			return this.gender;
 		}
 
-		public bool IsMale
+		private void CurrentGender(Gender value)
 		{
-			get
-			{
-				return this.CurrentGender == Gender.Male;
-			}
+			this.gender = value;
 		}
 
-		public string DisplayName
+		public bool IsMale()
 		{
-			get
-			{
-				return this.displayName;
-			}
+			return this.CurrentGender() == Gender.Male;
+		}
+
+		public string DisplayName()
+		{
+			return this.displayName;
 		}
 
 		public void SetDisplayName(string name)
@@ -3120,16 +3071,14 @@ namespace Gameplay
 			}
 		}
 
-		public int PackedValue
+		public int PackedValue()
 		{
-			get
-			{
-				return this.packedIds;
-			}
-			set
-			{
-				this.packedIds = value;
-			}
+			return this.packedIds;
+		}
+
+		public void PackedValue(int value)
+		{
+			this.packedIds = value;
 		}
 
 		public int HighId
@@ -3184,24 +3133,19 @@ namespace Gameplay
 			}
 		}
 
-		public AnimationController Rig
+		public AnimationController Rig()
 		{
-			get
-			{
-				return this.rig;
-			}
-			set
-			{
-				this.rig = value;
-			}
+			return this.rig;
 		}
 
-		public bool IsRigPlaying
+		public void Rig(AnimationController value)
 		{
-			get
-			{
-				return this.Rig != null && this.Rig.IsPlaying();
-			}
+			this.rig = value;
+		}
+
+		public bool IsRigPlaying()
+		{
+			return this.Rig() != null && this.Rig().IsPlaying;
 		}
 
 		public Vector3 TrackedPosition
@@ -3236,7 +3180,7 @@ namespace Gameplay
 			{
 				if (null == this.FollowTransform)
 				{
-					return Defaults.isa;
+					return Defaults.MaxVector;
 				}
 				// A zero tracked position snaps to the neck at once. After that, each axis is
 				// moved through FloatUtil only when its difference fails that check.
@@ -3284,94 +3228,80 @@ namespace Gameplay
 			}
 		}
 
-		public short DisplayLevel
+		public short DisplayLevel()
 		{
-			get
-			{
-				return this.displayLevel;
-			}
-			set
-			{
-				this.displayLevel = value;
-				this.OnDisplayLevelChanged();
-			}
+			return this.displayLevel;
 		}
 
-		public long ClubId
+		public void DisplayLevel(short value)
 		{
-			get
-			{
-				return this.clubId;
-			}
-			set
-			{
-				this.clubId = value;
-				this.OnClubInfoChanged();
-			}
+			this.displayLevel = value;
+			this.OnDisplayLevelChanged();
 		}
 
-		public sbyte ClubTitleKind
+		public long ClubId()
 		{
-			get
-			{
-				return this.clubTitleKind;
-			}
-			set
-			{
-				this.clubTitleKind = value;
-				this.OnClubInfoChanged();
-			}
+			return this.clubId;
 		}
 
-		public string ClubTitleName
+		public void ClubId(long value)
 		{
-			get
-			{
-				return this.clubTitleName;
-			}
-			set
-			{
-				this.clubTitleName = value;
-				this.OnClubInfoChanged();
-			}
+			this.clubId = value;
+			this.OnClubInfoChanged();
 		}
 
-		public sbyte ClubBadgeLevel
+		public sbyte ClubTitleKind()
 		{
-			get
-			{
-				return this.clubBadgeLevel;
-			}
-			set
-			{
-				this.clubBadgeLevel = value;
-				this.OnClubInfoChanged();
-			}
+			return this.clubTitleKind;
 		}
 
-		public string ClubIconName
+		public void ClubTitleKind(sbyte value)
 		{
-			get
-			{
-				return this.clubIconName;
-			}
-			set
-			{
-				this.clubIconName = value;
-				this.OnClubInfoChanged();
-			}
+			this.clubTitleKind = value;
+			this.OnClubInfoChanged();
 		}
 
-		public AvatarBuilder ActiveController
+		public string ClubTitleName()
 		{
-			get
-			{
-				return this.characterController;
-			}
-			set
-			{
-				this.characterController = value;
-			}
+			return this.clubTitleName;
+		}
+
+		public void ClubTitleName(string value)
+		{
+			this.clubTitleName = value;
+			this.OnClubInfoChanged();
+		}
+
+		public sbyte ClubBadgeLevel()
+		{
+			return this.clubBadgeLevel;
+		}
+
+		public void ClubBadgeLevel(sbyte value)
+		{
+			this.clubBadgeLevel = value;
+			this.OnClubInfoChanged();
+		}
+
+		public string ClubIconName()
+		{
+			return this.clubIconName;
+		}
+
+		public void ClubIconName(string value)
+		{
+			this.clubIconName = value;
+			this.OnClubInfoChanged();
+		}
+
+		public AvatarBuilder ActiveController()
+		{
+			return this.characterController;
+		}
+
+		public void ActiveController(AvatarBuilder value)
+		{
+			this.characterController = value;
 		}
 
 		public bool IsNameHidden
@@ -3417,16 +3347,14 @@ namespace Gameplay
 			}
 		}
 
-		public virtual float MoveSpeed
+		public virtual float MoveSpeed()
 		{
-			get
-			{
-				return this.moveSpeed;
-			}
-			set
-			{
-				this.moveSpeed = value;
-			}
+			return this.moveSpeed;
+		}
+
+		public virtual void MoveSpeed(float value)
+		{
+			this.moveSpeed = value;
 		}
 
 		public void UpdateTick(float time)
@@ -3434,6 +3362,13 @@ namespace Gameplay
 			this.UpdateIdleAction(time);
 			this.UpdateBlink(time);
 			this.OnTick(time);
+		}
+
+		/// <summary>
+		/// Clears what the player shows for its current room; the subclasses add their own parts.
+		/// </summary>
+		public virtual void GetRight()
+		{
 		}
 
 		protected virtual void OnTick(float time)
@@ -3448,7 +3383,7 @@ namespace Gameplay
 				this.blinkInterval = this.NextBlinkInterval(time);
 				return;
 			}
-			if (this.Rig.CurrentClipName() == this.CurrentStandClipName && !this.IsBusy())
+			if (this.Rig().CurrentClipName == this.CurrentStandClipName() && !this.IsBusy())
 			{
 				if (time - this.lastBlinkTime >= this.blinkInterval)
 				{
@@ -3480,7 +3415,7 @@ namespace Gameplay
 		{
 			// While a ride item exists or the walk clip is playing, no idle action runs and the
 			// lock is released, so standing resumes as normal.
-			if (this.HasPendingAnim || this.Rig.CurrentClipName() == this.CurrentWalkClipName)
+			if (this.HasPendingAnim || this.Rig().CurrentClipName == this.CurrentWalkClipName())
 			{
 				this.SetMovementLocked(false);
 				this.lastIdleTime = time;
@@ -3494,7 +3429,7 @@ namespace Gameplay
 			}
 			// An idle action fires only after the stand clip has run without a break for the
 			// configured interval. Any other clip resets the timer.
-			if (this.Rig.CurrentClipName() == this.CurrentStandClipName && !this.IsBusy())
+			if (this.Rig().CurrentClipName == this.CurrentStandClipName() && !this.IsBusy())
 			{
 				float elapsed = time - this.lastIdleTime;
 				if (elapsed >= this.idleInterval)
@@ -3510,7 +3445,7 @@ namespace Gameplay
 			{
 				this.lastIdleTime = time;
 			}
-			if (this.IsMovementLocked && !this.Rig.IsPlaying())
+			if (this.IsMovementLocked && !this.Rig().IsPlaying)
 			{
 				this.SetMovementLocked(false);
 			}
@@ -3521,7 +3456,7 @@ namespace Gameplay
 			int seed = UnityEngine.Random.seed;
 			UnityEngine.Random.seed = (int)time;
 			int groupId = idleConfig.DefaultIdleActionGroupID;
-			if (this.VipLevel > 0)
+			if (this.VipLevel() > 0)
 			{
 				// A VIP player's idle group comes from privilege slot 4. A value of 0 falls back
 				// to the default group.
@@ -3562,9 +3497,9 @@ namespace Gameplay
 			// An unknown group id leads to the stand clip being "played" as the idle action.
 			if (idleActionGroup == null)
 			{
-				return this.CurrentStandClipName;
+				return this.CurrentStandClipName();
 			}
-			if ((int)this.CurrentGender == 0)
+			if ((int)this.CurrentGender() == 0)
 			{
 				// An empty actions array for the group would make this Range(0, 0) index fail.
 				return idleActionGroup.actions_boy[UnityEngine.Random.Range(0, idleActionGroup.actions_boy.Length)];
@@ -3572,12 +3507,9 @@ namespace Gameplay
 			return idleActionGroup.actions_girl[UnityEngine.Random.Range(0, idleActionGroup.actions_girl.Length)];
 		}
 
-		public bool IsFlagged
+		public bool IsFlagged()
 		{
-			get
-			{
-				return this.flagged;
-			}
+			return this.flagged;
 		}
 
 		public void SetFlagged(bool value)
@@ -3591,26 +3523,26 @@ namespace Gameplay
 			{
 				return;
 			}
-			if (this.Rig == null)
+			if (this.Rig() == null)
 			{
 				return;
 			}
 			// The stand clip restarts when it is not playing, or when an extra effect is set but
 			// not yet shown. Riding players switch instantly instead of cross-fading.
-			if (!this.Rig.IsClipPlaying(this.CurrentStandClipName) || (!ExtendedString.IsNullOrEmpty(this.ExtraClipName) && !this.HasNamedGfx(this.ExtraClipName)))
+			if (!this.Rig().IsClipPlaying(this.CurrentStandClipName()) || (!ExtendedString.IsNullOrEmpty(this.ExtraClipName()) && !this.HasNamedGfx(this.ExtraClipName())))
 			{
-				this.characterController.PlayAnimation(this.CurrentStandClipName);
-				this.Rig.WrapMode = WrapMode.Loop;
-				if (this.Rig.HasClip(this.CurrentStandClipName))
+				this.characterController.PlayAnimation(this.CurrentStandClipName());
+				this.Rig().WrapMode = WrapMode.Loop;
+				if (this.Rig().HasClip(this.CurrentStandClipName()))
 				{
-					if (!ExtendedString.IsNullOrEmpty(this.ExtraClipName) && !this.HasNamedGfx(this.ExtraClipName))
+					if (!ExtendedString.IsNullOrEmpty(this.ExtraClipName()) && !this.HasNamedGfx(this.ExtraClipName()))
 					{
-						if (!ExtendedString.IsNullOrEmpty(this.ExtraClipAltName))
+						if (!ExtendedString.IsNullOrEmpty(this.ExtraClipAltName()))
 						{
-							this.RemoveGfxByName(this.ExtraClipAltName);
+							this.RemoveGfxByName(this.ExtraClipAltName());
 						}
-						this.PlayGfxByName(this.ExtraClipName);
-						this.Rig.PlayClip(this.CurrentStandClipName);
+						this.PlayGfxByName(this.ExtraClipName());
+						this.Rig().PlayClip(this.CurrentStandClipName());
 						if (this.childPlayer != null)
 						{
 							this.childPlayer.PlayStandLoop();
@@ -3619,28 +3551,28 @@ namespace Gameplay
 					}
 					else if (this.mountType == AvatarBuilder.MountType.Ride)
 					{
-						this.Rig.PlayClip(this.CurrentStandClipName);
+						this.Rig().PlayClip(this.CurrentStandClipName());
 					}
 					else
 					{
-						this.Rig.CrossFadeClip(this.CurrentStandClipName);
+						this.Rig().CrossFadeClip(this.CurrentStandClipName());
 					}
 					this.SetStandState();
 				}
 				else
 				{
 					// When the rig lacks the current stand clip, the basic "stand" clip is used.
-					if (!this.Rig.HasClip("stand"))
+					if (!this.Rig().HasClip("stand"))
 					{
 						this.characterController.PlayAnimation("stand");
 					}
 					if (this.mountType == AvatarBuilder.MountType.Ride)
 					{
-						this.Rig.PlayClip("stand");
+						this.Rig().PlayClip("stand");
 					}
 					else
 					{
-						this.Rig.CrossFadeClip("stand");
+						this.Rig().CrossFadeClip("stand");
 					}
 				}
 			}
@@ -3655,18 +3587,18 @@ namespace Gameplay
 		{
 			// Same rule as PlayStand: when the alternate effect is swapped in, any child player is
 			// switched to its walk loop.
-			if (!this.Rig.IsClipPlaying(this.CurrentWalkClipName) || (!ExtendedString.IsNullOrEmpty(this.ExtraClipAltName) && !this.HasNamedGfx(this.ExtraClipAltName)))
+			if (!this.Rig().IsClipPlaying(this.CurrentWalkClipName()) || (!ExtendedString.IsNullOrEmpty(this.ExtraClipAltName()) && !this.HasNamedGfx(this.ExtraClipAltName())))
 			{
-				this.characterController.PlayAnimation(this.CurrentWalkClipName);
-				this.Rig.SetWrapMode(this.CurrentWalkClipName, WrapMode.Loop);
-				if (!ExtendedString.IsNullOrEmpty(this.ExtraClipAltName) && !this.HasNamedGfx(this.ExtraClipAltName))
+				this.characterController.PlayAnimation(this.CurrentWalkClipName());
+				this.Rig().SetWrapMode(this.CurrentWalkClipName(), WrapMode.Loop);
+				if (!ExtendedString.IsNullOrEmpty(this.ExtraClipAltName()) && !this.HasNamedGfx(this.ExtraClipAltName()))
 				{
-					if (!ExtendedString.IsNullOrEmpty(this.ExtraClipName))
+					if (!ExtendedString.IsNullOrEmpty(this.ExtraClipName()))
 					{
-						this.RemoveGfxByName(this.ExtraClipName);
+						this.RemoveGfxByName(this.ExtraClipName());
 					}
-					this.PlayGfxByName(this.ExtraClipAltName);
-					this.Rig.PlayClip(this.CurrentWalkClipName);
+					this.PlayGfxByName(this.ExtraClipAltName());
+					this.Rig().PlayClip(this.CurrentWalkClipName());
 					if (this.childPlayer != null)
 					{
 						this.childPlayer.PlayWalkLoop();
@@ -3675,11 +3607,11 @@ namespace Gameplay
 				}
 				if (this.mountType == AvatarBuilder.MountType.Ride)
 				{
-					this.Rig.PlayClip(this.CurrentWalkClipName);
+					this.Rig().PlayClip(this.CurrentWalkClipName());
 				}
 				else
 				{
-					this.Rig.CrossFadeClip(this.CurrentWalkClipName);
+					this.Rig().CrossFadeClip(this.CurrentWalkClipName());
 				}
 				this.SetMoveState();
 			}
@@ -3691,26 +3623,26 @@ namespace Gameplay
 
 		public void PlayWalkLoop()
 		{
-			this.characterController.PlayAnimation(this.CurrentWalkClipName);
-			this.Rig.WrapMode = WrapMode.Loop;
-			this.Rig.PlayClip(this.CurrentWalkClipName);
+			this.characterController.PlayAnimation(this.CurrentWalkClipName());
+			this.Rig().WrapMode = WrapMode.Loop;
+			this.Rig().PlayClip(this.CurrentWalkClipName());
 		}
 
 		public void PlayStandLoop()
 		{
-			this.characterController.PlayAnimation(this.CurrentStandClipName);
-			this.Rig.WrapMode = WrapMode.Loop;
-			this.Rig.PlayClip(this.CurrentStandClipName);
+			this.characterController.PlayAnimation(this.CurrentStandClipName());
+			this.Rig().WrapMode = WrapMode.Loop;
+			this.Rig().PlayClip(this.CurrentStandClipName());
 		}
 
 		private void SetMoveState()
 		{
-			this.ActiveController.ChangeModelState(tp_GFXStateController.StateType.Move);
+			this.ActiveController().ChangeModelState(tp_GFXStateController.StateType.Move);
 		}
 
 		private void SetStandState()
 		{
-			this.ActiveController.ChangeModelState(tp_GFXStateController.StateType.Stand);
+			this.ActiveController().ChangeModelState(tp_GFXStateController.StateType.Stand);
 		}
 
 		public Color GetVipColor()
@@ -3718,7 +3650,7 @@ namespace Gameplay
 			if (this.vipChoices.ContainsKey(0))
 			{
 				int index = this.vipChoices[0];
-				Color color = ((int)this.CurrentGender == 0) ? ColorHelper.a(vipConfig.privileges[0].male_values[index]) : ColorHelper.a(vipConfig.privileges[0].female_values[index]);
+				Color color = ((int)this.CurrentGender() == 0) ? ColorHelper.a(vipConfig.privileges[0].male_values[index]) : ColorHelper.a(vipConfig.privileges[0].female_values[index]);
 				return color;
 			}
 			return Color.white;
@@ -3745,28 +3677,24 @@ namespace Gameplay
 			}
 		}
 
-		public byte ActionFlags
+		public byte ActionFlags()
 		{
-			get
-			{
-				return this.actionFlags;
-			}
-			set
-			{
-				this.actionFlags = value;
-			}
+			return this.actionFlags;
 		}
 
-		public PlayerRole SceneKind
+		public void ActionFlags(byte value)
 		{
-			get
-			{
-				return this.sceneKind;
-			}
-			set
-			{
-				this.sceneKind = value;
-			}
+			this.actionFlags = value;
+		}
+
+		public PlayerRole SceneKind()
+		{
+			return this.sceneKind;
+		}
+
+		public void SceneKind(PlayerRole value)
+		{
+			this.sceneKind = value;
 		}
 
 		public GameObject FootShadow
@@ -3781,54 +3709,46 @@ namespace Gameplay
 			}
 		}
 
-		public Vector3 MainOffset
+		public Vector3 MainOffset()
 		{
-			get
-			{
-				return this.mainOffset;
-			}
-			set
-			{
-				this.mainOffset = value;
-			}
+			return this.mainOffset;
 		}
 
-		public Vector3 AltOffset
+		public void MainOffset(Vector3 value)
 		{
-			get
-			{
-				return this.altOffset;
-			}
-			set
-			{
-				this.altOffset = value;
-			}
+			this.mainOffset = value;
 		}
 
-		public Vector3 BaseOffset
+		public Vector3 AltOffset()
 		{
-			get
-			{
-				return this.baseOffset;
-			}
-			set
-			{
-				this.baseOffset = value;
-			}
+			return this.altOffset;
 		}
 
-		public bool PositionDirty
+		public void AltOffset(Vector3 value)
 		{
-			get
-			{
-				return this.positionDirty;
-			}
-			set
-			{
-				this.positionDirty = value;
-				// Setting the flag also stores the current position as MainOffset.
-				this.MainOffset = this.GetPosition();
-			}
+			this.altOffset = value;
+		}
+
+		public Vector3 BaseOffset()
+		{
+			return this.baseOffset;
+		}
+
+		public void BaseOffset(Vector3 value)
+		{
+			this.baseOffset = value;
+		}
+
+		public bool PositionDirty()
+		{
+			return this.positionDirty;
+		}
+
+		public void PositionDirty(bool value)
+		{
+			this.positionDirty = value;
+			// Setting the flag also stores the current position as MainOffset.
+			this.MainOffset(this.GetPosition());
 		}
 
 		protected bool IsMovementLocked
@@ -3852,41 +3772,34 @@ namespace Gameplay
 			}
 		}
 
-		public int VipLevel
+		public int VipLevel()
 		{
-			get
-			{
-				return this.vipLevel;
-			}
-			set
-			{
-				this.vipLevel = value;
-				if (this == LocalPlayer.Instance())
-				{
-					PlayerGuideManager2.GetInstance().FinishGuidesOfKind(PlayerGuideManager2.GuideStatusKind.Vip);
-				}
-				this.OnVipLevelChanged();
-			}
+			return this.vipLevel;
 		}
 
-		public long SavedRoomId
+		public void VipLevel(int value)
 		{
-			get
+			this.vipLevel = value;
+			if (this == LocalPlayer.MarkLevelUp())
 			{
-				return this.savedRoomId;
+				PlayerGuideManager2.GetInstance().FinishGuidesOfKind(PlayerGuideManager2.GuideStatusKind.Vip);
 			}
-			set
-			{
-				this.savedRoomId = value;
-			}
+			this.OnVipLevelChanged();
 		}
 
-		public Dictionary<int, int> VipChoices
+		public long SavedRoomId()
 		{
-			get
-			{
-				return this.vipChoices;
-			}
+			return this.savedRoomId;
+		}
+
+		public void SavedRoomId(long value)
+		{
+			this.savedRoomId = value;
+		}
+
+		public Dictionary<int, int> VipChoices()
+		{
+			return this.vipChoices;
 		}
 
 		public void SetSparkEnabled(bool enabled)
@@ -3906,17 +3819,17 @@ namespace Gameplay
 
 		public void ResetStandClip()
 		{
-			this.CurrentStandClipName = this.defaultStandClip;
+			this.CurrentStandClipName(this.defaultStandClip);
 		}
 
 		public void ResetWalkClip()
 		{
-			this.CurrentWalkClipName = this.defaultWalkClip;
+			this.CurrentWalkClipName(this.defaultWalkClip);
 		}
 
 		public bool IsAnimationActive()
 		{
-			return this.characterController != null && this.Rig != null && !this.Rig.IsDetached();
+			return this.characterController != null && this.Rig() != null && !this.Rig().IsDetached;
 		}
 
 		public string DefaultStandClip
@@ -3929,9 +3842,9 @@ namespace Gameplay
 			{
 				// The current clip follows the default only while it still equals the old default.
 				// A temporary override, such as the mall pose, is kept.
-				if (this.defaultStandClip == this.CurrentStandClipName)
+				if (this.defaultStandClip == this.CurrentStandClipName())
 				{
-					this.CurrentStandClipName = value;
+					this.CurrentStandClipName(value);
 				}
 				this.defaultStandClip = value;
 			}
@@ -3945,72 +3858,62 @@ namespace Gameplay
 			}
 			set
 			{
-				if (this.defaultWalkClip == this.CurrentWalkClipName)
+				if (this.defaultWalkClip == this.CurrentWalkClipName())
 				{
-					this.CurrentWalkClipName = value;
+					this.CurrentWalkClipName(value);
 				}
 				this.defaultWalkClip = value;
 			}
 		}
 
-		public string CurrentStandClipName
+		public string CurrentStandClipName()
 		{
-			get
-			{
-				return this.currentStandClip;
-			}
-			set
-			{
-				this.currentStandClip = value;
-			}
+			return this.currentStandClip;
 		}
 
-		public string CurrentWalkClipName
+		public void CurrentStandClipName(string value)
 		{
-			get
-			{
-				return this.currentWalkClip;
-			}
-			set
-			{
-				this.currentWalkClip = value;
-			}
+			this.currentStandClip = value;
 		}
 
-		public string ExtraClipName
+		public string CurrentWalkClipName()
 		{
-			get
-			{
-				return this.extraClipName;
-			}
-			set
-			{
-				this.extraClipName = value;
-			}
+			return this.currentWalkClip;
 		}
 
-		public string ExtraClipAltName
+		public void CurrentWalkClipName(string value)
 		{
-			get
-			{
-				return this.extraClipAltName;
-			}
-			set
-			{
-				this.extraClipAltName = value;
-			}
+			this.currentWalkClip = value;
 		}
 
-		public DanceRole ActionContext
+		public string ExtraClipName()
 		{
-			get
-			{
-				return this.actionContext;
-			}
-			set
-			{
-				this.actionContext = value;
-			}
+			return this.extraClipName;
+		}
+
+		public void ExtraClipName(string value)
+		{
+			this.extraClipName = value;
+		}
+
+		public string ExtraClipAltName()
+		{
+			return this.extraClipAltName;
+		}
+
+		public void ExtraClipAltName(string value)
+		{
+			this.extraClipAltName = value;
+		}
+
+		public DanceRole ActionContext()
+		{
+			return this.actionContext;
+		}
+
+		public void ActionContext(DanceRole value)
+		{
+			this.actionContext = value;
 		}
 
 		public byte ActionFlagsValue
@@ -4021,16 +3924,14 @@ namespace Gameplay
 			}
 		}
 
-		public BabyController RigLink
+		public BabyController RigLink()
 		{
-			get
-			{
-				return this.boneRig;
-			}
-			set
-			{
-				this.boneRig = value;
-			}
+			return this.boneRig;
+		}
+
+		public void RigLink(BabyController value)
+		{
+			this.boneRig = value;
 		}
 
 		private static void DestroyBehaviour(MonoBehaviour behaviour)

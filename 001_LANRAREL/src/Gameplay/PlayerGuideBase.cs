@@ -76,7 +76,7 @@ namespace Gameplay
                 PlayerGuideStep.ListItemGlitter listGlitter = this.StepTemplate.listGlitter;
                 // The boy and girl id lists are chosen by the local player's gender. Every other
                 // gendered lookup here uses the same rule.
-                int[] ids = (LocalPlayer.MarkLevelUp().CurrentGender == Metadata.Gender.Male) ? listGlitter.ids_boy : listGlitter.ids_girl;
+                int[] ids = (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Male) ? listGlitter.ids_boy : listGlitter.ids_girl;
                 int dest = -1;
                 for (int i = 0; i < ids.Length; i++)
                 {
@@ -129,7 +129,7 @@ namespace Gameplay
                 {
                     for (int i = 0; i < this.StepTemplate.listGlitter.glitterAreas.Length; i++)
                     {
-                        GameObject child = ListItemBindingRegistry.Instance.FindItemChild(entity, this.StepTemplate.listGlitter.glitterAreas[i].glitterArea);
+                        GameObject child = ListItemBindingRegistry.Instance().FindItemChild(entity, this.StepTemplate.listGlitter.glitterAreas[i].glitterArea);
                         if (child != null)
                         {
                             PlayerGuideStep.Glitter item = new PlayerGuideStep.Glitter();
@@ -164,8 +164,8 @@ namespace Gameplay
             {
                 this.InitUIManager();
             }
-            int[] ids = (LocalPlayer.MarkLevelUp().CurrentGender == Metadata.Gender.Male) ? this.StepTemplate.listGlitter.ids_boy : this.StepTemplate.listGlitter.ids_girl;
-            this.uiManager.AddItemAction(this.Template.name, new ListItemBindingRegistry.ItemActionHandler(this.OnStepGlitterChanged), ids, this.StepTemplate.listGlitter.listName, this.StepTemplate.listGlitter.searchType);
+            int[] ids = (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Male) ? this.StepTemplate.listGlitter.ids_boy : this.StepTemplate.listGlitter.ids_girl;
+            this.uiManager.AddItemAction(this.Template.name, new ListItemBindingRegistry.ItemActionHandler((data, ui, i) => this.OnStepGlitterChanged(data, true, true)), ids, this.StepTemplate.listGlitter.listName, this.StepTemplate.listGlitter.searchType);
         }
 
         private void RemoveTrack()
@@ -212,7 +212,7 @@ namespace Gameplay
             // skipped. Recursion continues until a step applies or the steps run out.
             if (this.StepTemplate.statesNeedCheck != 0L)
             {
-                long matchedStates = PlayerGuideManager.Instance.StateFlags & this.StepTemplate.statesNeedCheck;
+                long matchedStates = PlayerGuideManager.Instance().StateFlags & this.StepTemplate.statesNeedCheck;
                 if (matchedStates > 0L)
                 {
                     return this.AdvanceStep();
@@ -255,7 +255,7 @@ namespace Gameplay
                 return false;
             }
             // Roles created on or before the disable date never receive guides.
-            if (SessionController.GetInstance().GetRoleCreateTime() <= PlayerGuideManager.Instance.disableRoleCreateDate)
+            if (SessionController.GetInstance().GetRoleCreateTime() <= PlayerGuideManager.Instance().disableRoleCreateDate)
             {
                 Debug.Log("Pass Player Guide Because Create Time early than latest no guide role create time");
                 return false;
@@ -266,9 +266,9 @@ namespace Gameplay
             {
                 return false;
             }
-            if (PlayerGuideManager.Instance.IsGuideRunning && ((object)PlayerGuideManager.Instance.CurrentGuide != (object)this))
+            if (PlayerGuideManager.Instance().IsGuideRunning() && ((object)PlayerGuideManager.Instance().CurrentGuide != (object)this))
             {
-                Debug.Log((("Guide " + this.Template.name) + " has not started because a active guide:" + PlayerGuideManager.Instance.CurrentGuide.Template.name) + " is existed!");
+                Debug.Log((("Guide " + this.Template.name) + " has not started because a active guide:" + PlayerGuideManager.Instance().CurrentGuide.Template.name) + " is existed!");
                 return false;
             }
             if (this.StepIndex < 0)
@@ -344,7 +344,7 @@ namespace Gameplay
                     i--;
                     MBPlayerGuideGlitter component = glitter.GetComponent<MBPlayerGuideGlitter>();
                     component.NormalDisable = true;
-                    PlayerGuideManager.Instance.RecycleGlitter(glitter);
+                    PlayerGuideManager.Instance().RecycleGlitter(glitter);
                     return;
                 }
             }
@@ -381,7 +381,7 @@ namespace Gameplay
         {
             // Ignored inside PlayRoom. needSayWords is cleared first so that, once the tip has
             // been shown, the retry places the markers.
-            if (hasVisibleChanged && (WorldBase.Current.WorldType != WorldType.PlayRoom))
+            if (hasVisibleChanged && (WorldBase.Current().WorldType() != WorldType.PlayRoom))
             {
                 this.needSayWords = false;
                 this.TryActiveThisStepGlitter();
@@ -391,13 +391,13 @@ namespace Gameplay
         private bool TryActiveThisStepGlitter()
         {
             // A PlayRoom step that has highlight areas does not activate.
-            if ((WorldBase.Current.WorldType == WorldType.PlayRoom) && (this.StepTemplate.glitterAreas != null))
+            if ((WorldBase.Current().WorldType() == WorldType.PlayRoom) && (this.StepTemplate.glitterAreas != null))
             {
                 return false;
             }
             if (this.StepTemplate.statesNeedCheck != 0L)
             {
-                long matchedStates = PlayerGuideManager.Instance.StateFlags & this.StepTemplate.statesNeedCheck;
+                long matchedStates = PlayerGuideManager.Instance().StateFlags & this.StepTemplate.statesNeedCheck;
                 if (matchedStates > 0L)
                 {
                     return this.AdvanceStep();
@@ -457,7 +457,7 @@ namespace Gameplay
             }
             // The tip is shown only once per step, and only if the player's gendered word list is
             // non-empty. Once false, it stays false until a step change resets it.
-            this.needSayWords = this.needSayWords && ((((LocalPlayer.MarkLevelUp().CurrentGender == Metadata.Gender.Female) && (this.StepTemplate.npcWords_girl != null)) && (this.StepTemplate.npcWords_girl.Length > 0)) || (((LocalPlayer.MarkLevelUp().CurrentGender == Metadata.Gender.Male) && (this.StepTemplate.npcWords_boy != null)) && (this.StepTemplate.npcWords_boy.Length > 0)));
+            this.needSayWords = this.needSayWords && ((((LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Female) && (this.StepTemplate.npcWords_girl != null)) && (this.StepTemplate.npcWords_girl.Length > 0)) || (((LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Male) && (this.StepTemplate.npcWords_boy != null)) && (this.StepTemplate.npcWords_boy.Length > 0)));
             if (found)
             {
                 if (this.needSayWords)
@@ -465,7 +465,7 @@ namespace Gameplay
                     TutorialGuideController uIController = UIControllerManager.GetUIController<TutorialGuideController>("UIPlayerGuideController");
                     // While a tip is shown, no markers are placed. The callback re-enters through
                     // OnStepGlitterChanged to add them.
-                    uIController.StartGuide(new TutorialGuideController.GuideCallback(this.OnStepGlitterChanged), null, (LocalPlayer.MarkLevelUp().CurrentGender == Metadata.Gender.Female) ? this.StepTemplate.npcWords_girl : this.StepTemplate.npcWords_boy);
+                    uIController.StartGuide(new TutorialGuideController.GuideCallback(this.OnStepGlitterChanged), null, (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Female) ? this.StepTemplate.npcWords_girl : this.StepTemplate.npcWords_boy);
                 }
                 else
                 {
@@ -484,8 +484,8 @@ namespace Gameplay
                         }
                         if (!alreadyUsed)
                         {
-                            GameObject item = PlayerGuideManager.Instance.GetGlitter(pair.Key, pair.Value);
-                            GameObject floatingGlitter = PlayerGuideManager.Instance.GetDirectionalGlitter(pair.Key, pair.Value);
+                            GameObject item = PlayerGuideManager.Instance().GetGlitter(pair.Key, pair.Value);
+                            GameObject floatingGlitter = PlayerGuideManager.Instance().GetDirectionalGlitter(pair.Key, pair.Value);
                             // If neither marker type is available, activation fails, but markers
                             // added earlier in this pass stay listed.
                             if ((item == null) && (floatingGlitter == null))
@@ -515,7 +515,7 @@ namespace Gameplay
             if (this.started && this.StepTemplate.blockInput)
             {
                 IsFreeze = true;
-                DialogManager.Instance.SetInputMode(DialogManager.InputMode.Disabled);
+                DialogManager.Instance().SetInputMode(DialogManager.InputMode.Disabled);
                 UIList.EnableDrag = (false);
                 FocusHelper.DisableFocusChange = (true);
             }
@@ -618,7 +618,7 @@ namespace Gameplay
             yield return new WaitForSeconds(1f);
             if (!IsFreeze)
             {
-                DialogManager.Instance.SetInputMode(DialogManager.InputMode.Enabled);
+                DialogManager.Instance().SetInputMode(DialogManager.InputMode.Enabled);
                 UIList.EnableDrag = (true);
                 FocusHelper.DisableFocusChange = (false);
             }
@@ -654,7 +654,7 @@ namespace Gameplay
                     ExtendedGameObject.SetLayerRecursively(this.waitingForUsedGlitters[i].transform.parent.gameObject, LayerMask.NameToLayer("UI1"));
                     // The marker is detached before recycling so that the host no longer owns it.
                     this.waitingForUsedGlitters[i].transform.parent = null;
-                    PlayerGuideManager.Instance.RecycleGlitter(this.waitingForUsedGlitters[i]);
+                    PlayerGuideManager.Instance().RecycleGlitter(this.waitingForUsedGlitters[i]);
                 }
             }
             this.waitingForUsedGlitters.Clear();
@@ -662,7 +662,7 @@ namespace Gameplay
 
         private void InitUIManager()
         {
-            this.uiManager = ListItemBindingRegistry.Instance;
+            this.uiManager = ListItemBindingRegistry.Instance();
         }
 
         public int GetStepIndex()

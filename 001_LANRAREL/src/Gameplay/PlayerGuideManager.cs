@@ -138,7 +138,7 @@ namespace Gameplay
 
         public void OnWorldEntered()
         {
-            if (WorldBase.Current.WorldType == Metadata.WorldType.WaitRoom)
+            if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom)
             {
                 switch (Game.Instance.RoomListHallType)
                 {
@@ -218,10 +218,10 @@ namespace Gameplay
             // Only the first task that is RewardGot or Acceptable and has a guide id of at least 1
             // gets handled, because of the breaks below. Done tasks are all passed to
             // OnTaskFinished.
-            foreach (TaskEntry rate in TaskManager.Instance.TaskProgress.Values)
+            foreach (TaskEntry rate in TaskManager.GetInstance().GetActiveTasks().Values)
             {
-                var template = Metadata.Template.GetValue(rate.TemplateId()) as TaskRate;
-                if (rate.Status() == TaskState2.RewardGot)
+                var template = Metadata.Template.GetValue(rate.GetTaskId()) as TaskRate;
+                if (rate.GetStatus() == TaskState2.RewardGot)
                 {
                     int guideTemplateId = template.awardGuideID;
                     if (guideTemplateId <= 0) continue;
@@ -252,11 +252,11 @@ namespace Gameplay
                     break;
 
                 }
-                else if (rate.Status() == TaskState2.Done)
+                else if (rate.GetStatus() == TaskState2.Done)
                 {
-                    this.OnTaskFinished(rate.TemplateId());
+                    this.OnTaskFinished(rate.GetTaskId());
                 }
-                else if (rate.Status() == TaskState2.Acceptable)
+                else if (rate.GetStatus() == TaskState2.Acceptable)
                 {
 
                     int guideTemplateId = template.acceptGuideID;
@@ -592,16 +592,16 @@ namespace Gameplay
             // some other collider type makes boxCollider null and fails here.
             var boxCollider = obj.collider as BoxCollider;
             Vector3 objPos = obj.transform.TransformPoint(boxCollider.center);
-            objPos = DialogManager.Instance.UiCamera.WorldToScreenPoint(objPos);
-            objPos.x -= DialogManager.Instance.UiCamera.pixelWidth / 2f;
-            objPos.y -= DialogManager.Instance.UiCamera.pixelHeight / 2f;
+            objPos = DialogManager.Instance().UiCamera.WorldToScreenPoint(objPos);
+            objPos.x -= DialogManager.Instance().UiCamera.pixelWidth / 2f;
+            objPos.y -= DialogManager.Instance().UiCamera.pixelHeight / 2f;
             int direction = 0;
             // sX and sY are the distance past each screen edge, so both are negative on screen.
             // The larger one names the nearer edge. For a 1280x720 camera and a point at (600,
             // 100) from centre, sX = -40 and sY = -260, so the arrow points sideways (direction
             // 1).
-            float sX = Mathf.Abs(objPos.x) - DialogManager.Instance.UiCamera.pixelWidth / 2f;
-            float sY = Mathf.Abs(objPos.y) - DialogManager.Instance.UiCamera.pixelHeight / 2f;
+            float sX = Mathf.Abs(objPos.x) - DialogManager.Instance().UiCamera.pixelWidth / 2f;
+            float sY = Mathf.Abs(objPos.y) - DialogManager.Instance().UiCamera.pixelHeight / 2f;
             float deltaAngle = 0f;//旋转角度偏移
             float deltaPosOffsetX = -50;//阈值 
             float deltaPosX = 0f;
@@ -789,7 +789,7 @@ namespace Gameplay
 
         /// <summary>
         /// Coroutine run when a system guide completes. Its bit is written into m_guideMask, which
-        /// is saved through MarshalGuideFlags. The guide is then dropped from the dictionary so
+        /// is saved through MarshalData. The guide is then dropped from the dictionary so
         /// CreateSystemGuides will not rebuild it.
         /// </summary>
         public IEnumerator ActivateSystemGuide(GuideEntry guide)
@@ -852,7 +852,7 @@ namespace Gameplay
         }
 
         //协议
-        public void ReadGuideFlags(LANRAREL.Common.OctetsStream os, uint index)
+        public void UnmarshalData(LANRAREL.Common.OctetsStream os, uint index)
         {
             // A short or broken stream is read as "no system guide finished", so every system
             // guide is created again.
@@ -872,7 +872,7 @@ namespace Gameplay
         /// </summary>
         /// <param name="os"></param>
         /// <returns></returns>
-        public LANRAREL.Common.OctetsStream MarshalGuideFlags(LANRAREL.Common.OctetsStream os)
+        public LANRAREL.Common.OctetsStream MarshalData(LANRAREL.Common.OctetsStream os)
         {
             return os.marshal(m_guideMask);
         }
@@ -1115,16 +1115,13 @@ namespace Gameplay
             private set { m_config = value; }
         }
 
-        public static PlayerGuideManager Instance
+        public static PlayerGuideManager Instance()
         {
-            get
-            {
-                // Created lazily on first access. The constructor reads the guide config and
-                // parses the date that disables role creation, converted to UTC.
-                if (instance == null)
-                    instance = new PlayerGuideManager();
-                return instance;
-            }
+            // Created lazily on first access. The constructor reads the guide config and
+            // parses the date that disables role creation, converted to UTC.
+            if (instance == null)
+                instance = new PlayerGuideManager();
+            return instance;
         }
 
         public static PlayerGuideBase GlobalCurrentGuide
@@ -1137,8 +1134,8 @@ namespace Gameplay
                 if (selectedGuide != null && value == null)
                 {
                     selectedGuide = value;
-                    Instance.ScheduleSystemGuide();
-                    Instance.ActivateReadyGuides();
+                    Instance().ScheduleSystemGuide();
+                    Instance().ActivateReadyGuides();
                 }
                 else
                 {

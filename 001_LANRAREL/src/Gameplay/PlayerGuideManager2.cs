@@ -246,20 +246,20 @@ namespace Gameplay
 			private GameStatusBase.TaskStatus.TaskState GetTaskState(int taskID)
 			{
 				GameStatusBase.TaskStatus.TaskState result = GameStatusBase.TaskStatus.TaskState.notShow;
-				if (TaskManager.GetInstance().GetAwardedTasks() != null && TaskManager.GetInstance().GetAwardedTasks().ContainsKey(taskID))
+				if (TaskManager.GetInstance().GetCompletedTasks() != null && TaskManager.GetInstance().GetCompletedTasks().ContainsKey(taskID))
 				{
 					return GameStatusBase.TaskStatus.TaskState.awarded;
 				}
 				TaskEntry taskEntry = null;
-				if (TaskManager.GetInstance().GetTasks().TryGetValue(taskID, out taskEntry))
+				if (TaskManager.GetInstance().GetActiveTasks().TryGetValue(taskID, out taskEntry))
 				{
-					switch (taskEntry.GetState())
+					switch (taskEntry.GetStatus())
 					{
 					case TaskState2.Visible:
 						result = GameStatusBase.TaskStatus.TaskState.canShow;
 						// A visible task is promoted to canAccept when the task manager says it
 						// can be accepted.
-						if (TaskManager.GetInstance().CanAccept(taskEntry.GetTemplate()))
+						if (TaskManager.GetInstance().CanAcceptTask(taskEntry.GetTaskId()))
 						{
 							result = GameStatusBase.TaskStatus.TaskState.canAccept;
 						}

@@ -18,50 +18,50 @@ namespace Gameplay
 
         }
 
-        protected override StepResult Begin()
+        protected override NonDanceActionState GetFirstState()
         {
-            this.Ended = true;
-            this.Waiting = false;
+            this.endHandled = true;
+            this.isComplete = false;
             // The menu is hidden on the client of either participant, not only the actor's.
-            if (this.Actor as LocalPlayer != null || this.Acceptor as LocalPlayer != null)
+            if (this.initiator as LocalPlayer != null || this.acceptor as LocalPlayer != null)
             {
                 MainMenuController winnerDeadController = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
                 winnerDeadController.SetMenuVisible(false);
             }
             // Only the actor's client sends the result, so the acceptor's side sends nothing. The
             // value is 1 here, against 0 from the setup and ready steps.
-            if (this.Actor as LocalPlayer != null)
+            if (this.initiator as LocalPlayer != null)
             {
                 global::App.Layout.DebugLog.LogFormatted("RoomActionPerform Send!! end_action = 1", new object[0]);
                 RoomActionPerform roomActionPerform = new RoomActionPerform();
                 roomActionPerform.end_action = 1;
                 ProtocolSender.SendCommand(roomActionPerform);
             }
-            return StepResult.Done;
+            return NonDanceActionState.Ending;
         }
 
-        protected override StepResult Finish()
+        protected override NonDanceActionState GetSecondState()
         {
-            this.Waiting = false;
-            if (!ExtendedString.IsNullOrEmpty(this.EndGfxName))
+            this.isComplete = false;
+            if (!ExtendedString.IsNullOrEmpty(this.initiatorEndAnim))
             {
-                this.Actor.RemoveGfxByName(this.EndGfxName);
+                this.initiator.RemoveGfxByName(this.initiatorEndAnim);
             }
-            return StepResult.Done;
+            return NonDanceActionState.Ending;
         }
 
-        protected override StepResult Abort()
+        protected override NonDanceActionState GetThirdState()
         {
-            this.Waiting = false;
-            return StepResult.Cancelled;
+            this.isComplete = false;
+            return NonDanceActionState.Finished;
         }
 
-        protected override bool IsBlocking()
+        protected override bool IsInProgress()
         {
             return false;
         }
 
-        public override bool KeepsRoomOpen()
+        public override bool CanRun()
         {
             return false;
         }
@@ -91,68 +91,68 @@ namespace Gameplay
         {
         }
 
-        protected override StepResult Begin()
+        protected override NonDanceActionState GetFirstState()
         {
-            this.Waiting = false;
+            this.isComplete = false;
             // This is read before MoveSpeed overwrites it, because Abort restores exactly this
             // value.
-            this.actorSpeed = this.Actor.GetForward();
-            this.Actor.CurrentStandClipName(this.StandAction);
-            this.Actor.CurrentWalkClipName(this.MoveAction);
-            this.Actor.ExtraClipName(this.ExtraAction);
-            this.Actor.ExtraClipAltName(this.ExtraAltAction);
-            this.Actor.MoveSpeed(this.ActionSpeed);
-            this.acceptorSpeed = this.Acceptor.GetForward();
-            this.Acceptor.CurrentStandClipName(this.StandAcceptorAction);
-            this.Acceptor.CurrentWalkClipName(this.MoveAcceptorAction);
-            this.Acceptor.MoveSpeed(this.ActionSpeed);
+            this.actorSpeed = this.initiator.MoveSpeed();
+            this.initiator.CurrentStandClipName(this.initiatorSecondaryAnim);
+            this.initiator.CurrentWalkClipName(this.initiatorTertiaryAnim);
+            this.initiator.ExtraClipName(this.initiatorSecondaryEndAnim);
+            this.initiator.ExtraClipAltName(this.initiatorTertiaryEndAnim);
+            this.initiator.MoveSpeed(this.vehicleOffset);
+            this.acceptorSpeed = this.acceptor.MoveSpeed();
+            this.acceptor.CurrentStandClipName(this.StandAcceptorAction);
+            this.acceptor.CurrentWalkClipName(this.MoveAcceptorAction);
+            this.acceptor.MoveSpeed(this.vehicleOffset);
             // This is set only after every override is applied. Abort restores nothing unless it
             // is set, so a cancel before Begin never pushes the zero default speeds into the
             // players.
             this.applied = true;
-            if (this.Actor as LocalPlayer != null)
+            if (this.initiator as LocalPlayer != null)
             {
                 global::App.Layout.DebugLog.LogFormatted("RoomActionPerform Send!! end_action = 0", new object[0]);
                 RoomActionPerform roomActionPerform = new RoomActionPerform();
                 roomActionPerform.end_action = 0;
                 ProtocolSender.SendCommand(roomActionPerform);
             }
-            return StepResult.Running;
+            return NonDanceActionState.Running;
         }
 
-        protected override StepResult Finish()
+        protected override NonDanceActionState GetSecondState()
         {
-            this.Waiting = false;
-            if (!ExtendedString.IsNullOrEmpty(this.EndGfxName))
+            this.isComplete = false;
+            if (!ExtendedString.IsNullOrEmpty(this.initiatorEndAnim))
             {
-                this.Actor.RemoveGfxByName(this.EndGfxName);
+                this.initiator.RemoveGfxByName(this.initiatorEndAnim);
             }
-            this.Actor.HasBody();
-            this.Actor.PositionDirty(false);
-            return StepResult.Ready;
+            this.initiator.HasBody();
+            this.initiator.PositionDirty(false);
+            return NonDanceActionState.Looping;
         }
 
-        protected override StepResult Abort()
+        protected override NonDanceActionState GetThirdState()
         {
-            this.Waiting = false;
+            this.isComplete = false;
             if (this.applied)
             {
-                this.Actor.ResetStandClip();
-                this.Actor.ResetWalkClip();
-                this.Actor.MoveSpeed(this.actorSpeed);
+                this.initiator.ResetStandClip();
+                this.initiator.ResetWalkClip();
+                this.initiator.MoveSpeed(this.actorSpeed);
                 // Extra clips have no reset call, so clearing them to empty is how they are
                 // undone. The acceptor's extra clips are never set by this step, so they are not
                 // cleared.
-                this.Actor.ExtraClipName(string.Empty);
-                this.Actor.ExtraClipAltName(string.Empty);
-                this.Acceptor.ResetStandClip();
-                this.Acceptor.ResetWalkClip();
-                this.Acceptor.MoveSpeed(this.acceptorSpeed);
+                this.initiator.ExtraClipName(string.Empty);
+                this.initiator.ExtraClipAltName(string.Empty);
+                this.acceptor.ResetStandClip();
+                this.acceptor.ResetWalkClip();
+                this.acceptor.MoveSpeed(this.acceptorSpeed);
             }
-            return StepResult.Cancelled;
+            return NonDanceActionState.Finished;
         }
 
-        public override bool KeepsRoomOpen()
+        public override bool CanRun()
         {
             return true;
         }
@@ -171,48 +171,48 @@ namespace Gameplay
 
         }
 
-        protected override StepResult Begin()
+        protected override NonDanceActionState GetFirstState()
         {
-            this.Waiting = false;
-            this.Actor.CurrentStandClipName(this.StandAction);
-            this.Actor.ExtraClipName(this.ExtraAction);
-            this.Acceptor.CurrentStandClipName(this.StandAcceptorAction);
+            this.isComplete = false;
+            this.initiator.CurrentStandClipName(this.initiatorSecondaryAnim);
+            this.initiator.ExtraClipName(this.initiatorSecondaryEndAnim);
+            this.acceptor.CurrentStandClipName(this.StandAcceptorAction);
             this.applied = true;
-            if (this.Actor as LocalPlayer != null)
+            if (this.initiator as LocalPlayer != null)
             {
                 global::App.Layout.DebugLog.LogFormatted("RoomActionPerform Send!! end_action = 1", new object[0]);
                 RoomActionPerform roomActionPerform = new RoomActionPerform();
                 roomActionPerform.end_action = 0;
                 ProtocolSender.SendCommand(roomActionPerform);
             }
-            return StepResult.Running;
+            return NonDanceActionState.Running;
         }
 
-        protected override StepResult Finish()
+        protected override NonDanceActionState GetSecondState()
         {
             Debug.Log("~~~~~~~~~~~~~~~~~~~~~~~~~~_DonePrepare");
-            this.Waiting = false;
-            if (!ExtendedString.IsNullOrEmpty(this.EndGfxName))
+            this.isComplete = false;
+            if (!ExtendedString.IsNullOrEmpty(this.initiatorEndAnim))
             {
-                this.Actor.RemoveGfxByName(this.EndGfxName);
+                this.initiator.RemoveGfxByName(this.initiatorEndAnim);
             }
-            this.Actor.HasBody();
-            return StepResult.Ready;
+            this.initiator.HasBody();
+            return NonDanceActionState.Looping;
         }
 
-        protected override StepResult Abort()
+        protected override NonDanceActionState GetThirdState()
         {
-            this.Waiting = false;
+            this.isComplete = false;
             if (applied)
             {
-                this.Actor.ResetStandClip();
-                this.Actor.ExtraClipName(string.Empty);
-                this.Acceptor.ResetStandClip();
+                this.initiator.ResetStandClip();
+                this.initiator.ExtraClipName(string.Empty);
+                this.acceptor.ResetStandClip();
             }
-            return StepResult.Cancelled;
+            return NonDanceActionState.Finished;
         }
 
-        public override bool KeepsRoomOpen()
+        public override bool CanRun()
         {
             return true;
         }
@@ -231,53 +231,53 @@ namespace Gameplay
         {
         }
 
-        protected override StepResult Begin()
+        protected override NonDanceActionState GetFirstState()
         {
             // Saved before MoveSpeed replaces it, so Abort can restore it.
-            this.savedSpeed = this.Actor.GetForward();
-            this.Actor.CurrentStandClipName(this.StandAction);
-            this.Actor.CurrentWalkClipName(this.MoveAction);
-            this.Actor.ExtraClipName(this.ExtraAction);
-            this.Actor.ExtraClipAltName(this.ExtraAltAction);
-            this.Actor.MoveSpeed(this.ActionSpeed);
+            this.savedSpeed = this.initiator.MoveSpeed();
+            this.initiator.CurrentStandClipName(this.initiatorSecondaryAnim);
+            this.initiator.CurrentWalkClipName(this.initiatorTertiaryAnim);
+            this.initiator.ExtraClipName(this.initiatorSecondaryEndAnim);
+            this.initiator.ExtraClipAltName(this.initiatorTertiaryEndAnim);
+            this.initiator.MoveSpeed(this.vehicleOffset);
             this.applied = true;
-            return StepResult.Running;
+            return NonDanceActionState.Running;
         }
 
-        protected override StepResult Finish()
+        protected override NonDanceActionState GetSecondState()
         {
-            this.Waiting = false;
-            this.Actor.PositionDirty(false);
-            if (!ExtendedString.IsNullOrEmpty(this.EndGfxName))
+            this.isComplete = false;
+            this.initiator.PositionDirty(false);
+            if (!ExtendedString.IsNullOrEmpty(this.initiatorEndAnim))
             {
-                this.Actor.RemoveGfxByName(this.EndGfxName);
+                this.initiator.RemoveGfxByName(this.initiatorEndAnim);
             }
-            this.Actor.HasBody();
+            this.initiator.HasBody();
             // The main menu comes back only on the local player's client and only when the step
             // finishes. Abort leaves the menu as it is.
-            if (this.Actor.SceneKind() == PlayerRole.Local)
+            if (this.initiator.SceneKind() == PlayerRole.Local)
             {
                 MainMenuController deadController = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
                 deadController.SetMenuVisible(true);
             }
-            return StepResult.Ready;
+            return NonDanceActionState.Looping;
         }
 
-        protected override StepResult Abort()
+        protected override NonDanceActionState GetThirdState()
         {
-            this.Waiting = false;
+            this.isComplete = false;
             if (this.applied)
             {
-                this.Actor.ResetStandClip();
-                this.Actor.ResetWalkClip();
-                this.Actor.MoveSpeed(this.savedSpeed);
-                this.Actor.ExtraClipAltName(string.Empty);
-                this.Actor.ExtraClipName(string.Empty);
+                this.initiator.ResetStandClip();
+                this.initiator.ResetWalkClip();
+                this.initiator.MoveSpeed(this.savedSpeed);
+                this.initiator.ExtraClipAltName(string.Empty);
+                this.initiator.ExtraClipName(string.Empty);
             }
-            return StepResult.Cancelled;
+            return NonDanceActionState.Finished;
         }
 
-        public override bool KeepsRoomOpen()
+        public override bool CanRun()
         {
             return true;
         }

@@ -23,7 +23,7 @@ namespace Gameplay
             // what the tracker holds.
             if (Game.Instance.NetworkState == LANRAREL.NetworkState.Available)
             {
-                uint sequence = SequenceTracker.NextId();
+                uint sequence = SequenceTracker.NextId;
                 // Every command still occupies a sequence slot; untracked types get an empty
                 // placeholder so numbering stays in step.
                 if (IsTrackedCommand(command.type))

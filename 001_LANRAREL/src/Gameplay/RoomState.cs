@@ -456,7 +456,7 @@ namespace Gameplay
         {
             if (TutorialManager.Instance().HasTutorial())
             {
-                return TutorialManager.Instance().CurrentTutorial().o();
+                return TutorialManager.Instance().CurrentTutorial().CurrentGameMode;
             }
             if (IsActiveGame() && StageManager.GetInstance().GetSubChapterTemplate(StageManager.GetInstance().GetCurrentStageId()) != null)
                 return StageManager.GetInstance().GetSubChapterTemplate(StageManager.GetInstance().GetCurrentStageId()).game_mode;

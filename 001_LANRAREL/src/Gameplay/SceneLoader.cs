@@ -125,7 +125,7 @@ namespace Gameplay
                     UiLoader ui = UiLoader.GetLoadedUi(uiName.ToLower());
                     if (ui != null)
                     {
-                        total += ui.Progress();
+                        total += ui.Progress;
                     }
                     count++;
                 }
@@ -158,7 +158,7 @@ namespace Gameplay
             PlayerGuideManager.Instance().SuspendAllGuides();
             DialogManager.Instance().CloseTopLevelRoots();
             BackgroundMusicPlayer.Instance().SetMute(false);
-            ChatMessenger.c();
+            ChatMessenger.CancelVoice();
             Application.LoadLevel(name);
             UiLoader.ClearUiState();
             SceneLoader loader = SceneLoader.Find(name, index);

@@ -52,28 +52,28 @@ namespace Gameplay
         public Vector3 ToWorldPoint(Vector3 point)
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return GetTransform().TransformPoint(point);
         }
 
         public Vector3 ToLocalPoint(Vector3 point)
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return GetTransform().InverseTransformPoint(point);
         }
 
         public Vector3 ToWorldDirection(Vector3 direction)
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return GetTransform().TransformDirection(direction);
         }
 
         public Vector3 ToLocalDirection(Vector3 direction)
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return GetTransform().InverseTransformDirection(direction);
         }
 
@@ -119,7 +119,7 @@ namespace Gameplay
         public Vector3 GetUp()
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return GetTransform().up;
         }
 
@@ -133,14 +133,14 @@ namespace Gameplay
         public Vector3 GetLeft()
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return -GetTransform().right;
         }
 
         public Vector3 GetRight()
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return GetTransform().right;
         }
 
@@ -154,7 +154,7 @@ namespace Gameplay
         public Vector3 GetForward()
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return GetTransform().forward;
         }
 
@@ -168,14 +168,14 @@ namespace Gameplay
         public Vector3 GetBack()
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return -GetTransform().forward;
         }
 
         public Vector3 GetPosition()
         {
             if (null == GetTransform())
-                return Defaults.InvalidVector;
+                return Defaults.MaxVector;
             return GetTransform().position;
         }
 
@@ -189,7 +189,7 @@ namespace Gameplay
         public Matrix4x4 GetWorldToLocalMatrix()
         {
             if (null == GetTransform())
-                return Defaults.EmptyMatrix();
+                return Defaults.CreateInvalidMatrix();
             return GetTransform().worldToLocalMatrix;
         }
 
@@ -210,7 +210,7 @@ namespace Gameplay
         public Matrix4x4 GetLocalToWorldMatrix()
         {
             if (null == GetTransform())
-                return Defaults.EmptyMatrix();
+                return Defaults.CreateInvalidMatrix();
             return GetTransform().localToWorldMatrix;
         }
 

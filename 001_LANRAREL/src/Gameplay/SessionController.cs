@@ -653,9 +653,9 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionCreate_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			LocalPlayer.I().ClubId(factionCreate_Re.factionid);
-			RequestSender.SendFactionInfo(LocalPlayer.I().ClubId(), (sbyte)0);
-			PlayerIdMapper.a().a(p);
+			LocalPlayer.MarkLevelUp().ClubId(factionCreate_Re.factionid);
+			RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
+			PlayerIdMapper.GetInstance().HandleFactionCreate(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionAbdicateRe(Protocol p)
@@ -673,7 +673,7 @@ namespace Gameplay
 		{
 			Debug.Log("_OnProtocol_FactionAnnounce_Re");
 			FactionAnnounce_Re factionAnnounce_Re = p as FactionAnnounce_Re;
-			PlayerIdMapper.a().z(p);
+			PlayerIdMapper.GetInstance().HandleAnnounceResult(p);
 			if (factionAnnounce_Re.retcode != 0)
 			{
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionAnnounce_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
@@ -687,7 +687,7 @@ namespace Gameplay
 		{
 			Debug.Log("_OnProtocol_FactionApply_Re");
 			FactionApply_Re factionApply_Re = p as FactionApply_Re;
-			PlayerIdMapper.a().x(p);
+			PlayerIdMapper.GetInstance().HandleApplyResult(p);
 			if (factionApply_Re.retcode != 0)
 			{
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionApply_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
@@ -703,7 +703,7 @@ namespace Gameplay
 		private HandleResult OnFactionApplyNotify(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionApplyNotify");
-			PlayerIdMapper.a().y(p);
+			PlayerIdMapper.GetInstance().HandleApplyNotify(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionAppointRe(Protocol p)
@@ -715,7 +715,7 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionAppoint_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			PlayerIdMapper.a().h(p);
+			PlayerIdMapper.GetInstance().HandleAppoint(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionDismissRe(Protocol p)
@@ -727,12 +727,12 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionDismiss_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			LocalPlayer.I().ClubId(0L);
+			LocalPlayer.MarkLevelUp().ClubId(0L);
 			if (this.OnFactionDismissed != null)
 			{
 				this.OnFactionDismissed(p);
 			}
-			PlayerIdMapper.a().r(p);
+			PlayerIdMapper.GetInstance().HandleDismiss(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionExRe(Protocol p)
@@ -742,21 +742,21 @@ namespace Gameplay
 			{
 				this.OnFactionExchanged(p);
 			}
-			PlayerIdMapper.a().n(p);
+			PlayerIdMapper.GetInstance().HandleFactionEx(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionExpelRe(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionExpel_Re");
 			FactionExpel_Re factionExpel_Re = p as FactionExpel_Re;
-			PlayerIdMapper.a().o(p);
+			PlayerIdMapper.GetInstance().HandleExpel(p);
 			if (factionExpel_Re.retcode != 0)
 			{
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionExpel_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
 			ClubString clubString = Config.Item<ClubString>();
-			LocalPlayer host = LocalPlayer.I();
+			LocalPlayer host = LocalPlayer.MarkLevelUp();
 			if (factionExpel_Re.expellee == host.GetId())
 			{
 				string text = string.Format(clubString.kickOutMsgToSelf, host.ClubTitleName());
@@ -771,7 +771,7 @@ namespace Gameplay
 			{
 				string text2 = string.Format(clubString.kickOutMsgToOther, factionExpel_Re.expellee_name.getString());
 				ChatMessenger.d(text2);
-				RequestSender.SendFactionInfo(LocalPlayer.I().ClubId(), (sbyte)0);
+				RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
 			}
 			return HandleResult.OK;
 		}
@@ -784,24 +784,24 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionInfo_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			if (factionInfo_Re.factionid == LocalPlayer.I().ClubId())
+			if (factionInfo_Re.factionid == LocalPlayer.MarkLevelUp().ClubId())
 			{
-				LocalPlayer.I().ClubTitleName(factionInfo_Re.factionname.getString());
-				LocalPlayer.I().ClubBadgeLevel(factionInfo_Re.level);
-				LocalPlayer.I().ClubIconName(factionInfo_Re.factionsimplename.getString());
+				LocalPlayer.MarkLevelUp().ClubTitleName(factionInfo_Re.factionname.getString());
+				LocalPlayer.MarkLevelUp().ClubBadgeLevel(factionInfo_Re.level);
+				LocalPlayer.MarkLevelUp().ClubIconName(factionInfo_Re.factionsimplename.getString());
 			}
 			if (this.OnFactionInfoReceived != null)
 			{
 				this.OnFactionInfoReceived(p);
 			}
-			PlayerIdMapper.a().c(p);
+			PlayerIdMapper.GetInstance().HandleFactionInfo(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionInviteRe(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionInvite_Re");
 			FactionInvite_Re factionInvite_Re = p as FactionInvite_Re;
-			PlayerIdMapper.a().b(p);
+			PlayerIdMapper.GetInstance().HandleInviteResult(p);
 			if (factionInvite_Re.retcode != 0)
 			{
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionInvite_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
@@ -812,12 +812,12 @@ namespace Gameplay
 				RequestSender.SendFactionEx();
 				if (factionInvite_Re.flag == 1)
 				{
-					RequestSender.SendFactionInfo(LocalPlayer.I().ClubId(), (sbyte)0);
+					RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
 				}
 			}
 			else if (factionInvite_Re.flag == 2)
 			{
-				string inviteSucc = PlayerIdMapper.a().f().inviteSucc;
+				string inviteSucc = PlayerIdMapper.GetInstance().GetStrings().inviteSucc;
 				if (inviteSucc != null)
 				{
 					ChatMessenger.c(string.Format(inviteSucc, factionInvite_Re.inviteename.ToString()));
@@ -834,7 +834,7 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionRecommend_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			string recommendSucc = PlayerIdMapper.a().f().recommendSucc;
+			string recommendSucc = PlayerIdMapper.GetInstance().GetStrings().recommendSucc;
 			if (recommendSucc != null)
 			{
 				ChatMessenger.c(string.Format(recommendSucc, factionRecommend_Re.recommend_rolename.ToString()));
@@ -844,13 +844,13 @@ namespace Gameplay
 		private HandleResult OnFactionInviteNotify(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionInviteNotify");
-			PlayerIdMapper.a().v(p);
+			PlayerIdMapper.GetInstance().HandleInviteNotify(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionNotify4245(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionInviteNotify");
-			PlayerIdMapper.a().w(p);
+			PlayerIdMapper.GetInstance().HandleRecommendNotify(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionJoinNotify(Protocol p)
@@ -858,10 +858,10 @@ namespace Gameplay
 			Debug.Log("_OnProtocol_FactionJoinNotify");
 			FactionJoinNotify factionJoinNotify = p as FactionJoinNotify;
 			ClubString clubString = Config.Item<ClubString>();
-			if (factionJoinNotify.roleid == LocalPlayer.I().GetId())
+			if (factionJoinNotify.roleid == LocalPlayer.MarkLevelUp().GetId())
 			{
-				LocalPlayer.I().ClubId(factionJoinNotify.factionid);
-				RequestSender.SendFactionInfo(LocalPlayer.I().ClubId(), (sbyte)0);
+				LocalPlayer.MarkLevelUp().ClubId(factionJoinNotify.factionid);
+				RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
 				if (this.OnFactionJoined != null)
 				{
 					this.OnFactionJoined(factionJoinNotify);
@@ -872,7 +872,7 @@ namespace Gameplay
 				string text = string.Format(clubString.joinSuccessHint1, factionJoinNotify.rolename.getString());
 				ChatMessenger.d(text);
 			}
-			PlayerIdMapper.a().u(p);
+			PlayerIdMapper.GetInstance().HandleJoinNotify(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionLeaveRe(Protocol p)
@@ -884,7 +884,7 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionLeave_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			LocalPlayer host = LocalPlayer.I();
+			LocalPlayer host = LocalPlayer.MarkLevelUp();
 			if (host.GetId() == factionLeave_Re.roleid)
 			{
 				host.ClubId(0L);
@@ -893,7 +893,7 @@ namespace Gameplay
 			{
 				this.OnFactionLeft(p);
 			}
-			PlayerIdMapper.a().p(p);
+			PlayerIdMapper.GetInstance().HandleLeave(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionListRe(Protocol p)
@@ -910,21 +910,21 @@ namespace Gameplay
 				{
 					this.OnFactionListReceived(p);
 				}
-				PlayerIdMapper.a().d(p);
+				PlayerIdMapper.GetInstance().HandleFactionList(p);
 			}
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionMasterUpdateNotify(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionMasterUpdateNotify");
-			RequestSender.SendFactionInfo(LocalPlayer.I().ClubId(), (sbyte)0);
-			PlayerIdMapper.a().g(p);
+			RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
+			PlayerIdMapper.GetInstance().HandleMasterUpdate(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionQueryRe(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionQuery_Re");
-			PlayerIdMapper.a().e(p);
+			PlayerIdMapper.GetInstance().HandleFactionQuery(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionUpgradeRe(Protocol p)
@@ -936,13 +936,13 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionUpgrade_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			PlayerIdMapper.a().f(p);
+			PlayerIdMapper.GetInstance().HandleFactionUpgrade(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionTopRankAwardRe(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionTopRankAward_Re");
-			PlayerIdMapper.a().l(p);
+			PlayerIdMapper.GetInstance().HandleTopRankAward(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnRoleFactionExRe(Protocol p)
@@ -952,43 +952,43 @@ namespace Gameplay
 			{
 				this.OnRoleFactionExchanged(p);
 			}
-			PlayerIdMapper.a().m(p);
+			PlayerIdMapper.GetInstance().HandleRoleFactionEx(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionContributeNotify(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionContributeNotify");
-			PlayerIdMapper.a().i(p);
+			PlayerIdMapper.GetInstance().HandleContributeNotify(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionSignInRe(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionSignInRe");
-			PlayerIdMapper.a().j(p);
+			PlayerIdMapper.GetInstance().HandleSignIn(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnGetFactionFormerNameRe(Protocol p)
 		{
 			Debug.Log("_OnProtocol_GetFactionFormerNameRe");
-			PlayerIdMapper.a().k(p);
+			PlayerIdMapper.GetInstance().HandleFormerNames(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnBroadCastFactionModifyName(Protocol p)
 		{
 			Debug.Log("_OnProtocol_BroadCastFactionModifyName");
-			PlayerIdMapper.a().t(p);
+			PlayerIdMapper.GetInstance().HandleNameBroadcast(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnBroadCastFactionModifyTitleName(Protocol p)
 		{
 			Debug.Log("_OnProtocol_BroadCastFactionModifyTitleName");
-			PlayerIdMapper.a().s(p);
+			PlayerIdMapper.GetInstance().HandleTitleNameBroadcast(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnFactionApplyDenyNotify(Protocol p)
 		{
 			Debug.Log("_OnProtocol_OnFactionApplyDenyNotify");
-			PlayerIdMapper.a().q(p);
+			PlayerIdMapper.GetInstance().HandleApplyDeny(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnCoupleProtocolB(Protocol p)
@@ -1158,7 +1158,7 @@ namespace Gameplay
 			{
 				Game.StartCoroutine(this.WaitOneFrame());
 			}
-			if (WorldBase.Current().WorldType() != WorldType.PlayRoom && !SystemSettings.IsCameraShake() && InviteController.CanInvite())
+			if (WorldBase.Current().WorldType() != WorldType.PlayRoom && !SystemSettings.IsCameraShake && InviteController.CanInvite())
 			{
 				string hint = Config.Item<CommonString>().invite_hint;
 				hint = string.Format(hint, invite.invitername.getString(), invite.logic_roomid);
@@ -1234,7 +1234,7 @@ namespace Gameplay
 			}
 			else if (this._glink.Status == LinkState.Disconnected && this._glink.LinkCloseCode != CloseCode.CLOSE_ACTIVE)
 			{
-				LocalPlayer host = LocalPlayer.I();
+				LocalPlayer host = LocalPlayer.MarkLevelUp();
 				DebugLog.irv("DisconnectResponse, host={0}", new object[]
 				{
 					host
@@ -1594,10 +1594,10 @@ namespace Gameplay
 			RoomState.GetInstance().SetSceneIndex(pvpPKNotify.musicid);
 			RoomState.GetInstance().SetRoomKind(PlayerRole.c);
 			RankPlayer self = new RankPlayer();
-			self.a = LocalPlayer.I().GetId();
-			self.ilw = LocalPlayer.I().DisplayName();
-			self.ilx = (sbyte)LocalPlayer.I().CurrentGender();
-			self.b = (sbyte)LocalPlayer.I().DisplayLevel();
+			self.a = LocalPlayer.MarkLevelUp().GetId();
+			self.ilw = LocalPlayer.MarkLevelUp().DisplayName();
+			self.ilx = (sbyte)LocalPlayer.MarkLevelUp().CurrentGender();
+			self.b = (sbyte)LocalPlayer.MarkLevelUp().DisplayLevel();
 			((uuuu)NoteRegistry.b()).a(self);
 			Gender rivalGender = (Gender)((pvpPKNotify.rival.gender != 0) ? 1 : 0);
 			ElsePlayerController rivalPlayer = new ElsePlayerController(pvpPKNotify.rival.name.getString(), rivalGender);
@@ -1721,11 +1721,11 @@ namespace Gameplay
 				localPlayer.GetAnimationState(roleinfo.invation_mask);
 				localPlayer.SetRoleName(roleinfo.invation_code.getUTF8String());
 				localPlayer.DisplayLevel((short)roleinfo.level);
-				LocalPlayer.I().SetSparkEnabled(roleinfo.is_first_cashadded == 1);
+				LocalPlayer.MarkLevelUp().SetSparkEnabled(roleinfo.is_first_cashadded == 1);
 				Game.Instance.CurServerId = roleinfo.server_id;
 				this.SaveHostPlayerPrefs();
 				HostPlayerData.Current().ApplyRoleInfo(roleList_Re.roleinfo);
-				PlayerIdMapper.a().a(roleinfo);
+				PlayerIdMapper.GetInstance().ApplyRoleInfo(roleinfo);
 			}
 			if (roleList_Re.handle != -1)
 			{
@@ -1754,8 +1754,8 @@ namespace Gameplay
 		}
 		private void SaveHostPlayerPrefs()
 		{
-			PlayerPrefs.SetString("HostPlayerName", LocalPlayer.I().DisplayName());
-			PlayerPrefs.SetInt("HostPlayerGender", (int)LocalPlayer.I().CurrentGender());
+			PlayerPrefs.SetString("HostPlayerName", LocalPlayer.MarkLevelUp().DisplayName());
+			PlayerPrefs.SetInt("HostPlayerGender", (int)LocalPlayer.MarkLevelUp().CurrentGender());
 			PlayerPrefs.Save();
 		}
 		private HandleResult OnCreateRoleRe(Protocol p)
@@ -1781,9 +1781,9 @@ namespace Gameplay
 			HostPlayerData.Current().SetEquipment(createRole_Re.roleinfo.equipment);
 			this.SetRoleCreateTime(TimeFormatter.FromUnixTime(createRole_Re.roleinfo.create_time));
 			RoleCreateController roleCreateController2 = UIControllerManager.GetUIController("UIRoleCreateRoomController") as RoleCreateController;
-			LocalPlayer.I().ActiveController(new AvatarBuilder((Gender)createRole_Re.roleinfo.gender));
-			LocalPlayer.I().ActiveController().LoadInventory(createRole_Re.roleinfo.equipment);
-			LocalPlayer.I().SetId(this._roleId);
+			LocalPlayer.MarkLevelUp().ActiveController(new AvatarBuilder((Gender)createRole_Re.roleinfo.gender));
+			LocalPlayer.MarkLevelUp().ActiveController().LoadInventory(createRole_Re.roleinfo.equipment);
+			LocalPlayer.MarkLevelUp().SetId(this._roleId);
 			if (roleCreateController2 != null)
 			{
 				roleCreateController2.SetVisible(false);
@@ -1818,14 +1818,14 @@ namespace Gameplay
 				}
 				return HandleResult.OK;
 			}
-			ItemRegistry.GetInstance().SetHolder(LocalPlayer.I());
-			ItemRegistry.GetInstance().Add(LocalPlayer.I());
+			ItemRegistry.GetInstance().SetHolder(LocalPlayer.MarkLevelUp());
+			ItemRegistry.GetInstance().Add(LocalPlayer.MarkLevelUp());
 			Debug.Log("Role Selected.");
 			DebugLog.irv("p.auth.Count = {0}", new object[]
 			{
 				selectRole_Re.auth.Count
 			});
-			LocalPlayer.I().SetMovementLocked(selectRole_Re.auth.Count > 0);
+			LocalPlayer.MarkLevelUp().SetMovementLocked(selectRole_Re.auth.Count > 0);
 			EnterWorld enterWorld = (EnterWorld)Protocol.Create(72);
 			enterWorld.roleid = this._roleId;
 			this._glink.SendProtocol(enterWorld);
@@ -1851,18 +1851,18 @@ namespace Gameplay
 			ProtocolSender.SendCommand(p3);
 			Debug.Log("********Sycn Arena Musci : GetAllArenaMusic**********");
 			RequestSender.SendGetAllArenaMusic();
-			if (LocalPlayer.I().ClubId() > 0L)
+			if (LocalPlayer.MarkLevelUp().ClubId() > 0L)
 			{
-				RequestSender.SendFactionInfo(LocalPlayer.I().ClubId(), (sbyte)0);
+				RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
 			}
 			RequestSender.SendRoleFactionEx();
 			RequestSender.SendFactionEx();
 			ProtocolSender.SendCommand(new GetTaskInfo());
-			if (!TutorialManager.Instance().IsSkipTutorial() || LocalPlayer.I() == null || LocalPlayer.I().DisplayLevel() <= Config.Item<WaitHallConfig>().freeHallLowLev)
+			if (!TutorialManager.Instance().IsSkipTutorial() || LocalPlayer.MarkLevelUp() == null || LocalPlayer.MarkLevelUp().DisplayLevel() <= Config.Item<WaitHallConfig>().freeHallLowLev)
 			{
 				Game.Instance.HallType = HallKind.b;
 			}
-			else if (LocalPlayer.I().DisplayLevel() <= Config.Item<WaitHallConfig>().pvpHallLowLev)
+			else if (LocalPlayer.MarkLevelUp().DisplayLevel() <= Config.Item<WaitHallConfig>().pvpHallLowLev)
 			{
 				Game.Instance.HallType = HallKind.d;
 			}
@@ -1872,7 +1872,7 @@ namespace Gameplay
 			}
 			if (Game.Instance.NetworkState == NetworkState.Offline)
 			{
-				if (WorldBase.Current().WorldType() != WorldType.RoleCreateRoom || SysStatusController.CurrentStatus() == SysStatusController.SysStatus.ReLogin)
+				if (WorldBase.Current().WorldType() != WorldType.RoleCreateRoom || SysStatusController.CurrentStatus == SysStatusController.SysStatus.ReLogin)
 				{
 					this.SetIsGuest(false);
 					PlayerBriefInfo playerBriefInfo = new PlayerBriefInfo();
@@ -1881,7 +1881,7 @@ namespace Gameplay
 					playerBriefInfo.name = new Octets(roleRecord.name);
 					playerBriefInfo.level = roleRecord.level;
 					playerBriefInfo.equipment = HostPlayerData.Current().BuildEquipmentInventory();
-					LocalPlayer.I().InitFromBriefInfo(playerBriefInfo);
+					LocalPlayer.MarkLevelUp().InitFromBriefInfo(playerBriefInfo);
 					PlayRoomScene.c();
 				}
 				else
@@ -1894,16 +1894,16 @@ namespace Gameplay
 				QueryGetPlayerInfo_Re.Instance.GetData(this.GetRoleId(), new Action<PlayerInfoEntry>(this.OnPlayerInfoReceived));
 			}
 			this._isLoggedIn = true;
-			if (LocalPlayer.I() != null)
+			if (LocalPlayer.MarkLevelUp() != null)
 			{
-				if (ExtendedString.IsNullOrEmpty(LocalPlayer.I().MallEntryRoutine()))
+				if (ExtendedString.IsNullOrEmpty(LocalPlayer.MarkLevelUp().MallEntryRoutine()))
 				{
 					ProtocolSender.SendCommand(new RecommendGetInvationCode());
 				}
 				if (Game.Instance.NetworkState == NetworkState.Online)
 				{
 					Debug.Log("Send user data, serverid:" + Game.Instance.CurServerId);
-					ApiManager.PlatformApi.a(LocalPlayer.I().GetId(), LocalPlayer.I().DisplayName(), (int)LocalPlayer.I().DisplayLevel(), LocalPlayer.I().VipLevel(), (long)Game.Instance.CurServerId, Game.Instance.CurServerName, (long)TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
+					ApiManager.PlatformApi.a(LocalPlayer.MarkLevelUp().GetId(), LocalPlayer.MarkLevelUp().DisplayName(), (int)LocalPlayer.MarkLevelUp().DisplayLevel(), LocalPlayer.MarkLevelUp().VipLevel(), (long)Game.Instance.CurServerId, Game.Instance.CurServerName, (long)TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
 				}
 			}
 			return HandleResult.OK;
@@ -1912,7 +1912,7 @@ namespace Gameplay
 		{
 			CashFirstAddNotify cashFirstAddNotify = p as CashFirstAddNotify;
 			Debug.Log("_OnProtocol_CashFirstAddNotify");
-			LocalPlayer.I().SetSparkEnabled(true);
+			LocalPlayer.MarkLevelUp().SetSparkEnabled(true);
 			return HandleResult.OK;
 		}
 		private HandleResult OnDeleteRoleRe(Protocol p)
@@ -1924,7 +1924,7 @@ namespace Gameplay
 			}
 			DebugLog.irv("Role Deleted.", new object[0]);
 			this._roleId = -1L;
-			LocalPlayer.I().SetDisplayName("");
+			LocalPlayer.MarkLevelUp().SetDisplayName("");
 			return HandleResult.OK;
 		}
 		private HandleResult OnMigrateGuestRe(Protocol p)
@@ -2243,14 +2243,14 @@ namespace Gameplay
 		}
 		private void OnPlayerInfoReceived(PlayerInfoEntry ar)
 		{
-			if (WorldBase.Current().WorldType() != WorldType.RoleCreateRoom || SysStatusController.CurrentStatus() == SysStatusController.SysStatus.ReLogin || this.GetIsGuest())
+			if (WorldBase.Current().WorldType() != WorldType.RoleCreateRoom || SysStatusController.CurrentStatus == SysStatusController.SysStatus.ReLogin || this.GetIsGuest())
 			{
 				this.SetIsGuest(false);
 				if (Game.Instance.ClientMode != ClientMode2.b)
 				{
 					SysStatusController.SetStatus(SysStatusController.SysStatus.None);
 				}
-				LocalPlayer.I().InitFromBriefInfo(ar.Info.playerinfo);
+				LocalPlayer.MarkLevelUp().InitFromBriefInfo(ar.Info.playerinfo);
 				PlayRoomScene.c();
 			}
 			else

@@ -15,7 +15,7 @@ namespace Gameplay
 
 		public static MusicInfo a(int musicId)
 		{
-			return MusicCatalog.Instance.FindTrack(musicId);
+			return MusicCatalog.Instance().FindTrack(musicId);
 		}
 
 		public static MusicInfo GetMusic(int musicId)
@@ -35,7 +35,7 @@ namespace Gameplay
 
 		public static MusicInfo a(int musicId, int difficulty, GameMode mode)
 		{
-			return MusicCatalog.Instance.FindVariant(musicId, difficulty);
+			return MusicCatalog.Instance().FindVariant(musicId, difficulty);
 		}
 
 		public static bool IsCollection(int musicId)
@@ -67,7 +67,7 @@ namespace Gameplay
 		public static List<MusicInfo> a(MusicGroup group, GameMode mode, int difficulty)
 		{
 			List<MusicInfo> songs = new List<MusicInfo>();
-			foreach (MusicInfo music in MusicCatalog.Instance.GetTracksOfType(ToMusicType(mode)))
+			foreach (MusicInfo music in MusicCatalog.Instance().GetTracksOfType(ToMusicType(mode)))
 			{
 				if (music.DiffLevel != difficulty)
 				{

@@ -438,7 +438,7 @@ namespace Gameplay
 
         public void StartWorldPlaylist()
         {
-            switch (WorldBase.Current.WorldType)
+            switch (WorldBase.Current().WorldType())
             {
                 case WorldType.LoginWorld:
                     {
@@ -500,7 +500,7 @@ namespace Gameplay
             }
 
             // 如果是在战斗，则不播放背景音乐
-            if (WorldBase.Current.WorldType == WorldType.PlayRoom)
+            if (WorldBase.Current().WorldType() == WorldType.PlayRoom)
             {
                 return;
             }
@@ -545,7 +545,7 @@ namespace Gameplay
             }
             else
             {
-                MusicInfo musicData = MusicCatalog.Instance.FindTrack(musicId);
+                MusicInfo musicData = MusicCatalog.Instance().FindTrack(musicId);
                 // currentMusicData is replaced before the file loads, so CheckTrackEnd measures
                 // the new track's length as soon as this returns.
                 currentMusicData = musicData;
@@ -656,16 +656,13 @@ namespace Gameplay
         {
             return this.audioSource.isPlaying;
         }
-        public static BackgroundMusicPlayer Instance
+        public static BackgroundMusicPlayer Instance()
         {
-            get
+            if (msInstance == null)
             {
-                if (msInstance == null)
-                {
-                    msInstance = new BackgroundMusicPlayer();
-                }
-                return msInstance;
+                msInstance = new BackgroundMusicPlayer();
             }
+            return msInstance;
         }
 
         public int ForcedTrackId
@@ -1028,16 +1025,13 @@ namespace Gameplay
         /// 设置音乐设置的实例
         /// </summary>
         /// <returns></returns>
-        public static MusicCatalog Instance
+        public static MusicCatalog Instance()
         {
-            get
+            if (msInstance == null)
             {
-                if (msInstance == null)
-                {
-                    msInstance = new MusicCatalog();
-                }
-                return msInstance;
+                msInstance = new MusicCatalog();
             }
+            return msInstance;
         }
     }
 }

@@ -38,6 +38,26 @@ namespace Gameplay
 			return status;
 		}
 		
+		public TaskState2 State
+		{
+			get { return status; }
+		}
+
+		public int a()
+		{
+			return taskId;
+		}
+
+		public TaskState2 b()
+		{
+			return status;
+		}
+
+		public int c()
+		{
+			return repeatCount1;
+		}
+
 		public void SetStatus(TaskState2 value)
 		{
 			status	= value;

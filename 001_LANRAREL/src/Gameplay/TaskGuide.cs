@@ -13,7 +13,7 @@ namespace Gameplay
 
 		public override bool TryStart()
 		{
-			PlayerGuideConfig playerGuideConfig = PlayerGuideManager.Instance().PlayerGuideConfig();
+			PlayerGuideConfig playerGuideConfig = PlayerGuideManager.Instance().PlayerGuideConfig;
 			if (playerGuideConfig == null)
 			{
 				UnityEngine.Debug.Log("Fuck, the config is null!");
@@ -29,7 +29,7 @@ namespace Gameplay
 					TaskEntry taskEntry;
 					if (TaskManager.GetInstance().GetTasks().TryGetValue(key, out taskEntry))
 					{
-						if (taskEntry.GetState() == TaskState2.Acceptable)
+						if (taskEntry.GetStatus() == TaskState2.Acceptable)
 						{
 							return base.TryStart();
 						}

@@ -95,7 +95,7 @@ namespace Gameplay
 			taskStatusChanged -= listener;
 		}
 		
-		public void StoreTaskRecord(int taskId, RRRR args)
+		public void StoreTaskRecord(int taskId, LANRAREL.Rpcdata.TaskLog args)
 		{
 		}
 
@@ -115,6 +115,16 @@ namespace Gameplay
 				instance = new TaskManager();
 			}
 			return instance;
+		}
+
+		public static TaskManager Instance
+		{
+			get { return GetInstance(); }
+		}
+
+		public static TaskManager a()
+		{
+			return GetInstance();
 		}
 		
 		// 清空任务
@@ -740,6 +750,26 @@ namespace Gameplay
 		public Dictionary<int, TaskEntry> GetCompletedTasks()
 		{
 			return completedTasks;
+		}
+
+		public bool b(int taskId)
+		{
+			return CanAcceptTask(taskId);
+		}
+
+		public Dictionary<int, TaskEntry> f()
+		{
+			return activeTasks;
+		}
+
+		public Dictionary<int, TaskEntry> g()
+		{
+			return completedTasks;
+		}
+
+		public Dictionary<int, TaskEntry> GetTasks()
+		{
+			return activeTasks;
 		}
 		
 		// 查询任务

@@ -145,6 +145,40 @@ namespace Gameplay {
             m_Freelist.Clear();
         }
 
+        /// <summary>
+        /// Textures by name, matched case-insensitively through lower-cased keys. Null textures and
+        /// empty names are ignored.
+        /// </summary>
+        private static readonly Dictionary<string, Texture2D> _mTextures = new Dictionary<string, Texture2D>();
+
+        public static Texture2D GetTexture(string _texname)
+        {
+            if (_texname.IsNullOrEmpty())
+            {
+                return null;
+            }
+
+            _texname = _texname.ToLower();
+            Texture2D tex;
+            _mTextures.TryGetValue(_texname, out tex);
+            return tex;
+        }
+
+        public static void AddTexture(string _texname, Texture2D _tex)
+        {
+            if (null == _tex || _texname.IsNullOrEmpty())
+            {
+                return;
+            }
+
+            _mTextures[_texname.ToLower()] = _tex;
+        }
+
+        public static bool HasTexture(string name)
+        {
+            return _mTextures.ContainsKey(name.ToLower());
+        }
+
         private class CacheEntry {
             public Texture2D Texture;
             public string Url;

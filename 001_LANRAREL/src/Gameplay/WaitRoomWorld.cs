@@ -14,7 +14,7 @@ namespace Gameplay
     using UnityEngine;
 
     /// <summary>
-    /// This is the waiting-room world. Constructing it makes it WorldBase.Current, and it throttles
+    /// This is the waiting-room world. Constructing it makes it WorldBase.Current(), and it throttles
     /// the couple effects shown between partners standing nearby.
     /// </summary>
     internal class WaitRoomWorld : WorldBase
@@ -184,7 +184,7 @@ namespace Gameplay
             {
                 foreach (int num in equipIds)
                 {
-                    if (player.ActiveController() != null && player.ActiveController().b(num) != null)
+                    if (player.ActiveController() != null && player.ActiveController().FindItemById(num) != null)
                     {
                         flag = true;
                         break;
@@ -309,7 +309,7 @@ namespace Gameplay
             Game.CurProgress = 1f;
             // The loading screen stays open until the holder's controller reports ready, and then
             // for one more frame.
-            while (!ItemRegistry.GetInstance().GetHolder().ActiveController().G())
+            while (!ItemRegistry.GetInstance().GetHolder().ActiveController().AreItemsReady())
             {
                 yield return null;
             }
@@ -334,7 +334,7 @@ namespace Gameplay
             RoomState roomState = RoomState.GetInstance();
             if (!roomState.IsActiveGame() && !roomState.IsResultPhase() && roomState.GetTimeStamp() != -1L)
             {
-                List<z> songs = SongLookup.a((y)((int)roomState.GetTimeStamp()), roomState.GetGameMode(), roomState.GetDefaultMusicDifficulty());
+                List<MusicInfo> songs = SongLookup.a((MusicGroup)((int)roomState.GetTimeStamp()), roomState.GetGameMode(), roomState.GetDefaultMusicDifficulty());
                 MusicInfo music = new MusicInfo();
                 if (songs.Count > 1)
                 {
@@ -399,7 +399,7 @@ namespace Gameplay
             else
             {
                 int category = -musicId;
-                List<z> songs = SongLookup.a((y)category, roomState.GetGameMode(), difficulty);
+                List<MusicInfo> songs = SongLookup.a((MusicGroup)category, roomState.GetGameMode(), difficulty);
                 if (songs.Count > 0)
                 {
                     roomState.SetTimeStamp((long)(-musicId));

@@ -7,41 +7,41 @@ namespace Gameplay
 
         }
 
-        protected override zz Begin()
+        protected override NonDanceActionState GetFirstState()
         {
             // When hds is null, no position is recorded, but hdv is still set.
-            if (this.hds != null)
+            if (this.acceptor != null)
             {
-                this.hdr.a(((SceneNode)this.hds).GetPosition());
+                this.initiator.FaceTowards(((SceneNode)this.acceptor).GetPosition());
             }
 
-            this.hdv = true;
-            return zz.g;
+            this.endHandled = true;
+            return NonDanceActionState.Ending;
         }
-        protected override zz Continue()
+        protected override NonDanceActionState GetSecondState()
         {
-            this.hef = false;
+            this.isComplete = false;
 
             // A null or empty hea leaves hdr unchanged.
-            if (!ExtendedString.IsNullOrEmpty(this.hea))
+            if (!ExtendedString.IsNullOrEmpty(this.initiatorEndAnim))
             {
-                this.hdr.e(this.hea);
+                this.initiator.RemoveGfxByName(this.initiatorEndAnim);
             }
 
-            return zz.g;
+            return NonDanceActionState.Ending;
         }
-        protected override zz Cancel()
+        protected override NonDanceActionState GetThirdState()
         {
-            this.hef = false;
-            // Cancel returns zz.h, while Begin and Continue return zz.g.
-            return zz.h;
+            this.isComplete = false;
+            // Cancel returns NonDanceActionState.Finished, while Begin and Continue return NonDanceActionState.Ending.
+            return NonDanceActionState.Finished;
         }
-        protected override bool ShouldRetry()
+        protected override bool IsInProgress()
         {
             return false;
         }
 
-        public override bool CanPause()
+        public override bool CanRun()
         {
             return false;
         }

@@ -426,15 +426,15 @@ namespace Gameplay
             {
                 case Metadata.ActionType.Instant:
                     {
-                        return NonDanceActionBase.Create(initiator, xx.b, limit, acceptor);
+                        return NonDanceActionBase.Create(initiator, NonDanceActionType.Instant, limit, acceptor);
                     }
                 case Metadata.ActionType.Persist:
                     {
-                        return NonDanceActionBase.Create(initiator, xx.c, limit, acceptor);
+                        return NonDanceActionBase.Create(initiator, NonDanceActionType.Solo, limit, acceptor);
                     }
                 case Metadata.ActionType.Move:
                     {
-                        return NonDanceActionBase.Create(initiator, xx.d, limit, acceptor);
+                        return NonDanceActionBase.Create(initiator, NonDanceActionType.LinkedSolo, limit, acceptor);
                     }
             }
             return null;
@@ -454,15 +454,15 @@ namespace Gameplay
             {
                 case Metadata.ActionType.Instant:
                     {
-                        return NonDanceActionBase.Create(initiator, xx.e, limit, acceptor, wait);
+                        return NonDanceActionBase.Create(initiator, NonDanceActionType.LinkedInstant, limit, acceptor, wait);
                     }
                 case Metadata.ActionType.Persist:
                     {
-                        return NonDanceActionBase.Create(initiator, xx.f, limit, acceptor, wait);
+                        return NonDanceActionBase.Create(initiator, NonDanceActionType.Paired, limit, acceptor, wait);
                     }
                 case Metadata.ActionType.Move:
                     {
-                        return NonDanceActionBase.Create(initiator, xx.g, limit, acceptor, wait);
+                        return NonDanceActionBase.Create(initiator, NonDanceActionType.LinkedPaired, limit, acceptor, wait);
                     }
             }
             return null;
@@ -498,7 +498,7 @@ namespace Gameplay
                     for (i = 0; i < equipIds.Length; i++)
                     {
                         equipId = equipIds[i];
-                        if (instance.ActiveController().b(equipId) == null)
+                        if (instance.ActiveController().FindItemById(equipId) == null)
                         {
                             return -1;
                         }
@@ -736,7 +736,7 @@ namespace Gameplay
         {
             if (LocalPlayer.MarkLevelUp().ActiveController() == null)
                 return null;
-            ItemDisplay itemDisplay = LocalPlayer.MarkLevelUp().ActiveController().d(56);
+            ItemDisplay itemDisplay = LocalPlayer.MarkLevelUp().ActiveController().GetItemAt(56);
             if (itemDisplay == null)
                 return null;
             foreach (Metadata.NonDanceActionInteractiveTemplate item in Metadata.Template.Items<Metadata.NonDanceActionInteractiveTemplate>())
@@ -820,8 +820,8 @@ namespace Gameplay
             // throwing.
             if (singleTemplate == null)
             {
-                state = zz.h;
-                actionType = xx.a;
+                state = NonDanceActionState.Finished;
+                actionType = NonDanceActionType.None;
                 return;
             }
             if (initiator.IsMale())
@@ -851,7 +851,7 @@ namespace Gameplay
             this.initiatorTag = singleTemplate.prepare_face_expression;
             this.acceptorTag = singleTemplate.end_face_expression;
             this.vehicleOffset = singleTemplate.move_speed;
-            this.state = zz.b;
+            this.state = NonDanceActionState.Waiting;
             this.SetActionId(singleTemplate.id);
         }
 
@@ -918,7 +918,7 @@ namespace Gameplay
 			this.TryPlayEndEffect();
 			initiator.PositionDirty(false);
 			this.state = this.GetThirdState();
-			this.actionType = xx.a;
+			this.actionType = NonDanceActionType.None;
 			initiator.ClearState();
 			initiator.HasBody();
 			base.ClearAnimTagsAndNotify();
@@ -928,7 +928,7 @@ namespace Gameplay
 		{
             if (!this.CanStart())
             {
-                this.state = zz.b;
+                this.state = NonDanceActionState.Waiting;
                 return;
             }
             this.endHandled = false;
@@ -972,7 +972,7 @@ namespace Gameplay
         /// </summary>
         private void OnPrepareFinished(NonDanceActionBase particular)
 		{
-            if (this.state == zz.e)
+            if (this.state == NonDanceActionState.Running)
             {
                 this.state = this.GetSecondState();
             }
@@ -980,7 +980,7 @@ namespace Gameplay
 
         private void OnEndFinished(NonDanceActionBase particular)
 		{
-            if (this.state == zz.g)
+            if (this.state == NonDanceActionState.Ending)
             {
                 this.StartEffects();
             }

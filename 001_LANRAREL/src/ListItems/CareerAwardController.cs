@@ -21,7 +21,7 @@ namespace ListItems
 		public void StartRoutine()
 		{
 			isCompleteAwardDlgVisible = true;
-			global::DanceGame.DialogManager.Instance.GetUI(typeof (UIScoreListStageAward), delegate (UnityEngine.Component obj)
+			global::DanceGame.DialogManager.Instance().GetUI(typeof (UIScoreListStageAward), delegate (UnityEngine.Component obj)
 			{
 				m_UICompleteRoot.DoModal();
 			}

@@ -153,7 +153,7 @@ namespace ListItems
 
         public override System.Collections.IEnumerator CreateRoutine()
         {
-            return DialogManager.Instance.EnsureUI(typeof(UITopicLotteryRoot));
+            return DialogManager.Instance().EnsureUI(typeof(UITopicLotteryRoot));
 
         }
 
@@ -162,7 +162,7 @@ namespace ListItems
         /// </summary>
         public void OpenTopicLotteryRoot()
         {
-            DialogManager.Instance.GetUI(typeof(UITopicLotteryRoot), OpenTopicLottery);
+            DialogManager.Instance().GetUI(typeof(UITopicLotteryRoot), OpenTopicLottery);
         }
 
         /// <summary>
@@ -176,6 +176,11 @@ namespace ListItems
                 return _screen_root.IsTopicLotteryOpen();
             }
             return false;
+        }
+
+        public new bool Name()
+        {
+            return CloseTopicLotteryRoot();
         }
 
         /// <summary>
@@ -197,7 +202,7 @@ namespace ListItems
             if (TopicLottery.GetInstance().TryGetPeepCost(out error, out wait))
             {
                 willdo = SysMessageController.Popup(error, PopupMessage.MessageBoxStyle.Confirm, true);
-                willdo.Delay = wait;
+                willdo.Delay(wait);
                 willdo.OnOk += GoTopicRank;
                 willdo.OnCancel += ResetTopicBetLottery;
             }

@@ -106,7 +106,7 @@ namespace ListItems
 				}
 			}
 
-			global::DanceGame.DialogManager.Instance.GetUI(typeof (UIFastBuyDlg), ShowFastBuyDlg);
+			global::DanceGame.DialogManager.Instance().GetUI(typeof (UIFastBuyDlg), ShowFastBuyDlg);
 		}
 
         public void Name()

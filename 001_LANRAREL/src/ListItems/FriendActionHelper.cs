@@ -158,7 +158,7 @@ namespace ListItems
 		{
 			if (loverId != 0)
 			{
-				RequestSender.SendInvitationPost(loverId, InvitationType.b);
+				RequestSender.SendInvitationPost(loverId, InvitationType.f);
 			}
 		}
 

@@ -52,7 +52,7 @@ namespace ListItems
             m_SendMessage = Config.Item<MailString>().giveGiftTitle_Shop;
             m_SendMessage = string.Format(m_SendMessage, global::Gameplay.LocalPlayer.MarkLevelUp().DisplayName);
 
-            global::DanceGame.DialogManager.Instance.GetUI(typeof(UIGiveDlg), ShowGiftDlg);
+            global::DanceGame.DialogManager.Instance().GetUI(typeof(UIGiveDlg), ShowGiftDlg);
         }
 
         public void GiveShopItems(ShopItem[] items, global::Gameplay.ItemPriceKind[] wayOfPayments)
@@ -71,7 +71,7 @@ namespace ListItems
             m_SendMessage = string.Format(m_SendMessage, global::Gameplay.LocalPlayer.MarkLevelUp().DisplayName);
             SendCallback = shopFriendHandler;
 
-			global::DanceGame.DialogManager.Instance.GetUI(typeof(UIGiveDlg), ShowShopItemsDlg);
+			global::DanceGame.DialogManager.Instance().GetUI(typeof(UIGiveDlg), ShowShopItemsDlg);
         }
 
         /// <summary>

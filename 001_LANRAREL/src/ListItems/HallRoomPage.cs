@@ -418,9 +418,9 @@ namespace ListItems
             }
             global::Activities.ActivityManager.l().b();
             this.SetMainHallState();
-            this.mainMenuController.e(false);
-            this.mainMenuController.d(true);
-            this.mainMenuController.c(true);
+            this.mainMenuController.SetMainMenu(false);
+            this.mainMenuController.ShowMainMenu(true);
+            this.mainMenuController.ShowActionMenu(true);
             if (IsDemoActive())
             {
                 IsDemoActive(false);

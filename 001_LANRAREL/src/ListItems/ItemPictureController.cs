@@ -21,16 +21,16 @@ namespace ListItems
 		}
 
         /// <summary>
-        /// Destroys the picture only when c() is false. The base release runs only for recursive
+        /// Destroys the picture only when IsActive() is false. The base release runs only for recursive
         /// releases.
         /// </summary>
-        protected override void OnReleased(bool _recursive)
+        protected override void OnVisibilityChanged(bool _recursive)
 		{
-            if (!c())
+            if (!IsActive())
 			{
                 if(_recursive)
 				{
-					base.OnReleased(_recursive);
+					base.OnVisibilityChanged(_recursive);
 				}
  				if(null != itemDisplay)
  				{

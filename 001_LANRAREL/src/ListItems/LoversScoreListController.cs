@@ -15,7 +15,7 @@ namespace ListItems
 		public void SetVisible(bool isShow)
 		{
 			bool show = isShow;
-			global::DanceGame.DialogManager.Instance.GetUI(typeof (UIScoreListLoversRoot), delegate (UnityEngine.Component obj)
+			global::DanceGame.DialogManager.Instance().GetUI(typeof (UIScoreListLoversRoot), delegate (UnityEngine.Component obj)
 				{
 					if(LoversView != null)
 					{

@@ -159,11 +159,11 @@ class MBBabyInfoUIPlayer : MonoBehaviour
             {
                 // With no pose, a baby without wings falls back to the looping stand action, and a
                 // winged baby re-applies its fly adornment.
-                var wingTemplate = _demoBaby.DemoPlayer.Character.GetCurrentTemplate();
+                var wingTemplate = _demoBaby.DemoPlayer.Character().GetCurrentTemplate();
                 if (wingTemplate == null)
                 {
                     var babyActionConfig = Metadata.Config.Item<Metadata.BabyChildActionConfig>();
-                    _demoBaby.DemoPlayer.Character.PlayAnimation(babyActionConfig.stand_action);
+                    _demoBaby.DemoPlayer.Character().PlayAnimation(babyActionConfig.stand_action);
                     _demoBaby.DemoPlayer.PlayAnimation(babyActionConfig.stand_action, WrapMode.Loop);
                 }
                 else
@@ -450,15 +450,15 @@ namespace ListItems
             }
             else
             {
-                demoPlayer.Character.SetCharacterGender(gender);
+                demoPlayer.Character().SetCharacterGender(gender);
             }
             if (babyInfo.Inventory == null)
             {
-                demoPlayer.Character.ApplyDefaultEquip();
+                demoPlayer.Character().ApplyDefaultEquip();
             }
             else
             {
-                demoPlayer.Character.LoadInventory(babyInfo.Inventory);
+                demoPlayer.Character().LoadInventory(babyInfo.Inventory);
                 // Wings are added as an extra inventory item with no data, on top of the loaded
                 // inventory.
                 if (0 < babyInfo.Identity.WingItemId)
@@ -467,7 +467,7 @@ namespace ListItems
                     var invItem = new GInventory();
                     invItem.id = babyInfo.Identity.WingItemId;
                     invItem.data = null;
-                    demoPlayer.Character.LoadInventoryItem(invItem);
+                    demoPlayer.Character().LoadInventoryItem(invItem);
                 }
             }
         }
@@ -546,7 +546,7 @@ namespace ListItems
                     yield return behaviour.StartCoroutine(_WaitDemoBabyAniLoadDone(demoBaby));
                 }
 
-                if (demoBaby.DemoPlayer == null || demoBaby.DemoPlayer.Character == null || demoBaby.DemoPlayer.Character.IsRefreshPending())
+                if (demoBaby.DemoPlayer == null || demoBaby.DemoPlayer.Character == null || demoBaby.DemoPlayer.Character().IsRefreshPending())
                 {
                     yield break;
                 }
@@ -587,20 +587,20 @@ namespace ListItems
             // Any positive repeat count hides the ride model.
             if (0 < demoBaby.BabyInfo.Identity.RepeatCount)
             {
-                demoBaby.DemoPlayer.Character.SetRideModelActive(false);
+                demoBaby.DemoPlayer.Character().SetRideModelActive(false);
             }
 
             UnityEngine.Debug.Log("~~~~~~~~~~~~~~~~~~~~~~~~SetDemoPlayerAndCamera");
             _SetDemoPlayerAndCamera(demoBaby, isNeedSetCameraPos, cameraPos);
 
             // The AI position is synced to where the model was placed, so logic and visuals agree.
-            demoBaby.DemoPlayer.Character.SetAIPosition(demoBaby.DemoPlayer.Character.ModelRoot.transform.position);
+            demoBaby.DemoPlayer.Character().SetAIPosition(demoBaby.DemoPlayer.Character().ModelRoot.transform.position);
 
             // Waits until the pose clip is loaded, so SetAnimation below has a clip to play.
             while (demoBaby == null ||
                 demoBaby.DemoPlayer == null ||
                 demoBaby.DemoPlayer.Character == null ||
-                (!ExtendedString.IsNullOrEmpty(demoBaby.PoseName) && demoBaby.DemoPlayer.Character.GetAnimationClip(demoBaby.PoseName) == null))
+                (!ExtendedString.IsNullOrEmpty(demoBaby.PoseName) && demoBaby.DemoPlayer.Character().GetAnimationClip(demoBaby.PoseName) == null))
             {
                 yield return null;
             }
@@ -612,7 +612,7 @@ namespace ListItems
             if (babyInfoController != null && !babyInfoController.Name)
             {
                 DestroyDemoBaby(demoBaby);
-                if (WorldBase.Current.WorldType == Metadata.WorldType.RoleCreateRoom)
+                if (WorldBase.Current().WorldType == Metadata.WorldType.RoleCreateRoom)
                 {
                     DemoBabyManager.EnterDemoPlayer(Vector3.forward, Quaternion.identity);
                 }
@@ -653,14 +653,14 @@ namespace ListItems
             // Moves the shared scene camera named FixedCamera; a scene without it is not handled.
             Transform fixCamTransform = GameObject.Find("FixedCamera").transform;
 
-            if (WorldBase.Current.WorldType == Metadata.WorldType.RoleCreateRoom)
+            if (WorldBase.Current().WorldType == Metadata.WorldType.RoleCreateRoom)
             {
                 demoBabyPosition = (LocalPlayer.MarkLevelUp().CurrentGender == Metadata.Gender.Female ? FemaleRoleCreatePosition : RoleCreatePosition);
                 demoBabyRotation = (LocalPlayer.MarkLevelUp().CurrentGender == Metadata.Gender.Female ? FemaleRoleCreateRotation : RoleCreateRotation);
                 mainCameraPosition = DemoBabyManager.PlayerCameraPosition;
                 mainCameraRotation = DemoBabyManager.PlayerCameraRotation;
             }
-            else if (WorldBase.Current.WorldType == Metadata.WorldType.WaitRoom)
+            else if (WorldBase.Current().WorldType == Metadata.WorldType.WaitRoom)
             {
                 demoBabyPosition = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
                 // In the wait room the baby faces the world origin horizontally. A player at the
@@ -718,9 +718,9 @@ namespace ListItems
             {
                 yield break;
             }
-            while (demoPlayer.Character != null && demoPlayer.Character.AreItemsReady() == false)
+            while (demoPlayer.Character != null && demoPlayer.Character().AreItemsReady() == false)
             {
-                if (demoPlayer.Character.IsRefreshPending())
+                if (demoPlayer.Character().IsRefreshPending())
                 {
                     yield break;
                 }

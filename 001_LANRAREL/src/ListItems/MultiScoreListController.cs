@@ -41,7 +41,7 @@ namespace ListItems
 			if(show)
 			{
 				bScoreListShow = true;
-				global::DanceGame.DialogManager.Instance.GetUI(typeof (UIScoreListCareerMulti), delegate (UnityEngine.Component obj)
+				global::DanceGame.DialogManager.Instance().GetUI(typeof (UIScoreListCareerMulti), delegate (UnityEngine.Component obj)
 					{
 						m_UIScoreListRoot.DoModal();
 					}

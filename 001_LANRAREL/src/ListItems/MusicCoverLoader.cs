@@ -22,7 +22,7 @@ namespace ListItems
 			if (item != null && item.SongCover == null && item.song.Song > 0)
 			{
 				MusicTemplate template = Template.GetValue(item.song.Song) as MusicTemplate;
-				WebLoader.Load(template.icon, delegate(WebItem webitem)
+				AssetDownloader.Download(template.icon, delegate(WebItem webitem)
 				{
 					item.SongCover = TextureCache.AcquireFromWeb(webitem);
 					// Redraws the row once the cover arrives.

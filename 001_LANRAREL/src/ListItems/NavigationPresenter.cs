@@ -146,7 +146,7 @@ namespace ListItems
             var _ctrl = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
             // Every navigation action ends by hiding the main menu so the opened screen replaces
             // it.
-            _ctrl.HideSelf();
+            _ctrl.MainMenuHide();
         }
 
         public void Name()
@@ -155,7 +155,7 @@ namespace ListItems
             _uctrl.QuickJoinRandomRoom();
 
             var _ctrl = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-            _ctrl.HideSelf();
+            _ctrl.MainMenuHide();
         }
 
         public void IsReady()
@@ -164,7 +164,7 @@ namespace ListItems
             _uctrl.OpenWaitHallRoom(true);
 
             var _ctrl = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-            _ctrl.HideSelf();
+            _ctrl.MainMenuHide();
         }
 
         public void OpenShop()
@@ -175,7 +175,7 @@ namespace ListItems
             uie.SetShopOpen(!uie.IsReady());
 
             var _ctrl = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-            _ctrl.HideSelf();
+            _ctrl.MainMenuHide();
         }
 
         public void OpenFriendRank()
@@ -185,7 +185,7 @@ namespace ListItems
             er.ShowRank(!er.Name(), RankManager.RankTable.LineFriend);
 
             var _ctrl = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-            _ctrl.HideSelf();
+            _ctrl.MainMenuHide();
         }
 
         public void OpenActivity()
@@ -194,7 +194,7 @@ namespace ListItems
             _ctrl.StartRoutine();
 
             var _ctrlMenu = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-            _ctrlMenu.HideSelf();
+            _ctrlMenu.MainMenuHide();
         }
         public void NoOp()
         {
@@ -206,7 +206,7 @@ namespace ListItems
             _ctrl.StartRoutine();
 
             var _ctrlMenu = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-            _ctrlMenu.HideSelf();
+            _ctrlMenu.MainMenuHide();
         }
 
         //活跃度

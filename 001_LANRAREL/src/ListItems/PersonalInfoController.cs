@@ -273,20 +273,14 @@ namespace ListItems
             }
         }
 
-        public bool IsSelfInfoVisible
+        public bool IsSelfInfoVisible()
         {
-            get
-            {
-                return ((this.dlg != null) && this.dlg.SelfInfoVisible);
-            }
+            return ((this.dlg != null) && this.dlg.SelfInfoVisible);
         }
 
-        public bool IsOtherInfoVisible
+        public bool IsOtherInfoVisible()
         {
-            get
-            {
-                return ((this.dlg != null) && this.dlg.OtherInfoVisible);
-            }
+            return ((this.dlg != null) && this.dlg.OtherInfoVisible);
         }
 
         public bool TryGetBabyInfo(bool isGame, out string msg)
@@ -304,7 +298,7 @@ namespace ListItems
 
         public void HideInfo()
         {
-            if (this.IsSelfInfoVisible || this.IsOtherInfoVisible)
+            if (this.IsSelfInfoVisible() || this.IsOtherInfoVisible())
             {
                 this.dlg.Hide();
             }

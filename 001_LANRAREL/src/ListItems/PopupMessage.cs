@@ -129,14 +129,14 @@ namespace ListItems {
 			}
 		}
 
-		public float Delay
+		public float Delay()
 		{
-			get {
-				return this.delay;
-			}
-			set {
-				this.delay = value;
-			}
+			return this.delay;
+		}
+
+		public void Delay(float value)
+		{
+			this.delay = value;
 		}
 
 		public bool IsAutoClose

@@ -95,7 +95,7 @@ namespace ListItems
 
 		private bool SelectLevelIsRanking()
 		{
-			return Name;
+			return Name();
 		}
 
 		/// <summary>
@@ -122,9 +122,9 @@ namespace ListItems
 			}
 		}
 
-		public bool Name
+		public bool Name()
 		{
-			get { return m_RankRootUI != null && m_RankRootUI.Visible; }
+			return m_RankRootUI != null && m_RankRootUI.Visible;
 		}
 
 		public void ShowRank(bool isShow, RankManager.RankTable table = default(RankManager.RankTable))
@@ -151,7 +151,7 @@ namespace ListItems
 
 		    // The callback runs once the UI is available. A default table means keep the table
 		    // already shown.
-		    global::DanceGame.DialogManager.Instance.GetUI(typeof (UIRankRoot), delegate (UnityEngine.Component obj)
+		    global::DanceGame.DialogManager.Instance().GetUI(typeof (UIRankRoot), delegate (UnityEngine.Component obj)
 			{
 				if(m_RankRootUI != null)
 				{
@@ -182,7 +182,7 @@ namespace ListItems
         void ShowRankng(RankManager.RankTable table)
         {
             RankManager.RankTable newTable = table;
-            global::DanceGame.DialogManager.Instance.GetUI(typeof(UIRankRoot), delegate(UnityEngine.Component obj) {
+            global::DanceGame.DialogManager.Instance().GetUI(typeof(UIRankRoot), delegate(UnityEngine.Component obj) {
                 if (m_RankRootUI != null)
 				{
                     if (!m_RankRootUI.Visible)

@@ -41,7 +41,7 @@ namespace ListItems
 		public void Name ()
 		{
 			m_recharge = global::Activities.RechargeService.StartRecharge (0, 0);
-			global::DanceGame.DialogManager.Instance.GetUI (typeof(UIRechargeRoot), delegate(UnityEngine.Component obj) {
+			global::DanceGame.DialogManager.Instance().GetUI (typeof(UIRechargeRoot), delegate(UnityEngine.Component obj) {
 				m_RechargeUI.Show (true);
 			});
 		}

@@ -19,7 +19,7 @@ namespace ListItems
  		public RoleCreateController(string name) : base(name)
 		{
 			// Returning false from the handler below is what the bus expects from this controller.
-			global::DanceGame.MessageBus.a(name, 92, 1000, new global::DanceGame.MessageBus.RealmProtocolHandler(OnRandomName));
+			global::DanceGame.MessageBus.a(name, 92, 1000, new global::DanceGame.MessageBus.ProtocolHandler(OnRandomName));
 		}
 
 		bool OnRandomName(LANRAREL.IO.Protocol protocol)
@@ -55,7 +55,7 @@ namespace ListItems
 			m_roleCreateWorld = global::Gameplay.CharacterPresenter.CreateCharacter(0);
 
 			// Blocks the routine until the placeholder character reports it is loaded.
-			while ( m_roleCreateWorld.Character.G() == false)
+			while ( m_roleCreateWorld.Character().G() == false)
  			{
  				yield return null;
 			}
@@ -71,7 +71,7 @@ namespace ListItems
 
  			m_roleCreateWorld = global::Gameplay.CharacterPresenter.CreateCharacter(m_roleCreate.SelectedPatternId);
  			RoleCreateConfig _conf = Config.Item<RoleCreateConfig>();
-			if(m_roleCreateWorld.Character.R() == 0)
+			if(m_roleCreateWorld.Character().R() == 0)
 			{
 				global::Gameplay.DemoBabyManager.SetPreviewVisible(global::Metadata.Gender.Female, false);
 			}
@@ -80,7 +80,7 @@ namespace ListItems
 				global::Gameplay.DemoBabyManager.SetPreviewVisible(global::Metadata.Gender.Male, false);
 
 			}
-			while (m_roleCreateWorld.Character.G() == false)
+			while (m_roleCreateWorld.Character().G() == false)
 			{
 				yield return null;
 			}
@@ -108,16 +108,16 @@ namespace ListItems
 
 		IEnumerator StartActionAni()
 		{
-			m_roleCreateWorld.Character.L().wrapMode = UnityEngine.WrapMode.Once;
+			m_roleCreateWorld.Character().L().wrapMode = UnityEngine.WrapMode.Once;
 
 			// Each clip waits up to 30 frames to appear in the animation set. If the queue head
 			// changed meanwhile, the new head is handled without removing anything.
 			while(m_ActionAniNames.Count > 0)
 			{
 				string playingAni = m_ActionAniNames[0];
-				m_roleCreateWorld.Character.b(playingAni);
+				m_roleCreateWorld.Character().b(playingAni);
 				int waitframe = 30;
-				while(playingAni == m_ActionAniNames[0] && m_roleCreateWorld.Character.L()[playingAni] == null && waitframe-- > 0)
+				while(playingAni == m_ActionAniNames[0] && m_roleCreateWorld.Character().L()[playingAni] == null && waitframe-- > 0)
 				{
 					yield return null;
 				}
@@ -126,23 +126,23 @@ namespace ListItems
  					// remove head;
  					m_ActionAniNames.RemoveAt(0);
 
-					if(m_roleCreateWorld.Character.L()[playingAni] != null)
+					if(m_roleCreateWorld.Character().L()[playingAni] != null)
  					{
 						// While standing, it waits up to 120 frames for the stand to stop so that
 						// the next clip does not cut this one off immediately.
-						if(this.RoleCreateWorld.Character.L().IsPlaying("stand"))
+						if(this.RoleCreateWorld.Character().L().IsPlaying("stand"))
 						{
-							this.RoleCreateWorld.Character.L().Play(playingAni);
+							this.RoleCreateWorld.Character().L().Play(playingAni);
 
 							waitframe = 120;
-							while(this.RoleCreateWorld.Character.L().IsPlaying("stand") && waitframe-- > 0)
+							while(this.RoleCreateWorld.Character().L().IsPlaying("stand") && waitframe-- > 0)
 							{
 								yield return null;
 							}
 						}
 						else
 						{
-							m_roleCreateWorld.Character.L().Play(playingAni);
+							m_roleCreateWorld.Character().L().Play(playingAni);
 						}
 					}
 				}
@@ -175,7 +175,7 @@ namespace ListItems
 			if(m_roleCreateRootUI.IsSelecting)
 			{
 				var mainMenu = UIControllerManager.GetUIController<global::ActivityControllers.MainMenuController>("UIMainMenuController");
-				mainMenu.k();
+				mainMenu.BackButtonKeyHandler();
 			}
 			else
 			{
@@ -214,7 +214,7 @@ namespace ListItems
 		{
 			if(isShow)
 			{
-				global::DanceGame.DialogManager.Instance.GetUI(typeof(UIRoleCreateRoomRoot), delegate(UnityEngine.Component obj) {
+				global::DanceGame.DialogManager.Instance().GetUI(typeof(UIRoleCreateRoomRoot), delegate(UnityEngine.Component obj) {
 					m_roleCreateRootUI.ShowSelect();
 
 					HallRoomPage.SetPlayerCamera(null);
@@ -258,9 +258,9 @@ namespace ListItems
  			Game.StartCoroutine(CreateRoleCreateWorld()); 			
  		}
 
-		public global::Gameplay.CharacterPresenter ModelRoot
+		public global::Gameplay.CharacterPresenter ModelRoot()
 		{
-			get { return RoleCreateWorld; }
+			return RoleCreateWorld;
 		}
 
 		private global::Gameplay.CharacterPresenter RoleCreateWorld

@@ -76,15 +76,13 @@ namespace ListItems
 		/// Wait time grows with the number of scores. For example, ScoreList 3 plus 4 scores times
 		/// factor 0.5 gives 5, truncated to an int.
 		/// </summary>
-		public int StartRoutine
+		public new int StartRoutine()
 		{
-			get { return (int)(m_tConfDialogWait.ScoreList + global::Gameplay.RoomState.GetInstance().GetDanceScores().Count * m_tConfDialogWait.ScoreWaitFactor); }
+			return (int)(m_tConfDialogWait.ScoreList + global::Gameplay.RoomState.GetInstance().GetDanceScores().Count * m_tConfDialogWait.ScoreWaitFactor);
 		}
 
-		public bool Name
+		public bool Name()
 		{
-			get
-			{
 				var worldMng = global::Gameplay.RoomState.GetInstance();
 				// No score list outside an active game or result phase, or in room kind a.
 				if ((!worldMng.IsActiveGame() && !worldMng.IsResultPhase()) || worldMng.GetRoomKind() == global::Gameplay.PlayerRole.a)
@@ -95,15 +93,12 @@ namespace ListItems
 				m_queryType = worldMng.GetPlayPhase();
 				return true;
 			}
-		}
 
 		/// <summary>
 		/// Phases without a child gate are always ready.
 		/// </summary>
-		public bool IsReady
+		public new bool IsReady()
 		{
-			get
-			{
 				if(m_queryType == global::Gameplay.RoomMode.c)
 				{
 					return m_singleStageScoreListController.Name;
@@ -118,6 +113,5 @@ namespace ListItems
 				}
 				return true;
 			}
-		}
 	}
 }

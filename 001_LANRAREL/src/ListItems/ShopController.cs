@@ -384,7 +384,7 @@ namespace ListItems
             return ((moneyType == MoneyType.RAll) || (moneyType == MoneyType.RBinding));
         }
 
-        private void FillItemList(int primaryId, int secondaryId, ShopType shopType, ShopSubType subType, UIListView listView)
+        private void FillItemList(int primaryId, int secondaryId, ShopType shopType, ShopSortRule subType, UIListView listView)
         {
             Shop shop = Shop.GetShop(shopType, this.currentGender);
             IEnumerable<ShopItem> items = null;
@@ -817,7 +817,7 @@ namespace ListItems
             public string BackgroundSprite = string.Empty;
             public int PrimaryId;
             public int SecondaryId;
-            public ShopSubType SubType;
+            public ShopSortRule SubType;
             public ShopType ShopType;
             public string Label;
             public string CheckmarkSprite = string.Empty;
@@ -906,7 +906,7 @@ namespace ListItems
                 // earlier task for this cell.
                 this.downloadTask = AsyncTask.Enqueue(this.downloadTask, this.itemDisplay, isDoneCheck ?? (isDoneCheck = target => (target as ItemDisplay).IsDone), target =>
                 {
-                    base.a();
+                    base.Refresh();
                     return true;
                 });
             }

@@ -36,7 +36,7 @@ namespace ListItems
 			if(show)
 			{
 				bScoreListShow = true;
-				global::DanceGame.DialogManager.Instance.GetUI(typeof (UIScoreListCareerSingle), delegate (UnityEngine.Component obj)
+				global::DanceGame.DialogManager.Instance().GetUI(typeof (UIScoreListCareerSingle), delegate (UnityEngine.Component obj)
 					{
 						m_UIScoreListRoot.DoModal();
 					}

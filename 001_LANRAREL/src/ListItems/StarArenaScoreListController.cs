@@ -37,7 +37,7 @@ namespace ListItems
 			if(show)
 			{
 				bScoreListShow = true;
-				global::DanceGame.DialogManager.Instance.GetUI(typeof (UIScoreListStarArena), delegate (UnityEngine.Component obj)
+				global::DanceGame.DialogManager.Instance().GetUI(typeof (UIScoreListStarArena), delegate (UnityEngine.Component obj)
 					{
 						m_UIScoreListRoot.DoModal();
 					}

@@ -31,7 +31,7 @@ namespace ListItems
         {
             _tutorialRoot = tutorialRoot;
             // Dereferences the root without a check, so passing null throws.
-            this.Audio = tutorialRoot.GetComponent<AudioSource>();
+            this.audio = tutorialRoot.GetComponent<AudioSource>();
             _tutorialRoot.onNPCWelcomeClose = this.OnWelcomeClose;
         }
 
@@ -58,12 +58,20 @@ namespace ListItems
 
         public void DoNextStep()
         {
-            TutorialManager.Instance.ConfirmInterrupt();
+            TutorialManager.Instance().ConfirmInterrupt();
         }
 
         public void ShowUITutorial()
         {
-            DialogManager.Instance.GetUI(typeof(UITutorialRoot), ResetTutorialRoot);
+            DialogManager.Instance().GetUI(typeof(UITutorialRoot), ResetTutorialRoot);
+        }
+
+        /// <summary>
+        /// The tutorials call this once their scene is up.
+        /// </summary>
+        public new void Name()
+        {
+            ShowUITutorial();
         }
 
         public void PlayStarAnimation(PositionMarker.Direction dir, AnimationKind type)
@@ -80,7 +88,7 @@ namespace ListItems
             switch (stage)
             {
                 case Metadata.GameMode.StarNormal:
-                    DialogManager.Instance.GetUI(typeof(UITutorialRoot), delegate(Component obj)
+                    DialogManager.Instance().GetUI(typeof(UITutorialRoot), delegate(Component obj)
                     {
                         if (_ctrl != null && _ctrl.SeatAnchors.ContainsKey(_dir) && starTutorialDlg != null)
                         {
@@ -103,7 +111,7 @@ namespace ListItems
                     }
                     // Touch mode anchors to seat labels, while normal mode anchors to seat
                     // anchors. Any other game mode plays nothing.
-                    DialogManager.Instance.GetUI(typeof(UITutorialRoot), delegate(Component obj)
+                    DialogManager.Instance().GetUI(typeof(UITutorialRoot), delegate(Component obj)
                     {
                         if (_ctrl != null && _ctrl.SeatLabels.ContainsKey(_dir) && starTutorialDlg != null)
                         {
@@ -121,7 +129,7 @@ namespace ListItems
             // throw inside the callback.
             _welcome_index = 0;
             _welcomes = welcomes;
-            DialogManager.Instance.GetUI(typeof(UITutorialRoot), delegate(Component obj)
+            DialogManager.Instance().GetUI(typeof(UITutorialRoot), delegate(Component obj)
             {
                 _tutorialRoot.ShowNPCWelcome(true, welcomes[0]);
             });
@@ -129,7 +137,7 @@ namespace ListItems
 
         public void ShowTalk(string[] texts)
         {
-            DialogManager.Instance.GetUI(typeof(UITutorialRoot), delegate(Component obj)
+            DialogManager.Instance().GetUI(typeof(UITutorialRoot), delegate(Component obj)
             {
                 _tutorialRoot.ShowNPCTalk(true, texts);
             });
@@ -150,7 +158,7 @@ namespace ListItems
 
         public void SetOperationHint(bool show)
         {
-            DialogManager.Instance.GetUI(typeof(UITutorialRoot), delegate(Component obj)
+            DialogManager.Instance().GetUI(typeof(UITutorialRoot), delegate(Component obj)
             {
                 _tutorialRoot.ShowOperationHint(show);
             });
@@ -159,7 +167,7 @@ namespace ListItems
 
         public void SetPoseHint(bool show)
         {
-            DialogManager.Instance.GetUI(typeof(UITutorialRoot), delegate(Component obj)
+            DialogManager.Instance().GetUI(typeof(UITutorialRoot), delegate(Component obj)
             {
                 _tutorialRoot.ShowPoseHint(show);
             });
@@ -168,7 +176,7 @@ namespace ListItems
         public void ShowInstruction(string text)
         {
             string _text = text;
-            DialogManager.Instance.GetUI(typeof(UITutorialRoot), delegate(Component obj)
+            DialogManager.Instance().GetUI(typeof(UITutorialRoot), delegate(Component obj)
             {
                 _tutorialRoot.ShowInstruction(_text, true);
             });
@@ -188,16 +196,17 @@ namespace ListItems
         /// </summary>
         void OnWelcomeClose()
         {
-            if (TutorialManager.Instance.CurrentTutorial != null)
+            if (TutorialManager.Instance().CurrentTutorial != null)
             {
-                TutorialManager.Instance.CurrentTutorial.Next();
+                TutorialManager.Instance().CurrentTutorial.Next();
             }
         }
         #region property
-        public AudioSource Audio
+        private AudioSource audio;
+
+        public AudioSource Audio()
         {
-            get;
-            private set;
+            return audio;
         }
 
         #endregion

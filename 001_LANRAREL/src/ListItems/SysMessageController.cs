@@ -39,7 +39,7 @@ namespace ListItems {
 		{
 			// The status root must exist before the icon controller starts and the pending popup
 			// is shown.
-			yield return Game.StartCoroutine(global::DanceGame.DialogManager.Instance.EnsureUI(typeof(UISysMessage1Root)));
+			yield return Game.StartCoroutine(global::DanceGame.DialogManager.Instance().EnsureUI(typeof(UISysMessage1Root)));
 			yield return Game.StartCoroutine(UIControllerManager.GetUIController<ListItems.LeftMessageIconController>("UILeftMessageIconController").StartRoutine());
 			this.ShowPending ();
 		}
@@ -121,7 +121,7 @@ namespace ListItems {
 			if (context != null) {
 				context.Popup = null;
 			}
-			global::DanceGame.DialogManager.Instance.GetUIAsync (typeof(UIDlgMessageBox), new System.Action<UnityEngine.Component>(this.OnMessageBoxReady), true);
+			global::DanceGame.DialogManager.Instance().GetUIAsync (typeof(UIDlgMessageBox), new System.Action<UnityEngine.Component>(this.OnMessageBoxReady), true);
 		}
 
 		/// <summary>
@@ -171,11 +171,9 @@ namespace ListItems {
 			return SysMessageController.activePopup != null;
 		}
 
-		public PopupMessage CurrentPopup
+		public PopupMessage CurrentPopup()
 		{
-			get {
-				return SysMessageController.activePopup;
-			}
+			return SysMessageController.activePopup;
 		}
 
 		private void OnMessageBoxReady (Component component)

@@ -20,7 +20,7 @@ namespace ListItems {
 
 		public override System.Collections.IEnumerator CreateRoutine ()
 		{
-			return global::DanceGame.DialogManager.Instance.EnsureUI (typeof(UISysNotificationRoot));
+			return global::DanceGame.DialogManager.Instance().EnsureUI (typeof(UISysNotificationRoot));
 		}
 
 		public int DisplayCount
@@ -61,7 +61,7 @@ namespace ListItems {
 			this.DisplayCount = 3;
 			this.CurrentMessage = msg;
 			global::ActivityControllers.ChatMessenger.c (msg);
-			global::DanceGame.DialogManager.Instance.GetUI (typeof(UISysNotificationRoot), delegate(UnityEngine.Component obj) {
+			global::DanceGame.DialogManager.Instance().GetUI (typeof(UISysNotificationRoot), delegate(UnityEngine.Component obj) {
 				if (this.notificationRoot == null) {
 					return;
 				}

@@ -34,7 +34,7 @@ namespace ListItems
             // The show flag is copied before the callback so the value is fixed when the UI
             // arrives. Nothing is shown until BindSettingsRoot has set the root, and the method
             // returns true whether or not the callback ran.
-            DialogManager.Instance.GetUI(typeof(UISystemSettingRoot), delegate(Component obj)
+            DialogManager.Instance().GetUI(typeof(UISystemSettingRoot), delegate(Component obj)
             {
                 if (_sysSettingRoot != null)
                 {
@@ -132,11 +132,11 @@ namespace ListItems
         {
             get
             {
-                return SystemSettings.isMonitoring;
+                return SystemSettings.isExtraOptionEnabled;
             }
             set
             {
-                SystemSettings.isMonitoring = value;
+                SystemSettings.isExtraOptionEnabled = value;
             }
         }
 
@@ -151,7 +151,7 @@ namespace ListItems
                 // The catalog's custom bounds take priority, and the constants 0..500 apply only
                 // when no config is loaded. For example, 700 is stored as 500 without a config, or
                 // as custom_latency_upper when a config is loaded.
-                MusicLatencyConfig config = MusicCatalog.Instance.LatencyConfig;
+                MusicLatencyConfig config = MusicCatalog.Instance().LatencyConfig;
                 if (config != null)
                 {
                     if (value < config.custom_latency_lower)
@@ -188,7 +188,7 @@ namespace ListItems
             }
         }
 
-        public GraphicQuality Preset
+        public SystemSettings.GraphicQuality Preset
         {
             get
             {

@@ -78,7 +78,7 @@ namespace ListItems
             {
                 // The show-and-guide step runs only after the UI has loaded and been bound; the
                 // guide event "OpenTask" fires only when the task panel was really shown.
-                DialogManager.Instance.GetUI(typeof(UITaskRoot), delegate(Component obj)
+                DialogManager.Instance().GetUI(typeof(UITaskRoot), delegate(Component obj)
                 {
                     if (_taskRoot != null)
                     {

@@ -54,7 +54,7 @@ namespace ListItems
                 {
                     _sprites = new string[] { "tutorial_sprite_b01" };
                 }
-                DialogManager.Instance.GetUI(typeof(UITutorialRoot), OnTutorialRootOpened);
+                DialogManager.Instance().GetUI(typeof(UITutorialRoot), OnTutorialRootOpened);
             }
         }
 
@@ -93,6 +93,14 @@ namespace ListItems
                 _callback = null;
                 HideNpc();
             }
+        }
+
+        /// <summary>
+        /// A click on the guide's NPC moves to the next step.
+        /// </summary>
+        public new void Name()
+        {
+            NextStep();
         }
 
         public void SkipGuide()

@@ -408,7 +408,7 @@ namespace ListItems
             // Ties the joystick, player list and right-side UI to the back-handler condition in
             // joystickTargets, through OnJoystickVisibilityChanged.
             DialogManager.Instance().RegisterVisibilityRule("WaitingRoom.Joystick", joystickTargets, OnJoystickVisibilityChanged);
-            mainMenuController.b(true);
+            mainMenuController.ShowMainMenu(true);
             chatController.ShowChatDialog(ChatMode.BUTTON);
             // In any network state other than Offline or Online, the player list keeps its
             // previous visibility.

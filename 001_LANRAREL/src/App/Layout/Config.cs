@@ -8,7 +8,7 @@ namespace App.Layout
     {
         public static bool IsLowEndDevice()
         {
-            string deviceModelName = ApiManager.SystemApi.GetDeviceModelName();
+            string deviceModelName = ApiManager.SystemApi.GetSystemModel();
 
             // Model IDs are matched by substring, so "iPhone4,1" also matches any longer ID that
             // contains it.
@@ -40,7 +40,10 @@ namespace App.Layout
         public const bool ShowDebugInfo = true;
         public const bool SkipVerification = false;
 
-        public const string ServerHost = "203.0.113.10";
+        /// <summary>
+        /// The game server; the setting LANRAREL_SERVER_HOST points it elsewhere, e.g. 127.0.0.1.
+        /// </summary>
+        public static readonly string ServerHost = Environment.GetEnvironmentVariable("LANRAREL_SERVER_HOST") ?? "203.0.113.10";
         public const int ServerPort = 20022;
 
         /// <summary>
@@ -65,7 +68,7 @@ namespace App.Layout
                 // The persistent path is fetched once and then cached.
                 if (_persistentDataPath == null)
                 {
-                    _persistentDataPath = ApiManager.SystemApi.getPersistentDataPath();
+                    _persistentDataPath = ApiManager.SystemApi.GetDataPath();
                 }
                 return _persistentDataPath;
             }
@@ -101,21 +104,18 @@ namespace App.Layout
 
         private static int _localResVersion = -1;
 
-        public static int ReadResourceVersion
+        public static int ReadResourceVersion()
         {
-            get
+            // -1 means not read yet. A missing or unparsable file gives 0, and TryParse also
+            // writes 0 on failure.
+            if (_localResVersion < 0)
             {
-                // -1 means not read yet. A missing or unparsable file gives 0, and TryParse also
-                // writes 0 on failure.
-                if (_localResVersion < 0)
+                if (!File.Exists(ResourceVersionPath) || !int.TryParse(File.ReadAllText(ResourceVersionPath), out _localResVersion))
                 {
-                    if (!File.Exists(ResourceVersionPath) || !int.TryParse(File.ReadAllText(ResourceVersionPath), out _localResVersion))
-                    {
-                        _localResVersion = 0;
-                    }
+                    _localResVersion = 0;
                 }
-                return _localResVersion;
             }
+            return _localResVersion;
         }
 
         /// <summary>

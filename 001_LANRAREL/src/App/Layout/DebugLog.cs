@@ -130,11 +130,6 @@ namespace App.Layout
             Log(l, args);
         }
 
-        public static void Debug(string l)
-        {
-            LogDebugFormatted(l);
-        }
-
         public static void Warning(string l, params object[] args)
         {
             UnityEngine.Debug.LogWarning(AppendFrameInfo(Format(l, args)));
@@ -183,6 +178,11 @@ namespace App.Layout
         public static void Assert(bool l)
         {
             AssertCondition(l);
+        }
+
+        public static void Assert(bool l, string o, params object[] args)
+        {
+            AssertConditionFormatted(l, o, args);
         }
     }
 }

@@ -14,6 +14,9 @@ namespace App.Layout
         public static string InvalidString = "T,h|Isa错误*d.ezif;us;t/ring";
         public static Vector3 MaxVector = new Vector3(Defaults.MaxFloat, Defaults.MaxFloat, Defaults.MaxFloat);
         public static Color InvalidColor = new Color(-1f, -1f, -1f, -1f);
+        public static float f_neg_one = -1f;
+        public static int i_neg_one = -1;
+        public static string DefaultGfxName = Defaults.InvalidString;
         public static Quaternion InvalidQuaternion = new Quaternion(Defaults.MaxFloat, Defaults.MaxFloat, Defaults.MaxFloat, Defaults.MaxFloat);
         
         public static Matrix4x4	CreateInvalidMatrix()

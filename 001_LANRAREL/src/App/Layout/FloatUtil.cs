@@ -31,7 +31,7 @@ namespace App.Layout
 		}
 
 		/// <summary>
-		/// A position that is not set yet: all zero, or holding a NaN.
+		/// A position that is not set yet: all zero, holding a NaN, or Defaults.MaxVector.
 		/// </summary>
 		public static bool a(Vector3 v)
 		{
@@ -40,7 +40,7 @@ namespace App.Layout
 
 		public static bool IsInvalid(Vector3 v)
 		{
-			return itx(v.x) || itx(v.y) || itx(v.z);
+			return itx(v.x) || itx(v.y) || itx(v.z) || v == Defaults.MaxVector;
 		}
 
 		public static bool itx(float value)

@@ -243,7 +243,7 @@ namespace App.Layout
                 {
                     try
                     {
-                        TextureCache.AddTexture(NameFormatter.GetResNameWithoutBundle(webitem.filename), webitem.assetBundle.mainAsset as Texture2D);
+                        Gameplay.TextureCache.AddTexture(NameFormatter.GetResNameWithoutBundle(webitem.filename), webitem.assetBundle.mainAsset as Texture2D);
                     }
                     catch
                     {
@@ -297,7 +297,7 @@ namespace App.Layout
                     // Fonts are fetched per language as
                     // "interfaces/uifonts/<language>/<fonttitle>.noesis". Atlases need no language
                     // part.
-                    string _ss = "interfaces/uifonts/" + language.ToString() + "/" + lableInfo.fonttitle + ".noesis";
+                    string _ss = "interfaces/uifonts/" + language.ToString() + "/" + lableInfo.fontName + ".noesis";
                     WebItem _item = DownloadUIFont(_ss);
                     if (null != _item)
                     {
@@ -569,43 +569,6 @@ namespace App.Layout
         public static bool HasFont(string name)
         {
             return _mFonts.ContainsKey(name.ToLower());
-        }
-    }
-
-    /// <summary>
-    /// Textures by name, matched case-insensitively through lower-cased keys. Null textures and
-    /// empty names are ignored.
-    /// </summary>
-    public static class TextureCache
-    {
-        static readonly Dictionary<string, Texture2D> _mTextures = new Dictionary<string, Texture2D>();
-
-        public static Texture2D GetTexture(string _texname)
-        {
-            if (_texname.IsNullOrEmpty())
-            {
-                return null;
-            }
-
-            _texname = _texname.ToLower();
-            Texture2D tex;
-            _mTextures.TryGetValue(_texname, out tex);
-            return tex;
-        }
-
-        public static void AddTexture(string _texname, Texture2D _tex)
-        {
-            if (null == _tex || _texname.IsNullOrEmpty())
-            {
-                return;
-            }
-
-            _mTextures[_texname.ToLower()] = _tex;
-        }
-
-        public static bool HasTexture(string name)
-        {
-            return _mTextures.ContainsKey(name.ToLower());
         }
     }
 }

@@ -25,7 +25,7 @@ namespace App.Layout
           File.Delete(LogUploader.GetBackupLogPath());
         File.Move(LogUploader.GetLogPath(), LogUploader.GetBackupLogPath());
       }
-      ApiManager.SystemApi.d(LogUploader.GetLogPath());
+      ApiManager.SystemApi.InitLogSystem(LogUploader.GetLogPath());
     }
 
     public static void SendInitialReport()
@@ -59,14 +59,14 @@ namespace App.Layout
       {
         StreamReader streamReader = new StreamReader(path);
         string str1 = description + "\n" + streamReader.ReadToEnd();
-        string str2 = WWW.EscapeURL(NameFormatter.c(ApiManager.SystemApi.d() + ":" + ApiManager.SystemApi.e()));
+        string str2 = WWW.EscapeURL(NameFormatter.c(ApiManager.SystemApi.GetSystemModel() + ":" + ApiManager.SystemApi.GetOSInfo()));
         string str3 = WWW.EscapeURL(NameFormatter.c(DateTime.Now.ToString("yyyy-MM-dd-HH-mm")));
         string str4 = "notlogin";
         if (LoginWorldState.CurrentType() == null && LocalPlayer.MarkLevelUp() != null)
           str4 = LocalPlayer.MarkLevelUp().DisplayName();
         // islast is "last" for the backup log and "curr" for the current one; the role name stays
         // "notlogin" unless that check finds a player.
-        string url = LogUploader.GetUploadUrl() + "?islast=" + (!isLast ? "curr" : "last") + "&timestamp=" + str3 + "&model=" + str2 + "&userid=" + WWW.EscapeURL(NetworkSession.Instance().Account()) + "&issue=" + (object) issue + "&rolename=" + WWW.EscapeURL(str4, System.Text.Encoding.UTF8) + "&version=" + PatchConfig.SystemId();
+        string url = LogUploader.GetUploadUrl() + "?islast=" + (!isLast ? "curr" : "last") + "&timestamp=" + str3 + "&model=" + str2 + "&userid=" + WWW.EscapeURL(NetworkSession.Instance().Account()) + "&issue=" + (object) issue + "&rolename=" + WWW.EscapeURL(str4, System.Text.Encoding.UTF8) + "&version=" + PatchConfig.SystemId;
         WWW w = new WWW(url, System.Text.Encoding.UTF8.GetBytes(str1));
         // The callback runs once the request finishes, whether it succeeded or failed; the
         // response is never read.
@@ -80,17 +80,17 @@ namespace App.Layout
 
     public static string GetLogPath()
     {
-      return PatchConfig.WritableRoot() + "/log.txt";
+      return PatchConfig.WritableRoot + "/log.txt";
     }
 
     public static string GetBackupLogPath()
     {
-      return PatchConfig.WritableRoot() + "/log.txt.bakup";
+      return PatchConfig.WritableRoot + "/log.txt.bakup";
     }
 
     public static string GetUploadUrl()
     {
-      return PatchConfig.BaseUrl() + "/upload.php";
+      return PatchConfig.BaseUrl + "/upload.php";
     }
   }
 }

@@ -28,7 +28,7 @@ namespace App.Layout
         public bool IsFinished { get; private set; }
 
         /// <summary>
-        /// Weighted as 40% bundle download and 60% ww.f for the key, e.g. download 0.5 and ww.f
+        /// Weighted as 40% bundle download and 60% UiLoader2.GetProgress for the key, e.g. download 0.5 and UiLoader2.GetProgress
         /// 0.25 give 0.2 + 0.15 = 0.35; a finished loader always reports 1.
         /// </summary>
         public float Progress
@@ -43,12 +43,12 @@ namespace App.Layout
                 {
                     return 0f;
                 }
-                return this.Download.progress * 0.4f + ww.f(this.Key) * 0.6f;
+                return this.Download.progress * 0.4f + UiLoader2.GetProgress(this.Key) * 0.6f;
             }
         }
 
         /// <summary>
-        /// True only when the bundle finished without error and ww.g agrees for the same key; a
+        /// True only when the bundle finished without error and UiLoader2.IsLoaded agrees for the same key; a
         /// loader with no Download is never ready.
         /// </summary>
         public bool IsReady
@@ -59,7 +59,7 @@ namespace App.Layout
                 {
                     return false;
                 }
-                return this.Download.isDone && this.Download.noerror && ww.g(this.Key);
+                return this.Download.isDone && this.Download.noerror && UiLoader2.IsLoaded(this.Key);
             }
         }
 
@@ -112,7 +112,7 @@ namespace App.Layout
                         UiLoader.needNotDownloadAssetBundles.Add(text);
                     }
                 }
-                global::DanceGame.DialogManager.Instance.SetLevelPriorities(UiLoader.UiListParser.paths, UiLoader.UiListParser.priorities);
+                global::DanceGame.DialogManager.Instance().SetLevelPriorities(UiLoader.UiListParser.paths, UiLoader.UiListParser.priorities);
                 downloadDone = true;
                 web.Dispose();
             });
@@ -129,7 +129,7 @@ namespace App.Layout
                 if (downloaded.webItem.noerror)
                 {
                     UiLoader value = new UiLoader(downloaded.webItem.assetBundle.mainAsset, downloaded.webItem);
-                    yield return Game.StartCoroutine(ww.a(NameFormatter.f(downloaded.path), Game.Instance.language));
+                    yield return Game.StartCoroutine(UiLoader2.LoadLevelCoroutine(NameFormatter.f(downloaded.path), Game.Instance.language));
                     // Add throws if the path is already present, for example after a
                     // LoadLevelWithUis call registered it during this wait.
                     UiLoader.abDict.Add(downloaded.path, value);
@@ -166,13 +166,13 @@ namespace App.Layout
             {
                 Debug.Log(" UIObject: Loading:" + levelName + "........");
                 Application.LoadLevelAdditive(levelName);
-                // The world type is captured before waiting so that a world change during ww.b can
+                // The world type is captured before waiting so that a world change during UiLoader2.SetUiCoroutine can
                 // be detected.
-                var worldType = global::Gameplay.WorldBase.Current.WorldType;
-                yield return Game.StartCoroutine(ww.b(levelName));
+                var worldType = global::Gameplay.WorldBase.Current().WorldType();
+                yield return Game.StartCoroutine(UiLoader2.SetUiCoroutine(levelName));
                 // The world changed mid-load, so the new root is destroyed and unregistered
                 // instead of being kept for the wrong world.
-                if (global::Gameplay.WorldBase.Current.WorldType != worldType)
+                if (global::Gameplay.WorldBase.Current().WorldType() != worldType)
                 {
                     if (UIRootObjectMananger.ContainsKey(levelName))
                     {
@@ -287,7 +287,7 @@ namespace App.Layout
 			// is not yet downloaded, while the download runs.
 			UiLoader.abDict[key] = ui;
 			Debug.Log("DownloadUI:Real Download UI:" + levelName);
-			Coroutine routine = Game.StartCoroutine(ww.a(levelName, Game.Instance.language));
+			Coroutine routine = Game.StartCoroutine(UiLoader2.LoadLevelCoroutine(levelName, Game.Instance.language));
 			WebItem item = Game.TryDownloadAssetBundle(key, delegate (WebItem web)
 			{
 				if (web.noerror)

@@ -86,7 +86,7 @@ namespace App.Layout
             {
                 // Sets a global default so entry names decode as UTF-8 for every later ZipFile as
                 // well.
-                ZipConstants.DefaultCodePage = Encoding.UTF8.CodePage;
+                ZipStrings.CodePage = Encoding.UTF8.CodePage;
                 ZipFile zipFile = new ZipFile(memoryStream);
                 // zipFile.Count is a long; the cast assumes the entry count fits in an int.
                 Dictionary<string, Stream> dictionary = new Dictionary<string, Stream>((int)zipFile.Count);
@@ -127,7 +127,7 @@ namespace App.Layout
         /// </summary>
         public override bool VerifyFile(string localMd5, string name)
         {
-            string text = ResourceUpdater.Instance.GetRemoteMd5(name);
+            string text = ResourceUpdater.Instance().GetRemoteMd5(name);
             if (localMd5 != text)
             {
                 Debug.Log("############" + name + " md5 is not match!!!!!!!!!!!1old md5 is :" + localMd5 + "new md5 is :" + text);

@@ -971,9 +971,8 @@ namespace App.Layout {
             if (webTexture != tempitem) {
                 yield break;
             }
-            bool erro;
-            // The error flag is not checked; the callback runs whatever the cache returns.
-            Texture2D tex = TextureCache2.GetTexture(tempitem, out erro);
+            // The callback runs whatever the cache returns.
+            Texture2D tex = TextureCache.AcquireFromWeb(tempitem);
             if (null != mTexture) {
                 mTexture.material.mainTexture = tex;
             }

@@ -85,12 +85,12 @@ namespace App.Layout
 				if (needClientCert)
 				{
 					X509Certificate certificate = new X509Certificate(clientCertWww.bytes);
-					request = new HttpWebRequest(new Uri(url));
+					request = (HttpWebRequest) WebRequest.Create(url);
 					request.ClientCertificates.Add(certificate);
 				}
 				else
 				{
-					request = new HttpWebRequest(new Uri(url));
+					request = (HttpWebRequest) WebRequest.Create(url);
 				}
 				request.Proxy = null;
 				response = (HttpWebResponse) request.GetResponse();
@@ -116,7 +116,7 @@ namespace App.Layout
 			try
 			{
 				ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
-				HttpWebRequest request = new HttpWebRequest(new Uri(url));
+				HttpWebRequest request = (HttpWebRequest) WebRequest.Create(url);
 				request.Proxy = null;
 				response = (HttpWebResponse) request.GetResponse();
 			}
@@ -135,7 +135,7 @@ namespace App.Layout
 			{
 				ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
 				X509Certificate certificate = new X509Certificate(clientCertWww.bytes);
-				HttpWebRequest request = new HttpWebRequest(new Uri(url));
+				HttpWebRequest request = (HttpWebRequest) WebRequest.Create(url);
 				request.ClientCertificates.Add(certificate);
 				request.Proxy = null;
 				response = (HttpWebResponse) request.GetResponse();
@@ -219,7 +219,7 @@ namespace App.Layout
 		}
 	}
 
-	internal class AssetUpdater
+	public class ResourceUpdater
 	{
 		private BundleDownloadItem currentItem;
 
@@ -231,13 +231,17 @@ namespace App.Layout
 
 		private Dictionary<string, string> remoteMd5Table = new Dictionary<string, string>();
 
-		private static AssetUpdater instance = new AssetUpdater();
+		private static ResourceUpdater instance = new ResourceUpdater();
+
+		private long downloadedSize;
+
+		public delegate void FileDoneCallback(bool ok, string fileName);
 
 		public IEnumerator FetchManifest()
 		{
 			Prepare();
 			yield return null;
-			string path = PatchConfig.AndroidPatchMd5Path();
+			string path = PatchConfig.AndroidPatchMd5Path;
 			WWW www = new WWW(path);
 			while (!www.isDone)
 			{
@@ -333,6 +337,7 @@ namespace App.Layout
 			FileStream stream = new FileStream(item.DestFileName, FileMode.Create, FileAccess.Write);
 			stream.Write(item.Www.bytes, 0, item.Www.bytes.Length);
 			stream.Close();
+			downloadedSize += item.Www.bytes.Length;
 			Debug.Log((object) ("download " + item.SourceFileName + "done!!!!!!!"));
 		}
 
@@ -366,7 +371,7 @@ namespace App.Layout
 
 		private void LoadLocalManifest()
 		{
-			string path = PatchConfig.LocalResourceMd5Path();
+			string path = PatchConfig.LocalResourceMd5Path;
 			string directory = Path.GetDirectoryName(path);
 			EnsureDirectory(directory);
 			localMd5Table.Clear();
@@ -402,9 +407,9 @@ namespace App.Layout
 				{
 					continue;
 				}
-				string source = PatchConfig.AndroidPatchRoot() + "/" + key;
-				string destination = PatchConfig.AndroidResourceRoot() + "/" + key;
-				if (!IsInsideFolder(PatchConfig.AndroidResourceRoot(), destination))
+				string source = PatchConfig.AndroidPatchRoot + "/" + key;
+				string destination = PatchConfig.AndroidResourceRoot + "/" + key;
+				if (!IsInsideFolder(PatchConfig.AndroidResourceRoot, destination))
 				{
 					Debug.LogError((object) ("Invalid file name in manifest: " + key));
 					continue;
@@ -421,7 +426,7 @@ namespace App.Layout
 
 		private void SaveLocalManifest()
 		{
-			string path = PatchConfig.LocalResourceMd5Path();
+			string path = PatchConfig.LocalResourceMd5Path;
 			try
 			{
 				using (StreamWriter writer = new StreamWriter(new FileStream(path, FileMode.Create)))
@@ -446,8 +451,8 @@ namespace App.Layout
 			LoadLocalManifest();
 			foreach (string key in localMd5Table.Keys)
 			{
-				string localPath = PatchConfig.AndroidResourceRoot() + "/" + key;
-				if (!IsInsideFolder(PatchConfig.AndroidResourceRoot(), localPath))
+				string localPath = PatchConfig.AndroidResourceRoot + "/" + key;
+				if (!IsInsideFolder(PatchConfig.AndroidResourceRoot, localPath))
 				{
 					Debug.LogError((object) ("Invalid file name in manifest: " + key));
 					continue;
@@ -463,8 +468,8 @@ namespace App.Layout
 					continue;
 				}
 				Debug.Log((object) ("the file " + key + " is mismatch!!!!!!!!!!!!!!!"));
-				string source = PatchConfig.AndroidPatchRoot() + "/" + key;
-				string destination = PatchConfig.AndroidResourceRoot() + "/" + key;
+				string source = PatchConfig.AndroidPatchRoot + "/" + key;
+				string destination = PatchConfig.AndroidResourceRoot + "/" + key;
 				BundleDownloadItem item = new BundleDownloadItem
 				{
 					SourceFileName = source,
@@ -474,11 +479,35 @@ namespace App.Layout
 			}
 		}
 
-		public static AssetUpdater Instance()
+		/// <summary>
+		/// The MD5 the patch manifest gives for a file, or null for a file it does not list.
+		/// </summary>
+		public string GetRemoteMd5(string name)
+		{
+			string md5;
+			remoteMd5Table.TryGetValue(name, out md5);
+			return md5;
+		}
+
+		/// <summary>
+		/// Bytes of the patch files saved so far. The manifest holds no sizes, so the total known
+		/// is what has been downloaded.
+		/// </summary>
+		public long DownloadedSize()
+		{
+			return downloadedSize;
+		}
+
+		public long TotalSize()
+		{
+			return downloadedSize;
+		}
+
+		public static ResourceUpdater Instance()
 		{
 			if (instance == null)
 			{
-				instance = new AssetUpdater();
+				instance = new ResourceUpdater();
 			}
 			return instance;
 		}

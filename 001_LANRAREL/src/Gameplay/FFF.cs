@@ -1,0 +1,10 @@
+namespace Gameplay
+{
+	/// <summary>
+	/// The platform a build is made for.
+	/// </summary>
+	public enum FFF
+	{
+		b
+	}
+}

@@ -1,0 +1,51 @@
+using Activities;
+
+namespace ListItems
+{
+	/// <summary>
+	/// The daily sign-in layout: the group's day list shows one DayToSignUI cell a sign day, and
+	/// the cells read the activity back through e().
+	/// </summary>
+	public class SignStateGroup : GroupLayout
+	{
+		private UICtrlGroup group;
+		private UIListView dayList;
+
+		public DailySignActivity e()
+		{
+			return GetConfig() as DailySignActivity;
+		}
+
+		public override void Bind(UICtrlGroup ctrlGroup)
+		{
+			group = ctrlGroup;
+			dayList = ctrlGroup.GetComponentInChildren<UIListView>();
+			if (dayList != null)
+			{
+				dayList.SetPrefabType<DayToSignUI>("item_day");
+				dayList.DefaultItemType = "item_day";
+				dayList.Controller = this;
+			}
+		}
+
+		public override void Show()
+		{
+			group.Show(true);
+			RefreshSignState();
+		}
+
+		public void RefreshSignState()
+		{
+			DailySignActivity activity = e();
+			if (dayList == null || activity == null)
+			{
+				return;
+			}
+			dayList.RemoveAll();
+			foreach (DailySignActivity.DailySignDay day in activity.GetSignDays())
+			{
+				dayList.AddItem(day);
+			}
+		}
+	}
+}

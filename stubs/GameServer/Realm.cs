@@ -1,0 +1,79 @@
+// Stand-in for the game server's account and role store: the one account the server starts with,
+// and the roles created during the run, kept in memory and shared by every link.
+using System.Collections.Generic;
+using System.Text;
+using LANRAREL.Common;
+using LANRAREL.Common.Security;
+using LANRAREL.Rpcdata;
+
+namespace GameServer
+{
+	internal sealed class Realm
+	{
+		public const int ZoneId = 1;
+
+		public readonly string Account;
+		private readonly string password;
+		private readonly List<GRoleInfo> roles = new List<GRoleInfo>();
+		private long lastRoleId;
+
+		public Realm(string account, string password)
+		{
+			Account = account;
+			this.password = password;
+		}
+
+		/// <summary>
+		/// The key both sides derive the link's keys from: MD5 of the account's and the password's
+		/// bytes, as the client's inner platform builds it; null for an unknown account.
+		/// </summary>
+		public Octets PasswordHash(string account)
+		{
+			if (account != Account)
+			{
+				return null;
+			}
+			MD5Hash md5 = new MD5Hash();
+			md5.Update(new Octets(Encoding.UTF8.GetBytes(account)));
+			md5.Update(new Octets(Encoding.UTF8.GetBytes(password)));
+			return md5.Final(new Octets());
+		}
+
+		public int RoleCount
+		{
+			get { lock (roles) return roles.Count; }
+		}
+
+		public GRoleInfo RoleAt(int index)
+		{
+			lock (roles) return index >= 0 && index < roles.Count ? roles[index] : null;
+		}
+
+		public GRoleInfo FindRole(long id)
+		{
+			lock (roles) return roles.Find(r => r.id == id);
+		}
+
+		/// <summary>A new level 1 role of the given name and gender, or null when the name is taken.</summary>
+		public GRoleInfo CreateRole(GRoleBasic basic, int createTime)
+		{
+			lock (roles)
+			{
+				if (roles.Exists(r => r.name.Equals(basic.name)))
+				{
+					return null;
+				}
+				GRoleInfo role = new GRoleInfo();
+				role.id = ++lastRoleId;
+				role.server_id = ZoneId;
+				role.name = basic.name;
+				role.gender = basic.gender;
+				role.level = 1;
+				role.status = 1;
+				role.create_time = createTime;
+				roles.Add(role);
+				return role;
+			}
+		}
+	}
+}
