@@ -3,8 +3,13 @@ using System.Collections.Generic;
 
 public static class ExtendedEnumerable
 {
+	/// <summary>
+	/// Calls action on each item in order; a null source has none.
+	/// </summary>
 	public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
 	{
+		if (null == source)
+			return;
 		foreach (T item in source)
 			action(item);
 	}
@@ -59,6 +64,23 @@ public static class ExtendedEnumerable
 				return item;
 		}
 		return defaultValue;
+	}
+
+	/// <summary>
+	/// The item with the largest key (the first of equal ones), or the default for no items.
+	/// </summary>
+	public static T Max<T, K>(this IEnumerable<T> source, Func<T, K> key)
+	{
+		Comparer<K> comparer = Comparer<K>.Default;
+		T best = default(T);
+		bool any = false;
+		foreach (T item in source)
+		{
+			if (!any || comparer.Compare(key(item), key(best)) > 0)
+				best = item;
+			any = true;
+		}
+		return best;
 	}
 
 	public static int Sum(this IEnumerable<int> source)

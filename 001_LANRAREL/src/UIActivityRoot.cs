@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Engine;
 using LANRAREL;
 using UnityEngine;
-using Engine.Utility;
-using ClientDataModel;
 using DanceGame;
 using Activities;
 using ActivityControllers;
@@ -69,7 +66,7 @@ public class UIActivityRoot : MBRootBase
         // dialog is actually visible.
         if(_dlgDetail != null && _dlgDetail.IsReady && _dlgDetail.IsShow() 
             && _controller.CurrentSubController() != null
-			&& _controller.CurrentSubController().Detail() != null)
+			&& _controller.CurrentSubController().GetCurrentActivity() != null)
         {
             // This polls about every five seconds of fixed time. It redraws the detail only while
             // the current award is still claimable, so its state can update without player input.
@@ -77,9 +74,9 @@ public class UIActivityRoot : MBRootBase
             if(count > 5)
             {
                 count = 0;
-                if(_controller.CurrentSubController().Detail().CanClaim())
+                if(_controller.CurrentSubController().GetCurrentActivity().CanClaim())
                 {
-                    RefreshDetail(_controller.CurrentSubController().Detail());
+                    RefreshDetail(_controller.CurrentSubController().GetCurrentActivity());
                 }
                                      
             }
@@ -179,7 +176,7 @@ public class UIActivityRoot : MBRootBase
 		}
 	}
 
-	public void RefreshSignState(DailySignActivity obj)
+	public void RefreshSignState(Activities.DailySignActivity obj)
 	{
 		SignStateGroup d = GroupLayout.CreateLayout(obj) as SignStateGroup;
 
@@ -702,7 +699,7 @@ public class UIDlgHiddenBuy : MBDlgBase
             // refreshes its bound row. Adding it again would create a duplicate row.
             if (item.GetBindings().Count > 0)
             {
-                item.DoBind();
+                item.Refresh();
             }
             else
             {
@@ -914,7 +911,7 @@ public class UIStartServerStageItem : UIListItemBase
 
             // The claim button is only enabled for a completed award on the current stage. Every
             // other row shows it disabled.
-            if (award.IsCompleted() && Proxy.PosIndex() == activity.GetCurrentActivityGetAwardState())
+            if (award.IsCompleted && Proxy.PosIndex() == activity.GetCurrentActivityGetAwardState())
             {
                 UIHelper.SetChildWidgetsEnabled(ui.getAwardButton.gameObject, true, new string[] { "Label", "Background" });
             }

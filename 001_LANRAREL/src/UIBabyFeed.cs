@@ -122,10 +122,10 @@ public class UIBabyFeed : MBDlgBase
 
             switch (_controller.CurrentStage)
             {
-                case BabyManager.BabyStage.Infant: 
+                case BabyManager.BabyStage.Cradle: 
                     BabyRequests.FeedInfant(curBaybUID, feedItemIndex);
                     break;
-                case BabyManager.BabyStage.Child: 
+                case BabyManager.BabyStage.Infant: 
                     BabyRequests.FeedChild(curBaybUID, feedItemIndex);
                     break;
                 case BabyManager.BabyStage.Adult:

@@ -191,7 +191,7 @@ public class UIBabyInfoRoot : MBRootBase
 
     public void OnBabyListRefresh(int index)
     {
-        var shItemData = BabyManager.Instance;
+        var shItemData = BabyManager.Instance();
         BabyManager.BabyCollection itemList = null;
         if (shItemData._playerID == ((Player)LocalPlayer.MarkLevelUp()).GetId())
         {
@@ -274,7 +274,7 @@ public class UIBabyInfoRoot : MBRootBase
 
         DestroyDemoBaby();
 
-        var shItemData = BabyManager.Instance;
+        var shItemData = BabyManager.Instance();
         BabyManager.BabyCollection itemList = null;
         if (shItemData._playerID == ((Player)LocalPlayer.MarkLevelUp()).GetId())
         {
@@ -312,7 +312,7 @@ public class UIBabyInfoRoot : MBRootBase
             else
             {
                 // 请求玩家信息后，再显示
-                QueryGetPlayerInfo_Re.Instance.GetData(BabyManager.Instance._playerID,
+                QueryGetPlayerInfo_Re.Instance.GetData(BabyManager.Instance()._playerID,
                     (info) =>
                     {
                         ShowDomePlayer(info.Info.playerinfo);
@@ -547,8 +547,8 @@ public class UIBabyInfoRoot : MBRootBase
 
         // CurFromFetchedData reads the fetched data using this index, so CurSelectedIndex has to
         // be set first.
-        BabyManager.Instance.CurSelectedIndex = _controller.PendingSelectIndex;
-        var curBaby = BabyManager.Instance.CurFromFetchedData();
+        BabyManager.Instance().CurSelectedIndex = _controller.PendingSelectIndex;
+        var curBaby = BabyManager.Instance().CurFromFetchedData();
         LANRAREL.Rpcdata.GBabyStage3Info rpc3Info = null;
         LANRAREL.Rpcdata.GBabyStage4Info rpc4Info = null;
         if (null != curBaby)
@@ -618,7 +618,7 @@ public class UIBabyInfoRoot : MBRootBase
     {
         get
         {
-            var shItemData = BabyManager.Instance;
+            var shItemData = BabyManager.Instance();
             BabyManager.BabyDetail curListItem = null;
             BabyManager.BabyCollection itemList = null;
             if (shItemData._playerID == ((Player)LocalPlayer.MarkLevelUp()).GetId())
@@ -668,7 +668,7 @@ public class UIStarBreedItem : UIListItemBase
     /// </summary>
     public void OnButtonBreedClick(GameObject go)
     {
-        var babyData = BabyManager.Instance;
+        var babyData = BabyManager.Instance();
 
         string btnHint = string.Empty;
 
@@ -947,7 +947,7 @@ public class UIBreedingItem : UIListItemBase
         {
             if (null != itemData)
             {
-                var tempData = BabyManager.Instance;
+                var tempData = BabyManager.Instance();
 
                 // The sign, gender and born-now buttons only show when viewing the local player's
                 // own babies.
@@ -988,7 +988,7 @@ public class UIBreedingItem : UIListItemBase
     /// </summary>
     void _RefreshBabyBreedingInfo()
     {
-        var componet = BabyManager.Instance;
+        var componet = BabyManager.Instance();
 
         var itemDetail = Proxy.Data as BabyManager.BabyDetail;
         if (null != itemDetail && itemDetail.curStage == BabyManager.BabyStage.PREGNANCY)

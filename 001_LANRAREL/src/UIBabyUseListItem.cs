@@ -133,7 +133,7 @@ public class UIBabyUseListItem : UIListItemBase
         {
             switch (uictrl.CurrentStage)
             {
-                case BabyManager.BabyStage.Infant:
+                case BabyManager.BabyStage.Cradle:
                     GBabyStage2Info curInfant = uictrl.CurrentBabyData as GBabyStage2Info;
                     if (null != curInfant)
                     {
@@ -141,7 +141,7 @@ public class UIBabyUseListItem : UIListItemBase
                     }
                     break;
 
-                case BabyManager.BabyStage.Child:
+                case BabyManager.BabyStage.Infant:
                     GBabyStage3Info curChild = uictrl.CurrentBabyData as GBabyStage3Info;
                     if (null != curChild)
                     {

@@ -1,5 +1,6 @@
 using Metadata;
 using ActivityControllers;
+using ChannelType = ActivityControllers.ChannelType;
 using DanceGame;
 using ListItems;
 using Gameplay;

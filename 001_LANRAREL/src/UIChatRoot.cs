@@ -339,9 +339,9 @@ public class UIChatRoot : MBRootBase
                         long id = 0;
                         // Clicking your own name opens no menu; a value that does not parse as a
                         // long is also ignored.
-                        if (long.TryParse(value, out id) && id != Gameplay.LocalPlayer.GetInstance().GetId())
+                        if (long.TryParse(value, out id) && id != Gameplay.LocalPlayer.MarkLevelUp().GetId())
                         {
-                            ActivityControllers.PlayerQueries.GetNameById(id, (roleID, name, gender) => ListItems.UIControllerProvider.GetPlayerMenu().OpenDlg(id, gender, name));
+                            ActivityControllers.PlayerQueries.GetNameById(id, (roleID, name, gender) => ListItems.UIControllerProvider.GetPlayerMenu().ShowPlayerMenu(id, gender, name));
                             break;
                         }
                     }
@@ -378,7 +378,7 @@ public class UIChatRoot : MBRootBase
 
 							// When applyConfirm is null the request is sent at once, with no
 							// confirmation popup.
-							String gs = Activities.PlayerIdMapper.GetBundle().GetAllianceMeta().applyConfirm;
+							String gs = Activities.PlayerIdMapper.GetInstance().GetStrings().applyConfirm;
 							if(gs!=null)
 							{
 								gs = string.Format(gs,value.Substring(i+1));

@@ -52,7 +52,7 @@ public class UIClubManageDlg : MBDlgBase
                     Operation = operations[i]
                 });
 
-            if (operations[i] == Metadata.ClubManageOperation.ApplyManage)
+            if (operations[i] == Metadata.ClubManageOperation.ManageApply)
             {
                 (this.list_manageList[this.list_manageList.Length - 1].GetItemData() as ManageOperationItem).NumberSource = () =>
                 {

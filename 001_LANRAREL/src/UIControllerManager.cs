@@ -4,7 +4,7 @@ using UnityEngine;
 using ListItems;
 
 /// <summary>
-/// Name-keyed registry holding at most one controller per key. It stores whatever controller.Name()
+/// Name-keyed registry holding at most one controller per key. It stores whatever controller.Name
 /// returns.
 /// </summary>
 public static class UIControllerManager
@@ -14,9 +14,9 @@ public static class UIControllerManager
 	{
 		// A duplicate key is refused rather than overwritten. Callers must remove the old entry
 		// first, or the new one is dropped and false is returned.
-		if (controller != null&&! ContainsUIController(controller.Name()))
+		if (controller != null&&! ContainsUIController(controller.Name))
 		{
-            _controllerMap.Add(controller.Name(), controller);
+            _controllerMap.Add(controller.Name, controller);
 			return true;
 		}
 		return false;
@@ -63,9 +63,9 @@ public static class UIControllerManager
 
 	public static bool RemoveUIController(ControllerBase controller)
 	{
-		if(controller!=null && _controllerMap.ContainsKey(controller.Name()))
+		if(controller!=null && _controllerMap.ContainsKey(controller.Name))
 		{
-			_controllerMap.Remove(controller.Name());
+			_controllerMap.Remove(controller.Name);
 			return true;
 		}
 		return false;

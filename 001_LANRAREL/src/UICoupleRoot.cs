@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using Engine.Utility;
 using Metadata;
-using Engine;
 
 /// <summary>
 /// Root of the couple profile screens: owns the self, other, sweet events, break-up, wedding room

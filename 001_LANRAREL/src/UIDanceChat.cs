@@ -5,6 +5,7 @@ using System;
 using UnityEngine;
 
 using ActivityControllers;
+using ChannelType = ActivityControllers.ChannelType;
 using Gameplay;
 
 /// <summary>

@@ -42,7 +42,7 @@ public class UIDlgItemBag : MBDlgBase
 		GetEventHandler("Button_openBabyShop").onClick = OnOpenShop;
 		GetEventHandler("Button_synthesize").onClick = delegate(GameObject go)
 		{
-			UIControllerProvider.GetSynthetic().SendRequest(-1, -1);
+			UIControllerProvider.GetSynthetic().OpenSyntheticViewer(-1, -1);
 		};
 		
 		GetEventHandler("Button_sale").onClick = delegate(GameObject go)
@@ -77,7 +77,7 @@ public class UIDlgItemBag : MBDlgBase
 		if (_controller.IsAdultBag())
 		{
 			ShopController.openPhase = 2;
-			controller.OpenShopForGender(LocalPlayer.MarkLevelUp().RigLink().GetGender());
+			controller.OpenShopForGender(LocalPlayer.MarkLevelUp().RigLink().Gender());
 		}
 		else
 		{
@@ -95,14 +95,14 @@ public class UIDlgItemBag : MBDlgBase
 	
 	void Update()
 	{
-        // Runs every frame to keep each role's view, when it has a scroll view, inside its bounds.
-        if(_controller != null && _controller.CurrentRole()!= null && _controller.CurrentRole().GetScrollView() != null)
+        // Runs every frame: while a role has a model, touch rotation of it is limited to that screen rect.
+        if(_controller != null && _controller.CurrentRole()!= null && _controller.CurrentRole().ModelObject() != null)
         {
-            _controller.CurrentRole().RestrictWithinBounds(0.2f, 0.1f, 0.4f, 0.8f);
+            _controller.CurrentRole().HandleTouchRotation(0.2f, 0.1f, 0.4f, 0.8f);
         }
-        if(_controller != null && _controller.BabyRole()!= null && _controller.BabyRole().GetScrollView() != null)
+        if(_controller != null && _controller.BabyRole()!= null && _controller.BabyRole().ModelObject() != null)
         {
-            _controller.BabyRole().RestrictWithinBounds(0.2f, 0.1f, 0.4f, 0.8f);
+            _controller.BabyRole().HandleTouchRotation(0.2f, 0.1f, 0.4f, 0.8f);
         }
 	}
 	

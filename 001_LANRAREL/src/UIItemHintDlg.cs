@@ -158,18 +158,18 @@ public class UIItemHintDlg : MBDlgBase
         }
 
         BoxCollider collider = _controller.StartRoutine();
-        Vector3 viewPoint = DialogManager.Instance().UiCamera().WorldToViewportPoint(collider.bounds.center);
+        Vector3 viewPoint = DialogManager.Instance().UiCamera.WorldToViewportPoint(collider.bounds.center);
         // An item on the left half (viewport x <= 0.5) puts the tooltip centred at x = 0.75,
         // otherwise at x = 0.25, so it never covers the item; z is kept so depth is unchanged.
         if (viewPoint.x <= 0.5f)
         {
-            Vector3 pos = DialogManager.Instance().UiCamera().ViewportToWorldPoint(new Vector3(0.75f, 0.5f, 0));
+            Vector3 pos = DialogManager.Instance().UiCamera.ViewportToWorldPoint(new Vector3(0.75f, 0.5f, 0));
             pos.z = mainTransform.position.z;
             mainTransform.position = pos;
         }
         else
         {
-            Vector3 pos = DialogManager.Instance().UiCamera().ViewportToWorldPoint(new Vector3(0.25f, 0.5f, 0));
+            Vector3 pos = DialogManager.Instance().UiCamera.ViewportToWorldPoint(new Vector3(0.25f, 0.5f, 0));
             pos.z = mainTransform.position.z;
             mainTransform.position = pos;
         }

@@ -31,11 +31,11 @@ public class UIItemQuickUseRoot : MBRootBase {
 	AsyncTask showAfterLoad;
 	
 	private MBDlgBase _dlgQuickUse;
-	private UIItemQuickUseController _controller;
+	private ActivityControllers.ItemQuickUseController _controller;
     protected override void OnPreInit()
 	{
 		_dlgQuickUse = CreateDialog<MBDlgBase>("dialog_quickUse").GetComponent<MBDlgBase>();
-		_controller = UIControllerManager.GetUIController<UIItemQuickUseController>("UIItemQuickUseController");
+		_controller = UIControllerManager.GetUIController<ActivityControllers.ItemQuickUseController>("UIItemQuickUseController");
 	}
 	
 	protected override void OnPostInit()
@@ -96,7 +96,7 @@ public class UIItemQuickUseRoot : MBRootBase {
 				{
 					UIHelper.CloseUIControllers();
 					
-					DialogManager.Instance().CloseZoneDialogsExcept(DialogManager.Instance().MaxZoneIndex(), _dlgQuickUse);
+					DialogManager.Instance().CloseZoneDialogsExcept(DialogManager.Instance().MaxZoneIndex, _dlgQuickUse);
 
 					var controllerEx = UIControllerManager.GetUIController<ItemBagController>("UIItemBagController");
                     if (controllerEx != null)
@@ -192,7 +192,7 @@ public class UIItemQuickUseRoot : MBRootBase {
 				{
 					LoadIcon(find);
 					
-	                _dlgQuickUse.DlgModalType = MBDlgBase.ModalType.Modal;	
+	                _dlgQuickUse.DlgModalType = MBDlgBase.ModalType.Black;	
 	                _dlgQuickUse.DoModal();
 				}
 			}

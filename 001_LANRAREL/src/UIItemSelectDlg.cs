@@ -189,7 +189,7 @@ public class UIItemSelectDlg : MBDlgBase
 	public void OnClickItem(int pos)
 	{
 	    // Toggles membership; the stored count stays in the cache, so reselecting restores it.
-	    IvtrItem item = Game.Instance.Inventory.g(pos);
+	    IvtrItem item = Game.Instance.Inventory.GetItemAt(pos);
 	    if (!HasItem(pos))
 	    {
 	        selected.Add(item);
@@ -204,7 +204,7 @@ public class UIItemSelectDlg : MBDlgBase
 	}
 	public bool HasItem(int pos)
 	{
-		IvtrItem	item = Game.Instance.Inventory.g(pos);
+		IvtrItem	item = Game.Instance.Inventory.GetItemAt(pos);
 	    return selected.Contains(item);
 	}
 	public void OnCountChange()

@@ -1,8 +1,5 @@
 using UnityEngine;
 using ICSharpCode.SharpZipLib.Zip;
-using com.tencent.pandora;
-using UI;
-using game;
 
 public class UILevelAwardStartScript : MonoBehaviour
 {

@@ -221,7 +221,7 @@ public class LableInfo :ElementInfo
 		}
 		GameObject target = tran.gameObject;
 		UILabel ib = target.AddComponent<UILabel> ();
-		ib.font = yy.a (fontName);
+		ib.font = App.Layout.FontCache.GetFont (fontName);
 		ib.text = text;
 		ib.lineWidth = lineWidth;
 		ib.maxLineCount = lineCount;
@@ -288,6 +288,7 @@ public class TextureFontInfo :ElementInfo
 	public string name = string.Empty;
 	public string material = string.Empty;
 	public string texture = string.Empty;
+	public ElementInfo sprite;
 	
 	public TextureFontInfo ()
 	{
@@ -313,7 +314,7 @@ public class TextureFontInfo :ElementInfo
 			// material is matched by exact name. Only the first matching material is changed,
 			// because of the break.
 			if (mat.name == material) {
-				mat.SetTexture (texture, (Texture)zz.a (name));
+				mat.SetTexture (texture, (Texture)Gameplay.TextureCache.GetTexture (name));
 				break;
 			}
 		}
@@ -370,11 +371,11 @@ public class PopupListInfo :ElementInfo
 		}
 		GameObject target = tran.gameObject;
 		UIPopupList ib = target.AddComponent<UIPopupList> ();
-		ib.atlas = xx.a (atlas);
-		if (null == xx.a (atlas)) {
+		ib.atlas = App.Layout.AtlasCache.GetAtlas (atlas);
+		if (null == App.Layout.AtlasCache.GetAtlas (atlas)) {
 			Debug.Log ("null: " + atlas);
 		}
-		ib.font = yy.a (fontName);
+		ib.font = App.Layout.FontCache.GetFont (fontName);
 		// A label is only wired when a name was saved. The "lable" key is optional in _SetValue
 		// and otherwise stays string.Empty.
 		if (!lable.IsNullOrEmpty ()) {
@@ -779,6 +780,7 @@ public class UIRichTextInfo :ElementInfo
 	public float LineHeight;
 	public bool supportScrollWheel;
 	public bool Multiline;
+	public string fonttitle = string.Empty;
 	
 	public UIRichTextInfo ()
 	{
@@ -846,6 +848,9 @@ public class UIRichTextInfo :ElementInfo
 		}
 		if (attributes.ContainsKey ("Multiline")) {
 			Multiline = bool.Parse (attributes ["Multiline"]);
+		}
+		if (attributes.ContainsKey ("fonttitle")) {
+			fonttitle = attributes ["fonttitle"];
 		}
 	}
 }

@@ -208,7 +208,7 @@ public class UILoversScoreItemMine : UIListItemBase
             Label_comboMine.text = ((int) sc_item.combo).ToString();
             RankPlayer player = NoteRegistry.GetInstance().GetPlayer(sc_item.roleid);
             Label_nameMine.text = player.name;
-            var genderStrn = GenderLabels.GetLabel((Metadata.Gender)(int)player._gender);
+            var genderStrn = GenderLabels.GetColorHex((Metadata.Gender)(int)player._gender);
             Label_nameMine.color = ColorUtil.HexToColor(genderStrn);
 
             Label_scoreMine.text = ((int) sc_item.score).ToString();
@@ -400,7 +400,7 @@ public class UILoversScoreItemMine : UIListItemBase
                 player = NoteRegistry.GetInstance().GetPlayer(sc_item.roleid);
                 Label_nameOthers.text = player.name;
 
-                genderStrn = GenderLabels.GetLabel((Metadata.Gender)(int)player._gender);
+                genderStrn = GenderLabels.GetColorHex((Metadata.Gender)(int)player._gender);
                 Label_nameOthers.color = ColorUtil.HexToColor(genderStrn);
 
                 Label_scoreOthers.text = ((int) sc_item.score).ToString();

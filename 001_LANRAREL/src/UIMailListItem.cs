@@ -46,7 +46,7 @@ public class UIMailListItem : UIListItemBase
 	{
 		if (_mailItem != null)
 		{
-			_mailItem.IsChecked = ischecked;
+			_mailItem.IsMarked = ischecked;
 		}	
 
 		// The handler is notified only when it is a SelectableItem. SelectHandler must then be
@@ -104,7 +104,7 @@ public class UIMailListItem : UIListItemBase
 		UIEventListener.Get(Button_mail.gameObject).onClick = delegate(GameObject g) {
 			if (_mailItem != null)
 			{
-				controller.ReadMail(_mailItem.Mail);
+				controller.ReadMail(_mailItem.MailData);
 			}			
 		};
 		
@@ -118,24 +118,24 @@ public class UIMailListItem : UIListItemBase
 		
 		if(_mailItem != null )
 		{
-			Label_mailFrom.text = _mailItem.Mail.head.sendername.getString();
-			Label_mailTitle.text = _mailItem.Mail.head.title.getString();
+			Label_mailFrom.text = _mailItem.MailData.head.sendername.getString();
+			Label_mailTitle.text = _mailItem.MailData.head.title.getString();
 			
-			System.DateTime dd= UtcDate + System.TimeSpan.FromSeconds ( _mailItem.Mail.head.sendtime );
+			System.DateTime dd= UtcDate + System.TimeSpan.FromSeconds ( _mailItem.MailData.head.sendtime );
 			
 			Label_mailDate.text = dd.ToShortDateString();
 			Label_mailTime.text = dd.ToShortTimeString(); 
 			
 			
-			NGUITools.SetActive(Label_none.gameObject, _mailItem.Mail.body.attachobject.Count == 0);
-			NGUITools.SetActive(Label_attached.gameObject, !(_mailItem.Mail.body.attachobject.Count == 0));
+			NGUITools.SetActive(Label_none.gameObject, _mailItem.MailData.body.attachobject.Count == 0);
+			NGUITools.SetActive(Label_attached.gameObject, !(_mailItem.MailData.body.attachobject.Count == 0));
 			
 			// The read flag is set whenever its bit is nonzero, regardless of other attribute
 			// bits.
-			bool b = 	 !( (_mailItem.Mail.head.attribute & MailManager.MailAttributeFlags.Read)== 0 );
+			bool b = 	 !( (_mailItem.MailData.head.attribute & MailManager.MailAttributeFlags.Read)== 0 );
 			NGUITools.SetActive(Label_read.gameObject, b);
 			NGUITools.SetActive(Label_unread.gameObject, !b);
-			Checkbox_select.isChecked = _mailItem.IsChecked;
+			Checkbox_select.isChecked = _mailItem.IsMarked;
 			
 		}
 	}

@@ -45,13 +45,13 @@ public class MBActionPop : MonoBehaviour
 		{
             if (Game.Instance.ClientMode == ClientMode2.CLIENT_SINGLE)
             {
-                _controller.h(true);
-                _controller.b(1);
+                _controller.MeunMenuForward = true;
+                _controller.IdExecuteIndex = 1;
                 Refresh();
             }
             else
             {
-                _controller.b(2);
+                _controller.IdExecuteIndex = 2;
                 Refresh();
             }
 		}
@@ -59,9 +59,9 @@ public class MBActionPop : MonoBehaviour
 
 	void Refresh()
 	{
-		// When u() is true, the single-mode label pair is shown; otherwise the double-mode pair is
+		// When MeunMenuForward is true, the single-mode label pair is shown; otherwise the double-mode pair is
 		// shown.
-		if(_controller.u())
+		if(_controller.MeunMenuForward)
 		{
 			NGUITools.SetActive(_bSingle,  true);
 			NGUITools.SetActive(_bDouble,  false);
@@ -79,17 +79,17 @@ public class MBActionPop : MonoBehaviour
 
 	void OnClick_Action(GameObject go)
 	{
-		int battleCount = _controller.v();
+		int battleCount = _controller.IdExecuteIndex;
 
 		// The count is decremented even when it is already 0, so it can go negative. The mode only
 		// toggles while the value before the click was above 0.
-		_controller.b(battleCount - 1);
+		_controller.IdExecuteIndex = battleCount - 1;
 
 		if(battleCount > 0)
 		{
-			bool b = _controller.u();
+			bool b = _controller.MeunMenuForward;
 			
-			_controller.h(!b);
+			_controller.MeunMenuForward = !b;
 			
 			Refresh();
 		}
@@ -168,30 +168,30 @@ public class UIMainMenuRoot : MBRootBase
 	
 		_dlgAction.GetEventHandler("Button_moveCancel").onClick = delegate(GameObject go)
 		{
-		   	_controller.h();
+		   	_controller.ActionMenuHide();
 		};
 
 		_dlgAction.GetEventHandler("Button_actionSingle").onClick = delegate(GameObject go)
 		{
-			_controller.h(true);
+			_controller.MeunMenuForward = true;
 		};
 
 		_dlgAction.GetEventHandler("Button_actionInteractive").onClick = delegate(GameObject go)
 		{
-			_controller.h(false);
+			_controller.MeunMenuForward = false;
 		};
 
 		UIEventListener.Get(_buttonAction).onClick += delegate(GameObject go)
 		{
-			_controller.g();
+			_controller.MainMenuSwitchRight();
 		};
 		
 		// MBActionPop runs Awake when it is added, so the controller must already be assigned at
 		// this point.
 		_buttonActionPop.AddComponent<MBActionPop>();
 
-        _controller.a(_dlgMenu, _dlgAction, _dlgBack, this);
-		_controller.a(_dlgPlayer);
+        _controller.SetupMainMenu_Left(_dlgMenu, _dlgAction, _dlgBack, this);
+		_controller.SetupMainMenu_Social(_dlgPlayer);
 
 		// Single and interactive buttons start hidden.
 		ExtendedGameObject.SetActiveDeeply(_buttonInteractiveAction,false);
@@ -200,6 +200,6 @@ public class UIMainMenuRoot : MBRootBase
 
 	void OnBack(GameObject go)
 	{
-		_controller.f();
+		_controller.BackButtonKeyHandler();
 	}	
 }

@@ -56,24 +56,24 @@ public class UIMenuListItem : UIListItemBase
         if (null != this.Proxy)
         {
             ConnectionTask baseData = this.Proxy.GetItemData() as ConnectionTask;
-            // The action callback runs before any menu is closed, and a missing ehm only skips the
+            // The action callback runs before any menu is closed, and a missing handler only skips the
             // callback.
-            if (null != baseData && null != baseData.Options.ehm)
+            if (null != baseData && null != baseData.Options.ActionHandler)
             {
-                baseData.Options.ehm(baseData.Options.a);
+                baseData.Options.ActionHandler(baseData.Options.SwitchModel);
             }
             MainMenuController controller = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-            if (controller.B())
+            if (controller.MainMenuShow)
             {
-                controller.z();
+                controller.MainMenuHide();
             }
             // Player-menu actions leave the second menu open; every other kind, including entries
-            // without ConnectionTask data, closes it when C() reports it open.
-            if (null == baseData || baseData.Options.eho != MainMenuController.MenuActionKind.OnPlayerMenu)
+            // without ConnectionTask data, closes it when ActionMenuShow reports it open.
+            if (null == baseData || baseData.Options.Kind != MainMenuController.MenuActionKind.Action)
             {
-                if (controller.C())
+                if (controller.ActionMenuShow)
                 {
-                    controller.A();
+                    controller.ActionMenuHide();
                 }
             }
         }
@@ -85,23 +85,23 @@ public class UIMenuListItem : UIListItemBase
         ConnectionTask baseData = d as ConnectionTask;
         if (null != baseData)
         {
-            this._name.text = baseData.Options.b;
+            this._name.text = baseData.Options.Name;
             // The sprite branch requires _icon, so a prefab that has a texture instead shows the
             // label only.
-            if (MainMenuController.MenuActionKind.Unknown == baseData.Options.eho && null != this._icon)
+            if (MainMenuController.MenuActionKind.Menu == baseData.Options.Kind && null != this._icon)
             {
                 this._actionNumber.text = string.Empty;
-                this._icon.spriteName = baseData.Options.ehn;
-                if (!ExtendedString.IsNullOrEmpty(baseData.Options.ehn)) {
+                this._icon.spriteName = baseData.Options.IconUrl;
+                if (!ExtendedString.IsNullOrEmpty(baseData.Options.IconUrl)) {
                     // Resizing is skipped for an empty sprite name, which would have no atlas
                     // sprite to size from.
                     this._icon.MakePixelPerfect();
                 }
             }
-            else if (baseData.Options.eho == MainMenuController.MenuActionKind.OnPlayerMenu)
+            else if (baseData.Options.Kind == MainMenuController.MenuActionKind.Action)
             {
-                NonDanceActionSingleTemplate normal = baseData.Options.a as NonDanceActionSingleTemplate;
-                NonDanceActionInteractiveTemplate interactive = baseData.Options.a as NonDanceActionInteractiveTemplate;
+                NonDanceActionSingleTemplate normal = baseData.Options.SwitchModel as NonDanceActionSingleTemplate;
+                NonDanceActionInteractiveTemplate interactive = baseData.Options.SwitchModel as NonDanceActionInteractiveTemplate;
                 if (null != normal)
                 {
                     this._actionNumber.text = string.Empty;
@@ -130,9 +130,9 @@ public class UIMenuListItem : UIListItemBase
                 {
                     // Without a usable connection the texture is hidden with alpha 0 rather than
                     // keeping the image from a previously bound entry.
-                    if (null != baseData.Connection && baseData.Connection.c())
+                    if (null != baseData.Connection && baseData.Connection.IsRenderable())
                     {
-                        baseData.Connection.a(_texture);
+                        baseData.Connection.ApplyTexture(_texture);
                     }
                     else
                     {

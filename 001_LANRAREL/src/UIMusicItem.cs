@@ -129,12 +129,12 @@ public class UIMusicItem : UIListItemBase
 		
 		if(this._musicListItem != null)
 		{
-			if(_musicListItem.song.Song > 0)
+			if(_musicListItem.song.songid > 0)
 			{
 				NGUITools.SetActive(Checkbox_songs.gameObject, true);
 				NGUITools.SetActive(Checkbox_shuffle.gameObject, false);
 
-				var sng = SongLookup.GetSong(_musicListItem.song.Song);
+				var sng = SongLookup.GetSong(_musicListItem.song.songid);
 				
                 // Covers load later; a missing cover hides the texture until a refresh supplies
                 // one.
@@ -154,7 +154,7 @@ public class UIMusicItem : UIListItemBase
 				// BPM is rounded up, e.g. 127.2 shows 128.
 				Label_bPM.text = Mathf.Ceil(sng.bpm).ToString();
 
-				Checkbox_favorite.isChecked = SongLookup.IsFavorite(_musicListItem.song.Favorite);
+				Checkbox_favorite.isChecked = SongLookup.IsFavorite(_musicListItem.song.songid);
 
 				NGUITools.SetActive(goMarkNew, sng.isnewsong);
 				// The new mark takes priority over recommended; both are never shown.

@@ -94,7 +94,7 @@ public class UINormalScoreItem : UIListItemBase
         // was last filled with.
         UIEventListener.Get(this.Button_follow.gameObject).onClick = (GameObject g) =>
             {
-                ListItems.FriendActionHelper.Follow(item.Avatar.GetRoleId());
+                ListItems.FriendActionHelper.Follow(item.Avatar.GetPlayerId());
             };
     }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BattleBuffType = Activities.BuffKey;
 
 /// <summary>
 /// The local player's result row, adding reward amounts, multiplier labels and per-grade judge

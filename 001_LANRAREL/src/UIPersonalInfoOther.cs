@@ -291,7 +291,7 @@ public class UIPersonalInfoOther : MBDlgBase
 		this.Label_status.text = string.Format(this.status_format, msg.logic_roomid);
 	}
 
-	public void SetInfo(PersonalInfoData state)
+	public void SetInfo(SocialPlayerState state)
 	{
 		// The default photos must be loaded before they are used as placeholders below and in
 		// SetHeadImage.
@@ -420,5 +420,5 @@ public class UIPersonalInfoOther : MBDlgBase
 
 	private CharacterPresenter _demoPlayer;
 
-	private PersonalInfoData state;
+	private SocialPlayerState state;
 }

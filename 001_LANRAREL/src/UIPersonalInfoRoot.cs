@@ -112,12 +112,12 @@ public class UIPersonalInfoRoot : MBRootBase
 		this._controller.SetPersonalInfoRoot(null);
 	}
 
-	public void Show(PersonalInfoData state)
+	public void Show(SocialPlayerState state)
 	{
 		this.state = state;
 		// Zone 1 and the top zone are closed first so the profile is not covered by other dialogs.
 		DialogManager.Instance().CloseZoneDialogs(1);
-		DialogManager.Instance().CloseZoneDialogs(DialogManager.Instance().MaxZoneIndex());
+		DialogManager.Instance().CloseZoneDialogs(DialogManager.Instance().MaxZoneIndex);
 		if (state.RoleId == (LocalPlayer.MarkLevelUp() as Player).GetId())
 		{
 			this._dlgSelf.Show(true);
@@ -291,7 +291,7 @@ public class UIPersonalInfoRoot : MBRootBase
 
 	private PersonalInfoController _controller;
 
-	private PersonalInfoData state;
+	private SocialPlayerState state;
 
 	private UIPersonalInfoSelf _dlgSelf;
 

@@ -61,7 +61,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 	private PersonalInfoString _config = Config.Item<PersonalInfoString>();
 	
 	private Gameplay.CharacterPresenter _demoPlayer;
-	private ListItems.RolePersonalInfo state;
+	private ListItems.SocialPlayerState state;
 
 	// PUBLIC
 	public void onButtonBabyInfoClick(UnityEngine.GameObject go)
@@ -263,7 +263,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 				NGUITools.SetActive(Button_lover.transform.Find("Sprite (common_checkbox_a05_background)").gameObject, true);
 				((Transform)Button_lover.transform.Find("Label_loverName")).GetComponent<UILabel>().text = name;
 				((Transform)Button_lover.transform.Find("Sprite (common_checkbox_a05_background)")).GetComponent<UISprite>().spriteName = 
-					(gender == Gender.MALE ? "common_checkbox_a05_background" : "common_checkbox_a06_background");
+					(gender == Gender.Male ? "common_checkbox_a05_background" : "common_checkbox_a06_background");
 
 				Button_lover.isEnabled = true;
 				ActivityControllers.UIHelper.SetChildWidgetsEnabled(Button_lover.gameObject, Button_lover.isEnabled, 
@@ -271,7 +271,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 			});
 		}
 	}
-	public void SetInfo(ListItems.RolePersonalInfo state)
+	public void SetInfo(ListItems.SocialPlayerState state)
     {
 
 		var levelupExps = Config.Item<PlayerConfig>().UpgradeExperiences;
@@ -636,7 +636,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		}
 
 		Vector3 position = Gameplay.LocalPlayer.MarkLevelUp().GetPosition();
-		Quaternion rotation = Gameplay.LocalPlayer.MarkLevelUp().GetRotation();
+		Quaternion rotation = ((Gameplay.SceneNode)Gameplay.LocalPlayer.MarkLevelUp()).GetRotation();
 		_demoPlayer = null;
 		// The demo player is placed at the local player's current pose before focus returns to the
 		// world.

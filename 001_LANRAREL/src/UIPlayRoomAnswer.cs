@@ -145,7 +145,7 @@ public class UIPlayRoomAnswer : MBDlgBase
         {
             // The chain count is used as a 1-based index into questionList; at zero no question is
             // shown and _questionId stays as it was.
-            int _beat = NoteProcessor.Instance().ChainCount();
+            int _beat = NoteProcessor.GetInstance().ChainCount();
             if (_beat > 0)
             {
                 // The question text has two variants: index 0 when the local player's id equals

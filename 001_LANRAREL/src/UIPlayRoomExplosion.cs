@@ -46,7 +46,7 @@ public class UIPlayRoomExplosion : MBDlgBase
     {
         NGUITools.SetActive(_succOrNot, false);
         // 设置爆灯总长度
-        var tt = NoteProcessor.Instance();
+        var tt = NoteProcessor.GetInstance();
         if (tt == null)
             return;
         AerationController bx = tt.EffectController();
@@ -64,7 +64,7 @@ public class UIPlayRoomExplosion : MBDlgBase
 
     public void UpdatePlayRoomExplosion()
     {
-        var tt = NoteProcessor.Instance();
+        var tt = NoteProcessor.GetInstance();
         if (tt != null)
         {
             AerationController bx = tt.EffectController();

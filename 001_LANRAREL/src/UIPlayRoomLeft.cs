@@ -41,7 +41,7 @@ public class UIPlayRoomLeft : MonoBehaviour
         ActorRegistry d = ActorRegistry.GetInstance();
         DanceRole cc = d.Get(((Player)LocalPlayer.MarkLevelUp()).GetId());
         // The score is truncated to an int for display.
-        M.SetLabelString(_labelScore, ((int)cc.Score()).ToString());
+        M.SetLabelString(_labelScore, ((int)cc.Score).ToString());
     }
 
     public static UIPlayRoomLeft Instance

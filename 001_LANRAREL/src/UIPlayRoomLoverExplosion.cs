@@ -109,7 +109,7 @@ public class UIPlayRoomLoverExplosion : MBDlgBase
                     // 开始打拍子
                     MusicPlayback playback = MusicPlayback.GetCurrent();
                     int clickTime = _starLoversCofig.heartInfos[pt - 1].aerationNum;
-                    NoteProcessor processor = NoteProcessor.Instance();
+                    NoteProcessor processor = NoteProcessor.GetInstance();
                     if (processor != null && processor.EffectController() != null)
                     {
                         int beatModHead = 1;

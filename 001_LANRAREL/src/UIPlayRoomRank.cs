@@ -103,7 +103,7 @@ public class UIPlayRoomRank:MBDlgBase {
         List<RankPlayer> presentUserList=new List<RankPlayer>();
         // Only players that the actor registry knows are ranked. The sort and the row updates
         // below call Get without a null check, so this filter is what keeps those calls safe.
-        foreach (RankPlayer user in NoteRegistry.GetPlayers()) {
+        foreach (RankPlayer user in NoteRegistry.GetInstance().GetPlayers()) {
             DanceRole userInfo=userManager.Get(user.RoleId);
             if (userInfo!=null) {
                 presentUserList.Add(user);

@@ -32,7 +32,7 @@ public class UIPlayRoomRight:MonoBehaviour {
     /// none, the previous total is kept and the display is reset to 0.
     /// </summary>
     public void InitMaxRound() {
-        NoteProcessor playingRoom=NoteProcessor.GetActive();
+        NoteProcessor playingRoom=NoteProcessor.GetInstance();
         if (playingRoom!=null) {
             NoteProcessor.MarkPair[] trace=playingRoom.Sections();
             _maxRound=trace.Length;
@@ -44,7 +44,7 @@ public class UIPlayRoomRight:MonoBehaviour {
     /// active.
     /// </summary>
     public void UpdateCurRound() {
-        NoteProcessor playingRoom=NoteProcessor.GetActive();
+        NoteProcessor playingRoom=NoteProcessor.GetInstance();
         if (playingRoom!=null) {
             _updateCurRound(playingRoom.ChainCount());
         }

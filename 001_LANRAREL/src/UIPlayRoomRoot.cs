@@ -307,7 +307,7 @@ public class UIPlayRoomRoot : MBRootBase
         {
             _dlgAnswer = objAnswer.GetComponent<UIPlayRoomAnswer>();
             // The answer dialog is the only overlay made modal.
-            _dlgAnswer.DlgModalType = MBDlgBase.ModalType.Modal;
+            _dlgAnswer.DlgModalType = MBDlgBase.ModalType.Black;
         }
     }
 
@@ -725,7 +725,7 @@ public class UIPlayRoomRoot : MBRootBase
     {
         // Chat is shown or hidden only while the network is connected; otherwise the call leaves
         // it as it is.
-        if (_dlgChat != null && Game.Instance.NetworkState == Game.NETWORK_STATE.NETWORK_CONNECTED)
+        if (_dlgChat != null && Game.Instance.NetworkState == LANRAREL.NetworkState.Connected)
         {
             _dlgChat.Show(bShow);
         }

@@ -115,12 +115,12 @@ public class UIPlayerMenuRoot : MBRootBase
         list_button.RemoveAll();
         // The operations allowed by the local player's club position, held in a set for the
         // Contains checks below.
-        HashSet<Metadata.ClubOperation> ops = new HashSet<ClubOperation>(PlayerIdMapper.Instance().GetClubOperations(PlayerIdMapper.Instance().GetClubPosition()));
+        HashSet<Metadata.ClubOperation> ops = new HashSet<ClubOperation>(PlayerIdMapper.Instance().GetTitlePowers(PlayerIdMapper.Instance().GetSelfTitle()));
         long clubID = -1L;
         int clubPosition = -1;
         // Fills clubID and clubPosition for the target player; both stay -1 and member may be null
         // when nothing is known.
-        LANRAREL.Rpcdata.MemberInfo member = PlayerIdMapper.Instance().GetMemberInfo(playerid, ref clubID, ref clubPosition);
+        LANRAREL.Rpcdata.MemberInfo member = PlayerIdMapper.Instance().FindMember(playerid, ref clubID, ref clubPosition);
 
         LocalPlayer.MarkLevelUp().StartMallEntryFor(ItemRegistry.GetInstance().FindById(playerid));
 
@@ -160,17 +160,17 @@ public class UIPlayerMenuRoot : MBRootBase
                     case PlayerMenuVisible.ChatWith://私聊
                         list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.ChatWith, () =>
                         {
-                            // A whisper is not sent from public mode, so public chat is moved to
-                            // club mode before the whisper target is set.
-                            if (UIChatRoot.Instance.Mode == ActivityControllers.ChatMode.Public)
+                            // The whisper input does not show in button mode, so the chat is opened
+                            // to mini mode before the whisper target is set.
+                            if (UIChatRoot.Instance.Mode == ActivityControllers.ChatMode.BUTTON)
                             {
-                                UIChatRoot.Instance.Mode = ActivityControllers.ChatMode.Club;
+                                UIChatRoot.Instance.Mode = ActivityControllers.ChatMode.MINI;
                             }
                             UIChatRoot.Instance.SetWhisper(playername);
                             Hide();
                             // Closes the top dialog zone and folds away the club, chapter and
                             // arena screens, since each may sit over the chat.
-                            DialogManager.Instance().CloseZoneDialogs(DialogManager.Instance().MaxZoneIndex());
+                            DialogManager.Instance().CloseZoneDialogs(DialogManager.Instance().MaxZoneIndex);
 
                             /*点击私聊收起Club菜单*/
                             ClubController mainController = UIControllerManager.GetUIController<ClubController>("UIClubMainController");
@@ -270,11 +270,11 @@ public class UIPlayerMenuRoot : MBRootBase
                     case PlayerMenuVisible.MakeClubMaster://社长
                         // Title 2 must be checked against the member's title before the master
                         // role can be handed over.
-                        if (ops.Contains(ClubOperation.SetMaster) && clubID == PlayerIdMapper.Instance().GetClubId() && member != null && member.title == 2)
+                        if (ops.Contains(ClubOperation.SetMaster) && clubID == PlayerIdMapper.Instance().GetFactionId() && member != null && member.title == 2)
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.MakeClubMaster, () =>
                            {
-                               PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetContent().promptConfirm, playername, PlayerIdMapper.Instance().GetClubTitleName(ClubTitle.Master, PlayerIdMapper.Instance().GetClubId())), PopupMessage.MessageBoxStyle.Confirm);
+                               PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().promptConfirm, playername, PlayerIdMapper.Instance().GetTitleName(ClubTitle.Master, PlayerIdMapper.Instance().GetFactionId())), PopupMessage.MessageBoxStyle.Confirm);
                                data.OnOk = (userdata) =>
                                {
                                    RequestSender.SendFactionAbdicate((sbyte)1, playerid);
@@ -286,11 +286,11 @@ public class UIPlayerMenuRoot : MBRootBase
                     case PlayerMenuVisible.MakeClubMember:
                         // The target's title has to be numerically higher than the local position,
                         // and not already 3.
-                        if (ops.Contains(ClubOperation.SetMember) && clubID == PlayerIdMapper.Instance().GetClubId() && member != null && member.title != 3 && member.title > (int)PlayerIdMapper.Instance().GetClubPosition())
+                        if (ops.Contains(ClubOperation.SetMember) && clubID == PlayerIdMapper.Instance().GetFactionId() && member != null && member.title != 3 && member.title > (int)PlayerIdMapper.Instance().GetSelfTitle())
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.MakeClubMember, () =>
                             {
-                                PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetContent().depromptConfirm, playername, PlayerIdMapper.Instance().GetClubTitleName(ClubTitle.Member, PlayerIdMapper.Instance().GetClubId())), PopupMessage.MessageBoxStyle.Confirm);
+                                PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().depromptConfirm, playername, PlayerIdMapper.Instance().GetTitleName(ClubTitle.Member, PlayerIdMapper.Instance().GetFactionId())), PopupMessage.MessageBoxStyle.Confirm);
                                 data.OnOk = (userdata) =>
                                 {
                                     RequestSender.SendFactionAppoint(playerid, (sbyte)3);
@@ -302,11 +302,11 @@ public class UIPlayerMenuRoot : MBRootBase
                     case PlayerMenuVisible.MakeClubMinister:
                         // Only targets with title 3 or above can be appointed, and only with the
                         // SetMinister operation.
-                        if (ops.Contains(ClubOperation.SetMinister) && clubID == PlayerIdMapper.Instance().GetClubId() && member != null && member.title >= 3)
+                        if (ops.Contains(ClubOperation.SetMinister) && clubID == PlayerIdMapper.Instance().GetFactionId() && member != null && member.title >= 3)
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.MakeClubMinister, () =>
                            {
-                               PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetContent().promptConfirm, playername, PlayerIdMapper.Instance().GetClubTitleName(ClubTitle.Minister, PlayerIdMapper.Instance().GetClubId())), PopupMessage.MessageBoxStyle.Confirm);
+                               PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().promptConfirm, playername, PlayerIdMapper.Instance().GetTitleName(ClubTitle.Minister, PlayerIdMapper.Instance().GetFactionId())), PopupMessage.MessageBoxStyle.Confirm);
                                data.OnOk = (userdata) =>
                                {
                                    RequestSender.SendFactionAppoint(playerid, (sbyte)2);
@@ -318,11 +318,11 @@ public class UIPlayerMenuRoot : MBRootBase
                     case PlayerMenuVisible.ExpelMember://开除
                         // Only members whose title number is higher than the local position can be
                         // expelled.
-                        if (ops.Contains(ClubOperation.Fire) && clubID == PlayerIdMapper.Instance().GetClubId() && member != null && member.title > (int)PlayerIdMapper.Instance().GetClubPosition())
+                        if (ops.Contains(ClubOperation.Fire) && clubID == PlayerIdMapper.Instance().GetFactionId() && member != null && member.title > (int)PlayerIdMapper.Instance().GetSelfTitle())
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.ExpelMember, () =>
                            {
-                               PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetContent().dismisssConfirm, playername), PopupMessage.MessageBoxStyle.Confirm);
+                               PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().dismisssConfirm, playername), PopupMessage.MessageBoxStyle.Confirm);
                                data.OnOk = (userdata) =>
                                {
                                    RequestSender.SendFactionExpel(playerid);
@@ -332,9 +332,9 @@ public class UIPlayerMenuRoot : MBRootBase
                         }
                         break;
                     case PlayerMenuVisible.ClubInvite://邀请入星团
-                        // Invite and recommend are offered only when the local club check fails,
+                        // Invite and recommend are offered only when the local player has a club,
                         // the target is not in that club and has no member record.
-                        if (!PlayerIdMapper.HasClub(PlayerIdMapper.Instance().GetClubId()) && clubID != PlayerIdMapper.Instance().GetClubId() && ops.Contains(ClubOperation.Invite) && member == null)
+                        if (!PlayerIdMapper.IsNoFaction(PlayerIdMapper.Instance().GetFactionId()) && clubID != PlayerIdMapper.Instance().GetFactionId() && ops.Contains(ClubOperation.Invite) && member == null)
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.ClubInvite, () =>
                             {
@@ -344,7 +344,7 @@ public class UIPlayerMenuRoot : MBRootBase
                         }
                         break;
                     case PlayerMenuVisible.ClubRecommend:
-                        if (!PlayerIdMapper.HasClub(PlayerIdMapper.Instance().GetClubId()) && clubID != PlayerIdMapper.Instance().GetClubId() && ops.Contains(ClubOperation.Recommend) && member == null)
+                        if (!PlayerIdMapper.IsNoFaction(PlayerIdMapper.Instance().GetFactionId()) && clubID != PlayerIdMapper.Instance().GetFactionId() && ops.Contains(ClubOperation.Recommend) && member == null)
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.ClubRecommend, () =>
                            {

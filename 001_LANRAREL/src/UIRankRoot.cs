@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using LANRAREL;
+using Rpcdata = LANRAREL.Rpcdata;
 using ListItems;
 using Gameplay;
 using App.Layout;
@@ -147,7 +148,7 @@ internal class UIRankRoot : MBRootBase {
                 long id;
                 // Club rows hold a club id, mapped to a player id before looking up the preview.
                 if (b.Category == RankManager.RankTable.FactionLevel) {
-                    id = PlayerIdMapper.a().c(b.PlayerId);
+                    id = PlayerIdMapper.GetInstance().GetMasterRoleId(b.PlayerId);
                 } else {
                     id = b.PlayerId;
                 }

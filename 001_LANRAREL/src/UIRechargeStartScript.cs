@@ -1,7 +1,4 @@
 using UnityEngine;
-using Rallefen.UI;
-using Rallefen.Net;
-using Rallefen.Logic;
 
 public class UIRechargeStartScript: UnityEngine.MonoBehaviour
 {

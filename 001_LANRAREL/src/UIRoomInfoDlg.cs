@@ -53,11 +53,11 @@ public class UIRoomInfoDlg : MBDlgBase
         _controller.Name();
         Show(false);
     }
-    public void RefreshRoomInfo(LANRAREL.GetRoomBriefInfo_Re detail, RoomBrief roomBrief)
+    public void RefreshRoomInfo(LANRAREL.GetRoomBriefInfo_Re detail, Gameplay.RoomTarget roomBrief)
     {
         // The fields accept null detail and/or null roomBrief. Whatever is missing leaves its
         // labels empty or unchanged.
-        _labelId.text = roomBrief != null ? string.Empty + roomBrief.display_id : string.Empty;
+        _labelId.text = roomBrief != null ? string.Empty + roomBrief.LogicId : string.Empty;
 
         Metadata.RoomString roomString = Metadata.Config.Item<Metadata.RoomString>();
         if (roomBrief != null)
@@ -100,7 +100,7 @@ public class UIRoomInfoDlg : MBDlgBase
         _listPlayer.RemoveAll();
         // Lists players only when the detail belongs to the same room as the brief, so a late
         // reply for another room is not shown.
-        if (detail != null && (roomBrief == null || detail.roomid == roomBrief.roomid))
+        if (detail != null && (roomBrief == null || detail.roomid == roomBrief.RoomId))
         {
             // Players come first, then spectators.
             foreach (var p in detail.roles.Filter(p => p.room_role_type != 1))

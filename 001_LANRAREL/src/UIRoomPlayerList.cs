@@ -30,7 +30,7 @@ public class UIRoomPlayerList : UIListItemBase
         {
             Debug.Log("~~~~~~~~~~~~~~~~~~~~~~SelectedPlayer_OK : " + baseData.PlayerName);
             MainMenuController controller = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-            controller.a(baseData.PlayerId);
+            controller.NotifyInteractiveActionOneSelected(baseData.PlayerId);
         }
 
     }

@@ -95,7 +95,7 @@ class UIScoreListLovers : MBDlgBase
         for (int i = 0; i < Sprite_stars.Length; i++)
         {
             // One lit star per difficulty point, up to the six slots.
-            Sprite_stars[i].spriteName = i < music.Difficulty ? "common_sprite_a100" : "common_sprite_a99";
+            Sprite_stars[i].spriteName = i < (int)music.Difficulty ? "common_sprite_a100" : "common_sprite_a99";
         }
         Label_songName.text = music.SongName;
 

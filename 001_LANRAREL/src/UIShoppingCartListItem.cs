@@ -86,7 +86,7 @@ public class UIShoppingCartListItem : UIListItemBase
         sMallData.displayProvider = ItemPriceKind.DAY7;
         controller.UpdateTotals();
         // Totals are updated before the time refresh, so the new price kind is priced right away.
-        sMallData.RefreshShopingMallTime();
+        sMallData.Refresh();
     }
     private void OnClickForever(GameObject go)
     {
@@ -94,7 +94,7 @@ public class UIShoppingCartListItem : UIListItemBase
         ShopController2 controller = Parent.Controller as ShopController2;
         sMallData.displayProvider = ItemPriceKind.FOREVER;
         controller.UpdateTotals();
-        sMallData.RefreshShopingMallTime();
+        sMallData.Refresh();
     }
 
     void OnClickMinus(GameObject go)

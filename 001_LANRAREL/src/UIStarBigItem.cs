@@ -74,7 +74,7 @@ public class UIStarBigItem : UIListItemBase
         // Skips data not bound to a list slot (negative index).
         if (data != null && Proxy.GetItemIndex() >= 0)
         {
-            if (data.Locked)
+            if (data.IsActive)
             {
                 lockMark.SetActive(false);
             }

@@ -59,8 +59,8 @@ public class UISyntheticViewer : MBDlgBase {
             }, null, null);
             ListItemBindingRegistry.Instance().RegisterBinding("SyntheticItem", list_catalog3, delegate(ListItemData lst, PlayerGuideStep.ListItemGlitter.SeachType searchType, int intcontext) {
                 // Pos matches on the first item's index; Id matches on the formula id, and a row
-                // that is not SyntheticItemData never matches by Id.
-                SyntheticItemData syntheticitemdata = lst as SyntheticItemData;
+                // that is not UISyntheticItemData never matches by Id.
+                UISyntheticItemData syntheticitemdata = lst as UISyntheticItemData;
                 switch (searchType) {
                     case PlayerGuideStep.ListItemGlitter.SeachType.Pos: {
                         if (syntheticitemdata.GetItems().Count == 0) return false;
@@ -68,7 +68,7 @@ public class UISyntheticViewer : MBDlgBase {
                     }
                     case PlayerGuideStep.ListItemGlitter.SeachType.Id: {
                         if(syntheticitemdata == null)return false;
-                        return syntheticitemdata.Formula.id == intcontext;
+                        return syntheticitemdata.synthesisInfo.id == intcontext;
                     }
                     default: {
                         return false;
@@ -114,7 +114,7 @@ public class UISyntheticViewer : MBDlgBase {
                     foreach (ItemSyntheticFormulaTemplate formula in Template.AllItems<ItemSyntheticFormulaTemplate>()) {
                         if (formula.gender == Gender.Both || formula.gender == LocalPlayer.MarkLevelUp().CurrentGender()) {
                             if (formula.is_new && !formula.is_hide) {
-                                list_catalog3.AddItem<QuickItemRangeHandler>(new SyntheticItemData(formula));
+                                list_catalog3.AddItem<QuickItemRangeHandler>(new UISyntheticItemData(formula));
                             }
                         }
                     }
@@ -144,7 +144,7 @@ public class UISyntheticViewer : MBDlgBase {
                     // Filters on the stored catalog1, so a level-2 pick only makes sense after a
                     // level-1 pick in this session.
                     if (!formula.is_hide && formula.level1 == catalog1 && formula.level2 == catalog2) {
-                        list_catalog3.AddItem<QuickItemRangeHandler>(new SyntheticItemData(formula));
+                        list_catalog3.AddItem<QuickItemRangeHandler>(new UISyntheticItemData(formula));
                     }
                 }
             }

@@ -66,14 +66,14 @@ public class UISysNotificationRoot : MBRootBase {
 
 			// A long text finishes when its scroll count reaches 0; a short one after it has been
 			// shown for more than 30 seconds.
-			if( width > maxwidth && _controller.StartRoutine() == 0
-			   || width <= maxwidth && Time.time - _controller.Name() > 30 ){
+			if( width > maxwidth && _controller.DisplayCount == 0
+			   || width <= maxwidth && Time.time - _controller.DisplayTime > 30 ){
 				if(_controller.pendingMessages.Count > 0){
 					_controller.ShowMessage(_controller.pendingMessages.Dequeue());
 				}
 				else{
 					_dlgNotification.Show(false);	
-					_controller.CurrentMessage(null);
+					_controller.CurrentMessage = null;
 				}
 			}else{
 				Transform t=Label_notification.transform;
@@ -84,7 +84,7 @@ public class UISysNotificationRoot : MBRootBase {
 					// deducted.
 					if(x<-(width+maxwidth)/2){
 						x=(maxwidth+width)/2;
-						_controller.DisplayCount(_controller.StartRoutine()-1);
+						_controller.DisplayCount = _controller.DisplayCount-1;
 					}
 					t.localPosition = new Vector3(x,t.localPosition.y, t.localPosition.z);
 					Label_notification.MarkAsChanged();

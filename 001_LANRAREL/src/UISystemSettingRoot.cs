@@ -7,6 +7,7 @@ using Activities;
 using Gameplay;
 using App.Layout;
 using DanceGame;
+using GraphicsLevel = ActivityControllers.SystemSettings.GraphicQuality;
 
 /// <summary>
 /// Root for the settings dialog and its contact dialog. Values are written to the controller live
@@ -193,7 +194,7 @@ public class UISystemSettingRoot : MBRootBase
 
         // The scene switch can only be edited at High quality; at any other level it stays
         // disabled.
-        if (_controller.Preset == GraphicsLevel.High) {
+        if (_controller.Preset == GraphicsLevel.Level0) {
             if (Checkbox_graphicHigh != null) {
 
                 Checkbox_graphicHigh.isChecked = true;
@@ -370,14 +371,14 @@ public class UISystemSettingRoot : MBRootBase
             if(!string.IsNullOrEmpty(_userIdHint))
             {
                 string l_strMsg = _userIdHint.Replace("%playerid%", PlatformObject.GetInstance().GetUserAccount().UserId);
-                l_strMsg = l_strMsg.Replace("%roleid%", (LocalPlayer.Instance as Player).GetId().ToString());
+                l_strMsg = l_strMsg.Replace("%roleid%", (LocalPlayer.MarkLevelUp() as Player).GetId().ToString());
                 SysMessageController.Popup(l_strMsg);
             }
             else
             {
                 if (!ApiManager.PlatformApi.IsExitHandledByPlatform())
                 {
-                    PopupMessage l_popup = SysMessageController.Popup(ErrorMessages.Instance.CommonStrings.quit_game, PopupMessage.MessageBoxStyle.Confirm);
+                    PopupMessage l_popup = SysMessageController.Popup(ErrorMessages.Instance().CommonStrings.quit_game, PopupMessage.MessageBoxStyle.Confirm);
                     l_popup.OnOk = delegate(MessageContext context)
                     {
                         ApiManager.PlatformApi.ExitGame();
@@ -445,13 +446,13 @@ public class UISystemSettingRoot : MBRootBase
         Show(false);
 
         if (_graphicLevel != _controller.Preset) {
-            if (_controller.Preset == GraphicsLevel.Low) {
+            if (_controller.Preset == GraphicsLevel.Level1) {
                 // Dropping to Low releases cached prefabs, effects and loaded UI prefabs before
                 // reloading only the common set. Each UI level is marked ready before its object
                 // is destroyed.
                 Conductor.Instance.ReleaseAll();
                 CommonPrefabs.Instance.ReleaseAll();
-                PlayerGuideManager.Instance.ReleaseGlitters();
+                PlayerGuideManager.Instance().ReleaseGlitters();
 
                 foreach(GameObject uiObject in Game.Instance.UIPrefabs_Data)
                 {
@@ -477,7 +478,7 @@ public class UISystemSettingRoot : MBRootBase
     /// </summary>
     System.Collections.IEnumerator GraphicSwitchToLow() {
 
-        MBLoadingUIRoot.Instance.OnOpen();
+        MBLoadingUIRoot.Instance.Open();
         Game.CurProgress = 0f;
         
         MBLoadingProgress.progressDelegate = delegate()
@@ -492,7 +493,7 @@ public class UISystemSettingRoot : MBRootBase
         
         yield return null;
 
-        PlayerGuideManager.Instance.OnWorldEntered();
+        PlayerGuideManager.Instance().OnWorldEntered();
         Game.CurProgress = 1f;
         yield return null;
 
@@ -505,7 +506,7 @@ public class UISystemSettingRoot : MBRootBase
     /// </summary>
     System.Collections.IEnumerator GraphicSwitchToHigh()
     {
-        MBLoadingUIRoot.Instance.OnOpen();
+        MBLoadingUIRoot.Instance.Open();
         Game.CurProgress = 0f;
 
         MBLoadingProgress.progressDelegate = delegate()
@@ -585,10 +586,10 @@ public class UISystemSettingRoot : MBRootBase
     /// </summary>
     private void OnCheckedGraphicLow(GameObject go, bool value) {
         if (value) {
-            _controller.Preset = GraphicsLevel.Low;
+            _controller.Preset = GraphicsLevel.Level1;
         }
         else {
-            _controller.Preset = GraphicsLevel.High;
+            _controller.Preset = GraphicsLevel.Level0;
         }
 
         if (value) {
@@ -605,11 +606,11 @@ public class UISystemSettingRoot : MBRootBase
     {
         if (value)
         {
-            _controller.Preset = GraphicsLevel.High;
+            _controller.Preset = GraphicsLevel.Level0;
         }
         else
         {
-            _controller.Preset = GraphicsLevel.Low;
+            _controller.Preset = GraphicsLevel.Level1;
         }
 
         if (value) {

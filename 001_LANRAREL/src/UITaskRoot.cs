@@ -90,7 +90,7 @@ public class UITaskRoot : MBRootBase
             return;
         }
 
-        var taskList = _controller.IsReady();
+        var taskList = _controller.taskList;
         Debug.Log("-----> Refresh Tasks " + taskList.ToArray().Length);
 
         // Captured before RemoveAll, because clearing the list leaves the old proxy stale.
@@ -182,7 +182,7 @@ public class UITaskRoot : MBRootBase
             ListItemBindingRegistry.Instance().RegisterBinding("TaskList", list_taskName, delegate (DanceGame.ListItemData lst, PlayerGuideStep.ListItemGlitter.SeachType searchType, int intcontext)
             {
                 int result = lst.b()[0].GetItemIndex();
-                if (searchType == PlayerGuideStep.ListItemGlitter.SeachType.ByIndex)
+                if (searchType == PlayerGuideStep.ListItemGlitter.SeachType.Id)
                 {
                     result = (lst as TaskItemData).Task.a();
                 }

@@ -41,13 +41,13 @@ public class UITutorialRoot : MBRootBase
 
     protected override void OnPostInit()
     {
-        // Skip starts the controller routine. The null check matters because _controller is
+        // Skip confirms the interrupt. The null check matters because _controller is
         // assigned only after this handler.
         _dlgInterrupt.GetEventHandler("Button_skip").onClick = (go) =>
         {
             if(_controller != null)
             {
-                _controller.StartRoutine();
+                _controller.DoNextStep();
             }
         };
         _controller = UIControllerManager.GetUIController<ListItems.StarTutorialController>("UIStarTutorialController");
@@ -85,7 +85,7 @@ public class UITutorialRoot : MBRootBase
 
     void OnClickNPCWelcomeUI(GameObject go)
     {
-        _controller.IsReady();
+        _controller.ShowNextWelcome();
     }
 
     void OnClickNPCUI(GameObject go)

@@ -44,7 +44,7 @@ namespace UnityEngine
 		public WrapMode wrapMode { get; set; }
 	}
 
-	public class AnimationState
+	public class AnimationState : TrackedReference
 	{
 		internal Animation owner;
 
@@ -79,6 +79,12 @@ namespace UnityEngine
 				weight = 0f;
 			}
 		}
+	}
+
+	/// <summary>A reference to engine-side data; true when it exists.</summary>
+	public class TrackedReference
+	{
+		public static implicit operator bool(TrackedReference exists) { return exists != null; }
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable

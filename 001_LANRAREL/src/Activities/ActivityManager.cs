@@ -24,6 +24,7 @@ namespace Activities
         private event System.Action awardStatusChanged;
         private event ActivityIdHandler activityIdChanged;
         private event ActivityIdHandler activityRefreshed;
+        private event System.Action activityCleared;
         public List<ActivityAward> Activities = new List<ActivityAward>();
         public Dictionary<int, ActivityAward> ActivitiesById = new Dictionary<int, ActivityAward>();
         private static ActivityManager sharedInstance;
@@ -68,6 +69,16 @@ namespace Activities
         public void RemoveActivityRefreshListener(ActivityIdHandler listener)
         {
             activityRefreshed -= listener;
+        }
+
+        public void AddActivityClearedListener(System.Action listener)
+        {
+            activityCleared += listener;
+        }
+
+        public void RemoveActivityClearedListener(System.Action listener)
+        {
+            activityCleared -= listener;
         }
 
         /// <summary>
@@ -144,43 +155,43 @@ namespace Activities
         /// </summary>
         public void RegisterProtocolHandlers()
         {
-            DanceGame.MessageBus.Register("ActivityManager", 8700, 3000, new DanceGame.MessageBus.CommandHandler(this.OnObtainRewardResponse));
-            DanceGame.MessageBus.Register("ActivityManager", 2821, 3000, new DanceGame.MessageBus.ProtocolHandler(this.OnActivityListNotify));
-            this.RegisterProtocolHandler(2816);
-            this.RegisterProtocolHandler(2823);
-            this.RegisterProtocolHandler(2900);
-            this.RegisterProtocolHandler(2804);
-            this.RegisterProtocolHandler(2806);
-            this.RegisterProtocolHandler(3701);
-            this.RegisterProtocolHandler(3702);
-            this.RegisterProtocolHandler(3703);
-            this.RegisterProtocolHandler(3704);
-            this.RegisterProtocolHandler(3705);
-            this.RegisterProtocolHandler(3706);
-            this.RegisterProtocolHandler(3707);
-            this.RegisterProtocolHandler(2825);
-            this.RegisterProtocolHandler(2826);
-            this.RegisterProtocolHandler(4302);
-            this.RegisterProtocolHandler(2831);
-            this.RegisterProtocolHandler(2833);
-            this.RegisterProtocolHandler(2835);
-            this.RegisterProtocolHandler(2837);
-            this.RegisterProtocolHandler(2840);
-            this.RegisterProtocolHandler(2841);
-            this.RegisterProtocolHandler(2838);
-            this.RegisterProtocolHandler(2839);
-            this.RegisterCommandHandler(10013);
-            this.RegisterCommandHandler(8980);
-            this.RegisterCommandHandler(9201);
-            this.RegisterCommandHandler(9203);
-            this.RegisterProtocolHandler(3604);
-            this.RegisterProtocolHandler(3606);
-            this.RegisterProtocolHandler(3607);
-            this.RegisterProtocolHandler(3602);
-            this.RegisterProtocolHandler(3200);
-            this.RegisterProtocolHandler(3202);
-            this.RegisterProtocolHandler(3525);
-            this.RegisterProtocolHandler(3524);
+            DanceGame.MessageBus.Register("ActivityManager", 2821, 3000, new DanceGame.MessageBus.CommandHandler(this.OnObtainRewardResponse));
+            DanceGame.MessageBus.Register("ActivityManager", 8700, 3000, new DanceGame.MessageBus.ProtocolHandler(this.OnActivityListNotify));
+            this.RegisterCommandHandler(2816);
+            this.RegisterCommandHandler(2823);
+            this.RegisterCommandHandler(2900);
+            this.RegisterCommandHandler(2804);
+            this.RegisterCommandHandler(2806);
+            this.RegisterCommandHandler(3701);
+            this.RegisterCommandHandler(3702);
+            this.RegisterCommandHandler(3703);
+            this.RegisterCommandHandler(3704);
+            this.RegisterCommandHandler(3705);
+            this.RegisterCommandHandler(3706);
+            this.RegisterCommandHandler(3707);
+            this.RegisterCommandHandler(2825);
+            this.RegisterCommandHandler(2826);
+            this.RegisterCommandHandler(4302);
+            this.RegisterCommandHandler(2831);
+            this.RegisterCommandHandler(2833);
+            this.RegisterCommandHandler(2835);
+            this.RegisterCommandHandler(2837);
+            this.RegisterCommandHandler(2840);
+            this.RegisterCommandHandler(2841);
+            this.RegisterCommandHandler(2838);
+            this.RegisterCommandHandler(2839);
+            this.RegisterProtocolHandler(10013);
+            this.RegisterProtocolHandler(8980);
+            this.RegisterProtocolHandler(9201);
+            this.RegisterProtocolHandler(9203);
+            this.RegisterCommandHandler(3604);
+            this.RegisterCommandHandler(3606);
+            this.RegisterCommandHandler(3607);
+            this.RegisterCommandHandler(3602);
+            this.RegisterCommandHandler(3200);
+            this.RegisterCommandHandler(3202);
+            this.RegisterCommandHandler(3525);
+            this.RegisterCommandHandler(3524);
         }
 
         /// <summary>
@@ -631,6 +642,10 @@ namespace Activities
             Activities.Clear();
             ActivitiesById.Clear();
             pendingMessages.Clear();
+            if (activityCleared != null)
+            {
+                activityCleared();
+            }
         }
 
         /// <summary>

@@ -1,10 +1,12 @@
 namespace Activities
 {
     /// <summary>
-    /// A buff's type (BuffTemplate.buff_type).
+    /// A buff's type (BuffTemplate.buff_type): what the buff raises.
     /// </summary>
     public enum BuffKey
     {
-        b = 2
+        ADD_STAR = 2,
+        ADD_EXP = 3,
+        ADD_COIN = 4
     }
 }

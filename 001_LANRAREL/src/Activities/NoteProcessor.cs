@@ -96,7 +96,7 @@ namespace Activities
         private void ApplyNoteMultiplierBuff()
         {
             var buffsByKey = NoteStore.b().ddk;
-            var buffs = ExtendedIDictionary.Get<BuffKey, List<LANRAREL.Rpcdata.Buff>>(buffsByKey, BuffKey.b);
+            var buffs = ExtendedIDictionary.Get<BuffKey, List<LANRAREL.Rpcdata.Buff>>(buffsByKey, BuffKey.ADD_STAR);
             if (buffs != null && buffs.Count > 0)
             {
                 LANRAREL.Rpcdata.Buff buff = buffs[0];

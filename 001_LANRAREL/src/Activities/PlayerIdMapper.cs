@@ -70,9 +70,6 @@ namespace Activities
 		private System.Action signInChanged = null;
 		private System.Action appliesChanged = null;
 		private System.Action<long, string, byte> inviteResult = null;
-		private System.Action<long, string, byte> applyResult = null;
-		private System.Action<List<LANRAREL.Rpcdata.GRoleFactionInvite>> roleInvitesReceived = null;
-		private System.Action<List<LANRAREL.Rpcdata.GRoleFactionApply>> roleAppliesReceived = null;
 		private System.Action<List<LANRAREL.Rpcdata.GFactionApply>> factionAppliesReceived = null;
 		private System.Action<List<LANRAREL.Rpcdata.GFactionInvite>> factionInvitesReceived = null;
 		private System.Action<int, LANRAREL.Rpcdata.MemberInfo> memberAdded = null;
@@ -93,12 +90,9 @@ namespace Activities
 		{
 		}
 
-		/// <summary>
-		/// Every callback has an Add/Remove pair. Several pairs share a name (AddAppliesChanged,
-		/// AddInviteNotify, AddApplicationsChanged), and the field subscribed to is chosen by
-		/// overload resolution on the handler's delegate type alone, so the method name does not
-		/// say which event is joined.
-		/// </summary>
+		// Each callback has an Add/Remove pair named after its event.
+
+		/// <summary>Club data changed (info, list, query, upgrade, ...); the argument is the club id.</summary>
 		public void AddFactionChanged(FactionIdHandler handler)
 		{
 			this.factionChanged += handler;
@@ -109,213 +103,7 @@ namespace Activities
 			this.factionChanged -= handler;
 		}
 
-		/// <summary>
-		/// With an Action&lt;int&gt; handler this pair targets nameModifyResult, raised from
-		/// HandleNameResult.
-		/// </summary>
-		public void AddAppliesChanged(System.Action<int> handler)
-		{
-			this.nameModifyResult += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<int> handler)
-		{
-			this.nameModifyResult -= handler;
-		}
-
-		/// <summary>
-		/// Action&lt;int&gt; here targets titleModifyResult, raised from HandleTitleNameResult.
-		/// </summary>
-		public void AddInviteNotify(System.Action<int> handler)
-		{
-			this.titleModifyResult += handler;
-		}
-
-		public void RemoveInviteNotify(System.Action<int> handler)
-		{
-			this.titleModifyResult -= handler;
-		}
-
-		/// <summary>
-		/// Action&lt;int&gt; here targets createResult, raised from HandleFactionCreate.
-		/// </summary>
-		public void AddApplicationsChanged(System.Action<int> handler)
-		{
-			this.createResult += handler;
-		}
-
-		public void RemoveApplicationsChanged(System.Action<int> handler)
-		{
-			this.createResult -= handler;
-		}
-
-		public void AddRoleFactionChanged(RoleFactionChangedHandler<long, long, string, long, string> handler)
-		{
-			this.roleFactionChanged += handler;
-		}
-
-		public void RemoveRoleFactionChanged(RoleFactionChangedHandler<long, long, string, long, string> handler)
-		{
-			this.roleFactionChanged -= handler;
-		}
-
-		public void AddAppliesChanged(System.Action<long, Metadata.ClubTitle, Metadata.ClubTitle> handler)
-		{
-			this.titleChanged += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<long, Metadata.ClubTitle, Metadata.ClubTitle> handler)
-		{
-			this.titleChanged -= handler;
-		}
-
-		public void AddAppliesChanged(System.Action<long, long> handler)
-		{
-			this.contributionChanged += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<long, long> handler)
-		{
-			this.contributionChanged -= handler;
-		}
-
-		public void AddAppliesChanged(System.Action<long, long, int, int> handler)
-		{
-			this.memberMoved += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<long, long, int, int> handler)
-		{
-			this.memberMoved -= handler;
-		}
-
-		/// <summary>
-		/// A parameterless handler under this name subscribes to dismissed, not to appliesChanged.
-		/// </summary>
-		public void AddAppliesChanged(System.Action handler)
-		{
-			this.dismissed += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action handler)
-		{
-			this.dismissed -= handler;
-		}
-
-		/// <summary>
-		/// A parameterless handler here subscribes to signInChanged.
-		/// </summary>
-		public void AddInviteNotify(System.Action handler)
-		{
-			this.signInChanged += handler;
-		}
-
-		public void RemoveInviteNotify(System.Action handler)
-		{
-			this.signInChanged -= handler;
-		}
-
-		/// <summary>
-		/// A parameterless handler here subscribes to appliesChanged.
-		/// </summary>
-		public void AddApplicationsChanged(System.Action handler)
-		{
-			this.appliesChanged += handler;
-		}
-
-		public void RemoveApplicationsChanged(System.Action handler)
-		{
-			this.appliesChanged -= handler;
-		}
-
-		/// <summary>
-		/// Action&lt;long, string, byte&gt; here is inviteResult; the same type under
-		/// AddInviteNotify is applyResult.
-		/// </summary>
-		public void AddAppliesChanged(System.Action<long, string, byte> handler)
-		{
-			this.inviteResult += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<long, string, byte> handler)
-		{
-			this.inviteResult -= handler;
-		}
-
-		public void AddInviteNotify(System.Action<long, string, byte> handler)
-		{
-			this.applyResult += handler;
-		}
-
-		public void RemoveInviteNotify(System.Action<long, string, byte> handler)
-		{
-			this.applyResult -= handler;
-		}
-
-		public void AddAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GRoleFactionInvite>> handler)
-		{
-			this.roleInvitesReceived += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GRoleFactionInvite>> handler)
-		{
-			this.roleInvitesReceived -= handler;
-		}
-
-		public void AddAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GRoleFactionApply>> handler)
-		{
-			this.roleAppliesReceived += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GRoleFactionApply>> handler)
-		{
-			this.roleAppliesReceived -= handler;
-		}
-
-		public void AddAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GFactionApply>> handler)
-		{
-			this.factionAppliesReceived += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GFactionApply>> handler)
-		{
-			this.factionAppliesReceived -= handler;
-		}
-
-		public void AddAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GFactionInvite>> handler)
-		{
-			this.factionInvitesReceived += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GFactionInvite>> handler)
-		{
-			this.factionInvitesReceived -= handler;
-		}
-
-		public void AddAppliesChanged(System.Action<int, LANRAREL.Rpcdata.MemberInfo> handler)
-		{
-			this.memberAdded += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<int, LANRAREL.Rpcdata.MemberInfo> handler)
-		{
-			this.memberAdded -= handler;
-		}
-
-		/// <summary>
-		/// Action&lt;long, long&gt; under this name goes to memberRemoved; the same type under
-		/// AddAppliesChanged goes to contributionChanged.
-		/// </summary>
-		public void AddInviteNotify(System.Action<long, long> handler)
-		{
-			this.memberRemoved += handler;
-		}
-
-		public void RemoveInviteNotify(System.Action<long, long> handler)
-		{
-			this.memberRemoved -= handler;
-		}
-
+		/// <summary>A details reply carried the member list of that club.</summary>
 		public void AddMembersLoaded(FactionIdHandler handler)
 		{
 			this.membersLoaded += handler;
@@ -326,34 +114,202 @@ namespace Activities
 			this.membersLoaded -= handler;
 		}
 
-		public void AddAppliesChanged(System.Action<int, int, List<LANRAREL.Rpcdata.FactionInfoBrief>> handler)
+		/// <summary>A role joined or left a club: role id, new club id and name, old club id and name.</summary>
+		public void AddRoleFactionChanged(RoleFactionChangedHandler<long, long, string, long, string> handler)
+		{
+			this.roleFactionChanged += handler;
+		}
+
+		public void RemoveRoleFactionChanged(RoleFactionChangedHandler<long, long, string, long, string> handler)
+		{
+			this.roleFactionChanged -= handler;
+		}
+
+		/// <summary>A page of the club list: page, total clubs, the page's clubs (null on failure).</summary>
+		public void AddClubListHandler(System.Action<int, int, List<LANRAREL.Rpcdata.FactionInfoBrief>> handler)
 		{
 			this.factionPageReceived += handler;
 		}
 
-		public void RemoveAppliesChanged(System.Action<int, int, List<LANRAREL.Rpcdata.FactionInfoBrief>> handler)
+		public void RemoveClubListHandler(System.Action<int, int, List<LANRAREL.Rpcdata.FactionInfoBrief>> handler)
 		{
 			this.factionPageReceived -= handler;
 		}
 
-		public void AddAppliesChanged(System.Action<long> handler)
-		{
-			this.formerNamesReceived += handler;
-		}
-
-		public void RemoveAppliesChanged(System.Action<long> handler)
-		{
-			this.formerNamesReceived -= handler;
-		}
-
-		public void AddAppliesChanged(System.Action<LANRAREL.FactionQuery_Re> handler)
+		/// <summary>The raw reply of a club search.</summary>
+		public void AddQueryResultHandler(System.Action<LANRAREL.FactionQuery_Re> handler)
 		{
 			this.queryResult += handler;
 		}
 
-		public void RemoveAppliesChanged(System.Action<LANRAREL.FactionQuery_Re> handler)
+		public void RemoveQueryResultHandler(System.Action<LANRAREL.FactionQuery_Re> handler)
 		{
 			this.queryResult -= handler;
+		}
+
+		/// <summary>The retcode of creating a club.</summary>
+		public void AddCreateResultHandler(System.Action<int> handler)
+		{
+			this.createResult += handler;
+		}
+
+		public void RemoveCreateResultHandler(System.Action<int> handler)
+		{
+			this.createResult -= handler;
+		}
+
+		/// <summary>The retcode of renaming the club.</summary>
+		public void AddRenameResultHandler(System.Action<int> handler)
+		{
+			this.nameModifyResult += handler;
+		}
+
+		public void RemoveRenameResultHandler(System.Action<int> handler)
+		{
+			this.nameModifyResult -= handler;
+		}
+
+		/// <summary>The retcode of renaming the club titles.</summary>
+		public void AddTitleModifyResultHandler(System.Action<int> handler)
+		{
+			this.titleModifyResult += handler;
+		}
+
+		public void RemoveTitleModifyResultHandler(System.Action<int> handler)
+		{
+			this.titleModifyResult -= handler;
+		}
+
+		/// <summary>A member's title changed: role id, old title, new title.</summary>
+		public void AddTitleChangeHandler(System.Action<long, Metadata.ClubTitle, Metadata.ClubTitle> handler)
+		{
+			this.titleChanged += handler;
+		}
+
+		public void RemoveTitleChangeHandler(System.Action<long, Metadata.ClubTitle, Metadata.ClubTitle> handler)
+		{
+			this.titleChanged -= handler;
+		}
+
+		/// <summary>A member's contribution changed: role id, the total before.</summary>
+		public void AddDonateHandler(System.Action<long, long> handler)
+		{
+			this.contributionChanged += handler;
+		}
+
+		public void RemoveDonateHandler(System.Action<long, long> handler)
+		{
+			this.contributionChanged -= handler;
+		}
+
+		/// <summary>A member joined the cached list at that index.</summary>
+		public void AddMemberAddedHandler(System.Action<int, LANRAREL.Rpcdata.MemberInfo> handler)
+		{
+			this.memberAdded += handler;
+		}
+
+		public void RemoveMemberAddedHandler(System.Action<int, LANRAREL.Rpcdata.MemberInfo> handler)
+		{
+			this.memberAdded -= handler;
+		}
+
+		/// <summary>A member left: role id, club id.</summary>
+		public void AddMemberRemovedHandler(System.Action<long, long> handler)
+		{
+			this.memberRemoved += handler;
+		}
+
+		public void RemoveMemberRemovedHandler(System.Action<long, long> handler)
+		{
+			this.memberRemoved -= handler;
+		}
+
+		/// <summary>A member's row moved: role id, club id, old index, new index.</summary>
+		public void AddMemberMovedHandler(System.Action<long, long, int, int> handler)
+		{
+			this.memberMoved += handler;
+		}
+
+		public void RemoveMemberMovedHandler(System.Action<long, long, int, int> handler)
+		{
+			this.memberMoved -= handler;
+		}
+
+		/// <summary>An application was answered: 0, applicant name, the answer flag.</summary>
+		public void AddApplyOperateHandler(System.Action<long, string, byte> handler)
+		{
+			this.inviteResult += handler;
+		}
+
+		public void RemoveApplyOperateHandler(System.Action<long, string, byte> handler)
+		{
+			this.inviteResult -= handler;
+		}
+
+		/// <summary>The applications to the local player's club.</summary>
+		public void AddApplyListHandler(System.Action<List<LANRAREL.Rpcdata.GFactionApply>> handler)
+		{
+			this.factionAppliesReceived += handler;
+		}
+
+		public void RemoveApplyListHandler(System.Action<List<LANRAREL.Rpcdata.GFactionApply>> handler)
+		{
+			this.factionAppliesReceived -= handler;
+		}
+
+		/// <summary>The invitations the local player's club sent.</summary>
+		public void AddInviteListHandler(System.Action<List<LANRAREL.Rpcdata.GFactionInvite>> handler)
+		{
+			this.factionInvitesReceived += handler;
+		}
+
+		public void RemoveInviteListHandler(System.Action<List<LANRAREL.Rpcdata.GFactionInvite>> handler)
+		{
+			this.factionInvitesReceived -= handler;
+		}
+
+		/// <summary>The pending application count changed.</summary>
+		public void AddAppliesChangedHandler(System.Action handler)
+		{
+			this.appliesChanged += handler;
+		}
+
+		public void RemoveAppliesChangedHandler(System.Action handler)
+		{
+			this.appliesChanged -= handler;
+		}
+
+		/// <summary>The local player's sign-in state changed.</summary>
+		public void AddSignInHandler(System.Action handler)
+		{
+			this.signInChanged += handler;
+		}
+
+		public void RemoveSignInHandler(System.Action handler)
+		{
+			this.signInChanged -= handler;
+		}
+
+		/// <summary>The local player's club was dismissed.</summary>
+		public void AddDismissedHandler(System.Action handler)
+		{
+			this.dismissed += handler;
+		}
+
+		public void RemoveDismissedHandler(System.Action handler)
+		{
+			this.dismissed -= handler;
+		}
+
+		/// <summary>The former names of a club arrived; the argument is the club id.</summary>
+		public void AddNameChangedHandler(System.Action<long> handler)
+		{
+			this.formerNamesReceived += handler;
+		}
+
+		public void RemoveNameChangedHandler(System.Action<long> handler)
+		{
+			this.formerNamesReceived -= handler;
 		}
 
 		/// <summary>
@@ -2025,6 +1981,15 @@ namespace Activities
 			return f.FormerNames;
 		}
 		
+		/// <summary>
+		/// Whether the club's data has been received (a list, query or details reply named it).
+		/// </summary>
+		public bool HasFactionInfo(long factionId)
+		{
+			ClubInfo club;
+			return this.factions.TryGetValue(factionId, out club) && club.FactionName != null;
+		}
+
 		/// <summary>
 		/// The per-faction getters below mark the entry as read and return a fixed value for an
 		/// uncached id: -1, null, Gender.Both, level 1 or an empty string.

@@ -35,8 +35,8 @@ namespace Activities
 
         public class TopicWinner
         {
-            public String name;
-            public Int32 payout;
+            public String roleName;
+            public Int32 bounsNum;
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace Activities
                     }
                     LANRAREL.Rpcdata.RoleVotes   winner = note.term_info.max_role;
                     DebugLog.irv("~~~~~~~~~~~~winner:{0}, primary:{1}, second:{2}, OppoWin:{3}", winner.name.ToString(), winner.primary_votes, winner.second_votes,  note.term_info.primary_votes < note.term_info.second_votes);
-                    latestTerm.winner.name = winner.name.ToString();
+                    latestTerm.winner.roleName = winner.name.ToString();
 
                     // 在回应中会接受策划配置, 某些情况下会收到0值; 因此为0时采用默认值
                     if (topicStrings.winRate == 0)
@@ -172,11 +172,11 @@ namespace Activities
                     // payout is 140.
                     if (note.term_info.primary_votes < note.term_info.second_votes)
                     {
-                        latestTerm.winner.payout = topicStrings.winRate * winner.primary_votes;
+                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.primary_votes;
                     }
                     else
                     {
-                        latestTerm.winner.payout = topicStrings.winRate * winner.second_votes;
+                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.second_votes;
                     }
                 }
                 // Runs on errors too, so the view refreshes after a failed request.

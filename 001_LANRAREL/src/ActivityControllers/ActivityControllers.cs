@@ -118,7 +118,7 @@ namespace ActivityControllers
 		}
 		public void TogglePlatformLogin ()
 		{
-			if ( PlatformObject.GetInstance ().GetLoginType () == PlatformObject.LoginType.NotLoggedIn )
+			if ( PlatformObject.GetInstance ().GetLoginType () == PlatformObject.LoginType.Unknown )
 			{
 				PlatformObject.GetInstance ().Login ();
 			}
@@ -269,7 +269,7 @@ namespace ActivityControllers
 			{
 				this.loginDialog.Show ( true );
 				this.loginDialog.ShowLogin ();
-				if ( PlatformObject.GetInstance ().GetChannelType () != PlatformObject.ChannelType.None )
+				if ( PlatformObject.GetInstance ().GetChannelType () != Gameplay.ChannelType.Inner )
 				{
 					this.loginDialog.SetInputFieldReadOnly ( true );
 				}
@@ -325,9 +325,9 @@ namespace ActivityControllers
 			NetworkSession.Instance ().IsLoggedIn ( false );
 			string text = this.loginDialog.GetUserName ();
 			string text2 = this.loginDialog.GetPassword ();
-			if ( PlatformObject.GetInstance ().GetChannelType () != PlatformObject.ChannelType.None )
+			if ( PlatformObject.GetInstance ().GetChannelType () != Gameplay.ChannelType.Inner )
 			{
-				if ( PlatformObject.GetInstance ().GetLoginType () == PlatformObject.LoginType.NotLoggedIn )
+				if ( PlatformObject.GetInstance ().GetLoginType () == PlatformObject.LoginType.Unknown )
 				{
 					PlatformObject.GetInstance ().Login ();
 					Debug.Log ( "Clicked Login, But platform not login, so we wait" + this.GetSelectedServer () );
@@ -469,9 +469,9 @@ namespace ActivityControllers
 			string userName = NetworkSession.Instance ().Account ();
 			string password = NetworkSession.Instance ().Token ();
 			Game.Instance.NetworkState = NetworkState.Onine;
-			if ( PlatformObject.GetInstance ().GetChannelType () != PlatformObject.ChannelType.None )
+			if ( PlatformObject.GetInstance ().GetChannelType () != Gameplay.ChannelType.Inner )
 			{
-				if ( PlatformObject.GetInstance ().GetLoginType () == PlatformObject.LoginType.NotLoggedIn )
+				if ( PlatformObject.GetInstance ().GetLoginType () == PlatformObject.LoginType.Unknown )
 				{
 					if ( !waitingPlatformLogin )
 					{
@@ -763,8 +763,8 @@ namespace ActivityControllers
 		private UITigerLotteryDlg lotteryDialog;
 		public TigerLotteryController ( string s ) : base ( s )
 		{
-			MessageBus.Register ( s , 4005 , 3000 , new MessageBus.ProtocolHandler ( this.OnItemCountChanged ) );
-			MessageBus.Register ( s , 4006 , 3000 , new MessageBus.ProtocolHandler ( this.OnItemCountChanged ) );
+			MessageBus.Register ( s , 4005 , 3000 , new MessageBus.CommandHandler ( this.OnItemCountChanged ) );
+			MessageBus.Register ( s , 4006 , 3000 , new MessageBus.CommandHandler ( this.OnItemCountChanged ) );
 		}
 		private bool OnItemCountChanged ( Command command )
 		{

@@ -21,16 +21,16 @@ namespace ActivityControllers
         {
             // Listeners added here are removed in Unsubscribe; keep the two lists paired or
             // callbacks outlive the controller.
-            Activities.ActivityManager.Instance().AddActivityChangedListener(OnActivityListRefresh);
-            Activities.ActivityManager.Instance().AddActivityClearedListener(OnActivityListRemoved);
+            Activities.ActivityManager.GetInstance().AddActivityRefreshListener(OnActivityListRefresh);
+            Activities.ActivityManager.GetInstance().AddActivityClearedListener(OnActivityListRemoved);
             this.SetResignDialog(new ResignDialogPresenter());
             ListItems.UIControllerProvider.GetStartServerActivity();
             UIControllerManager.AddUIController(new HiddenBuyController("UIHiddenBuyController"));
         }
         public override void Unsubscribe()
         {
-            Activities.ActivityManager.Instance().RemoveActivityChangedListener(OnActivityListRefresh);
-            Activities.ActivityManager.Instance().RemoveActivityClearedListener(OnActivityListRemoved);
+            Activities.ActivityManager.GetInstance().RemoveActivityRefreshListener(OnActivityListRefresh);
+            Activities.ActivityManager.GetInstance().RemoveActivityClearedListener(OnActivityListRemoved);
             // Unbinds the selected activity's Callback, SignChanged and CartChanged handlers so
             // they stop firing into this controller.
             this.BindCurActivity(curSelectActivityId, false);
@@ -202,11 +202,20 @@ namespace ActivityControllers
             }
             if (detailController == null)
             {
-                detailController = ActivityHandler.GetHandler(Activities.ActivityManager.Instance().GetActivity(curSelectActivityId));
+                detailController = ActivityHandler.GetHandler(Activities.ActivityManager.GetInstance().GetActivity(curSelectActivityId));
                 if (detailController != null)
                     detailController.SetActivityRoot(ui);
             }
             return detailController;
+        }
+
+        /// <summary>
+        /// The activity the detail panel shows, or null when none is selected.
+        /// </summary>
+        public Activities.ActivityAward GetCurrentActivity()
+        {
+            ActivityHandler handler = CurrentSubController();
+            return handler != null ? handler.GetCurrentActivity() : null;
         }
         void OnActivityListRefresh(int index)
         {
@@ -234,14 +243,14 @@ namespace ActivityControllers
             }
             else
             {
-                Activities.ActivityAward a = Activities.ActivityManager.Instance().GetActivity(curSelectActivityId);
+                Activities.ActivityAward a = Activities.ActivityManager.GetInstance().GetActivity(curSelectActivityId);
                 CurrentSubController().SetCurrentActivity(a);
                 CurrentSubController().RefreshDetail();
             }
         }
         void RefreshActivityList()
         {
-            List<Activities.ActivityAward> a = Activities.ActivityManager.Instance().GetActivities();
+            List<Activities.ActivityAward> a = Activities.ActivityManager.GetInstance().GetActivities();
             // 刷新活动的界面
             if (ui != null)
                 ui.RefreshList(a);
@@ -268,7 +277,7 @@ namespace ActivityControllers
         {
             Activities.ActivityAward activity = null;
             if (activityID >= 0)
-                activity = Activities.ActivityManager.Instance().GetActivity(activityID);
+                activity = Activities.ActivityManager.GetInstance().GetActivity(activityID);
             if (activity != null)
             {
                 if (bind)
@@ -322,7 +331,7 @@ namespace ActivityControllers
 
             Activities.ActivityAward activity = null;
             if (id >= 0)
-                activity = Activities.ActivityManager.Instance().GetActivity(id);
+                activity = Activities.ActivityManager.GetInstance().GetActivity(id);
             if (activity != null)
                 activity.OnReset();
             curSelectActivityId = id;

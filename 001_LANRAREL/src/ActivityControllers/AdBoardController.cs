@@ -148,7 +148,7 @@ namespace ActivityControllers
                 {
                     // Condition 2 shows only when the linked activity exists and is in its time
                     // window.
-                    if (item.show_condition == 2 && (global::Activities.ActivityManager.Instance().GetActivity(item.condition_param) == null || !global::Activities.ActivityManager.Instance().GetActivity(item.condition_param).IsInTimeWindow()))
+                    if (item.show_condition == 2 && (global::Activities.ActivityManager.GetInstance().GetActivity(item.condition_param) == null || !global::Activities.ActivityManager.GetInstance().GetActivity(item.condition_param).IsInTimeWindow()))
                     {
                         continue;
                     }

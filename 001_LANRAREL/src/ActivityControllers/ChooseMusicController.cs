@@ -22,7 +22,7 @@ internal class ChooseMusicController : ControllerBase {
 	
 	public int selectedMusicId;
 	public int musicLevel = 1;
-	public MusicCategory musicSource;
+	public MusicGroup musicSource;
 	
 	public ChooseMusicController(string name):base(name)
 	{

@@ -13,9 +13,9 @@ namespace ActivityControllers{
 	{
 		private CustomizeData()
 		{
-			this.sections.Add(global::Gameplay.PlayerGuideManager.Instance);
-			this.sections.Add(global::DanceGame.DancePartnerManager.Instance);
-			this.sections.Add(global::Activities.TutorialManager.Instance);
+			this.sections.Add(global::Gameplay.PlayerGuideManager.Instance());
+			this.sections.Add(global::DanceGame.DancePartnerManager.Instance());
+			this.sections.Add(global::Activities.TutorialManager.Instance());
 		}
 
 		public static CustomizeData Instance

@@ -159,7 +159,7 @@ namespace ActivityControllers
 	    private IEnumerator _CoSwithItemBagType()
 	    {
 	        Debug.Log("~~~~~~~~~~~~~~~~~~~~~~~_CoSwithItemBagType");
-	        if (LocalPlayer.MarkLevelUp().RigLink() == null || (int)LocalPlayer.MarkLevelUp().RigLink().GetLevel() < 3)
+	        if (LocalPlayer.MarkLevelUp().RigLink() == null || (int)LocalPlayer.MarkLevelUp().RigLink().BabyType() < 3)
 	        {
 	            Game.Instance.Inventory = GameSingleton.GetZeroTypeBagItems();
 	            SysMessageController.Popup(BabyManager.BabyConfig2.cannot_open_babyShop_hint, PopupMessage.MessageBoxStyle.Default, true);
@@ -530,7 +530,7 @@ namespace ActivityControllers
 	    public void OnSwitchToChild()
 	    {
 	        Debug.Log("~~~~~~~~~~~~~~~~~~~~~~~OnSwitch2Child");
-	        if (LocalPlayer.MarkLevelUp().RigLink() == null || (int)LocalPlayer.MarkLevelUp().RigLink().GetLevel() < 3)
+	        if (LocalPlayer.MarkLevelUp().RigLink() == null || (int)LocalPlayer.MarkLevelUp().RigLink().BabyType() < 3)
 	        {
 	            Game.Instance.Inventory = GameSingleton.GetZeroTypeBagItems();
 	            PopupMessage babyLevelHint = SysMessageController.Popup(BabyManager.BabyConfig2.cannot_open_babyShop_hint, PopupMessage.MessageBoxStyle.Default, true);
@@ -573,6 +573,24 @@ namespace ActivityControllers
 	            return;
 	        }
 	        Game.StartCoroutine(this.RefreshItemDisplays(elements, inactive_locations, roleid, temp, equipChangeID));
+	    }
+
+	    /// <summary>
+	    /// Keeps the displays and hidden locations the bag's role now wears, waits until the role
+	    /// has loaded them, then redraws the item list.
+	    /// </summary>
+	    private IEnumerator RefreshItemDisplays(List<ItemDisplay> elements, List<int> inactive_locations, long roleid, long temp, int equipChangeID)
+	    {
+	        this.ItemDisplays = elements ?? new List<ItemDisplay>();
+	        this.InactiveLocations = inactive_locations ?? new List<int>();
+	        while (this.IsBagDialogShown() && (this.CurrentRole() == null || this.CurrentRole().Character() == null || !this.CurrentRole().Character().AreItemsReady()))
+	        {
+	            yield return null;
+	        }
+	        if (this.IsBagDialogShown())
+	        {
+	            this.OnItemListChanged();
+	        }
 	    }
 
 	    /// <summary>
@@ -799,7 +817,7 @@ namespace ActivityControllers
 	            // A new item always lands at row 0, so row 0 is the index returned.
 	            result = 0;
 	            (items[0] as RangeArriveBehaviour).StopRequested = true;
-	            (items[0] as RangeArriveBehaviour).Layout();
+	            (items[0] as RangeArriveBehaviour).Refresh();
 	        }
 
 	        for (int l = 0; l < items.Length; l++)
@@ -1008,7 +1026,7 @@ namespace ActivityControllers
 	                // more slots than the UI row shows.
 	                if (itemBagListItemUI.slots.Length > i)
 	                {
-	                    return itemBagListItemUI.slots[i].icon.gameObject;
+	                    return itemBagListItemUI.slots[i]._Texture_itemIcon.gameObject;
 	                }
 	            }
 	        }

@@ -87,10 +87,10 @@ namespace ActivityControllers
                 playerRMB = Gameplay.LocalPlayer.MarkLevelUp().GameCoinAmount();
                 break;
             case Metadata.MoneyType.RBinding:
-                playerRMB = Gameplay.LocalPlayer.MarkLevelUp().y();
+                playerRMB = Gameplay.LocalPlayer.MarkLevelUp().StartBlink();
                 break;
             case Metadata.MoneyType.RAll:
-                playerRMB = Gameplay.LocalPlayer.MarkLevelUp().Stamp() + Gameplay.LocalPlayer.MarkLevelUp().y();
+                playerRMB = Gameplay.LocalPlayer.MarkLevelUp().Stamp() + Gameplay.LocalPlayer.MarkLevelUp().StartBlink();
                 break;
 
             }

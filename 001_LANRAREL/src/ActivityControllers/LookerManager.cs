@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Gameplay;
+using ActivityControllers;
 
-namespace ActivityControllers
+namespace Gameplay
 {
 	/// <summary>
 	/// The lookers (spectators) of the current room.

@@ -154,7 +154,7 @@ namespace ActivityControllers
 			{
 				return HandleResult.FAILED;
 			}
-			if (systemMails.Remove(re.mailid) | userMails.Remove(re.mailid) && OnMailsRemoved != null)
+			if ((systemMails.Remove(re.mailid) | userMails.Remove(re.mailid)) && OnMailsRemoved != null)
 			{
 				OnMailsRemoved();
 			}

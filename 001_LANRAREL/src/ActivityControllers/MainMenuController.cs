@@ -83,7 +83,7 @@ namespace ActivityControllers
         private void OnBeginDance()
         {
             // In a PlayRoom, dance focus leaves both menus as they are.
-            if (WorldBase.Current().WorldType != Metadata.WorldType.PlayRoom)
+            if (WorldBase.Current().WorldType() != Metadata.WorldType.PlayRoom)
                 if (FocusHelper.FocusType == FocusHelper.FocusType2.Dance)
                 {
                     MainMenuHide();
@@ -241,7 +241,7 @@ namespace ActivityControllers
         public void BackButtonKeyHandler()
         {
             bool beback = false;
-            foreach (MBDlgBase one in DialogManager.Instance().GetZoneDialogs(MBDialog.DialogZone.Modal))
+            foreach (MBDlgBase one in DialogManager.Instance().GetZoneDialogs(MBDialog.DialogZone.Top))
             {
                 if (!one.BackButtonHandler())
                     continue;
@@ -253,7 +253,7 @@ namespace ActivityControllers
             }
             if (beback == false)
             {
-                foreach (MBDlgBase one in DialogManager.Instance().GetZoneDialogs(MBDialog.DialogZone.Modeless))
+                foreach (MBDlgBase one in DialogManager.Instance().GetZoneDialogs(MBDialog.DialogZone.Normal))
                 {
                     if (!one.BackButtonHandler())
                         continue;
@@ -331,7 +331,7 @@ namespace ActivityControllers
             if (null != list_社交列表)
             {
                 list_社交列表.RemoveAll();
-                foreach (RankPlayer player in NoteRegistry.GetPlayers())
+                foreach (RankPlayer player in NoteRegistry.GetInstance().GetPlayers())
                 {
                     // The local player is left out of their own target list.
                     if (((Player)LocalPlayer.MarkLevelUp()).GetId() != player.Id)
@@ -442,7 +442,7 @@ namespace ActivityControllers
                 {
                     foreach (Metadata.NonDanceActionInteractiveTemplate[] templates in NonDanceActionManager.Instance().GetInteractiveTemplateSets())
                     {
-                        int index = (int)LocalPlayer.MarkLevelUp().CurrentGender;
+                        int index = (int)LocalPlayer.MarkLevelUp().CurrentGender();
                         // Each template set is indexed by the player's gender, with a fallback
                         // entry two slots further on. A set is skipped when both slots are null.
                         // When only the gender slot is null, the fallback slot is used instead.
@@ -519,7 +519,7 @@ namespace ActivityControllers
         {
             RankController rank = UIControllerManager.GetUIController<RankController>("UIRankController");
             UnityEngine.Debug.Log("****Get Line friend*****");
-            rank.ShowRank(!rank.Name(), RankManager.RankTable.LineFriend);
+            rank.ShowRank(!rank.Name(), RankManager.RankTable.LineFriendStagePoint);
         }
 
         private static void OnInteractiveFriendOpen(object Context)
@@ -548,7 +548,7 @@ namespace ActivityControllers
         private static void OnTaskOpen(object Context)
         {
             TaskController task = UIControllerManager.GetUIController<TaskController>("UITaskController");
-            task.ShowTask(!task.Name(), 0);
+            task.ShowTask(!task.isVisible, 0);
         }
 
         private static void OnPersonalInfoOpen(object Context)
@@ -575,7 +575,7 @@ namespace ActivityControllers
             }
             else
             {
-                if (((Player)LocalPlayer.MarkLevelUp()).Stamp == 0L)
+                if (((Player)LocalPlayer.MarkLevelUp()).Stamp() == 0L)
                 {
                     CoupleInfoController coupleController = UIControllerManager.GetUIController<CoupleInfoController>("UICoupleController");
 
@@ -789,7 +789,7 @@ namespace ActivityControllers
         {
             // In a wait room whose kind is not StarTouch, the arena stays locked and only a hint
             // is shown.
-            if (WorldBase.Current().WorldType == Metadata.WorldType.WaitRoom && RoomState.GetInstance().GetRoomKind() != Gameplay.PlayerRole.StarTouch)
+            if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom && RoomState.GetInstance().GetRoomKind() != Gameplay.PlayerRole.StarTouch)
             {
                 Metadata.StarCraftConfig starCraft = Metadata.Config.Item<Metadata.StarCraftConfig>();
                 SysMessageController.Popup(starCraft.arena_star_lock_hint);
@@ -1068,7 +1068,7 @@ namespace ActivityControllers
         private static void BackToWaitHall()
         {
             WaitRoomWorld.ResumeDance();
-            UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController").IsWaitingRefresh = true;
+            UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController").IsWaitingRefresh(true);
         }
 
         private static void BackToLogin()

@@ -246,11 +246,10 @@ namespace ActivityControllers{
 		{
 			EnterWorld_Re enterWorld_Re = new EnterWorld_Re();
 			this.linkClient.OnRecvProtocol(null, enterWorld_Re);
-			// Login source 10 is set only in replay mode, after the enter-world reply has been
-			// delivered.
+			// In replay mode the bag gets 10 slots, after the enter-world reply has been delivered.
 			if (Game.Instance.ClientMode == ClientMode2.Replay)
 			{
-				GameSingleton.GetZeroTypeBagItems().SetLoginSource(10);
+				GameSingleton.GetZeroTypeBagItems().ResetSlots(10);
 			}
 			return HandleResult.Success;
 		}

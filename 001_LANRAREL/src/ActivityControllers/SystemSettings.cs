@@ -6,7 +6,7 @@ namespace ActivityControllers
     /// Static store for device-side settings, persisted through PlayerPrefs under fixed key names;
     /// changing a key name orphans values already saved on players' devices.
     /// </summary>
-    static class SystemSettings
+    public static class SystemSettings
     {
         private const string c_strBoolSaveKeyName = "SystemSettingBoolFlags";
         private static bool m_bAutoPlay = false;
@@ -224,7 +224,7 @@ namespace ActivityControllers
                 if (m_bVoiceEnabled != value)
                 {
                     m_bVoiceEnabled = value;
-                    Activities.NoteProcessor.SetVoiceEnabled(value);
+                    Activities.NoteProcessor.SetFullSongMode(value);
                 }
             }
         }

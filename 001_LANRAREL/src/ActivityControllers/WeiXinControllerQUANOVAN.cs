@@ -452,7 +452,7 @@ namespace ActivityControllers
 			var dlg = global::UIControllerManager.GetUIController<global::ListItems.RankController>("UIRankController");
 			if (dlg != null)
 			{
-				dlg.ShowRank(true, global::ListItems.RankManager.RankTable.e);
+				dlg.ShowRank(true, global::ListItems.RankManager.RankTable.PersonalStagePoint);
 				HideAll();
 			}
 		}
@@ -785,7 +785,7 @@ namespace ActivityControllers
 					Artist = music == null ? "--" : music.artist,
 					Icon = music == null ? string.Empty : music.icon,
 					Difficulty = music == null ? 1 : music.difficultyLev,
-					GameModeName = global::DanceGame.ModeVisualCatalog.Instance().GetName(stageInfo == null ? GameMode.Normal : stageInfo.game_mode)
+					GameModeName = global::DanceGame.ModeVisualCatalog.Instance().GetName(stageInfo == null ? GameMode.StarNormal : stageInfo.game_mode)
 				};
 
 				if (firstLock == null)

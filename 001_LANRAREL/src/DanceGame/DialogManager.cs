@@ -751,6 +751,8 @@ namespace DanceGame
 			ActivityManager.EnsureInstance();
 			ActivityManager.GetInstance().RegisterProtocolHandlers();
 			NoteStore.b().RegisterHandlers();
+			BabyManager.Instance().Clear();
+			BabyManager.Instance().RegisterHandlers();
 			LotteryDisplay.InitializeDisplayers();
 			FriendActionHelper.i();
 			BuffManager.EnsureInstance();

@@ -24,7 +24,23 @@ namespace DanceGame
             public string Token;
             public int Credit = -1;
             public int Platform = -1;
+
+            // The login screens read the account under these names.
+            public string Uid { get { return UserId; } }
+            public string AccountName { get { return UserName; } }
+            public string DisplayName { get { return NickName; } }
+            public string SessionToken { get { return Token; } }
         }
+
+        // Callers reach these members under other names too.
+        public int PlatformSys { get { return GetLoginStatus(); } }
+        public int b() { return GetLoginStatus(); }
+        public void i() { GetPlatformPlayedFriendList(); }
+        public bool IsExitHandledByPlatform() { return ConfirmExit(); }
+        public void ExitGame() { NotifyExited(); }
+        public void ShowConsortiumBoard() { EnterAccountForum(); }
+        public void a(long roleId, string roleName, long serverid, string serverName, long partyId) { CreateRole(roleId, roleName, serverid, serverName, partyId); }
+        public void a(long roleId, string roleName, int level, int vipLevel, long serverid, string serverName, long partyId) { SetRoleInfo(roleId, roleName, level, vipLevel, serverid, serverName, partyId); }
 
         #region platform api
 

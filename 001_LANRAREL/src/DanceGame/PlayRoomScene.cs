@@ -19,9 +19,13 @@ namespace DanceGame
 			return Metadata.WorldType.RoleCreateRoom;
 		}
 
+		/// <summary>
+		/// Enters the world: its controller builds the preview character while the level loads.
+		/// </summary>
 		public static PlayRoomScene c()
 		{
 			PlayRoomScene world = new PlayRoomScene();
+			Game.StartCoroutine(ListItems.UIControllerProvider.GetRoleCreateRoom().CreateRoutine());
 			Application.LoadLevel(Metadata.WorldType.RoleCreateRoom.ToString());
 			return world;
 		}

@@ -378,14 +378,14 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 	//骨骼绑定
 	public void AttachToBone(string boneName, Transform attachment, XYZBool clear, XYZBool merge)
 	{	
-		AttachToBoneAdvanced(boneName, attachment, clear, merge, false, 0);
+		AttachToBone(boneName, attachment, clear, merge, false, 0);
 	}
 
 	/// <summary>
 	/// The attachment is cached under its bone so DetachAllFromBones can remove every linker later.
 	/// A missing bone skips both the cache and the link.
 	/// </summary>
-	public void AttachToBoneAdvanced(string boneName, Transform attachment, XYZBool clear, XYZBool merge, bool toAttach, float dist)
+	public void AttachToBone(string boneName, Transform attachment, XYZBool clear, XYZBool merge, bool toAttach, float dist)
 	{
 		Transform boneTransform = GetBone(boneName);
 		if (boneTransform == null)

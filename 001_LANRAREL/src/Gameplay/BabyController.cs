@@ -10,6 +10,7 @@ using Activities;
 using ActivityControllers;
 using ListItems;
 using App.Layout;
+using BabyStage = DanceGame.BabyManager.BabyStage;
 namespace Gameplay
 {
 	public class BabyController : SceneNode, AvatarBase, IAttachable
@@ -185,13 +186,13 @@ namespace Gameplay
 			return !(null == this.babyModel.GetFlyTemplate ());
 		}
 
-		public void SetModelTransform (string boneName, Transform target, XYZBool positionMask, XYZBool rotationMask, bool keepWorld, float scale)
+		public void AttachToBone (string boneName, Transform target, XYZBool positionMask, XYZBool rotationMask, bool keepWorld, float scale)
 		{
 			if (null == this.BabyModel ()) {
 				return;
 			}
 
-			this.BabyModel ().AttachToBoneAdvanced (boneName, target, positionMask, rotationMask, keepWorld, scale);
+			this.BabyModel ().AttachToBone (boneName, target, positionMask, rotationMask, keepWorld, scale);
 		}
 
 		public void ShowGfx (PlayerGfxType gfxType)
@@ -1111,7 +1112,7 @@ namespace Gameplay
 				return null;
 
 			this.bipTransform = trans.Find ("bip");
-			DebugLog.Info (null != this.bipTransform, "_bipTransform should not be null"); 
+			DebugLog.AssertConditionFormatted (null != this.bipTransform, "_bipTransform should not be null"); 
 
 			return this.bipTransform;
 		}
@@ -1492,7 +1493,7 @@ namespace Gameplay
                 }
                 // The cast to object compares references, so the link is cleared only when the
                 // local player's link is this very instance.
-                if ((object)LocalPlayer.MarkLevelUp().GetId() == (object)this)
+                if ((object)LocalPlayer.MarkLevelUp().RigLink() == (object)this)
                 {
                     LocalPlayer.MarkLevelUp().RigLink(null);
                 }
@@ -2015,7 +2016,7 @@ namespace Gameplay
 
 			HallRoomPage waitHall = UIControllerProvider.GetWaitHall ();
 			RpcDataVector<GInventory> vectors = new RpcDataVector<GInventory> ();
-			foreach (ItemDisplay display in waitHall.DemoStage ().GetItemDisplays ())
+			foreach (ItemDisplay display in waitHall.DemoStage ().Character ())
 			{
 				GInventory inventory = new GInventory ();
 				inventory.id = display.ID;

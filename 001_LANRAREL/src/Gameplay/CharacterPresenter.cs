@@ -216,30 +216,30 @@ namespace Gameplay
             int toplayindex = UnityEngine.Random.seed;
             UnityEngine.Random.seed = (int)time;
 
-			global::DanceGame.BabyManager tm = global::DanceGame.BabyManager.e();
+			global::DanceGame.BabyManager tm = global::DanceGame.BabyManager.Instance();
 			BabyController user = LocalPlayer.MarkLevelUp().RigLink();
 
-			switch (user.BabyType)
+			switch (user.BabyType())
 			{
 				case AvatarBuilder.AgeGroup.Infant:
-					List<BabyInfantIdleActionTemplate> babyinfantidleactions = tm.a((int)user.Mood);
+					List<BabyInfantIdleActionTemplate> babyinfantidleactions = tm.GetInfantIdleActions((int)user.Mood());
 					// If the list is empty, nextlastupdatetime is unchanged, so another attempt
 					// comes after the same interval.
 					if (babyinfantidleactions.Count > 0)
 					{
 						int index = UnityEngine.Random.Range(0, babyinfantidleactions.Count);
-						string actionname = user.Gender == Gender.Male ? babyinfantidleactions[index].action_boy:babyinfantidleactions[index].action_girl;
+						string actionname = user.Gender() == Gender.Male ? babyinfantidleactions[index].action_boy:babyinfantidleactions[index].action_girl;
 						this.PlayAnimation(actionname, WrapMode.Once);
 
 						nextlastupdatetime = this.RandTime(time, mBabyInfantActionConfig.min_idle_interval_time, mBabyInfantActionConfig.max_idle_interval_time); 
 					}
 					break;
 				case AvatarBuilder.AgeGroup.Child:
-					List<BabyChildIdleActionTemplate> babychildidleactions = tm.a((int)user.Stage, (int)user.Mood, user.ActivityLevel);
+					List<BabyChildIdleActionTemplate> babychildidleactions = tm.GetChildIdleActions((int)user.Stage(), (int)user.Mood(), user.ActivityLevel());
 					if (babychildidleactions.Count > 0)
 					{
 						int index = UnityEngine.Random.Range(0, babychildidleactions.Count);
-						string actionname = user.Gender == Gender.Male ? babychildidleactions[index].action_boy:babychildidleactions[index].action_girl;
+						string actionname = user.Gender() == Gender.Male ? babychildidleactions[index].action_boy:babychildidleactions[index].action_girl;
 						this.PlayAnimation(actionname, WrapMode.Once);
 
 						nextlastupdatetime = this.RandTime(time, mBabyChildActionConfig.min_idle_interval_time, mBabyChildActionConfig.max_idle_interval_time); 
@@ -316,15 +316,15 @@ namespace Gameplay
                 return;
             }
 
-			switch (user.BabyType)
+			switch (user.BabyType())
 			{
 				case AvatarBuilder.AgeGroup.Infant:
 					// The mood value indexes moodExpressions directly, so every mood must have an
 					// entry or this throws.
-					PlayExpression(mBabyInfantExpressionConfig.moodExpressions[(int)user.Mood]);
+					PlayExpression(mBabyInfantExpressionConfig.moodExpressions[(int)user.Mood()]);
 					break;
 				case AvatarBuilder.AgeGroup.Child:
-					PlayExpression(mBabyChildExpressionConfig.moodExpressions[(int)user.Mood]);
+					PlayExpression(mBabyChildExpressionConfig.moodExpressions[(int)user.Mood()]);
 					break;
 			}
 		}
@@ -340,16 +340,16 @@ namespace Gameplay
             int toplayindex = UnityEngine.Random.seed;
             UnityEngine.Random.seed = (int)time;
             
-			global::DanceGame.BabyManager tm = global::DanceGame.BabyManager.e();
+			global::DanceGame.BabyManager tm = global::DanceGame.BabyManager.Instance();
 			
-			switch (user.BabyType)
+			switch (user.BabyType())
 			{
 			    case AvatarBuilder.AgeGroup.Infant:
-					List<BabyInfantExpressionTemplate> babyinfantexpressions = tm.a((int)user.Stage, (int)user.Mood);
+					List<BabyInfantExpressionTemplate> babyinfantexpressions = tm.GetInfantExpressions((int)user.Stage(), (int)user.Mood());
 					if (babyinfantexpressions.Count > 0)
 					{
 						int index = UnityEngine.Random.Range(0, babyinfantexpressions.Count);
-						string resumename = mBabyInfantExpressionConfig.moodExpressions[(int)user.Mood];
+						string resumename = mBabyInfantExpressionConfig.moodExpressions[(int)user.Mood()];
 						BabyInfantExpressionTemplate infant = babyinfantexpressions[index];
 						PlayExpressionWithResume(infant.expression_name, resumename,infant.play_time);
 
@@ -357,11 +357,11 @@ namespace Gameplay
 					}
 				    break;
 			    case AvatarBuilder.AgeGroup.Child:
-					List<BabyChildExpressionTemplate> babychildexpressions = tm.b ((int)user.Stage, (int)user.Mood, user.ActivityLevel);
+					List<BabyChildExpressionTemplate> babychildexpressions = tm.GetChildExpressions ((int)user.Stage(), (int)user.Mood(), user.ActivityLevel());
 					if (babychildexpressions.Count > 0)
 					{
 						int index = UnityEngine.Random.Range(0, babychildexpressions.Count);
-						string resumename = mBabyChildExpressionConfig.moodExpressions[(int)user.Mood];
+						string resumename = mBabyChildExpressionConfig.moodExpressions[(int)user.Mood()];
 						BabyChildExpressionTemplate child = babychildexpressions[index];
 						PlayExpressionWithResume(child.expression_name,resumename, child.play_time);	
 						
@@ -388,7 +388,7 @@ namespace Gameplay
 				{
 					float minidletime = 0;
 					float maxidletime = 0;
-					switch (user.BabyType)
+					switch (user.BabyType())
 					{
 						case AvatarBuilder.AgeGroup.Infant:
 						    minidletime = mBabyInfantExpressionConfig.min_interval_time;

@@ -71,14 +71,17 @@ namespace Gameplay
 
 		public static CurrentRoom a(int roomId)
 		{
-			return Enter(roomId, EnterKind.WaitHall);
+			CurrentRoom room = new CurrentRoom(roomId, EnterKind.WaitHall);
+			room.SetStateId(RoomState.GetInstance().GetCurrentScene().id);
+			CourseController.Instance.c(null);
+			return room;
 		}
 
 		public static CurrentRoom Enter(int roomId, EnterKind kind, GameMode mode)
 		{
 			CourseController.Instance.SetMode(mode);
 			RoomState.GetInstance().SetGameMode(mode);
-			return Enter(roomId, kind);
+			return new CurrentRoom(roomId, kind);
 		}
 
 		/// <summary>
@@ -86,15 +89,7 @@ namespace Gameplay
 		/// </summary>
 		public static CurrentRoom a(GameModeType type)
 		{
-			return Enter(-1, type == GameModeType.b ? EnterKind.CreateRole : EnterKind.WaitHall);
-		}
-
-		private static CurrentRoom Enter(int roomId, EnterKind kind)
-		{
-			CurrentRoom room = new CurrentRoom(roomId, kind);
-			room.SetStateId(RoomState.GetInstance().GetCurrentScene().id);
-			CourseController.Instance.c(null);
-			return room;
+			return new CurrentRoom(-1, type == GameModeType.b ? EnterKind.CreateRole : EnterKind.WaitHall);
 		}
 
 		public int GetRoomId()

@@ -89,7 +89,7 @@ namespace Gameplay
                 {
                     // Entries that LookerManager.a().b returns non-null for are skipped, whatever
                     // their stored value is.
-                    bool flag = ActivityControllers.LookerManager.a().b(keyValuePair.Key) != null;
+                    bool flag = LookerManager.a().b(keyValuePair.Key) != null;
                     if (!flag)
                     {
                         bool flag2 = keyValuePair.Value < 100;

@@ -249,7 +249,7 @@ namespace Gameplay {
                 // A preview that has not been created yet has to be built through EnterWorld; one
                 // that already exists only needs Enter.
                 if (null == demo.pendingSetup) {
-                    demo.EnterWorld(WorldBase.Current().WorldType(), null, demo.CreateCharacter);
+                    demo.EnterWorld(WorldBase.Current().WorldType(), null, demo.ResetToStand);
                 } else {
                     demo.Enter(WorldBase.Current().WorldType());
                 }
@@ -296,7 +296,7 @@ namespace Gameplay {
                 camRot = PlayerCameraRotation;
 
             } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
-                if (activeBaby != null && activeBaby.BabyType == AvatarBuilder.AgeGroup.Child) {
+                if (activeBaby != null && activeBaby.BabyType() == AvatarBuilder.AgeGroup.Child) {
                     pos = ((SceneNode)LocalPlayer.MarkLevelUp().RigLink()).GetPosition();
                 } else {
                     pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
@@ -317,10 +317,10 @@ namespace Gameplay {
                 float screendL = Mathf.Atan(1f - screenspotX * 2f) * Mathf.Rad2Deg;
                 camRot = Quaternion.Euler(5.202879f, rot.eulerAngles.y + 180f + screendL, 0f);
             }
-            CharacterPresenter demo = GetGenderPreview(activeBaby.Gender);
+            CharacterPresenter demo = GetGenderPreview(activeBaby.Gender());
 
             List<ItemDisplay> elements = null;
-            elements = demo.GetItemDisplays(activeBaby.BabyModel);
+            elements = demo.GetItemDisplays(activeBaby.BabyModel());
 
             AsyncTask.Enqueue(null, null, (context) => {
                 // Waits for both the preview and the live baby so that the copied item displays

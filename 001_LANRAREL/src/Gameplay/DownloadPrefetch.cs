@@ -80,7 +80,7 @@ namespace Gameplay
 					break;
 				}
 				case DownloadListConfig.ItemType.CameraAnimation:
-					Game.TryDownloadAssetBundle(fileName, new Action<WebItem>(AnimationClipProvider.GetInstance().OnCameraAnimationLoaded), QueuePriority.Low);
+					Game.TryDownloadAssetBundle(fileName, new Action<WebItem>(AnimationClipProvider.GetInstance().LoadClips), QueuePriority.Low);
 					break;
 				default:
 					DebugLog.Warning("Invalid fname={0}, type={1}", new object[]

@@ -16,7 +16,7 @@ namespace Gameplay
 	/// </summary>
 	internal class LocalPlayer : Player
 	{
-		private KK rigLink;
+		private BabyController rigLink;
 
 		private bool sparkEnabled;
 
@@ -79,12 +79,12 @@ namespace Gameplay
 			this.SetPendingIds(new List<int>());
 		}
 
-		public KK GetId()
+		public BabyController RigLink()
 		{
 			return this.rigLink;
 		}
 
-		public void RigLink(KK link)
+		public void RigLink(BabyController link)
 		{
 			// Re-linking the same object is a no-op.
 			if (this.rigLink == link)
@@ -133,7 +133,7 @@ namespace Gameplay
 				if (null == this.PlayLevelUpIfReady())
 				{
 					this.SetMovementMotor(this.GetGameObject().AddComponent<FreeMovementMotor>());
-					this.PlayLevelUpIfReady().WalkingSpeed = this.GetForward();
+					this.PlayLevelUpIfReady().WalkingSpeed = this.MoveSpeed();
 				}
 				// Direction is zeroed each frame, so the avatar stays put unless a target or some
 				// input sets it again below.
@@ -182,8 +182,8 @@ namespace Gameplay
 
 		public void InitFromBriefInfo(global::LANRAREL.Rpcdata.PlayerBriefInfo info)
 		{
-			global::ActivityControllers.HostPlayerData.Current().ApplyBriefInfo(info);
-			global::ActivityControllers.HostPlayerData.Current().SetEquipment(info.equipment);
+			global::ActivityControllers.HostPlayerData.Current.ApplyBriefInfo(info);
+			global::ActivityControllers.HostPlayerData.Current.SetEquipment(info.equipment);
 			this.SetDisplayName(info.name.ToString());
 			base.SetId(SessionController.GetInstance().GetRoleId());
 			AvatarBuilder builder = new AvatarBuilder(this.gender);
@@ -218,7 +218,7 @@ namespace Gameplay
 						playerStopMove.info.x = this.GetPosition().x;
 						playerStopMove.info.y = this.GetPosition().y;
 						playerStopMove.info.z = this.GetPosition().z;
-						playerStopMove.info.move_mode = (int)this.actionFlags;
+						playerStopMove.info.move_mode = this.actionFlags;
 						playerStopMove.info.roleid = base.GetId();
 						playerStopMove.info.speed = 0;
 						playerStopMove.info.dir = SceneNode.ToAngleByte(this.GetGameObject().transform.eulerAngles.y);
@@ -233,7 +233,7 @@ namespace Gameplay
 				PlayerMove playerMove = new PlayerMove();
 				playerMove.dest = 1;
 				playerMove.stamp = this.CurrentRank();
-				playerMove.info.move_mode = (int)this.actionFlags;
+				playerMove.info.move_mode = this.actionFlags;
 				playerMove.info.roleid = base.GetId();
 				playerMove.info.speed = 0;
 				// In a move message the heading byte goes in use_time, while a stop puts it in

@@ -53,7 +53,7 @@ namespace Gameplay
 			FriendMatchManager.GetInstance().ResetState();
 			if (LocalPlayer.MarkLevelUp() != null)
 			{
-				LocalPlayer.MarkLevelUp().SetMovementLocked(false);
+				((Player)LocalPlayer.MarkLevelUp()).SetMovementLocked(false);
 			}
 			ItemRegistry.GetInstance().Clear2();
 			// Web player builds set the kick flag to 1, all others to 0.

@@ -60,7 +60,11 @@ namespace Gameplay
 		public int SongId { get { return musicId; } set { musicId = value; } }
 		public int songid { get { return musicId; } set { musicId = value; } }
 		public int uid { get { return musicId; } }
+		public int EntrySubTable { get { return musicId; } }
 		public string c { get { return musicFile; } }
+		public string DanceFile { get { return musicFile; } }
+		public int Level { get { return DiffLevel; } }
+		public string gtm { get { return singer_name; } }
 		public int gty { get { return DiffLevel; } }
 		public string gtl { get { return SongName; } }
 		public string song_name { get { return SongName; } }

@@ -54,6 +54,14 @@ namespace Gameplay
 			return b(roleId);
 		}
 
+		/// <summary>
+		/// An empty entry stands in for a role that is not in the room.
+		/// </summary>
+		public RankPlayer GetNoException(long roleId)
+		{
+			return b(roleId) ?? new RankPlayer();
+		}
+
 		public void AddPlayer(RankPlayer player)
 		{
 			a(player);

@@ -46,7 +46,9 @@ namespace Gameplay
 		{
 			Body = 1,
 			Title = 2,
-			All = 3
+			All = 3,
+			Dancing = All,
+			c = Body
 		}
 
 		public delegate void AnimationPlayedHandler(Player player, AnimationState state);
@@ -358,10 +360,10 @@ namespace Gameplay
 
 		public void AttachToBone(string boneName, Transform target, XYZBool positionMask, XYZBool rotationMask)
 		{
-			this.AttachToBoneWithOptions(boneName, target, positionMask, rotationMask, false, 0f);
+			this.AttachToBone(boneName, target, positionMask, rotationMask, false, 0f);
 		}
 
-		public void AttachToBoneWithOptions(string boneName, Transform target, XYZBool positionMask, XYZBool rotationMask, bool keepOffset, float delay)
+		public void AttachToBone(string boneName, Transform target, XYZBool positionMask, XYZBool rotationMask, bool keepOffset, float delay)
 		{
 			Transform bone = this.FindBone(boneName);
 			if (null == bone)
@@ -1284,7 +1286,7 @@ namespace Gameplay
 			this.interactionState.inMall = this.inMall;
 			if (LocalPlayer.MarkLevelUp().SelectedPlayer() == this)
 			{
-				LocalPlayer.MarkLevelUp().SetSelectedPlayer(null);
+				LocalPlayer.MarkLevelUp().StartMallEntryFor(null);
 				this.interactionState.wasSelected = true;
 			}
 			else
@@ -1303,7 +1305,7 @@ namespace Gameplay
 			}
 			if (this.interactionState.wasSelected)
 			{
-				LocalPlayer.MarkLevelUp().SetSelectedPlayer(this);
+				LocalPlayer.MarkLevelUp().StartMallEntryFor(this);
 			}
 		}
 
@@ -1504,7 +1506,7 @@ namespace Gameplay
 
 		public bool IsFollowing()
 		{
-			return this.activeState != null && this.activeState is tt;
+			return this.activeState != null && this.activeState is InteractionActionBase;
 		}
 
 		public bool IsBusy()
@@ -1532,7 +1534,7 @@ namespace Gameplay
 				if (isLocal && this == LocalPlayer.MarkLevelUp())
 				{
 					NonDanceActionBase parentState = this.bindParent.ActiveState();
-					if (parentState is tt && (int)parentState.State() == 0)
+					if (parentState is InteractionActionBase && (int)parentState.State() == 0)
 					{
 						this.bindParent.activeState.EndAction(true, isLocal);
 					}
@@ -1595,9 +1597,9 @@ namespace Gameplay
 				return;
 			}
 			LocalPlayer localPlayer = this as LocalPlayer;
-			if (localPlayer.GetMovementMotor() != null)
+			if (localPlayer.PlayLevelUpIfReady() != null)
 			{
-				localPlayer.GetMovementMotor().enabled = false;
+				localPlayer.PlayLevelUpIfReady().enabled = false;
 			}
 			if (localPlayer.GetGameObject().collider != null)
 			{
@@ -1621,9 +1623,9 @@ namespace Gameplay
 				return;
 			}
 			LocalPlayer localPlayer = this as LocalPlayer;
-			if (localPlayer.GetMovementMotor() != null)
+			if (localPlayer.PlayLevelUpIfReady() != null)
 			{
-				localPlayer.GetMovementMotor().enabled = true;
+				localPlayer.PlayLevelUpIfReady().enabled = true;
 			}
 			if (localPlayer.GetGameObject().collider != null)
 			{
@@ -1706,7 +1708,7 @@ namespace Gameplay
 			}
 			// Follow-type actions are not recorded, so they are not replayed after the world
 			// changes.
-			if (state is tt)
+			if (state is InteractionActionBase)
 			{
 				return;
 			}
@@ -2034,7 +2036,7 @@ namespace Gameplay
 			// The name is centred by shifting it left by half its screen width. A VIP icon then
 			// takes the left part of that span.
 			float offsetX = -this.NameTitle.guiText.GetScreenRect().width / 2f;
-			if (LocalPlayer.IsVipIconShown() && this.VipLevel() > 0)
+			if (LocalPlayer.GetBack() && this.VipLevel() > 0)
 			{
 				offsetX = this.ApplyVipIcon(scale);
 			}
@@ -2739,16 +2741,16 @@ namespace Gameplay
 			if (this is LocalPlayer)
 			{
 				LocalPlayer localPlayer = this as LocalPlayer;
-				if (localPlayer.GetMovementMotor() != null && localPlayer.GetMovementMotor().enabled)
+				if (localPlayer.PlayLevelUpIfReady() != null && localPlayer.PlayLevelUpIfReady().enabled)
 				{
-					localPlayer.GetMovementMotor().FaceDirection = direction;
+					localPlayer.PlayLevelUpIfReady().FaceDirection = direction;
 				}
 				else
 				{
 					this.SetRotation(Quaternion.LookRotation(direction, Vector3.up));
-					if (localPlayer.GetMovementMotor() != null)
+					if (localPlayer.PlayLevelUpIfReady() != null)
 					{
-						localPlayer.GetMovementMotor().FaceDirection = direction;
+						localPlayer.PlayLevelUpIfReady().FaceDirection = direction;
 					}
 				}
 				// The local player reports its new facing to the server as a zero-speed move at
@@ -3759,7 +3761,7 @@ namespace Gameplay
 			}
 		}
 
-		protected void SetMovementLocked(bool locked)
+		public void SetMovementLocked(bool locked)
 		{
 			this.movementLocked = locked;
 		}

@@ -24,16 +24,27 @@ namespace Gameplay
 		public long RoleId { get { return roleId; } set { roleId = value; } }
 		public long Roleid { get { return roleId; } set { roleId = value; } }
 		public long roleid { get { return roleId; } set { roleId = value; } }
+		public long Id { get { return roleId; } set { roleId = value; } }
+		public long id { get { return roleId; } set { roleId = value; } }
+		public long PlayerId { get { return roleId; } set { roleId = value; } }
+		public long pid { get { return roleId; } set { roleId = value; } }
 		public string ilw { get { return name; } set { name = value; } }
 		public string Name { get { return name; } set { name = value; } }
 		public string roleName { get { return name; } set { name = value; } }
+		public string nick { get { return name; } set { name = value; } }
 		public sbyte ilx { get { return gender; } set { gender = value; } }
+		public sbyte _gender { get { return gender; } set { gender = value; } }
 		public sbyte Gender { get { return gender; } set { gender = value; } }
 		public int b { get { return level; } set { level = value; } }
 		public int Level { get { return level; } set { level = value; } }
 		public int e { get { return team; } set { team = value; } }
 		public int TeamNum { get { return team; } set { team = value; } }
 		public int TeamId { get { return team; } set { team = value; } }
+		public int TeamIndex { get { return team; } set { team = value; } }
+		public int c { get { return status; } set { status = value; } }
+		public int Tag { get { return status; } set { status = value; } }
+		public int layout { get { return status; } set { status = value; } }
+		public int PlayerState { get { return status; } set { status = value; } }
 		public int Score { get { return score; } set { score = value; } }
 	}
 }

@@ -5,28 +5,25 @@ using LANRAREL.IO;
 namespace Gameplay
 {
 	/// <summary>
-	/// Opens the link again on the thread pool, to the host and port it already holds, up to
-	/// tries times while no connect succeeds.
+	/// Opens the link again on the thread pool, to the host and port it already holds. The caller
+	/// queues one task an attempt.
 	/// </summary>
 	internal class ReconnectTask : Runnable
 	{
 		private readonly Manager link;
 
-		private readonly int tries;
+		private readonly int attempt;
 
-		public ReconnectTask(Manager link, int tries)
+		public ReconnectTask(Manager link, int attempt)
 		{
 			this.link = link;
-			this.tries = tries;
+			this.attempt = attempt;
 		}
 
 		public override void run()
 		{
-			for (int i = 0; i < tries && !ActiveIO.ConnectSuccess; i++)
-			{
-				Protocol.Client(link);
-				PollIO.Init();
-			}
+			Protocol.Client(link);
+			PollIO.Init();
 		}
 	}
 }

@@ -1071,7 +1071,7 @@ namespace Gameplay
 		{
 			Debug.Log("_OnProtocol_GetRoomList_Re");
 			GetRoomList_Re getRoomList_Re = p as GetRoomList_Re;
-			RoomListHandler roomListHandler = RoomListHandler.c();
+			RoomListService roomListHandler = RoomListService.c();
 			if (roomListHandler == null)
 			{
 				return HandleResult.OK;
@@ -1724,7 +1724,7 @@ namespace Gameplay
 				LocalPlayer.MarkLevelUp().SetSparkEnabled(roleinfo.is_first_cashadded == 1);
 				Game.Instance.CurServerId = roleinfo.server_id;
 				this.SaveHostPlayerPrefs();
-				HostPlayerData.Current().ApplyRoleInfo(roleList_Re.roleinfo);
+				HostPlayerData.Current.ApplyRoleInfo(roleList_Re.roleinfo);
 				PlayerIdMapper.GetInstance().ApplyRoleInfo(roleinfo);
 			}
 			if (roleList_Re.handle != -1)
@@ -1777,8 +1777,8 @@ namespace Gameplay
 			DebugLog.irv("Create Role: " + this._roleId, new object[0]);
 			this._roleInfo = createRole_Re.roleinfo;
 			Game.Instance.CurServerId = this._roleInfo.server_id;
-			HostPlayerData.Current().ApplyRoleInfo(createRole_Re.roleinfo);
-			HostPlayerData.Current().SetEquipment(createRole_Re.roleinfo.equipment);
+			HostPlayerData.Current.ApplyRoleInfo(createRole_Re.roleinfo);
+			HostPlayerData.Current.SetEquipment(createRole_Re.roleinfo.equipment);
 			this.SetRoleCreateTime(TimeFormatter.FromUnixTime(createRole_Re.roleinfo.create_time));
 			RoleCreateController roleCreateController2 = UIControllerManager.GetUIController("UIRoleCreateRoomController") as RoleCreateController;
 			LocalPlayer.MarkLevelUp().ActiveController(new AvatarBuilder((Gender)createRole_Re.roleinfo.gender));
@@ -1830,7 +1830,7 @@ namespace Gameplay
 			enterWorld.roleid = this._roleId;
 			this._glink.SendProtocol(enterWorld);
 			Debug.Log("Set Host Role To:" + this._roleId);
-			HostPlayerData.Current().SetCurrentRoleId(this._roleId);
+			HostPlayerData.Current.SetCurrentRoleId(this._roleId);
 			HostPlayerData.Shutdown();
 			return HandleResult.OK;
 		}
@@ -1876,11 +1876,11 @@ namespace Gameplay
 				{
 					this.SetIsGuest(false);
 					PlayerBriefInfo playerBriefInfo = new PlayerBriefInfo();
-					HostPlayerData.RoleRecord roleRecord = HostPlayerData.Current().GetOrCreateRole(this._roleId);
+					HostPlayerData.RoleRecord roleRecord = HostPlayerData.Current.GetOrCreateRole(this._roleId);
 					playerBriefInfo.id = roleRecord.roleId;
 					playerBriefInfo.name = new Octets(roleRecord.name);
 					playerBriefInfo.level = roleRecord.level;
-					playerBriefInfo.equipment = HostPlayerData.Current().BuildEquipmentInventory();
+					playerBriefInfo.equipment = HostPlayerData.Current.BuildEquipmentInventory();
 					LocalPlayer.MarkLevelUp().InitFromBriefInfo(playerBriefInfo);
 					PlayRoomScene.c();
 				}
@@ -2172,7 +2172,7 @@ namespace Gameplay
 			Game.Instance.LoginTimeClient = (int)Time.time;
 			Game.Instance.TimeBias = 0;
 			Game.Instance.TimeBiasLimit = 100;
-			ActivityManager.l().e();
+			ActivityManager.GetInstance().SendActivityListRequest();
 			return HandleResult.OK;
 		}
 		private HandleResult OnTermBeginNotify(Protocol p)

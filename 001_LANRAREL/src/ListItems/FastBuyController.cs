@@ -30,7 +30,7 @@ namespace ListItems
 		/// </summary>
 		public void StartRoutine()
 		{
-			if(m_giftCoin > global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink() || m_moneyEarth > global::Gameplay.LocalPlayer.MarkLevelUp().Stamp || m_moneyGoldCoin > global::Gameplay.LocalPlayer.MarkLevelUp().GameCoinAmount)
+			if(m_giftCoin > global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink() || m_moneyEarth > global::Gameplay.LocalPlayer.MarkLevelUp().Stamp() || m_moneyGoldCoin > global::Gameplay.LocalPlayer.MarkLevelUp().GameCoinAmount())
             {
 			    if (RechargeController.TryPromptRecharge(m_moneyEarth, false) == false)
 			    {
@@ -171,7 +171,7 @@ namespace ListItems
 				}
 
 				m_UIFastBuyDlg.SetMoney(m_moneyEarth, m_giftCoin, m_moneyGoldCoin);
-				m_UIFastBuyDlg.SetPlayerMoney(global::Gameplay.LocalPlayer.MarkLevelUp().Stamp, global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink(), global::Gameplay.LocalPlayer.MarkLevelUp().GameCoinAmount);
+				m_UIFastBuyDlg.SetPlayerMoney(global::Gameplay.LocalPlayer.MarkLevelUp().Stamp(), global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink(), global::Gameplay.LocalPlayer.MarkLevelUp().GameCoinAmount());
 			}
 		}
 

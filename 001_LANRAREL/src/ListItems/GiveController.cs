@@ -23,8 +23,8 @@ namespace ListItems
         {
             // The handlers below answer gift results by closing the dialog and showing a success
             // message or one chosen by retcode.
-            global::DanceGame.MessageBus.a("UIGiveController", 4020, 3000, new global::DanceGame.MessageBus.ProtocolHandler(OnItemInfo));
-            global::DanceGame.MessageBus.a("UIGiveController", 4018, 3000, new global::DanceGame.MessageBus.ProtocolHandler(OnItemSended));
+            global::DanceGame.MessageBus.a("UIGiveController", 4020, 3000, new global::DanceGame.MessageBus.CommandHandler(OnItemInfo));
+            global::DanceGame.MessageBus.a("UIGiveController", 4018, 3000, new global::DanceGame.MessageBus.CommandHandler(OnItemSended));
         }
 
         /// <summary>

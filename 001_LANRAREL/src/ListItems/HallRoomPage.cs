@@ -170,8 +170,8 @@ namespace ListItems
                             Debug.Log("~~~~~~~~~Hide DemoBabyInScene ~~~~~~");
                             this.SetDemoBabyVisible(false);
                         }
-                        DemoStage().Position(hostPlayer.CurrentGender() == Metadata.Gender.Female ? global::Gameplay.DemoBabyManager.DefaultFemalePosition() : global::Gameplay.DemoBabyManager.DefaultMalePosition());
-                        DemoStage().Rotation(hostPlayer.CurrentGender() == Metadata.Gender.Female ? global::Gameplay.DemoBabyManager.DefaultFemaleRotation() : global::Gameplay.DemoBabyManager.DefaultMaleRotation());
+                        DemoStage().Position(hostPlayer.CurrentGender() == Metadata.Gender.Female ? global::Gameplay.DemoBabyManager.DefaultFemalePosition : global::Gameplay.DemoBabyManager.DefaultMalePosition);
+                        DemoStage().Rotation(hostPlayer.CurrentGender() == Metadata.Gender.Female ? global::Gameplay.DemoBabyManager.DefaultFemaleRotation : global::Gameplay.DemoBabyManager.DefaultMaleRotation);
                         global::Gameplay.CharacterPresenter stage = DemoStage();
                         // Moves the stage from the gender default position by -5 on x and +2 on z.
                         stage.Position(stage.Position() + new Vector3(-5, 0, 2));
@@ -416,7 +416,7 @@ namespace ListItems
             {
                 this.navigationPresenter.IsReady();
             }
-            global::Activities.ActivityManager.l().b();
+            global::Activities.ActivityManager.GetInstance().SendActivityListRequest();
             this.SetMainHallState();
             this.mainMenuController.SetMainMenu(false);
             this.mainMenuController.ShowMainMenu(true);
@@ -927,7 +927,7 @@ namespace ListItems
             var cameraRoot = GameObject.Find("FixedCamera");
             if (cameraRoot != null)
             {
-                var mainCam = global::Gameplay.DemoBabyManager.GetPlayerCamera();
+                var mainCam = global::Gameplay.DemoBabyManager.GetPlayerCamera;
                 if (null != mainCam)
                 {
                     cameraRoot.camera.rect = mainCam.rect;

@@ -173,7 +173,7 @@ namespace ListItems {
 		/// </summary>
 		public override System.Collections.IEnumerator CreateRoutine ()
 		{
-			if (global::Gameplay.WorldBase.Current().WorldType != Metadata.WorldType.PlayRoom && global::Gameplay.WorldBase.Current().WorldType != Metadata.WorldType.GangUp)
+			if (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.PlayRoom && global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.GangUp)
 			{
 				this.dialog.Show(true);
 			}
@@ -310,7 +310,7 @@ namespace ListItems {
 		{
 			this.dialog = iconDialog;
 			this.dialog.RecieveBackButtonMessage = false;
-			if (global::Gameplay.WorldBase.Current().WorldType != Metadata.WorldType.PlayRoom && global::Gameplay.WorldBase.Current().WorldType != Metadata.WorldType.GangUp)
+			if (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.PlayRoom && global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.GangUp)
 			{
 				this.dialog.Show(true);
 			}

@@ -238,7 +238,11 @@ static RankManager() {
             PersonalStagePoint,
             FactionLevel,
             LineFriendStagePoint,
-            Other
+            Other,
+            // Row kinds of the star arena's lists, which hold no server table.
+            ArenaTitle,
+            PartnerTitle,
+            Rank
         }
     }
 }

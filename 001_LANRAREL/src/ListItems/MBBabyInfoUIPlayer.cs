@@ -450,7 +450,7 @@ namespace ListItems
             }
             else
             {
-                demoPlayer.Character().SetCharacterGender(gender);
+                demoPlayer.Character().CharacterGender(gender);
             }
             if (babyInfo.Inventory == null)
             {
@@ -516,7 +516,7 @@ namespace ListItems
             CharacterPresenter demoPlayer = demoBaby.DemoPlayer;
             if (demoPlayer != null)
             {
-                if (demoPlayer.Character != null)
+                if (demoPlayer.Character() != null)
                 {
                     demoPlayer.Release();
                 }
@@ -546,7 +546,7 @@ namespace ListItems
                     yield return behaviour.StartCoroutine(_WaitDemoBabyAniLoadDone(demoBaby));
                 }
 
-                if (demoBaby.DemoPlayer == null || demoBaby.DemoPlayer.Character == null || demoBaby.DemoPlayer.Character().IsRefreshPending())
+                if (demoBaby.DemoPlayer == null || demoBaby.DemoPlayer.Character() == null || demoBaby.DemoPlayer.Character().IsRefreshPending())
                 {
                     yield break;
                 }
@@ -594,12 +594,12 @@ namespace ListItems
             _SetDemoPlayerAndCamera(demoBaby, isNeedSetCameraPos, cameraPos);
 
             // The AI position is synced to where the model was placed, so logic and visuals agree.
-            demoBaby.DemoPlayer.Character().SetAIPosition(demoBaby.DemoPlayer.Character().ModelRoot.transform.position);
+            demoBaby.DemoPlayer.Character().SetAIPosition(demoBaby.DemoPlayer.Character().ModelRoot().transform.position);
 
             // Waits until the pose clip is loaded, so SetAnimation below has a clip to play.
             while (demoBaby == null ||
                 demoBaby.DemoPlayer == null ||
-                demoBaby.DemoPlayer.Character == null ||
+                demoBaby.DemoPlayer.Character() == null ||
                 (!ExtendedString.IsNullOrEmpty(demoBaby.PoseName) && demoBaby.DemoPlayer.Character().GetAnimationClip(demoBaby.PoseName) == null))
             {
                 yield return null;
@@ -609,10 +609,10 @@ namespace ListItems
             BabyInfoController babyInfoController = UIControllerManager.GetUIController<BabyInfoController>("UIBabyInfoController");
             // If the info panel closed during loading, the model is discarded and the regular demo
             // player is restored at the role-creation spot or at the local player's position.
-            if (babyInfoController != null && !babyInfoController.Name)
+            if (babyInfoController != null && !babyInfoController.Name())
             {
                 DestroyDemoBaby(demoBaby);
-                if (WorldBase.Current().WorldType == Metadata.WorldType.RoleCreateRoom)
+                if (WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom)
                 {
                     DemoBabyManager.EnterDemoPlayer(Vector3.forward, Quaternion.identity);
                 }
@@ -653,14 +653,14 @@ namespace ListItems
             // Moves the shared scene camera named FixedCamera; a scene without it is not handled.
             Transform fixCamTransform = GameObject.Find("FixedCamera").transform;
 
-            if (WorldBase.Current().WorldType == Metadata.WorldType.RoleCreateRoom)
+            if (WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom)
             {
-                demoBabyPosition = (LocalPlayer.MarkLevelUp().CurrentGender == Metadata.Gender.Female ? FemaleRoleCreatePosition : RoleCreatePosition);
-                demoBabyRotation = (LocalPlayer.MarkLevelUp().CurrentGender == Metadata.Gender.Female ? FemaleRoleCreateRotation : RoleCreateRotation);
+                demoBabyPosition = (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Female ? FemaleRoleCreatePosition : RoleCreatePosition);
+                demoBabyRotation = (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Female ? FemaleRoleCreateRotation : RoleCreateRotation);
                 mainCameraPosition = DemoBabyManager.PlayerCameraPosition;
                 mainCameraRotation = DemoBabyManager.PlayerCameraRotation;
             }
-            else if (WorldBase.Current().WorldType == Metadata.WorldType.WaitRoom)
+            else if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom)
             {
                 demoBabyPosition = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
                 // In the wait room the baby faces the world origin horizontally. A player at the
@@ -699,8 +699,8 @@ namespace ListItems
                     break;
             }
 
-            demoBaby.DemoPlayer.Position = demoBabyPosition;
-            demoBaby.DemoPlayer.Rotation = demoBabyRotation;
+            demoBaby.DemoPlayer.Position(demoBabyPosition);
+            demoBaby.DemoPlayer.Rotation(demoBabyRotation);
             fixCamTransform.rotation = mainCameraRotation;
             fixCamTransform.position = mainCameraPosition;
         }
@@ -718,7 +718,7 @@ namespace ListItems
             {
                 yield break;
             }
-            while (demoPlayer.Character != null && demoPlayer.Character().AreItemsReady() == false)
+            while (demoPlayer.Character() != null && demoPlayer.Character().AreItemsReady() == false)
             {
                 if (demoPlayer.Character().IsRefreshPending())
                 {

@@ -19,9 +19,9 @@ namespace ListItems
 		{
 			MusicItem item = proxy.GetItemData() as MusicItem;
 			// Skips the shuffle entry and items whose cover is already loaded.
-			if (item != null && item.SongCover == null && item.song.Song > 0)
+			if (item != null && item.SongCover == null && item.song.musicId > 0)
 			{
-				MusicTemplate template = Template.GetValue(item.song.Song) as MusicTemplate;
+				MusicTemplate template = Template.GetValue(item.song.musicId) as MusicTemplate;
 				AssetDownloader.Download(template.icon, delegate(WebItem webitem)
 				{
 					item.SongCover = TextureCache.AcquireFromWeb(webitem);
@@ -39,7 +39,7 @@ namespace ListItems
 			// it again.
 			if (item != null && item.SongCover != null)
 			{
-				MusicTemplate template = Template.GetValue(item.song.Song) as MusicTemplate;
+				MusicTemplate template = Template.GetValue(item.song.musicId) as MusicTemplate;
 				TextureCache.ReleaseEntry(template.icon);
 				item.SongCover = null;
 			}

@@ -7,9 +7,9 @@ namespace ListItems
     public class MusicGroupData : ListItemData
     {
 		public readonly string GroupName;
-		public readonly MusicCategory Category;
+		public readonly MusicGroup Category;
 
-		public MusicGroupData(MusicCategory type)
+		public MusicGroupData(MusicGroup type)
 		{
 			this.Category = type;
 			ChooseMusicController controller = UIControllerManager.GetUIController<ChooseMusicController>("UIChooseMusicController");

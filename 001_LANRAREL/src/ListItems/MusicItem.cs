@@ -10,11 +10,11 @@ namespace ListItems
 	/// </summary>
 	public class MusicItem : ListItemData
 	{
-		public SongItem song;
+		public MusicInfo song;
 		public Texture SongCover;
 		public bool isChoose;
 
-		public MusicItem(SongItem song)
+		public MusicItem(MusicInfo song)
 		{
 			this.song = song;
 		}

@@ -182,7 +182,7 @@ namespace ListItems
         {
             RankController er = UIControllerManager.GetUIController<RankController>("UIRankController");
             Debug.Log("****Get Line friend*****");
-            er.ShowRank(!er.Name(), RankManager.RankTable.LineFriend);
+            er.ShowRank(!er.Name(), RankManager.RankTable.LineFriendStagePoint);
 
             var _ctrl = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
             _ctrl.MainMenuHide();

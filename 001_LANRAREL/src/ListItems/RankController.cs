@@ -168,7 +168,7 @@ namespace ListItems
 					// 触发新手引导
 					if(show)
 					{
-						global::Gameplay.PlayerGuideManager.Instance.TryTriggerEvent("OpenRank");
+						global::Gameplay.PlayerGuideManager.Instance().TryTriggerEvent("OpenRank");
 					}
 				}
 			}
@@ -193,7 +193,7 @@ namespace ListItems
 				            m_RankRootUI.Table = newTable;
 				        }
 				    }
-                    global::Gameplay.PlayerGuideManager.Instance.TryTriggerEvent("OpenRank");
+                    global::Gameplay.PlayerGuideManager.Instance().TryTriggerEvent("OpenRank");
 				}
             });
         }

@@ -53,10 +53,10 @@ namespace ListItems
 		/// </summary>
 		public static bool TryPromptRecharge(int cost, bool earth)
 		{
-			var money = global::Gameplay.LocalPlayer.MarkLevelUp().Stamp + (earth ? global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink() : 0);
+			var money = global::Gameplay.LocalPlayer.MarkLevelUp().Stamp() + (earth ? global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink() : 0);
 			if(money < cost && Config.Item<ShopWords>() != null) {
 				string dialogmsg = Config.Item<ShopWords>().ask_when_need_recharge;
-				dialogmsg = string.Format(dialogmsg, cost - (earth ? global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink() : 0), global::Gameplay.LocalPlayer.MarkLevelUp().Stamp);
+				dialogmsg = string.Format(dialogmsg, cost - (earth ? global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink() : 0), global::Gameplay.LocalPlayer.MarkLevelUp().Stamp());
 				PopupMessage msgCmdData = SysMessageController.Popup(dialogmsg, PopupMessage.MessageBoxStyle.Confirm);
 				msgCmdData.OnConfirm = Recharge;
 
@@ -77,7 +77,7 @@ namespace ListItems
 				}
 				else
 				{
-					var activity = global::Activities.ActivityManager.l().a(waitFor.not_first_hint_activity_id) as global::Activities.BBB;
+					var activity = global::Activities.ActivityManager.GetInstance().GetActivity(waitFor.not_first_hint_activity_id) as global::Activities.AccumulateValueActivity;
 					if (activity != null && ((global::Activities.ActivityAward)activity).IsInTimeWindow() && ((global::Activities.ActivityAward)activity).IsActive())
 					{
 						int hintIndex = activity.h();
@@ -120,8 +120,8 @@ namespace ListItems
 
 				if(m_RechargeUI.CurrentDesc != null)
 				{
-					m_recharge.SetRmbAmount((int)m_RechargeUI.CurrentDesc.fzk);
-					m_recharge.description = m_RechargeUI.CurrentDesc.a;
+					m_recharge.SetRmbAmount((int)m_RechargeUI.CurrentDesc.Value);
+					m_recharge.description = m_RechargeUI.CurrentDesc.ProductId;
 				}
 
 				global::Activities.RechargeService.ForwardPendingOrder(m_recharge, m_recharge.description);

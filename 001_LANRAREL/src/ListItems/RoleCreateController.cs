@@ -55,7 +55,7 @@ namespace ListItems
 			m_roleCreateWorld = global::Gameplay.CharacterPresenter.CreateCharacter(0);
 
 			// Blocks the routine until the placeholder character reports it is loaded.
-			while ( m_roleCreateWorld.Character().G() == false)
+			while ( m_roleCreateWorld.Character().AreItemsReady() == false)
  			{
  				yield return null;
 			}
@@ -69,9 +69,9 @@ namespace ListItems
  		{
  			m_roleCreateWorld = null;
 
- 			m_roleCreateWorld = global::Gameplay.CharacterPresenter.CreateCharacter(m_roleCreate.SelectedPatternId);
+ 			m_roleCreateWorld = global::Gameplay.CharacterPresenter.CreateCharacter(m_roleCreate.SelectedPatternId());
  			RoleCreateConfig _conf = Config.Item<RoleCreateConfig>();
-			if(m_roleCreateWorld.Character().R() == 0)
+			if(m_roleCreateWorld.Character().CharacterGender() == global::Metadata.Gender.Male)
 			{
 				global::Gameplay.DemoBabyManager.SetPreviewVisible(global::Metadata.Gender.Female, false);
 			}
@@ -80,7 +80,7 @@ namespace ListItems
 				global::Gameplay.DemoBabyManager.SetPreviewVisible(global::Metadata.Gender.Male, false);
 
 			}
-			while (m_roleCreateWorld.Character().G() == false)
+			while (m_roleCreateWorld.Character().AreItemsReady() == false)
 			{
 				yield return null;
 			}
@@ -108,16 +108,16 @@ namespace ListItems
 
 		IEnumerator StartActionAni()
 		{
-			m_roleCreateWorld.Character().L().wrapMode = UnityEngine.WrapMode.Once;
+			m_roleCreateWorld.Character().AnimationComponent().wrapMode = UnityEngine.WrapMode.Once;
 
 			// Each clip waits up to 30 frames to appear in the animation set. If the queue head
 			// changed meanwhile, the new head is handled without removing anything.
 			while(m_ActionAniNames.Count > 0)
 			{
 				string playingAni = m_ActionAniNames[0];
-				m_roleCreateWorld.Character().b(playingAni);
+				m_roleCreateWorld.Character().PlayAnimation(playingAni);
 				int waitframe = 30;
-				while(playingAni == m_ActionAniNames[0] && m_roleCreateWorld.Character().L()[playingAni] == null && waitframe-- > 0)
+				while(playingAni == m_ActionAniNames[0] && m_roleCreateWorld.Character().AnimationComponent()[playingAni] == null && waitframe-- > 0)
 				{
 					yield return null;
 				}
@@ -126,23 +126,23 @@ namespace ListItems
  					// remove head;
  					m_ActionAniNames.RemoveAt(0);
 
-					if(m_roleCreateWorld.Character().L()[playingAni] != null)
+					if(m_roleCreateWorld.Character().AnimationComponent()[playingAni] != null)
  					{
 						// While standing, it waits up to 120 frames for the stand to stop so that
 						// the next clip does not cut this one off immediately.
-						if(this.RoleCreateWorld.Character().L().IsPlaying("stand"))
+						if(this.RoleCreateWorld.Character().AnimationComponent().IsPlaying("stand"))
 						{
-							this.RoleCreateWorld.Character().L().Play(playingAni);
+							this.RoleCreateWorld.Character().AnimationComponent().Play(playingAni);
 
 							waitframe = 120;
-							while(this.RoleCreateWorld.Character().L().IsPlaying("stand") && waitframe-- > 0)
+							while(this.RoleCreateWorld.Character().AnimationComponent().IsPlaying("stand") && waitframe-- > 0)
 							{
 								yield return null;
 							}
 						}
 						else
 						{
-							m_roleCreateWorld.Character().L().Play(playingAni);
+							m_roleCreateWorld.Character().AnimationComponent().Play(playingAni);
 						}
 					}
 				}
@@ -186,7 +186,7 @@ namespace ListItems
 		{
 			LANRAREL.RandomRoleName _RandomRoleName = new LANRAREL.RandomRoleName()
 			{
-				gender = (sbyte)(m_roleCreate.Gender == global::Metadata.Gender.Female ? 1 : 0)
+				gender = (sbyte)(m_roleCreate.Gender() == global::Metadata.Gender.Female ? 1 : 0)
 			};
 			global::Gameplay.ProtocolSender.SendProtocol(_RandomRoleName);
 		}

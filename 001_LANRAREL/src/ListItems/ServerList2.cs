@@ -135,7 +135,7 @@ namespace ListItems
 			//only the server lists configured for the current channel are used.
 			for(int i=0;i<slConfig.server_list_config.Length;i++)
 			{
-				if(PatchConfig.ChannelName()==slConfig.server_list_config[i].name)
+				if(PatchConfig.ChannelName==slConfig.server_list_config[i].name)
 				{
 					for(int j=0;j<slConfig.server_list_config[i].serverids.Length;j++)
 					{

@@ -118,12 +118,12 @@ namespace ListItems
             }
             // A second blocking state comes from the rig link, when both of its checks hold. It is
             // handled the same way: confirm, release it, then open.
-            if (((LocalPlayer.MarkLevelUp().RigLink() != null) && LocalPlayer.MarkLevelUp().RigLink().bb()) && LocalPlayer.MarkLevelUp().RigLink().q())
+            if (((LocalPlayer.MarkLevelUp().RigLink() != null) && LocalPlayer.MarkLevelUp().RigLink().IsBound()) && LocalPlayer.MarkLevelUp().RigLink().IsChildOutsideHome())
             {
                 PopupMessage stopRigPrompt = SysMessageController.Popup(Config.Item<ShopWords>().stop_action_first, PopupMessage.MessageBoxStyle.Confirm);
                 stopRigPrompt.OnOk = userdata =>
                 {
-                    LocalPlayer.MarkLevelUp().RigLink().a(true, true);
+                    LocalPlayer.MarkLevelUp().RigLink().ReleaseBaby(true);
                     this.OpenShopTabInternal(gender, tabId);
                     return;
                 };
@@ -841,6 +841,40 @@ namespace ListItems
             public void Dispose()
             {
                 this.state = -1;
+            }
+
+            /// <summary>
+            /// Puts one item a frame into the cart, skipping those already in it, and redraws the
+            /// item's row so it shows as selected.
+            /// </summary>
+            public bool MoveNext()
+            {
+                if (this.state == 0)
+                {
+                    this.itemEnumerator = this.items.GetEnumerator();
+                    this.state = 1;
+                }
+                while (this.state == 1 && this.itemEnumerator.MoveNext())
+                {
+                    this.currentItem = this.itemEnumerator.Current;
+                    if (this.owner.IsInCart(this.currentItem))
+                    {
+                        continue;
+                    }
+                    this.owner.SetItemSelected(this.currentItem, true);
+                    foreach (ListItemProxy entry in this.owner.itemListView)
+                    {
+                        ItemPictureController picture = entry.GetItemData() as ItemPictureController;
+                        if (picture != null && picture.shopItem == this.currentItem)
+                        {
+                            entry.RefreshItemUI();
+                        }
+                    }
+                    this.current = null;
+                    return true;
+                }
+                this.state = -1;
+                return false;
             }
 
             [System.Diagnostics.DebuggerHidden]

@@ -114,10 +114,10 @@ namespace ListItems
         /// </summary>
         public StarArenaController(string s) : base(s)
         {
-            ArenaManager.GetInstance().add_RoundFinished(this.SwitchStarMode);
-            ArenaManager.GetInstance().add_ScoreChanged(this.OnCommonInfoChanged);
-            ArenaManager.GetInstance().add_RankUpdated(this.OnStarRefreshed);
-            ArenaManager.GetInstance().add_MusicUpdated(this.OnStarRefreshed);
+            ArenaManager.GetInstance().RoundFinished += this.SwitchStarMode;
+            ArenaManager.GetInstance().ScoreChanged += this.OnCommonInfoChanged;
+            ArenaManager.GetInstance().RankUpdated += this.OnStarRefreshed;
+            ArenaManager.GetInstance().MusicUpdated += this.OnStarRefreshed;
             ArenaManager.GetInstance().TopTableChanged += this.OnTopTableChanged;
             StageManager.GetInstance().AddDataRefreshedListener(this.OnEnergyChanged);
             PhotoCache.Instance.AddFacePhotoHandler(this.OnFacePhotoLoaded);
@@ -144,10 +144,10 @@ namespace ListItems
         
         
         {
-            ArenaManager.GetInstance().remove_RoundFinished(this.SwitchStarMode);
-            ArenaManager.GetInstance().remove_ScoreChanged(this.OnCommonInfoChanged);
-            ArenaManager.GetInstance().remove_RankUpdated(this.OnStarRefreshed);
-            ArenaManager.GetInstance().remove_MusicUpdated(this.OnStarRefreshed);
+            ArenaManager.GetInstance().RoundFinished -= this.SwitchStarMode;
+            ArenaManager.GetInstance().ScoreChanged -= this.OnCommonInfoChanged;
+            ArenaManager.GetInstance().RankUpdated -= this.OnStarRefreshed;
+            ArenaManager.GetInstance().MusicUpdated -= this.OnStarRefreshed;
             ArenaManager.GetInstance().TopTableChanged -= this.OnTopTableChanged;
             StageManager.GetInstance().RemoveDataRefreshedListener(this.OnEnergyChanged);
             PhotoCache.Instance.RemoveFacePhotoHandler(this.OnFacePhotoLoaded);
@@ -671,7 +671,7 @@ namespace ListItems
 
         public int GetArenaCount()
         {
-            return ArenaManager.GetInstance().get_TotalPercent();
+            return ArenaManager.GetInstance().TotalPercent;
         }
 
         public int GetChallengeCount()
@@ -696,7 +696,7 @@ namespace ListItems
 
         public long GetRefreshTime()
         {
-            return ArenaManager.GetInstance().get_TotalScore();
+            return ArenaManager.GetInstance().TotalScore;
         }
 
         public int GetStarSetLevel()
@@ -1156,7 +1156,7 @@ namespace ListItems
             this.arenaRoot.ShowStar(true);
             if (this.pendingModeSwitch)
             {
-                this.SwitchStarMode(ArenaManager.GetInstance().get_Progress().b());
+                this.SwitchStarMode(ArenaManager.GetInstance().Progress.b());
             }
         }
 

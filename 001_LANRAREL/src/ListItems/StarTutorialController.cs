@@ -196,9 +196,9 @@ namespace ListItems
         /// </summary>
         void OnWelcomeClose()
         {
-            if (TutorialManager.Instance().CurrentTutorial != null)
+            if (TutorialManager.Instance().CurrentTutorial() != null)
             {
-                TutorialManager.Instance().CurrentTutorial.Next();
+                TutorialManager.Instance().CurrentTutorial().Next();
             }
         }
         #region property

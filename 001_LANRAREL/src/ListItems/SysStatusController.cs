@@ -62,7 +62,7 @@ namespace ListItems {
 				global::DanceGame.DialogManager.Instance().GetUI (typeof(UISysMessage1Root), delegate(UnityEngine.Component obj) {
 					status = stat;
 					if (stat == ListItems.SysStatusController.SysStatus.ReLogin) {
-						global::Gameplay.NetworkSession.Instance.Logout ();
+						global::Gameplay.NetworkSession.Instance().Logout ();
 					}
 					UpdateStatusHint ();
 				});
@@ -82,7 +82,7 @@ namespace ListItems {
 			}
 			// Not shown in GangUp worlds; the text is stored nowhere else, so it reappears there
 			// only on the next update.
-			if (this.statusRoot != null && global::Gameplay.WorldBase.Current != null && global::Gameplay.WorldBase.Current().WorldType != Metadata.WorldType.GangUp) {
+			if (this.statusRoot != null && global::Gameplay.WorldBase.Current() != null && global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.GangUp) {
                 this.statusRoot.SetSystemStatusHint(text);
 			}
 				

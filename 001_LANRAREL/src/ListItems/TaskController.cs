@@ -24,17 +24,17 @@ namespace ListItems
             : base(canshu)
         {
 
-            TaskManager.Instance.OnTaskStateChangedEvent += new System.Action(OnTaskStateChanged);
-            TaskManager.Instance.OnTaskAddedEvent += new System.Action(OnTaskStateChanged);
+            TaskManager.Instance.AddStatusChangedListener(new System.Action(OnTaskStateChanged));
+            TaskManager.Instance.AddChangedListener(new System.Action(OnTaskStateChanged));
 
             // Both the id-carrying events and the plain events lead to a full refresh; the id is
             // ignored.
-            TaskManager.Instance.OnTaskChangedEvent += new System.Action<int>(OnTaskStateChanged);
-            TaskManager.Instance.OnTaskAddedWithIdEvent += new System.Action<int>(OnTaskStateChanged);
+            TaskManager.Instance.AddTaskStatusListener(new System.Action<int>(OnTaskStateChanged));
+            TaskManager.Instance.AddTaskAddedListener(new System.Action<int>(OnTaskStateChanged));
 
             // A finished task goes through OnTaskChanged, which updates only that one task instead
             // of rebuilding the list.
-            TaskManager.Instance.OnTaskFinishEvent += new System.Action<int>(OnTaskChanged);
+            TaskManager.Instance.AddTaskRemovedListener(new System.Action<int>(OnTaskChanged));
 
 
         }
@@ -83,7 +83,7 @@ namespace ListItems
                     if (_taskRoot != null)
                     {
                         _taskRoot.Show(true, id);
-                        PlayerGuideManager.Instance.TryTriggerEvent("OpenTask");
+                        PlayerGuideManager.Instance().TryTriggerEvent("OpenTask");
                     }
                 });
             }
@@ -132,8 +132,8 @@ namespace ListItems
             {
                 // Task states are registered again before every read, so each enumeration of this
                 // property does that work first.
-                TaskManager.Instance.RegisterAllTaskState();
-                return TaskManager.Instance.GetAllTasksExt().Values;
+                TaskManager.Instance.RefreshTasks();
+                return TaskManager.Instance.GetActiveTasks().Values;
             }
         }
 
@@ -156,13 +156,13 @@ namespace ListItems
         {
             // Removing a newly built delegate works because delegates over the same method and
             // target count as equal.
-            TaskManager.Instance.OnTaskStateChangedEvent -= new System.Action(OnTaskStateChanged);
-            TaskManager.Instance.OnTaskAddedEvent -= new System.Action(OnTaskStateChanged);
+            TaskManager.Instance.RemoveStatusChangedListener(new System.Action(OnTaskStateChanged));
+            TaskManager.Instance.RemoveChangedListener(new System.Action(OnTaskStateChanged));
 
-            TaskManager.Instance.OnTaskChangedEvent -= new System.Action<int>(OnTaskStateChanged);
-            TaskManager.Instance.OnTaskAddedWithIdEvent -= new System.Action<int>(OnTaskStateChanged);
+            TaskManager.Instance.RemoveTaskStatusListener(new System.Action<int>(OnTaskStateChanged));
+            TaskManager.Instance.RemoveTaskAddedListener(new System.Action<int>(OnTaskStateChanged));
 
-            TaskManager.Instance.OnTaskFinishEvent -= new System.Action<int>(OnTaskChanged);
+            TaskManager.Instance.RemoveTaskRemovedListener(new System.Action<int>(OnTaskChanged));
         }
     }
 }

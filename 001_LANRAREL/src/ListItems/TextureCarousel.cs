@@ -312,7 +312,7 @@ namespace ListItems
 		public void SetClipRange(Vector4 clipRange)
 		{
 			UIPanel panel = _anchor.transform.parent.gameObject.GetComponent<UIPanel>();
-			panel.clipping = UIDrawCall.II.b;
+			panel.clipping = UIDrawCall.Clipping.SoftClip;
 			panel.clipRange = clipRange;
 			panel.clipSoftness = new Vector2(0f, 0f);
 			_clipRange = clipRange;

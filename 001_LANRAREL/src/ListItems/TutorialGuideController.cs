@@ -133,7 +133,7 @@ namespace ListItems
         {
             // The first step is shown only outside a room; inside a room the guide waits until
             // something calls NextStep.
-            if (CurrentRoom.Instance == null)
+            if (CurrentRoom.Instance() == null)
             {
                 ShowStep(0);
             }

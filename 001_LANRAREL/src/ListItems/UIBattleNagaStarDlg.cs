@@ -504,7 +504,7 @@ public class UIStarArenaRoot:MBRootBase
                     info.HeadTexture = texture;
                     if (_dlgStarCraft.IsShow())
                     {
-                        info.Repaint();
+                        info.Refresh();
                     }
                     ++getPhotoIndex;
                     getPhoto = false;
@@ -1086,7 +1086,7 @@ public class UIGiftBagViewer : MBDlgBase
         list_giftBagContent.RemoveAll();
         foreach (Metadata.GiftBagTemplate.Gift gift in template.gifts)
         {
-            list_giftBagContent.AddItem<ItemSlotLoader>(new ItemSlot(gift.id, gift.count));
+            list_giftBagContent.AddItem<ItemSlotLoader>(new ListItems.ItemSlot(gift.id, gift.count));
         }
 
         DoModal();

@@ -181,22 +181,22 @@ public class UIChooseMusicRoot : MBRootBase
 
       // The order of these rows is the on-screen category order. Each row shares the same
       // onchecked handler.
-      var proxy = list_category.AddItem(new MusicGroupData(MusicCategory.All));
+      var proxy = list_category.AddItem(new MusicGroupData(MusicGroup.All));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.New));
+      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.New));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.Favorite));
+      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.Favorite));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.DLC));
+      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.DLC));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.LA));
+      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.LA));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;
 
-      proxy = list_category.AddItem(new MusicGroupData(MusicCategory.All_In));
+      proxy = list_category.AddItem(new MusicGroupData(MusicGroup.All_In));
       (proxy.GetHandler() as MusicSelectionProxy).SelectionChanged = onchecked;    
    }
 
@@ -256,7 +256,7 @@ public class UIChooseMusicRoot : MBRootBase
       {
          // sitem is used without a null check, so selectedMusicId is expected to be in the current
          // music list.
-         SongItem sitem = ExtendedEnumerable.FirstOrDefault(_controller.GetMusicList(), m => m.songid == _controller.selectedMusicId, default(SongItem));
+         MusicInfo sitem = ExtendedEnumerable.FirstOrDefault(_controller.GetMusicList(), m => m.songid == _controller.selectedMusicId, default(MusicInfo));
          BackgroundMusicPlayer.Instance().AddOrPlayTrack(sitem.uid, false);
       }
    }
@@ -371,10 +371,10 @@ public class UIChooseMusicRoot : MBRootBase
       yield return null;
       yield return null;
       
-      list_songs.SpringTo(selected, 0f, 0f);
+      list_songs.SpringTo(selected, 0f, 0f, 10f, false, false);
    }
 
-   void OnSelectUIItem(SongItem item, bool ischecked)
+   void OnSelectUIItem(MusicInfo item, bool ischecked)
    {
       if (_controller.selectedMusicId != item.songid && ischecked)
       {
@@ -402,14 +402,14 @@ public class UIChooseMusicRoot : MBRootBase
 
       // Live add/remove only matters while the Favorite group is showing; other groups are left
       // unchanged.
-      if(_controller.musicSource != MusicCategory.Favorite)
+      if(_controller.musicSource != MusicGroup.Favorite)
       {
          return;
       }
 
       if (isadd)
       {
-         var item = new SongItem();
+         var item = new MusicInfo();
          item.songid = song.SongId;
          var proxy = this.list_songs.AddItem<MusicCoverLoader>(new MusicItem(item)).GetHandler() as MusicItemMediator;
          proxy.ItemSelectedCallback = OnSelectUIItem;
@@ -439,7 +439,7 @@ namespace ListItems
       public MusicItemMediator.ItemSelectedHandler ItemSelectedCallback;
       public MusicItemMediator.CollectionHandler CollectionCallback;
 
-      public delegate void ItemSelectedHandler(global::Gameplay.SongItem item, bool ischecked);
+      public delegate void ItemSelectedHandler(global::Gameplay.MusicInfo item, bool ischecked);
 
       public delegate void CollectionHandler(MusicItem item, bool isEnable);
    }

@@ -42,7 +42,7 @@ class UIRechargeItem : UIListItemBase
 
     protected override void OnUpdateItem(ListItemData data)
     {
-        DebugLog.Debug("UILineFriendItem:OnUpdateItem()");
+        DebugLog.LogDebugFormatted("UILineFriendItem:OnUpdateItem()");
         item = data as RechargeItemData;
 
         // Child lookups run once, on the first data update, since rows are reused.

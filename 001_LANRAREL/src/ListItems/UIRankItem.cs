@@ -100,7 +100,7 @@ class UIRankItem : UIListItemBase
 
                 // Celebrity and arena rows keep their fixed layout set in OnUpdateItem and skip
                 // the toggle.
-                if (item == null || (item.Category != RankManager.RankTable.CELEBRITY_EXP && item.Category != RankManager.RankTable.STAR_ARENA))
+                if (item == null || (item.Category != RankManager.RankTable.FactionLevel && item.Category != RankManager.RankTable.Other))
                 {
                     NGUITools.SetActive(Button_playerMenu.gameObject, ischecked);
                     NGUITools.SetActive(Label_number.gameObject, !ischecked);
@@ -126,7 +126,7 @@ class UIRankItem : UIListItemBase
         item = data as RankItemData;
         if (item != null)
         {
-            if (item.Category == RankManager.RankTable.CELEBRITY_EXP)
+            if (item.Category == RankManager.RankTable.FactionLevel)
             {
                 string clubname = PlayerIdMapper.Instance().GetClubName(item.PlayerId);
                 if (clubname != null)
@@ -147,7 +147,7 @@ class UIRankItem : UIListItemBase
                     RequestSender.SendFactionInfo(item.PlayerId, (sbyte)1);
                 }
             }
-            else if (item.Category == RankManager.RankTable.STAR_ARENA)
+            else if (item.Category == RankManager.RankTable.Other)
             {
                 NGUITools.SetActive(Button_playerMenu.gameObject, false);
                 NGUITools.SetActive(Label_number.gameObject, true);
@@ -181,9 +181,9 @@ class UIRankItem : UIListItemBase
                 Texture_headImage.MarkAsChanged();
             }
 
-            if (item.Category == RankManager.RankTable.BINGO4)
+            if (item.Category == RankManager.RankTable.Other)
             {
-                // BINGO4 uses title slot 8; all other tables use the current table's index from
+                // Star arena rows use title slot 8; all other tables use the current table's index from
                 // the root.
                 Label_rankTitle.text = RankManager.GetRankMetadata().text_RankTitle[8];
             }

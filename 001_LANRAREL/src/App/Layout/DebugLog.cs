@@ -87,6 +87,11 @@ namespace App.Layout
             AssertCondition(l);
         }
 
+        public static void irv(bool l, string o, params object[] args)
+        {
+            AssertConditionFormatted(l, o, args);
+        }
+
         public static void irv(object l)
         {
             LogMessage(l);

@@ -4,7 +4,7 @@ namespace ListItems
 	/// The song groups of the choose-music list, in screen order; the value indexes the group
 	/// names of SongLookup.GetCategoryNames.
 	/// </summary>
-	public enum MusicCategory
+	public enum MusicGroup
 	{
 		All,
 		New,

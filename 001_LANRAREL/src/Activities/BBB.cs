@@ -1,6 +1,0 @@
-namespace Activities
-{
-    public class BBB : ActivityAward
-    {
-    }
-}
