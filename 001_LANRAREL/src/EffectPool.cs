@@ -140,7 +140,8 @@ public class EffectPool
 		}
 		_all.Clear();
 		_free.Clear();
-		if (null != _prefab && _pools.ContainsKey(_prefab) && _pools[_prefab] == this)
+		EffectPool registered;
+		if (_pools.TryGetValue(_prefab, out registered) && registered == this)
 			_pools.Remove(_prefab);
 	}
 

@@ -53,6 +53,27 @@ public static class ExtendedEnumerable
 		return count;
 	}
 
+	public static int Count<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+	{
+		int count = 0;
+		foreach (T item in source)
+		{
+			if (predicate(item))
+				++count;
+		}
+		return count;
+	}
+
+	/// <summary>
+	/// A new array of the items sorted by comparison; source is left as it was.
+	/// </summary>
+	public static T[] Sort<T>(this IEnumerable<T> source, Comparison<T> comparison)
+	{
+		T[] items = ToArray(source);
+		Array.Sort(items, comparison);
+		return items;
+	}
+
 	/// <summary>
 	/// The first item for which predicate holds, or defaultValue when none does.
 	/// </summary>

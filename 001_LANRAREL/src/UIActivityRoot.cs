@@ -57,6 +57,8 @@ public class UIActivityRoot : MBRootBase
         
         CreateDialog<UIDlgHiddenBuy>("dialog_invisiblePurchase");
 
+        _dlgResign = CreateDialog<UIActivityResignDlg>("dialog_resign").GetComponent<MBDlgBase>();
+
         _dlgLogin = CreateDialog<UIContinuousLogin>("dialog_continuousLogin").GetComponent<UIContinuousLogin>();
     }
     
@@ -697,7 +699,7 @@ public class UIDlgHiddenBuy : MBDlgBase
             HiddenBuyController.HiddenBuyItem item = _controller.GetItems()[i];
             // An item that already has bindings is taken to be on the list already, so it only
             // refreshes its bound row. Adding it again would create a duplicate row.
-            if (item.GetBindings().Count > 0)
+            if (item.GetProxies().Count > 0)
             {
                 item.Refresh();
             }

@@ -177,7 +177,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		// MarkLevelUp() is checked for null before the cast.
 		if(null != Gameplay.LocalPlayer.MarkLevelUp())
 		{
-		    ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).FromAngleByte(2);
+		    ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).ShapeFlags((byte)2);
 		}
 		GameObject btn = targetOBJ.transform.Find("content/subdialog_button/button_adorn").gameObject;
 		// Plain assignment, not +=, replaces the previous handlers, so reopening the hint dialog

@@ -258,9 +258,11 @@ public class UISocialRoot : MBRootBase
 			return;
 
 		// Removes the old row and reinserts it at the group's tail, which moves the modified item
-		// to the end of the group.
+		// to the end of the group; the group's own order follows.
 		this.list_socialCategory.RemoveAtOnce( index + i + 1 );
-		this.list_socialCategory.InsertItem( item , "item_detail" , index + group.ItemCount() );
+		group.Remove( item );
+		group.Add( item );
+		item.Ctrl = this.list_socialCategory.InsertItem( item , "item_detail" , index + group.ItemCount() );
 	}
 
 	internal void RemoveItem( ItemGroup group , FriendItem item )
@@ -279,10 +281,10 @@ public class UISocialRoot : MBRootBase
 	internal void Clear( ItemGroup g )
 	{
 		var index = this.GetGroupItemIndex( g.Type );
-		// Each RemoveAtOnce shifts later rows up by one while i still advances, so the rows
-		// removed are the ones at the current indices, not a fixed block.
+		// Each RemoveAtOnce shifts later rows up by one, so every row of the group is taken from
+		// the slot right below its header.
 		for ( var i = index + 1; i <= index + g.ItemCount(); i++ )
-			this.list_socialCategory.RemoveAtOnce( i );
+			this.list_socialCategory.RemoveAtOnce( index + 1 );
 		g.Clear();
 	}
 

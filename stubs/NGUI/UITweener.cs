@@ -19,7 +19,7 @@ public abstract class UITweener : MonoBehaviour
 	public PlayDirection direction { get { return mDirection; } }
 
 	/// <summary>How far the tween has run, 0 at its start and 1 at its end.</summary>
-	internal float tweenFactor { get { return mFactor; } }
+	public float tweenFactor { get { return mFactor; } }
 
 	protected virtual void Update()
 	{

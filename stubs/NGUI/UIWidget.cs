@@ -24,7 +24,7 @@ public abstract class UIWidget : MonoBehaviour
 	}
 
 	/// <summary>Offset of the unit-sized widget from its object's origin, set by the pivot.</summary>
-	internal Vector2 pivotOffset
+	public Vector2 pivotOffset
 	{
 		get
 		{

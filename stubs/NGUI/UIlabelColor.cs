@@ -7,7 +7,7 @@ public class UIlabelColor
 	public Color outLineColor = Color.black;
 
 	/// <summary>Gives the label these colours (the outline as its effect colour).</summary>
-	internal void Apply(UILabel label)
+	public void Apply(UILabel label)
 	{
 		if (label == null) return;
 		label.color = wordColor;

@@ -95,7 +95,7 @@ namespace ActivityControllers
                                     FactionHugeSpeakerInviteContent factionHugeSpeakerInviteContent = new FactionHugeSpeakerInviteContent();
                                     os.unmarshal(factionHugeSpeakerInviteContent);
                                     this.Channel = ChannelType.BigHorn;
-                                    string arg = string.Format(PlayerIdMapper.a().f().recruitHornLinkMsg, factionHugeSpeakerInviteContent.factionname.ToString());
+                                    string arg = string.Format(PlayerIdMapper.GetInstance().GetStrings().recruitHornLinkMsg, factionHugeSpeakerInviteContent.factionname.ToString());
                                     this.Content = string.Format("{0}[@{1} factionapply_{2}_{3}]", new object[]
                                     {
                                     factionHugeSpeakerInviteContent.user_words.ToString(),
@@ -114,7 +114,7 @@ namespace ActivityControllers
                                     FactionHugeSpeakerInviteContent factionHugeSpeakerInviteContent2 = new FactionHugeSpeakerInviteContent();
                                     os2.unmarshal(factionHugeSpeakerInviteContent2);
                                     this.Channel = ChannelType.LuxuryHorn;
-                                    string arg2 = string.Format(PlayerIdMapper.a().f().recruitHornLinkMsg, factionHugeSpeakerInviteContent2.factionname.ToString());
+                                    string arg2 = string.Format(PlayerIdMapper.GetInstance().GetStrings().recruitHornLinkMsg, factionHugeSpeakerInviteContent2.factionname.ToString());
                                     this.Content = string.Format("{0}[@{1} factionapply_{2}_{3}]", new object[]
                                     {
                                     factionHugeSpeakerInviteContent2.user_words.ToString(),

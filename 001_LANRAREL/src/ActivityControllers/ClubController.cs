@@ -28,7 +28,7 @@ namespace ActivityControllers
 
 			public bool IsStillPending()
 			{
-				return PlayerIdMapper.Instance().GetFamilyMemberInfoByRoleID(RoleId, PlayerIdMapper.Instance().GetMyClubID()) != null;
+				return PlayerIdMapper.Instance().FindMemberInFaction(RoleId, PlayerIdMapper.Instance().GetFactionId()) != null;
 			}
 		}
 
@@ -101,8 +101,8 @@ namespace ActivityControllers
 		public ClubController(string name):base(name)
 		{
 			PlayerIdMapper.Instance().AddClubListHandler(OnClubListReceived);
-			PlayerIdMapper.Instance().AddClubInfoHandler(new PlayerIdMapper.ClubCallback(OnClubInfoChanged));
-			PlayerIdMapper.Instance().AddClubDetailHandler(new PlayerIdMapper.ClubCallback(OnClubDetailReceived));
+			PlayerIdMapper.Instance().AddFactionChanged(new PlayerIdMapper.FactionIdHandler(OnClubInfoChanged));
+			PlayerIdMapper.Instance().AddMembersLoaded(new PlayerIdMapper.FactionIdHandler(OnClubDetailReceived));
 			PlayerIdMapper.Instance().AddCreateResultHandler(OnCreateResult);
 			PlayerIdMapper.Instance().AddMemberAddedHandler(OnMemberAdded);
 			PlayerIdMapper.Instance().AddMemberRemovedHandler(OnMemberRemoved);
@@ -113,7 +113,7 @@ namespace ActivityControllers
 			PlayerIdMapper.Instance().AddRenameResultHandler(OnRenameResult);
 			PlayerIdMapper.Instance().AddTitleModifyResultHandler(OnTitleModifyResult);
 			PlayerIdMapper.Instance().AddMemberMovedHandler(OnMemberMoved);
-			PlayerIdMapper.Instance().AddClubChangedHandler(new PlayerIdMapper.ClubEventCallback<long, long, string, long, string>(OnPlayerClubChanged));
+			PlayerIdMapper.Instance().AddRoleFactionChanged(new PlayerIdMapper.RoleFactionChangedHandler<long, long, string, long, string>(OnPlayerClubChanged));
 			PlayerIdMapper.Instance().AddNameChangedHandler(OnClubRenamed);
 			PlayerIdMapper.Instance().AddQueryResultHandler(OnFactionQuery);
 
@@ -125,8 +125,8 @@ namespace ActivityControllers
 		public override void Unsubscribe()
 		{
 			PlayerIdMapper.Instance().RemoveClubListHandler(OnClubListReceived);
-			PlayerIdMapper.Instance().RemoveClubInfoHandler(new PlayerIdMapper.ClubCallback(OnClubInfoChanged));
-			PlayerIdMapper.Instance().RemoveClubDetailHandler(new PlayerIdMapper.ClubCallback(OnClubDetailReceived));
+			PlayerIdMapper.Instance().RemoveFactionChanged(new PlayerIdMapper.FactionIdHandler(OnClubInfoChanged));
+			PlayerIdMapper.Instance().RemoveMembersLoaded(new PlayerIdMapper.FactionIdHandler(OnClubDetailReceived));
 			PlayerIdMapper.Instance().RemoveCreateResultHandler(OnCreateResult);
 			PlayerIdMapper.Instance().RemoveMemberAddedHandler(OnMemberAdded);
 			PlayerIdMapper.Instance().RemoveMemberRemovedHandler(OnMemberRemoved);
@@ -137,7 +137,7 @@ namespace ActivityControllers
 			PlayerIdMapper.Instance().RemoveRenameResultHandler(OnRenameResult);
 			PlayerIdMapper.Instance().RemoveTitleModifyResultHandler(OnTitleModifyResult);
 			PlayerIdMapper.Instance().RemoveMemberMovedHandler(OnMemberMoved);
-			PlayerIdMapper.Instance().RemoveClubChangedHandler(new PlayerIdMapper.ClubEventCallback<long, long, string, long, string>(OnPlayerClubChanged));
+			PlayerIdMapper.Instance().RemoveRoleFactionChanged(new PlayerIdMapper.RoleFactionChangedHandler<long, long, string, long, string>(OnPlayerClubChanged));
 			PlayerIdMapper.Instance().RemoveNameChangedHandler(OnClubRenamed);
 			PlayerIdMapper.Instance().RemoveQueryResultHandler(OnFactionQuery);
 
@@ -157,9 +157,9 @@ namespace ActivityControllers
 			{
 				if(IsNotInAnyClub())
 				{
-					myClubInfoId = PlayerIdMapper.Instance().GetMyClubID();
+					myClubInfoId = PlayerIdMapper.Instance().GetFactionId();
 					RequestSender.SendFactionInfo(myClubInfoId, false);
-					RequestSender.SendGetFactionFormerName(PlayerIdMapper.Instance().GetMyClubID());
+					RequestSender.SendGetFactionFormerName(PlayerIdMapper.Instance().GetFactionId());
 				}
 				else
 				{
@@ -274,7 +274,7 @@ namespace ActivityControllers
 
 		public int GetPendingApplyCount()
 		{
-			return PlayerIdMapper.Instance().GetUnReadApplyCount();
+			return PlayerIdMapper.Instance().GetPendingApplyCount();
 		}
 
 		public bool IsLocked()
@@ -289,12 +289,12 @@ namespace ActivityControllers
 		/// </summary>
 		public bool IsCurrentClubSelected()
 		{
-			return myClubInfoId >= 0 && PlayerIdMapper.Instance().GetMyClubID() == myClubInfoId;
+			return myClubInfoId >= 0 && PlayerIdMapper.Instance().GetFactionId() == myClubInfoId;
 		}
 
 		public long GetPlayerId()
 		{
-			return PlayerIdMapper.Instance().GetMyClubID();
+			return PlayerIdMapper.Instance().GetFactionId();
 		}
 
 		public bool IsInAnyClub()
@@ -309,9 +309,9 @@ namespace ActivityControllers
 		{
 			if(GetRemainingContribution() <= 0)
 				return ErrorMessages.Instance().GetErrorMessage(1794);
-			// 86400 seconds is one day. Contributing is blocked until a full day has passed on the
-			// server clock since the last contribution.
-			if(Game.Instance.CurrentTimeServer - PlayerIdMapper.Instance().GetLastContributeTime() < 86400)
+			// The daily contribution is the day's sign-in, so contributing is blocked once the player
+			// has signed in today.
+			if(PlayerIdMapper.Instance().HasSignedInToday())
 			{
 				return ErrorMessages.Instance().GetErrorMessage(1799);
 			}
@@ -320,7 +320,7 @@ namespace ActivityControllers
 
 		public string GetCooldownReason()
 		{
-			if(Game.Instance.CurrentTimeServer - PlayerIdMapper.Instance().GetLastContributeTime() < 86400)
+			if(PlayerIdMapper.Instance().HasSignedInToday())
 			{
 				return ErrorMessages.Instance().GetErrorMessage(1797);
 			}
@@ -329,35 +329,35 @@ namespace ActivityControllers
 
 		public int GetCreatorMinLevel()
 		{
-			return PlayerIdMapper.Instance().GetFactionBaseInfo().creatorMinLevel;
+			return PlayerIdMapper.Instance().GetConfig().creatorMinLevel;
 		}
 
 		public string GetDefaultTitleName(ClubTitle title)
 		{
 			// Titles are looked up by the enum value. If the array is missing or too short, an
 			// empty string is returned instead of throwing.
-			return PlayerIdMapper.Instance().GetFactionSetting().defaultTitles == null || PlayerIdMapper.Instance().GetFactionSetting().defaultTitles.Length <= (int)title ? string.Empty : PlayerIdMapper.Instance().GetFactionSetting().defaultTitles[(int)title];
+			return PlayerIdMapper.Instance().GetStrings().defaultTitles == null || PlayerIdMapper.Instance().GetStrings().defaultTitles.Length <= (int)title ? string.Empty : PlayerIdMapper.Instance().GetStrings().defaultTitles[(int)title];
 		}
 
 		public string GetBadgeIcon()
 		{
-			return PlayerIdMapper.Instance().GetClubLevel(1).badgeIcon;
+			return PlayerIdMapper.Instance().GetLevelInfo(1).badgeIcon;
 		}
 
 		public string GetTitlePowerDesc(ClubTitle title)
 		{
-			return PlayerIdMapper.Instance().GetFactionSetting().titlePowerDesc == null || PlayerIdMapper.Instance().GetFactionSetting().titlePowerDesc.Length <= (int)title ? string.Empty : PlayerIdMapper.Instance().GetFactionSetting().titlePowerDesc[(int)title];
+			return PlayerIdMapper.Instance().GetStrings().titlePowerDesc == null || PlayerIdMapper.Instance().GetStrings().titlePowerDesc.Length <= (int)title ? string.Empty : PlayerIdMapper.Instance().GetStrings().titlePowerDesc[(int)title];
 		}
 
 		#region 面板信息
 		public bool IsNotInAnyClub()
 		{
-			return !PlayerIdMapper.IsInvalidClubId(PlayerIdMapper.Instance().GetMyClubID());
+			return !PlayerIdMapper.IsNoFaction(PlayerIdMapper.Instance().GetFactionId());
 		}
 
 		public bool IsApplyClosed()
 		{
-			return PlayerIdMapper.Instance().IsApplyClosed();
+			return !PlayerIdMapper.Instance().IsAutoJoin();
 		}
 
 		public bool CanApplyToJoin()
@@ -373,7 +373,7 @@ namespace ActivityControllers
 		public bool CanEditClubSettings()
 		{
 			// The rank value must be 2 or lower, and the selected club must be the player's own.
-			return IsCurrentClubSelected() && (int)PlayerIdMapper.Instance().GetClubRank() <= 2;
+			return IsCurrentClubSelected() && (int)PlayerIdMapper.Instance().GetSelfTitle() <= 2;
 		}
 
 		public int GetRemainingContribution()
@@ -384,22 +384,22 @@ namespace ActivityControllers
 
 		public int GetContributedToday()
 		{
-			return Mathf.Max(0, PlayerIdMapper.Instance().GetCurrentContribute());
+			return Mathf.Max(0, PlayerIdMapper.Instance().GetSelfContribution());
 		}
 
 		public long GetDailyContributeLimit()
 		{
-			return Mathf.Max(0, PlayerIdMapper.Instance().GetFactionBaseInfo().maxGameCoinContributePerManPerDay);
+			return Mathf.Max(0, PlayerIdMapper.Instance().GetConfig().maxGameCoinContributePerManPerDay);
 		}
 
 		public int GetCreateCost()
 		{
-			return PlayerIdMapper.Instance().GetFactionBaseInfo().createMoneyValue;
+			return PlayerIdMapper.Instance().GetConfig().createMoneyValue;
 		}
 
 		public MoneyType GetCreateCostType()
 		{
-			return PlayerIdMapper.Instance().GetFactionBaseInfo().createMoneyType;
+			return PlayerIdMapper.Instance().GetConfig().createMoneyType;
 		}
 		public int GetMoneyAmount(MoneyType type)
 		{
@@ -407,7 +407,7 @@ namespace ActivityControllers
 		}
 		public int GetContributeCost()
 		{
-			return PlayerIdMapper.Instance().GetFactionBaseInfo().contributeGameCoinCost;
+			return PlayerIdMapper.Instance().GetConfig().contributeGameCoinCost;
 		}
 
 		public MoneyType GetContributeCostType()
@@ -417,22 +417,22 @@ namespace ActivityControllers
 
 		public string GetRecruitHornText()
 		{
-			return string.Format(PlayerIdMapper.Instance().GetFactionSetting().recruitHornDefaultContent==null?"{0} hiring people":PlayerIdMapper.Instance().GetFactionSetting().recruitHornDefaultContent, GetCurrentClubName());
+			return string.Format(PlayerIdMapper.Instance().GetStrings().recruitHornDefaultContent==null?"{0} hiring people":PlayerIdMapper.Instance().GetStrings().recruitHornDefaultContent, GetCurrentClubName());
 		}
 
 		public int GetRecruitHornItemCount()
 		{
-			return GameSingleton.GetZeroTypeBagItems().CountAvailableById(PlayerIdMapper.Instance().GetFactionBaseInfo().recruitHornItemID);
+			return GameSingleton.GetZeroTypeBagItems().CountAvailableById(PlayerIdMapper.Instance().GetConfig().recruitHornItemID);
 		}
 
 		public string GetRecruitHornDraft()
 		{
-			return string.Format(PlayerIdMapper.Instance().GetFactionSetting().recruitHornDefaultContent==null?"{0} hiring people":PlayerIdMapper.Instance().GetFactionSetting().recruitHornDefaultContent, GetCurrentClubName());
+			return string.Format(PlayerIdMapper.Instance().GetStrings().recruitHornDefaultContent==null?"{0} hiring people":PlayerIdMapper.Instance().GetStrings().recruitHornDefaultContent, GetCurrentClubName());
 		}
 
 		public int GetInterserverHornItemCount()
 		{
-			return GameSingleton.GetZeroTypeBagItems().CountAvailableById(PlayerIdMapper.Instance().GetFactionBaseInfo().recruitInterserverHornItemID);
+			return GameSingleton.GetZeroTypeBagItems().CountAvailableById(PlayerIdMapper.Instance().GetConfig().recruitInterserverHornItemID);
 		}
 
 
@@ -446,7 +446,7 @@ namespace ActivityControllers
 		/// </summary>
 		public Color GetGenderColor(Gender gender)
 		{
-			return ColorHelper.ConvertStringToColor(PlayerIdMapper.Instance().GetFactionBaseInfo().nameColors[(int)gender]);
+			return ColorHelper.ConvertStringToColor(PlayerIdMapper.Instance().GetConfig().nameColors[(int)gender]);
 		}
 		#endregion
 		#region 查看帮会帮助信息
@@ -484,7 +484,7 @@ namespace ActivityControllers
 		public string GetClubDescription()
 		{
 			long id = myClubInfoId > 0? myClubInfoId:  myClubId;
-			string name = PlayerIdMapper.Instance().GetFactionDescription(id);
+			string name = PlayerIdMapper.Instance().GetFactionSimpleName(id);
 			if(name == null)
 				return string.Empty;
 			return name;
@@ -501,7 +501,7 @@ namespace ActivityControllers
 		public int GetClubMemberCount()
 		{
 			long id = myClubInfoId > 0? myClubInfoId:  myClubId;
-			int count = PlayerIdMapper.Instance().GetFactionMemberCount(id);
+			int count = PlayerIdMapper.Instance().GetContribution(id);
 			if(count<0)
 				return 0;
 			return count;
@@ -509,7 +509,7 @@ namespace ActivityControllers
 		public int GetNextLevelMemberLimit()
 		{
 			long id = myClubInfoId > 0? myClubInfoId:  myClubId;
-			int count = PlayerIdMapper.Instance().GetMemberLimitOfLevel(PlayerIdMapper.Instance().GetFactionLevel(id)+1);
+			int count = PlayerIdMapper.Instance().GetLevelContributeRequirement(PlayerIdMapper.Instance().GetFactionLevel(id)+1);
 			if(count<0)
 				return 0;
 			return count;
@@ -517,7 +517,7 @@ namespace ActivityControllers
 		public int GetCurrentLevelMemberLimit()
 		{
 			long id = myClubInfoId > 0? myClubInfoId:  myClubId;
-			int count = PlayerIdMapper.Instance().GetMemberLimitOfLevel(PlayerIdMapper.Instance().GetFactionLevel(id));
+			int count = PlayerIdMapper.Instance().GetLevelContributeRequirement(PlayerIdMapper.Instance().GetFactionLevel(id));
 			if(count<0)
 				return 0;
 			return count;
@@ -525,7 +525,7 @@ namespace ActivityControllers
 		public int GetClubScore()
 		{
 			long id = myClubInfoId > 0? myClubInfoId:  myClubId;
-			int count = PlayerIdMapper.Instance().GetFactionPopulation(id);
+			int count = PlayerIdMapper.Instance().GetMemberCount(id);
 			if(count<0)
 				return 0;
 			return count;
@@ -533,7 +533,7 @@ namespace ActivityControllers
 		public int GetClubRank()
 		{
 			long id = myClubInfoId > 0? myClubInfoId:  myClubId;
-			int count = PlayerIdMapper.Instance().GetFactionScore(id);
+			int count = PlayerIdMapper.Instance().GetMaxPopulation(id);
 			if(count<0)
 				return 0;
 			return count;
@@ -542,7 +542,7 @@ namespace ActivityControllers
 		public string GetClubSummary()
 		{
 			long id = myClubInfoId > 0? myClubInfoId:  myClubId;
-			string summary = PlayerIdMapper.Instance().GetFactionSummary(id);
+			string summary = PlayerIdMapper.Instance().GetAnnouncement(id);
 			if(summary == null)
 				return string.Empty;
 			return summary;
@@ -550,7 +550,7 @@ namespace ActivityControllers
 
 		public string GetDefaultAnnounce()
 		{
-			string announcement = PlayerIdMapper.Instance().GetFactionSetting().defaultClubAnnounce;
+			string announcement = PlayerIdMapper.Instance().GetStrings().defaultClubAnnounce;
 			announcement =string.Format(announcement, GetMasterName());
 			return announcement;
 		}
@@ -558,7 +558,7 @@ namespace ActivityControllers
 		public string GetClubNotice()
 		{
 			long id = myClubInfoId > 0? myClubInfoId:  myClubId;
-			string declaration = PlayerIdMapper.Instance().GetFactionNotice(id); 
+			string declaration = PlayerIdMapper.Instance().GetBadgeIcon(id); 
 			if(declaration == null)
 				return string.Empty;
 			return declaration;
@@ -566,15 +566,15 @@ namespace ActivityControllers
 
 		public ClubManageOperation[] GetManageOperations()
 		{
-			return PlayerIdMapper.Instance().GetClubManageOperationList(PlayerIdMapper.Instance().GetClubRank());
+			return PlayerIdMapper.Instance().GetTitleManagePowers(PlayerIdMapper.Instance().GetSelfTitle());
 		}
 
 		public ClubOperation[] GetAvailableOperations(long roleID)
 		{
 			// Operations are offered only when the local rank value is greater than the target's
 			// rank value.
-			if((int)PlayerIdMapper.Instance().GetClubRank() > (int)PlayerIdMapper.Instance().GetFactionRankOfPlayer(roleID))
-				return PlayerIdMapper.Instance().GetClubOperationList(PlayerIdMapper.Instance().GetClubRank());
+			if((int)PlayerIdMapper.Instance().GetSelfTitle() > (int)PlayerIdMapper.Instance().GetRoleTitle(roleID))
+				return PlayerIdMapper.Instance().GetTitlePowers(PlayerIdMapper.Instance().GetSelfTitle());
 			return new ClubOperation[0];
 		}
 
@@ -585,17 +585,17 @@ namespace ActivityControllers
 		/// <param name="operation">Operation.</param>
 		public string GetOperationName(ClubOperation operation)
 		{
-			if(PlayerIdMapper.Instance().GetFactionSetting().targetOperationName != null
-			   && PlayerIdMapper.Instance().GetFactionSetting().targetOperationName.Length > (int)operation)
-				return PlayerIdMapper.Instance().GetFactionSetting().targetOperationName[(int)operation];
+			if(PlayerIdMapper.Instance().GetStrings().targetOperationName != null
+			   && PlayerIdMapper.Instance().GetStrings().targetOperationName.Length > (int)operation)
+				return PlayerIdMapper.Instance().GetStrings().targetOperationName[(int)operation];
 			return operation.ToString();
 		}
 
 		public string GetManageOperationName(ClubManageOperation operation)
 		{
-			if(PlayerIdMapper.Instance().GetFactionSetting().manageOperationName != null
-			   && PlayerIdMapper.Instance().GetFactionSetting().manageOperationName.Length > (int)operation)
-				return PlayerIdMapper.Instance().GetFactionSetting().manageOperationName[(int)operation];
+			if(PlayerIdMapper.Instance().GetStrings().manageOperationName != null
+			   && PlayerIdMapper.Instance().GetStrings().manageOperationName.Length > (int)operation)
+				return PlayerIdMapper.Instance().GetStrings().manageOperationName[(int)operation];
 			return operation.ToString();
 		}
 
@@ -603,8 +603,8 @@ namespace ActivityControllers
 
 		public string GetPlayerClubNotice()
 		{
-			long id = PlayerIdMapper.Instance().GetMyClubID();
-			string declaration = PlayerIdMapper.Instance().GetFactionNotice(id);
+			long id = PlayerIdMapper.Instance().GetFactionId();
+			string declaration = PlayerIdMapper.Instance().GetBadgeIcon(id);
 			if(declaration == null)
 				return string.Empty;
 			return declaration;
@@ -612,22 +612,22 @@ namespace ActivityControllers
 
 		public int GetClubLevelCap()
 		{
-			return PlayerIdMapper.Instance().GetMaxClubLevel();
+			return PlayerIdMapper.Instance().GetMaxLevel();
 		}
 
 		public string GetCurrentClubName()
 		{
-			return PlayerIdMapper.Instance().GetMyFactionName();
+			return PlayerIdMapper.Instance().GetFactionName();
 		}
 
 		public string GetCurrentClubShortName()
 		{
-			return PlayerIdMapper.Instance().GetMyFactionShortName();
+			return PlayerIdMapper.Instance().GetFactionSimpleName();
 		}
 
 		public string GetClubTagline()
 		{
-			return PlayerIdMapper.Instance().GetMyFactionTagline();
+			return PlayerIdMapper.Instance().GetSelfTitleName();
 		}
 
 		public string ToDisplayString(string text)
@@ -637,25 +637,25 @@ namespace ActivityControllers
 
 		public int GetClubExperience()
 		{
-			return PlayerIdMapper.Instance().GetMyFactionExperience();
+			return PlayerIdMapper.Instance().GetSelfContribution();
 		}
 
 		public int GetCurrentLevelIndex()
 		{
-			return PlayerIdMapper.Instance().GetMyFactionLevel();
+			return PlayerIdMapper.Instance().GetFactionLevel();
 		}
 
 		public int GetCurrentLevelTaskCount()
 		{
-			ClubLevelInfo info = PlayerIdMapper.Instance().GetClubLevel(GetCurrentLevelIndex());
+			ClubLevelInfo info = PlayerIdMapper.Instance().GetLevelInfo(GetCurrentLevelIndex());
 			return info.taskIDs == null ? 0 : info.taskIDs.Length;
 		}
 
 		public int GetNextLevelTaskCount()
 		{
-			if(PlayerIdMapper.Instance().GetFactionBaseInfo().levelInfos == null ||PlayerIdMapper.Instance().GetMyFactionLevel()>=PlayerIdMapper.Instance().GetFactionBaseInfo().levelInfos.Length)
+			if(PlayerIdMapper.Instance().GetConfig().levelInfos == null ||PlayerIdMapper.Instance().GetFactionLevel()>=PlayerIdMapper.Instance().GetConfig().levelInfos.Length)
 				return -1;
-			ClubLevelInfo info = PlayerIdMapper.Instance().GetClubLevel(GetCurrentLevelIndex() + 1);
+			ClubLevelInfo info = PlayerIdMapper.Instance().GetLevelInfo(GetCurrentLevelIndex() + 1);
 			return info.taskIDs == null ? 0 : info.taskIDs.Length;
 		}
 		#endregion
@@ -672,9 +672,9 @@ namespace ActivityControllers
 		public void OpenMasterMenu()
 		{
 			if(myClubInfoId > 0)
-				OpenPlayerMenu(PlayerIdMapper.Instance().GetMasterId(myClubInfoId), PlayerIdMapper.Instance().GetMasterName(myClubInfoId), PlayerIdMapper.Instance().GetMasterGender(myClubInfoId));
+				OpenPlayerMenu(PlayerIdMapper.Instance().GetMasterRoleId(myClubInfoId), PlayerIdMapper.Instance().GetMasterName(myClubInfoId), PlayerIdMapper.Instance().GetMasterGender(myClubInfoId));
 			else
-				OpenPlayerMenu(PlayerIdMapper.Instance().GetMasterId(myClubId), PlayerIdMapper.Instance().GetMasterName(myClubId), PlayerIdMapper.Instance().GetMasterGender(myClubId));
+				OpenPlayerMenu(PlayerIdMapper.Instance().GetMasterRoleId(myClubId), PlayerIdMapper.Instance().GetMasterName(myClubId), PlayerIdMapper.Instance().GetMasterGender(myClubId));
 		}
 
 		public void OpenPlayerMenu(long roleid, string name, Gender gender)
@@ -703,14 +703,14 @@ namespace ActivityControllers
 			bool hasChange = false;
 			// The request is sent only when the titles differ from the stored ones, either in
 			// count or in any name. Otherwise the "not modified" hint is shown.
-			if(PlayerIdMapper.Instance().GetClubTitles(GetPlayerId()).Count!=titles.Count)
+			if(PlayerIdMapper.Instance().GetOfficerTitles(GetPlayerId()).Count!=titles.Count)
 				hasChange = true;
 			else
 			{
 				string str;
 				foreach(var kv in titles)
 				{
-					if(!PlayerIdMapper.Instance().GetClubTitles(GetPlayerId()).TryGetValue(kv.Key, out str) || kv.Value != str)
+					if(!PlayerIdMapper.Instance().GetOfficerTitles(GetPlayerId()).TryGetValue(kv.Key, out str) || kv.Value != str)
 					{
 						hasChange = true;
 						break;
@@ -729,17 +729,17 @@ namespace ActivityControllers
 							return;
 				}
 				///道具检查
-				if(FastBuyController.TryPromptHornPurchase(PlayerIdMapper.Instance().GetFactionBaseInfo().renameTitleItemID, 1))
+				if(FastBuyController.TryPromptHornPurchase(PlayerIdMapper.Instance().GetConfig().renameTitleItemID, 1))
 					return;
 
-				string msg = PlayerIdMapper.Instance().GetFactionSetting().modifyTitleConfirm;
+				string msg = PlayerIdMapper.Instance().GetStrings().modifyTitleConfirm;
 				if(msg != null)
 				{
 					// One entry per title except enum value 0. A title the caller left out takes
 					// its default name from defaultTitles[i + 1].
 					string[] array = new string[System.Enum.GetValues(typeof(ClubTitle)).Length - 1];
 					for(int i=0;i<array.Length; i++)
-						array[i] = titles.ContainsKey((ClubTitle)(i+1))? titles[(ClubTitle)(i+1)] : PlayerIdMapper.Instance().GetFactionSetting().defaultTitles[i + 1];
+						array[i] = titles.ContainsKey((ClubTitle)(i+1))? titles[(ClubTitle)(i+1)] : PlayerIdMapper.Instance().GetStrings().defaultTitles[i + 1];
 					msg = string.Format(msg, ExtendedString.Join(",", array));
 					PopupMessage popup = SysMessageController.Popup(msg, PopupMessage.MessageBoxStyle.Confirm);
 					popup.OnOk = delegate(MessageContext userdata){RequestSender.SendFactionModifyTitleNames(titles);};
@@ -749,7 +749,7 @@ namespace ActivityControllers
 			}
 			else
 			{
-				string txt = PlayerIdMapper.Instance().GetFactionSetting().notModifyHint;
+				string txt = PlayerIdMapper.Instance().GetStrings().notModifyHint;
 				SysMessageController.Popup(txt);
 			}
 		}
@@ -759,11 +759,11 @@ namespace ActivityControllers
 			if(newName != GetCurrentClubName() || newShortName != GetCurrentClubShortName())
 			{
 				///道具检查
-				if(FastBuyController.TryPromptHornPurchase(PlayerIdMapper.Instance().GetFactionBaseInfo().renameItemID, 1))
+				if(FastBuyController.TryPromptHornPurchase(PlayerIdMapper.Instance().GetConfig().renameItemID, 1))
 					return;
 				if(!ValidateClubName(newName, newShortName))
 					return;
-				string msg = PlayerIdMapper.Instance().GetFactionSetting().modifyNameConfirm;
+				string msg = PlayerIdMapper.Instance().GetStrings().modifyNameConfirm;
 				if(msg != null)
 				{
 					msg = string.Format(msg, newName, newShortName);
@@ -775,7 +775,7 @@ namespace ActivityControllers
 			}
 			else
 			{
-				string txt = PlayerIdMapper.Instance().GetFactionSetting().notModifyHint;
+				string txt = PlayerIdMapper.Instance().GetStrings().notModifyHint;
 				SysMessageController.Popup(txt);
 			}
 		}
@@ -806,23 +806,23 @@ namespace ActivityControllers
 		{
 			if(string.IsNullOrEmpty(name))
 			{
-				SysMessageController.Popup(PlayerIdMapper.Instance().GetFactionSetting().inputNameDefaultMsg);
+				SysMessageController.Popup(PlayerIdMapper.Instance().GetStrings().inputNameDefaultMsg);
 			}
 			else
 			{
 				// clubNameLength holds the minimum at index 0 and the maximum at index 1.
 				// titleNameLength uses the same layout.
-				if(name.Length < PlayerIdMapper.Instance().GetFactionBaseInfo().clubNameLength[0])
+				if(name.Length < PlayerIdMapper.Instance().GetConfig().clubNameLength[0])
 				{
 					SysMessageController.PopupById(1770);
 				}
-				else if(name.Length > PlayerIdMapper.Instance().GetFactionBaseInfo().clubNameLength[1])
+				else if(name.Length > PlayerIdMapper.Instance().GetConfig().clubNameLength[1])
 				{
 					SysMessageController.PopupById(1771);
 				}
 				else if(string.IsNullOrEmpty(shortname))
 				{
-					SysMessageController.Popup(PlayerIdMapper.Instance().GetFactionSetting().inputAbbrevNameDefaultMsg);
+					SysMessageController.Popup(PlayerIdMapper.Instance().GetStrings().inputAbbrevNameDefaultMsg);
 				}
 				else if(shortname.Length>1)
 				{
@@ -836,9 +836,9 @@ namespace ActivityControllers
 
 		public bool ValidateTitleName(string title)
 		{
-			if(title.Length > PlayerIdMapper.Instance().GetFactionBaseInfo().titleNameLength[1] || title.Length < PlayerIdMapper.Instance().GetFactionBaseInfo().titleNameLength[0])
+			if(title.Length > PlayerIdMapper.Instance().GetConfig().titleNameLength[1] || title.Length < PlayerIdMapper.Instance().GetConfig().titleNameLength[0])
 			{
-				SysMessageController.Popup(PlayerIdMapper.Instance().GetFactionSetting().titleNameLengthIllegal);
+				SysMessageController.Popup(PlayerIdMapper.Instance().GetStrings().titleNameLengthIllegal);
 				return false;
 			}
 			return true;
@@ -848,8 +848,8 @@ namespace ActivityControllers
 		{
 			if(!ValidateClubName(name, shortname))//输入为有效
 				return;
-			if(PlayerIdMapper.Instance().GetFactionBaseInfo().creatorMinLevel> LocalPlayer.MarkLevelUp().DisplayLevel())
-				SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetFactionSetting().levelNotEnough,PlayerIdMapper.Instance().GetFactionBaseInfo().creatorMinLevel));
+			if(PlayerIdMapper.Instance().GetConfig().creatorMinLevel> LocalPlayer.MarkLevelUp().DisplayLevel())
+				SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().levelNotEnough,PlayerIdMapper.Instance().GetConfig().creatorMinLevel));
 			else
 			{
 				foreach(string title in titleNames)
@@ -861,9 +861,9 @@ namespace ActivityControllers
 
 				// The money check runs only after the name, level and title checks have passed, so
 				// the first failing check is the one reported.
-				if(GetMoneyAmount(PlayerIdMapper.Instance().GetFactionBaseInfo().createMoneyType) >= PlayerIdMapper.Instance().GetFactionBaseInfo().createMoneyValue)
+				if(GetMoneyAmount(PlayerIdMapper.Instance().GetConfig().createMoneyType) >= PlayerIdMapper.Instance().GetConfig().createMoneyValue)
 				{
-					string msg = PlayerIdMapper.Instance().GetFactionSetting().createConfirm;
+					string msg = PlayerIdMapper.Instance().GetStrings().createConfirm;
 					if(msg != null)
 					{
 						msg = string.Format(msg, name, shortname);
@@ -874,7 +874,7 @@ namespace ActivityControllers
 						RequestSender.SendFactionCreateWithTitles(name, shortname, titleNames);
 				}
 				else
-					SysMessageController.Popup(PlayerIdMapper.Instance().GetFactionSetting().moneyNotEnough);
+					SysMessageController.Popup(PlayerIdMapper.Instance().GetStrings().moneyNotEnough);
 			}
 		}
 
@@ -903,9 +903,9 @@ namespace ActivityControllers
 
 		public void SendHornRecruit(string content, bool isInterserver)
 		{
-			int itemID = PlayerIdMapper.Instance().GetFactionBaseInfo().recruitHornItemID;
+			int itemID = PlayerIdMapper.Instance().GetConfig().recruitHornItemID;
 			if(isInterserver)
-				itemID = PlayerIdMapper.Instance().GetFactionBaseInfo().recruitInterserverHornItemID;
+				itemID = PlayerIdMapper.Instance().GetConfig().recruitInterserverHornItemID;
 			if(itemID > 0)
 			{
 				int hornCount = GameSingleton.GetZeroTypeBagItems().CountAvailableById(itemID);
@@ -1067,7 +1067,7 @@ namespace ActivityControllers
 					ToggleEditTitle(true);
 					break;
 				case ClubManageOperation.Dismiss:
-					SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetFactionSetting().dissolveConfirm, GetCurrentClubName()), PopupMessage.MessageBoxStyle.Confirm).OnOk = ConfirmDissolveClub;
+					SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().dissolveConfirm, GetCurrentClubName()), PopupMessage.MessageBoxStyle.Confirm).OnOk = ConfirmDissolveClub;
 					break;
 				case ClubManageOperation.ManageApply:
 					ToggleApplyManage(true);
@@ -1079,7 +1079,7 @@ namespace ActivityControllers
 					ToggleHornRecruit(false);
 					break;
 				case ClubManageOperation.Leave:
-					SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetFactionSetting().leaveConfirm, GetCurrentClubName()), PopupMessage.MessageBoxStyle.Confirm).OnOk = ConfirmQuitClub;
+					SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().leaveConfirm, GetCurrentClubName()), PopupMessage.MessageBoxStyle.Confirm).OnOk = ConfirmQuitClub;
 					break;
 			}
 		}
@@ -1201,8 +1201,8 @@ namespace ActivityControllers
 				pages[pageIndex][i].MasterGender = (Gender)data.mastergender;
 				pages[pageIndex][i].FactionName = data.factionname.ToString();
 				pages[pageIndex][i].Population = data.population;
-				pages[pageIndex][i].Score = PlayerIdMapper.Instance().GetFactionScore(data.factionid);
-				pages[pageIndex][i].SetApplyEnabled(PlayerIdMapper.Instance().GetClubApply(data.factionid).HasValue?PlayerIdMapper.Instance().GetClubApply(data.factionid).Value:false);
+				pages[pageIndex][i].Score = PlayerIdMapper.Instance().GetMaxPopulation(data.factionid);
+				pages[pageIndex][i].SetApplyEnabled(PlayerIdMapper.Instance().IsApplying(data.factionid).HasValue?PlayerIdMapper.Instance().IsApplying(data.factionid).Value:false);
 			}
 			// The list view is rebuilt only when the total changes. Otherwise only the entries of
 			// this page are redrawn below.
@@ -1251,9 +1251,9 @@ namespace ActivityControllers
 						item.MasterName = PlayerIdMapper.Instance().GetMasterName(factionid);
 						item.FactionName = PlayerIdMapper.Instance().GetFactionName(factionid);
 						item.Rank = PlayerIdMapper.Instance().GetFactionRank(factionid);
-						item.SetApplyEnabled(PlayerIdMapper.Instance().GetClubApply(factionid).HasValue?PlayerIdMapper.Instance().GetClubApply(factionid).Value:false);
-						item.Population = PlayerIdMapper.Instance().GetFactionPopulation(factionid);
-						item.Score = PlayerIdMapper.Instance().GetFactionScore(factionid);
+						item.SetApplyEnabled(PlayerIdMapper.Instance().IsApplying(factionid).HasValue?PlayerIdMapper.Instance().IsApplying(factionid).Value:false);
+						item.Population = PlayerIdMapper.Instance().GetMemberCount(factionid);
+						item.Score = PlayerIdMapper.Instance().GetMaxPopulation(factionid);
 						item.MasterGender = PlayerIdMapper.Instance().GetMasterGender(factionid);
 						item.RefreshEntry();
 					}
@@ -1281,9 +1281,9 @@ namespace ActivityControllers
 			// With no data the list is left empty.
 			Members.Clear();
 			long clubid = GetPlayerId();
-			if(PlayerIdMapper.Instance().GetFamilyMemberInfoList(clubid)!=null)
+			if(PlayerIdMapper.Instance().GetMembers(clubid)!=null)
 			{
-				foreach(MemberInfo data in PlayerIdMapper.Instance().GetFamilyMemberInfoList(clubid))
+				foreach(MemberInfo data in PlayerIdMapper.Instance().GetMembers(clubid))
 				{
 					ClubMember memberItem = new ClubMember();
 					memberItem.Title = (ClubTitle)data.title;
@@ -1304,7 +1304,7 @@ namespace ActivityControllers
 			if(retcode == 0)
 			{
 				m_UIRoot.ShowCreate(false);
-				SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetFactionSetting().createClubSuccessHint, GetCurrentClubName()));
+				SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().createClubSuccessHint, GetCurrentClubName()));
 				m_UIRoot.ShowMain(true,true);
 			}
 		}
@@ -1446,7 +1446,7 @@ namespace ActivityControllers
 
 			// Contribution totals are read back from the mapper rather than from the event
 			// argument.
-			MemberInfo member = PlayerIdMapper.Instance().GetFamilyMemberInfoByRoleID(roleid, GetPlayerId());
+			MemberInfo member = PlayerIdMapper.Instance().FindMemberInFaction(roleid, GetPlayerId());
 			if(member != null)
 			{
 				for(int i=0;i<Members.Count;i++)
@@ -1621,7 +1621,7 @@ namespace ActivityControllers
 
 		private void OnShowTitleEdit(Component obj)
 		{
-			Dictionary<ClubTitle, string> data = PlayerIdMapper.Instance().GetClubTitles(GetPlayerId());
+			Dictionary<ClubTitle, string> data = PlayerIdMapper.Instance().GetOfficerTitles(GetPlayerId());
 			m_UIRoot.ShowEditTitleInEdit(data, true);
 		}
 

@@ -2454,7 +2454,7 @@ namespace Gameplay
 		{
 			PlayerIdMapper.GetInstance().RemoveRoleFactionChanged(new PlayerIdMapper.RoleFactionChangedHandler<long, long, string, long, string>(this.OnClubMemberChanged));
 			PlayerIdMapper.GetInstance().RemoveFactionChanged(new PlayerIdMapper.FactionIdHandler(this.OnClubChanged));
-			PlayerIdMapper.GetInstance().RemoveAppliesChanged(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
+			PlayerIdMapper.GetInstance().RemoveTitleChangeHandler(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
 			if (this.clubBadgeTexture != null)
 			{
 				this.clubBadgeTexture.Release();
@@ -2592,7 +2592,7 @@ namespace Gameplay
 			// them.
 			PlayerIdMapper.GetInstance().AddRoleFactionChanged(new PlayerIdMapper.RoleFactionChangedHandler<long, long, string, long, string>(this.OnClubMemberChanged));
 			PlayerIdMapper.GetInstance().AddFactionChanged(new PlayerIdMapper.FactionIdHandler(this.OnClubChanged));
-			PlayerIdMapper.GetInstance().AddAppliesChanged(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
+			PlayerIdMapper.GetInstance().AddTitleChangeHandler(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
 			return true;
 		}
 
@@ -2708,7 +2708,7 @@ namespace Gameplay
 			this.FaceExpression(null);
 			PlayerIdMapper.GetInstance().RemoveRoleFactionChanged(new PlayerIdMapper.RoleFactionChangedHandler<long, long, string, long, string>(this.OnClubMemberChanged));
 			PlayerIdMapper.GetInstance().RemoveFactionChanged(new PlayerIdMapper.FactionIdHandler(this.OnClubChanged));
-			PlayerIdMapper.GetInstance().RemoveAppliesChanged(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
+			PlayerIdMapper.GetInstance().RemoveTitleChangeHandler(new Action<long, ClubTitle, ClubTitle>(this.OnClubTitleChanged));
 			if (this.clubBadgeTexture != null)
 			{
 				this.clubBadgeTexture.Release();

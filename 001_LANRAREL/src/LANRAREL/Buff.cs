@@ -8,6 +8,8 @@ namespace Rpcdata
  */
 public class Buff : LANRAREL.Common.MarshalData
 {
+	public const int BUFFTYPE_DOUBLE_EXP = 3;
+	public const int BUFFTYPE_DOUBLE_COIN = 4;
 	/// <summary>
 	/// Two ints: an item id and a remain value.
 	/// </summary>

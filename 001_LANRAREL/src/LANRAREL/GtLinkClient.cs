@@ -135,7 +135,7 @@ namespace LANRAREL
                         Close(_session);
                     }
                     Debug.Log("GtSession.Instance.Open");
-                    Gameplay.NetworkManager.Instance.Connect();
+                    Gameplay.NetworkManager.Instance().Connect();
 
                     // The send waits in a coroutine until the new session reports Connected.
                     Game.StartCoroutine(_Send(protocol));

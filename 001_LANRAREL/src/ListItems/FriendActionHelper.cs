@@ -450,7 +450,7 @@ namespace ListItems
 			lineFriends.Clear();
 			foreach (LineFriendInfo info in p.line_friends_info)
 			{
-				LineFriendInfo2 friend = new LineFriendInfo2 { LineId = info.line_playerid.getString(), LineName = info.line_playerid.getString(), HeadImageUrl = string.Empty, IsVisible = info.isfriend != 0, Roles = new List<LineFriendRoleInfo>() };
+				LineFriendInfo2 friend = new LineFriendInfo2 { LineId = info.line_playerid.getString(), LineName = info.line_playerid.getString(), HeadImageUrl = string.Empty, IsVisible = info.isfriend != 0, LastOnlineTime = info.last_online_time, Roles = new List<LineFriendRoleInfo>() };
 				foreach (RoleIdentity role in info.rolelist)
 				{
 					friend.Roles.Add(new LineFriendRoleInfo { RoleId = role.id, ServerId = role.server_id });

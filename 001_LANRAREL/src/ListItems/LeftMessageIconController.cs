@@ -68,7 +68,7 @@ namespace ListItems {
 					// The message is removed even when the hint string is missing, so a click with
 					// no hint still consumes it without showing a prompt.
 					case LeftMessage.ClubMessage2.Type.ClubJoin:
-						string joinHint = global::Activities.PlayerIdMapper.a ().f ().agreeApplyHint;
+						string joinHint = global::Activities.PlayerIdMapper.GetInstance().GetStrings().agreeApplyHint;
 						if (joinHint != null) {
 							PopupMessage t111 = SysMessageController.Popup (string.Format (joinHint, club.ClubName), ListItems.PopupMessage.MessageBoxStyle.Default);
 							t111.OnConfirm = OpenClubMain;
@@ -76,7 +76,7 @@ namespace ListItems {
 						bucket.Messages.RemoveAt (0);
 						break;
 					case LeftMessage.ClubMessage2.Type.AgreeInvite:
-						string agreeHint = global::Activities.PlayerIdMapper.a ().f ().joinSuccessHint2;
+						string agreeHint = global::Activities.PlayerIdMapper.GetInstance().GetStrings().joinSuccessHint2;
 						if (agreeHint != null) {
 							PopupMessage t1 = SysMessageController.Popup (string.Format (agreeHint, club.ClubName), ListItems.PopupMessage.MessageBoxStyle.Default);
 							t1.OnConfirm = OpenClubMainAfterJoin;
@@ -86,9 +86,9 @@ namespace ListItems {
 					// With no inviter name the alternate template takes only the club name as {0};
 					// otherwise {0} is the inviter and {1} the club.
 					case LeftMessage.ClubMessage2.Type.Invite:
-						string hint = global::Activities.PlayerIdMapper.a().f().inviteNotifyMsg;
+						string hint = global::Activities.PlayerIdMapper.GetInstance().GetStrings().inviteNotifyMsg;
 						if (string.IsNullOrEmpty(club.InviterName)) {
-							hint = global::Activities.PlayerIdMapper.a().f().inviteNotifyMsgNoInviter;
+							hint = global::Activities.PlayerIdMapper.GetInstance().GetStrings().inviteNotifyMsgNoInviter;
 						}
 						if (hint != null) {
 							if (string.IsNullOrEmpty(club.InviterName)) {
@@ -99,7 +99,7 @@ namespace ListItems {
 							var msgBox = ListItems.SysMessageController.Popup(hint, ListItems.PopupMessage.MessageBoxStyle.Confirm);
 							msgBox.OnConfirm = delegate (ListItems.MessageContext userdata) {
 								global::DanceGame.RequestSender.SendFactionApplyDefault(club.ClubId, 3);
-                                global::Activities.PlayerIdMapper.a().a(true);
+                                global::Activities.PlayerIdMapper.GetInstance().SetAutoJoin(true);
 							};
 							msgBox.OnCancel = delegate (ListItems.MessageContext userdata) {
 								global::DanceGame.RequestSender.SendFactionApplyDefault(club.ClubId, 1);
@@ -108,7 +108,7 @@ namespace ListItems {
 						bucket.Messages.RemoveAt (0);
 						break;
 					case LeftMessage.ClubMessage2.Type.Recommend:
-						string recHint = global::Activities.PlayerIdMapper.a().f().recommendNotifyMsg;
+						string recHint = global::Activities.PlayerIdMapper.GetInstance().GetStrings().recommendNotifyMsg;
 						if (recHint != null) {
 							recHint = string.Format(recHint, club.InviterName, club.ClubName);
 							PopupMessage t = SysMessageController.Popup(recHint, ListItems.PopupMessage.MessageBoxStyle.Confirm);
@@ -121,7 +121,7 @@ namespace ListItems {
 					// Apply is never removed here, so the notice stays on the button after each
 					// click until removed through RemoveMessage or RemoveMessages.
 					case LeftMessage.ClubMessage2.Type.Apply:
-						string applyHint = global::Activities.PlayerIdMapper.a().f().newApplyHint;
+						string applyHint = global::Activities.PlayerIdMapper.GetInstance().GetStrings().newApplyHint;
 						if (applyHint != null) {
 							PopupMessage t = SysMessageController.Popup(applyHint, ListItems.PopupMessage.MessageBoxStyle.Confirm);
 							t.OnConfirm = OpenClubApplyManage;

@@ -25,7 +25,7 @@ namespace ListItems
 
 			global::ActivityControllers.PhotoCache.Instance.AddFacePhotoHandler (OnUpdatePhoto);
 
-			global::Activities.PlayerIdMapper.a ().a (new global::Activities.PlayerIdMapper.FFFF (RefreshRankDataWhenPlayerMarkedChanged));
+			global::Activities.PlayerIdMapper.GetInstance().AddFactionChanged(new global::Activities.PlayerIdMapper.FactionIdHandler (RefreshRankDataWhenPlayerMarkedChanged));
 		}
 
         /// <summary>

@@ -17,6 +17,8 @@ namespace ListItems
         //Line头像访问路径
 		public string HeadImageUrl;      
         public bool IsNew;
+        //最后在线时间
+        public long LastOnlineTime;
         //游戏角色列表信息
         public System.Collections.Generic.List<LineFriendRoleInfo> Roles;
     }

@@ -641,7 +641,7 @@ public class UIStarArenaRoot:MBRootBase
                 long roleID;
                 if (data.Category == RankManager.RankTable.ArenaTitle)
                 {
-                    roleID = PlayerIdMapper.GetInstance().GetRealRoleId(data.PlayerId);
+                    roleID = PlayerIdMapper.GetInstance().GetMasterRoleId(data.PlayerId);
                 }
                 else
                 {

@@ -128,7 +128,7 @@ class UIRankItem : UIListItemBase
         {
             if (item.Category == RankManager.RankTable.FactionLevel)
             {
-                string clubname = PlayerIdMapper.Instance().GetClubName(item.PlayerId);
+                string clubname = PlayerIdMapper.Instance().GetBadgeIcon(item.PlayerId);
                 if (clubname != null)
                 {
                     // The club name is handed to TextureLoader as the head image source.
@@ -140,9 +140,9 @@ class UIRankItem : UIListItemBase
                 NGUITools.SetActive(Label_number.gameObject, true);
                 NGUITools.SetActive(Label_rankTitle.gameObject, true);
                 NGUITools.SetActive(Label_association.gameObject, true);
-                Label_association.text = PlayerIdMapper.Instance().GetClubNameByMemberID(item.PlayerId);
+                Label_association.text = PlayerIdMapper.Instance().GetFactionName(item.PlayerId);
                 // -1 means the club is not known yet, so the faction info is requested.
-                if (PlayerIdMapper.Instance().GetClubIdOf(item.PlayerId) == -1L)
+                if (PlayerIdMapper.Instance().HasFactionInfo(item.PlayerId) == false)
                 {
                     RequestSender.SendFactionInfo(item.PlayerId, (sbyte)1);
                 }

@@ -753,7 +753,7 @@ namespace ListItems
                 MusicInfo music = MusicCatalog.Instance().FindTrack(RoomState.GetInstance().GetSelectedSceneIndex());
                 return music.gtm + " -- " + music.gtl;
             }
-            return GetRandomMusicLabel((Gameplay.y)RoomState.GetInstance().GetTimeStamp());
+            return GetRandomMusicLabel((MusicGroup)RoomState.GetInstance().GetTimeStamp());
         }
 
         public bool IsChapterMode()
@@ -1010,7 +1010,7 @@ namespace ListItems
             return playRecord;
         }
 
-        private string GetRandomMusicLabel(Gameplay.y label)
+        private string GetRandomMusicLabel(MusicGroup label)
         {
             int index = (int)label;
             RandMusicLabelConfig config = Config.Item<RandMusicLabelConfig>();

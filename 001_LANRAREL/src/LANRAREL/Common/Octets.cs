@@ -135,6 +135,11 @@ namespace LANRAREL.Common
 			return Encoding.Unicode.GetString(buffer, 0, count);
 		}
 
+		public string getString(string encoding)
+		{
+			return Encoding.GetEncoding(encoding).GetString(buffer, 0, count);
+		}
+
 		public void setString(string s)
 		{
 			replace(Encoding.Unicode.GetBytes(s));

@@ -10,11 +10,17 @@ namespace LANRAREL.Rpcdata
 	{
 		public long roleid;
 		public int rank;
+		public Octets rolename;
+		public byte gender;
+		public int score;
 
 		public GStageRank()
 		{
 			roleid = 0L;
 			rank = 0;
+			rolename = new Octets();
+			gender = 0;
+			score = 0;
 		}
 
 		public override Object Clone()
@@ -22,6 +28,9 @@ namespace LANRAREL.Rpcdata
 			GStageRank o = new GStageRank();
 			o.roleid = roleid;
 			o.rank = rank;
+			o.rolename = (Octets)rolename.Clone();
+			o.gender = gender;
+			o.score = score;
 			return o;
 		}
 
@@ -29,6 +38,9 @@ namespace LANRAREL.Rpcdata
 		{
 			os.marshal(roleid);
 			os.marshal(rank);
+			os.marshal(rolename);
+			os.marshal(gender);
+			os.marshal(score);
 			return os;
 		}
 
@@ -36,6 +48,9 @@ namespace LANRAREL.Rpcdata
 		{
 			roleid = os.unmarshal_long();
 			rank = os.unmarshal_int();
+			rolename = os.unmarshal_Octets();
+			gender = os.unmarshal_byte();
+			score = os.unmarshal_int();
 			return os;
 		}
 	}

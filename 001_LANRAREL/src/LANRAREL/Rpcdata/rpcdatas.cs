@@ -1118,6 +1118,18 @@ namespace LANRAREL.Rpcdata
 		public byte vip_level;	// vip等级
 		public int server_id;	// 所在大区
 
+		/// <summary>
+		/// The club list order, greatest first: online members, then the higher title (the lower
+		/// title number), then the larger total contribution, then the larger roleid.
+		/// </summary>
+		public int CompareTo(MemberInfo other)
+		{
+			if (online != other.online) return online.CompareTo(other.online);
+			if (title != other.title) return other.title.CompareTo(title);
+			if (contribution_total != other.contribution_total) return contribution_total.CompareTo(other.contribution_total);
+			return roleid.CompareTo(other.roleid);
+		}
+
 		public MemberInfo ()
 		{
 			roleid = 0L;

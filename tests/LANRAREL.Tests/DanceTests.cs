@@ -1,0 +1,260 @@
+using System.IO;
+using Activities;
+using DanceGame;
+using Gameplay;
+using Metadata;
+using UnityEngine;
+using Xunit;
+
+namespace LANRAREL.Tests
+{
+	/// <summary>
+	/// The 4-key dance round: a chart's marks judged against the music clock by the judge
+	/// controller, then counted and scored by the local dancer. At 120 bpm a beat is 96 ticks and
+	/// half a second, a frame is 1/30 s, and the music starts half a second before tick 0.
+	/// </summary>
+	[Collection("Engine")]
+	public class DanceTests
+	{
+		const KeyCode Key = KeyCode.D;
+
+		static void Str(BinaryWriter w, string s)
+		{
+			w.Write(s != null);
+			if (s != null)
+			{
+				w.Write(s);
+			}
+		}
+
+		/// <summary>
+		/// The two settings records a dancer reads when it enters a mode: no judge sections for
+		/// the 4-key mode, and one aeration level.
+		/// </summary>
+		static void LoadConfigs()
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			w.Write("Metadata.StarModeJudgeConfig2");
+			w.Write(true);
+			w.Write(1);
+			w.Write(true);
+			w.Write(0);
+			Str(w, null);
+			w.Write(true);
+			w.Write(1);
+			w.Write(true);
+			w.Write(0);
+			w.Write(false);
+			w.Write("Metadata.StarNumericalValueConfig");
+			w.Write(false);
+			w.Write(0f);
+			w.Write(0f);
+			w.Write(false);
+			w.Write(100f);
+			w.Write(true);
+			w.Write(1);
+			w.Write("Metadata.RateInfo");
+			w.Write(1f);
+			w.Write(0);
+			w.Write(true);
+			w.Write(1);
+			w.Write(3);
+			w.Write(0f);
+			w.Write(true);
+			w.Write(1);
+			w.Write(1f);
+			w.Write(false);
+			w.Write(false);
+			w.Write(false);
+			w.Write(0);
+			w.Write(1f);
+			Str(w, null);
+			w.Write(false);
+			w.Write(false);
+			w.Write(1f);
+			w.Write(false);
+			w.Write(1f);
+			ms.Position = 0;
+			Config.Load(ms);
+			Assert.Null(Config.ErrorInfo);
+		}
+
+		/// <summary>
+		/// A chart file body: the music block (120 bpm) and the tracks, one 4-key lane holding
+		/// the marks given as position and length pairs.
+		/// </summary>
+		static BinaryReader Chart(params int[] marks)
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			w.Write(0);
+			w.Write(120f);
+			w.Write(0);
+			w.Write(44100);
+			w.Write(60000f);
+			w.Write(0);
+			w.Write(new byte[16]);
+			w.Write(0);
+			w.Write(0);
+			w.Write(0);
+			w.Write(0);
+			w.Write(2646000f);
+			for (int type = 0; type < 9; type++)
+			{
+				if (type != (int)TrackType.Hit)
+				{
+					w.Write(0);
+					continue;
+				}
+				w.Write(1);
+				w.Write(0);
+				w.Write(marks.Length / 2);
+				foreach (int value in marks)
+				{
+					w.Write(value);
+				}
+			}
+			ms.Position = 0;
+			return new BinaryReader(ms);
+		}
+
+		/// <summary>
+		/// Loads the chart as the director does, seats the local dancer in the 4-key mode, puts
+		/// up lane 0 and starts the round with the music clock at its start.
+		/// </summary>
+		static StarPlayer Start(params int[] marks)
+		{
+			FrameLoop.Reset();
+			FrameLoop.Paced = false;
+			Input.SetKey(Key, false);
+			LoadConfigs();
+			RoomState.GetInstance().SetGameMode(GameMode.VOSNormal4Key);
+			RoomState.GetInstance().SetDefaultMusicDifficulty(1);
+			BinaryReader chart = Chart(marks);
+			DanceDirector director = DanceDirector.GetInstance();
+			director.GetMusic().LoadMusic(chart, 9);
+			director.GetScoring().Load(chart, 9);
+
+			GameObject lane = new GameObject("lane0");
+			foreach (string name in new string[] { "GfxHitOnce", "GfxHitLong", "MarkHitOnce", "MarkHitLong", "Button", "HitTrack" })
+			{
+				new GameObject(name).transform.parent = lane.transform;
+			}
+			MBVosTrackSingleKey track = lane.AddComponent<MBVosTrackSingleKey>();
+			track.index = 0;
+			track.key = Key;
+			FrameLoop.Step();
+
+			ActorRegistry.GetInstance().DespawnAll();
+			StarPlayer player = new StarPlayer(1L, Metadata.Gender.Male);
+			ActorRegistry.GetInstance().TryAdd(player);
+			Assert.True(player.a(GameMode.VOSNormal4Key));
+			new JudgeController().StartDance();
+			director.GetMusic().BeginPlayback();
+			return player;
+		}
+
+		/// <summary>
+		/// Runs the frames up to the given frame count since the music began, the key held down
+		/// or not, as the director's per-frame step does.
+		/// </summary>
+		static void RunTo(int frame, bool keyDown)
+		{
+			MusicPlayback music = DanceDirector.GetInstance().GetMusic();
+			Input.SetKey(Key, keyDown);
+			while (Frame() < frame)
+			{
+				FrameLoop.Step();
+				music.OnStatusChanged(DanceStatus.d);
+				DanceProcessorBase.GetInstance().RouteCommand(DanceStatus.d);
+			}
+		}
+
+		static int Frame()
+		{
+			return Mathf.RoundToInt((DanceDirector.GetInstance().GetMusic().GetPlayedTime() + 0.5f) * 30f);
+		}
+
+		static void Tap(int frame)
+		{
+			RunTo(frame - 1, false);
+			RunTo(frame, true);
+			RunTo(frame + 1, false);
+		}
+
+		[Fact]
+		public void Round_FromChartToScore_JudgesOnTimeEarlyLateAndMissed()
+		{
+			StarPlayer player = Start(192, 1, 384, 1, 576, 1, 768, 1);
+
+			// At frame 48 the music is 0.1 s past the first mark, which the 4.5-frame display
+			// delay makes Perfect; frame 71 is 0.13 s before the second (Bad), frame 111 just
+			// after the third (Great), and the fourth is never pressed.
+			Tap(48);
+			Tap(71);
+			Tap(111);
+			RunTo(150, false);
+
+			Assert.Equal(1, player.JudgeStats[(int)JudgeGrade.Perfect]);
+			Assert.Equal(1, player.JudgeStats[(int)JudgeGrade.Bad]);
+			Assert.Equal(1, player.JudgeStats[(int)JudgeGrade.Cool]);
+			Assert.Equal(1, player.JudgeStats[(int)JudgeGrade.Miss]);
+			// The first hit starts no combo, Bad and Great extend it and the miss breaks it.
+			Assert.Equal(0, player.Combo);
+			Assert.Equal(2, player.MaxCombo);
+			// 50 x 1.5 + 50 x 0.18 + 50 x 1.08: the grade rate, with the combo rate still 1.
+			Assert.Equal(138f, player.Score, 3);
+		}
+
+		[Fact]
+		public void PressBeforeTheWindowIsIgnored_AndAnUnpressedMarkIsMissedJustAfterIt()
+		{
+			// A mark's window runs from 0.3 s (57 ticks) before it to one tick and 0.2 s (38
+			// ticks) after it: 135 to 231 for the mark at 192, 903 to 999 for the one at 960.
+			// Frame 36 is tick 134, frame 38 tick 147, frame 171 tick 998, frame 172 tick 1004.
+			StarPlayer player = Start(192, 1, 960, 1);
+			Tap(36);
+			Assert.Equal(0, player.JudgeStats[(int)JudgeGrade.Miss]);
+			// Inside the window but 0.38 s early on the display clock: judged, and graded Miss.
+			Tap(38);
+			Assert.Equal(1, player.JudgeStats[(int)JudgeGrade.Miss]);
+
+			RunTo(171, false);
+			Assert.Equal(1, player.JudgeStats[(int)JudgeGrade.Miss]);
+			RunTo(172, false);
+			Assert.Equal(2, player.JudgeStats[(int)JudgeGrade.Miss]);
+		}
+
+		[Fact]
+		public void HoldReleasedEarly_MissesTheRestOfItsTicksAndBreaksTheCombo()
+		{
+			// A hold from tick 192 to 384 is judged every 24 ticks, ends included: 9 judgements.
+			StarPlayer player = Start(192, 192);
+			RunTo(47, false);
+			RunTo(65, true);
+			RunTo(70, false);
+
+			int perfect = player.JudgeStats[(int)JudgeGrade.Perfect];
+			int miss = player.JudgeStats[(int)JudgeGrade.Miss];
+			Assert.True(perfect >= 3);
+			Assert.True(miss >= 3);
+			Assert.Equal(9, perfect + miss);
+			Assert.Equal(0, player.Combo);
+			Assert.Equal(perfect - 1, player.MaxCombo);
+		}
+
+		[Fact]
+		public void HoldKeptToItsEnd_ScoresEveryTick()
+		{
+			StarPlayer player = Start(192, 192);
+			RunTo(47, false);
+			RunTo(80, true);
+			RunTo(85, false);
+
+			Assert.Equal(0, player.JudgeStats[(int)JudgeGrade.Miss]);
+			Assert.Equal(9, player.JudgeStats[(int)JudgeGrade.Perfect] + player.JudgeStats[(int)JudgeGrade.Cool] + player.JudgeStats[(int)JudgeGrade.Nice]);
+			Assert.Equal(8, player.Combo);
+		}
+	}
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using Activities;
+using DanceGame;
+using Gameplay;
+using UnityEngine;
+using Xunit;
+
+namespace LANRAREL.Tests
+{
+	[Collection("Engine")]
+	public class StartTests
+	{
+		/// <summary>
+		/// The boot object runs through the frame loop to the login world; the game's own login
+		/// call against the server stand-in then logs in, lists no role, creates one, selects it
+		/// and enters the world, whose server time answer sets the game's clock.
+		/// </summary>
+		[Fact]
+		public void Login_CreatesSelectsAndEntersTheWorld_AgainstTheServerStandIn()
+		{
+			string root = AppContext.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
+			{
+				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+			}
+			string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Parent.Name;
+			string dataRoot = Path.Combine(Path.GetTempPath(), "lanrarel-start-" + Guid.NewGuid().ToString("N"));
+			foreach (string file in Directory.GetFiles(Path.Combine(root, "Host", "Data"), "*", SearchOption.AllDirectories))
+			{
+				string copy = Path.Combine(dataRoot, "Data", Path.GetRelativePath(Path.Combine(root, "Host", "Data"), file));
+				Directory.CreateDirectory(Path.GetDirectoryName(copy));
+				File.Copy(file, copy);
+			}
+			StringBuilder serverLog = new StringBuilder();
+			ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
+			start.ArgumentList.Add(Path.Combine(root, "stubs", "GameServer", "bin", config, "net10.0", "GameServer.dll"));
+			start.ArgumentList.Add("0");
+			start.ArgumentList.Add("player");
+			start.ArgumentList.Add("secret");
+			start.RedirectStandardOutput = true;
+			using (Process server = Process.Start(start))
+			{
+				try
+				{
+					string first = server.StandardOutput.ReadLine();
+					int port = int.Parse(Regex.Match(first, @"127\.0\.0\.1:(\d+)").Groups[1].Value);
+					server.OutputDataReceived += (sender, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
+					server.BeginOutputReadLine();
+
+					FrameLoop.Reset();
+					FrameLoop.DataRoot = dataRoot;
+					FrameLoop.Paced = true;
+					new GameObject("Game").AddComponent<Game>();
+					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState, 600));
+
+					Game.Instance.NetworkState = NetworkState.Onine;
+					Game.Instance.Login("player", "secret", "127.0.0.1", port);
+					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene, 300));
+					Assert.True(SessionController.GetInstance().GetRoleId() <= 0);
+
+					RoleCreator creator = new RoleCreator();
+					creator.SetRoleName("Dancer");
+					Assert.True(creator.CreateRole());
+					Assert.True(FrameLoop.RunUntil(() => Game.Instance.LoginTimeServer > 0, 300));
+					Assert.True(SessionController.GetInstance().GetRoleId() > 0);
+					Assert.InRange(Game.Instance.CurrentTimeServer - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 5);
+					lock (serverLog)
+					{
+						Assert.Contains("login of player accepted", serverLog.ToString());
+						Assert.Contains("role created: role 1 'Dancer'", serverLog.ToString());
+						Assert.Contains("role 1 entered the world", serverLog.ToString());
+					}
+				}
+				finally
+				{
+					server.Kill();
+					FrameLoop.Reset();
+					FrameLoop.Paced = false;
+					Directory.Delete(dataRoot, true);
+				}
+			}
+		}
+	}
+}
