@@ -131,6 +131,7 @@ public class Game : MonoBehaviour
 		yield return StartCoroutine(Metadata.Template.Download());
 		HostPlayerData.Initialize();
 		StageManager.Initialize();
+		ActivityManager.EnsureInstance();
 		if (Metadata.Config.Item<Metadata.ServerListConfig>() != null)
 		{
 			ServerList2.BuildServerList();

@@ -29,12 +29,18 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// The two settings records a dancer reads when it enters a mode: no judge sections for
-		/// the 4-key mode, and one aeration level.
+		/// the 4-key mode, and one aeration level; before them the room records, empty, that the
+		/// room state reads when it is first made.
 		/// </summary>
 		static void LoadConfigs()
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter w = new BinaryWriter(ms);
+			foreach (string room in new string[] { "PlayRoomSceneConfig:6", "WaitRoomSceneConfig:7", "GameModeListConfig:5" })
+			{
+				w.Write("Metadata." + room.Split(':')[0]);
+				w.Write(new byte[int.Parse(room.Split(':')[1])]);
+			}
 			w.Write("Metadata.StarModeJudgeConfig2");
 			w.Write(true);
 			w.Write(1);

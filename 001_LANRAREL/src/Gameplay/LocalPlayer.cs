@@ -616,7 +616,7 @@ namespace Gameplay
 			return this.faceExpression;
 		}
 
-		public void SetId(long value)
+		public void FaceExpression(long value)
 		{
 			this.faceExpression = value;
 		}
