@@ -1,10 +1,11 @@
-// The start: does the engine's part and no more. It creates the boot object the first scene holds,
-// adds Game, and runs frames through the engine stand-in's frame loop (paced, 30 a second), the
-// game's log going to the console, until the game quits or the frame count given first on the
-// command line ran. Given an account and a password next, it also does the player's part at the
-// two screens that have no pictures here: at the login screen it logs in to the game server
-// (PatchConfig.ServerHost:ServerPort; the setting LANRAREL_SERVER_HOST points it at 127.0.0.1), and
-// at the role-create screen it creates a role named after the account.
+// The start: does the engine's part and no more. It creates what the first scene holds, the UI
+// cameras (blank) and the boot object with Game, and runs frames through the engine stand-in's frame
+// loop (paced, 30 a second), the game's log going to the console, until the game quits or the frame
+// count given first on the command line ran. It also does the player's part at the two screens that
+// have no pictures here: at the login screen it logs in with the account and password given next
+// (player / secret, the server stand-in's, by default) to the game server at PatchConfig.ServerHost,
+// which the setting LANRAREL_SERVER_HOST points at this machine (127.0.0.1 unless set otherwise),
+// and at the role-create screen it creates a role named after the account.
 using System;
 using App.Layout;
 using Gameplay;
@@ -15,22 +16,33 @@ internal static class Program
 	private static int Main(string[] args)
 	{
 		int frames = args.Length > 0 ? int.Parse(args[0]) : int.MaxValue;
-		string account = args.Length > 2 ? args[1] : null;
+		string account = args.Length > 1 ? args[1] : "player";
+		string password = args.Length > 2 ? args[2] : "secret";
+		if (Environment.GetEnvironmentVariable("LANRAREL_SERVER_HOST") == null)
+		{
+			Environment.SetEnvironmentVariable("LANRAREL_SERVER_HOST", "127.0.0.1");
+		}
 		FrameLoop.DataRoot = AppContext.BaseDirectory;
 		FrameLoop.Paced = true;
+		GameObject cameras = new GameObject("UICameras");
+		for (int i = 1; i <= 7; i++)
+		{
+			new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
+		}
+		cameras.AddComponent<MBUICameras>();
 		new GameObject("Game").AddComponent<Game>();
 		bool loggingIn = false, creating = false;
 		int n = 0;
 		for (; n < frames && !FrameLoop.QuitRequested; n++)
 		{
 			FrameLoop.Step();
-			if (account != null && !loggingIn && WorldBase.Current() is LoginWorldState)
+			if (!loggingIn && WorldBase.Current() is LoginWorldState)
 			{
 				loggingIn = true;
 				Game.Instance.NetworkState = LANRAREL.NetworkState.Onine;
-				Game.Instance.Login(account, args[2], PatchConfig.ServerHost, PatchConfig.ServerPort);
+				Game.Instance.Login(account, password, PatchConfig.ServerHost, PatchConfig.ServerPort);
 			}
-			else if (account != null && !creating && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() <= 0)
+			else if (!creating && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() <= 0)
 			{
 				creating = true;
 				Activities.RoleCreator creator = new Activities.RoleCreator();

@@ -132,6 +132,7 @@ public class Game : MonoBehaviour
 		HostPlayerData.Initialize();
 		StageManager.Initialize();
 		ActivityManager.EnsureInstance();
+		ItemDisplayCache.Clear();
 		if (Metadata.Config.Item<Metadata.ServerListConfig>() != null)
 		{
 			ServerList2.BuildServerList();

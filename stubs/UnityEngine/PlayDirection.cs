@@ -1,4 +1,4 @@
-// Stand-in for the engine-side direction a tween or animation plays in.
+// Stand-in for the Unity engine (as the scripts use it): the direction a tween or animation plays in.
 namespace UnityEngine
 {
 	public enum PlayDirection

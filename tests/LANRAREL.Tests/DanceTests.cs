@@ -126,16 +126,18 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// Loads the chart as the director does, seats the local dancer in the 4-key mode, puts
-		/// up lane 0 and starts the round with the music clock at its start.
+		/// Enters the play room in the 4-key mode, loads the chart as the director does, seats the
+		/// local dancer, puts up lane 0 and starts the round with the music clock at its start. The
+		/// boot object runs the downloads; its own frame step is RunTo's.
 		/// </summary>
 		static StarPlayer Start(params int[] marks)
 		{
 			FrameLoop.Reset();
 			FrameLoop.Paced = false;
+			new GameObject("Game").AddComponent<Game>().enabled = false;
 			Input.SetKey(Key, false);
 			LoadConfigs();
-			RoomState.GetInstance().SetGameMode(GameMode.VOSNormal4Key);
+			CurrentRoom.Enter(-1, CurrentRoom.EnterKind.WaitHall, GameMode.VOSNormal4Key);
 			RoomState.GetInstance().SetDefaultMusicDifficulty(1);
 			BinaryReader chart = Chart(marks);
 			DanceDirector director = DanceDirector.GetInstance();

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace LANRAREL.Tests
 {
+	[Collection("Engine")]
 	public class MbTests
 	{
 		[Fact]

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Activities;
 using DanceGame;
 using Gameplay;
@@ -27,7 +29,7 @@ namespace LANRAREL.Tests
 			{
 				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
 			}
-			string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Parent.Name;
+			string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
 			string dataRoot = Path.Combine(Path.GetTempPath(), "lanrarel-start-" + Guid.NewGuid().ToString("N"));
 			foreach (string file in Directory.GetFiles(Path.Combine(root, "Host", "Data"), "*", SearchOption.AllDirectories))
 			{
@@ -46,14 +48,28 @@ namespace LANRAREL.Tests
 			{
 				try
 				{
-					string first = server.StandardOutput.ReadLine();
-					int port = int.Parse(Regex.Match(first, @"127\.0\.0\.1:(\d+)").Groups[1].Value);
 					server.OutputDataReceived += (sender, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
 					server.BeginOutputReadLine();
+					int port = 0;
+					for (int i = 0; i < 100 && port == 0; i++)
+					{
+						Thread.Sleep(100);
+						lock (serverLog)
+						{
+							Match listening = Regex.Match(serverLog.ToString(), @"listening on 127\.0\.0\.1:(\d+)");
+							port = listening.Success ? int.Parse(listening.Groups[1].Value) : 0;
+						}
+					}
 
 					FrameLoop.Reset();
 					FrameLoop.DataRoot = dataRoot;
 					FrameLoop.Paced = true;
+					GameObject cameras = new GameObject("UICameras");
+					for (int i = 1; i <= 7; i++)
+					{
+						new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
+					}
+					cameras.AddComponent<MBUICameras>();
 					new GameObject("Game").AddComponent<Game>();
 					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState, 600));
 
@@ -77,7 +93,13 @@ namespace LANRAREL.Tests
 				}
 				finally
 				{
+					NetworkSession.Instance().Logout();
 					server.Kill();
+					for (int i = 0; i < 100 && GLinkClient.GetInstance().GetSession() != null; i++)
+					{
+						Thread.Sleep(10);
+					}
+					GLinkClient.GetInstance().FetchNewProtocols(new List<LANRAREL.IO.Protocol>());
 					FrameLoop.Reset();
 					FrameLoop.Paced = false;
 					Directory.Delete(dataRoot, true);
