@@ -97,12 +97,6 @@ public class Game : MonoBehaviour
 		return Metadata.Config.Item<Metadata.VIPConfig>().vips[LocalPlayer.MarkLevelUp().VipLevel()];
 	}
 
-	/// <summary>Another name of the link state the game compares NetworkState with.</summary>
-	public static class NETWORK_STATE
-	{
-		public const NetworkState NETWORK_CONNECTED = NetworkState.Connected;
-	}
-
 	/// <summary>Root the resources shipped with the game are read from, as a URL ending in '/'.</summary>
 	public static string WebRoot
 	{

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		Default = 0,
 		Once = 1,
-		Clamp = 1,
 		Loop = 2,
 		PingPong = 4,
 		ClampForever = 8
@@ -31,8 +30,6 @@ namespace UnityEngine
 	{
 		AlwaysAnimate,
 		BasedOnRenderers,
-		BasedOnClipBounds,
-		BasedOnUserBounds
 	}
 
 	public class AnimationClip : Object
@@ -126,8 +123,6 @@ namespace UnityEngine
 
 		public int GetClipCount() { return states.Count; }
 
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
-
 		public void AddClip(AnimationClip clip, string newName) { AddState(clip, newName); }
 
 		/// <summary>Adds the frames firstFrame..lastFrame of the clip as a clip of its own.</summary>
@@ -158,8 +153,6 @@ namespace UnityEngine
 
 		public bool Play() { return clip != null && Play(clip.name, PlayMode.StopSameLayer); }
 
-		public bool Play(PlayMode mode) { return clip != null && Play(clip.name, mode); }
-
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 
 		public bool Play(string animation, PlayMode mode)
@@ -188,10 +181,6 @@ namespace UnityEngine
 			state.weight = targetWeight;
 		}
 
-		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
-
-		public AnimationState PlayQueued(string animation, QueueMode queue) { return PlayQueued(animation, queue, PlayMode.StopSameLayer); }
-
 		/// <summary>Plays a copy of the state: now, or once the others on its layer are done.</summary>
 		public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode)
 		{
@@ -208,8 +197,6 @@ namespace UnityEngine
 
 		private readonly List<AnimationState> pendingQueue = new List<AnimationState>();
 
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue, PlayMode.StopSameLayer); }
-
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return PlayQueued(animation, queue, mode); }
 
 		/// <summary>Nothing is posed, so there are no layer times to line up.</summary>
@@ -220,8 +207,6 @@ namespace UnityEngine
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) Halt(s); }
 
 		private static void Halt(AnimationState s) { s.enabled = false; s.time = 0f; s.weight = 0f; }
-
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
 
 		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
 

@@ -5,22 +5,11 @@ namespace UnityEngine
 	public enum AudioType
 	{
 		UNKNOWN = 0,
-		ACC = 1,
-		AIFF = 2,
-		MOD = 12,
-		MPEG = 13,
-		OGGVORBIS = 14,
-		WAV = 20
 	}
 
 	public enum FFTWindow
 	{
-		Rectangular,
-		Triangle,
-		Hamming,
-		Hanning,
 		Blackman,
-		BlackmanHarris
 	}
 
 	public class AudioClip : Object
@@ -76,8 +65,6 @@ namespace UnityEngine
 			pausedAt = 0f;
 		}
 
-		public void Play(ulong delay) { Play(); }
-
 		public void Stop() { playing = false; pausedAt = 0f; }
 
 		public void Pause()
@@ -86,8 +73,6 @@ namespace UnityEngine
 			pausedAt = time;
 			playing = false;
 		}
-
-		public void PlayOneShot(AudioClip clip) { }
 
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 

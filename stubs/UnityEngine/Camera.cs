@@ -16,9 +16,7 @@ namespace UnityEngine
 		public float fieldOfView { get; set; }
 		public float nearClipPlane { get; set; }
 		public float farClipPlane { get; set; }
-		public float depth { get; set; }
 		public int cullingMask { get; set; }
-		public Color backgroundColor { get; set; }
 		public Rect rect { get; set; }
 		private float m_Aspect;
 

@@ -21,16 +21,10 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>Resumes in the next frame (the loop has one fixed step a frame).</summary>
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	/// <summary>Background work that a coroutine can wait on; done when isDone.</summary>
 	public class AsyncOperation : YieldInstruction
 	{
 		public virtual bool isDone { get; internal set; }
-		public virtual float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	/// <summary>A running coroutine: a stack of iterators (nested ones yielded directly), the value

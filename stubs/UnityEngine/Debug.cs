@@ -14,15 +14,9 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write("[Log] ", message, null); }
-		public static void Log(object message, Object context) { Write("[Log] ", message, context); }
-		public static void LogFormat(string format, params object[] args) { Write("[Log] ", string.Format(format, args), null); }
 		public static void LogWarning(object message) { Write("[Warning] ", message, null); }
-		public static void LogWarning(object message, Object context) { Write("[Warning] ", message, context); }
 		public static void LogError(object message) { Write("[Error] ", message, null); }
-		public static void LogError(object message, Object context) { Write("[Error] ", message, context); }
-		public static void LogErrorFormat(string format, params object[] args) { Write("[Error] ", string.Format(format, args), null); }
 		public static void LogException(Exception exception) { Write("[Exception] ", exception, null); }
-		public static void LogException(Exception exception, Object context) { Write("[Exception] ", exception, context); }
 	}
 
 	public static class StackTraceUtility

@@ -7,19 +7,12 @@ namespace UnityEngine
 {
 	public enum EventType
 	{
-		MouseDown = 0,
-		MouseUp = 1,
-		MouseDrag = 3,
 		KeyDown = 4,
-		KeyUp = 5,
 		Repaint = 7,
-		Layout = 8
 	}
 
 	public enum FocusType
 	{
-		Native,
-		Keyboard,
 		Passive
 	}
 
@@ -107,8 +100,6 @@ namespace UnityEngine
 
 	public class Font : Object
 	{
-		public Material material { get; set; }
-
 		/// <summary>A font made on the fly from the system's fonts has every character.</summary>
 		public bool HasCharacter(char c) { return true; }
 	}
@@ -139,6 +130,5 @@ namespace UnityEngine
 	public sealed class TextMesh : Component
 	{
 		public string text { get; set; }
-		public Color color { get; set; }
 	}
 }

@@ -59,14 +59,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return FrameLoop.StartCoroutine(this, routine, null); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			IEnumerator routine = Messages.Call(this, methodName, value, true) as IEnumerator;
-			return routine != null ? FrameLoop.StartCoroutine(this, routine, methodName) : null;
-		}
-
 
 
 
@@ -76,8 +68,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { FrameLoop.AddInvoke(this, methodName, time, -1f); }
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { FrameLoop.AddInvoke(this, methodName, time, repeatRate); }
-
-		public void CancelInvoke() { FrameLoop.CancelInvokes(this, null); }
 
 		public void CancelInvoke(string methodName) { FrameLoop.CancelInvokes(this, methodName); }
 

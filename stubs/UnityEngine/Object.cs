@@ -8,15 +8,7 @@ namespace UnityEngine
 	[Flags]
 	public enum HideFlags
 	{
-		None = 0,
 		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
-		DontSave = 52,
-		HideAndDontSave = 61
 	}
 
 	public class Object
@@ -56,8 +48,6 @@ namespace UnityEngine
 
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-
 		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
 
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
@@ -78,8 +68,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, null, true, position, rotation); }
-
-		public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false, Vector3.zero, Quaternion.identity); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
@@ -118,8 +106,6 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 
 		public static bool operator ==(Object x, Object y)
 		{

@@ -4,10 +4,8 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force = 0,
 		Acceleration = 5,
 		Impulse = 1,
-		VelocityChange = 2
 	}
 
 	public class Collider : Component
@@ -18,12 +16,6 @@ namespace UnityEngine
 		public bool isTrigger { get; set; }
 		public PhysicMaterial material { get; set; }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			hitInfo = new RaycastHit();
-			return false;
-		}
 	}
 
 	public class BoxCollider : Collider
@@ -38,7 +30,6 @@ namespace UnityEngine
 	{
 		public SphereCollider() { radius = 0.5f; }
 
-		public Vector3 center { get; set; }
 		public float radius { get; set; }
 	}
 
@@ -47,14 +38,11 @@ namespace UnityEngine
 		public Rigidbody() { useGravity = true; }
 
 		public Vector3 velocity { get; set; }
-		public float drag { get; set; }
 		public bool useGravity { get; set; }
 		public bool isKinematic { get; set; }
 		public bool useConeFriction { get; set; }
 
-		public void AddForce(Vector3 force) { }
 		public void AddForce(Vector3 force, ForceMode mode) { }
-		public void Sleep() { }
 	}
 
 	public class PhysicMaterial : Object
@@ -63,28 +51,14 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics
 	{
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, float distance) { return false; }
-		public static bool Raycast(Ray ray, float distance, int layerMask) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
-		public static bool Linecast(Vector3 start, Vector3 end) { return false; }
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return false; }
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { hitInfo = new RaycastHit(); return false; }
-		public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
 		public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
 	}
 
@@ -93,8 +67,6 @@ namespace UnityEngine
 		private static readonly System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "", "", "" };
 
 		private int m_Mask;
-
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
 
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { LayerMask m = new LayerMask(); m.m_Mask = intVal; return m; }

@@ -45,7 +45,6 @@ namespace UnityEngine
 		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
 		public float GetFloat(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (float)v : 0f; }
 		public void SetTexture(string propertyName, Texture texture) { properties[propertyName] = texture; }
-		public Texture GetTexture(string propertyName) { object v; return properties.TryGetValue(propertyName, out v) ? (Texture)v : null; }
 	}
 
 	public class Renderer : Component

@@ -7,11 +7,7 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		public static Object Load(string path) { return null; }
 		public static Object Load(string path, Type systemTypeInstance) { return null; }
-		public static T Load<T>(string path) where T : Object { return null; }
-		public static Object[] LoadAll(string path) { return new Object[0]; }
-		public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
 		public static void UnloadAsset(Object assetToUnload) { }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
@@ -46,15 +42,6 @@ namespace UnityEngine
 		}
 
 		public byte[] bytes { get { return data; } }
-
-		public string text
-		{
-			get
-			{
-				using (System.IO.StreamReader reader = new System.IO.StreamReader(new System.IO.MemoryStream(data), System.Text.Encoding.UTF8, true))
-					return reader.ReadToEnd();
-			}
-		}
 	}
 
 	/// <summary>The engine's download cache for bundles: none are kept here, so it stays empty.</summary>
@@ -74,8 +61,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
 	}
 
 	/// <summary>The Android Java bridge: there is no Java side here, so calls do nothing and give default values.</summary>

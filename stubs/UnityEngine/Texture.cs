@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		/// <summary>Decoding pictures is the engine's: the texture stays blank; true when there was data.</summary>
 		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-
-		public void Apply() { }
 	}
 
 	public class Cubemap : Texture

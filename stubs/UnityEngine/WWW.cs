@@ -40,7 +40,6 @@ namespace UnityEngine
 		public float uploadProgress { get { return done ? 1f : 0f; } }
 		public string error { get { return m_Error; } }
 		public byte[] bytes { get { return done ? data : new byte[0]; } }
-		public int size { get { return bytes.Length; } }
 
 		public string text
 		{
@@ -172,10 +171,6 @@ namespace UnityEngine
 		private readonly string boundary = Guid.NewGuid().ToString("N");
 
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty)); }
-
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-		public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream"); }
 
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
 		{

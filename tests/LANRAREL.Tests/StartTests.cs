@@ -29,7 +29,6 @@ namespace LANRAREL.Tests
 			{
 				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
 			}
-			string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
 			string dataRoot = Path.Combine(Path.GetTempPath(), "lanrarel-start-" + Guid.NewGuid().ToString("N"));
 			foreach (string file in Directory.GetFiles(Path.Combine(root, "Host", "Data"), "*", SearchOption.AllDirectories))
 			{
@@ -39,7 +38,7 @@ namespace LANRAREL.Tests
 			}
 			StringBuilder serverLog = new StringBuilder();
 			ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
-			start.ArgumentList.Add(Path.Combine(root, "stubs", "GameServer", "bin", config, "net10.0", "GameServer.dll"));
+			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
 			start.ArgumentList.Add("0");
 			start.ArgumentList.Add("player");
 			start.ArgumentList.Add("secret");
@@ -60,6 +59,7 @@ namespace LANRAREL.Tests
 							port = listening.Success ? int.Parse(listening.Groups[1].Value) : 0;
 						}
 					}
+					Assert.NotEqual(0, port);
 
 					FrameLoop.Reset();
 					FrameLoop.DataRoot = dataRoot;
