@@ -29,7 +29,7 @@ namespace UnityEngine
 	public enum AnimationCullingType
 	{
 		AlwaysAnimate,
-		BasedOnRenderers,
+		BasedOnRenderers
 	}
 
 	public class AnimationClip : Object
@@ -87,6 +87,9 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		private List<AnimationState> states = new List<AnimationState>();
+		private List<AnimationState> pendingQueue = new List<AnimationState>();
+		private List<AnimationState> queuedClones = new List<AnimationState>();
+		private bool autoPlayed;
 
 		public Animation() { playAutomatically = true; }
 
@@ -94,11 +97,12 @@ namespace UnityEngine
 		{
 			Animation copy = (Animation)base.CloneFor(owner);
 			copy.states = new List<AnimationState>();
+			copy.pendingQueue = new List<AnimationState>();
+			copy.queuedClones = new List<AnimationState>();
+			copy.autoPlayed = false;
 			foreach (AnimationState s in states) copy.AddState(s.clip, s.name).wrapMode = s.wrapMode;
 			return copy;
 		}
-
-		private bool autoPlayed;
 
 		/// <summary>Internal: plays the default clip the first time it is active and enabled.</summary>
 		internal override void Refresh()
@@ -190,12 +194,11 @@ namespace UnityEngine
 			copy.wrapMode = source.wrapMode;
 			copy.speed = source.speed;
 			copy.layer = source.layer;
+			queuedClones.Add(copy);
 			if (queue == QueueMode.PlayNow || !states.Exists(s => s.enabled && s.layer == copy.layer)) Play(copy.name, mode);
 			else pendingQueue.Add(copy);
 			return copy;
 		}
-
-		private readonly List<AnimationState> pendingQueue = new List<AnimationState>();
 
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return PlayQueued(animation, queue, mode); }
 
@@ -212,10 +215,16 @@ namespace UnityEngine
 
 		public void Sample() { }
 
-		/// <summary>Internal: one frame of the playing states, then the queued ones whose layer came free.</summary>
+		/// <summary>Internal: one frame of the playing states; queued copies that ended go, and the queued ones whose layer came free play.</summary>
 		internal override void Tick(float dt)
 		{
 			foreach (AnimationState s in states.ToArray()) s.Tick(dt);
+			foreach (AnimationState c in queuedClones.ToArray())
+			{
+				if (c.enabled || pendingQueue.Contains(c)) continue;
+				queuedClones.Remove(c);
+				states.Remove(c);
+			}
 			foreach (AnimationState q in pendingQueue.ToArray())
 			{
 				if (states.Exists(s => s.enabled && s.layer == q.layer)) continue;

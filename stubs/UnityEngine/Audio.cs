@@ -4,12 +4,12 @@ namespace UnityEngine
 {
 	public enum AudioType
 	{
-		UNKNOWN = 0,
+		UNKNOWN = 0
 	}
 
 	public enum FFTWindow
 	{
-		Blackman,
+		Blackman
 	}
 
 	public class AudioClip : Object
@@ -36,7 +36,7 @@ namespace UnityEngine
 			get
 			{
 				if (!playing) return pausedAt;
-				float t = (Time.time - startTime);
+				float t = Time.time - startTime;
 				float len = clip != null ? clip.length : 0f;
 				if (len <= 0f) return 0f;
 				return loop ? t % len : Mathf.Min(t, len);
@@ -53,7 +53,7 @@ namespace UnityEngine
 			get
 			{
 				if (!playing || clip == null) return false;
-				if (!loop && (Time.time - startTime) >= clip.length) playing = false;
+				if (!loop && Time.time - startTime >= clip.length) playing = false;
 				return playing;
 			}
 		}

@@ -24,7 +24,7 @@ namespace UnityEngine
 	/// <summary>Background work that a coroutine can wait on; done when isDone.</summary>
 	public class AsyncOperation : YieldInstruction
 	{
-		public virtual bool isDone { get; internal set; }
+		public bool isDone { get; internal set; }
 	}
 
 	/// <summary>A running coroutine: a stack of iterators (nested ones yielded directly), the value
@@ -32,19 +32,15 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal readonly IEnumerator routine;
 		internal readonly MonoBehaviour owner;
-		internal readonly string methodName;
 		internal object waitingOn;
 		internal int yieldFrame;
 		internal float resumeTime;
 		internal bool done;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.routine = routine;
-			this.methodName = methodName;
 			stack.Push(routine);
 		}
 

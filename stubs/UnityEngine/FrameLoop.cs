@@ -67,7 +67,7 @@ namespace UnityEngine
 				if (!b.live || b.started || b.destroyed) continue;
 				b.started = true;
 				IEnumerator routine = Messages.Call(b, "Start") as IEnumerator;
-				if (routine != null) StartCoroutine(b, routine, null);
+				if (routine != null) StartCoroutine(b, routine);
 			}
 			CallAll("FixedUpdate");
 			CallAll("Update");
@@ -142,7 +142,7 @@ namespace UnityEngine
 				if (b.live && b.started && !b.destroyed) Messages.Call(b, message);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (owner.m_GameObject == null || !owner.m_GameObject.activeInHierarchy)
@@ -150,7 +150,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine(owner, routine, methodName);
+			Coroutine c = new Coroutine(owner, routine);
 			coroutines.Add(c);
 			c.Advance();
 			if (c.done) coroutines.Remove(c);
@@ -177,17 +177,14 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Stops the owner's coroutines: all (what null), by method name, iterator or Coroutine.</summary>
-		internal static void StopCoroutines(MonoBehaviour owner, object what)
+		/// <summary>Stops the owner's coroutines.</summary>
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 			{
 				if (c.owner != (object)owner) continue;
-				if (what == null || what == (object)c || what == c.routine || (what is string && (string)what == c.methodName))
-				{
-					c.done = true;
-					coroutines.Remove(c);
-				}
+				c.done = true;
+				coroutines.Remove(c);
 			}
 		}
 
@@ -199,11 +196,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(MonoBehaviour owner, string methodName)
 		{
 			invokes.RemoveAll(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			return invokes.Exists(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
 		}
 
 		private static void RunInvokes()

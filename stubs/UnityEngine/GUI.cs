@@ -8,7 +8,7 @@ namespace UnityEngine
 	public enum EventType
 	{
 		KeyDown = 4,
-		Repaint = 7,
+		Repaint = 7
 	}
 
 	public enum FocusType

@@ -8,7 +8,7 @@ namespace UnityEngine
 	public enum PrimitiveType
 	{
 		Sphere,
-		Cube,
+		Cube
 	}
 
 	public enum SendMessageOptions
@@ -144,12 +144,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Instancing.Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-		{
-			result.Clear();
-			result.AddRange(GetComponentsInChildren<T>(includeInactive));
-		}
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{

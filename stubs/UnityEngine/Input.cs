@@ -33,7 +33,7 @@ namespace UnityEngine
 		LeftArrow = 276,
 		RightAlt = 307,
 		LeftAlt = 308,
-		Mouse0 = 323,
+		Mouse0 = 323
 	}
 
 	public enum TouchPhase

@@ -31,7 +31,7 @@ namespace UnityEngine
 				live = false;
 				Messages.Call(this, "OnDisable");
 			}
-			if (!active) FrameLoop.StopCoroutines(this, null);
+			if (!active) FrameLoop.StopCoroutines(this);
 		}
 
 		internal override void OnRemoved()
@@ -42,7 +42,7 @@ namespace UnityEngine
 				Messages.Call(this, "OnDisable");
 			}
 			if (awoken) Messages.Call(this, "OnDestroy");
-			FrameLoop.StopCoroutines(this, null);
+			FrameLoop.StopCoroutines(this);
 			FrameLoop.CancelInvokes(this, null);
 			FrameLoop.Behaviours.Remove(this);
 		}
@@ -57,20 +57,14 @@ namespace UnityEngine
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return FrameLoop.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return FrameLoop.StartCoroutine(this, routine); }
 
-
-
-
-
-		public void StopAllCoroutines() { FrameLoop.StopCoroutines(this, null); }
+		public void StopAllCoroutines() { FrameLoop.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { FrameLoop.AddInvoke(this, methodName, time, -1f); }
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { FrameLoop.AddInvoke(this, methodName, time, repeatRate); }
 
 		public void CancelInvoke(string methodName) { FrameLoop.CancelInvokes(this, methodName); }
-
-
 	}
 }

@@ -8,14 +8,14 @@ namespace UnityEngine
 	[Flags]
 	public enum HideFlags
 	{
-		HideInHierarchy = 1,
+		HideInHierarchy = 1
 	}
 
 	public class Object
 	{
 		private static int lastInstanceId;
 
-		private int instanceId = ++lastInstanceId;
+		private int instanceId = System.Threading.Interlocked.Increment(ref lastInstanceId);
 		private string m_Name = string.Empty;
 		internal bool destroyed;
 		internal bool keptOnLoad;
@@ -30,7 +30,7 @@ namespace UnityEngine
 		internal Object CopyShallow()
 		{
 			Object copy = (Object)MemberwiseClone();
-			copy.instanceId = ++lastInstanceId;
+			copy.instanceId = System.Threading.Interlocked.Increment(ref lastInstanceId);
 			copy.destroyed = false;
 			copy.keptOnLoad = false;
 			return copy;

@@ -5,7 +5,7 @@ namespace UnityEngine
 	public enum ForceMode
 	{
 		Acceleration = 5,
-		Impulse = 1,
+		Impulse = 1
 	}
 
 	public class Collider : Component
@@ -55,7 +55,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { hitInfo = new RaycastHit(); return false; }

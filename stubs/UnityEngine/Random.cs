@@ -19,6 +19,5 @@ namespace UnityEngine
 
 		/// <summary>Int range: max exclusive (min when max &lt;= min).</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-
 	}
 }

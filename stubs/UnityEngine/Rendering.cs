@@ -114,7 +114,6 @@ namespace UnityEngine
 		public void SetWidth(float start, float end) { }
 	}
 
-
 	/// <summary>Geometry kept as given; nothing is drawn.</summary>
 	public class Mesh : Object
 	{

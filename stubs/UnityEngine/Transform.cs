@@ -60,9 +60,6 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-
-
-
 		/// <summary>A child by name, or a descendant by a path of names split by '/' (inactive ones too).</summary>
 		public Transform Find(string name)
 		{

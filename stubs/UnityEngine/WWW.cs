@@ -105,7 +105,6 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
-
 		/// <summary>A local file is read at once.</summary>
 		private void ReadFile()
 		{
