@@ -2,7 +2,7 @@
 // cameras (blank) and the boot object with Game, and runs frames through the engine stand-in's frame
 // loop (paced, 30 a second), the game's log going to the console, until the game quits or the frame
 // count given first on the command line ran. It also does the player's part at the two screens that
-// have no pictures here: at the login screen it logs in with the account and password given next
+// have no pictures here: at the login screen, once it has loaded, it logs in with the account and password given next
 // (player / secret, the server stand-in's, by default) to the game server at PatchConfig.ServerHost,
 // which the setting LANRAREL_SERVER_HOST points at this machine (127.0.0.1 unless set otherwise),
 // and at the role-create screen it creates a role named after the account.
@@ -36,7 +36,7 @@ internal static class Program
 		for (; n < frames && !FrameLoop.QuitRequested; n++)
 		{
 			FrameLoop.Step();
-			if (!loggingIn && WorldBase.Current() is LoginWorldState)
+			if (!loggingIn && WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f)
 			{
 				loggingIn = true;
 				Game.Instance.NetworkState = LANRAREL.NetworkState.Onine;

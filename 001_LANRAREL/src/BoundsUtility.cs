@@ -45,11 +45,6 @@ public static class BoundsUtility
 		return Vector2.Lerp(from, to, 1f - Mathf.Exp(-strength * deltaTime));
 	}
 
-	public static Vector2 SpringStrengthDeltaTime(Vector2 from, Vector2 to, float strength, float deltaTime)
-	{
-		return SpringLerp(from, to, strength, deltaTime);
-	}
-
 	/// <summary>
 	/// Slows velocity by e^(-strength * deltaTime) and returns the distance it covers meanwhile.
 	/// </summary>

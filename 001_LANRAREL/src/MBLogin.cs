@@ -180,6 +180,8 @@ public class MBLogin : MBDlgBase
     //登陆按钮响应
     void _OnClick_Login(GameObject go)
     {
+        if (_IsMetadataHasException())
+            return;
         _controller.PerformLogin();
     }
 

@@ -934,7 +934,7 @@ public abstract class UIListView : MonoBehaviour, IEnumerable<ListItemProxy>
 				vector3.Set(dstX, dstY);
 			}
 			Vector2 vector4 = new Vector2(Position.x, Position.y);
-			Vector2 vector5 = BoundsUtility.SpringStrengthDeltaTime(Position, vector3, _strength, deltaTime);
+			Vector2 vector5 = BoundsUtility.SpringLerp(Position, vector3, _strength, deltaTime);
 			if (_fixX || _threshold >= Mathf.Abs(vector5.x - vector3.x))
 			{
 				if (_fixY || _threshold >= Mathf.Abs(vector5.y - vector3.y))
@@ -972,7 +972,7 @@ public abstract class UIListView : MonoBehaviour, IEnumerable<ListItemProxy>
 		}
 		bool flag = false;
 		Vector2 vector = new Vector2(Position.x, Position.y);
-		Vector2 vector2 = BoundsUtility.SpringStrengthDeltaTime(Position, _target, _strength, deltaTime);
+		Vector2 vector2 = BoundsUtility.SpringLerp(Position, _target, _strength, deltaTime);
 		if (_threshold >= Vector3.Magnitude(vector2 - _target))
 		{
 			vector2.x = _target.x;

@@ -6,16 +6,13 @@ public class InvGameItem
 	public enum Quality { }
 
 	public Quality quality;
-	public int itemLevel = 1;
-	readonly int mBaseItemID;
+	public int itemLevel;
 	readonly InvBaseItem mBaseItem;
 
 	public InvGameItem(int id, InvBaseItem bi)
 	{
-		mBaseItemID = id;
 		mBaseItem = bi;
 	}
 
-	public int baseItemID { get { return mBaseItemID; } }
 	public InvBaseItem baseItem { get { return mBaseItem; } }
 }

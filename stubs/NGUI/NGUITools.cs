@@ -3,27 +3,13 @@ using UnityEngine;
 
 public static class NGUITools
 {
-	static AudioSource mAudio;
-
-	/// <summary>Volume of PlaySound, 0 to 1; 0 silences it.</summary>
+	/// <summary>The UI sound volume, 0 to 1, as the settings set it.</summary>
 	public static float soundVolume = 1f;
 
 	public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f); }
 
-	/// <summary>Plays the clip once at volume times soundVolume.</summary>
-	public static AudioSource PlaySound(AudioClip clip, float volume)
-	{
-		volume *= soundVolume;
-		if (clip == null || volume < 0.01f) return null;
-		if (mAudio == null)
-		{
-			GameObject go = new GameObject("NGUI Sound");
-			Object.DontDestroyOnLoad(go);
-			mAudio = go.AddComponent<AudioSource>();
-		}
-		mAudio.PlayOneShot(clip, volume);
-		return mAudio;
-	}
+	/// <summary>Audio is silent here: nothing plays and no source is made.</summary>
+	public static AudioSource PlaySound(AudioClip clip, float volume) { return null; }
 
 	/// <summary>A random integer from min to max, both included.</summary>
 	public static int RandomRange(int min, int max)

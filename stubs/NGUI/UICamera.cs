@@ -11,7 +11,6 @@ public class UICamera : MonoBehaviour
 	public class TouchInfo
 	{
 		public Vector2 pos;
-		public Vector2 delta;
 		public GameObject current;
 		public GameObject pressed;
 		public GameObject currentHit;
@@ -56,7 +55,7 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>Sends the event to the object and to the generic event handler.</summary>
-	public static void Notify(GameObject go, string funcName, object obj)
+	static void Notify(GameObject go, string funcName, object obj)
 	{
 		if (go != null) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 		if (genericEventHandler != null && genericEventHandler != go)
@@ -120,7 +119,7 @@ public class UICamera : MonoBehaviour
 		}
 		currentTouchID = id;
 		currentTouch = touch;
-		touch.delta = pos - touch.pos;
+		Vector2 delta = pos - touch.pos;
 		touch.pos = pos;
 		lastTouchPosition = pos;
 		touch.current = Raycast(pos);
@@ -139,10 +138,10 @@ public class UICamera : MonoBehaviour
 			Notify(touch.pressed, "OnPress", true);
 			selectedObject = touch.pressed;
 		}
-		else if (touch.pressed != null && touch.delta != Vector2.zero)
+		else if (touch.pressed != null && delta != Vector2.zero)
 		{
 			touch.touchAction = TouchAction.Drag;
-			Notify(touch.pressed, "OnDrag", touch.delta);
+			Notify(touch.pressed, "OnDrag", delta);
 		}
 		if (up)
 		{

@@ -1,7 +1,6 @@
-// Stand-in for the UI widget library's UIFilledSprite: a UISprite of type Filled.
+// Stand-in for the UI widget library's UIFilledSprite: a UISprite the scripts add and look up by this type; nothing is drawn.
 using UnityEngine;
 
 public class UIFilledSprite : UISprite
 {
-	public UIFilledSprite() { type = Type.Filled; }
 }

@@ -14,7 +14,7 @@ public class UIInput : MonoBehaviour
 	public string caratChar = "|";
 	public ccc type;
 	public bool isPassword;
-	public Color activeColor = Color.white;
+	public Color activeColor;
 	public GameObject eventReceiver;
 	public string functionName = "OnSubmit";
 	public SubmitHandler onSubmit;

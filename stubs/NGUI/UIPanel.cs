@@ -5,7 +5,7 @@ public class UIPanel : MonoBehaviour
 {
 	public UIDrawCall.Clipping clipping;
 	public Vector4 clipRange;
-	public Vector2 clipSoftness = new Vector2(40f, 40f);
+	public Vector2 clipSoftness;
 	[SerializeField] float mAlpha = 1f;
 
 	public float alpha

@@ -17,12 +17,12 @@ public class UIPopupList : MonoBehaviour
 	public string backgroundSprite;
 	public string highlightSprite;
 	public Position position;
-	public float textScale = 1f;
-	public Color textColor = Color.white;
-	public Color backgroundColor = Color.white;
-	public Color highlightColor = Color.white;
+	public float textScale;
+	public Color textColor;
+	public Color backgroundColor;
+	public Color highlightColor;
 	public bool isLocalized;
-	public bool isAnimated = true;
+	public bool isAnimated;
 	public Vector2 padding;
 	public GameObject eventReceiver;
 	public string functionName = "OnSelectionChange";

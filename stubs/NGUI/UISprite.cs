@@ -11,7 +11,7 @@ public class UISprite : UIWidget
 	public Type type;
 	public FillDirection fillDirection;
 	public bool invert;
-	public bool fillCenter = true;
+	public bool fillCenter;
 	[SerializeField] float mFillAmount = 1f;
 
 	public float fillAmount

@@ -6,9 +6,9 @@ public class UITextList : MonoBehaviour
 	public enum jjj { Text, Chat }
 
 	public jjj style;
-	public bool supportScrollWheel = true;
+	public bool supportScrollWheel;
 	public UILabel textLabel;
 	public float maxWidth;
 	public float maxHeight;
-	public int maxEntries = 50;
+	public int maxEntries;
 }

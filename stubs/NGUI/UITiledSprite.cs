@@ -1,7 +1,6 @@
-// Stand-in for the UI widget library's UITiledSprite: a sliced sprite of type Tiled.
+// Stand-in for the UI widget library's UITiledSprite: a UISlicedSprite the scripts add by this type; nothing is drawn.
 using UnityEngine;
 
 public class UITiledSprite : UISlicedSprite
 {
-	public UITiledSprite() { type = Type.Tiled; }
 }

@@ -7,23 +7,21 @@ namespace UnityEngine
 {
 	public enum WrapMode
 	{
-		Default = 0,
-		Once = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		Default,
+		Once,
+		Loop,
+		ClampForever
 	}
 
 	public enum PlayMode
 	{
-		StopSameLayer = 0,
-		StopAll = 4
+		StopSameLayer,
+		StopAll
 	}
 
 	public enum QueueMode
 	{
-		CompleteOthers = 0,
-		PlayNow = 5
+		CompleteOthers
 	}
 
 	public enum AnimationCullingType
@@ -68,7 +66,7 @@ namespace UnityEngine
 			time += dt * speed;
 			WrapMode mode = wrapMode == WrapMode.Default ? owner.wrapMode : wrapMode;
 			float len = length;
-			if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever) return;
+			if (mode == WrapMode.Loop || mode == WrapMode.ClampForever) return;
 			if ((speed >= 0f && time >= len) || (speed < 0f && time <= 0f))
 			{
 				enabled = false;
@@ -185,17 +183,17 @@ namespace UnityEngine
 			state.weight = targetWeight;
 		}
 
-		/// <summary>Plays a copy of the state: now, or once the others on its layer are done.</summary>
+		/// <summary>Plays a copy of the state: now if its layer is free, else once the others on its layer are done.</summary>
 		public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode)
 		{
 			AnimationState source = this[animation];
 			if (source == null) return null;
-			AnimationState copy = AddState(source.clip, animation + " - Queued Clone " + states.Count);
+			AnimationState copy = AddState(source.clip, animation + " queued " + states.Count);
 			copy.wrapMode = source.wrapMode;
 			copy.speed = source.speed;
 			copy.layer = source.layer;
 			queuedClones.Add(copy);
-			if (queue == QueueMode.PlayNow || !states.Exists(s => s.enabled && s.layer == copy.layer)) Play(copy.name, mode);
+			if (!states.Exists(s => s.enabled && s.layer == copy.layer)) Play(copy.name, mode);
 			else pendingQueue.Add(copy);
 			return copy;
 		}

@@ -9,13 +9,13 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		OSXEditor,
+		OSXPlayer,
+		WindowsPlayer,
+		WindowsEditor,
+		IPhonePlayer,
+		Android,
+		LinuxPlayer
 	}
 
 	public static class Application
@@ -45,10 +45,8 @@ namespace UnityEngine
 		public static bool isWebPlayer { get { return false; } }
 		public static int targetFrameRate { get; set; }
 
-		public static string dataPath { get { return Folder("Data", false); } }
 		public static string streamingAssetsPath { get { return Folder("Data/StreamingAssets", false); } }
 		public static string persistentDataPath { get { return Folder("persistent", true); } }
-		public static string temporaryCachePath { get { return Folder("cache", true); } }
 
 		private static string Folder(string sub, bool create)
 		{
@@ -89,12 +87,11 @@ namespace UnityEngine
 					foreach (GameObject go in FrameLoop.Objects.ToArray())
 						if (!go.destroyed && go.transform.parent == null && !go.keptOnLoad) FrameLoop.DestroyNow(go);
 					levelName = load.name;
-					Time.LevelLoaded();
 				}
 				pendingLoads.RemoveAt(0);
 				if (!load.additive)
 					foreach (MonoBehaviour b in FrameLoop.Behaviours.ToArray())
-						if (b.live && !b.destroyed) Messages.Call(b, "OnLevelWasLoaded", load.index, true);
+						if (b.live && !b.destroyed) Messages.Call(b, "OnLevelWasLoaded", load.index);
 			}
 		}
 

@@ -4,7 +4,7 @@ namespace UnityEngine
 {
 	public enum AudioType
 	{
-		UNKNOWN = 0
+		UNKNOWN
 	}
 
 	public enum FFTWindow

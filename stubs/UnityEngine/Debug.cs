@@ -8,15 +8,15 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return true; } }
 
-		private static void Write(string level, object message, Object context)
+		private static void Write(string level, object message)
 		{
 			Console.Out.WriteLine(level + (message != null ? message.ToString() : "Null"));
 		}
 
-		public static void Log(object message) { Write("[Log] ", message, null); }
-		public static void LogWarning(object message) { Write("[Warning] ", message, null); }
-		public static void LogError(object message) { Write("[Error] ", message, null); }
-		public static void LogException(Exception exception) { Write("[Exception] ", exception, null); }
+		public static void Log(object message) { Write("[Log] ", message); }
+		public static void LogWarning(object message) { Write("[Warning] ", message); }
+		public static void LogError(object message) { Write("[Error] ", message); }
+		public static void LogException(Exception exception) { Write("[Exception] ", exception); }
 	}
 
 	public static class StackTraceUtility

@@ -37,7 +37,7 @@ namespace UnityEngine
 		private static bool quitAnnounced;
 
 		/// <summary>Game seconds a frame lasts: Time.deltaTime at time scale 1.</summary>
-		public static float FrameSeconds = 1f / 30f;
+		internal static float FrameSeconds = 1f / 30f;
 
 		/// <summary>When set, each Step waits until FrameSeconds of real time passed since the previous one.</summary>
 		public static bool Paced;
@@ -92,18 +92,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs frames until maxFrames ran or Application.Quit was called; returns the frames run.</summary>
-		public static int Run(int maxFrames)
-		{
-			int n = 0;
-			while (n < maxFrames && !QuitRequested)
-			{
-				Step();
-				n++;
-			}
-			return n;
-		}
-
 		/// <summary>Runs frames until done() is true, maxFrames ran or Application.Quit was called; returns whether done came true.</summary>
 		public static bool RunUntil(Func<bool> done, int maxFrames)
 		{
@@ -147,7 +135,7 @@ namespace UnityEngine
 			if (routine == null) return null;
 			if (owner.m_GameObject == null || !owner.m_GameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("StartCoroutine on inactive object " + owner.name + ": not started");
 				return null;
 			}
 			Coroutine c = new Coroutine(owner, routine);
@@ -235,7 +223,7 @@ namespace UnityEngine
 			{
 				if (component is Transform)
 				{
-					Debug.LogError("Can't destroy Transform component of '" + component.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
+					Debug.LogError("Destroy of the Transform of " + component.name + " ignored: destroy its object");
 					return;
 				}
 				component.OnRemoved();

@@ -7,8 +7,8 @@ namespace UnityEngine
 {
 	public enum EventType
 	{
-		KeyDown = 4,
-		Repaint = 7
+		KeyDown,
+		Repaint
 	}
 
 	public enum FocusType

@@ -89,12 +89,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
-			foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				RequireComponent r = (RequireComponent)a;
-				foreach (Type needed in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (needed != null && GetComponent(needed) == null) AddComponent(needed);
-			}
+			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(r.required) == null) AddComponent(r.required);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			AttachComponent(c);
 			c.Refresh();
@@ -166,13 +162,13 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("SendMessage " + methodName + ": no receiver on " + name);
 		}
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+				Debug.LogError("BroadcastMessage " + methodName + ": no receiver under " + name);
 		}
 
 		private bool Broadcast(string methodName, object parameter)

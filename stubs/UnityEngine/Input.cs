@@ -5,35 +5,37 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	/// <summary>A key that types a character has its code; the others follow from 300, with room
+	/// after Keypad1 and Mouse0 for the keys and buttons the scripts count on from them.</summary>
 	public enum KeyCode
 	{
-		Tab = 9,
-		Return = 13,
+		Tab = '\t',
+		Return = '\r',
 		Escape = 27,
-		Space = 32,
-		A = 97,
-		C = 99,
-		D = 100,
-		F = 102,
-		J = 106,
-		K = 107,
-		L = 108,
-		M = 109,
-		R = 114,
-		S = 115,
-		U = 117,
-		V = 118,
-		W = 119,
-		BackQuote = 96,
-		Alpha1 = 49,
-		Keypad1 = 257,
-		UpArrow = 273,
-		DownArrow = 274,
-		RightArrow = 275,
-		LeftArrow = 276,
-		RightAlt = 307,
-		LeftAlt = 308,
-		Mouse0 = 323
+		Space = ' ',
+		A = 'a',
+		C = 'c',
+		D = 'd',
+		F = 'f',
+		J = 'j',
+		K = 'k',
+		L = 'l',
+		M = 'm',
+		R = 'r',
+		S = 's',
+		U = 'u',
+		V = 'v',
+		W = 'w',
+		BackQuote = '`',
+		Alpha1 = '1',
+		Keypad1 = 300,
+		UpArrow = 310,
+		DownArrow,
+		RightArrow,
+		LeftArrow,
+		RightAlt,
+		LeftAlt,
+		Mouse0 = 320
 	}
 
 	public enum TouchPhase

@@ -33,9 +33,9 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static object Call(MonoBehaviour target, string name) { return Call(target, name, null, false); }
+		internal static object Call(MonoBehaviour target, string name) { return Call(target, name, null); }
 
-		internal static object Call(MonoBehaviour target, string name, object arg, bool hasArg)
+		internal static object Call(MonoBehaviour target, string name, object arg)
 		{
 			MethodInfo m = Find(target.GetType(), name);
 			return m != null ? Invoke(target, m, arg) : null;

@@ -65,15 +65,15 @@ namespace UnityEngine
 		/// <summary>Internal: destroyed objects compare equal to null.</summary>
 		internal virtual void MarkDestroyed() { destroyed = true; }
 
-		public static Object Instantiate(Object original) { return Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
+		public static Object Instantiate(Object original) { return Instantiate(original, false, Vector3.zero, Quaternion.identity); }
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, null, true, position, rotation); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, true, position, rotation); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-		private static Object Instantiate(Object original, Transform parent, bool place, Vector3 position, Quaternion rotation)
+		private static Object Instantiate(Object original, bool place, Vector3 position, Quaternion rotation)
 		{
-			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (original == null) throw new ArgumentException("Instantiate of null");
 			GameObject source = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
 			if (source == null)
 			{
@@ -84,7 +84,6 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject clone = Instancing.CloneTree(source, map);
 			clone.name = source.name + "(Clone)";
-			if (parent != null) clone.transform.SetParent(parent, false);
 			if (place)
 			{
 				clone.transform.position = position;

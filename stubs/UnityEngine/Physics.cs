@@ -4,8 +4,8 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Acceleration = 5,
-		Impulse = 1
+		Acceleration,
+		Impulse
 	}
 
 	public class Collider : Component
@@ -63,14 +63,14 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		private static readonly System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "", "", "" };
+		private static readonly System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string> { "Default" };
 
 		private int m_Mask;
 
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { LayerMask m = new LayerMask(); m.m_Mask = intVal; return m; }
 
-		/// <summary>The project's user layers are editor settings, not here: a new name takes the next free user layer (8..31).</summary>
+		/// <summary>The project's layers are editor settings, not here: layer 0 is "Default" and a new name takes the next free layer (up to 31).</summary>
 		public static int NameToLayer(string layerName)
 		{
 			if (string.IsNullOrEmpty(layerName)) return -1;

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public enum PlayDirection
 	{
-		Reverse = -1,
-		Forward = 1
+		Forward,
+		Reverse
 	}
 }

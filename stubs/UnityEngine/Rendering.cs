@@ -6,9 +6,6 @@ namespace UnityEngine
 {
 	public enum FogMode
 	{
-		Linear = 1,
-		Exponential = 2,
-		ExponentialSquared = 3
 	}
 
 	public class Shader : Object

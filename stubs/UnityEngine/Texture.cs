@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		ARGB32 = 5
+		ARGB32
 	}
 
 	public class Texture : Object

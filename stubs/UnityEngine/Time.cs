@@ -8,10 +8,7 @@ namespace UnityEngine
 	{
 		private static readonly Stopwatch clock = Stopwatch.StartNew();
 		private static double gameTime;
-		private static double unscaled;
-		private static double levelLoadTime;
 		private static float lastDelta;
-		private static float lastUnscaledDelta;
 		private static float scale = 1f;
 
 		public static float time { get { return (float)gameTime; } }
@@ -25,18 +22,14 @@ namespace UnityEngine
 		internal static void Advance(float seconds)
 		{
 			frameCount++;
-			lastUnscaledDelta = seconds;
 			lastDelta = seconds * scale;
-			unscaled += seconds;
 			gameTime += lastDelta;
 		}
 
-		internal static void LevelLoaded() { levelLoadTime = gameTime; }
-
 		internal static void Reset()
 		{
-			gameTime = unscaled = levelLoadTime = 0d;
-			lastDelta = lastUnscaledDelta = 0f;
+			gameTime = 0d;
+			lastDelta = 0f;
 			scale = 1f;
 			frameCount = 0;
 		}

@@ -91,19 +91,8 @@ namespace UnityEngine
 
 		public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
 
-		public static string EscapeURL(string s, Encoding e)
-		{
-			if (s == null) return null;
-			StringBuilder sb = new StringBuilder();
-			foreach (byte b in e.GetBytes(s))
-			{
-				char c = (char)b;
-				if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '-' || c == '_' || c == '.' || c == '*') sb.Append(c);
-				else if (c == ' ') sb.Append('+');
-				else sb.Append('%').Append(((int)b).ToString("x2"));
-			}
-			return sb.ToString();
-		}
+		/// <summary>Form encoding: a space as '+', other characters outside letters, digits and -_.!*() as %xx.</summary>
+		public static string EscapeURL(string s, Encoding e) { return System.Web.HttpUtility.UrlEncode(s, e); }
 
 		/// <summary>A local file is read at once.</summary>
 		private void ReadFile()
@@ -116,7 +105,7 @@ namespace UnityEngine
 			}
 			catch (Exception)
 			{
-				m_Error = "Couldn't open file " + path;
+				m_Error = "cannot read " + path;
 			}
 			done = true;
 		}
@@ -148,7 +137,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					m_Error = "<url> malformed";
+					m_Error = "unsupported url " + url;
 				}
 			}
 			catch (Exception e)

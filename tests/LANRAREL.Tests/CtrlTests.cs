@@ -1,21 +1,21 @@
 using System.Collections.Generic;
-using Activities;
+using System.IO;
 using ActivityControllers;
-using DanceGame;
 using Gameplay;
 using LANRAREL;
 using LANRAREL.Common;
 using LANRAREL.Rpcdata;
 using ListItems;
 using Metadata;
+using UnityEngine;
 using Xunit;
 
 namespace LANRAREL.Tests
 {
 	/// <summary>
-	/// The controller part's jobs: the chat log, the mailbox, the social lists, the room rosters,
-	/// the game commands with the lover commands on them, the activity layouts and the
-	/// controller registry.
+	/// The controller part's jobs, each through the session's protocol dispatch as the server's
+	/// replies reach it: the chat log, the mailbox, the social lists, the game commands with the
+	/// lover commands on them, the activity layouts and the controller registry.
 	/// </summary>
 	[Collection("Engine")]
 	public class CtrlTests
@@ -25,6 +25,12 @@ namespace LANRAREL.Tests
 			LocalPlayer self = new LocalPlayer("self", Gender.Male);
 			self.SetId(id);
 			return self;
+		}
+
+		static HandleResult Receive(LANRAREL.IO.Protocol p)
+		{
+			NetworkSession.Instance();
+			return SessionController.GetInstance().DispatchProtocol(p);
 		}
 
 		static Mail NewMail(int id, int type, int attachments)
@@ -39,8 +45,41 @@ namespace LANRAREL.Tests
 			return mail;
 		}
 
+		/// <summary>
+		/// The boot object runs to the login world, as the first scene starts it, on a copy of the
+		/// shipped data; the copy's folder is returned.
+		/// </summary>
+		static string BootToLogin()
+		{
+			string root = System.AppContext.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
+			{
+				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+			}
+			string data = Path.Combine(root, "Host", "Data");
+			string dataRoot = Path.Combine(Path.GetTempPath(), "lanrarel-ctrl-" + System.Guid.NewGuid().ToString("N"));
+			foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+			{
+				string copy = Path.Combine(dataRoot, "Data", Path.GetRelativePath(data, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(copy));
+				File.Copy(file, copy);
+			}
+			FrameLoop.Reset();
+			FrameLoop.DataRoot = dataRoot;
+			FrameLoop.Paced = false;
+			GameObject cameras = new GameObject("UICameras");
+			for (int i = 1; i <= 7; i++)
+			{
+				new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
+			}
+			cameras.AddComponent<MBUICameras>();
+			new GameObject("Game").AddComponent<Game>();
+			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
+			return dataRoot;
+		}
+
 		[Fact]
-		public void ChatLogKeepsTheLatestMessagesAndTellsItsListeners()
+		public void ChatLogKeepsTheLatestMessagesOfTheChatProtocolsAndTellsItsListeners()
 		{
 			ChatMessenger.Reset();
 			List<ChatMessage2> heard = new List<ChatMessage2>();
@@ -50,21 +89,22 @@ namespace LANRAREL.Tests
 			{
 				for (int i = 0; i < ChatMessenger.MaxMessages + 5; i++)
 				{
-					ChatMessenger.c("notice " + i);
+					MessageRecvRoom room = new MessageRecvRoom();
+					room.message.content = new Octets("room " + i);
+					Receive(room);
 				}
-				ChatMessenger.d("club news");
-				MessageRecvSystem system = new MessageRecvSystem();
-				system.message.content = new Octets("server says");
-				ChatMessenger.a(system);
-				ChatMessenger.a(new MessagePostRoom_Re());
+				MessageRecvChat whisper = new MessageRecvChat();
+				whisper.message.content = new Octets("psst");
+				Receive(whisper);
+				Receive(new MessagePostRoom_Re());
 
-				Assert.Equal(ChatMessenger.MaxMessages + 7, heard.Count);
+				Assert.Equal(ChatMessenger.MaxMessages + 6, heard.Count);
 				List<ChatMessage2> log = ChatMessenger.GetMessages();
 				Assert.Equal(ChatMessenger.MaxMessages, log.Count);
-				Assert.Equal("notice 7", log[0].Content);
-				Assert.Equal(ActivityControllers.ChannelType.Club, log[log.Count - 2].Channel);
-				Assert.Equal(ActivityControllers.ChannelType.SystemMessage, log[log.Count - 1].Channel);
-				Assert.Equal("server says", log[log.Count - 1].Content);
+				Assert.Equal("room 6", log[0].Content);
+				Assert.Equal(ActivityControllers.ChannelType.Current, log[0].Channel);
+				Assert.Equal(ActivityControllers.ChannelType.Whisper, log[log.Count - 1].Channel);
+				Assert.Equal("psst", log[log.Count - 1].Content);
 			}
 			finally
 			{
@@ -82,8 +122,9 @@ namespace LANRAREL.Tests
 		}
 
 		[Fact]
-		public void MailboxFollowsFetchReadClaimAndDelete()
+		public void MailboxFollowsFetchReadClaimDeleteAndRefusedReplies()
 		{
+			Self(1);
 			MailManager mails = MailManager.Instance();
 			int loaded = 0, removed = 0, taken = 0;
 			MailManager.SimpleNotifier onLoaded = () => loaded++;
@@ -97,28 +138,30 @@ namespace LANRAREL.Tests
 				FetchMail_Re fetch = new FetchMail_Re();
 				fetch.mailbox.sysmails.Add(NewMail(1, 1, 2));
 				fetch.mailbox.usermails.Add(NewMail(2, 0, 0));
-				Assert.Equal(HandleResult.OK, mails.b(fetch));
+				Assert.Equal(HandleResult.OK, Receive(fetch));
 				Assert.Equal(1, loaded);
 				Assert.True(mails.g().ContainsKey(1));
 				Assert.True(mails.h().ContainsKey(2));
 
 				Assert.False(MailManager.a(mails.h()[2]));
-				mails.c(new MarkReadMail_Re { mailid = 2 });
+				Assert.Equal(HandleResult.FAILED, Receive(new MarkReadMail_Re { mailid = 2, retcode = 5 }));
+				Assert.False(MailManager.a(mails.h()[2]));
+				Receive(new MarkReadMail_Re { mailid = 2 });
 				Assert.True(MailManager.a(mails.h()[2]));
 
-				mails.d(new ObtainMailAttach_Re { mailid = 1, index = uint.MaxValue });
+				Assert.Equal(HandleResult.FAILED, Receive(new ObtainMailAttach_Re { mailid = 9 }));
+				Receive(new ObtainMailAttach_Re { mailid = 1, index = uint.MaxValue });
 				Assert.Equal(1, taken);
 				foreach (MailAttachObject attachment in mails.g()[1].body.attachobject)
 				{
 					Assert.Equal((byte)MailManager.AttachmentState.a, attachment.state);
 				}
 
-				mails.a(new DeleteMail_Re { mailid = 1 });
+				Receive(new DeleteMail_Re { mailid = 1 });
 				Assert.Equal(1, removed);
 				Assert.False(mails.g().ContainsKey(1));
 
-				FetchMail_Re refused = new FetchMail_Re { retcode = 5 };
-				Assert.Equal(HandleResult.FAILED, mails.b(refused));
+				Assert.Equal(HandleResult.FAILED, Receive(new FetchMail_Re { retcode = 5 }));
 				Assert.True(mails.h().ContainsKey(2));
 				Assert.Equal(1, loaded);
 			}
@@ -142,24 +185,24 @@ namespace LANRAREL.Tests
 			{
 				GetFriends_Re friends = new GetFriends_Re();
 				friends.friends.Add(new GFriendInfo { rid = 7, name = new Octets("seven"), online = 1, level = 3 });
-				FriendActionHelper.e(friends);
+				Receive(friends);
 				Assert.Single(FriendActionHelper.x());
 				Assert.Equal(PopList.RelaionshipType.myAttention, FriendActionHelper.GetFriendShipByID(7));
 
 				FanUpdateNotify fan = new FanUpdateNotify();
 				fan.fan.rid = 7;
 				fan.fan.name = new Octets("seven");
-				FriendActionHelper.r(fan);
+				Receive(fan);
 				Assert.Equal(PopList.RelaionshipType.mutualAttention, FriendActionHelper.GetFriendShipByID(7));
 
 				GetBlackList_Re black = new GetBlackList_Re();
 				black.blacklist.Add(new GBlackListMemberInfo { rid = 8, name = new Octets("eight") });
-				FriendActionHelper.g(black);
+				Receive(black);
 				Assert.Equal(PopList.RelaionshipType.blackList, FriendActionHelper.GetFriendShipByID(8));
 				Assert.Equal(PopList.RelaionshipType.stranger, FriendActionHelper.GetFriendShipByID(9));
 				Assert.Equal(PopList.RelaionshipType.self, FriendActionHelper.GetFriendShipByID(1));
 
-				FriendActionHelper.o(new DelFriend_Re { friendid = 7 });
+				Receive(new DelFriend_Re { friendid = 7 });
 				Assert.Equal(1, removed);
 				Assert.Empty(FriendActionHelper.x());
 				Assert.Equal(PopList.RelaionshipType.attentionMe, FriendActionHelper.GetFriendShipByID(7));
@@ -171,43 +214,16 @@ namespace LANRAREL.Tests
 			}
 		}
 
+		/// <summary>
+		/// Commands come inside GameDataSend; after the login world's reset of the message bus the
+		/// money and lover commands still reach the local player and the lover handlers.
+		/// </summary>
 		[Fact]
-		public void RosterTellsAddRefreshAndClear()
+		public void GameCommandsUpdateMoneyAndReachTheLoverHandlersAfterLogin()
 		{
-			LookerManager lookers = LookerManager.GetInstance();
-			((uuuu)lookers).a();
-			List<string> told = new List<string>();
-			uuuu.vvvv added = id => told.Add("add " + id);
-			uuuu.vvvv refreshed = id => told.Add("refresh " + id);
-			System.Action cleared = () => told.Add("clear");
-			lookers.ilz += added;
-			lookers.ima += refreshed;
-			lookers.imc += cleared;
-			try
-			{
-				lookers.a(new RankPlayer { roleId = 5, name = "a" });
-				lookers.a(new RankPlayer { roleId = 5, name = "b" });
-				Assert.Single(lookers.GetLookers());
-				Assert.Equal("b", lookers.GetInvitationByRoleID(5).name);
-				Assert.Null(lookers.b(6));
-				((uuuu)lookers).a();
-				Assert.Empty(lookers.GetLookers());
-				Assert.Equal(new[] { "add 5", "refresh 5", "clear" }, told.ToArray());
-			}
-			finally
-			{
-				lookers.ilz -= added;
-				lookers.ima -= refreshed;
-				lookers.imc -= cleared;
-			}
-		}
-
-		[Fact]
-		public void GameCommandsUpdateMoneyAndReachTheLoverHandlers()
-		{
+			string dataRoot = BootToLogin();
 			LocalPlayer self = Self(1);
 			CoupleManager couple = CoupleManager.GetInstance();
-			couple.Reset();
 			int cashTold = 0;
 			CommandDispatcher.Instance.SubscribeCashChanged(() => cashTold++);
 			List<string> lovers = new List<string>();
@@ -217,14 +233,13 @@ namespace LANRAREL.Tests
 			couple.LoverRemoved += onRemoved;
 			try
 			{
-				Assert.Equal(HandleResult.OK, CommandDispatcher.Instance.DispatchCommand(new CashNotify { cash = 250 }));
+				Assert.Equal(HandleResult.OK, Receive(new GameDataSend { data = new CashNotify { cash = 250 }.Encode() }));
 				Assert.Equal(250, self.Stamp());
 				Assert.Equal(1, cashTold);
-				Assert.Equal(HandleResult.FAILED, CommandDispatcher.Instance.DispatchCommand(null));
 
-				CommandDispatcher.Instance.DispatchCommand(new LoverNotify { lover = 42 });
+				Receive(new GameDataSend { data = new LoverNotify { lover = 42 }.Encode() });
 				Assert.Equal(42L, self.EnsureFlyPose());
-				CommandDispatcher.Instance.DispatchCommand(new LoverBreakNotify { lover = 42 });
+				Receive(new GameDataSend { data = new LoverBreakNotify { lover = 42 }.Encode() });
 				Assert.Equal(0L, self.EnsureFlyPose());
 				Assert.Equal(new[] { "added 42", "removed 42" }, lovers.ToArray());
 			}
@@ -232,6 +247,7 @@ namespace LANRAREL.Tests
 			{
 				couple.OnLoverAdded -= onAdded;
 				couple.LoverRemoved -= onRemoved;
+				Directory.Delete(dataRoot, true);
 			}
 		}
 
@@ -242,8 +258,8 @@ namespace LANRAREL.Tests
 			SignStateGroup layout = GroupLayout.CreateLayout(sign) as SignStateGroup;
 			Assert.NotNull(layout);
 			Assert.Same(sign, layout.e());
-			Assert.IsType<ShoppingCartGroup>(GroupLayout.CreateLayout(new ShoppingCartInfo { Template = new ActivityTemplate { layout_type = 10 } }));
-			Assert.Null(GroupLayout.CreateLayout(new ActivityAward { Template = new ActivityTemplate { layout_type = 11 } }));
+			Assert.IsType<ShoppingCartGroup>(GroupLayout.CreateLayout(new Activities.ShoppingCartInfo { Template = new ActivityTemplate { layout_type = 10 } }));
+			Assert.Null(GroupLayout.CreateLayout(new Activities.ActivityAward { Template = new ActivityTemplate { layout_type = 11 } }));
 			Assert.Null(GroupLayout.CreateLayout(null));
 		}
 

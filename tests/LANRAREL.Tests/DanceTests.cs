@@ -1,7 +1,10 @@
 using System.IO;
+using System.IO.Compression;
 using Activities;
 using DanceGame;
 using Gameplay;
+using LANRAREL;
+using LANRAREL.Rpcdata;
 using Metadata;
 using UnityEngine;
 using Xunit;
@@ -17,6 +20,8 @@ namespace LANRAREL.Tests
 	public class DanceTests
 	{
 		const KeyCode Key = KeyCode.D;
+
+		static int zips;
 
 		static void Str(BinaryWriter w, string s)
 		{
@@ -87,14 +92,15 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// A chart file body: the music block (120 bpm) and the tracks, one 4-key lane holding
-		/// the marks given as position and length pairs.
+		/// A chart file body: the music block (named round, 120 bpm) and the tracks, one 4-key
+		/// lane holding the marks given as position and length pairs.
 		/// </summary>
 		static BinaryReader Chart(params int[] marks)
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter w = new BinaryWriter(ms);
-			w.Write(0);
+			w.Write(5);
+			w.Write(System.Text.Encoding.UTF8.GetBytes("round"));
 			w.Write(120f);
 			w.Write(0);
 			w.Write(44100);
@@ -126,9 +132,10 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// Enters the play room in the 4-key mode, loads the chart as the director does, seats the
-		/// local dancer, puts up lane 0 and starts the round with the music clock at its start. The
-		/// boot object runs the downloads; its own frame step is RunTo's.
+		/// Enters the play room in the 4-key mode, ships the chart as a dance zip that the director
+		/// downloads and loads, puts up lane 0 as the 4-key scene holds it and seats the local
+		/// player as the dancer; then, from the opening scene, the sync command with no countdown
+		/// starts the round. The boot object runs the downloads; its frame step is RunTo's.
 		/// </summary>
 		static StarPlayer Start(params int[] marks)
 		{
@@ -139,10 +146,23 @@ namespace LANRAREL.Tests
 			LoadConfigs();
 			CurrentRoom.Enter(-1, CurrentRoom.EnterKind.WaitHall, GameMode.VOSNormal4Key);
 			RoomState.GetInstance().SetDefaultMusicDifficulty(1);
-			BinaryReader chart = Chart(marks);
+
+			string root = Path.Combine(Path.GetTempPath(), "dance-tests");
+			Directory.CreateDirectory(root);
+			Game.WebRoot = "file://" + root + "/";
+			string zip = "round" + (++zips) + ".zip";
+			using (ZipArchive archive = new ZipArchive(File.Create(Path.Combine(root, zip)), ZipArchiveMode.Create))
+			using (BinaryWriter w = new BinaryWriter(archive.CreateEntry("round.dw").Open()))
+			{
+				w.Write(9);
+				w.Write((int)DanceType.c);
+				w.Write(((MemoryStream)Chart(marks).BaseStream).ToArray());
+			}
 			DanceDirector director = DanceDirector.GetInstance();
-			director.GetMusic().LoadMusic(chart, 9);
-			director.GetScoring().Load(chart, 9);
+			director.LoadDanceZip(zip);
+			Assert.True(FrameLoop.RunUntil(() => director.ReadDanceTitle("round.dw") == "round", 30));
+			director.LoadDanceFile("round.dw");
+			File.Delete(Path.Combine(root, zip));
 
 			GameObject lane = new GameObject("lane0");
 			foreach (string name in new string[] { "GfxHitOnce", "GfxHitLong", "MarkHitOnce", "MarkHitLong", "Button", "HitTrack" })
@@ -154,28 +174,32 @@ namespace LANRAREL.Tests
 			track.key = Key;
 			FrameLoop.Step();
 
+			LocalPlayer self = new LocalPlayer("self", Metadata.Gender.Male);
+			self.SetId(1L);
+			ItemRegistry.GetInstance().RemoveById(1L);
+			ItemRegistry.GetInstance().Add(self);
 			ActorRegistry.GetInstance().DespawnAll();
 			StarPlayer player = new StarPlayer(1L, Metadata.Gender.Male);
 			ActorRegistry.GetInstance().TryAdd(player);
-			Assert.True(player.a(GameMode.VOSNormal4Key));
-			new JudgeController().StartDance();
-			director.GetMusic().BeginPlayback();
+			CourseController.Instance.RegisterHandlers();
+			CourseController.Instance.a((int)CourseController.SceneId.PresentScene, (App.Layout.HostOptions)null);
+			CommandDispatcher.Instance.DispatchCommand(new DanceSync { sec = 0 });
+			Assert.IsType<DancingSceneAction>(CourseController.Instance.a());
+			Assert.False(director.IsIdle());
 			return player;
 		}
 
 		/// <summary>
 		/// Runs the frames up to the given frame count since the music began, the key held down
-		/// or not, as the director's per-frame step does.
+		/// or not, the director stepping each frame as the boot object's Update has it.
 		/// </summary>
 		static void RunTo(int frame, bool keyDown)
 		{
-			MusicPlayback music = DanceDirector.GetInstance().GetMusic();
 			Input.SetKey(Key, keyDown);
 			while (Frame() < frame)
 			{
 				FrameLoop.Step();
-				music.OnStatusChanged(DanceStatus.d);
-				DanceProcessorBase.GetInstance().RouteCommand(DanceStatus.d);
+				DanceDirector.GetInstance().UpdateDance();
 			}
 		}
 
@@ -263,6 +287,23 @@ namespace LANRAREL.Tests
 			Assert.Equal(0, player.JudgeStats[(int)JudgeGrade.Miss]);
 			Assert.Equal(9, player.JudgeStats[(int)JudgeGrade.Perfect] + player.JudgeStats[(int)JudgeGrade.Cool] + player.JudgeStats[(int)JudgeGrade.Nice]);
 			Assert.Equal(8, player.Combo);
+		}
+
+		[Fact]
+		public void MusicEndCommand_EndsTheRoundOnTheResultsState()
+		{
+			StarPlayer player = Start(192, 1);
+			Tap(48);
+			CourseController.Instance.RegisterHandlers();
+
+			// The results, as the server (or the local router) hands them on, end the round.
+			MusicEnd end = new MusicEnd();
+			end.scorelist.Add(new PlayerDanceScore { roleid = 1L, score = player.Score });
+			CommandDispatcher.Instance.DispatchCommand(end);
+
+			Assert.IsType<StatisticsState>(CourseController.Instance.a());
+			Assert.True(DanceDirector.GetInstance().IsIdle());
+			Assert.Equal(75f, RoomState.GetInstance().GetDanceScores()[0].score);
 		}
 	}
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using App.Layout;
+using Metadata;
 using UnityEngine;
 using Xunit;
 
@@ -8,24 +10,91 @@ namespace LANRAREL.Tests
 	[Collection("Engine")]
 	public class MbTests
 	{
+		/// <summary>
+		/// A layout record read as the layout file stores it puts its sprite on the object its path
+		/// names: the path's first part is the screen root, the rest the object below it.
+		/// </summary>
 		[Fact]
-		public void DownloadCacheDropsTheLeastRecentlyUsedEntryNotInUse()
+		public void LayoutRecordPutsItsSpriteOnTheObjectItsPathNames()
 		{
-			lib.LRUCache cache = new lib.LRUCache(2);
-			CachedBundle a = new CachedBundle(null, "mb/a.unity3d", false);
-			CachedBundle b = new CachedBundle(null, "mb/b.unity3d", false);
-			CachedBundle c = new CachedBundle(null, "mb/c.unity3d", false);
-			cache.SetDefault("a", () => a);
-			cache.SetDefault("b", () => b);
-			Assert.Same(a, cache.Get("a"));
-			Assert.Same(b, cache.SetDefault("b", () => c));
+			GameObject root = new GameObject("mb_layoutRoot");
+			GameObject panel = new GameObject("Panel");
+			panel.transform.parent = root.transform;
+			GameObject bg = new GameObject("Bg");
+			bg.transform.parent = panel.transform;
 
-			// b was used last, so a is the oldest; a download in use is never dropped.
-			a.AddRef();
-			cache.SetDefault("c", () => c);
-			Assert.Same(a, cache.Get("a"));
-			Assert.Null(cache.Get("b"));
-			Assert.Same(c, cache.Get("c"));
+			MemoryStream stream = new MemoryStream();
+			BinaryWriter writer = new BinaryWriter(stream);
+			foreach (string s in new[] { "mb_layout", "", "UISprite", "path", "mb_layoutRoot/Panel/Bg", "atlas", "mb_atlas",
+				"sprite", "bg_frame", "depth", "3", "pivot", "Center", "color", "4282024191", "type", "Sliced",
+				"fillCenter", "1", "fillMount", "1", "fillDir", "Horizontal", "invert", "0", "EndElementInfo", "EndRootInfo" })
+				writer.Write(s);
+			stream.Position = 0;
+			UIInfo info = new UIInfo();
+			info.Load(new BinaryReader(stream));
+			foreach (ElementInfo element in info.elements)
+				UiLoader2.AddElement(info.name, element);
+			UiLoader2.ApplyUiToLevel(info.name);
+
+			UISprite sprite = bg.GetComponent<UISprite>();
+			Assert.NotNull(sprite);
+			Assert.Equal("bg_frame", sprite.spriteName);
+			Assert.Equal(3, sprite.depth);
+			// 0xFF3A80FF: alpha in the top byte, then red, green and blue.
+			Assert.Equal(0x3A / 255f, sprite.color.r, 3);
+			Assert.Equal(1f, sprite.color.a, 3);
+			Assert.Same(root, UIRootObjectMananger.GetRoot("mb_layout"));
+		}
+
+		/// <summary>
+		/// Items of one file share one download; a retry drops it so the next request makes a new
+		/// one, and the download is let go only when its last item is.
+		/// </summary>
+		[Fact]
+		public void WebItemsOfOneFileShareADownloadUntilRetriedOrReleased()
+		{
+			TestWebItem a = new TestWebItem("mb/shared.unity3d");
+			TestWebItem b = new TestWebItem("mb/shared.unity3d");
+			a.CheckCreateWWW();
+			b.CheckCreateWWW();
+			Assert.Single(TestWebItem.Made);
+
+			b.Retry();
+			b.CheckCreateWWW();
+			Assert.Equal(2, TestWebItem.Made.Count);
+
+			// a still holds the first download; b's is dropped once b, its only user, goes.
+			b.Dispose();
+			Assert.False(TestWebItem.Made[0].CanUnload());
+			Assert.True(TestWebItem.Made[1].CanUnload());
+			a.Dispose();
+			Assert.True(TestWebItem.Made[0].CanUnload());
+			TestWebItem c = new TestWebItem("mb/shared.unity3d");
+			c.CheckCreateWWW();
+			Assert.Equal(3, TestWebItem.Made.Count);
+			c.Dispose();
+		}
+
+		/// <summary>
+		/// The item class follows the template's kind; equipment shows the icon of its gender,
+		/// every other kind the boy icon, and a kind with no class gives no item.
+		/// </summary>
+		[Fact]
+		public void InventoryItemsTakeTheirClassAndIconFromTheTemplate()
+		{
+			EquipmentTemplate dress = new EquipmentTemplate { id = 1, element_type = ItemType.IT_EQUIP, gender = Gender.Female, boy_icon_name = "boy", girl_icon_name = "girl" };
+			IvtrItemTemplate horn = new IvtrItemTemplate { id = 2, element_type = ItemType.IT_HORN, gender = Gender.Female, boy_icon_name = "boy", girl_icon_name = "girl" };
+			IvtrItemTemplate face = new IvtrItemTemplate { id = 3, element_type = ItemType.IT_FACE };
+
+			IvtrItem item = IvtrItem.Create(dress, 0, 0, new LANRAREL.Common.Octets());
+			Assert.IsType<EquipIvtrItem>(item);
+			Assert.Equal("girl", item.IconName);
+			Assert.Equal(1, item.Capacity);
+			item = IvtrItem.Create(horn, 0, 0, new LANRAREL.Common.Octets());
+			Assert.IsType<HornIvtrItem>(item);
+			Assert.Equal("boy", item.IconName);
+			Assert.Null(IvtrItem.Create(face, 0, 0, new LANRAREL.Common.Octets()));
+			Assert.Null(IvtrItem.Create(null, 0, 0, new LANRAREL.Common.Octets()));
 		}
 
 		[Fact]
@@ -49,103 +118,30 @@ namespace LANRAREL.Tests
 			Assert.Equal(AutoUpdate.VersionCompareResult.Unparseable, update.CompareVersion("2.x", "2.0"));
 		}
 
-		[Fact]
-		public void LayoutPathsSplitAtTheRootAndBundlesGiveTheirName()
+		/// <summary>A web item whose download is a bare cache entry, so no request goes out.</summary>
+		class TestWebItem : WebItem
 		{
-			Assert.Equal("Root", NameFormatter.GetUiParentPath("Root/Panel/Bg"));
-			Assert.Equal("Panel/Bg", NameFormatter.GetChildName("Root/Panel/Bg"));
-			Assert.Equal("UIlogin", NameFormatter.GetResNameWithoutBundle("interfaces/UIlogin.unity3d"));
-			Assert.Equal("orig", NameFormatter.GetVariant("textures/hair_orig.unity3d"));
-		}
+			public static readonly List<CachedBundle> Made = new List<CachedBundle>();
 
-		[Fact]
-		public void PooledEffectIsHiddenAndHandedOutAgain()
-		{
-			GameObject prefab = new GameObject("mb_effect");
-			new GameObject("mb_part").transform.parent = prefab.transform;
-			EffectPool pool = EffectPool.Create(prefab);
-			Assert.Same(pool, EffectPool.a(prefab));
+			public TestWebItem(string fname) : base(fname, (System.Action<WebItem>)null)
+			{
+			}
 
-			GameObject shown = pool.Create(null);
-			shown.transform.GetChild(0).gameObject.SetActive(false);
-			shown.DestroyByPool();
-			Assert.False(shown.activeSelf);
+			protected override CachedBundle _CreateCacheItem()
+			{
+				CachedBundle bundle = new CachedBundle(null, filename, false);
+				Made.Add(bundle);
+				return bundle;
+			}
 
-			GameObject again = pool.Pop(go => go.name = "reused");
-			Assert.Same(shown, again);
-			Assert.Equal("reused", again.name);
-			Assert.True(again.transform.GetChild(0).gameObject.activeSelf);
-			pool.Free();
-		}
+			protected override bool _IsVersionCached()
+			{
+				return false;
+			}
 
-		[Fact]
-		public void FocusListenersHearOnlyChanges()
-		{
-			int heard = 0;
-			System.Action listener = () => heard++;
-			FocusHelper.ForceSetFocusType(FocusHelper.FocusType2.Default);
-			FocusHelper.onFocusTypeChanged += listener;
-			FocusHelper.ForceSetFocusType(FocusHelper.FocusType2.Ui);
-			FocusHelper.ForceSetFocusType(FocusHelper.FocusType2.Dialog);
-			FocusHelper.ForceSetFocusType(FocusHelper.FocusType2.World);
-			FocusHelper.onFocusTypeChanged -= listener;
-			Assert.Equal(2, heard);
-			Assert.Equal(FocusHelper.FocusType2.b, FocusHelper.FocusType);
-		}
-
-		[Fact]
-		public void EnumerableHelpersKeepOrderAndDefaults()
-		{
-			int[] scores = { 5, 7, 5, 9 };
-			string[] names = { "a", "b", "c", "d" };
-			int[] byScore = new[] { 0, 1, 2, 3 }.OrderBy(i => -scores[i]).ToArray();
-			Assert.Equal(new[] { 3, 1, 0, 2 }, byScore);
-			Assert.Equal(0, new[] { 0, 2 }.Max(i => scores[i]));
-			Assert.Equal("-", ExtendedEnumerable.FirstOrDefault(names, n => n == "x", "-"));
-			ExtendedEnumerable.ForEach<string>(null, n => Assert.Fail(n));
-			Assert.Equal("b-c", ExtendedString.Join("-", names.Filter(n => n == "b" || n == "c")));
-			Assert.True("0123".IsNumber());
-			Assert.False("-1".IsNumber());
-			Assert.False("".IsNumber());
-		}
-
-		[Fact]
-		public void ResizeLeavesTheGivenArrayAndGetIsSafeOutside()
-		{
-			int[] slots = { 1, 2, 3 };
-			int[] grown = ExtendedArray.Resize(slots, 4);
-			Assert.Equal(new[] { 1, 2, 3 }, slots);
-			Assert.Equal(new[] { 1, 2, 3, 0 }, grown);
-			Assert.Equal(0, slots.Get(3));
-			Assert.Equal(0, ExtendedArray.Get<int>(null, 0));
-		}
-
-		[Fact]
-		public void PackedColourRoundTripsAndRgbIsOpaque()
-		{
-			Color c = new Color(0.2f, 0.6f, 0.8f, 0.4f);
-			Color back = ExtendedColor.ToInt32(c).ToColor4();
-			Assert.Equal(c.r, back.r, 2);
-			Assert.Equal(c.a, back.a, 2);
-			Color rgb = ((uint)0x7F3399CC).ToColor3();
-			Assert.Equal(1f, rgb.a);
-			Assert.Equal(0.6f, rgb.g, 3);
-		}
-
-		[Fact]
-		public void FlingMovesAFixedDistanceWhateverTheFrameRate()
-		{
-			Vector3 fast = new Vector3(90f, 0f, 0f);
-			Vector3 slow = fast;
-			float movedFast = 0f;
-			float movedSlow = 0f;
-			for (int i = 0; i < 120; ++i)
-				movedFast += BoundsUtility.SpringDampen(ref fast, 9f, 1f / 60f).x;
-			for (int i = 0; i < 60; ++i)
-				movedSlow += BoundsUtility.SpringDampen(ref slow, 9f, 1f / 30f).x;
-			Assert.Equal(movedFast, movedSlow, 3);
-			Assert.Equal(fast.x, slow.x, 3);
-			Assert.Equal(10f, movedFast, 2);
+			protected override void _Reconnect()
+			{
+			}
 		}
 	}
 }

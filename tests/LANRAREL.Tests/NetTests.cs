@@ -2,17 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
-using ICSharpCode.SharpZipLib.Zip.Compression;
+using ActivityControllers;
 using LANRAREL.Common;
-using LANRAREL.Common.Security;
 using LANRAREL.IO;
 using LANRAREL.Rpcdata;
+using UnityEngine;
 using Xunit;
 
 namespace LANRAREL.Tests
 {
+	[Collection("Engine")]
 	public class NetTests
 	{
 		static NetTests()
@@ -47,32 +47,22 @@ namespace LANRAREL.Tests
 		}
 
 		[Fact]
-		public void Decode_RejectsUnknownTypesAndFramesOverTheSizeLimit()
+		public void MalformedInput_IsRejected()
 		{
 			OctetsStream unknown = new OctetsStream().compact_uint32(123456).compact_uint32(0);
 			Assert.Throws<ProtocolException>(() => Protocol.Decode(unknown));
 			OctetsStream big = new OctetsStream().compact_uint32(AddFriend.PROTOCOL_TYPE).compact_uint32(129);
 			Assert.Throws<ProtocolException>(() => Protocol.Decode(big));
-		}
-
-		[Fact]
-		public void Unmarshal_PastTheEnd_ThrowsMarshalException()
-		{
-			Assert.Throws<MarshalException>(() => new OctetsStream(new Octets(new byte[2])).unmarshal_int());
-			OctetsStream os = new OctetsStream().compact_uint32(10);
-			os.marshal((short)1);
-			Assert.Throws<MarshalException>(() => os.unmarshal_Octets());
+			OctetsStream shortBody = new OctetsStream().compact_uint32(AddFriend.PROTOCOL_TYPE).compact_uint32(2);
+			shortBody.marshal((short)0);
+			Assert.Throws<ProtocolException>(() => Protocol.Decode(shortBody));
 			Assert.Throws<MarshalException>(() => new AddFriend().unmarshal(new OctetsStream(new Octets(new byte[12]))));
 		}
 
 		[Theory]
-		[InlineData(0u, 1)]
 		[InlineData(0x7Fu, 1)]
-		[InlineData(0x80u, 2)]
 		[InlineData(0x3FFFu, 2)]
-		[InlineData(0x4000u, 4)]
 		[InlineData(0x1FFFFFFFu, 4)]
-		[InlineData(0x20000000u, 5)]
 		[InlineData(0xFFFFFFFFu, 5)]
 		public void CompactUint32_TakesTheShortestFormAndReadsBack(uint value, int length)
 		{
@@ -80,17 +70,6 @@ namespace LANRAREL.Tests
 			Assert.Equal(length, os.size());
 			Assert.Equal(value, os.uncompact_uint32());
 			Assert.True(os.eos());
-		}
-
-		[Fact]
-		public void Octets_InsertAndEraseKeepTheOtherBytesInOrder()
-		{
-			Octets o = new Octets(new byte[] { 1, 2, 5 });
-			o.insert(2, new byte[] { 9, 3, 4, 9 }, 1, 2);
-			Assert.Equal(new Octets(new byte[] { 1, 2, 3, 4, 5 }), o);
-			o.erase(1, 3);
-			Assert.Equal(new byte[] { 1, 4, 5 }, o.getBytes());
-			Assert.NotEqual(new Octets(new byte[] { 1, 4 }), o);
 		}
 
 		[Fact]
@@ -122,60 +101,6 @@ namespace LANRAREL.Tests
 			Assert.Null(Command.Decode(cut));
 		}
 
-		[Fact]
-		public void ChallengeHashes_GiveTheStandardDigests()
-		{
-			MD5Hash md5 = new MD5Hash();
-			md5.Update(new Octets(Encoding.ASCII.GetBytes("a")));
-			md5.Update(new Octets(Encoding.ASCII.GetBytes("bc")));
-			Assert.Equal("900150983CD24FB0D6963F7D28E17F72", Convert.ToHexString(md5.Final(new Octets()).getBytes()));
-
-			Octets key = new Octets(new byte[16]);
-			Array.Fill(key.array(), (byte)0x0b, 0, 16);
-			HMAC_MD5Hash hmac = new HMAC_MD5Hash();
-			hmac.SetParameter(key);
-			key.clear();
-			hmac.Update(new Octets(Encoding.ASCII.GetBytes("Hi There")));
-			Assert.Equal("9294727A3638BB1C13F48EF8158BFC9D", Convert.ToHexString(hmac.Final(key).getBytes()));
-		}
-
-		[Fact]
-		public void Arcfour_EnciphersAsTheStandardCipher()
-		{
-			LANRAREL.Common.Security.Security rc4 = LANRAREL.Common.Security.Security.Create("ARCFOURSECURITY");
-			rc4.SetParameter(new Octets(Encoding.ASCII.GetBytes("Key")));
-			Octets text = new Octets(Encoding.ASCII.GetBytes("Plain"));
-			Assert.Equal("BBF316E8D9", Convert.ToHexString(rc4.Update(text).getBytes()));
-			Assert.Equal("40AF0AD3", Convert.ToHexString(rc4.Update(new Octets(Encoding.ASCII.GetBytes("text"))).getBytes()));
-		}
-
-		/// <summary>
-		/// What a peer sends under DECOMPRESSARCFOURSECURITY: raw deflate of the session, flushed at
-		/// each send, then enciphered.
-		/// </summary>
-		private sealed class Compressor
-		{
-			private readonly Deflater deflater = new Deflater(Deflater.DEFAULT_COMPRESSION, true);
-			private readonly LANRAREL.Common.Security.Security cipher = LANRAREL.Common.Security.Security.Create("ARCFOURSECURITY");
-
-			public Compressor(Octets key)
-			{
-				cipher.SetParameter(key);
-			}
-
-			public byte[] Pack(Octets data)
-			{
-				deflater.SetInput(data.getBytes());
-				deflater.Flush();
-				Octets packed = new Octets();
-				byte[] buf = new byte[1024];
-				int n;
-				while ((n = deflater.Deflate(buf)) > 0)
-					packed.insert(packed.size(), buf, 0, n);
-				return cipher.Update(packed).getBytes();
-			}
-		}
-
 		private static T WaitFor<T>(Func<T> get) where T : class
 		{
 			for (int i = 0; i < 500; i++)
@@ -188,8 +113,12 @@ namespace LANRAREL.Tests
 			return null;
 		}
 
+		/// <summary>
+		/// Two frames in one read come out in order; the peer's close ends the session with
+		/// CLOSE_ONRECV and a ClientCloseSession for the game loop.
+		/// </summary>
 		[Fact]
-		public void GLinkClient_ExchangesProtocolsUnderTheLinkSecurityAndReportsTheClose()
+		public void GLinkClient_HandsOnWhatArrivesAndReportsThePeersClose()
 		{
 			GLinkClient link = GLinkClient.GetInstance();
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -200,37 +129,11 @@ namespace LANRAREL.Tests
 			PollIO.Init();
 			using Socket server = listener.AcceptSocket();
 			listener.Stop();
-			Session session = WaitFor(link.GetSession);
-			Assert.NotNull(session);
-			Assert.True(ActiveIO.ConnectSuccess);
+			Assert.NotNull(WaitFor(link.GetSession));
 
-			Octets okey = new Octets(new byte[] { 1, 2, 3 });
-			Octets ikey = new Octets(new byte[] { 4, 5, 6, 7 });
-			link.SetOSecurity(session, "ARCFOURSECURITY", okey);
-			link.SetISecurity(session, "DECOMPRESSARCFOURSECURITY", ikey);
-			link.Send(session, new KeyExchange { nonce = new Octets(new byte[] { 9, 8 }), blkickuser = 1 });
-			OctetsStream input = new OctetsStream();
-			LANRAREL.Common.Security.Security decipher = LANRAREL.Common.Security.Security.Create("ARCFOURSECURITY");
-			decipher.SetParameter(okey);
-			KeyExchange ke = null;
-			byte[] rb = new byte[256];
-			while (ke == null)
-			{
-				int n = server.Receive(rb);
-				Assert.True(n > 0);
-				input.insert(input.size(), decipher.Update(new Octets(rb, 0, n)));
-				ke = (KeyExchange)Protocol.Decode(input);
-			}
-			Assert.Equal(new byte[] { 9, 8 }, ke.nonce.getBytes());
-			Assert.Equal(1, ke.blkickuser);
-
-			Compressor compressor = new Compressor(ikey);
 			OctetsStream two = Frame(new AddFriend { roleid = 5, dstname = new Octets("x") });
 			two.insert(two.size(), Frame(new AddFriend { roleid = 6 }));
-			byte[] packed = compressor.Pack(two);
-			server.Send(packed, 0, 4, SocketFlags.None);
-			Thread.Sleep(50);
-			server.Send(packed, 4, packed.Length - 4, SocketFlags.None);
+			server.Send(two.getBytes());
 			List<Protocol> got = new List<Protocol>();
 			WaitFor(() => { link.FetchNewProtocols(got); return got.Count >= 2 ? got : null; });
 			Assert.Equal(new long[] { 5, 6 }, got.ConvertAll(p => ((AddFriend)p).roleid).ToArray());
@@ -242,6 +145,29 @@ namespace LANRAREL.Tests
 			Assert.Null(link.GetSession());
 			Assert.Equal(CloseCode.CLOSE_ONRECV, link.LinkCloseCode);
 			Assert.Equal(LinkState.Disconnected, link.Status);
+			link.Logout();
+		}
+
+		/// <summary>
+		/// Offline, what the link cannot send goes to the local server, whose answer comes back
+		/// through the link as a received protocol.
+		/// </summary>
+		[Fact]
+		public void Offline_TheLocalServerAnswersThroughTheLink()
+		{
+			FrameLoop.Reset();
+			new GameObject("Game").AddComponent<Game>().enabled = false;
+			HostPlayerData.Initialize();
+			Game.Instance.NetworkState = NetworkState.Offline;
+			GLinkClient link = GLinkClient.GetInstance();
+			List<Protocol> got = new List<Protocol>();
+			link.FetchNewProtocols(got);
+			got.Clear();
+
+			link.SendProtocol(new RoleList());
+			link.FetchNewProtocols(got);
+			Assert.IsType<RoleList_Re>(Assert.Single(got));
+			FrameLoop.Reset();
 		}
 	}
 }

@@ -1,11 +1,21 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using Activities;
 using App.Layout;
 using Gameplay;
 using LANRAREL.Rpcdata;
+using Metadata;
+using UnityEngine;
 using Xunit;
 
 namespace LANRAREL.Tests
 {
+	/// <summary>
+	/// The play part's jobs: the wait hall's room list, the dispatch of both links, the
+	/// countdown the item screens show, the play room world and the download queue.
+	/// </summary>
+	[Collection("Engine")]
 	public class PlayTests
 	{
 		/// <summary>
@@ -66,27 +76,66 @@ namespace LANRAREL.Tests
 			Assert.True(finished);
 		}
 
+		/// <summary>
+		/// The play room world the wait hall opens for a first dance replaces the current world
+		/// and says it came from role creation; the next one entered from the hall says so, and
+		/// the world type it replaced is kept as the previous one.
+		/// </summary>
 		[Fact]
-		public void ProgressFlags_ReadZeroUntilSet_AndKeysOfKindTwelveAreAlwaysDone()
+		public void PlayRoomWorld_ReplacesTheCurrentOne_AndTellsTheTutorialHowItWasEntered()
 		{
-			long key = 0x7A11L;
-			Assert.Equal(0, FlagStore.Get(key));
-			FlagStore.Set(key, 40);
-			Assert.Equal(40, FlagStore.Get(key));
-			FlagStore.Remove(key);
-			Assert.Equal(0, FlagStore.Get(key));
-			Assert.Equal(100, FlagStore.Get((12L << 54) | 5L));
+			CurrentRoom first = CurrentRoom.a(CurrentRoom.GameModeType.b);
+			Assert.Same(first, WorldBase.Current());
+			Assert.True(TutorialManager.Instance().IsCreatingRole());
+
+			CurrentRoom.a(CurrentRoom.GameModeType.a);
+			Assert.NotSame(first, CurrentRoom.d());
+			Assert.Equal(WorldType.PlayRoom, WorldBase.CurrentType());
+			Assert.False(TutorialManager.Instance().IsCreatingRole());
+			Assert.True(TutorialManager.Instance().IsRoleOrWaitState());
 		}
 
+		/// <summary>
+		/// While the dance holds background downloads back, a background item stays queued and
+		/// the others go on; once allowed again it runs with the next download queued.
+		/// </summary>
 		[Fact]
-		public void ResourceCheck_FailsAFileThePatchManifestDoesNotList()
+		public void Downloads_BackgroundWaitsWhileHeldBack_AndRunsWithTheNextQueuedOne()
 		{
-			bool? passed = null;
-			string checkedName = null;
-			Md5Verifier verifier = new Md5Verifier("ui/unlisted.unity3d", (ok, name) => { passed = ok; checkedName = name; });
-			verifier.Run("0cc175b9c0f1b6a831c399e269772661");
-			Assert.False(passed);
-			Assert.Equal("ui/unlisted.unity3d", checkedName);
+			string dataRoot = Path.Combine(Path.GetTempPath(), "lanrarel-play-" + Guid.NewGuid().ToString("N"));
+			string files = Path.Combine(dataRoot, "Data", "StreamingAssets", "TouchRes", "play");
+			Directory.CreateDirectory(files);
+			foreach (string name in new[] { "bg", "fg", "next" })
+			{
+				File.WriteAllText(Path.Combine(files, name + ".txt"), name);
+			}
+			List<string> done = new List<string>();
+			try
+			{
+				FrameLoop.Reset();
+				FrameLoop.DataRoot = dataRoot;
+				new GameObject("Game").AddComponent<Game>().enabled = false;
+				PriorityDownloadQueue queue = new PriorityDownloadQueue();
+				Game.IsBackgroundDownloadEnabled = false;
+				queue.Enqueue(new WebItemWWW("play/bg.txt", web => done.Add(web.Text)), QueuePriority.Background);
+				queue.Enqueue(new WebItemWWW("play/fg.txt", web => done.Add(web.Text)), QueuePriority.Normal);
+				Assert.True(FrameLoop.RunUntil(() => done.Count > 0, 100));
+				Assert.False(FrameLoop.RunUntil(() => done.Count > 1, 20));
+				Assert.Equal(new List<string> { "fg" }, done);
+				Assert.Single(queue.GetAllItems());
+
+				Game.IsBackgroundDownloadEnabled = true;
+				queue.Enqueue(new WebItemWWW("play/next.txt", web => done.Add(web.Text)), QueuePriority.Normal);
+				Assert.True(FrameLoop.RunUntil(() => done.Count == 3, 100));
+				Assert.Contains("bg", done);
+				Assert.Empty(queue.GetAllItems());
+			}
+			finally
+			{
+				Game.IsBackgroundDownloadEnabled = true;
+				FrameLoop.Reset();
+				Directory.Delete(dataRoot, true);
+			}
 		}
 	}
 }

@@ -71,7 +71,7 @@ namespace LANRAREL.Tests
 					}
 					cameras.AddComponent<MBUICameras>();
 					new GameObject("Game").AddComponent<Game>();
-					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState, 600));
+					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
 
 					Game.Instance.NetworkState = NetworkState.Onine;
 					Game.Instance.Login("player", "secret", "127.0.0.1", port);

@@ -1,10 +1,10 @@
 using DanceGame;
-using ListItems;
 using UnityEngine;
 using Xunit;
 
 namespace LANRAREL.Tests
 {
+	[Collection("Engine")]
 	public class UiTests
 	{
 		[Fact]
@@ -29,49 +29,42 @@ namespace LANRAREL.Tests
 			Assert.Null(list[2]);
 		}
 
+		/// <summary>
+		/// A dialog finds its controls by name, and what lies in a control group through the group
+		/// ("group/child", nested groups alike); the first control of a name wins.
+		/// </summary>
 		[Fact]
-		public void ControlGroupsResolveNestedPathsAndKeepTheFirstOfAName()
+		public void DialogFindsItsControlsThroughTheirGroups()
 		{
-			GameObject root = new GameObject("ctrlgroup_outer");
-			UICtrlGroup outer = root.AddComponent<UICtrlGroup>();
+			UiCameras();
+			GameObject root = new GameObject("dialog_ui");
+			root.AddComponent<MBDialog>().Name = "dialog_ui";
 			GameObject first = Child(root, "Button_ok");
 			Child(root, "Button_ok");
-			GameObject inner = Child(root, "ctrlgroup_inner");
+			GameObject inner = Child(Child(root, "Sprite_bg"), "ctrlgroup_inner");
 			inner.AddComponent<UICtrlGroup>();
-			GameObject deep = Child(inner, "Label_title");
-			outer.Init("dialog_ui");
+			GameObject deep = Child(Child(inner, "ctrlgroup_deep"), "Label_title");
+			deep.transform.parent.gameObject.AddComponent<UICtrlGroup>();
+			MBDlgBase dlg = root.AddComponent<MBDlgBase>();
+			dlg.StartOnce();
 
-			Assert.Same(first, outer.Get("Button_ok"));
-			Assert.Same(deep, outer.Get("ctrlgroup_inner/Label_title"));
-			// What lies inside a nested group is reached only through that group.
-			Assert.Null(outer.Get("Label_title"));
-			Assert.Null(outer.Get("ctrlgroup_missing/Label_title"));
+			Assert.Same(first, dlg.GetDlgItem("Button_ok"));
+			Assert.Same(deep, dlg.GetDlgItem("ctrlgroup_inner/ctrlgroup_deep/Label_title"));
+			// What lies inside a group is reached only through that group.
+			Assert.Null(dlg.GetDlgItem("Label_title"));
+			Assert.Null(dlg.GetDlgItem("ctrlgroup_inner/Label_title"));
+			Assert.Null(dlg.GetDlgItem("ctrlgroup_missing/Label_title"));
 		}
 
-		[Fact]
-		public void SocialGroupsMatchPlayersByIdAndRefuseDuplicates()
+		/// <summary>The UI cameras the first scene holds, which the dialog manager takes on first use.</summary>
+		static void UiCameras()
 		{
-			ItemGroup friends = new ItemGroup(SocialPlayer.SocialCategory.Friends);
-			SocialPlayer p1 = new SocialPlayer { RoleId = 11, Name = "a" };
-			SocialPlayer p2 = new SocialPlayer { RoleId = 22, Name = "b" };
-			Assert.Equal(0, friends.Add(new FriendItem(p1)));
-			Assert.Equal(1, friends.Add(new FriendItem(p2)));
-			Assert.Equal(-1, friends.Add(new FriendItem(p1)));
-			Assert.Equal(2, friends.ItemCount());
-
-			// A fresh row of the same player finds and removes the stored one, giving its position.
-			Assert.Equal(1, friends.Index(new FriendItem(new RecentContact { RoleId = 22 })));
-			Assert.Equal(0, friends.Remove(new FriendItem(p1)));
-			Assert.Equal(-1, friends.Remove(new FriendItem(p1)));
-			Assert.Equal(0, friends.Index(new FriendItem(p2)));
-		}
-
-		[Fact]
-		public void PlatformNamesLoseTheCharactersTheFontsCannotDraw()
-		{
-			Assert.Equal("ab", C.b("a\U0001F600b"));
-			Assert.Equal(string.Empty, C.b("\U0001F600"));
-			Assert.Null(C.b(null));
+			if (MBUICameras.Instance != null)
+				return;
+			GameObject cameras = new GameObject("UICameras");
+			for (int i = 1; i <= 7; i++)
+				Child(cameras, "UIOrthoCamera" + i).AddComponent<Camera>().gameObject.AddComponent<UICamera>();
+			cameras.AddComponent<MBUICameras>();
 		}
 
 		static GameObject Child(GameObject parent, string name)

@@ -47,6 +47,17 @@ namespace Activities
         }
 
         /// <summary>
+        /// Listens to the round's commands, from the server or the local router: the start, the
+        /// sync that begins the dance and the results. Called when the game (re)starts.
+        /// </summary>
+        public void RegisterHandlers()
+        {
+            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.DanceStart.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c => { OnReceiveDanceStart2((LANRAREL.DanceStart)c); return true; }));
+            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.DanceSync.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c => { global::DanceGame.DanceNetMessages.SendDanceSync(((LANRAREL.DanceSync)c).sec); return true; }));
+            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.MusicEnd.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c => { a((int)SceneId.Results, new StatisticsState.MusicEndMessage() { Logger = (LANRAREL.MusicEnd)c }); return true; }));
+        }
+
+        /// <summary>
         /// Handles the server's dance start: rebuilds the dancer registry, gives each dancer a seat
         /// number and shares one seed between the local dancer, the registry and the director, so
         /// every client rolls the same random values.

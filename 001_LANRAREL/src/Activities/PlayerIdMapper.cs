@@ -70,6 +70,9 @@ namespace Activities
 		private System.Action signInChanged = null;
 		private System.Action appliesChanged = null;
 		private System.Action<long, string, byte> inviteResult = null;
+		private System.Action<long, string, byte> applyResult = null;
+		private System.Action<List<LANRAREL.Rpcdata.GRoleFactionInvite>> roleInvitesReceived = null;
+		private System.Action<List<LANRAREL.Rpcdata.GRoleFactionApply>> roleAppliesReceived = null;
 		private System.Action<List<LANRAREL.Rpcdata.GFactionApply>> factionAppliesReceived = null;
 		private System.Action<List<LANRAREL.Rpcdata.GFactionInvite>> factionInvitesReceived = null;
 		private System.Action<int, LANRAREL.Rpcdata.MemberInfo> memberAdded = null;
@@ -244,6 +247,36 @@ namespace Activities
 		public void RemoveApplyOperateHandler(System.Action<long, string, byte> handler)
 		{
 			this.inviteResult -= handler;
+		}
+
+		public void AddInviteNotify(System.Action<long, string, byte> handler)
+		{
+			this.applyResult += handler;
+		}
+
+		public void RemoveInviteNotify(System.Action<long, string, byte> handler)
+		{
+			this.applyResult -= handler;
+		}
+
+		public void AddAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GRoleFactionInvite>> handler)
+		{
+			this.roleInvitesReceived += handler;
+		}
+
+		public void RemoveAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GRoleFactionInvite>> handler)
+		{
+			this.roleInvitesReceived -= handler;
+		}
+
+		public void AddAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GRoleFactionApply>> handler)
+		{
+			this.roleAppliesReceived += handler;
+		}
+
+		public void RemoveAppliesChanged(System.Action<List<LANRAREL.Rpcdata.GRoleFactionApply>> handler)
+		{
+			this.roleAppliesReceived -= handler;
 		}
 
 		/// <summary>The applications to the local player's club.</summary>

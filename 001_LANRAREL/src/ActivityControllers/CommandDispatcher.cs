@@ -5,8 +5,9 @@ namespace Gameplay
 {
 	/// <summary>
 	/// Takes each game command the server sends: the money notices update the local player and
-	/// tell the cash subscribers, a level-up of the local player shows the level hints; every
-	/// command then goes to the handlers registered for its type on the MessageBus.
+	/// tell the cash subscribers, a level-up of the local player shows the level hints, the lover
+	/// commands go to CoupleManager; every command then goes to the handlers registered for its
+	/// type on the MessageBus.
 	/// </summary>
 	public class CommandDispatcher
 	{
@@ -61,6 +62,7 @@ namespace Gameplay
 				LocalPlayer.MarkLevelUp().DisplayLevel(levelUp.level);
 				ListItems.UIControllerProvider.GetLevelupHint().OnLevelUp(levelUp.level);
 			}
+			ActivityControllers.CoupleManager.GetInstance().HandleCommand(command);
 			MessageBus.b(command);
 			return HandleResult.OK;
 		}

@@ -69,9 +69,9 @@ namespace ActivityControllers
 		public delegate void OpenFormerNameHandler();
 		public delegate void FormerNameButtonHandler(bool visible);
 
-		private const string BusOwner = "CoupleManager";
 		private static CoupleManager instance;
 
+		private readonly Dictionary<int, MessageBus.CommandHandler> commands = new Dictionary<int, MessageBus.CommandHandler>();
 		private readonly Dictionary<int, int> sweetEvents = new Dictionary<int, int>();
 		private readonly List<EE> formerNames = new List<EE>();
 		private PersonalInfoString strings;
@@ -108,7 +108,14 @@ namespace ActivityControllers
 
 		private CoupleManager()
 		{
-			RegisterCommands();
+			commands[LoverNotify.COMMAND_TYPE] = OnLoverNotify;
+			commands[LoverBreakNotify.COMMAND_TYPE] = OnLoverBreak;
+			commands[LoverForceBreakNotify.COMMAND_TYPE] = OnLoverBreak;
+			commands[LoveValueNotify.COMMAND_TYPE] = OnLoveValue;
+			commands[LoverEventsGet_Re.COMMAND_TYPE] = OnSweetEvents;
+			commands[LoveEventFinishNotify.COMMAND_TYPE] = OnSweetEventFinished;
+			commands[ModifyName_Re.COMMAND_TYPE] = OnModifyName;
+			commands[GetFormerName_Re.COMMAND_TYPE] = OnFormerNames;
 		}
 
 		public static CoupleManager GetInstance()
@@ -154,19 +161,16 @@ namespace ActivityControllers
 			mainInfo = null;
 			sweetEvents.Clear();
 			formerNames.Clear();
-			RegisterCommands();
 		}
 
-		private void RegisterCommands()
+		/// <summary>
+		/// A lover command handed on by CommandDispatcher: its own table, so the MessageBus reset of
+		/// each login does not drop it. False for any other command.
+		/// </summary>
+		public bool HandleCommand(Command command)
 		{
-			MessageBus.Register(BusOwner, LoverNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnLoverNotify));
-			MessageBus.Register(BusOwner, LoverBreakNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnLoverBreak));
-			MessageBus.Register(BusOwner, LoverForceBreakNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnLoverBreak));
-			MessageBus.Register(BusOwner, LoveValueNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnLoveValue));
-			MessageBus.Register(BusOwner, LoverEventsGet_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnSweetEvents));
-			MessageBus.Register(BusOwner, LoveEventFinishNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnSweetEventFinished));
-			MessageBus.Register(BusOwner, ModifyName_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnModifyName));
-			MessageBus.Register(BusOwner, GetFormerName_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnFormerNames));
+			MessageBus.CommandHandler handler;
+			return commands.TryGetValue(command.getCommandType(), out handler) && handler(command);
 		}
 
 		#region couple records

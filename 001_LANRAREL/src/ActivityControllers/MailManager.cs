@@ -93,10 +93,11 @@ namespace ActivityControllers
 			return LocalPlayer.MarkLevelUp().GetId();
 		}
 
-		private Mail Find(int mailId)
+		/// <summary>The mail a reply is about; null when the reply refuses or the mail is unknown.</summary>
+		private Mail Find(int retcode, int mailId)
 		{
 			Mail mail;
-			if (systemMails.TryGetValue(mailId, out mail) || userMails.TryGetValue(mailId, out mail))
+			if (retcode == 0 && (systemMails.TryGetValue(mailId, out mail) || userMails.TryGetValue(mailId, out mail)))
 			{
 				return mail;
 			}
@@ -190,8 +191,8 @@ namespace ActivityControllers
 		public HandleResult c(Protocol p)
 		{
 			MarkReadMail_Re re = p as MarkReadMail_Re;
-			Mail mail = Find(re.mailid);
-			if (re.retcode != 0 || mail == null)
+			Mail mail = Find(re.retcode, re.mailid);
+			if (mail == null)
 			{
 				return HandleResult.FAILED;
 			}
@@ -207,8 +208,8 @@ namespace ActivityControllers
 		public HandleResult d(Protocol p)
 		{
 			ObtainMailAttach_Re re = p as ObtainMailAttach_Re;
-			Mail mail = Find(re.mailid);
-			if (re.retcode != 0 || mail == null)
+			Mail mail = Find(re.retcode, re.mailid);
+			if (mail == null)
 			{
 				return HandleResult.FAILED;
 			}

@@ -29,7 +29,6 @@ namespace DanceGame
 			None = 0,
 			a = None,
 			PREGNANCY = 1,
-			Pregnancy = PREGNANCY,
 			Cradle = 2,
 			Stage2 = Cradle,
 			b = Cradle,
@@ -186,8 +185,7 @@ namespace DanceGame
 		/// <summary>client_data of BabyListGet: 0 opens the baby screen, 2 refreshes a personal card.</summary>
 		public const int ListForBabyScreen = 0;
 		public const int ListForPersonalCard = 2;
-		/// <summary>client_data of BabyWorkInfoGet: 0 for the making screen, 2 to choose a job.</summary>
-		public const int WorkInfoForMaking = 0;
+		/// <summary>client_data of BabyWorkInfoGet: 2 to choose a job, else for the making screen.</summary>
 		public const int WorkInfoForJob = 2;
 
 		public static BabyConfig BabyConfig2
@@ -435,11 +433,7 @@ namespace DanceGame
 		public HandleResult b(Protocol p)
 		{
 			BabyWorkCancel_Re re = (BabyWorkCancel_Re)p;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return HandleResult.OK;
-			}
+			if (Failed(re.retcode)) { return HandleResult.OK; }
 			BabyDetail detail = FindDetail(re.babyid);
 			if (detail != null)
 			{
@@ -499,11 +493,7 @@ namespace DanceGame
 		public HandleResult e(Protocol p)
 		{
 			BabyGet_Re re = (BabyGet_Re)p;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return HandleResult.OK;
-			}
+			if (Failed(re.retcode)) { return HandleResult.OK; }
 			CBabyCommonInfo common = re.target_baby_data;
 			BabyCollection collection = CollectionOf(re.target_roleid);
 			collection.SetParents(common);
@@ -539,11 +529,7 @@ namespace DanceGame
 		public HandleResult f(Protocol p)
 		{
 			BabyListGet_Re re = (BabyListGet_Re)p;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return HandleResult.OK;
-			}
+			if (Failed(re.retcode)) { return HandleResult.OK; }
 			bool self = re.target_roleid == LocalId();
 			BabyCollection collection = self ? own : other;
 			if (collection.Parent1Id != re.info.parent1 || collection.Parent2Id != re.info.parent2)
@@ -590,11 +576,7 @@ namespace DanceGame
 		public HandleResult g(Protocol p)
 		{
 			BabyEquipmentGet_Re re = (BabyEquipmentGet_Re)p;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return HandleResult.OK;
-			}
+			if (Failed(re.retcode)) { return HandleResult.OK; }
 			BabyDetail detail = CollectionOf(re.target_roleid).Find(re.target_babyid) ?? FindDetail(re.target_babyid);
 			if (detail != null)
 			{
@@ -632,11 +614,7 @@ namespace DanceGame
 		public HandleResult k(Protocol p)
 		{
 			BabyDelete_Re re = (BabyDelete_Re)p;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return HandleResult.OK;
-			}
+			if (Failed(re.retcode)) { return HandleResult.OK; }
 			BabyDetail detail = FindDetail(re.babyid);
 			if (detail != null)
 			{
@@ -717,11 +695,7 @@ namespace DanceGame
 		public HandleResult p(Protocol p)
 		{
 			BabyTalentWingUnactivate_Re re = (BabyTalentWingUnactivate_Re)p;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return HandleResult.OK;
-			}
+			if (Failed(re.retcode)) { return HandleResult.OK; }
 			SetUnactiveWing(re.babyid, re.unactive_wing);
 			return HandleResult.OK;
 		}
@@ -813,11 +787,7 @@ namespace DanceGame
 		private bool OnBornNow(Command command)
 		{
 			BabyBornNow_Re re = (BabyBornNow_Re)command;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return true;
-			}
+			if (Failed(re.retcode)) { return true; }
 			Raise(OnBabyBorn, re.babyid);
 			return true;
 		}
@@ -825,11 +795,7 @@ namespace DanceGame
 		private bool OnCradleFed(Command command)
 		{
 			BabyStage2Feed_Re re = (BabyStage2Feed_Re)command;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return true;
-			}
+			if (Failed(re.retcode)) { return true; }
 			BabyDetail detail = FindDetail(re.babyid);
 			GBabyStage2Info s2 = detail == null ? null : detail.StageInfo as GBabyStage2Info;
 			if (s2 != null)
@@ -845,11 +811,7 @@ namespace DanceGame
 		private bool OnInfantFed(Command command)
 		{
 			BabyStage3Feed_Re re = (BabyStage3Feed_Re)command;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return true;
-			}
+			if (Failed(re.retcode)) { return true; }
 			BabyDetail detail = FindDetail(re.babyid);
 			GBabyStage3Info s3 = detail == null ? null : detail.StageInfo as GBabyStage3Info;
 			if (s3 != null)
@@ -865,11 +827,7 @@ namespace DanceGame
 		private bool OnChildFed(Command command)
 		{
 			BabyStage4Feed_Re re = (BabyStage4Feed_Re)command;
-			if (re.retcode != 0)
-			{
-				SysMessageController.PopupById(re.retcode);
-				return true;
-			}
+			if (Failed(re.retcode)) { return true; }
 			BabyDetail detail = FindDetail(re.babyid);
 			GBabyStage4Info s4 = detail == null ? null : detail.StageInfo as GBabyStage4Info;
 			if (s4 != null)
@@ -886,11 +844,7 @@ namespace DanceGame
 			BabyStage3ClearFeedColddown_Re infant = command as BabyStage3ClearFeedColddown_Re;
 			int retcode = cradle != null ? cradle.retcode : infant.retcode;
 			long babyId = cradle != null ? cradle.babyid : infant.babyid;
-			if (retcode != 0)
-			{
-				SysMessageController.PopupById(retcode);
-				return true;
-			}
+			if (Failed(retcode)) { return true; }
 			BabyDetail detail = FindDetail(babyId);
 			if (detail != null)
 			{
@@ -913,11 +867,18 @@ namespace DanceGame
 			else if (command is BabyCreate_Re) { retcode = ((BabyCreate_Re)command).retcode; }
 			else if (command is BabyStage2Upgrade_Re) { retcode = ((BabyStage2Upgrade_Re)command).retcode; }
 			else if (command is BabyStage3Upgrade_Re) { retcode = ((BabyStage3Upgrade_Re)command).retcode; }
+			Failed(retcode);
+			return true;
+		}
+
+		/// <summary>Shows a failure code; true when there was one.</summary>
+		private static bool Failed(int retcode)
+		{
 			if (retcode != 0)
 			{
 				SysMessageController.PopupById(retcode);
 			}
-			return true;
+			return retcode != 0;
 		}
 
 		#endregion

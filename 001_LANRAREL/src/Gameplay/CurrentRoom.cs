@@ -125,10 +125,5 @@ namespace Gameplay
 		{
 			a(type);
 		}
-
-		public GameEventType LastEvent()
-		{
-			return lastEvent;
-		}
 	}
 }

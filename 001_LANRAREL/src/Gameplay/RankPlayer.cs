@@ -23,7 +23,6 @@ namespace Gameplay
 		public long a { get { return roleId; } set { roleId = value; } }
 		public long RoleId { get { return roleId; } set { roleId = value; } }
 		public long Roleid { get { return roleId; } set { roleId = value; } }
-		public long roleid { get { return roleId; } set { roleId = value; } }
 		public long Id { get { return roleId; } set { roleId = value; } }
 		public long id { get { return roleId; } set { roleId = value; } }
 		public long PlayerId { get { return roleId; } set { roleId = value; } }

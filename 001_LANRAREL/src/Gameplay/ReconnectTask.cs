@@ -12,12 +12,9 @@ namespace Gameplay
 	{
 		private readonly Manager link;
 
-		private readonly int attempt;
-
 		public ReconnectTask(Manager link, int attempt)
 		{
 			this.link = link;
-			this.attempt = attempt;
 		}
 
 		public override void run()

@@ -74,16 +74,6 @@ namespace Gameplay
 			return rangeStart;
 		}
 
-		public int RangeEnd()
-		{
-			return rangeEnd;
-		}
-
-		public bool IdleOnly()
-		{
-			return idleOnly != 0;
-		}
-
 		public List<RoomBriefInfo> Rooms()
 		{
 			return rooms;

@@ -48,18 +48,6 @@ namespace Gameplay
 			return IsCollection(musicId);
 		}
 
-		public static void SetCollection(int musicId, bool add)
-		{
-			if (add)
-			{
-				collection.Add(musicId);
-			}
-			else
-			{
-				collection.Remove(musicId);
-			}
-		}
-
 		/// <summary>
 		/// The songs of the mode's music type at the given difficulty: all of them, the new ones
 		/// or the collected ones.

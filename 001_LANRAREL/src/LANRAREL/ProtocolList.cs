@@ -122,6 +122,7 @@ public class ProtocolList
 		Protocol.Register(9120, new BabyStage3UpgradeNotify());
 		Protocol.Register(312, new AddFriend_Re());
 		Protocol.Register(1000, new WebResponse());
+		Protocol.Register(1001, new WebResponse_Re());
 		Protocol.Register(147, new MessagePostChat_Re());
 		Protocol.Register(4204, new FactionInfo_Re());
 		Protocol.Register(10014, new PlayerSendLove());

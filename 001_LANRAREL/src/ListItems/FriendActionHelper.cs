@@ -409,12 +409,25 @@ namespace ListItems
 			}
 		}
 
-		private static void ShowError(int retcode)
+		/// <summary>Pops up the error of a refused request; true when it was refused.</summary>
+		private static bool ShowError(int retcode)
 		{
 			if (retcode != 0)
 			{
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(retcode), PopupMessage.MessageBoxStyle.Default, true);
 			}
+			return retcode != 0;
+		}
+
+		/// <summary>A refused reply shows its error; an accepted one applies its change.</summary>
+		private static HandleResult Apply(int retcode, Action change)
+		{
+			if (ShowError(retcode))
+			{
+				return HandleResult.FAILED;
+			}
+			change();
+			return HandleResult.OK;
 		}
 		#endregion
 
@@ -441,9 +454,8 @@ namespace ListItems
 		public static HandleResult a(Protocol protocol)
 		{
 			GetLineFriendsInfo_Re p = protocol as GetLineFriendsInfo_Re;
-			if (p.retcode != 0)
+			if (ShowError(p.retcode))
 			{
-				ShowError(p.retcode);
 				return HandleResult.FAILED;
 			}
 			lineAccountBound = true;
@@ -471,9 +483,8 @@ namespace ListItems
 		public static HandleResult b(Protocol protocol)
 		{
 			GetLineRolesInfo_Re p = protocol as GetLineRolesInfo_Re;
-			if (p.retcode != 0)
+			if (ShowError(p.retcode))
 			{
-				ShowError(p.retcode);
 				return HandleResult.FAILED;
 			}
 			foreach (LineRoleInfo info in p.line_roles_info)
@@ -617,9 +628,8 @@ namespace ListItems
 		public static HandleResult m(Protocol protocol)
 		{
 			GetPlayerBasicInfo_Re p = protocol as GetPlayerBasicInfo_Re;
-			if (p.retcode != 0)
+			if (ShowError(p.retcode))
 			{
-				ShowError(p.retcode);
 				return HandleResult.FAILED;
 			}
 			PlayerBasicInfo info = p.player_basic_info;
@@ -664,52 +674,28 @@ namespace ListItems
 		public static HandleResult n(Protocol protocol)
 		{
 			AddFriend_Re p = protocol as AddFriend_Re;
-			if (p.retcode != 0)
-			{
-				ShowError(p.retcode);
-				return HandleResult.FAILED;
-			}
-			AddRelation(p.info.rid, p.info.name.getString(), p.info.gender, p.info.level, p.info.online != 0, SocialPlayer.SocialCategory.Friends);
-			return HandleResult.OK;
+			return Apply(p.retcode, () => AddRelation(p.info.rid, p.info.name.getString(), p.info.gender, p.info.level, p.info.online != 0, SocialPlayer.SocialCategory.Friends));
 		}
 
 		/// <summary>DelFriend_Re</summary>
 		public static HandleResult o(Protocol protocol)
 		{
 			DelFriend_Re p = protocol as DelFriend_Re;
-			if (p.retcode != 0)
-			{
-				ShowError(p.retcode);
-				return HandleResult.FAILED;
-			}
-			RemoveRelation(p.friendid, SocialPlayer.SocialCategory.Friends);
-			return HandleResult.OK;
+			return Apply(p.retcode, () => RemoveRelation(p.friendid, SocialPlayer.SocialCategory.Friends));
 		}
 
 		/// <summary>AddToBlackList_Re</summary>
 		public static HandleResult p(Protocol protocol)
 		{
 			AddToBlackList_Re p = protocol as AddToBlackList_Re;
-			if (p.retcode != 0)
-			{
-				ShowError(p.retcode);
-				return HandleResult.FAILED;
-			}
-			AddRelation(p.info.rid, p.info.name.getString(), 0, 0, false, SocialPlayer.SocialCategory.Blocked);
-			return HandleResult.OK;
+			return Apply(p.retcode, () => AddRelation(p.info.rid, p.info.name.getString(), 0, 0, false, SocialPlayer.SocialCategory.Blocked));
 		}
 
 		/// <summary>DelFromBlackList_Re</summary>
 		public static HandleResult q(Protocol protocol)
 		{
 			DelFromBlackList_Re p = protocol as DelFromBlackList_Re;
-			if (p.retcode != 0)
-			{
-				ShowError(p.retcode);
-				return HandleResult.FAILED;
-			}
-			RemoveRelation(p.memberid, SocialPlayer.SocialCategory.Blocked);
-			return HandleResult.OK;
+			return Apply(p.retcode, () => RemoveRelation(p.memberid, SocialPlayer.SocialCategory.Blocked));
 		}
 
 		/// <summary>FanUpdateNotify: oper 0 adds a fan, any other value removes one.</summary>

@@ -27,7 +27,7 @@ namespace Metadata
 		}
 
 		/// <summary>
-		/// The error that stopped the last load, or null; login shows it and goes no further.
+		/// The error that stopped the last load, or null (MBLogin._IsMetadataHasException shows it).
 		/// </summary>
 		public static Exception ErrorInfo { get; private set; }
 
@@ -66,36 +66,15 @@ namespace Metadata
 		/// </summary>
 		public static void Load(Stream stream)
 		{
-			ErrorInfo = null;
-			try
-			{
-				foreach (Config config in ReadRecords<Config>(stream))
-				{
-					_items[config.GetType()] = config;
-				}
-			}
-			catch (Exception ex)
-			{
-				ErrorInfo = ex;
-			}
+			ErrorInfo = ReadRecords<Config>(stream, delegate(Config config) { _items[config.GetType()] = config; });
 		}
 
 		/// <summary>
-		/// Coroutine that downloads FileName and loads it; a failed download is kept in ErrorInfo.
+		/// Coroutine that downloads FileName and loads it.
 		/// </summary>
 		public static IEnumerator Download()
 		{
-			yield return Game.TryDownload(FileName, delegate(WebItem web)
-			{
-				if (web.noerror)
-				{
-					Load(new MemoryStream(web.bytes));
-				}
-				else
-				{
-					ErrorInfo = new IOException(FileName + ": " + web.error);
-				}
-			}).WaitForDownload();
+			return Download(FileName, Load);
 		}
 	}
 }

@@ -1,4 +1,5 @@
-using System.Collections.Generic;
+using System;
+using System.Collections;
 using System.IO;
 
 namespace Metadata
@@ -24,23 +25,44 @@ namespace Metadata
 
         /// <summary>
         /// Reads a metadata file: records back to back, each the factory's type name and then its
-        /// body, until the stream ends. An unknown name, or a record that is no T, stops the read
-        /// with InvalidDataException; the records yielded before it stay with the caller.
+        /// body, until the stream ends, handing each record to add. An unknown name, or a record
+        /// that is no T, stops the read with InvalidDataException. Returns the error that stopped
+        /// the read, or null; the records handed on before it stay.
         /// </summary>
-        protected static IEnumerable<T> ReadRecords<T>(Stream stream) where T : SerializableMetadata
+        protected static Exception ReadRecords<T>(Stream stream, Action<T> add) where T : SerializableMetadata
         {
-            BinaryReader reader = new BinaryReader(stream);
-            while (stream.Position < stream.Length)
+            try
             {
-                string typestr = reader.ReadString();
-                T record = SerializeObjectFactory.Create(typestr) as T;
-                if (record == null)
+                BinaryReader reader = new BinaryReader(stream);
+                while (stream.Position < stream.Length)
                 {
-                    throw new InvalidDataException("Unknown " + typeof(T).Name + " record: " + typestr);
+                    string typestr = reader.ReadString();
+                    T record = SerializeObjectFactory.Create(typestr) as T;
+                    if (record == null)
+                    {
+                        throw new InvalidDataException("Unknown " + typeof(T).Name + " record: " + typestr);
+                    }
+                    record.Load(reader);
+                    add(record);
                 }
-                record.Load(reader);
-                yield return record;
             }
+            catch (Exception ex)
+            {
+                return ex;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Coroutine that downloads fileName and hands its bytes to load; the download queue calls
+        /// the handler only for a download without error.
+        /// </summary>
+        protected static IEnumerator Download(string fileName, Action<Stream> load)
+        {
+            yield return Game.TryDownload(fileName, delegate(WebItem web)
+            {
+                load(new MemoryStream(web.bytes));
+            }).WaitForDownload();
         }
 
     }

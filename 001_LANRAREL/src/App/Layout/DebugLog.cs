@@ -92,19 +92,9 @@ namespace App.Layout
             AssertConditionFormatted(l, o, args);
         }
 
-        public static void irv(object l)
-        {
-            LogMessage(l);
-        }
-
         public static void irv(string l, params object[] args)
         {
             Log(l, args);
-        }
-
-        public static void Log(object l)
-        {
-            LogMessage(l);
         }
 
         public static void Log(string l, params object[] args)

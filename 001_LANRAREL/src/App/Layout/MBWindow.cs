@@ -13,11 +13,6 @@ namespace App.Layout
 		{
 			eventTarget = target;
 		}
-
-		public IEventTrigger GetTriggerEvent()
-		{
-			return eventTarget;
-		}
 	}
 
 	/// <summary>

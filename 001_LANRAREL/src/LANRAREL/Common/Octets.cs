@@ -106,13 +106,8 @@ namespace LANRAREL.Common
 
 		public Octets replace(byte[] data)
 		{
-			return replace(data, 0, data.Length);
-		}
-
-		public Octets replace(byte[] data, int pos, int size)
-		{
 			count = 0;
-			return insert(0, data, pos, size);
+			return insert(0, data, 0, data.Length);
 		}
 
 		/// <summary>

@@ -1,15 +1,12 @@
-using System.Collections.Generic;
-
 namespace LANRAREL.IO
 {
 	/// <summary>
 	/// Takes the protocols a link client cannot send. Offline, the local server
-	/// (PlayerSessionHandler) answers them; online, they are held while the link is down.
+	/// (PlayerSessionHandler) answers them; online, they are dropped while the link is down.
 	/// </summary>
 	public class ProtocolQueue
 	{
 		private static readonly ProtocolQueue instance = new ProtocolQueue();
-		private readonly List<Protocol> postponed = new List<Protocol>();
 
 		public static ProtocolQueue Instance()
 		{
@@ -19,14 +16,7 @@ namespace LANRAREL.IO
 		public void PostponeProtocol(Protocol protocol)
 		{
 			if (Game.Instance.NetworkState == NetworkState.Offline)
-			{
 				ActivityControllers.PlayerSessionHandler.Instance.Dispatch(protocol);
-				return;
-			}
-			lock (postponed)
-			{
-				postponed.Add(protocol);
-			}
 		}
 	}
 }

@@ -36,10 +36,5 @@ namespace LANRAREL.Common.Security
 			}
 			return o;
 		}
-
-		public override object Clone()
-		{
-			return new ARCFourSecurity();
-		}
 	}
 }

@@ -21,10 +21,5 @@ namespace LANRAREL.Common.Security
 				o.insert(o.size(), buf, 0, n);
 			return o;
 		}
-
-		public override object Clone()
-		{
-			return new DecompressARCFourSecurity();
-		}
 	}
 }

@@ -7,7 +7,7 @@ namespace LANRAREL.Common.Security
 	/// </summary>
 	public class MD5Hash : Security
 	{
-		private IncrementalHash hash = IncrementalHash.CreateHash(HashAlgorithmName.MD5);
+		protected IncrementalHash hash = IncrementalHash.CreateHash(HashAlgorithmName.MD5);
 
 		public override Octets Update(Octets o)
 		{
@@ -18,11 +18,6 @@ namespace LANRAREL.Common.Security
 		public override Octets Final(Octets o)
 		{
 			return o.replace(hash.GetHashAndReset());
-		}
-
-		public override object Clone()
-		{
-			return new MD5Hash();
 		}
 	}
 }

@@ -13,10 +13,5 @@ namespace LANRAREL.Common.Security
 			RandomNumberGenerator.Fill(o.array().AsSpan(0, o.size()));
 			return o;
 		}
-
-		public override object Clone()
-		{
-			return new RandomSecurity();
-		}
 	}
 }

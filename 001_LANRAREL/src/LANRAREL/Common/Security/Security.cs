@@ -1,12 +1,10 @@
-using System;
-
 namespace LANRAREL.Common.Security
 {
 	/// <summary>
 	/// A transform over Octets: a cipher on a session's input or output, a hash, or a source of
 	/// random bytes. SetParameter gives the key; Update works on the data; Final ends a hash.
 	/// </summary>
-	public abstract class Security : ICloneable
+	public abstract class Security
 	{
 		public virtual void SetParameter(Octets o)
 		{
@@ -22,8 +20,6 @@ namespace LANRAREL.Common.Security
 			return o;
 		}
 
-		public abstract object Clone();
-
 		public static Security Create(string name)
 		{
 			switch (name)
@@ -34,10 +30,6 @@ namespace LANRAREL.Common.Security
 				return new ARCFourSecurity();
 			case "DECOMPRESSARCFOURSECURITY":
 				return new DecompressARCFourSecurity();
-			case "MD5HASH":
-				return new MD5Hash();
-			case "HMAC_MD5HASH":
-				return new HMAC_MD5Hash();
 			}
 			return new NullSecurity();
 		}
@@ -48,9 +40,5 @@ namespace LANRAREL.Common.Security
 	/// </summary>
 	public sealed class NullSecurity : Security
 	{
-		public override object Clone()
-		{
-			return new NullSecurity();
-		}
 	}
 }
