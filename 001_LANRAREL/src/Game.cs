@@ -125,12 +125,10 @@ public class Game : MonoBehaviour
 		yield return StartCoroutine(Metadata.Template.Download());
 		HostPlayerData.Initialize();
 		StageManager.Initialize();
+		DemoBabyManager.CreateDemoPlayers();
 		ActivityManager.EnsureInstance();
 		ItemDisplayCache.Clear();
-		if (Metadata.Config.Item<Metadata.ServerListConfig>() != null)
-		{
-			ServerList2.BuildServerList();
-		}
+		ServerList2.BuildServerList();
 		LoginWorldState.Enter(true);
 	}
 

@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using ActivityControllers;
 using LANRAREL.Common;
+using LANRAREL.Common.Security;
 using LANRAREL.IO;
 using LANRAREL.Rpcdata;
 using UnityEngine;
@@ -117,6 +119,26 @@ namespace LANRAREL.Tests
 		/// Two frames in one read come out in order; the peer's close ends the session with
 		/// CLOSE_ONRECV and a ClientCloseSession for the game loop.
 		/// </summary>
+		/// <summary>
+		/// The link's key (HMAC-MD5 of the password and the nonce) and its cipher (ARCFOUR) must be
+		/// the standard ones a real server computes, not only agree with the server stand-in.
+		/// </summary>
+		[Fact]
+		public void LinkSecurity_MatchesTheStandardHmacAndArcfour()
+		{
+			Octets key = new Octets(new byte[16]);
+			Array.Fill(key.array(), (byte)0x0b, 0, 16);
+			HMAC_MD5Hash hmac = new HMAC_MD5Hash();
+			hmac.SetParameter(key);
+			hmac.Update(new Octets(Encoding.ASCII.GetBytes("Hi There")));
+			Assert.Equal("9294727A3638BB1C13F48EF8158BFC9D", Convert.ToHexString(hmac.Final(new Octets()).getBytes()));
+
+			Security rc4 = Security.Create("ARCFOURSECURITY");
+			rc4.SetParameter(new Octets(Encoding.ASCII.GetBytes("Key")));
+			Assert.Equal("BBF316E8D9", Convert.ToHexString(rc4.Update(new Octets(Encoding.ASCII.GetBytes("Plain"))).getBytes()));
+			Assert.Equal("40AF0AD3", Convert.ToHexString(rc4.Update(new Octets(Encoding.ASCII.GetBytes("text"))).getBytes()));
+		}
+
 		[Fact]
 		public void GLinkClient_HandsOnWhatArrivesAndReportsThePeersClose()
 		{

@@ -26,6 +26,9 @@ internal class ChooseMusicController : ControllerBase {
 	
 	public ChooseMusicController(string name):base(name)
 	{
+		MessageBus.a(name, LANRAREL.MusicCollectionGet_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnCollectionGot));
+		MessageBus.a(name, LANRAREL.MusicCollectionAdd_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnCollectionAdded));
+		MessageBus.a(name, LANRAREL.MusicCollectionRemove_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnCollectionRemoved));
 		SetMode(false);
 		if(WaitRoomWorld.Instance() != null) 
 			WaitRoomWorld.StopDance();
@@ -49,6 +52,36 @@ internal class ChooseMusicController : ControllerBase {
 			UnityEngine.Debug.Log("OnCollection musicid=" + id);
 			uiChooseMusicRoot.OnCollection(id, flag);
 		}
+	}
+	
+	private bool OnCollectionGot(LANRAREL.Command command)
+	{
+		LANRAREL.MusicCollectionGet_Re re = (LANRAREL.MusicCollectionGet_Re)command;
+		if(re.retcode == 0)
+			SongLookup.SetCollection(re.musicids);
+		return true;
+	}
+
+	private bool OnCollectionAdded(LANRAREL.Command command)
+	{
+		LANRAREL.MusicCollectionAdd_Re re = (LANRAREL.MusicCollectionAdd_Re)command;
+		if(re.retcode == 0) {
+			SongLookup.SetCollection(re.musicid, true);
+			OnMusicCollectionChanged(re.musicid, true);
+		}
+		return true;
+	}
+
+	private bool OnCollectionRemoved(LANRAREL.Command command)
+	{
+		LANRAREL.MusicCollectionRemove_Re re = (LANRAREL.MusicCollectionRemove_Re)command;
+		if(re.retcode == 0) {
+			foreach(int id in re.musicids) {
+				SongLookup.SetCollection(id, false);
+				OnMusicCollectionChanged(id, false);
+			}
+		}
+		return true;
 	}
 	
 	public string GetGameModeTitle(Metadata.GameMode mode) 

@@ -753,6 +753,7 @@ namespace DanceGame
 			NoteStore.b().RegisterHandlers();
 			BabyManager.Instance().Clear();
 			BabyManager.Instance().RegisterHandlers();
+			TaskManager.GetInstance().RegisterHandlers();
 			CourseController.Instance.RegisterHandlers();
 			LotteryDisplay.InitializeDisplayers();
 			FriendActionHelper.i();

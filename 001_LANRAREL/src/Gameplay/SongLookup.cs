@@ -49,6 +49,31 @@ namespace Gameplay
 		}
 
 		/// <summary>
+		/// The server's collection: the whole list, replacing the one held, or one song added or
+		/// removed.
+		/// </summary>
+		public static void SetCollection(System.Collections.IEnumerable musicIds)
+		{
+			collection.Clear();
+			foreach (int musicId in musicIds)
+			{
+				collection.Add(musicId);
+			}
+		}
+
+		public static void SetCollection(int musicId, bool add)
+		{
+			if (add)
+			{
+				collection.Add(musicId);
+			}
+			else
+			{
+				collection.Remove(musicId);
+			}
+		}
+
+		/// <summary>
 		/// The songs of the mode's music type at the given difficulty: all of them, the new ones
 		/// or the collected ones.
 		/// </summary>

@@ -739,6 +739,63 @@ namespace Gameplay
 			}
 		}
 
+		// The server's task commands; registered when the game (re)starts.
+		public void RegisterHandlers()
+		{
+			const string owner = "TaskManager";
+			DanceGame.MessageBus.Register(owner, LANRAREL.GetTaskInfo_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnTaskInfo));
+			DanceGame.MessageBus.Register(owner, LANRAREL.VaryTaskNotify.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnTaskVaried));
+			DanceGame.MessageBus.Register(owner, LANRAREL.ObtainTask_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnTaskObtained));
+			DanceGame.MessageBus.Register(owner, LANRAREL.DeleteTask_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnTaskDeleted));
+		}
+
+		private bool OnTaskInfo(LANRAREL.Command command)
+		{
+			LANRAREL.GetTaskInfo_Re re = (LANRAREL.GetTaskInfo_Re)command;
+			if (re.retcode == 0)
+			{
+				re.state.activelist.ForEach(ApplyTaskDetail);
+			}
+			return true;
+		}
+
+		private bool OnTaskVaried(LANRAREL.Command command)
+		{
+			ApplyTaskDetail(((LANRAREL.VaryTaskNotify)command).vary);
+			return true;
+		}
+
+		// The server's status is a TaskState2 value, and its repeat_count the progress shown against the template's.
+		private void ApplyTaskDetail(LANRAREL.Rpcdata.TaskDataDetail detail)
+		{
+			TaskEntry task = new TaskEntry(detail.taskid, (TaskState2)detail.status);
+			task.SetRepeatCount1(detail.repeat_count);
+			AddActiveTask(detail.taskid, task);
+		}
+
+		private bool OnTaskObtained(LANRAREL.Command command)
+		{
+			LANRAREL.ObtainTask_Re re = (LANRAREL.ObtainTask_Re)command;
+			TaskEntry task;
+			if (re.retcode == 0 && activeTasks.TryGetValue(re.taskid, out task))
+			{
+				SetTaskStatus(task, TaskState2.Accepted);
+				PlayerGuideManager.Instance().OnTaskAccepted(re.taskid);
+			}
+			return true;
+		}
+
+		private bool OnTaskDeleted(LANRAREL.Command command)
+		{
+			LANRAREL.DeleteTask_Re re = (LANRAREL.DeleteTask_Re)command;
+			if (re.retcode == 0)
+			{
+				AbandonTask(re.taskid);
+				PlayerGuideManager.Instance().OnTaskAbandoned(re.taskid);
+			}
+			return true;
+		}
+
 		/*
 		 * Attribute
 		 */

@@ -1,0 +1,165 @@
+using System.Collections.Generic;
+using System.IO;
+using Gameplay;
+using LANRAREL.Rpcdata;
+using ListItems;
+using Metadata;
+using Xunit;
+
+namespace LANRAREL.Tests
+{
+	/// <summary>
+	/// The server's replies that the game waits for, handed on from the game link to their
+	/// handlers: the task manager's (registered when the game resets) and the song menu's.
+	/// </summary>
+	[Collection("Engine")]
+	public class HandOnTests
+	{
+		static HandleResult Receive(Command command)
+		{
+			NetworkSession.Instance();
+			return SessionController.GetInstance().DispatchProtocol(new GameDataSend { data = command.Encode() });
+		}
+
+		/// <summary>
+		/// A task record with no conditions, texts or guides, written field by field in TaskTemplate's
+		/// _Load order as the metadata file holds it.
+		/// </summary>
+		static void LoadTask(int id)
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			w.Write("Metadata.TaskTemplate");
+			w.Write(false);
+			w.Write(false);
+			w.Write(0);
+			w.Write(false);
+			w.Write(0);
+			w.Write(false);
+			w.Write(false);
+			w.Write(0);
+			w.Write("ENoneClear");
+			w.Write("ENoneClear");
+			w.Write(false);
+			w.Write(false);
+			w.Write(id);
+			w.Write(1);
+			w.Write(1);
+			w.Write(false);
+			w.Write(0);
+			w.Write(5);
+			w.Write(false);
+			w.Write("EAll");
+			w.Write("NormalTask");
+			w.Write(false);
+			w.Write(false);
+			ms.Position = 0;
+			Template.Load(ms);
+			Assert.Null(Template.ErrorInfo);
+		}
+
+		static TaskDataDetail Detail(int id, TaskState2 status, int progress)
+		{
+			return new TaskDataDetail { taskid = id, status = (int)status, repeat_count = progress };
+		}
+
+		/// <summary>
+		/// The task info the game asks for on entering the world fills the active tasks with the
+		/// server's status and progress and tells the task listeners; a change notice replaces the
+		/// task; a refused info adds nothing.
+		/// </summary>
+		[Fact]
+		public void TaskInfoAndChangesFillTheActiveTasks()
+		{
+			TaskManager tasks = TaskManager.GetInstance();
+			tasks.RegisterHandlers();
+			List<int> added = new List<int>();
+			System.Action<int> listener = id => added.Add(id);
+			tasks.AddTaskAddedListener(listener);
+			try
+			{
+				GetTaskInfo_Re info = new GetTaskInfo_Re();
+				info.state.activelist.Add(Detail(990001, TaskState2.Accepted, 3));
+				info.state.activelist.Add(Detail(990002, TaskState2.Completed, 5));
+				Assert.Equal(HandleResult.OK, Receive(info));
+				Assert.Equal(TaskState2.Accepted, tasks.GetActiveTasks()[990001].GetStatus());
+				Assert.Equal(3, tasks.GetActiveTasks()[990001].c());
+				Assert.Equal(TaskState2.Completed, tasks.GetActiveTasks()[990002].GetStatus());
+
+				Receive(new VaryTaskNotify { vary = Detail(990001, TaskState2.Completed, 5) });
+				Assert.Equal(TaskState2.Completed, tasks.GetActiveTasks()[990001].GetStatus());
+				Assert.Equal(new List<int> { 990001, 990002, 990001 }, added);
+
+				GetTaskInfo_Re refused = new GetTaskInfo_Re { retcode = 1 };
+				refused.state.activelist.Add(Detail(990003, TaskState2.Accepted, 0));
+				Receive(refused);
+				Assert.False(tasks.GetActiveTasks().ContainsKey(990003));
+			}
+			finally
+			{
+				tasks.RemoveTaskAddedListener(listener);
+				tasks.Reset();
+			}
+		}
+
+		/// <summary>
+		/// An accepted task, once the server agrees, is running; a refusal leaves it as it was. A
+		/// deleted one leaves the active tasks, counts as a repeat and tells the listeners.
+		/// </summary>
+		[Fact]
+		public void ObtainedTaskRunsAndDeletedTaskIsAbandoned()
+		{
+			LoadTask(990011);
+			TaskManager tasks = TaskManager.GetInstance();
+			tasks.RegisterHandlers();
+			List<int> removed = new List<int>();
+			System.Action<int> listener = id => removed.Add(id);
+			tasks.AddTaskRemovedListener(listener);
+			try
+			{
+				Receive(new VaryTaskNotify { vary = Detail(990011, TaskState2.Acceptable, 0) });
+				Receive(new ObtainTask_Re { retcode = 1, taskid = 990011 });
+				Assert.Equal(TaskState2.Acceptable, tasks.GetActiveTasks()[990011].GetStatus());
+				Receive(new ObtainTask_Re { taskid = 990011 });
+				Assert.Equal(TaskState2.Accepted, tasks.GetActiveTasks()[990011].GetStatus());
+
+				Receive(new DeleteTask_Re { taskid = 990011 });
+				Assert.False(tasks.GetActiveTasks().ContainsKey(990011));
+				Assert.True(tasks.GetCompletedTasks().ContainsKey(990011));
+				Assert.Equal(new List<int> { 990011 }, removed);
+			}
+			finally
+			{
+				tasks.RemoveTaskRemovedListener(listener);
+				tasks.Reset();
+			}
+		}
+
+		/// <summary>
+		/// With the song menu's controller up, the server's collection replaces the songs held as
+		/// favourites, and its add and remove replies change them; a refused add changes nothing.
+		/// </summary>
+		[Fact]
+		public void MusicCollectionRepliesKeepTheFavourites()
+		{
+			UIControllerProvider.GetChooseMusic();
+			MusicCollectionGet_Re collection = new MusicCollectionGet_Re();
+			collection.musicids.Add(5);
+			collection.musicids.Add(6);
+			Assert.Equal(HandleResult.OK, Receive(collection));
+			Assert.True(SongLookup.IsCollection(5) && SongLookup.IsCollection(6));
+
+			Receive(new MusicCollectionAdd_Re { musicid = 7 });
+			Receive(new MusicCollectionAdd_Re { retcode = 1, musicid = 8 });
+			MusicCollectionRemove_Re remove = new MusicCollectionRemove_Re();
+			remove.musicids.Add(5);
+			Receive(remove);
+			Assert.True(SongLookup.IsCollection(7));
+			Assert.False(SongLookup.IsCollection(8));
+			Assert.False(SongLookup.IsCollection(5));
+
+			Receive(new MusicCollectionGet_Re());
+			Assert.False(SongLookup.IsCollection(6));
+		}
+	}
+}
