@@ -1,11 +1,12 @@
 // The start: does the engine's part and no more. It creates what the first scene holds, the UI
-// cameras (blank) and the boot object with Game, and runs frames through the engine stand-in's frame
-// loop (paced, 30 a second), the game's log going to the console, until the game quits or the frame
-// count given first on the command line ran. It also does the player's part at the two screens that
-// have no pictures here: at the login screen, once it has loaded, it logs in with the account and password given next
-// (player / secret, the server stand-in's, by default) to the game server at PatchConfig.ServerHost,
-// which the setting LANRAREL_SERVER_HOST points at this machine (127.0.0.1 unless set otherwise),
-// and at the role-create screen it creates a role named after the account.
+// cameras (blank) and the boot object with Game, and runs frames through the engine stand-in's
+// frame loop (paced, 30 a second), the game's log going to the console, until the game quits or the
+// frame count given first on the command line ran. It also does the player's part at the two
+// screens that have no pictures here: at the login screen, once it has loaded, it logs in with the
+// account and password given next (player / secret, the server stand-in's, by default) to the game
+// server at PatchConfig.ServerHost, which the setting LANRAREL_SERVER_HOST points at this machine
+// (127.0.0.1 unless set otherwise), and at the role-create screen it creates a role named after the
+// account.
 using System;
 using App.Layout;
 using Gameplay;

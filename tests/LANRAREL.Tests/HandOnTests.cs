@@ -4,13 +4,15 @@ using Gameplay;
 using LANRAREL.Rpcdata;
 using ListItems;
 using Metadata;
+using UnityEngine;
 using Xunit;
 
 namespace LANRAREL.Tests
 {
 	/// <summary>
 	/// The server's replies that the game waits for, handed on from the game link to their
-	/// handlers: the task manager's (registered when the game resets) and the song menu's.
+	/// handlers: the task manager's (registered when the game resets), the song menu's and the
+	/// waiting hall's.
 	/// </summary>
 	[Collection("Engine")]
 	public class HandOnTests
@@ -160,6 +162,56 @@ namespace LANRAREL.Tests
 
 			Receive(new MusicCollectionGet_Re());
 			Assert.False(SongLookup.IsCollection(6));
+		}
+
+		/// <summary>
+		/// The waiting room's playlist needs a song that the shipped data does not hold: entering
+		/// stops there, once the room's world is made.
+		/// </summary>
+		static void Enter(Command reply)
+		{
+			try
+			{
+				Receive(reply);
+			}
+			catch (System.NullReferenceException e) when (e.StackTrace.Contains("BackgroundMusicPlayer.StartWorldPlaylist"))
+			{
+			}
+		}
+
+		/// <summary>
+		/// With the shipped metadata and the waiting hall's controller up, a room entered, created
+		/// or joined at random takes the game to the waiting room of that room; a refusal stays.
+		/// </summary>
+		[Fact]
+		public void RoomEnterRepliesEnterTheWaitingRoomOfTheirRoom()
+		{
+			string root = System.AppContext.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
+			{
+				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+			}
+			using (FileStream data = File.OpenRead(Path.Combine(root, "Host", "Data", "StreamingAssets", "TouchRes", "metadata", "config.data")))
+			{
+				Config.Load(data);
+			}
+			Assert.Null(Config.ErrorInfo);
+			FrameLoop.Reset();
+			new GameObject("Game").AddComponent<Game>().enabled = false;
+			ItemRegistry.GetInstance().Clear2();
+			new LocalPlayer("self", Gender.Male);
+			UIControllerProvider.GetWaitHall();
+			WorldBase before = WorldBase.Current();
+
+			Enter(new RoomEnter_Re { retcode = 1, roomid = 7 });
+			Assert.Same(before, WorldBase.Current());
+			Enter(new RoomEnter_Re { roomid = 7 });
+			Assert.Equal(7, WaitRoomWorld.Instance().RoomId());
+			Enter(new RoomCreate_Re { roomid = 8 });
+			Assert.Equal(8, WaitRoomWorld.Instance().RoomId());
+			Enter(new RoomRandomEnter_Re { roomid = 9 });
+			Assert.Equal(9, WaitRoomWorld.Instance().RoomId());
+			FrameLoop.Reset();
 		}
 	}
 }

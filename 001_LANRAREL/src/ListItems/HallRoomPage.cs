@@ -92,6 +92,22 @@ namespace ListItems
                           1406,
                           6000,
                           new global::DanceGame.MessageBus.ProtocolHandler(this.OnRoomIdByLogicId));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomEntered(((LANRAREL.RoomEnter_Re)c).retcode, ((LANRAREL.RoomEnter_Re)c).roomid)));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomRandomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomEntered(((LANRAREL.RoomRandomEnter_Re)c).retcode, ((LANRAREL.RoomRandomEnter_Re)c).roomid)));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomCreate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomEntered(((LANRAREL.RoomCreate_Re)c).retcode, ((LANRAREL.RoomCreate_Re)c).roomid)));
+        }
+
+        /// <summary>
+        /// A room entered, joined at random or created: on success the waiting room of that room id
+        /// is entered.
+        /// </summary>
+        private bool OnRoomEntered(int retcode, int roomid)
+        {
+            if (retcode == 0)
+            {
+                global::Gameplay.WaitRoomWorld.SetStateId(roomid);
+            }
+            return false;
         }
 
         private global::Gameplay.CharacterPresenter demoStage;
