@@ -165,23 +165,9 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// The waiting room's playlist needs a song that the shipped data does not hold: entering
-		/// stops there, once the room's world is made.
-		/// </summary>
-		static void Enter(Command reply)
-		{
-			try
-			{
-				Receive(reply);
-			}
-			catch (System.NullReferenceException e) when (e.StackTrace.Contains("BackgroundMusicPlayer.StartWorldPlaylist"))
-			{
-			}
-		}
-
-		/// <summary>
 		/// With the shipped metadata and the waiting hall's controller up, a room entered, created
-		/// or joined at random takes the game to the waiting room of that room; a refusal stays.
+		/// or joined at random takes the game to the waiting room of that room, whose scene loads
+		/// and which is the room entered again later; a refusal stays.
 		/// </summary>
 		[Fact]
 		public void RoomEnterRepliesEnterTheWaitingRoomOfTheirRoom()
@@ -191,26 +177,42 @@ namespace LANRAREL.Tests
 			{
 				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
 			}
-			using (FileStream data = File.OpenRead(Path.Combine(root, "Host", "Data", "StreamingAssets", "TouchRes", "metadata", "config.data")))
+			string metadata = Path.Combine(root, "Host", "Data", "StreamingAssets", "TouchRes", "metadata");
+			using (FileStream data = File.OpenRead(Path.Combine(metadata, "config.data")))
 			{
 				Config.Load(data);
 			}
+			using (FileStream data = File.OpenRead(Path.Combine(metadata, "template.data")))
+			{
+				Template.Load(data);
+			}
 			Assert.Null(Config.ErrorInfo);
+			Assert.Null(Template.ErrorInfo);
 			FrameLoop.Reset();
+			GameObject cameras = new GameObject("UICameras");
+			for (int i = 1; i <= 7; i++)
+			{
+				new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
+			}
+			cameras.AddComponent<MBUICameras>();
 			new GameObject("Game").AddComponent<Game>().enabled = false;
 			ItemRegistry.GetInstance().Clear2();
 			new LocalPlayer("self", Gender.Male);
 			UIControllerProvider.GetWaitHall();
 			WorldBase before = WorldBase.Current();
 
-			Enter(new RoomEnter_Re { retcode = 1, roomid = 7 });
+			Receive(new RoomEnter_Re { retcode = 1, roomid = 7 });
 			Assert.Same(before, WorldBase.Current());
-			Enter(new RoomEnter_Re { roomid = 7 });
+			Receive(new RoomEnter_Re { roomid = 7 });
 			Assert.Equal(7, WaitRoomWorld.Instance().RoomId());
-			Enter(new RoomCreate_Re { roomid = 8 });
+			Receive(new RoomCreate_Re { roomid = 8 });
 			Assert.Equal(8, WaitRoomWorld.Instance().RoomId());
-			Enter(new RoomRandomEnter_Re { roomid = 9 });
+			Receive(new RoomRandomEnter_Re { roomid = 9 });
 			Assert.Equal(9, WaitRoomWorld.Instance().RoomId());
+			FrameLoop.Step();
+			Assert.Equal(Game.Instance.waitRoom, Application.loadedLevelName);
+			Assert.NotNull(SceneLoader.Find(Game.Instance.waitRoom, WaitRoomWorld.Instance().StateId()));
+			Assert.Equal(9, WaitRoomWorld.EnterCurrent().RoomId());
 			FrameLoop.Reset();
 		}
 	}
