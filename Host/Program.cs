@@ -5,8 +5,9 @@
 // screens that have no pictures here: at the login screen, once it has loaded, it logs in with the
 // account and password given next (player / secret, the server stand-in's, by default) to the game
 // server at PatchConfig.ServerHost, which the setting LANRAREL_SERVER_HOST points at this machine
-// (127.0.0.1 unless set otherwise), and at the role-create screen it creates a role named after the
-// account.
+// (127.0.0.1 unless set otherwise), on PatchConfig.ServerPort, which the setting
+// LANRAREL_SERVER_PORT gives (20022 unless set, e.g. the port a server started on port 0 took), and
+// at the role-create screen it creates a role named after the account.
 using System;
 using App.Layout;
 using Gameplay;
@@ -33,13 +34,28 @@ internal static class Program
 		cameras.AddComponent<MBUICameras>();
 		new GameObject("Game").AddComponent<Game>();
 		bool loggingIn = false, creating = false;
+		WorldBase world = null;
 		int n = 0;
 		for (; n < frames && !FrameLoop.QuitRequested; n++)
 		{
 			FrameLoop.Step();
+			if (WorldBase.Current() != world)
+			{
+				world = WorldBase.Current();
+				Console.WriteLine("Host: frame " + n + ", world " + (world == null ? "none" : world.WorldType() + " (" + world.GetType().Name + ")"));
+			}
 			if (!loggingIn && WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f)
 			{
 				loggingIn = true;
+				if (account == "offline")
+				{
+					// "offline" in place of the account takes the login screen's offline choice and
+					// the OK of the box it asks with; the game's own local server then answers.
+					ListItems.UIControllerProvider.GetLogin().SetOfflineCallback();
+					ListItems.PopupMessage popup = ListItems.UIControllerProvider.GetSysMessage().CurrentPopup();
+					popup.OnOk(popup.Context);
+					continue;
+				}
 				Game.Instance.NetworkState = LANRAREL.NetworkState.Onine;
 				Game.Instance.Login(account, password, PatchConfig.ServerHost, PatchConfig.ServerPort);
 			}

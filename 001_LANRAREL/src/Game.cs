@@ -123,12 +123,18 @@ public class Game : MonoBehaviour
 	{
 		yield return StartCoroutine(Metadata.Config.Download());
 		yield return StartCoroutine(Metadata.Template.Download());
+		PlayerIdMapper.LoadConfig();
 		HostPlayerData.Initialize();
 		StageManager.Initialize();
 		DemoBabyManager.CreateDemoPlayers();
 		ActivityManager.EnsureInstance();
 		ItemDisplayCache.Clear();
+		SystemSettings.Load();
+		PatchConfig.UseAppReview = false;
 		ServerList2.BuildServerList();
+		// The resources the login and the game need: the dance charts go to the dance director.
+		DownloadPrefetch.PrefetchLoginRequired();
+		DownloadPrefetch.PrefetchGameRequired();
 		LoginWorldState.Enter(true);
 	}
 

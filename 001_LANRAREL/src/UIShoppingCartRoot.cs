@@ -3,7 +3,8 @@ using ListItems;
 
 /// <summary>
 /// Root of the shopping cart screen: builds the cart dialog and hands it and its item list to the
-/// cart controller, which fills them; the root shows the totals and the player's money.
+/// cart controller, which fills them; the root shows the totals and the player's money. The gift,
+/// renew and fast buy dialogs of the screen bind themselves to their controllers.
 /// </summary>
 public class UIShoppingCartRoot : MBRootBase
 {
@@ -15,6 +16,9 @@ public class UIShoppingCartRoot : MBRootBase
 	protected override void OnPreInit()
 	{
 		_dlgCart = CreateDialog<MBDlgBase>("dialog_shoppingCart").GetComponent<MBDlgBase>();
+		CreateDialog<UIGiveDlg>("dialog_give");
+		CreateDialog<UIItemRenewDlg>("dialog_renew");
+		CreateDialog<UIFastBuyDlg>("dialog_quickBuy");
 	}
 
 	protected override void OnPostInit()

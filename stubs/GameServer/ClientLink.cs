@@ -1,6 +1,7 @@
 // Stand-in for one client connection of the game's server: the link handshake the client expects
 // (challenge, response, key exchange, online announce), then keep-alive, server time, role list,
-// role creation, role selection and entering the world, each answer computed from the request.
+// role creation, role selection, entering the world and player info, each answer computed from the
+// request.
 // Once keys are exchanged, what the client sends is ARCFOUR-enciphered, and what is sent to it is
 // raw deflate (one stream for the session) then ARCFOUR. Other requests are logged and left unanswered.
 using System;
@@ -20,6 +21,8 @@ namespace GameServer
 		/// <summary>ErrorInfo code sent for an unknown account or a wrong password.</summary>
 		private const int WrongPassword = 2;
 		private const int Failed = 1;
+		/// <summary>GetPlayerInfo_Re code for a role that is not online.</summary>
+		private const int NotOnline = 4;
 
 		private readonly Socket socket;
 		private readonly Realm realm;
@@ -100,6 +103,9 @@ namespace GameServer
 				break;
 			case EnterWorld enterWorld:
 				OnEnterWorld(enterWorld);
+				break;
+			case GetPlayerInfo getPlayerInfo:
+				OnGetPlayerInfo(getPlayerInfo);
 				break;
 			case GameDataSend gameDataSend:
 				Command command = Command.Decode(gameDataSend.data);
@@ -190,6 +196,27 @@ namespace GameServer
 			bool ok = selected != null && selected.id == enterWorld.roleid;
 			Log(ok ? "role " + enterWorld.roleid + " entered the world" : "role " + enterWorld.roleid + " was not selected");
 			Send(new EnterWorld_Re { retcode = ok ? 0 : Failed, localsid = (uint)sid, roleid = enterWorld.roleid });
+		}
+
+		/// <summary>
+		/// The brief info of the asked role from the role store, with the request's ids and
+		/// client_data (the client's ticket) echoed; NotOnline when the store has no such role.
+		/// </summary>
+		private void OnGetPlayerInfo(GetPlayerInfo getPlayerInfo)
+		{
+			GRoleInfo role = realm.FindRole(getPlayerInfo.target_roleid);
+			GetPlayerInfo_Re re = new GetPlayerInfo_Re { retcode = role != null ? 0 : NotOnline, roleid = getPlayerInfo.roleid, target_roleid = getPlayerInfo.target_roleid, client_data = getPlayerInfo.client_data, localsid = sid };
+			if (role != null)
+			{
+				re.playerinfo.id = role.id;
+				re.playerinfo.server_id = role.server_id;
+				re.playerinfo.name = role.name;
+				re.playerinfo.gender = role.gender;
+				re.playerinfo.level = role.level;
+				re.playerinfo.equipment = role.equipment;
+			}
+			Log(role != null ? "player info of " + Describe(role) : "no role " + getPlayerInfo.target_roleid + " for player info");
+			Send(re);
 		}
 
 		private void Send(Protocol p)

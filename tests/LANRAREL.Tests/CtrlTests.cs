@@ -64,16 +64,9 @@ namespace LANRAREL.Tests
 				Directory.CreateDirectory(Path.GetDirectoryName(copy));
 				File.Copy(file, copy);
 			}
-			FrameLoop.Reset();
 			FrameLoop.DataRoot = dataRoot;
 			FrameLoop.Paced = false;
-			GameObject cameras = new GameObject("UICameras");
-			for (int i = 1; i <= 7; i++)
-			{
-				new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
-			}
-			cameras.AddComponent<MBUICameras>();
-			new GameObject("Game").AddComponent<Game>();
+			HandOnTests.Boot(true);
 			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
 			return dataRoot;
 		}

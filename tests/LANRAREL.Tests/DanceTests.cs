@@ -139,9 +139,8 @@ namespace LANRAREL.Tests
 		/// </summary>
 		static StarPlayer Start(params int[] marks)
 		{
-			FrameLoop.Reset();
 			FrameLoop.Paced = false;
-			new GameObject("Game").AddComponent<Game>().enabled = false;
+			HandOnTests.Boot(false);
 			Input.SetKey(Key, false);
 			LoadConfigs();
 			CurrentRoom.Enter(-1, CurrentRoom.EnterKind.WaitHall, GameMode.VOSNormal4Key);
@@ -304,6 +303,79 @@ namespace LANRAREL.Tests
 			Assert.IsType<StatisticsState>(CourseController.Instance.a());
 			Assert.True(DanceDirector.GetInstance().IsIdle());
 			Assert.Equal(75f, RoomState.GetInstance().GetDanceScores()[0].score);
+		}
+
+		/// <summary>
+		/// Offline from the start, on a copy of the shipped data: the boot object hands the shipped
+		/// chart zip to the director; the login screen's offline choice logs in, through the game's
+		/// own local server, with the role kept on this machine and enters the hall; a room is
+		/// created, and the host's start is answered with the solo start, whose dance start loads
+		/// the chart of the song it names and enters the play room, whose blank scene loads.
+		/// </summary>
+		[Fact]
+		public void Offline_FromTheStart_ARoomStartsTheSoloRoundOnTheShippedChart()
+		{
+			string root = System.AppContext.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
+			{
+				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+			}
+			string data = Path.Combine(root, "Host", "Data");
+			string dataRoot = Path.Combine(Path.GetTempPath(), "lanrarel-offline-" + System.Guid.NewGuid().ToString("N"));
+			foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+			{
+				string copy = Path.Combine(dataRoot, "Data", Path.GetRelativePath(data, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(copy));
+				File.Copy(file, copy);
+			}
+			try
+			{
+				FrameLoop.DataRoot = dataRoot;
+				FrameLoop.Paced = false;
+				Game.WebRoot = null;
+				GLinkClient.GetInstance().FetchNewProtocols(new System.Collections.Generic.List<LANRAREL.IO.Protocol>());
+				HandOnTests.Boot(false);
+				// The role an earlier offline run kept on this machine.
+				PlayerPrefs.SetInt("HostPlayerRoleID", 1);
+				Game.Instance.enabled = true;
+				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
+				Assert.Equal("song.ogg", DanceDirector.GetInstance().ReadDanceTitle("song"));
+				// The room state and the room's dancers live as long as the process: other tests
+				// left theirs, so they start over from the loaded metadata.
+				RoomState.GetInstance().Initialize();
+				NoteRegistry.b().a();
+
+				ListItems.UIControllerProvider.GetLogin().SetOfflineCallback();
+				ListItems.PopupMessage popup = ListItems.UIControllerProvider.GetSysMessage().CurrentPopup();
+				popup.OnOk(popup.Context);
+				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene, 30));
+				Assert.Equal(NetworkState.Offline, Game.Instance.NetworkState);
+				Assert.Equal(1L, SessionController.GetInstance().GetRoleId());
+
+				ListItems.UIControllerProvider.GetWaitHall().QuickCreateRoom();
+				Assert.True(FrameLoop.RunUntil(() => WaitRoomWorld.Instance() != null, 30));
+				WaitRoomWorld.StartDance();
+				Assert.True(FrameLoop.RunUntil(() => CurrentRoom.d() != null, 30));
+
+				// No song was chosen, so the start names the fixed default one, whose chart the
+				// director now holds: the 4-key lane with its four marks, six seconds long.
+				Assert.Equal(PlayerRole.Solo, RoomState.GetInstance().GetRoomKind());
+				Assert.Equal(RoleKind.c, CourseController.Instance.CurrentDanceType());
+				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
+				DanceDirector director = DanceDirector.GetInstance();
+				Assert.IsType<JudgeController>(director.GetCurrentState());
+				Assert.Equal(4, director.GetScoring().GetTracks(TrackType.Hit)[0].Children().Count);
+				Assert.Equal(1152, director.GetMusic().GetTotalBeatPos());
+				Assert.IsType<LoadingSceneAction>(CourseController.Instance.a());
+				Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == Game.Instance.playRoom, 30));
+			}
+			finally
+			{
+				GLinkClient.GetInstance().FetchNewProtocols(new System.Collections.Generic.List<LANRAREL.IO.Protocol>());
+				Game.IsBackgroundDownloadEnabled = true;
+				FrameLoop.Reset();
+				Directory.Delete(dataRoot, true);
+			}
 		}
 	}
 }

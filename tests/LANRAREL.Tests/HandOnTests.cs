@@ -17,10 +17,50 @@ namespace LANRAREL.Tests
 	[Collection("Engine")]
 	public class HandOnTests
 	{
-		static HandleResult Receive(Command command)
+		internal static HandleResult Receive(Command command)
 		{
 			NetworkSession.Instance();
 			return SessionController.GetInstance().DispatchProtocol(new GameDataSend { data = command.Encode() });
+		}
+
+		/// <summary>
+		/// A reset engine holding what the first scene holds, the UI cameras and the boot object,
+		/// whose own start runs when start is set; no controller an earlier test made is left.
+		/// </summary>
+		internal static void Boot(bool start)
+		{
+			FrameLoop.Reset();
+			UIControllerManager.ClearUIController();
+			GameObject cameras = new GameObject("UICameras");
+			for (int i = 1; i <= 7; i++)
+			{
+				new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
+			}
+			cameras.AddComponent<MBUICameras>();
+			new GameObject("Game").AddComponent<Game>().enabled = start;
+		}
+
+		/// <summary>
+		/// Loads the shipped metadata (Host/Data/.../metadata) as the game's start does.
+		/// </summary>
+		internal static void LoadShippedMetadata()
+		{
+			string root = System.AppContext.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
+			{
+				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+			}
+			string metadata = Path.Combine(root, "Host", "Data", "StreamingAssets", "TouchRes", "metadata");
+			using (FileStream data = File.OpenRead(Path.Combine(metadata, "config.data")))
+			{
+				Config.Load(data);
+			}
+			using (FileStream data = File.OpenRead(Path.Combine(metadata, "template.data")))
+			{
+				Template.Load(data);
+			}
+			Assert.Null(Config.ErrorInfo);
+			Assert.Null(Template.ErrorInfo);
 		}
 
 		/// <summary>
@@ -73,6 +113,7 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void TaskInfoAndChangesFillTheActiveTasks()
 		{
+			Boot(false);
 			TaskManager tasks = TaskManager.GetInstance();
 			tasks.RegisterHandlers();
 			List<int> added = new List<int>();
@@ -112,6 +153,7 @@ namespace LANRAREL.Tests
 		public void ObtainedTaskRunsAndDeletedTaskIsAbandoned()
 		{
 			LoadTask(990011);
+			Boot(false);
 			TaskManager tasks = TaskManager.GetInstance();
 			tasks.RegisterHandlers();
 			List<int> removed = new List<int>();
@@ -172,30 +214,8 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void RoomEnterRepliesEnterTheWaitingRoomOfTheirRoom()
 		{
-			string root = System.AppContext.BaseDirectory;
-			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
-			{
-				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-			}
-			string metadata = Path.Combine(root, "Host", "Data", "StreamingAssets", "TouchRes", "metadata");
-			using (FileStream data = File.OpenRead(Path.Combine(metadata, "config.data")))
-			{
-				Config.Load(data);
-			}
-			using (FileStream data = File.OpenRead(Path.Combine(metadata, "template.data")))
-			{
-				Template.Load(data);
-			}
-			Assert.Null(Config.ErrorInfo);
-			Assert.Null(Template.ErrorInfo);
-			FrameLoop.Reset();
-			GameObject cameras = new GameObject("UICameras");
-			for (int i = 1; i <= 7; i++)
-			{
-				new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
-			}
-			cameras.AddComponent<MBUICameras>();
-			new GameObject("Game").AddComponent<Game>().enabled = false;
+			LoadShippedMetadata();
+			Boot(false);
 			ItemRegistry.GetInstance().Clear2();
 			new LocalPlayer("self", Gender.Male);
 			UIControllerProvider.GetWaitHall();
@@ -213,6 +233,46 @@ namespace LANRAREL.Tests
 			Assert.Equal(Game.Instance.waitRoom, Application.loadedLevelName);
 			Assert.NotNull(SceneLoader.Find(Game.Instance.waitRoom, WaitRoomWorld.Instance().StateId()));
 			Assert.Equal(9, WaitRoomWorld.EnterCurrent().RoomId());
+		}
+
+		/// <summary>
+		/// In the waiting room the room's detail fills the room state, the dancers (the other one
+		/// with its player in the scene) and the lookers, our host entry making us the host who
+		/// starts the dance; a member that leaves is let go, and our own leave goes back to the hall.
+		/// </summary>
+		[Fact]
+		public void RoomRepliesFillTheWaitingRoomAndOurLeaveGoesBackToTheHall()
+		{
+			LoadShippedMetadata();
+			FrameLoop.Reset();
+			Boot(false);
+			ItemRegistry.GetInstance().Clear2();
+			new LocalPlayer("self", Gender.Male).SetId(41);
+			UIControllerProvider.GetWaitHall();
+			Receive(new RoomEnter_Re { roomid = 7 });
+
+			RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
+			detail.list.Add(new RoomRoleInfo { roleid = 41, player_type = 3 });
+			detail.list.Add(new RoomRoleInfo { roleid = 42, player_type = 2, status = 2 });
+			detail.list.Add(new RoomRoleInfo { roleid = 43, player_type = 1 });
+			Receive(detail);
+			Assert.Equal(7, RoomState.GetInstance().GetRound());
+			Assert.Equal("room", RoomState.GetInstance().GetRoomName());
+			Assert.Equal(PlayerRole.c, RoomState.GetInstance().GetRoomKind());
+			Assert.Equal(new List<long> { 41, 42 }, NoteRegistry.GetInstance().GetPlayers().ConvertAll(p => p.roleId));
+			Assert.Equal(43L, Assert.Single(LookerManager.GetInstance().GetLookers()).roleId);
+			Assert.NotNull(ItemRegistry.GetInstance().FindById(42));
+			Assert.Equal(41L, WaitRoomWorld.GetFirstTimestamp());
+
+			Receive(new RoomLeave_Re { roleid = 42 });
+			Assert.Null(NoteRegistry.GetInstance().FindPlayer(42));
+			Assert.Null(ItemRegistry.GetInstance().FindById(42));
+
+			Receive(new RoomLeave_Re { roleid = 41 });
+			Assert.Equal(WorldType.RoleCreateRoom, WorldBase.Current().WorldType());
+			Assert.Empty(NoteRegistry.GetInstance().GetPlayers());
+			Assert.Empty(LookerManager.GetInstance().GetLookers());
+			Assert.Equal(PlayerRole.Normal, RoomState.GetInstance().GetRoomKind());
 			FrameLoop.Reset();
 		}
 	}

@@ -6,8 +6,10 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Activities;
+using ActivityControllers;
 using DanceGame;
 using Gameplay;
+using ListItems;
 using UnityEngine;
 using Xunit;
 
@@ -17,12 +19,14 @@ namespace LANRAREL.Tests
 	public class StartTests
 	{
 		/// <summary>
-		/// The boot object runs through the frame loop to the login world; the game's own login
-		/// call against the server stand-in then logs in, lists no role, creates one, selects it
-		/// and enters the world, whose server time answer sets the game's clock.
+		/// The boot object runs through the frame loop to the login world, with the shipped zone in
+		/// the server list; the game's own login call against the server stand-in then logs in,
+		/// lists no role, creates one, selects it and enters the world, whose server time answer
+		/// sets the game's clock and whose player info answer enters the hall. A setting saved
+		/// there is read back at the next start, whose login picks the role made before.
 		/// </summary>
 		[Fact]
-		public void Login_CreatesSelectsAndEntersTheWorld_AgainstTheServerStandIn()
+		public void Login_CreatesSelectsAndEntersTheWorldAndTheHall_AgainstTheServerStandIn()
 		{
 			string root = AppContext.BaseDirectory;
 			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
@@ -60,18 +64,22 @@ namespace LANRAREL.Tests
 						}
 					}
 					Assert.NotEqual(0, port);
-
-					FrameLoop.Reset();
-					FrameLoop.DataRoot = dataRoot;
-					FrameLoop.Paced = true;
-					GameObject cameras = new GameObject("UICameras");
-					for (int i = 1; i <= 7; i++)
+					int Logged(string line)
 					{
-						new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
+						lock (serverLog) return Regex.Matches(serverLog.ToString(), Regex.Escape(line)).Count;
 					}
-					cameras.AddComponent<MBUICameras>();
-					new GameObject("Game").AddComponent<Game>();
-					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
+
+					void Boot()
+					{
+						FrameLoop.DataRoot = dataRoot;
+						FrameLoop.Paced = true;
+						Game.CurProgress = 0f;
+						HandOnTests.Boot(true);
+						Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
+					}
+					Boot();
+					Assert.True(LoginController.TryGetServerAddress(ServerList2.GetFirstServerId(), out string listedHost, out _));
+					Assert.Equal("127.0.0.1", listedHost);
 
 					Game.Instance.NetworkState = NetworkState.Onine;
 					Game.Instance.Login("player", "secret", "127.0.0.1", port);
@@ -84,12 +92,35 @@ namespace LANRAREL.Tests
 					Assert.True(FrameLoop.RunUntil(() => Game.Instance.LoginTimeServer > 0, 300));
 					Assert.True(SessionController.GetInstance().GetRoleId() > 0);
 					Assert.InRange(Game.Instance.CurrentTimeServer - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 5);
+					// EnterHall clears the demo flag the role creation set.
+					Assert.True(FrameLoop.RunUntil(() => !HallRoomPage.IsDemoActive(), 300));
+					Assert.NotNull(UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController"));
+					Assert.NotNull(UIControllerManager.GetUIController<SystemSettingsController>("UISystemSettingController"));
 					lock (serverLog)
 					{
 						Assert.Contains("login of player accepted", serverLog.ToString());
 						Assert.Contains("role created: role 1 'Dancer'", serverLog.ToString());
 						Assert.Contains("role 1 entered the world", serverLog.ToString());
 					}
+					Assert.True(FrameLoop.RunUntil(() => Logged("player info of role 1 'Dancer'") == 1, 30));
+					SystemSettings.MusicVolume = 0.25f;
+					SystemSettings.Save();
+					Assert.Contains("f SystemSetting%20Music%20Volume 0.25", File.ReadAllText(Path.Combine(dataRoot, "PlayerPrefs.txt")));
+
+					NetworkSession.Instance().Logout();
+					for (int i = 0; i < 100 && GLinkClient.GetInstance().GetSession() != null; i++)
+					{
+						Thread.Sleep(10);
+					}
+					GLinkClient.GetInstance().FetchNewProtocols(new List<LANRAREL.IO.Protocol>());
+					SystemSettings.MusicVolume = 1f;
+					Boot();
+					Assert.Equal(0.25f, SystemSettings.MusicVolume);
+					Game.Instance.NetworkState = NetworkState.Onine;
+					Game.Instance.Login("player", "secret", "127.0.0.1", port);
+					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene && SessionController.GetInstance().GetRoleId() == 1, 300));
+					Assert.True(FrameLoop.RunUntil(() => Logged("role 1 entered the world") == 2, 30));
+					Assert.Equal(1, Logged("role created"));
 				}
 				finally
 				{

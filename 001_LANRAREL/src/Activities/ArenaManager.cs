@@ -101,6 +101,18 @@ namespace Activities
 			}
 			ArenaManager.instance = new ArenaManager ();
 		}
+		/// <summary>
+		/// Listens to the server's arena notices; called when the game (re)starts.
+		/// </summary>
+		public void RegisterHandlers ()
+		{
+			const string owner = "ArenaManager";
+			MessageBus.Register (owner, LANRAREL.ArenaFinishNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.OnArenaFinish ((LANRAREL.ArenaFinishNotify)c); return true; }));
+			MessageBus.Register (owner, LANRAREL.ArenaResultNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.OnArenaResult ((LANRAREL.ArenaResultNotify)c); return true; }));
+			MessageBus.Register (owner, LANRAREL.ArenaInfoAllNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.OnArenaInfoAll ((LANRAREL.ArenaInfoAllNotify)c); return true; }));
+			MessageBus.Register (owner, LANRAREL.ArenaCurrentNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.SwitchArena (((LANRAREL.ArenaCurrentNotify)c).arenaid); return true; }));
+			MessageBus.Register (owner, LANRAREL.ArenaFailNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.OnArenaChanged (((LANRAREL.ArenaFailNotify)c).arenaid); return true; }));
+		}
 		public void EnterArena (int arenaId, int roomParam, HallKind hallKind)
 		{
 			this.CurrentArenaId = arenaId;

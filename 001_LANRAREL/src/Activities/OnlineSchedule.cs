@@ -114,6 +114,17 @@ namespace Activities
             ProtocolSender.SendCommand(new PlayerScheduleGet());
         }
 
+        /// <summary>
+        /// The server's schedule, progress and award replies; registered when the game (re)starts.
+        /// </summary>
+        public static void RegisterHandlers()
+        {
+            const string owner = "OnlineSchedule";
+            DanceGame.MessageBus.Register(owner, PlayerScheduleGet_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(c => { HandleScheduleGetResponse((PlayerScheduleGet_Re)c); return true; }));
+            DanceGame.MessageBus.Register(owner, PlayerScheduleUpdateNotify.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(c => HandleScheduleUpdate((PlayerScheduleUpdateNotify)c) == EResult.a));
+            DanceGame.MessageBus.Register(owner, PlayerScheduleAward_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(c => { HandleAwardResponse((PlayerScheduleAward_Re)c); return true; }));
+        }
+
         public static void HandleScheduleGetResponse(PlayerScheduleGet_Re h)
         {
             OnlineActivityAwardConfig onlineActivityAwardConfig = Config.Item<OnlineActivityAwardConfig>();

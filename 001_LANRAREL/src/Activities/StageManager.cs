@@ -495,6 +495,19 @@ namespace Activities
             StageManager.instance = new StageManager();
         }
         /// <summary>
+        /// Listens to the server's stage notices; called when the game (re)starts.
+        /// </summary>
+        public void RegisterHandlers()
+        {
+            const string owner = "StageManager";
+            MessageBus.Register(owner, LANRAREL.StageInfoAllNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageInfoAll((LANRAREL.StageInfoAllNotify)c); return true; }));
+            MessageBus.Register(owner, LANRAREL.StageFinishNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageFinished((LANRAREL.StageFinishNotify)c); return true; }));
+            MessageBus.Register(owner, LANRAREL.StageResultNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageResultNotify((LANRAREL.StageResultNotify)c); return true; }));
+            MessageBus.Register(owner, LANRAREL.StageCurrentNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageStart(((LANRAREL.StageCurrentNotify)c).stageid); return true; }));
+            MessageBus.Register(owner, LANRAREL.StagePointNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.UpdateStagePoint(((LANRAREL.StagePointNotify)c).stage_point); return true; }));
+            MessageBus.Register(owner, LANRAREL.StageFailNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageExit(((LANRAREL.StageFailNotify)c).stageid); return true; }));
+        }
+        /// <summary>
         /// Resets the session, then stores the stage id in the star count field, which later
         /// handlers compare against incoming stage ids.
         /// </summary>

@@ -193,6 +193,7 @@ namespace Activities
             {
                 case Metadata.WorldType.RoleCreateRoom:
                     CurrentRoom.Enter(-1, CurrentRoom.EnterKind.WaitHall, Metadata.GameMode.StarNormal);
+                    this.BeginTutorial(e_StartType.GuessEntering, Metadata.GameMode.StarNormal);
                     break;
                 case Metadata.WorldType.WaitRoom:
                     // From a wait room the player leaves first, and the pending flag carries the

@@ -175,6 +175,25 @@ namespace ActivityControllers
                     ui.RefreshAccumulateLogin(re.day_number);
             }
         }
+        /// <summary>
+        /// The server's continuous-login status and claim replies go to the event center's
+        /// controller, made here when the hall has not made it yet; registered when the game
+        /// (re)starts.
+        /// </summary>
+        public static void RegisterHandlers()
+        {
+            const string owner = "ActivityMainController";
+            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginStatusNotify.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c =>
+            {
+                ListItems.UIControllerProvider.GetActivityMain().SetAccumulateStatus(((LANRAREL.AccumulateLoginStatusNotify)c).status);
+                return true;
+            }));
+            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginObtainReward_Re.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c =>
+            {
+                ListItems.UIControllerProvider.GetActivityMain().OnAccumulateLoginObtained((LANRAREL.AccumulateLoginObtainReward_Re)c);
+                return true;
+            }));
+        }
         void OpenActivityUI(Component obj)
         {
             ui.Show(true);

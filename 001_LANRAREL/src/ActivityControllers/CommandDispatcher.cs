@@ -41,15 +41,20 @@ namespace Gameplay
 			}
 			CashNotify cash = command as CashNotify;
 			BindCashNotify bindCash = command as BindCashNotify;
-			if (cash != null || bindCash != null)
+			MoneyNotify money = command as MoneyNotify;
+			if (cash != null || bindCash != null || money != null)
 			{
 				if (cash != null)
 				{
 					LocalPlayer.MarkLevelUp().ApplyShadowAt(cash.cash);
 				}
-				else
+				else if (bindCash != null)
 				{
 					LocalPlayer.MarkLevelUp().HasVisibilityFlagBits(bindCash.cash);
+				}
+				else
+				{
+					LocalPlayer.MarkLevelUp().PlayAnimTemplate(money.money);
 				}
 				if (cashChanged != null)
 				{

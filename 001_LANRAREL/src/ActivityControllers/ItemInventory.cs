@@ -563,6 +563,175 @@ namespace ActivityControllers
 			}
 		}
 		
+		#region server commands
+		/// <summary>
+		/// The server's bag commands; registered when the game (re)starts. Pocket type 1 is the
+		/// baby's bag (ServerInventory), any other the player's (GameSingleton).
+		/// </summary>
+		public static void RegisterHandlers()
+		{
+			const string owner = "ItemInventory";
+			DanceGame.MessageBus.Register(owner, LANRAREL.InventoryGet_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnInventoryGot));
+			DanceGame.MessageBus.Register(owner, LANRAREL.ItemUse_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemUsed));
+			DanceGame.MessageBus.Register(owner, LANRAREL.ItemUseNotify.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemUseNotified));
+			DanceGame.MessageBus.Register(owner, LANRAREL.ItemActivate_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemActivated));
+			DanceGame.MessageBus.Register(owner, LANRAREL.ItemSell_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemSold));
+			DanceGame.MessageBus.Register(owner, LANRAREL.ItemRecharge_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemRecharged));
+		}
+
+		private static ItemInventory Pocket(int pocketType)
+		{
+			if (pocketType == 1)
+			{
+				return ServerInventory.GetZeroTypeBagItems();
+			}
+			return GameSingleton.GetZeroTypeBagItems();
+		}
+
+		/// <summary>Shows a refusal; true when there was one.</summary>
+		private static bool Refused(int retcode)
+		{
+			if (retcode != 0)
+			{
+				ListItems.SysMessageController.PopupById(retcode);
+			}
+			return retcode != 0;
+		}
+
+		private static bool OnInventoryGot(LANRAREL.Command command)
+		{
+			LANRAREL.InventoryGet_Re re = (LANRAREL.InventoryGet_Re)command;
+			if (!Refused(re.retcode))
+			{
+				Pocket(0).Fill(re.capacity, re.items);
+				Pocket(1).Fill(re.baby_capacity, re.baby_items);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Empties the bag, gives it capacity bag slots and puts each server item at its position with
+		/// its count and flags; an item whose template is missing is left out.
+		/// </summary>
+		private void Fill(int capacity, LANRAREL.Common.RpcDataVector<GInventory> items)
+		{
+			this.ClearAll();
+			this.ResetSlots(capacity);
+			foreach (GInventory inventory in items)
+			{
+				IvtrItem item = IvtrItem.Create(Metadata.Template.GetValue(inventory.id) as Metadata.IvtrItemTemplate, inventory.create_date, inventory.expire_date, inventory.data);
+				if (item != null)
+				{
+					item.Count = inventory.count;
+					item.State = inventory.proctype;
+					this.SetItem(inventory.pos, item);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The reply carries no count: the ItemUseNotify that follows a use takes the items away.
+		/// </summary>
+		private static bool OnItemUsed(LANRAREL.Command command)
+		{
+			Refused(((LANRAREL.ItemUse_Re)command).retcode);
+			return true;
+		}
+
+		/// <summary>
+		/// count items of the stack at pos were used up; a stack used up empties its slot.
+		/// </summary>
+		private static bool OnItemUseNotified(LANRAREL.Command command)
+		{
+			LANRAREL.ItemUseNotify notify = (LANRAREL.ItemUseNotify)command;
+			ItemInventory bag = Pocket(notify.pocket_type);
+			IvtrItem item = bag.GetItemAt(notify.pos);
+			if (item != null && item.ID == notify.id)
+			{
+				bag.SetItemCount(notify.pos, item.Count - notify.count);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The positions worn after an item was put on or taken off: the flags follow them, and the
+		/// item is shown on or taken off the player (the baby for pocket 1) with the others worn.
+		/// </summary>
+		private static bool OnItemActivated(LANRAREL.Command command)
+		{
+			LANRAREL.ItemActivate_Re re = (LANRAREL.ItemActivate_Re)command;
+			if (Refused(re.retcode))
+			{
+				return true;
+			}
+			ItemInventory bag = Pocket(re.pocket_type);
+			LANRAREL.Common.IntVector active = new LANRAREL.Common.IntVector();
+			LANRAREL.Common.IntVector inactive = new LANRAREL.Common.IntVector();
+			List<IvtrItem> others = new List<IvtrItem>();
+			foreach (ItemPosLoc loc in re.active_pos)
+			{
+				active.Add(loc.pos);
+				if (loc.pos != re.pos && bag.GetItemAt(loc.pos) != null)
+				{
+					others.Add(bag.GetItemAt(loc.pos));
+				}
+			}
+			foreach (ItemPosLoc loc in re.inactive_pos)
+			{
+				inactive.Add(loc.pos);
+			}
+			bag.UpdateActiveState(active, inactive, re.pocket_type);
+			IvtrItem item = bag.GetItemAt(re.pos);
+			if (item != null)
+			{
+				item.OtherUsedItems = others.ToArray();
+				if (re.pocket_type == 1)
+				{
+					item.ActivateBabyEquip();
+				}
+				else
+				{
+					item.Activate();
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The stack at id (the position sold from) leaves the bag.
+		/// </summary>
+		private static bool OnItemSold(LANRAREL.Command command)
+		{
+			LANRAREL.ItemSell_Re re = (LANRAREL.ItemSell_Re)command;
+			ItemInventory bag = Pocket(re.pocket_type);
+			if (!Refused(re.retcode) && bag.GetItemAt(re.id) != null)
+			{
+				bag.SetItem(re.id, null);
+				ListItems.SysMessageController.Popup(Metadata.Config.Item<Metadata.ItemBagConfig>().sell_success);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// A renewed item takes its new expiry and trial flag; its row is redrawn.
+		/// </summary>
+		private static bool OnItemRecharged(LANRAREL.Command command)
+		{
+			LANRAREL.ItemRecharge_Re re = (LANRAREL.ItemRecharge_Re)command;
+			IvtrItem item = Pocket(re.pocket_type).GetItemAt(re.pos);
+			if (!Refused(re.retcode) && item != null)
+			{
+				item.ExpireDate = re.expire_date;
+				item.IsTrial = re.is_trial != 0;
+				if (OnCountChanged != null)
+				{
+					OnCountChanged(re.pos, item.isBabyItem);
+				}
+			}
+			return true;
+		}
+		#endregion
+		
 		#region Properties
 		public int GetCapacity()
 		{

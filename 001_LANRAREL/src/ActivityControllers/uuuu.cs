@@ -48,6 +48,17 @@ namespace ActivityControllers
 			return players.Find(p => p.a == roleId);
 		}
 
+		/// <summary>
+		/// Removes the player with this role id, if held, and tells the removal listeners.
+		/// </summary>
+		public void Remove(long roleId)
+		{
+			if (players.RemoveAll(p => p.a == roleId) > 0 && imb != null)
+			{
+				imb(roleId);
+			}
+		}
+
 		public List<RankPlayer> c()
 		{
 			return players;

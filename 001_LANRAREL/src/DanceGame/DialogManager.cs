@@ -754,7 +754,12 @@ namespace DanceGame
 			BabyManager.Instance().Clear();
 			BabyManager.Instance().RegisterHandlers();
 			TaskManager.GetInstance().RegisterHandlers();
+			OnlineSchedule.RegisterHandlers();
+			ActivityMainController.RegisterHandlers();
+			ItemInventory.RegisterHandlers();
 			CourseController.Instance.RegisterHandlers();
+			StageManager.GetInstance().RegisterHandlers();
+			ArenaManager.GetInstance().RegisterHandlers();
 			LotteryDisplay.InitializeDisplayers();
 			FriendActionHelper.i();
 			BuffManager.EnsureInstance();

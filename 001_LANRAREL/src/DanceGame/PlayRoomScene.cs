@@ -20,12 +20,14 @@ namespace DanceGame
 		}
 
 		/// <summary>
-		/// Enters the world: its controller builds the preview character while the level loads.
+		/// Enters the world: its controller builds the preview character while the level loads, and
+		/// the hall's controllers (main menu, settings, navigation, ...) are made for EnterHall.
 		/// </summary>
 		public static PlayRoomScene c()
 		{
 			PlayRoomScene world = new PlayRoomScene();
 			Game.StartCoroutine(ListItems.UIControllerProvider.GetRoleCreateRoom().CreateRoutine());
+			Game.StartCoroutine(ListItems.UIControllerProvider.GetWaitHall().CreateRoutine());
 			Application.LoadLevel(Metadata.WorldType.RoleCreateRoom.ToString());
 			return world;
 		}

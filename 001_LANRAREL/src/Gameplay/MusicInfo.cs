@@ -60,7 +60,11 @@ namespace Gameplay
 		public int SongId { get { return musicId; } set { musicId = value; } }
 		public int songid { get { return musicId; } set { musicId = value; } }
 		public int uid { get { return musicId; } }
-		public int EntrySubTable { get { return musicId; } }
+		/// <summary>
+		/// What the room's slot takes (WaitRoomWorld.SwitchRoomSlot): a song's id, or for a group's
+		/// own entry (id -1 - group, see SongLookup) minus the group, which the slot reads as that group.
+		/// </summary>
+		public int EntrySubTable { get { return musicId > 0 ? musicId : musicId + 1; } }
 		public string c { get { return musicFile; } }
 		public string DanceFile { get { return musicFile; } }
 		public int Level { get { return DiffLevel; } }

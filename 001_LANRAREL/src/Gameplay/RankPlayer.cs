@@ -2,7 +2,7 @@ namespace Gameplay
 {
 	/// <summary>
 	/// One member of the current room as the room lists hold it: role id, name, gender, level,
-	/// team, state and score.
+	/// team, kind, state and score.
 	/// </summary>
 	public class RankPlayer
 	{
@@ -16,7 +16,15 @@ namespace Gameplay
 
 		public int team;
 
+		/// <summary>
+		/// The member's kind in the room, the server's player type: 1 looker, 2 dancer, 3 host.
+		/// </summary>
 		public int status;
+
+		/// <summary>
+		/// The member's state in the room, the server's status: 2 ready.
+		/// </summary>
+		public int state;
 
 		public int score;
 
@@ -40,10 +48,10 @@ namespace Gameplay
 		public int TeamNum { get { return team; } set { team = value; } }
 		public int TeamId { get { return team; } set { team = value; } }
 		public int TeamIndex { get { return team; } set { team = value; } }
-		public int c { get { return status; } set { status = value; } }
+		public int c { get { return state; } set { state = value; } }
 		public int Tag { get { return status; } set { status = value; } }
 		public int layout { get { return status; } set { status = value; } }
-		public int PlayerState { get { return status; } set { status = value; } }
+		public int PlayerState { get { return state; } set { state = value; } }
 		public int Score { get { return score; } set { score = value; } }
 	}
 }

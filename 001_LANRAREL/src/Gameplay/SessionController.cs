@@ -1793,7 +1793,6 @@ namespace Gameplay
 				Game.Instance.CurLineId
 			});
 			RequestSender.SendSelectRole(createRole_Re.roleinfo.id, Game.Instance.CurLineId);
-			Shop.Init(Template.Items<ShopItemTemplate>());
 			HallRoomPage.IsDemoActive(true);
 			ApiManager.PlatformApi.a(this._roleInfo.id, this._roleInfo.name.ToString(), (long)Game.Instance.CurServerId, Game.Instance.CurServerName, (long)TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
 			return HandleResult.OK;
@@ -1818,6 +1817,8 @@ namespace Gameplay
 				}
 				return HandleResult.OK;
 			}
+			// A created role and one picked from the list both get here.
+			Shop.Init(Template.Items<ShopItemTemplate>());
 			ItemRegistry.GetInstance().SetHolder(LocalPlayer.MarkLevelUp());
 			ItemRegistry.GetInstance().Add(LocalPlayer.MarkLevelUp());
 			Debug.Log("Role Selected.");
@@ -2173,6 +2174,7 @@ namespace Gameplay
 			Game.Instance.TimeBias = 0;
 			Game.Instance.TimeBiasLimit = 100;
 			ActivityManager.GetInstance().SendActivityListRequest();
+			OnlineSchedule.ResetSchedule();
 			return HandleResult.OK;
 		}
 		private HandleResult OnTermBeginNotify(Protocol p)

@@ -75,7 +75,8 @@ namespace Gameplay
 
 		/// <summary>
 		/// The songs of the mode's music type at the given difficulty: all of them, the new ones
-		/// or the collected ones.
+		/// or the collected ones. A group with songs opens with its own entry, the random pick of
+		/// the group: its id is negative, and the room reads it as the group (MusicInfo.EntrySubTable).
 		/// </summary>
 		public static List<MusicInfo> a(MusicGroup group, GameMode mode, int difficulty)
 		{
@@ -91,6 +92,10 @@ namespace Gameplay
 					continue;
 				}
 				songs.Add(music);
+			}
+			if (songs.Count > 0)
+			{
+				songs.Insert(0, new MusicInfo { musicId = -1 - (int)group });
 			}
 			return songs;
 		}

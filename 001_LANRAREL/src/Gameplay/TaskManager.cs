@@ -747,6 +747,7 @@ namespace Gameplay
 			DanceGame.MessageBus.Register(owner, LANRAREL.VaryTaskNotify.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnTaskVaried));
 			DanceGame.MessageBus.Register(owner, LANRAREL.ObtainTask_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnTaskObtained));
 			DanceGame.MessageBus.Register(owner, LANRAREL.DeleteTask_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnTaskDeleted));
+			DanceGame.MessageBus.Register(owner, LANRAREL.ObtainTaskReward_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnTaskRewardObtained));
 		}
 
 		private bool OnTaskInfo(LANRAREL.Command command)
@@ -792,6 +793,18 @@ namespace Gameplay
 			{
 				AbandonTask(re.taskid);
 				PlayerGuideManager.Instance().OnTaskAbandoned(re.taskid);
+			}
+			return true;
+		}
+
+		// A claimed reward finishes the task: it counts as a repeat, leaves the active tasks and the
+		// listeners are told, as TaskController takes a finished task.
+		private bool OnTaskRewardObtained(LANRAREL.Command command)
+		{
+			LANRAREL.ObtainTaskReward_Re re = (LANRAREL.ObtainTaskReward_Re)command;
+			if (re.retcode == 0)
+			{
+				AbandonTask(re.taskid);
 			}
 			return true;
 		}

@@ -468,14 +468,14 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Returns the a field of the first ranked player whose b equals 3, or 0 when there is
-        /// none.
+        /// Returns the role id of the room's host, the first dancer whose kind is 3, or 0 when
+        /// there is none.
         /// </summary>
         public static long GetFirstTimestamp()
         {
             foreach (RankPlayer player in NoteRegistry.b().c())
             {
-                if (player.b == 3u)
+                if (player.status == 3)
                 {
                     return player.a;
                 }

@@ -95,6 +95,11 @@ namespace ListItems
             global::DanceGame.MessageBus.a(name, LANRAREL.RoomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomEntered(((LANRAREL.RoomEnter_Re)c).retcode, ((LANRAREL.RoomEnter_Re)c).roomid)));
             global::DanceGame.MessageBus.a(name, LANRAREL.RoomRandomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomEntered(((LANRAREL.RoomRandomEnter_Re)c).retcode, ((LANRAREL.RoomRandomEnter_Re)c).roomid)));
             global::DanceGame.MessageBus.a(name, LANRAREL.RoomCreate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomEntered(((LANRAREL.RoomCreate_Re)c).retcode, ((LANRAREL.RoomCreate_Re)c).roomid)));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomDetailInfo_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomDetailInfo((LANRAREL.RoomDetailInfo_Re)c)));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomMember_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomMember(((LANRAREL.RoomMember_Re)c).info)));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomNotify.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomOperation(((LANRAREL.RoomNotify)c).oper, ((LANRAREL.RoomNotify)c).para1, ((LANRAREL.RoomNotify)c).para2)));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomOperate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => ((LANRAREL.RoomOperate_Re)c).retcode == 0 && this.OnRoomOperation(((LANRAREL.RoomOperate_Re)c).oper, ((LANRAREL.RoomOperate_Re)c).argument1, ((LANRAREL.RoomOperate_Re)c).argument3)));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomLeave_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomLeft(((LANRAREL.RoomLeave_Re)c).retcode, ((LANRAREL.RoomLeave_Re)c).roleid)));
         }
 
         /// <summary>
@@ -108,6 +113,139 @@ namespace ListItems
                 global::Gameplay.WaitRoomWorld.SetStateId(roomid);
             }
             return false;
+        }
+
+        /// <summary>
+        /// The room we are in as the server holds it: its id, name, kind, mode, music and dance
+        /// scene, and its members, who replace the ones held.
+        /// </summary>
+        private bool OnRoomDetailInfo(LANRAREL.RoomDetailInfo_Re info)
+        {
+            if (info.retcode == 0)
+            {
+                global::Gameplay.RoomState room = global::Gameplay.RoomState.GetInstance();
+                room.SetRound(info.roomid);
+                room.SetRoomName(info.roomname.getString());
+                room.SetPlayPhase((global::Gameplay.RoomMode)info.roomtype);
+                room.SetGameMode((Metadata.GameMode)info.mode);
+                room.SetSceneIndex(info.music);
+                room.SetSceneIndexField(room.FindPlayRoomSceneIndex(info.dancescene));
+                global::Gameplay.NoteRegistry.b().a();
+                ((global::ActivityControllers.uuuu)global::Gameplay.LookerManager.a()).a();
+                foreach (RoomRoleInfo member in info.list)
+                {
+                    this.OnRoomMember(member);
+                }
+                RefreshWaitingRoom();
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// One member of the room: a looker (player type 1) or a dancer, type 3 being the host.
+        /// Our own entry gives our kind in the room; another role first gets its player in the
+        /// scene, which the room's list shows and the dance start makes a dancer of.
+        /// </summary>
+        private bool OnRoomMember(RoomRoleInfo info)
+        {
+            bool looker = info.player_type == 1;
+            if (info.roleid == ((global::Gameplay.Player)global::Gameplay.LocalPlayer.MarkLevelUp()).GetId())
+            {
+                global::Gameplay.RoomState.GetInstance().SetRoomKind(info.player_type == 3 ? global::Gameplay.PlayerRole.c : looker ? global::Gameplay.PlayerRole.Looker : global::Gameplay.PlayerRole.Normal);
+            }
+            else if (global::Gameplay.ItemRegistry.GetInstance().FindById(info.roleid) == null)
+            {
+                global::Gameplay.ElsePlayerController player = new global::Gameplay.ElsePlayerController(info.name.getString(), (Metadata.Gender)(info.gender != 0 ? 1 : 0));
+                player.DisplayLevel(info.level);
+                player.SetId(info.roleid);
+                global::Gameplay.ItemRegistry.GetInstance().Add(player);
+            }
+            (looker ? (global::ActivityControllers.uuuu)global::Gameplay.NoteRegistry.b() : global::Gameplay.LookerManager.a()).Remove(info.roleid);
+            (looker ? (global::ActivityControllers.uuuu)global::Gameplay.LookerManager.a() : global::Gameplay.NoteRegistry.b()).a(new global::Gameplay.RankPlayer
+            {
+                roleId = info.roleid,
+                name = info.name.getString(),
+                gender = (sbyte)info.gender,
+                level = info.level,
+                team = info.team,
+                status = info.player_type,
+                state = info.status
+            });
+            return false;
+        }
+
+        /// <summary>
+        /// A room operation the server tells the room (RoomNotify) or answers to our own request
+        /// (RoomOperate_Re), by the codes RequestSender sends and LocalCommandRouter answers: 5 the
+        /// music chosen, 6 the mode, 7 the name, 10 the dance scene. Other codes change nothing.
+        /// </summary>
+        private bool OnRoomOperation(int oper, long para1, Octets para2)
+        {
+            global::Gameplay.RoomState room = global::Gameplay.RoomState.GetInstance();
+            switch (oper)
+            {
+            case 5:
+                room.SetSceneIndex((int)para1);
+                break;
+            case 6:
+                room.SetGameMode((Metadata.GameMode)para1);
+                break;
+            case 7:
+                room.SetRoomName(para2.getString());
+                break;
+            case 10:
+                room.SetSceneIndexField(room.FindPlayRoomSceneIndex((int)para1));
+                break;
+            default:
+                return false;
+            }
+            RefreshWaitingRoom();
+            return false;
+        }
+
+        /// <summary>
+        /// A role left the room: another role leaves the room's lists and the scene; when it is
+        /// us, every member is let go, we host no more and the game goes back to the hall.
+        /// </summary>
+        private bool OnRoomLeft(int retcode, long roleid)
+        {
+            if (retcode != 0)
+            {
+                return false;
+            }
+            long self = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.MarkLevelUp()).GetId();
+            List<global::Gameplay.RankPlayer> members = new List<global::Gameplay.RankPlayer>(global::Gameplay.NoteRegistry.b());
+            members.AddRange(global::Gameplay.LookerManager.a());
+            foreach (global::Gameplay.RankPlayer member in members)
+            {
+                if (roleid == self || member.roleId == roleid)
+                {
+                    global::Gameplay.NoteRegistry.b().Remove(member.roleId);
+                    global::Gameplay.LookerManager.a().Remove(member.roleId);
+                    if (member.roleId != self)
+                    {
+                        global::Gameplay.ItemRegistry.GetInstance().RemoveById(member.roleId);
+                    }
+                }
+            }
+            if (roleid == self)
+            {
+                global::Gameplay.RoomState.GetInstance().SetRoomKind(global::Gameplay.PlayerRole.Normal);
+                global::DanceGame.PlayRoomScene.c();
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Redraws the waiting room, when its controller is up, after the room's state changed.
+        /// </summary>
+        private static void RefreshWaitingRoom()
+        {
+            WaitingRoomController waitingRoom = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
+            if (waitingRoom != null)
+            {
+                waitingRoom.RefreshRoomUI();
+            }
         }
 
         private global::Gameplay.CharacterPresenter demoStage;

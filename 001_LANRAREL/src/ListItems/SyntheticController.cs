@@ -15,6 +15,25 @@ namespace ListItems
 
         public SyntheticController(string u) : base(u)
         {
+            MessageBus.a(u, ItemCombine_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnItemCombined));
+        }
+
+        /// <summary>
+        /// The server's answer to a synthesis: a success goes to the crafting screen, a refusal
+        /// shows the server's error.
+        /// </summary>
+        private bool OnItemCombined(Command command)
+        {
+            ItemCombine_Re r = (ItemCombine_Re)command;
+            if (r.retcode == 0)
+            {
+                this.OnSyntheticResult(r);
+            }
+            else
+            {
+                SysMessageController.PopupById(r.retcode);
+            }
+            return true;
         }
 
         #region functions

@@ -38,6 +38,25 @@ namespace ListItems
 			UIControllerProvider.GetFastBuy();
 			UIControllerProvider.GetRenew();
 			UIControllerProvider.GetGive();
+			MessageBus.a(name, LANRAREL.ItemShopping_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(this.OnItemShopping));
+		}
+
+		/// <summary>
+		/// The answer to each bought item: a success shows the purchase result, a refusal the
+		/// server's error.
+		/// </summary>
+		private bool OnItemShopping(LANRAREL.Command command)
+		{
+			LANRAREL.ItemShopping_Re re = (LANRAREL.ItemShopping_Re)command;
+			if (re.retcode == 0)
+			{
+				this.OnPurchaseResult(re.retcode);
+			}
+			else
+			{
+				SysMessageController.PopupById(re.retcode);
+			}
+			return true;
 		}
 
 		/// <summary>

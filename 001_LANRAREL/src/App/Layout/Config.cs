@@ -41,10 +41,11 @@ namespace App.Layout
         public const bool SkipVerification = false;
 
         /// <summary>
-        /// The game server; the setting LANRAREL_SERVER_HOST points it elsewhere, e.g. 127.0.0.1.
+        /// The game server; the settings LANRAREL_SERVER_HOST and LANRAREL_SERVER_PORT point it
+        /// elsewhere, e.g. 127.0.0.1 and the port a server started on port 0 took.
         /// </summary>
         public static readonly string ServerHost = Environment.GetEnvironmentVariable("LANRAREL_SERVER_HOST") ?? "203.0.113.10";
-        public const int ServerPort = 20022;
+        public static readonly int ServerPort = int.Parse(Environment.GetEnvironmentVariable("LANRAREL_SERVER_PORT") ?? "20022");
 
         /// <summary>
         /// Static and not const, so it can be changed at run time.

@@ -1,0 +1,107 @@
+using System.Linq;
+using Activities;
+using Gameplay;
+using LANRAREL.Common;
+using LANRAREL.Rpcdata;
+using Metadata;
+using UnityEngine;
+using Xunit;
+
+namespace LANRAREL.Tests
+{
+	/// <summary>
+	/// The club, liveness and sign-in replies of the server, handed on from the game link with the
+	/// shipped metadata loaded, as the game's start loads it.
+	/// </summary>
+	[Collection("Engine")]
+	public class ActivityTests
+	{
+		static HandleResult Receive(LANRAREL.IO.Protocol protocol)
+		{
+			NetworkSession.Instance();
+			return SessionController.GetInstance().DispatchProtocol(protocol);
+		}
+
+		/// <summary>
+		/// A created club makes the local player its master; its details list both members under
+		/// the shipped title names; leaving it leaves no club, one member and the leave notice.
+		/// </summary>
+		[Fact]
+		public void ClubIsCreatedListsItsTwoMembersAndIsLeft()
+		{
+			HandOnTests.LoadShippedMetadata();
+			PlayerIdMapper.LoadConfig();
+			HandOnTests.Boot(false);
+			ItemRegistry.GetInstance().Clear2();
+			new LocalPlayer("self", Gender.Male).SetId(101);
+			PlayerIdMapper clubs = PlayerIdMapper.GetInstance();
+
+			Receive(new FactionCreate_Re { factionid = 7, factionname = new Octets("Stars"), factionsimplename = new Octets("S") });
+			Assert.Equal(7L, clubs.GetFactionId());
+			FactionInfo_Re info = new FactionInfo_Re { factionid = 7, factionname = new Octets("Stars"), factionsimplename = new Octets("S"), level = 1, population = 2 };
+			info.members.Add(new MemberInfo { roleid = 101, name = new Octets("self"), title = (byte)ClubTitle.Master, online = 1 });
+			info.members.Add(new MemberInfo { roleid = 102, name = new Octets("friend"), title = (byte)ClubTitle.Member });
+			Assert.Equal(HandleResult.OK, Receive(info));
+			Assert.Equal(new[] { "Master", "Member" }, clubs.GetMembers(7).Select(m => clubs.GetTitleName((ClubTitle)m.title, 7)));
+
+			Receive(new FactionLeave_Re { roleid = 101, rolename = new Octets("self") });
+			Assert.True(PlayerIdMapper.IsNoFaction(clubs.GetFactionId()));
+			Assert.Equal(102L, clubs.GetMembers(7).Single().roleid);
+			Assert.Equal("You left the club Stars.", ActivityControllers.ChatMessenger.GetMessages().Last().Content);
+			clubs.Reset();
+			FrameLoop.Reset();
+		}
+
+		/// <summary>
+		/// The liveness schedule names its stages from the shipped config; a completed stage adds
+		/// its points once; an award is taken only when the server agrees.
+		/// </summary>
+		[Fact]
+		public void LivenessScheduleArrivesAndItsAwardIsTaken()
+		{
+			HandOnTests.LoadShippedMetadata();
+			OnlineSchedule.RegisterHandlers();
+			PlayerScheduleGet_Re schedule = new PlayerScheduleGet_Re();
+			schedule.achievements.Add(new ClientAchievement { client_id = 1, count = 0, max_count = 1, activity = 10 });
+			Assert.Equal(HandleResult.OK, HandOnTests.Receive(schedule));
+			Assert.Equal("Dance a song", OnlineSchedule.entries[1].name);
+
+			HandOnTests.Receive(new PlayerScheduleUpdateNotify { client_id = 1, count = 1, flag = 1 });
+			HandOnTests.Receive(new PlayerScheduleUpdateNotify { client_id = 1, count = 1, flag = 1 });
+			Assert.True(OnlineSchedule.entries[1].isCompleted);
+			Assert.Equal(10, OnlineSchedule.GetActionCount());
+
+			HandOnTests.Receive(new PlayerScheduleAward_Re { retcode = 1, award_index = 1 });
+			Assert.False(OnlineSchedule.IsAwardClaimed(0));
+			HandOnTests.Receive(new PlayerScheduleAward_Re { award_index = 1 });
+			Assert.True(OnlineSchedule.IsAwardClaimed(0));
+		}
+
+		/// <summary>
+		/// The daily sign-in notice loads the shipped sign-in activity and marks the signed days and
+		/// today, still to sign.
+		/// </summary>
+		[Fact]
+		public void DailySignInNoticeMarksTheSignedDays()
+		{
+			HandOnTests.LoadShippedMetadata();
+			HandOnTests.Boot(false);
+			ActivityManager.EnsureInstance();
+			ActivityManager activities = ActivityManager.GetInstance();
+			activities.Reset();
+			activities.RegisterProtocolHandlers();
+
+			SignUpStatusNotify notice = new SignUpStatusNotify();
+			notice.status.day = 3;
+			notice.status.signup_status = 3;
+			Assert.Equal(HandleResult.OK, HandOnTests.Receive(notice));
+			DailySignActivity sign = Assert.IsType<DailySignActivity>(activities.GetActivity(2800004));
+			Assert.True(sign.IsInTimeWindow());
+			Assert.Equal(2, sign.GetSignedCount());
+			Assert.Equal(2, sign.GetCurrentSignIndex());
+			Assert.True(sign.IsActive());
+			activities.Reset();
+			FrameLoop.Reset();
+		}
+	}
+}
