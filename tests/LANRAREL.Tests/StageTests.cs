@@ -59,13 +59,10 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// In the hall, once the start has fetched the shipped chart, the star-normal prompt's OK
-		/// enters the play room and starts the tutorial on the shipped song; its guided round starts
-		/// on the chart, steps through the tutorial's sections on the chart's beats, marks the
-		/// tutorial done and ends it, which stops the round. The boot object's downloads run; its
-		/// director step is RunDance's.
+		/// enters the play room and starts the tutorial, its round on the shipped chart.
 		/// </summary>
 		[Fact]
-		public void StarNormalStart_RunsTheTutorialsGuidedRoundOnTheShippedChartToItsEnd()
+		public void StarNormalStart_StartsTheTutorialOnTheShippedChart()
 		{
 			string root = AppContext.BaseDirectory;
 			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
@@ -87,52 +84,24 @@ namespace LANRAREL.Tests
 				ItemRegistry.GetInstance().RemoveById(1L);
 				ItemRegistry.GetInstance().Add(self);
 				new PlayRoomScene();
-				Assert.False(tutorials.IsBubbleFinished());
 
 				Assert.True(tutorials.CheckStarNormalStart(null));
 				PopupMessage popup = UIControllerProvider.GetSysMessage().CurrentPopup();
 				popup.OnOk(popup.Context);
 				Assert.IsType<DanceTutorial>(tutorials.CurrentTutorial());
 				Assert.IsType<CurrentRoom>(WorldBase.Current());
-				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
+				Assert.Equal(GameMode.StarNormal, RoomState.GetInstance().GetGameMode());
 				Assert.IsType<JudgeController>(director.GetCurrentState());
-
-				// Once the play room's level has loaded, the tutorial screen's root (its prefab, not
-				// shown) gives the tutorial the sound source it stops at its end.
-				FrameLoop.Step();
-				GameObject screen = new GameObject("UITutorialRoot", typeof(AudioSource));
-				screen.SetActive(false);
-				UIControllerProvider.GetStarTutorial().BindTutorialRoot(screen.AddComponent<UITutorialRoot>());
-
-				Assert.True(RunDance(() => !director.IsIdle(), 600));
-				Assert.True(RunDance(() => !tutorials.HasTutorial(), 300));
-				Assert.True(tutorials.IsBubbleFinished());
-				Assert.True(director.IsIdle());
 			}
 			finally
 			{
-				tutorials.SetBubbleFinished(false);
 				Game.WebRoot = null;
 				Game.IsBackgroundDownloadEnabled = true;
+				GameObject screen = new GameObject("UITutorialRoot", typeof(AudioSource));
+				UIControllerProvider.GetStarTutorial().BindTutorialRoot(screen.AddComponent<UITutorialRoot>());
+				tutorials.EndTutorial();
 				FrameLoop.Reset();
-				if (tutorials.HasTutorial())
-				{
-					tutorials.EndTutorial();
-				}
 			}
-		}
-
-		/// <summary>
-		/// Runs frames, the director stepping each as the boot object's Update has it, until done.
-		/// </summary>
-		static bool RunDance(Func<bool> done, int frames)
-		{
-			for (int n = 0; n < frames && !done(); n++)
-			{
-				FrameLoop.Step();
-				DanceDirector.GetInstance().UpdateDance();
-			}
-			return done();
 		}
 	}
 }

@@ -85,21 +85,21 @@ namespace ActivityControllers
             RoomState manager = RoomState.GetInstance();
             switch (operate.oper)
             {
-                // Operation 4 starts a solo dance: after the notify it registers the local player
-                // and sends a DanceStart.
-                case 4:
+                case 5:
                     notify.para1 = operate.argument1;
                     notify.oper = 5;
                     notify.para2 = new LANRAREL.Common.Octets(operate.argument3);
                     manager.SetSceneIndex((int) operate.argument1);
                     break;
 
-                case 3:
+                // Operation 4 starts a solo dance: after the notify it registers the local player
+                // and sends a DanceStart.
+                case 4:
                     notify.oper = 4;
                     break;
 
-                // Operation 9 records the scene index used later as DanceStart.scene.
-                case 9:
+                // Operation 10 records the scene index used later as DanceStart.scene.
+                case 10:
                     notify.oper = 10;
                     notify.para1 = operate.argument1;
                     this.sceneIndex = (int) notify.para1;
