@@ -5,7 +5,8 @@ namespace DanceGame
 		None2,
 		Disabled,
 		Opening,
-		StartMove,
+		// The opening's camera move (dance_start_clip_names), whose end confirms the start.
+		StartMove = Opening,
 		Voting,
 		Finale
 	}
