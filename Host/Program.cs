@@ -1,13 +1,15 @@
 // The start: does the engine's part and no more. It creates what the first scene holds, the UI
-// cameras (blank) and the boot object with Game, and runs frames through the engine stand-in's
-// frame loop (paced, 30 a second), the game's log going to the console, until the game quits or the
-// frame count given first on the command line ran. It also does the player's part at the two
+// cameras (blank) and the boot object with Game (and, once the play room level loaded, what its
+// scenes and screen hold: SceneObjects), and runs frames through the engine stand-in's frame loop
+// (paced, 30 a second), the game's log going to the console, until the game quits or the frame count
+// given first on the command line ran. It also does the player's part at the two
 // screens that have no pictures here: at the login screen, once it has loaded, it logs in with the
 // account and password given next (player / secret, the server stand-in's, by default) to the game
 // server at PatchConfig.ServerHost, which the setting LANRAREL_SERVER_HOST points at this machine
 // (127.0.0.1 unless set otherwise), on PatchConfig.ServerPort, which the setting
 // LANRAREL_SERVER_PORT gives (20022 unless set, e.g. the port a server started on port 0 took), and
-// at the role-create screen it creates a role named after the account.
+// at the role-create screen it creates a role named after the account. Offline, it makes a room in
+// the hall, starts it and taps during the round.
 using System;
 using App.Layout;
 using Gameplay;
@@ -33,16 +35,38 @@ internal static class Program
 		}
 		cameras.AddComponent<MBUICameras>();
 		new GameObject("Game").AddComponent<Game>();
-		bool loggingIn = false, creating = false;
+		bool loggingIn = false, creating = false, roomAsked = false, startAsked = false;
 		WorldBase world = null;
-		int n = 0;
+		App.Layout.GameState state = null;
+		int n = 0, hallFrame = 0;
+		float tapped = 0f;
 		for (; n < frames && !FrameLoop.QuitRequested; n++)
 		{
 			FrameLoop.Step();
+			Input.touches = null;
 			if (WorldBase.Current() != world)
 			{
 				world = WorldBase.Current();
+				hallFrame = n;
 				Console.WriteLine("Host: frame " + n + ", world " + (world == null ? "none" : world.WorldType() + " (" + world.GetType().Name + ")"));
+			}
+			if (Activities.CourseController.Instance.a() != state)
+			{
+				state = Activities.CourseController.Instance.a();
+				Console.WriteLine("Host: frame " + n + ", dance " + (state == null ? "none" : state.GetType().Name));
+				if (state is Activities.StatisticsState && DanceGame.StarPlayer.Instance() != null)
+				{
+					Console.WriteLine("Host: judged perfect, cool, nice, miss: " + string.Join(", ", DanceGame.StarPlayer.Instance().JudgeCountsByGrade()) + "; score " + ((DanceGame.DanceRole)DanceGame.StarPlayer.Instance()).n());
+				}
+			}
+			SceneObjects.PutUp();
+			float played = DanceGame.DanceDirector.GetInstance().GetMusic().GetPlayedTime() - 0.1f;
+			if (account == "offline" && DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d && played >= tapped + 1f)
+			{
+				// The player taps the left middle of the screen on each second of the song.
+				tapped = Mathf.Floor(played);
+				Input.touches = new[] { new Touch { position = new Vector2(200f, 360f), phase = TouchPhase.Began } };
+				Console.WriteLine("Host: frame " + n + ", tap");
 			}
 			if (!loggingIn && WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f)
 			{
@@ -65,6 +89,17 @@ internal static class Program
 				Activities.RoleCreator creator = new Activities.RoleCreator();
 				creator.SetRoleName(account);
 				creator.CreateRole();
+			}
+			else if (account == "offline" && !roomAsked && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() > 0 && n >= hallFrame + 30)
+			{
+				// Offline, a second into the hall: a room of the player's own, then its start.
+				roomAsked = true;
+				ListItems.UIControllerProvider.GetWaitHall().QuickCreateRoom();
+			}
+			else if (roomAsked && !startAsked && WaitRoomWorld.Instance() != null)
+			{
+				startAsked = true;
+				WaitRoomWorld.StartDance();
 			}
 		}
 		Console.WriteLine("Host: ran " + n + " frames" + (FrameLoop.QuitRequested ? ", the game quit" : string.Empty));

@@ -55,7 +55,7 @@ class MBStarCameraFollower : MonoBehaviour
 	{
 		// Keeps the new transform even when the game object is null, so following continues with
 		// the old height.
-		this._bipTransform = player.GetTransform();
+		this._bipTransform = player.BipTransform;
 		if (player.GetGameObject() == null)
 			return;
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's script messaging: methods found by name on a behaviour's class
 // (any access level), called as the engine calls them; exceptions are logged and the loop goes on.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -65,7 +66,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Calls the method on every behaviour of the object; false when none has it.</summary>
+		/// <summary>Calls the method on every behaviour of the object, one that returns an IEnumerator
+		/// started as a coroutine of that behaviour; false when none has it.</summary>
 		internal static bool Send(GameObject go, string name, object value)
 		{
 			bool received = false;
@@ -76,7 +78,8 @@ namespace UnityEngine
 				MethodInfo m = Find(b.GetType(), name);
 				if (m == null) continue;
 				received = true;
-				Invoke(b, m, value);
+				IEnumerator routine = Invoke(b, m, value) as IEnumerator;
+				if (routine != null) b.StartCoroutine(routine);
 			}
 			return received;
 		}

@@ -95,7 +95,10 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Transform[] bones { get; set; }
+		private Transform[] m_Bones = new Transform[0];
+
+		/// <summary>The bones the mesh is skinned to; none, as the engine gives, until set.</summary>
+		public Transform[] bones { get { return m_Bones; } set { m_Bones = value; } }
 		public bool updateWhenOffscreen { get; set; }
 	}
 

@@ -14,16 +14,46 @@ namespace UnityEngine
 
 	/// <summary>A bundle of assets. The engine's bundle format can't be read here, so the data of a
 	/// download is taken as a bundle holding one TextAsset with that data (its main asset); art
-	/// asked of it is missing (null), as the engine gives for a missing asset.</summary>
+	/// asked of it is missing (null), as the engine gives for a missing asset. An empty download is
+	/// the blank placeholder of art: its main asset and each asset asked of it is a blank one of
+	/// the asked type (a model: an object outside the scene with an empty skinned mesh; a scriptable
+	/// object: its arrays empty, as the engine loads them).</summary>
 	public sealed class AssetBundle : Object
 	{
 		private readonly Object main;
+		private bool blank;
 
 		internal AssetBundle(Object mainAsset) { main = mainAsset; }
 
+		internal static AssetBundle Blank(string name) { return new AssetBundle(BlankAsset(name, typeof(GameObject))) { blank = true }; }
+
 		public Object mainAsset { get { return main; } }
 
-		public Object Load(string name, Type type) { return main.name == name && type.IsInstanceOfType(main) ? main : null; }
+		public Object Load(string name, Type type)
+		{
+			if (blank) return BlankAsset(name, type);
+			return main.name == name && type.IsInstanceOfType(main) ? main : null;
+		}
+
+		private static Object BlankAsset(string name, Type type)
+		{
+			Object asset = null;
+			if (type == typeof(GameObject))
+			{
+				GameObject model = new GameObject(name);
+				FrameLoop.Objects.Remove(model);
+				model.AddComponent<SkinnedMeshRenderer>();
+				asset = model;
+			}
+			else if (typeof(ScriptableObject).IsAssignableFrom(type))
+			{
+				asset = (Object)Activator.CreateInstance(type);
+				foreach (System.Reflection.FieldInfo field in type.GetFields())
+					if (field.FieldType.IsArray) field.SetValue(asset, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+			}
+			if (asset != null) asset.name = name;
+			return asset;
+		}
 
 		public Object[] LoadAll(Type type) { return type.IsInstanceOfType(main) ? new Object[] { main } : new Object[0]; }
 

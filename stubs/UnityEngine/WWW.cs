@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's WWW downloads and WWWForm: file:// reads the file at once, http(s)
 // makes a real request with System.Net.Http, in the background; isDone once it finished (a coroutine that
 // yields the WWW waits for that). Pictures, sounds and bundles are the engine's formats: textures
-// are blank, clips are silent, and a bundle holds the data as one TextAsset.
+// are blank, clips are silent, and a bundle holds the data as one TextAsset (an empty one is blank art).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -65,13 +65,17 @@ namespace UnityEngine
 
 		public Texture2D textureNonReadable { get { return texture; } }
 
-		/// <summary>The download as a bundle holding one TextAsset with its data; null until done or on error.</summary>
+		/// <summary>The download as a bundle holding one TextAsset with its data, or, for an empty file
+		/// (the blank placeholder of art), a blank bundle; null until done or on error.</summary>
 		public AssetBundle assetBundle
 		{
 			get
 			{
 				if (m_Bundle == null && done && m_Error == null)
-					m_Bundle = new AssetBundle(new TextAsset(Path.GetFileNameWithoutExtension(url.Split('?')[0]), data));
+				{
+					string name = Path.GetFileNameWithoutExtension(url.Split('?')[0]);
+					m_Bundle = data.Length > 0 ? new AssetBundle(new TextAsset(name, data)) : AssetBundle.Blank(name);
+				}
 				return m_Bundle;
 			}
 		}

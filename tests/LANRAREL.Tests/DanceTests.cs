@@ -1,5 +1,6 @@
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using Activities;
 using DanceGame;
 using Gameplay;
@@ -310,10 +311,13 @@ namespace LANRAREL.Tests
 		/// chart zip to the director; the login screen's offline choice logs in, through the game's
 		/// own local server, with the role kept on this machine and enters the hall; a room is
 		/// created, and the host's start is answered with the solo start, whose dance start loads
-		/// the chart of the song it names and enters the play room, whose blank scene loads.
+		/// the chart of the song it names and enters the play room; with what the start puts up
+		/// there, the dancers are placed, the vote and the local server's sync start the round, two
+		/// taps on time and two notes let pass are judged, and the round's end goes through the
+		/// results back to the hall.
 		/// </summary>
 		[Fact]
-		public void Offline_FromTheStart_ARoomStartsTheSoloRoundOnTheShippedChart()
+		public void Offline_FromTheStart_ARoomPlaysTheSoloRoundThroughTheResultsBackToTheHall()
 		{
 			string root = System.AppContext.BaseDirectory;
 			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
@@ -344,6 +348,8 @@ namespace LANRAREL.Tests
 				// left theirs, so they start over from the loaded metadata.
 				RoomState.GetInstance().Initialize();
 				NoteRegistry.b().a();
+				// So does the score calculator, which keeps the score tables it was first made with.
+				typeof(ScoreCalculator).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 
 				ListItems.UIControllerProvider.GetLogin().SetOfflineCallback();
 				ListItems.PopupMessage popup = ListItems.UIControllerProvider.GetSysMessage().CurrentPopup();
@@ -357,17 +363,36 @@ namespace LANRAREL.Tests
 				WaitRoomWorld.StartDance();
 				Assert.True(FrameLoop.RunUntil(() => CurrentRoom.d() != null, 30));
 
-				// No song was chosen, so the start names the fixed default one, whose chart the
-				// director now holds: the 4-key lane with its four marks, six seconds long.
+				// The start names the room's star song, whose star chart the director now holds: the
+				// star round's processor, six seconds long, the first lane of the timeline the chart's
+				// difficulty file built holding the four taps from tick 192.
 				Assert.Equal(PlayerRole.Solo, RoomState.GetInstance().GetRoomKind());
 				Assert.Equal(RoleKind.c, CourseController.Instance.CurrentDanceType());
+				Assert.Equal(GameMode.StarNormal, RoomState.GetInstance().GetGameMode());
 				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
 				DanceDirector director = DanceDirector.GetInstance();
-				Assert.IsType<JudgeController>(director.GetCurrentState());
-				Assert.Equal(4, director.GetScoring().GetTracks(TrackType.Hit)[0].Children().Count);
+				Assert.IsType<NoteProcessor>(director.GetCurrentState());
+				ElementGroup lane = ActionTimeline.Instance.Cast<ElementGroup>().First();
+				Assert.Equal(4, lane.Children().Count);
+				Assert.Equal(192, lane.Children()[0].GetPosition());
 				Assert.Equal(1152, director.GetMusic().GetTotalBeatPos());
 				Assert.IsType<LoadingSceneAction>(CourseController.Instance.a());
 				Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == Game.Instance.playRoom, 30));
+
+				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return director.GetStatus() == DanceStatus.d; }, 600));
+				Assert.IsType<DancingSceneAction>(CourseController.Instance.a());
+				Assert.Equal(3, DanceProcessorBase.GetInstance().GetDancers().Length);
+				foreach (int frame in new[] { 48, 108 })
+				{
+					Assert.True(FrameLoop.RunUntil(() => Frame() >= frame, 300));
+					Input.touches = new[] { new Touch { position = new Vector2(200f, 360f), phase = TouchPhase.Began } };
+					FrameLoop.Step();
+					Input.touches = null;
+				}
+				Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.a() is StatisticsState, 300));
+				Assert.Equal(new[] { 2, 0, 0, 2 }, StarPlayer.Instance().JudgeCountsByGrade());
+				Assert.Equal(200f, RoomState.GetInstance().GetDanceScores()[0].score);
+				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene, 900));
 			}
 			finally
 			{

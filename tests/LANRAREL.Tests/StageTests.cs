@@ -91,7 +91,8 @@ namespace LANRAREL.Tests
 				Assert.IsType<DanceTutorial>(tutorials.CurrentTutorial());
 				Assert.IsType<CurrentRoom>(WorldBase.Current());
 				Assert.Equal(GameMode.StarNormal, RoomState.GetInstance().GetGameMode());
-				Assert.IsType<JudgeController>(director.GetCurrentState());
+				Assert.IsType<NoteProcessor>(director.GetCurrentState());
+				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
 			}
 			finally
 			{

@@ -163,7 +163,7 @@ namespace Activities
             RoomState cc = RoomState.GetInstance();
             cc.SetMaxPlayers(1);
             cc.SetRoomKind(PlayerRole.c);
-            cc.SetSceneIndex(c_config.musicId);
+            cc.SetSceneIndexValue(c_config.musicId);
             MusicInfo x = MusicCatalog.Instance().FindTrack(c_config.musicId);
             DanceDirector tw = DanceDirector.GetInstance();
             tw.SetLeisureState(LeisureState.d);

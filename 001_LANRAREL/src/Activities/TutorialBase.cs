@@ -267,30 +267,6 @@ namespace Activities
             }
         }
         
-        /// <summary>
-        /// Moves on to the registered state with the next higher id (the first one when none is
-        /// current) and lets the dance go on. The last state stays current.
-        /// </summary>
-        public virtual void Next()
-        {
-            int current = this.mCurrentState == null ? int.MinValue : this.mCurrentState.Id;
-            int next = int.MaxValue;
-            bool found = false;
-            foreach (TutorialState state in this.mTutorialStateObjects.Values)
-            {
-                if (state.Id > current && state.Id <= next)
-                {
-                    next = state.Id;
-                    found = true;
-                }
-            }
-            if (found)
-            {
-                this.EnterState(next);
-            }
-            this.NotifyDancePlaying(false);
-        }
-
         public void NotifyDancePlaying(bool v)
         {
             this.OnDancePlayingChanged(v);

@@ -1871,6 +1871,8 @@ namespace Gameplay
 			{
 				Game.Instance.HallType = HallKind.e;
 			}
+			// The room state takes the defaults of the hall just chosen (its first game mode).
+			RoomState.GetInstance().SetDefaults();
 			if (Game.Instance.NetworkState == NetworkState.Offline)
 			{
 				if (WorldBase.Current().WorldType() != WorldType.RoleCreateRoom || SysStatusController.CurrentStatus == SysStatusController.SysStatus.ReLogin)

@@ -191,14 +191,14 @@ namespace ListItems
         }
 
         /// <summary>
-        /// Closing the welcome panel advances the current tutorial, and does nothing when no
-        /// tutorial is running.
+        /// Closing the welcome panel lets the current tutorial's dance go on, and does nothing
+        /// when no tutorial is running.
         /// </summary>
         void OnWelcomeClose()
         {
             if (TutorialManager.Instance().CurrentTutorial() != null)
             {
-                TutorialManager.Instance().CurrentTutorial().Next();
+                TutorialManager.Instance().CurrentTutorial().ResetDance();
             }
         }
         #region property
