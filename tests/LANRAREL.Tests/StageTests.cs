@@ -59,10 +59,12 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// In the hall, once the start has fetched the shipped chart, the star-normal prompt's OK
-		/// enters the play room and starts the tutorial, its round on the shipped chart.
+		/// enters the play room and starts the tutorial, its round on the shipped chart; with what
+		/// the start puts up there, the tutorial starts its dance itself, its steps run, the last
+		/// one ends it, marks it done and the player is taken back to the hall.
 		/// </summary>
 		[Fact]
-		public void StarNormalStart_StartsTheTutorialOnTheShippedChart()
+		public void StarNormalStart_RunsTheTutorialsGuidedRoundToItsEndBackInTheHall()
 		{
 			string root = AppContext.BaseDirectory;
 			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
@@ -93,14 +95,34 @@ namespace LANRAREL.Tests
 				Assert.Equal(GameMode.StarNormal, RoomState.GetInstance().GetGameMode());
 				Assert.IsType<NoteProcessor>(director.GetCurrentState());
 				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
+
+				// What the play room's screens hold: the tutorial screen's root with its music source.
+				ItemRegistry.GetInstance().SetHolder(self);
+				GameObject screen = new GameObject("UITutorialRoot", typeof(AudioSource));
+				UIControllerProvider.GetStarTutorial().BindTutorialRoot(screen.AddComponent<UITutorialRoot>());
+				bool danced = false;
+				Assert.True(FrameLoop.RunUntil(() =>
+				{
+					SceneObjects.PutUp();
+					director.UpdateDance();
+					danced |= director.GetStatus() == DanceStatus.d;
+					return tutorials.CurrentTutorial() == null && WorldBase.Current() is PlayRoomScene;
+				}, 900));
+				Assert.True(danced);
+				Assert.True(director.IsIdle());
+				Assert.True(tutorials.IsBubbleFinished());
 			}
 			finally
 			{
 				Game.WebRoot = null;
 				Game.IsBackgroundDownloadEnabled = true;
-				GameObject screen = new GameObject("UITutorialRoot", typeof(AudioSource));
-				UIControllerProvider.GetStarTutorial().BindTutorialRoot(screen.AddComponent<UITutorialRoot>());
-				tutorials.EndTutorial();
+				if (tutorials.CurrentTutorial() != null)
+				{
+					GameObject screen = new GameObject("UITutorialRoot", typeof(AudioSource));
+					UIControllerProvider.GetStarTutorial().BindTutorialRoot(screen.AddComponent<UITutorialRoot>());
+					tutorials.EndTutorial();
+				}
+				tutorials.SetBubbleFinished(false);
 				FrameLoop.Reset();
 			}
 		}
