@@ -8,8 +8,8 @@
 // server at PatchConfig.ServerHost, which the setting LANRAREL_SERVER_HOST points at this machine
 // (127.0.0.1 unless set otherwise), on PatchConfig.ServerPort, which the setting
 // LANRAREL_SERVER_PORT gives (20022 unless set, e.g. the port a server started on port 0 took), and
-// at the role-create screen it creates a role named after the account. Offline, it makes a room in
-// the hall, starts it and taps during the round.
+// at the role-create screen it creates a role named after the account. Offline, in a run that did
+// not play the first tutorial, it makes a room in the hall, starts it and taps during the round.
 using System;
 using App.Layout;
 using Gameplay;
@@ -35,7 +35,7 @@ internal static class Program
 		}
 		cameras.AddComponent<MBUICameras>();
 		new GameObject("Game").AddComponent<Game>();
-		bool loggingIn = false, creating = false, roomAsked = false, startAsked = false;
+		bool loggingIn = false, creating = false, tutored = false, roomAsked = false, startAsked = false;
 		WorldBase world = null;
 		App.Layout.GameState state = null;
 		int n = 0, hallFrame = 0;
@@ -60,6 +60,7 @@ internal static class Program
 				}
 			}
 			SceneObjects.PutUp();
+			tutored |= Activities.TutorialManager.Instance().HasTutorial();
 			float played = DanceGame.DanceDirector.GetInstance().GetMusic().GetPlayedTime() - 0.1f;
 			if (account == "offline" && DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d && played >= tapped + 1f)
 			{
@@ -90,9 +91,11 @@ internal static class Program
 				creator.SetRoleName(account);
 				creator.CreateRole();
 			}
-			else if (account == "offline" && !roomAsked && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() > 0 && n >= hallFrame + 30)
+			else if (account == "offline" && !tutored && !roomAsked && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() > 0 && n >= hallFrame + 30)
 			{
-				// Offline, a second into the hall: a room of the player's own, then its start.
+				// Offline, a second into the hall: a room of the player's own, then its start. Not in
+				// a run that played the first tutorial: the hall's game mode is then the tutorial's
+				// StarTouch, whose judging and touch notes are not shipped.
 				roomAsked = true;
 				ListItems.UIControllerProvider.GetWaitHall().QuickCreateRoom();
 			}

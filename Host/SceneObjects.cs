@@ -2,15 +2,26 @@
 // put up by the start once the play room level has loaded, as the engine would load them. Scenes
 // and screens are art, so each is blank: the play room scene's main camera (under the root its
 // camera moves shift), the star resource scene's MBStarResource with blank effects and blank note
-// prefabs, and the root of the play room screen (its dialogs are prefabs, absent) bound to its
-// controller as the screen binds itself once made.
+// prefabs, and the roots of the play room screen and of the tutorial screen (their dialogs are
+// prefabs, absent), each bound to its controller as the screen binds itself once made. In the
+// waiting room, its scene's art object (MBWaitRoomArt, which adds the waiting room's camera and the
+// behaviours that bring the players into the room once their looks have loaded). In the hall, its
+// scene's fixed camera and the main-menu screen, started as the engine starts a screen once made.
 using UnityEngine;
 
 public static class SceneObjects
 {
-	/// <summary>Puts up what the loaded play room has not got yet; nothing in another level.</summary>
+	/// <summary>Puts up what the loaded play or waiting room or hall has not got yet; nothing in another level.</summary>
 	public static void PutUp()
 	{
+		if (Application.loadedLevelName == Game.Instance.waitRoom && GameObject.Find("WaitRoomArt") == null)
+		{
+			new GameObject("WaitRoomArt").AddComponent<MBWaitRoomArt>();
+		}
+		if (Application.loadedLevelName == Metadata.WorldType.RoleCreateRoom.ToString())
+		{
+			PutUpHall();
+		}
 		if (Application.loadedLevelName != Game.Instance.playRoom)
 		{
 			return;
@@ -48,5 +59,60 @@ public static class SceneObjects
 			ListItems.PlayRoomController controller = ListItems.UIControllerProvider.GetPlayRoom();
 			controller.SetPlayRoomView(new GameObject("UIPlayRoomRoot").AddComponent<UIPlayRoomRoot>());
 		}
+		if (GameObject.Find("UITutorialRoot") == null)
+		{
+			// The tutorial screen's root, with the music source the tutorials play their clips on.
+			GameObject screen = new GameObject("UITutorialRoot", typeof(AudioSource));
+			ListItems.UIControllerProvider.GetStarTutorial().BindTutorialRoot(screen.AddComponent<UITutorialRoot>());
+		}
+	}
+
+	/// <summary>
+	/// The hall's fixed camera, which shows the previews, and the main-menu screen: its root (the
+	/// lists' clipping panel) over its four dialogs with the controls it binds (the left menu's
+	/// list and task button, the action menu's list and buttons, the player list, the menus' pop
+	/// tweens), started as the engine starts a screen once made, which binds it to the main menu
+	/// controller.
+	/// </summary>
+	static void PutUpHall()
+	{
+		if (GameObject.Find("FixedCamera") == null)
+		{
+			new GameObject("FixedCamera", typeof(Camera));
+		}
+		if (GameObject.Find("UIMainMenuRoot") == null)
+		{
+			GameObject root = new GameObject("UIMainMenuRoot", typeof(UIPanel));
+			GameObject menu = Dialog(root, "dialog_mainmenu");
+			Put(menu, "listDynamic_left", typeof(UIDynamicListView), typeof(TweenPosition));
+			Put(Put(menu, "ctrlgroup_taskGuide", typeof(UICtrlGroup)), "Button_taskGuide", typeof(UIButton));
+			GameObject actions = Dialog(root, "dialog_actionlist");
+			Put(Put(actions, "popregion_right", typeof(TweenPosition)), "listDynamic_right", typeof(UIDynamicListView));
+			Put(actions, "ImageButton_right");
+			GameObject pop = Put(actions, "Button_action");
+			foreach (string label in new[] { "Label_single0", "Label_double0", "Label_single1", "Label_double1" })
+			{
+				Put(pop, label);
+			}
+			Dialog(root, "dialog_back");
+			Put(Dialog(root, "dialog_playerlist"), "list_socialCategory", typeof(UIDynamicListView));
+			root.AddComponent<UIMainMenuRoot>().StartOnce();
+		}
+	}
+
+	static GameObject Put(GameObject parent, string name, params System.Type[] components)
+	{
+		GameObject child = new GameObject(name, components);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	static GameObject Dialog(GameObject root, string name)
+	{
+		MBDialog dialog = Put(root, name, typeof(MBDialog)).GetComponent<MBDialog>();
+		dialog.Name = name;
+		// What a screen's prefab sets: its mutex slots, none here.
+		dialog.Mutex = new MBDialog.MutexSlot[0];
+		return dialog.gameObject;
 	}
 }

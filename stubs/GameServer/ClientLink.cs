@@ -1,7 +1,8 @@
 // Stand-in for one client connection of the game's server: the link handshake the client expects
 // (challenge, response, key exchange, online announce), then keep-alive, server time, role list,
-// role creation, role selection, entering the world and player info, each answer computed from the
-// request.
+// role creation, role selection, entering the world, player info and login info (the role's base
+// info), each answer computed from the request and the role store, which also keeps each role's
+// customize data the client sets.
 // Once keys are exchanged, what the client sends is ARCFOUR-enciphered, and what is sent to it is
 // raw deflate (one stream for the session) then ARCFOUR. Other requests are logged and left unanswered.
 using System;
@@ -109,7 +110,20 @@ namespace GameServer
 				break;
 			case GameDataSend gameDataSend:
 				Command command = Command.Decode(gameDataSend.data);
-				Log("not handled: command " + (command != null ? command.GetType().Name + " (" + command.type + ")" : "that does not decode"));
+				switch (command)
+				{
+				case AcquireLoginInfo _:
+					OnAcquireLoginInfo();
+					break;
+				case PlayerCustomizeDataSet customizeDataSet:
+					// The role store keeps the client's customize data as the role's config data.
+					selected.config_data = customizeDataSet.customize_data;
+					Log("customize data of " + Describe(selected) + " kept, " + selected.config_data.size() + " bytes");
+					break;
+				default:
+					Log("not handled: command " + (command != null ? command.GetType().Name + " (" + command.type + ")" : "that does not decode"));
+					break;
+				}
 				break;
 			default:
 				Log("not handled: " + p.GetType().Name + " (" + p.getProtocolType() + ")");
@@ -217,6 +231,14 @@ namespace GameServer
 			}
 			Log(role != null ? "player info of " + Describe(role) : "no role " + getPlayerInfo.target_roleid + " for player info");
 			Send(re);
+		}
+
+		/// <summary>The selected role's base info from the role store: level, VIP level and customize data.</summary>
+		private void OnAcquireLoginInfo()
+		{
+			BaseInfoNotify notify = new BaseInfoNotify { level = (short)selected.level, VIP_level = selected.vip_level, customize_data = selected.config_data };
+			Log("base info of " + Describe(selected) + ", " + notify.customize_data.size() + " bytes of customize data");
+			Send(new GameDataSend { data = notify.Encode() });
 		}
 
 		private void Send(Protocol p)

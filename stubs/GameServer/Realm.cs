@@ -1,5 +1,6 @@
 // Stand-in for the game server's account and role store: the one account the server starts with,
-// and the roles created during the run, kept in memory and shared by every link.
+// and the roles created during the run (each with the customize data its client set, as the role's
+// config data), kept in memory and shared by every link.
 using System.Collections.Generic;
 using System.Text;
 using LANRAREL.Common;

@@ -42,12 +42,12 @@ namespace LANRAREL.Tests
 			info.members.Add(new MemberInfo { roleid = 101, name = new Octets("self"), title = (byte)ClubTitle.Master, online = 1 });
 			info.members.Add(new MemberInfo { roleid = 102, name = new Octets("friend"), title = (byte)ClubTitle.Member });
 			Assert.Equal(HandleResult.OK, Receive(info));
-			Assert.Equal(new[] { "Master", "Member" }, clubs.GetMembers(7).Select(m => clubs.GetTitleName((ClubTitle)m.title, 7)));
+			Assert.Equal(new[] { "defaultTitles_1", "defaultTitles_3" }, clubs.GetMembers(7).Select(m => clubs.GetTitleName((ClubTitle)m.title, 7)));
 
 			Receive(new FactionLeave_Re { roleid = 101, rolename = new Octets("self") });
 			Assert.True(PlayerIdMapper.IsNoFaction(clubs.GetFactionId()));
 			Assert.Equal(102L, clubs.GetMembers(7).Single().roleid);
-			Assert.Equal("You left the club Stars.", ActivityControllers.ChatMessenger.GetMessages().Last().Content);
+			Assert.Equal("leaveClubNotifySelf Stars", ActivityControllers.ChatMessenger.GetMessages().Last().Content);
 			clubs.Reset();
 			FrameLoop.Reset();
 		}
@@ -60,11 +60,11 @@ namespace LANRAREL.Tests
 		public void LivenessScheduleArrivesAndItsAwardIsTaken()
 		{
 			HandOnTests.LoadShippedMetadata();
-			OnlineSchedule.RegisterHandlers();
+			HandOnTests.Boot(false);
 			PlayerScheduleGet_Re schedule = new PlayerScheduleGet_Re();
 			schedule.achievements.Add(new ClientAchievement { client_id = 1, count = 0, max_count = 1, activity = 10 });
 			Assert.Equal(HandleResult.OK, HandOnTests.Receive(schedule));
-			Assert.Equal("Dance a song", OnlineSchedule.entries[1].name);
+			Assert.Equal("stages_0_name", OnlineSchedule.entries[1].name);
 
 			HandOnTests.Receive(new PlayerScheduleUpdateNotify { client_id = 1, count = 1, flag = 1 });
 			HandOnTests.Receive(new PlayerScheduleUpdateNotify { client_id = 1, count = 1, flag = 1 });
@@ -79,17 +79,16 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// The daily sign-in notice loads the shipped sign-in activity and marks the signed days and
-		/// today, still to sign.
+		/// today, still to sign; a day missed is made up through the hidden buy, refused without the
+		/// money and bought with it. The accumulated recharge and spending notices load theirs.
 		/// </summary>
 		[Fact]
 		public void DailySignInNoticeMarksTheSignedDays()
 		{
 			HandOnTests.LoadShippedMetadata();
 			HandOnTests.Boot(false);
-			ActivityManager.EnsureInstance();
 			ActivityManager activities = ActivityManager.GetInstance();
 			activities.Reset();
-			activities.RegisterProtocolHandlers();
 
 			SignUpStatusNotify notice = new SignUpStatusNotify();
 			notice.status.day = 3;
@@ -100,6 +99,25 @@ namespace LANRAREL.Tests
 			Assert.Equal(2, sign.GetSignedCount());
 			Assert.Equal(2, sign.GetCurrentSignIndex());
 			Assert.True(sign.IsActive());
+
+			// Day 3 left unsigned is made up with the shipped re-sign item, as the shop offers it.
+			notice.status.day = 4;
+			HandOnTests.Receive(notice);
+			new LocalPlayer("self", Gender.Male);
+			Shop.Init(Template.Items<ShopItemTemplate>());
+			ListItems.UIControllerProvider.GetActivityMain();
+			((ActivityControllers.DailySignActivity)ActivityControllers.ActivityHandler.GetHandler(sign)).OpenDetail();
+			ActivityControllers.HiddenBuyController buy = UIControllerManager.GetUIController<ActivityControllers.HiddenBuyController>("UIHiddenBuyController");
+			buy.Name();
+			Assert.Equal(Config.Item<ShopWords>().not_enough_money, ListItems.UIControllerProvider.GetSysMessage().CurrentPopup().Text);
+			HandOnTests.Receive(new MoneyNotify { money = 100 });
+			buy.Name();
+			Assert.False(buy.IsOpen());
+
+			HandOnTests.Receive(new ActivityAccumulateChargeNotify { info = { activity_id = 2800102, accumulate = 30 } });
+			HandOnTests.Receive(new ActivityAccumulateComsumeNotify { info = { activity_id = 2800006, accumulate = 40 } });
+			Assert.Equal(70f, ((AccumulateValueActivity)activities.GetActivity(2800102)).c(0));
+			Assert.Equal(60f, ((AccumulateValueActivity)activities.GetActivity(2800006)).c(0));
 			activities.Reset();
 			FrameLoop.Reset();
 		}

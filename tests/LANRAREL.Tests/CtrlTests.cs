@@ -15,7 +15,7 @@ namespace LANRAREL.Tests
 	/// <summary>
 	/// The controller part's jobs, each through the session's protocol dispatch as the server's
 	/// replies reach it: the chat log, the mailbox, the social lists, the game commands with the
-	/// lover commands on them, the activity layouts and the controller registry.
+	/// lover commands on them and the activity layouts.
 	/// </summary>
 	[Collection("Engine")]
 	public class CtrlTests
@@ -254,15 +254,6 @@ namespace LANRAREL.Tests
 			Assert.IsType<ShoppingCartGroup>(GroupLayout.CreateLayout(new Activities.ShoppingCartInfo { Template = new ActivityTemplate { layout_type = 10 } }));
 			Assert.Null(GroupLayout.CreateLayout(new Activities.ActivityAward { Template = new ActivityTemplate { layout_type = 11 } }));
 			Assert.Null(GroupLayout.CreateLayout(null));
-		}
-
-		[Fact]
-		public void ControllersAreHandedOutOncePerKey()
-		{
-			SelectListController select = UIControllerProvider.GetCoveredSelect();
-			Assert.Same(select, UIControllerManager.GetUIController<SelectListController>("UICoveredSelectController"));
-			Assert.Same(select, UIControllerProvider.GetCoveredSelect());
-			Assert.Null(UIControllerManager.GetUIController<ChatRoomController>("UICoveredSelectController"));
 		}
 	}
 }

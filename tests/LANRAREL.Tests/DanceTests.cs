@@ -181,7 +181,6 @@ namespace LANRAREL.Tests
 			ActorRegistry.GetInstance().DespawnAll();
 			StarPlayer player = new StarPlayer(1L, Metadata.Gender.Male);
 			ActorRegistry.GetInstance().TryAdd(player);
-			CourseController.Instance.RegisterHandlers();
 			CourseController.Instance.a((int)CourseController.SceneId.PresentScene, (App.Layout.HostOptions)null);
 			CommandDispatcher.Instance.DispatchCommand(new DanceSync { sec = 0 });
 			Assert.IsType<DancingSceneAction>(CourseController.Instance.a());
@@ -294,7 +293,6 @@ namespace LANRAREL.Tests
 		{
 			StarPlayer player = Start(192, 1);
 			Tap(48);
-			CourseController.Instance.RegisterHandlers();
 
 			// The results, as the server (or the local router) hands them on, end the round.
 			MusicEnd end = new MusicEnd();
@@ -339,8 +337,11 @@ namespace LANRAREL.Tests
 				Game.WebRoot = null;
 				GLinkClient.GetInstance().FetchNewProtocols(new System.Collections.Generic.List<LANRAREL.IO.Protocol>());
 				HandOnTests.Boot(false);
-				// The role an earlier offline run kept on this machine.
+				// The role an earlier offline run kept on this machine, with the customize data kept
+				// for it (version 2, no guide finished, dance partners on, then the tutorial flags:
+				// bubble off, guard off, and init on: its first tutorial was played).
 				PlayerPrefs.SetInt("HostPlayerRoleID", 1);
+				PlayerPrefs.SetString("RoleCustomize@1", "AAAAAgAAAAABAAAB");
 				Game.Instance.enabled = true;
 				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
 				Assert.Equal("song.ogg", DanceDirector.GetInstance().ReadDanceTitle("song"));

@@ -26,6 +26,8 @@ namespace LANRAREL.Tests
 		/// <summary>
 		/// A reset engine holding what the first scene holds, the UI cameras and the boot object,
 		/// whose own start runs when start is set; no controller an earlier test made is left.
+		/// Without the start, the game is reset as the start's login world resets it, which
+		/// registers the handlers of the server's replies.
 		/// </summary>
 		internal static void Boot(bool start)
 		{
@@ -38,6 +40,12 @@ namespace LANRAREL.Tests
 			}
 			cameras.AddComponent<MBUICameras>();
 			new GameObject("Game").AddComponent<Game>().enabled = start;
+			if (!start)
+			{
+				// The stage manager the start makes before it.
+				Activities.StageManager.Initialize();
+				DanceGame.DialogManager.ResetGame();
+			}
 		}
 
 		/// <summary>
@@ -63,59 +71,28 @@ namespace LANRAREL.Tests
 			Assert.Null(Template.ErrorInfo);
 		}
 
-		/// <summary>
-		/// A task record with no conditions, texts or guides, written field by field in TaskTemplate's
-		/// _Load order as the metadata file holds it.
-		/// </summary>
-		static void LoadTask(int id)
-		{
-			MemoryStream ms = new MemoryStream();
-			BinaryWriter w = new BinaryWriter(ms);
-			w.Write("Metadata.TaskTemplate");
-			w.Write(false);
-			w.Write(false);
-			w.Write(0);
-			w.Write(false);
-			w.Write(0);
-			w.Write(false);
-			w.Write(false);
-			w.Write(0);
-			w.Write("ENoneClear");
-			w.Write("ENoneClear");
-			w.Write(false);
-			w.Write(false);
-			w.Write(id);
-			w.Write(1);
-			w.Write(1);
-			w.Write(false);
-			w.Write(0);
-			w.Write(5);
-			w.Write(false);
-			w.Write("EAll");
-			w.Write("NormalTask");
-			w.Write(false);
-			w.Write(false);
-			ms.Position = 0;
-			Template.Load(ms);
-			Assert.Null(Template.ErrorInfo);
-		}
-
 		static TaskDataDetail Detail(int id, TaskState2 status, int progress)
 		{
 			return new TaskDataDetail { taskid = id, status = (int)status, repeat_count = progress };
 		}
 
 		/// <summary>
-		/// The task info the game asks for on entering the world fills the active tasks with the
-		/// server's status and progress and tells the task listeners; a change notice replaces the
-		/// task; a refused info adds nothing.
+		/// In the hall, whose controllers follow the tasks, with what the start puts up there, the
+		/// task info the game asks for on entering the world fills the active tasks with all the
+		/// shipped tasks it lists, at the server's status and progress, and tells the task
+		/// listeners; a change notice replaces the task; a refused info adds nothing.
 		/// </summary>
 		[Fact]
 		public void TaskInfoAndChangesFillTheActiveTasks()
 		{
+			LoadShippedMetadata();
 			Boot(false);
+			// The hall, entered as the world is, and what the start puts up once its level loaded.
+			NetworkSession.Instance();
+			DanceGame.PlayRoomScene.c();
+			FrameLoop.Step();
+			SceneObjects.PutUp();
 			TaskManager tasks = TaskManager.GetInstance();
-			tasks.RegisterHandlers();
 			List<int> added = new List<int>();
 			System.Action<int> listener = id => added.Add(id);
 			tasks.AddTaskAddedListener(listener);
@@ -124,6 +101,7 @@ namespace LANRAREL.Tests
 				GetTaskInfo_Re info = new GetTaskInfo_Re();
 				info.state.activelist.Add(Detail(990001, TaskState2.Accepted, 3));
 				info.state.activelist.Add(Detail(990002, TaskState2.Completed, 5));
+				info.state.activelist.Add(Detail(990003, TaskState2.Accepted, 0));
 				Assert.Equal(HandleResult.OK, Receive(info));
 				Assert.Equal(TaskState2.Accepted, tasks.GetActiveTasks()[990001].GetStatus());
 				Assert.Equal(3, tasks.GetActiveTasks()[990001].c());
@@ -131,17 +109,18 @@ namespace LANRAREL.Tests
 
 				Receive(new VaryTaskNotify { vary = Detail(990001, TaskState2.Completed, 5) });
 				Assert.Equal(TaskState2.Completed, tasks.GetActiveTasks()[990001].GetStatus());
-				Assert.Equal(new List<int> { 990001, 990002, 990001 }, added);
+				Assert.Equal(new List<int> { 990001, 990002, 990003, 990001 }, added);
 
 				GetTaskInfo_Re refused = new GetTaskInfo_Re { retcode = 1 };
-				refused.state.activelist.Add(Detail(990003, TaskState2.Accepted, 0));
+				refused.state.activelist.Add(Detail(990004, TaskState2.Accepted, 0));
 				Receive(refused);
-				Assert.False(tasks.GetActiveTasks().ContainsKey(990003));
+				Assert.False(tasks.GetActiveTasks().ContainsKey(990004));
 			}
 			finally
 			{
 				tasks.RemoveTaskAddedListener(listener);
 				tasks.Reset();
+				FrameLoop.Reset();
 			}
 		}
 
@@ -152,25 +131,24 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void ObtainedTaskRunsAndDeletedTaskIsAbandoned()
 		{
-			LoadTask(990011);
+			LoadShippedMetadata();
 			Boot(false);
 			TaskManager tasks = TaskManager.GetInstance();
-			tasks.RegisterHandlers();
 			List<int> removed = new List<int>();
 			System.Action<int> listener = id => removed.Add(id);
 			tasks.AddTaskRemovedListener(listener);
 			try
 			{
-				Receive(new VaryTaskNotify { vary = Detail(990011, TaskState2.Acceptable, 0) });
-				Receive(new ObtainTask_Re { retcode = 1, taskid = 990011 });
-				Assert.Equal(TaskState2.Acceptable, tasks.GetActiveTasks()[990011].GetStatus());
-				Receive(new ObtainTask_Re { taskid = 990011 });
-				Assert.Equal(TaskState2.Accepted, tasks.GetActiveTasks()[990011].GetStatus());
+				Receive(new VaryTaskNotify { vary = Detail(990003, TaskState2.Acceptable, 0) });
+				Receive(new ObtainTask_Re { retcode = 1, taskid = 990003 });
+				Assert.Equal(TaskState2.Acceptable, tasks.GetActiveTasks()[990003].GetStatus());
+				Receive(new ObtainTask_Re { taskid = 990003 });
+				Assert.Equal(TaskState2.Accepted, tasks.GetActiveTasks()[990003].GetStatus());
 
-				Receive(new DeleteTask_Re { taskid = 990011 });
-				Assert.False(tasks.GetActiveTasks().ContainsKey(990011));
-				Assert.True(tasks.GetCompletedTasks().ContainsKey(990011));
-				Assert.Equal(new List<int> { 990011 }, removed);
+				Receive(new DeleteTask_Re { taskid = 990003 });
+				Assert.False(tasks.GetActiveTasks().ContainsKey(990003));
+				Assert.True(tasks.GetCompletedTasks().ContainsKey(990003));
+				Assert.Equal(new List<int> { 990003 }, removed);
 			}
 			finally
 			{
@@ -236,24 +214,40 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// In the waiting room the room's detail fills the room state, the dancers (the other one
-		/// with its player in the scene) and the lookers, our host entry making us the host who
-		/// starts the dance; a member that leaves is let go, and our own leave goes back to the hall.
+		/// Online from the start, in the waiting room the room's detail fills the room state, the
+		/// dancers (the other one with its player in the scene) and the lookers, our host entry
+		/// making us the host who starts the dance; the looks the other members' players were asked
+		/// for dress them and the waiting room brings them in; the other dancer's ready and its
+		/// cancel show in its entry. The dance start that answers the host's start makes both
+		/// dancers and loads the play room, where the round reaches its dancing; the host appointed
+		/// to the other dancer makes us a plain dancer, whose ready counts. A member that leaves is
+		/// let go, and our own leave goes back to the hall.
 		/// </summary>
 		[Fact]
-		public void RoomRepliesFillTheWaitingRoomAndOurLeaveGoesBackToTheHall()
+		public void RoomRepliesFillTheWaitingRoomStartTheRoundAndOurLeaveGoesBackToTheHall()
 		{
-			LoadShippedMetadata();
 			FrameLoop.Reset();
-			Boot(false);
+			FrameLoop.DataRoot = System.AppContext.BaseDirectory;
+			FrameLoop.Paced = false;
+			Game.WebRoot = null;
+			Game.CurProgress = 0f;
+			Boot(true);
+			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
+			Game.Instance.NetworkState = NetworkState.Onine;
 			ItemRegistry.GetInstance().Clear2();
-			new LocalPlayer("self", Gender.Male).SetId(41);
+			// We and the others wear the shipped body the role-create patterns give.
+			GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re();
+			show.equipment.Add(new GInventory { id = 1001, pos = 1 });
+			LocalPlayer self = new LocalPlayer("self", Gender.Male);
+			self.SetId(41);
+			self.ActiveController(new AvatarBuilder(Gender.Male));
+			self.ActiveController().LoadInventory(show.equipment);
 			UIControllerProvider.GetWaitHall();
 			Receive(new RoomEnter_Re { roomid = 7 });
 
 			RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
 			detail.list.Add(new RoomRoleInfo { roleid = 41, player_type = 3 });
-			detail.list.Add(new RoomRoleInfo { roleid = 42, player_type = 2, status = 2 });
+			detail.list.Add(new RoomRoleInfo { roleid = 42, player_type = 2 });
 			detail.list.Add(new RoomRoleInfo { roleid = 43, player_type = 1 });
 			Receive(detail);
 			Assert.Equal(7, RoomState.GetInstance().GetRound());
@@ -263,6 +257,37 @@ namespace LANRAREL.Tests
 			Assert.Equal(43L, Assert.Single(LookerManager.GetInstance().GetLookers()).roleId);
 			Assert.NotNull(ItemRegistry.GetInstance().FindById(42));
 			Assert.Equal(41L, WaitRoomWorld.GetFirstTimestamp());
+
+			foreach (long role in new long[] { 42, 43 })
+			{
+				show.target_roleid = role;
+				Receive(show);
+				Assert.NotNull(ItemRegistry.GetInstance().FindById(role).ActiveController().FindItemById(1001));
+			}
+			Receive(new RoomNotify { oper = 2, roleid = 42 });
+			Assert.Equal(2, NoteRegistry.GetInstance().FindPlayer(42).PlayerState);
+			Receive(new RoomNotify { oper = 3, roleid = 42 });
+			Assert.NotEqual(2, NoteRegistry.GetInstance().FindPlayer(42).PlayerState);
+			Receive(new RoomNotify { oper = 2, roleid = 42 });
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return ItemRegistry.GetInstance().FindById(42).HasTransform(); }, 60));
+
+			WaitRoomWorld.StartDance();
+			DanceStart start = new DanceStart { dancetype = 1, musicid = 0xf4241, mode = (int)GameMode.StarNormal };
+			start.players.Add(new DanceRoleInfo { roleid = 41 });
+			start.players.Add(new DanceRoleInfo { roleid = 42 });
+			Receive(start);
+			Assert.Equal(2, DanceGame.ActorRegistry.GetInstance().Count);
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Activities.CourseController.Instance.a() is Activities.DanceVoteController; }, 600));
+			Assert.Equal(Game.Instance.playRoom, Application.loadedLevelName);
+			Receive(new DanceSync { sec = 1 });
+			Assert.IsType<DanceGame.DancingSceneAction>(Activities.CourseController.Instance.a());
+			Assert.True(FrameLoop.RunUntil(() => DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d, 60));
+
+			Receive(new RoomNotify { oper = 21, roleid = 41, para1 = 42 });
+			Assert.Equal(PlayerRole.Normal, RoomState.GetInstance().GetRoomKind());
+			Assert.Equal(42L, WaitRoomWorld.GetFirstTimestamp());
+			Receive(new RoomOperate_Re { oper = 2 });
+			Assert.True(UIControllerProvider.GetWaitingRoom().IsRoomPrepared());
 
 			Receive(new RoomLeave_Re { roleid = 42 });
 			Assert.Null(NoteRegistry.GetInstance().FindPlayer(42));

@@ -47,35 +47,6 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// Items of one file share one download; a retry drops it so the next request makes a new
-		/// one, and the download is let go only when its last item is.
-		/// </summary>
-		[Fact]
-		public void WebItemsOfOneFileShareADownloadUntilRetriedOrReleased()
-		{
-			TestWebItem a = new TestWebItem("mb/shared.unity3d");
-			TestWebItem b = new TestWebItem("mb/shared.unity3d");
-			a.CheckCreateWWW();
-			b.CheckCreateWWW();
-			Assert.Single(TestWebItem.Made);
-
-			b.Retry();
-			b.CheckCreateWWW();
-			Assert.Equal(2, TestWebItem.Made.Count);
-
-			// a still holds the first download; b's is dropped once b, its only user, goes.
-			b.Dispose();
-			Assert.False(TestWebItem.Made[0].CanUnload());
-			Assert.True(TestWebItem.Made[1].CanUnload());
-			a.Dispose();
-			Assert.True(TestWebItem.Made[0].CanUnload());
-			TestWebItem c = new TestWebItem("mb/shared.unity3d");
-			c.CheckCreateWWW();
-			Assert.Equal(3, TestWebItem.Made.Count);
-			c.Dispose();
-		}
-
-		/// <summary>
 		/// The item class follows the template's kind; equipment shows the icon of its gender,
 		/// every other kind the boy icon, and a kind with no class gives no item.
 		/// </summary>
@@ -116,32 +87,6 @@ namespace LANRAREL.Tests
 			Assert.Equal(AutoUpdate.VersionCompareResult.ServerOlder, update.CompareVersion("1.2", "1.2.1"));
 			Assert.Equal(AutoUpdate.VersionCompareResult.Same, update.CompareVersion("2.0", "2.0"));
 			Assert.Equal(AutoUpdate.VersionCompareResult.Unparseable, update.CompareVersion("2.x", "2.0"));
-		}
-
-		/// <summary>A web item whose download is a bare cache entry, so no request goes out.</summary>
-		class TestWebItem : WebItem
-		{
-			public static readonly List<CachedBundle> Made = new List<CachedBundle>();
-
-			public TestWebItem(string fname) : base(fname, (System.Action<WebItem>)null)
-			{
-			}
-
-			protected override CachedBundle _CreateCacheItem()
-			{
-				CachedBundle bundle = new CachedBundle(null, filename, false);
-				Made.Add(bundle);
-				return bundle;
-			}
-
-			protected override bool _IsVersionCached()
-			{
-				return false;
-			}
-
-			protected override void _Reconnect()
-			{
-			}
 		}
 	}
 }

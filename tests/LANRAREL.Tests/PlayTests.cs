@@ -77,16 +77,16 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// The play room world the wait hall opens for a first dance replaces the current world
-		/// and says it came from role creation; the next one entered from the hall says so, and
-		/// the world type it replaced is kept as the previous one.
+		/// The play room world the wait hall opens replaces the current world; the next one
+		/// entered from the hall says it did not come from role creation (whose entry, starting the
+		/// first tutorial, StartTests follows), and the world type it replaced is kept as the
+		/// previous one.
 		/// </summary>
 		[Fact]
 		public void PlayRoomWorld_ReplacesTheCurrentOne_AndTellsTheTutorialHowItWasEntered()
 		{
-			CurrentRoom first = CurrentRoom.a(CurrentRoom.GameModeType.b);
+			CurrentRoom first = CurrentRoom.a(CurrentRoom.GameModeType.a);
 			Assert.Same(first, WorldBase.Current());
-			Assert.True(TutorialManager.Instance().IsCreatingRole());
 
 			CurrentRoom.a(CurrentRoom.GameModeType.a);
 			Assert.NotSame(first, CurrentRoom.d());

@@ -36,7 +36,19 @@ namespace LANRAREL.Tests
 		public void PurchaseAnswersShowTheSuccessAndTheRefusal()
 		{
 			Boot();
-			UIControllerProvider.GetShoppingCart().SetPendingPurchase(true);
+			new LocalPlayer("self", Gender.Male);
+			// The shop's offers, as the role's selection sets them up, and the shop the cart is
+			// opened from.
+			Shop.Init(Template.Items<ShopItemTemplate>());
+			UIControllerProvider.GetShop();
+			ShopController2 cart = UIControllerProvider.GetShoppingCart();
+			// What the cart's screen (a prefab, absent here) binds and, once up, fills.
+			cart.SetShopDialog(new GameObject("dialog_shoppingCart").AddComponent<MBDlgBase>());
+			cart.SetItemListView(new GameObject("list_item").AddComponent<UILinearListView>());
+			cart.LoadCart(new[] { 19001, 19002 }, null, Gender.Male);
+			cart.ReloadCart();
+			// Its buy button.
+			cart.StartRoutine();
 
 			Assert.Equal(HandleResult.OK, HandOnTests.Receive(new ItemShopping_Re { gshop_idx = 19101 }));
 			Assert.Equal(Config.Item<ShopWords>().hint_buy_success, Shown());
@@ -48,13 +60,12 @@ namespace LANRAREL.Tests
 		/// <summary>
 		/// The inventory asked for on entering the world fills the player's bag at the server's
 		/// positions, past the worn slots; a use answered takes the used items off the stack, and a
-		/// stack used up leaves the bag.
+		/// stack used up leaves the bag, as do the stacks the sale cart sold once the sale is answered.
 		/// </summary>
 		[Fact]
 		public void InventoryFillsTheBagAndAnsweredUsesTakeFromTheStack()
 		{
 			Boot();
-			ItemInventory.RegisterHandlers();
 			ItemInventory bag = GameSingleton.GetZeroTypeBagItems();
 			int first = bag.GetOffset();
 			InventoryGet_Re inventory = new InventoryGet_Re { capacity = 20 };
@@ -75,6 +86,11 @@ namespace LANRAREL.Tests
 				HandOnTests.Receive(new ItemUseNotify { pos = first + 1, id = 19002, count = 1 });
 				Assert.Null(bag.GetItemAt(first + 1));
 				Assert.Equal(2, bag.GetOccupiedCount());
+
+				UIControllerProvider.GetItemBag().OpenItemSelect();
+				UIControllerManager.GetUIController<ItemSelector>("UIItemSelectController").Confirm(new System.Collections.Generic.Dictionary<int, int> { { first, 2 }, { first + 2, 5 } }, 0);
+				HandOnTests.Receive(new ItemMultiSell_Re());
+				Assert.Equal(0, bag.GetOccupiedCount());
 			}
 			finally
 			{

@@ -19,19 +19,17 @@ namespace LANRAREL.Tests
 	{
 		/// <summary>
 		/// With the handlers the game's reset registers, the stage notices set the chapters' stage
-		/// point and the stage being played, and the arena notices the arena being played and the
-		/// local player's result in it.
+		/// point, the stage being played and the grade of a shipped sub-stage finished, and the arena
+		/// notices the arena being played, the local player's result in it and the score of the
+		/// shipped arena's star finished, which the arena's whole info resets.
 		/// </summary>
 		[Fact]
 		public void StageAndArenaNotices_SetTheStagePointAndTheCurrentArena()
 		{
 			HandOnTests.LoadShippedMetadata();
 			HandOnTests.Boot(false);
-			StageManager.Initialize();
 			StageManager stages = StageManager.GetInstance();
 			ArenaManager arenas = ArenaManager.GetInstance();
-			stages.RegisterHandlers();
-			arenas.RegisterHandlers();
 			new LocalPlayer("self", Gender.Male).SetId(1L);
 
 			StageInfoAllNotify all = new StageInfoAllNotify();
@@ -44,6 +42,11 @@ namespace LANRAREL.Tests
 			Assert.Equal(55L, stages.GetStagePoint());
 			HandOnTests.Receive(new StageCurrentNotify { stageid = 1201 });
 			Assert.Equal(1201, stages.GetCurrentStageId());
+			StageFinishNotify finish = new StageFinishNotify { roleid = 1L };
+			finish.stage.stageid = 1201;
+			finish.stage.grade = 2;
+			HandOnTests.Receive(finish);
+			Assert.Equal(2, stages.GetStageGrade(1201));
 
 			HandOnTests.Receive(new ArenaCurrentNotify { arenaid = 7 });
 			Assert.Equal(7, arenas.CurrentArenaId);
@@ -55,6 +58,13 @@ namespace LANRAREL.Tests
 			HandOnTests.Receive(result);
 			Assert.Equal(2, arenas.Progress.LastRank);
 			Assert.True(arenas.Progress.GameScores[5].is_passed);
+			ArenaFinishNotify star = new ArenaFinishNotify { roleid = 1L };
+			star.arena.arenaid = 1310;
+			star.arena.score = 900;
+			HandOnTests.Receive(star);
+			Assert.Equal(900L, arenas.TotalScore);
+			HandOnTests.Receive(new ArenaInfoAllNotify());
+			Assert.Equal(0L, arenas.TotalScore);
 		}
 
 		/// <summary>
@@ -96,10 +106,7 @@ namespace LANRAREL.Tests
 				Assert.IsType<NoteProcessor>(director.GetCurrentState());
 				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
 
-				// What the play room's screens hold: the tutorial screen's root with its music source.
 				ItemRegistry.GetInstance().SetHolder(self);
-				GameObject screen = new GameObject("UITutorialRoot", typeof(AudioSource));
-				UIControllerProvider.GetStarTutorial().BindTutorialRoot(screen.AddComponent<UITutorialRoot>());
 				bool danced = false;
 				Assert.True(FrameLoop.RunUntil(() =>
 				{
@@ -118,8 +125,6 @@ namespace LANRAREL.Tests
 				Game.IsBackgroundDownloadEnabled = true;
 				if (tutorials.CurrentTutorial() != null)
 				{
-					GameObject screen = new GameObject("UITutorialRoot", typeof(AudioSource));
-					UIControllerProvider.GetStarTutorial().BindTutorialRoot(screen.AddComponent<UITutorialRoot>());
 					tutorials.EndTutorial();
 				}
 				tutorials.SetBubbleFinished(false);

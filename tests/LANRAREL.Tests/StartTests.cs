@@ -22,8 +22,12 @@ namespace LANRAREL.Tests
 		/// The boot object runs through the frame loop to the login world, with the shipped zone in
 		/// the server list; the game's own login call against the server stand-in then logs in,
 		/// lists no role, creates one, selects it and enters the world, whose server time answer
-		/// sets the game's clock and whose player info answer enters the hall. A setting saved
-		/// there is read back at the next start, whose login picks the role made before.
+		/// sets the game's clock and whose player info answer enters the hall, which sends the new
+		/// role on to its first tutorial; with what the start puts up there, the tutorial's round
+		/// runs to its end, which the server keeps as the role's customize data, and back in the
+		/// hall. A setting saved there is read back at the next start, whose login picks the role
+		/// made before, whose base info brings its finished tutorial: it enters the hall, which asks
+		/// for the activities, and stays there.
 		/// </summary>
 		[Fact]
 		public void Login_CreatesSelectsAndEntersTheWorldAndTheHall_AgainstTheServerStandIn()
@@ -103,6 +107,19 @@ namespace LANRAREL.Tests
 						Assert.Contains("role 1 entered the world", serverLog.ToString());
 					}
 					Assert.True(FrameLoop.RunUntil(() => Logged("player info of role 1 'Dancer'") == 1, 30));
+					TutorialManager tutorials = TutorialManager.Instance();
+					Assert.True(FrameLoop.RunUntil(() => tutorials.CurrentTutorial() != null, 30));
+					Assert.IsType<DanceTutorial>(tutorials.CurrentTutorial());
+					Assert.True(tutorials.IsCreatingRole());
+					FrameLoop.Paced = false;
+					Assert.True(FrameLoop.RunUntil(() =>
+					{
+						SceneObjects.PutUp();
+						return tutorials.CurrentTutorial() == null && WorldBase.Current() is PlayRoomScene;
+					}, 900));
+					FrameLoop.Paced = true;
+					Assert.True(tutorials.IsBubbleFinished());
+					Assert.True(FrameLoop.RunUntil(() => Logged("customize data of role 1 'Dancer' kept") > 0, 30));
 					SystemSettings.MusicVolume = 0.25f;
 					SystemSettings.Save();
 					Assert.Contains("f SystemSetting%20Music%20Volume 0.25", File.ReadAllText(Path.Combine(dataRoot, "PlayerPrefs.txt")));
@@ -114,6 +131,9 @@ namespace LANRAREL.Tests
 					}
 					GLinkClient.GetInstance().FetchNewProtocols(new List<LANRAREL.IO.Protocol>());
 					SystemSettings.MusicVolume = 1f;
+					// A new start knows of no finished tutorial until the server's base info tells.
+					tutorials.SetBubbleFinished(false);
+					int activitiesAsked = Logged("ActivityGetList");
 					Boot();
 					Assert.Equal(0.25f, SystemSettings.MusicVolume);
 					Game.Instance.NetworkState = NetworkState.Onine;
@@ -121,6 +141,11 @@ namespace LANRAREL.Tests
 					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene && SessionController.GetInstance().GetRoleId() == 1, 300));
 					Assert.True(FrameLoop.RunUntil(() => Logged("role 1 entered the world") == 2, 30));
 					Assert.Equal(1, Logged("role created"));
+					// The server time's answer asks for the activities, and entering the hall again.
+					Assert.True(FrameLoop.RunUntil(() => Logged("ActivityGetList") >= activitiesAsked + 2, 60));
+					Assert.True(tutorials.IsBubbleFinished());
+					Assert.Null(tutorials.CurrentTutorial());
+					Assert.IsType<PlayRoomScene>(WorldBase.Current());
 				}
 				finally
 				{
@@ -131,6 +156,7 @@ namespace LANRAREL.Tests
 						Thread.Sleep(10);
 					}
 					GLinkClient.GetInstance().FetchNewProtocols(new List<LANRAREL.IO.Protocol>());
+					TutorialManager.Instance().SetBubbleFinished(false);
 					FrameLoop.Reset();
 					FrameLoop.Paced = false;
 					Directory.Delete(dataRoot, true);

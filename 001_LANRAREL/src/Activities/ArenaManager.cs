@@ -107,11 +107,36 @@ namespace Activities
 		public void RegisterHandlers ()
 		{
 			const string owner = "ArenaManager";
-			MessageBus.Register (owner, LANRAREL.ArenaFinishNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.OnArenaFinish ((LANRAREL.ArenaFinishNotify)c); return true; }));
-			MessageBus.Register (owner, LANRAREL.ArenaResultNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.OnArenaResult ((LANRAREL.ArenaResultNotify)c); return true; }));
-			MessageBus.Register (owner, LANRAREL.ArenaInfoAllNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.OnArenaInfoAll ((LANRAREL.ArenaInfoAllNotify)c); return true; }));
-			MessageBus.Register (owner, LANRAREL.ArenaCurrentNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.SwitchArena (((LANRAREL.ArenaCurrentNotify)c).arenaid); return true; }));
-			MessageBus.Register (owner, LANRAREL.ArenaFailNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (c => { this.OnArenaChanged (((LANRAREL.ArenaFailNotify)c).arenaid); return true; }));
+			MessageBus.Register (owner, LANRAREL.ArenaFinishNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (this.OnArenaFinishNotify));
+			MessageBus.Register (owner, LANRAREL.ArenaResultNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (this.OnArenaResultNotify));
+			MessageBus.Register (owner, LANRAREL.ArenaInfoAllNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (this.OnArenaInfoAllNotify));
+			MessageBus.Register (owner, LANRAREL.ArenaCurrentNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (this.OnArenaCurrentNotify));
+			MessageBus.Register (owner, LANRAREL.ArenaFailNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler (this.OnArenaFailNotify));
+		}
+		private bool OnArenaFinishNotify (LANRAREL.Command command)
+		{
+			this.OnArenaFinish ((LANRAREL.ArenaFinishNotify)command);
+			return true;
+		}
+		private bool OnArenaResultNotify (LANRAREL.Command command)
+		{
+			this.OnArenaResult ((LANRAREL.ArenaResultNotify)command);
+			return true;
+		}
+		private bool OnArenaInfoAllNotify (LANRAREL.Command command)
+		{
+			this.OnArenaInfoAll ((LANRAREL.ArenaInfoAllNotify)command);
+			return true;
+		}
+		private bool OnArenaCurrentNotify (LANRAREL.Command command)
+		{
+			this.SwitchArena (((LANRAREL.ArenaCurrentNotify)command).arenaid);
+			return true;
+		}
+		private bool OnArenaFailNotify (LANRAREL.Command command)
+		{
+			this.OnArenaChanged (((LANRAREL.ArenaFailNotify)command).arenaid);
+			return true;
 		}
 		public void EnterArena (int arenaId, int roomParam, HallKind hallKind)
 		{

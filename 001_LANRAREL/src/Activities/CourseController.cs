@@ -52,9 +52,27 @@ namespace Activities
         /// </summary>
         public void RegisterHandlers()
         {
-            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.DanceStart.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c => { OnReceiveDanceStart2((LANRAREL.DanceStart)c); return true; }));
-            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.DanceSync.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c => { global::DanceGame.DanceNetMessages.SendDanceSync(((LANRAREL.DanceSync)c).sec); return true; }));
-            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.MusicEnd.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c => { a((int)SceneId.Results, new StatisticsState.MusicEndMessage() { Logger = (LANRAREL.MusicEnd)c }); return true; }));
+            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.DanceStart.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(this.OnDanceStart));
+            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.DanceSync.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(this.OnDanceSync));
+            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.MusicEnd.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(this.OnMusicEnd));
+        }
+
+        private bool OnDanceStart(LANRAREL.Command command)
+        {
+            OnReceiveDanceStart2((LANRAREL.DanceStart)command);
+            return true;
+        }
+
+        private bool OnDanceSync(LANRAREL.Command command)
+        {
+            global::DanceGame.DanceNetMessages.SendDanceSync(((LANRAREL.DanceSync)command).sec);
+            return true;
+        }
+
+        private bool OnMusicEnd(LANRAREL.Command command)
+        {
+            a((int)SceneId.Results, new StatisticsState.MusicEndMessage() { Logger = (LANRAREL.MusicEnd)command });
+            return true;
         }
 
         /// <summary>

@@ -120,9 +120,26 @@ namespace Activities
         public static void RegisterHandlers()
         {
             const string owner = "OnlineSchedule";
-            DanceGame.MessageBus.Register(owner, PlayerScheduleGet_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(c => { HandleScheduleGetResponse((PlayerScheduleGet_Re)c); return true; }));
-            DanceGame.MessageBus.Register(owner, PlayerScheduleUpdateNotify.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(c => HandleScheduleUpdate((PlayerScheduleUpdateNotify)c) == EResult.a));
-            DanceGame.MessageBus.Register(owner, PlayerScheduleAward_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(c => { HandleAwardResponse((PlayerScheduleAward_Re)c); return true; }));
+            DanceGame.MessageBus.Register(owner, PlayerScheduleGet_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnScheduleGet));
+            DanceGame.MessageBus.Register(owner, PlayerScheduleUpdateNotify.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnScheduleUpdate));
+            DanceGame.MessageBus.Register(owner, PlayerScheduleAward_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnScheduleAward));
+        }
+
+        private static bool OnScheduleGet(LANRAREL.Command command)
+        {
+            HandleScheduleGetResponse((PlayerScheduleGet_Re)command);
+            return true;
+        }
+
+        private static bool OnScheduleUpdate(LANRAREL.Command command)
+        {
+            return HandleScheduleUpdate((PlayerScheduleUpdateNotify)command) == EResult.a;
+        }
+
+        private static bool OnScheduleAward(LANRAREL.Command command)
+        {
+            HandleAwardResponse((PlayerScheduleAward_Re)command);
+            return true;
         }
 
         public static void HandleScheduleGetResponse(PlayerScheduleGet_Re h)

@@ -500,12 +500,48 @@ namespace Activities
         public void RegisterHandlers()
         {
             const string owner = "StageManager";
-            MessageBus.Register(owner, LANRAREL.StageInfoAllNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageInfoAll((LANRAREL.StageInfoAllNotify)c); return true; }));
-            MessageBus.Register(owner, LANRAREL.StageFinishNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageFinished((LANRAREL.StageFinishNotify)c); return true; }));
-            MessageBus.Register(owner, LANRAREL.StageResultNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageResultNotify((LANRAREL.StageResultNotify)c); return true; }));
-            MessageBus.Register(owner, LANRAREL.StageCurrentNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageStart(((LANRAREL.StageCurrentNotify)c).stageid); return true; }));
-            MessageBus.Register(owner, LANRAREL.StagePointNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.UpdateStagePoint(((LANRAREL.StagePointNotify)c).stage_point); return true; }));
-            MessageBus.Register(owner, LANRAREL.StageFailNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(c => { this.HandleStageExit(((LANRAREL.StageFailNotify)c).stageid); return true; }));
+            MessageBus.Register(owner, LANRAREL.StageInfoAllNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(this.OnStageInfoAll));
+            MessageBus.Register(owner, LANRAREL.StageFinishNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(this.OnStageFinish));
+            MessageBus.Register(owner, LANRAREL.StageResultNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(this.OnStageResult));
+            MessageBus.Register(owner, LANRAREL.StageCurrentNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(this.OnStageCurrent));
+            MessageBus.Register(owner, LANRAREL.StagePointNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(this.OnStagePoint));
+            MessageBus.Register(owner, LANRAREL.StageFailNotify.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(this.OnStageFail));
+        }
+
+        private bool OnStageInfoAll(LANRAREL.Command command)
+        {
+            this.HandleStageInfoAll((LANRAREL.StageInfoAllNotify)command);
+            return true;
+        }
+
+        private bool OnStageFinish(LANRAREL.Command command)
+        {
+            this.HandleStageFinished((LANRAREL.StageFinishNotify)command);
+            return true;
+        }
+
+        private bool OnStageResult(LANRAREL.Command command)
+        {
+            this.HandleStageResultNotify((LANRAREL.StageResultNotify)command);
+            return true;
+        }
+
+        private bool OnStageCurrent(LANRAREL.Command command)
+        {
+            this.HandleStageStart(((LANRAREL.StageCurrentNotify)command).stageid);
+            return true;
+        }
+
+        private bool OnStagePoint(LANRAREL.Command command)
+        {
+            this.UpdateStagePoint(((LANRAREL.StagePointNotify)command).stage_point);
+            return true;
+        }
+
+        private bool OnStageFail(LANRAREL.Command command)
+        {
+            this.HandleStageExit(((LANRAREL.StageFailNotify)command).stageid);
+            return true;
         }
         /// <summary>
         /// Resets the session, then stores the stage id in the star count field, which later

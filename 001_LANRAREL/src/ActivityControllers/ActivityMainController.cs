@@ -183,16 +183,18 @@ namespace ActivityControllers
         public static void RegisterHandlers()
         {
             const string owner = "ActivityMainController";
-            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginStatusNotify.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c =>
-            {
-                ListItems.UIControllerProvider.GetActivityMain().SetAccumulateStatus(((LANRAREL.AccumulateLoginStatusNotify)c).status);
-                return true;
-            }));
-            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginObtainReward_Re.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(c =>
-            {
-                ListItems.UIControllerProvider.GetActivityMain().OnAccumulateLoginObtained((LANRAREL.AccumulateLoginObtainReward_Re)c);
-                return true;
-            }));
+            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginStatusNotify.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(OnAccumulateLoginStatus));
+            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginObtainReward_Re.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(OnAccumulateLoginObtainReward));
+        }
+        static bool OnAccumulateLoginStatus(LANRAREL.Command command)
+        {
+            ListItems.UIControllerProvider.GetActivityMain().SetAccumulateStatus(((LANRAREL.AccumulateLoginStatusNotify)command).status);
+            return true;
+        }
+        static bool OnAccumulateLoginObtainReward(LANRAREL.Command command)
+        {
+            ListItems.UIControllerProvider.GetActivityMain().OnAccumulateLoginObtained((LANRAREL.AccumulateLoginObtainReward_Re)command);
+            return true;
         }
         void OpenActivityUI(Component obj)
         {

@@ -5,9 +5,10 @@ namespace Gameplay
 {
 	/// <summary>
 	/// Takes each game command the server sends: the money notices update the local player and
-	/// tell the cash subscribers, a level-up of the local player shows the level hints, the lover
-	/// commands go to CoupleManager; every command then goes to the handlers registered for its
-	/// type on the MessageBus.
+	/// tell the cash subscribers, a level-up of the local player shows the level hints, the base
+	/// info the login info brings sets the local player's level and VIP level and loads the
+	/// player's customize data, the lover commands go to CoupleManager; every command then goes to
+	/// the handlers registered for its type on the MessageBus.
 	/// </summary>
 	public class CommandDispatcher
 	{
@@ -66,6 +67,13 @@ namespace Gameplay
 			{
 				LocalPlayer.MarkLevelUp().DisplayLevel(levelUp.level);
 				ListItems.UIControllerProvider.GetLevelupHint().OnLevelUp(levelUp.level);
+			}
+			BaseInfoNotify baseInfo = command as BaseInfoNotify;
+			if (baseInfo != null)
+			{
+				LocalPlayer.MarkLevelUp().DisplayLevel(baseInfo.level);
+				LocalPlayer.MarkLevelUp().VipLevel(baseInfo.VIP_level);
+				ActivityControllers.CustomizeData.Instance.Load(baseInfo.customize_data);
 			}
 			ActivityControllers.CoupleManager.GetInstance().HandleCommand(command);
 			MessageBus.b(command);

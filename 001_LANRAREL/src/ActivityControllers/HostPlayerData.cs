@@ -8,8 +8,8 @@ using Rpcdata = LANRAREL.Rpcdata;
 
 namespace ActivityControllers{
 	/// <summary>
-	/// Local store for the offline player: current identity, equipment ids, role records and item
-	/// packages, all persisted through PlayerPrefs.
+	/// Local store for the offline player: current identity, equipment ids, role records (with
+	/// each role's customize data) and item packages, all persisted through PlayerPrefs.
 	/// </summary>
 	public class HostPlayerData
 	{
@@ -382,6 +382,7 @@ namespace ActivityControllers{
 				PlayerPrefs.SetString("RoleName@" + this.roleId, this.name);
 				PlayerPrefs.SetInt("RoleGender@" + this.roleId, (int)this.gender);
 				PlayerPrefs.SetInt("RoleLevel@" + this.roleId, this.level);
+				PlayerPrefs.SetString("RoleCustomize@" + this.roleId, Convert.ToBase64String(this.customizeData.getBytes()));
 			}
 
 			public void LoadRole(long roleId)
@@ -389,6 +390,7 @@ namespace ActivityControllers{
 				this.name = PlayerPrefs.GetString("RoleName@" + roleId, "Anonymous");
 				this.gender = (Gender)PlayerPrefs.GetInt("RoleGender@" + roleId, 0);
 				this.level = PlayerPrefs.GetInt("RoleLevel@" + roleId, 1);
+				this.customizeData = new Octets(Convert.FromBase64String(PlayerPrefs.GetString("RoleCustomize@" + roleId, string.Empty)));
 				this.roleId = roleId;
 			}
 
@@ -399,6 +401,9 @@ namespace ActivityControllers{
 			public Gender gender;
 
 			public int level;
+
+			/// <summary>The role's customize data, kept in preferences as base64.</summary>
+			public Octets customizeData;
 		}
 	}
 }

@@ -1058,6 +1058,7 @@ namespace ActivityControllers
 	                    value = current.Value
 	                });
 	            }
+	            ItemInventory.MultiSelling = new Dictionary<int, int>(items);
 	            ProtocolSender.SendCommand((Command)new ItemMultiSell
 	            {
 	                itemlist = sellList,

@@ -576,6 +576,7 @@ namespace ActivityControllers
 			DanceGame.MessageBus.Register(owner, LANRAREL.ItemUseNotify.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemUseNotified));
 			DanceGame.MessageBus.Register(owner, LANRAREL.ItemActivate_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemActivated));
 			DanceGame.MessageBus.Register(owner, LANRAREL.ItemSell_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemSold));
+			DanceGame.MessageBus.Register(owner, LANRAREL.ItemMultiSell_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemsSold));
 			DanceGame.MessageBus.Register(owner, LANRAREL.ItemRecharge_Re.COMMAND_TYPE, 3000, new DanceGame.MessageBus.CommandHandler(OnItemRecharged));
 		}
 
@@ -707,6 +708,35 @@ namespace ActivityControllers
 			if (!Refused(re.retcode) && bag.GetItemAt(re.id) != null)
 			{
 				bag.SetItem(re.id, null);
+				ListItems.SysMessageController.Popup(Metadata.Config.Item<Metadata.ItemBagConfig>().sell_success);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The positions and counts the last multi-sell sent (the bag's sale cart), which its reply
+		/// does not repeat.
+		/// </summary>
+		public static Dictionary<int, int> MultiSelling = new Dictionary<int, int>();
+
+		/// <summary>
+		/// The counts of the last multi-sell leave their stacks, a stack sold whole its slot, but
+		/// for the positions the server failed to sell.
+		/// </summary>
+		private static bool OnItemsSold(LANRAREL.Command command)
+		{
+			LANRAREL.ItemMultiSell_Re re = (LANRAREL.ItemMultiSell_Re)command;
+			ItemInventory bag = Pocket(re.pocket_type);
+			if (!Refused(re.retcode))
+			{
+				foreach (KeyValuePair<int, int> sold in MultiSelling)
+				{
+					IvtrItem item = bag.GetItemAt(sold.Key);
+					if (item != null && !re.itemsell_fails.Exists(fail => fail.key == sold.Key))
+					{
+						bag.SetItemCount(sold.Key, item.Count - sold.Value);
+					}
+				}
 				ListItems.SysMessageController.Popup(Metadata.Config.Item<Metadata.ItemBagConfig>().sell_success);
 			}
 			return true;

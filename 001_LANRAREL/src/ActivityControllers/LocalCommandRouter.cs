@@ -8,8 +8,8 @@ namespace ActivityControllers
     using App.Layout;
 
     /// <summary>
-    /// Answers room and dance commands on the client by building the reply and passing it back as
-    /// if the server had sent it.
+    /// Answers room and dance commands, the login info and the customize data on the client by
+    /// building the reply and passing it back as if the server had sent it.
     /// </summary>
     public class LocalCommandRouter
     {
@@ -27,6 +27,34 @@ namespace ActivityControllers
             this.handlers.Add(0x4b2, new CommandHandler(this.HandleRoomAction));
             // This command is not answered locally; it goes straight to the normal dispatcher.
             this.handlers.Add(0x42a, new CommandHandler(this.ForwardCommand));
+            this.handlers.Add(0x7d1, new CommandHandler(this.HandleAcquireLoginInfo));
+            this.handlers.Add(0x806, new CommandHandler(this.HandleCustomizeDataSet));
+        }
+
+        /// <summary>
+        /// The login info is the current role's base info from the local store: its level and the
+        /// customize data kept for it.
+        /// </summary>
+        private HandleResult HandleAcquireLoginInfo(Command command)
+        {
+            HostPlayerData.RoleRecord role = HostPlayerData.Current.GetOrCreateRole(HostPlayerData.Current.GetCurrentRoleId());
+            GameDataSend send = new GameDataSend();
+            BaseInfoNotify notify = new BaseInfoNotify
+            {
+                level = (short) role.level,
+                customize_data = role.customizeData
+            };
+            send.data = notify.Encode();
+            this.client.OnRecvProtocol(null, send);
+            return HandleResult.Processed;
+        }
+
+        private HandleResult HandleCustomizeDataSet(Command command)
+        {
+            HostPlayerData.RoleRecord role = HostPlayerData.Current.GetOrCreateRole(HostPlayerData.Current.GetCurrentRoleId());
+            role.customizeData = (command as PlayerCustomizeDataSet).customize_data;
+            role.SaveRole();
+            return HandleResult.Processed;
         }
 
         private HandleResult HandleRoomAction(Command command)

@@ -1,3 +1,4 @@
+using System.Collections;
 using Gameplay;
 using UnityEngine;
 
@@ -21,15 +22,25 @@ namespace DanceGame
 
 		/// <summary>
 		/// Enters the world: its controller builds the preview character while the level loads, and
-		/// the hall's controllers (main menu, settings, navigation, ...) are made for EnterHall.
+		/// the hall's controllers (main menu, settings, navigation, ...) are made; once they are, a
+		/// player whose role was chosen when the world was entered enters the hall.
 		/// </summary>
 		public static PlayRoomScene c()
 		{
 			PlayRoomScene world = new PlayRoomScene();
 			Game.StartCoroutine(ListItems.UIControllerProvider.GetRoleCreateRoom().CreateRoutine());
-			Game.StartCoroutine(ListItems.UIControllerProvider.GetWaitHall().CreateRoutine());
+			Game.StartCoroutine(EnterHallRoutine(SessionController.GetInstance().GetRoleId() > 0L));
 			Application.LoadLevel(Metadata.WorldType.RoleCreateRoom.ToString());
 			return world;
+		}
+
+		private static IEnumerator EnterHallRoutine(bool roleChosen)
+		{
+			yield return Game.StartCoroutine(ListItems.UIControllerProvider.GetWaitHall().CreateRoutine());
+			if (roleChosen)
+			{
+				ListItems.UIControllerProvider.GetWaitHall().EnterHall();
+			}
 		}
 
 		/// <summary>

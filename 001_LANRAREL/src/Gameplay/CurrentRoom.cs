@@ -85,11 +85,18 @@ namespace Gameplay
 		}
 
 		/// <summary>
-		/// b enters straight from the create-role room, a from the wait hall.
+		/// b enters straight from the create-role room, a from the wait hall. Entering from the
+		/// create-role room starts the first tutorial in the game mode the hall set.
 		/// </summary>
 		public static CurrentRoom a(GameModeType type)
 		{
-			return new CurrentRoom(-1, type == GameModeType.b ? EnterKind.CreateRole : EnterKind.WaitHall);
+			GameMode mode = RoomState.GetInstance().GetGameMode();
+			CurrentRoom room = new CurrentRoom(-1, type == GameModeType.b ? EnterKind.CreateRole : EnterKind.WaitHall);
+			if (type == GameModeType.b)
+			{
+				TutorialManager.Instance().BeginTutorial(e_StartType.GuessEntering, mode);
+			}
+			return room;
 		}
 
 		public int GetRoomId()

@@ -92,14 +92,33 @@ namespace ListItems
                           1406,
                           6000,
                           new global::DanceGame.MessageBus.ProtocolHandler(this.OnRoomIdByLogicId));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomEntered(((LANRAREL.RoomEnter_Re)c).retcode, ((LANRAREL.RoomEnter_Re)c).roomid)));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomRandomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomEntered(((LANRAREL.RoomRandomEnter_Re)c).retcode, ((LANRAREL.RoomRandomEnter_Re)c).roomid)));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomCreate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomEntered(((LANRAREL.RoomCreate_Re)c).retcode, ((LANRAREL.RoomCreate_Re)c).roomid)));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomDetailInfo_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomDetailInfo((LANRAREL.RoomDetailInfo_Re)c)));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomMember_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomMember(((LANRAREL.RoomMember_Re)c).info)));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomNotify.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomOperation(((LANRAREL.RoomNotify)c).oper, ((LANRAREL.RoomNotify)c).para1, ((LANRAREL.RoomNotify)c).para2)));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomOperate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => ((LANRAREL.RoomOperate_Re)c).retcode == 0 && this.OnRoomOperation(((LANRAREL.RoomOperate_Re)c).oper, ((LANRAREL.RoomOperate_Re)c).argument1, ((LANRAREL.RoomOperate_Re)c).argument3)));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomLeave_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(c => this.OnRoomLeft(((LANRAREL.RoomLeave_Re)c).retcode, ((LANRAREL.RoomLeave_Re)c).roleid)));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomEnterRe));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomRandomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomRandomEnterRe));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomCreate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomCreateRe));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomDetailInfo_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomDetailInfo));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomMember_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomMemberRe));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomNotify.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomNotify));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomOperate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomOperateRe));
+            global::DanceGame.MessageBus.a(name, LANRAREL.RoomLeave_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomLeft));
+            global::DanceGame.MessageBus.a(name, LANRAREL.GetPlayerShowInfo_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnPlayerShowInfo));
+        }
+
+        private bool OnRoomEnterRe(global::LANRAREL.Command cmd)
+        {
+            var data = cmd as LANRAREL.RoomEnter_Re;
+            return OnRoomEntered(data.retcode, data.roomid);
+        }
+
+        private bool OnRoomRandomEnterRe(global::LANRAREL.Command cmd)
+        {
+            var data = cmd as LANRAREL.RoomRandomEnter_Re;
+            return OnRoomEntered(data.retcode, data.roomid);
+        }
+
+        private bool OnRoomCreateRe(global::LANRAREL.Command cmd)
+        {
+            var data = cmd as LANRAREL.RoomCreate_Re;
+            return OnRoomEntered(data.retcode, data.roomid);
         }
 
         /// <summary>
@@ -119,8 +138,9 @@ namespace ListItems
         /// The room we are in as the server holds it: its id, name, kind, mode, music and dance
         /// scene, and its members, who replace the ones held.
         /// </summary>
-        private bool OnRoomDetailInfo(LANRAREL.RoomDetailInfo_Re info)
+        private bool OnRoomDetailInfo(global::LANRAREL.Command cmd)
         {
+            var info = cmd as LANRAREL.RoomDetailInfo_Re;
             if (info.retcode == 0)
             {
                 global::Gameplay.RoomState room = global::Gameplay.RoomState.GetInstance();
@@ -141,10 +161,16 @@ namespace ListItems
             return false;
         }
 
+        private bool OnRoomMemberRe(global::LANRAREL.Command cmd)
+        {
+            return OnRoomMember((cmd as LANRAREL.RoomMember_Re).info);
+        }
+
         /// <summary>
         /// One member of the room: a looker (player type 1) or a dancer, type 3 being the host.
         /// Our own entry gives our kind in the room; another role first gets its player in the
-        /// scene, which the room's list shows and the dance start makes a dancer of.
+        /// scene, whose looks are asked for, which the room's list shows and the dance start makes
+        /// a dancer of.
         /// </summary>
         private bool OnRoomMember(RoomRoleInfo info)
         {
@@ -159,6 +185,10 @@ namespace ListItems
                 player.DisplayLevel(info.level);
                 player.SetId(info.roleid);
                 global::Gameplay.ItemRegistry.GetInstance().Add(player);
+                global::Gameplay.ProtocolSender.SendCommand(new LANRAREL.GetPlayerShowInfo
+                {
+                    target_roleid = info.roleid
+                });
             }
             (looker ? (global::ActivityControllers.uuuu)global::Gameplay.NoteRegistry.b() : global::Gameplay.LookerManager.a()).Remove(info.roleid);
             (looker ? (global::ActivityControllers.uuuu)global::Gameplay.LookerManager.a() : global::Gameplay.NoteRegistry.b()).a(new global::Gameplay.RankPlayer
@@ -175,15 +205,66 @@ namespace ListItems
         }
 
         /// <summary>
-        /// A room operation the server tells the room (RoomNotify) or answers to our own request
-        /// (RoomOperate_Re), by the codes RequestSender sends and LocalCommandRouter answers: 5 the
-        /// music chosen, 6 the mode, 7 the name, 10 the dance scene. Other codes change nothing.
+        /// Another role's looks, as asked for by the room or the PVP notice: its player wears the
+        /// equipment it carries, dressed as our own player is.
         /// </summary>
-        private bool OnRoomOperation(int oper, long para1, Octets para2)
+        private bool OnPlayerShowInfo(global::LANRAREL.Command cmd)
+        {
+            var data = cmd as LANRAREL.GetPlayerShowInfo_Re;
+            global::Gameplay.Player player = global::Gameplay.ItemRegistry.GetInstance().FindById(data.target_roleid);
+            if (data.retcode == 0 && player != null)
+            {
+                player.ActiveController(new global::Gameplay.AvatarBuilder(player.CurrentGender()));
+                player.ActiveController().LoadInventory(data.equipment);
+            }
+            return false;
+        }
+
+        private bool OnRoomNotify(global::LANRAREL.Command cmd)
+        {
+            var data = cmd as LANRAREL.RoomNotify;
+            return OnRoomOperation(data.roleid, data.oper, data.para1, data.para2);
+        }
+
+        private bool OnRoomOperateRe(global::LANRAREL.Command cmd)
+        {
+            var data = cmd as LANRAREL.RoomOperate_Re;
+            return data.retcode == 0 && OnRoomOperation(((global::Gameplay.Player)global::Gameplay.LocalPlayer.MarkLevelUp()).GetId(), data.oper, data.argument1, data.argument3);
+        }
+
+        /// <summary>
+        /// A room operation of a role the server tells the room (RoomNotify) or answers to our own
+        /// request (RoomOperate_Re), by the codes RequestSender sends and LocalCommandRouter
+        /// answers: 2 the role ready, 3 its ready cancelled, 5 the music chosen, 6 the mode, 7 the
+        /// name, 10 the dance scene, 21 the role of para1 appointed host. Other codes change nothing.
+        /// </summary>
+        private bool OnRoomOperation(long roleid, int oper, long para1, Octets para2)
         {
             global::Gameplay.RoomState room = global::Gameplay.RoomState.GetInstance();
+            long self = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.MarkLevelUp()).GetId();
             switch (oper)
             {
+            case 2:
+            case 3:
+                global::Gameplay.RankPlayer member = global::Gameplay.NoteRegistry.b().b(roleid);
+                if (member != null)
+                {
+                    member.state = oper == 2 ? 2 : 0;
+                }
+                break;
+            case 21:
+                foreach (global::Gameplay.RankPlayer dancer in global::Gameplay.NoteRegistry.b().c())
+                {
+                    if (dancer.status == 3 || dancer.roleId == para1)
+                    {
+                        dancer.status = dancer.roleId == para1 ? 3 : 2;
+                    }
+                }
+                if (para1 == self || room.GetRoomKind() == global::Gameplay.PlayerRole.c)
+                {
+                    room.SetRoomKind(para1 == self ? global::Gameplay.PlayerRole.c : global::Gameplay.PlayerRole.Normal);
+                }
+                break;
             case 5:
                 room.SetSceneIndex((int)para1);
                 break;
@@ -207,9 +288,11 @@ namespace ListItems
         /// A role left the room: another role leaves the room's lists and the scene; when it is
         /// us, every member is let go, we host no more and the game goes back to the hall.
         /// </summary>
-        private bool OnRoomLeft(int retcode, long roleid)
+        private bool OnRoomLeft(global::LANRAREL.Command cmd)
         {
-            if (retcode != 0)
+            var data = cmd as LANRAREL.RoomLeave_Re;
+            long roleid = data.roleid;
+            if (data.retcode != 0)
             {
                 return false;
             }
