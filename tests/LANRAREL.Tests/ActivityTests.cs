@@ -104,6 +104,7 @@ namespace LANRAREL.Tests
 			notice.status.day = 4;
 			HandOnTests.Receive(notice);
 			new LocalPlayer("self", Gender.Male);
+			Gameplay.CurrentRoom.a(Gameplay.CurrentRoom.GameModeType.a);
 			Shop.Init(Template.Items<ShopItemTemplate>());
 			ListItems.UIControllerProvider.GetActivityMain();
 			((ActivityControllers.DailySignActivity)ActivityControllers.ActivityHandler.GetHandler(sign)).OpenDetail();

@@ -42,7 +42,8 @@ namespace LANRAREL.Tests
 			new GameObject("Game").AddComponent<Game>().enabled = start;
 			if (!start)
 			{
-				// The stage manager the start makes before it.
+				// The metadata and the stage manager the start loads and makes before it.
+				LoadShippedMetadata();
 				Activities.StageManager.Initialize();
 				DanceGame.DialogManager.ResetGame();
 			}

@@ -29,8 +29,46 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
+		/// A dialog as its screen (a prefab, absent here) holds it, blank, under the screen's root:
+		/// the controls it binds, each a path under the dialog, of the kind named before it; started
+		/// as the engine starts a screen once made, which binds it to its controller.
+		/// </summary>
+		static T Dialog<T>(params object[] controls) where T : MBDlgBase
+		{
+			GameObject dialog = new GameObject(typeof(T).Name, typeof(MBDialog));
+			dialog.transform.parent = new GameObject("UIRoot").transform;
+			dialog.GetComponent<MBDialog>().Name = typeof(T).Name;
+			dialog.GetComponent<MBDialog>().Mutex = new MBDialog.MutexSlot[0];
+			System.Type kind = null;
+			foreach (object control in controls)
+			{
+				if (control is System.Type)
+				{
+					kind = (System.Type)control;
+					continue;
+				}
+				Transform parent = dialog.transform;
+				foreach (string name in ((string)control).Split('/'))
+				{
+					Transform child = parent.Find(name);
+					if (child == null)
+					{
+						child = new GameObject(name).transform;
+						child.parent = parent;
+					}
+					parent = child;
+				}
+				parent.gameObject.AddComponent(kind);
+			}
+			T screen = dialog.AddComponent<T>();
+			screen.StartOnce();
+			return screen;
+		}
+
+		/// <summary>
 		/// Two items bought from the cart: the answer to the first shows the purchase hint, the
-		/// refusal of the second the server's error.
+		/// refusal of the second the server's error. A fast buy is refused while the money falls
+		/// short and bought once the money notice covers it.
 		/// </summary>
 		[Fact]
 		public void PurchaseAnswersShowTheSuccessAndTheRefusal()
@@ -54,6 +92,22 @@ namespace LANRAREL.Tests
 			Assert.Equal(Config.Item<ShopWords>().hint_buy_success, Shown());
 			HandOnTests.Receive(new ItemShopping_Re { retcode = 7, gshop_idx = 19102 });
 			Assert.Equal(ErrorMessages.Instance().GetErrorMessage(7), Shown());
+
+			// The fast buy of the first item, refused while the game coins fall short; bought, which
+			// closes its dialog, once the money notice covers the price.
+			UIFastBuyDlg fastBuy = Dialog<UIFastBuyDlg>(typeof(UILabel), "Label_qucikBuyTitle", "Label_coin_RGolden_value", "Label_coin_RBlue_value", "Label_coin_G_value",
+				"Label_coinNeed_RGolden_value", "Label_coinNeed_RBlue_value", "Label_coinNeed_G_value", "ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_price",
+				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_nameTag", typeof(UISprite), "ctrlgroup_quickBuyItem/Sprite_itemColor",
+				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Checkmark", "ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Sprite_coinType", typeof(UITexture),
+				"ctrlgroup_quickBuyItem/Texture", typeof(UIInput), "ctrlgroup_quickBuyItem/subdialog_changeNumber/Input", typeof(UIButton),
+				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_add", "ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_minus");
+			FastBuyController.OpenFastBuy(19001);
+			UIControllerProvider.GetFastBuy().StartRoutine();
+			Assert.Equal(Config.Item<ShopWords>().not_enough_money, Shown());
+			Assert.True(fastBuy.IsShow());
+			HandOnTests.Receive(new MoneyNotify { money = 100 });
+			UIControllerProvider.GetFastBuy().StartRoutine();
+			Assert.False(fastBuy.IsShow());
 			FrameLoop.Reset();
 		}
 
@@ -61,6 +115,8 @@ namespace LANRAREL.Tests
 		/// The inventory asked for on entering the world fills the player's bag at the server's
 		/// positions, past the worn slots; a use answered takes the used items off the stack, and a
 		/// stack used up leaves the bag, as do the stacks the sale cart sold once the sale is answered.
+		/// A stack's context menu lists its actions; its renew is refused while the money falls short
+		/// and sent once the money notice covers it.
 		/// </summary>
 		[Fact]
 		public void InventoryFillsTheBagAndAnsweredUsesTakeFromTheStack()
@@ -79,6 +135,30 @@ namespace LANRAREL.Tests
 				Assert.Equal(3, bag.GetOccupiedCount());
 				Assert.Equal(19003, bag.GetItemAt(first + 2).ID);
 				Assert.Equal(5, bag.GetItemAt(first + 2).Count);
+
+				// The first stack's context menu lists its actions and the close entry.
+				ItemBagController itemBag = UIControllerProvider.GetItemBag();
+				UIDlgItemContextMenu menu = Dialog<UIDlgItemContextMenu>(typeof(UILabel), "Label_itemName", typeof(UILinearListView), "list_button");
+				itemBag.OpenItemContextMenu(first);
+				ItemBagMenuItemName names = Config.Item<ItemBagMenuItemName>();
+				Assert.Equal(new[] { names.use, names.give, Config.Item<PlayerMenu>().Close },
+					System.Linq.Enumerable.Select(menu.GetDlgItem<UIListView>("list_button"), row => ((ItemContextMenuController.ContextMenuEntry)row.GetItemData()).Text));
+				// Its renew, with the role and the shop's offers the role's selection sets up: refused
+				// while the game coins fall short; opened again once the money notice covers the
+				// price, sent, which closes its dialog.
+				new LocalPlayer("self", Gender.Male);
+				Shop.Init(Template.Items<ShopItemTemplate>());
+				ItemRenewController renewing = UIControllerProvider.GetRenew();
+				UIItemRenewDlg renew = Dialog<UIItemRenewDlg>(typeof(UILabel), "Label_nameTag", "Label_money_value", "Label_moneyNeeded_value", typeof(UISprite), "Sprite_itemColor",
+					"Sprite_moneyType", "Sprite_moneyNeededType", typeof(UICheckbox), "Checkbox_7days", "Checkbox_forever", typeof(UITexture), "Texture");
+				itemBag.OpenRenewMenu(bag.GetItemAt(first));
+				renewing.StartRoutine();
+				Assert.Equal(Config.Item<ShopWords>().not_enough_money, Shown());
+				Assert.True(renew.IsShow());
+				HandOnTests.Receive(new MoneyNotify { money = 100 });
+				itemBag.OpenRenewMenu(bag.GetItemAt(first));
+				renewing.StartRoutine();
+				Assert.False(renew.IsShow());
 
 				HandOnTests.Receive(new ItemUse_Re { pos = first });
 				HandOnTests.Receive(new ItemUseNotify { pos = first, id = 19001, count = 1 });

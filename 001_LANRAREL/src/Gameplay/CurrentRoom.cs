@@ -90,12 +90,13 @@ namespace Gameplay
 		/// </summary>
 		public static CurrentRoom a(GameModeType type)
 		{
-			GameMode mode = RoomState.GetInstance().GetGameMode();
-			CurrentRoom room = new CurrentRoom(-1, type == GameModeType.b ? EnterKind.CreateRole : EnterKind.WaitHall);
-			if (type == GameModeType.b)
+			if (type != GameModeType.b)
 			{
-				TutorialManager.Instance().BeginTutorial(e_StartType.GuessEntering, mode);
+				return new CurrentRoom(-1, EnterKind.WaitHall);
 			}
+			GameMode mode = RoomState.GetInstance().GetGameMode();
+			CurrentRoom room = new CurrentRoom(-1, EnterKind.CreateRole);
+			TutorialManager.Instance().BeginTutorial(e_StartType.GuessEntering, mode);
 			return room;
 		}
 
