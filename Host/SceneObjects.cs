@@ -22,6 +22,26 @@ public static class SceneObjects
 		{
 			PutUpHall();
 		}
+		DanceGame.DanceDirector director = DanceGame.DanceDirector.GetInstance();
+		if (director.GetKind() == DanceGame.DanceType.c && director.IsReady() && GameObject.Find("VosLanes") == null)
+		{
+			// A four-key chart brings the level vos4key, loaded over the play room's: once the
+			// director is ready in the play room, its lanes, one a key (D, F, J, K), each with the
+			// children it takes its marks and hit effects from.
+			GameObject lanes = new GameObject("VosLanes");
+			KeyCode[] keys = { KeyCode.D, KeyCode.F, KeyCode.J, KeyCode.K };
+			for (int i = 0; i < keys.Length; i++)
+			{
+				GameObject lane = Put(lanes, "lane" + i);
+				foreach (string name in new[] { "GfxHitOnce", "GfxHitLong", "MarkHitOnce", "MarkHitLong", "Button", "HitTrack" })
+				{
+					Put(lane, name);
+				}
+				MBVosTrackSingleKey track = lane.AddComponent<MBVosTrackSingleKey>();
+				track.index = i;
+				track.key = keys[i];
+			}
+		}
 		if (Application.loadedLevelName != Game.Instance.playRoom)
 		{
 			return;

@@ -81,10 +81,10 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-		/// <summary>No virtual axes or buttons are set up here.</summary>
+		/// <summary>No virtual axes are set up here; a virtual button named after a key is that key.</summary>
 		public static float GetAxis(string axisName) { return 0f; }
-		public static bool GetButtonDown(string buttonName) { return false; }
-		public static bool GetButtonUp(string buttonName) { return false; }
+		public static bool GetButtonDown(string buttonName) { KeyCode key; return System.Enum.TryParse(buttonName, out key) && GetKeyDown(key); }
+		public static bool GetButtonUp(string buttonName) { KeyCode key; return System.Enum.TryParse(buttonName, out key) && GetKeyUp(key); }
 
 		/// <summary>Internal: the frame is over, so what was pressed or released is no longer new.</summary>
 		internal static void EndFrame()

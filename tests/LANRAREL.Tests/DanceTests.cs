@@ -24,74 +24,6 @@ namespace LANRAREL.Tests
 
 		static int zips;
 
-		static void Str(BinaryWriter w, string s)
-		{
-			w.Write(s != null);
-			if (s != null)
-			{
-				w.Write(s);
-			}
-		}
-
-		/// <summary>
-		/// The two settings records a dancer reads when it enters a mode: no judge sections for
-		/// the 4-key mode, and one aeration level; before them the room records, empty, that the
-		/// room state reads when it is first made.
-		/// </summary>
-		static void LoadConfigs()
-		{
-			MemoryStream ms = new MemoryStream();
-			BinaryWriter w = new BinaryWriter(ms);
-			foreach (string room in new string[] { "PlayRoomSceneConfig:6", "WaitRoomSceneConfig:7", "GameModeListConfig:5" })
-			{
-				w.Write("Metadata." + room.Split(':')[0]);
-				w.Write(new byte[int.Parse(room.Split(':')[1])]);
-			}
-			w.Write("Metadata.StarModeJudgeConfig2");
-			w.Write(true);
-			w.Write(1);
-			w.Write(true);
-			w.Write(0);
-			Str(w, null);
-			w.Write(true);
-			w.Write(1);
-			w.Write(true);
-			w.Write(0);
-			w.Write(false);
-			w.Write("Metadata.StarNumericalValueConfig");
-			w.Write(false);
-			w.Write(0f);
-			w.Write(0f);
-			w.Write(false);
-			w.Write(100f);
-			w.Write(true);
-			w.Write(1);
-			w.Write("Metadata.RateInfo");
-			w.Write(1f);
-			w.Write(0);
-			w.Write(true);
-			w.Write(1);
-			w.Write(3);
-			w.Write(0f);
-			w.Write(true);
-			w.Write(1);
-			w.Write(1f);
-			w.Write(false);
-			w.Write(false);
-			w.Write(false);
-			w.Write(0);
-			w.Write(1f);
-			Str(w, null);
-			w.Write(false);
-			w.Write(false);
-			w.Write(1f);
-			w.Write(false);
-			w.Write(1f);
-			ms.Position = 0;
-			Config.Load(ms);
-			Assert.Null(Config.ErrorInfo);
-		}
-
 		/// <summary>
 		/// A chart file body: the music block (named round, 120 bpm) and the tracks, one 4-key
 		/// lane holding the marks given as position and length pairs.
@@ -133,17 +65,20 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// Enters the play room in the 4-key mode, ships the chart as a dance zip that the director
-		/// downloads and loads, puts up lane 0 as the 4-key scene holds it and seats the local
-		/// player as the dancer; then, from the opening scene, the sync command with no countdown
-		/// starts the round. The boot object runs the downloads; its frame step is RunTo's.
+		/// In a clean round on the shipped records, enters the play room in the 4-key mode, ships
+		/// the chart as a dance zip that the director downloads and loads, which brings the level
+		/// vos4key whose lanes the start puts up (lane 0 on key D), and seats the local player as
+		/// the dancer; then, from the opening scene, the sync command with no countdown starts the
+		/// round. The boot object runs the downloads; its frame step is RunTo's.
 		/// </summary>
 		static StarPlayer Start(params int[] marks)
 		{
 			FrameLoop.Paced = false;
 			HandOnTests.Boot(false);
+			FrameLoop.DataRoot = System.AppContext.BaseDirectory;
 			Input.SetKey(Key, false);
-			LoadConfigs();
+			RoomState.GetInstance().Initialize();
+			NoteRegistry.b().a();
 			CurrentRoom.Enter(-1, CurrentRoom.EnterKind.WaitHall, GameMode.VOSNormal4Key);
 			RoomState.GetInstance().SetDefaultMusicDifficulty(1);
 
@@ -163,15 +98,7 @@ namespace LANRAREL.Tests
 			Assert.True(FrameLoop.RunUntil(() => director.ReadDanceTitle("round.dw") == "round", 30));
 			director.LoadDanceFile("round.dw");
 			File.Delete(Path.Combine(root, zip));
-
-			GameObject lane = new GameObject("lane0");
-			foreach (string name in new string[] { "GfxHitOnce", "GfxHitLong", "MarkHitOnce", "MarkHitLong", "Button", "HitTrack" })
-			{
-				new GameObject(name).transform.parent = lane.transform;
-			}
-			MBVosTrackSingleKey track = lane.AddComponent<MBVosTrackSingleKey>();
-			track.index = 0;
-			track.key = Key;
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return GameObject.Find("VosLanes") != null; }, 60));
 			FrameLoop.Step();
 
 			LocalPlayer self = new LocalPlayer("self", Metadata.Gender.Male);
@@ -288,20 +215,144 @@ namespace LANRAREL.Tests
 			Assert.Equal(8, player.Combo);
 		}
 
-		[Fact]
-		public void MusicEndCommand_EndsTheRoundOnTheResultsState()
+		/// <summary>
+		/// A room in each mode with its own rules, set as the server answers the mode and song
+		/// choice, plays its round on the shipped records through the results back to where it
+		/// came from. Bubble, in a room of our own, offline: the local server answers the start
+		/// with the Bubble song, whose show time makes a bubble segment that a space press on its
+		/// centre judges Perfect (the shipped bubble score of 100, while the star notes score
+		/// apart), and the round ends through the results in the hall. The lovers (one other
+		/// dancer) and the two teams of two, online with the server's start, sync and results
+		/// fed: the dancers stand in the shipped form of their mode, and the round ends through
+		/// the results in the waiting room. Four-key, online: the shipped four-key song's lanes
+		/// judge their keys, and the server's results end the round the same way.
+		/// </summary>
+		[Theory]
+		[InlineData(GameMode.StarBubble, 3, null)]
+		[InlineData(GameMode.StarLovers, 0xf4241, new float[] { -2f, 2f })]
+		[InlineData(GameMode.StarTeam, 0xf4241, new float[] { -6f, -2f, 2f, 6f })]
+		[InlineData(GameMode.VOSNormal4Key, 4, new float[] { -5f, 5f })]
+		public void RoomModes_PlayTheirRoundsThroughTheResultsBack(GameMode mode, int song, float[] form)
 		{
-			StarPlayer player = Start(192, 1);
-			Tap(48);
+			// A room of our own, with no form of others to stand in, is played offline.
+			bool offline = form == null;
+			FrameLoop.Reset();
+			FrameLoop.DataRoot = System.AppContext.BaseDirectory;
+			FrameLoop.Paced = false;
+			Game.WebRoot = null;
+			Game.CurProgress = 0f;
+			HandOnTests.Boot(true);
+			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
+			Game.Instance.NetworkState = offline ? NetworkState.Offline : NetworkState.Onine;
+			ItemRegistry.GetInstance().Clear2();
+			// The room state and scene loads live as long as the process: a load another test left
+			// running died with its frame loop, so the scenes load anew.
+			RoomState.GetInstance().Initialize();
+			NoteRegistry.b().a();
+			((System.Collections.IDictionary)typeof(SceneLoader).GetField("loaders", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+			GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re();
+			show.equipment.Add(new GInventory { id = 1001, pos = 1 });
+			LocalPlayer self = new LocalPlayer("self", Metadata.Gender.Male);
+			self.SetId(41);
+			self.ActiveController(new AvatarBuilder(Metadata.Gender.Male));
+			self.ActiveController().LoadInventory(show.equipment);
+			ListItems.UIControllerProvider.GetWaitHall();
+			DanceStart start = new DanceStart { musicid = song, mode = (int)mode };
+			RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
+			for (int i = 0; !offline && i < form.Length; i++)
+			{
+				// Seated as pairs: a boy and a girl in each team.
+				detail.list.Add(new RoomRoleInfo { roleid = 41 + i, player_type = (sbyte)(i == 0 ? 3 : 2), gender = (byte)(i % 2), team = (byte)(1 + i / 2) });
+				start.players.Add(new DanceRoleInfo { roleid = 41 + i, gender = (byte)(i % 2), team = (byte)(1 + i / 2) });
+			}
+			if (offline)
+			{
+				ListItems.UIControllerProvider.GetWaitHall().QuickCreateRoom();
+			}
+			else
+			{
+				HandOnTests.Receive(new RoomEnter_Re { roomid = 7 });
+				HandOnTests.Receive(detail);
+			}
+			HandOnTests.Receive(new RoomNotify { oper = 6, roleid = 41, para1 = (int)mode });
+			HandOnTests.Receive(new RoomNotify { oper = 5, roleid = 41, para1 = song });
+			for (int i = 1; !offline && i < form.Length; i++)
+			{
+				show.target_roleid = 41 + i;
+				HandOnTests.Receive(show);
+				HandOnTests.Receive(new RoomNotify { oper = 2, roleid = 41 + i });
+			}
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return RoomState.GetInstance().GetIsReady() && NoteRegistry.GetInstance().GetPlayers().TrueForAll(p => p.roleId == 41 || ItemRegistry.GetInstance().FindById(p.roleId).HasTransform()); }, 600));
 
-			// The results, as the server (or the local router) hands them on, end the round.
+			WaitRoomWorld.StartDance();
+			DanceDirector director = DanceDirector.GetInstance();
+			if (!offline)
+			{
+				// A room's round has no vote: once the opening confirmed the start, the sync.
+				HandOnTests.Receive(start);
+				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Camera.main != null && Camera.main.GetComponent<MBStarCameraFollower>() != null; }, 600));
+				HandOnTests.Receive(new DanceSync { sec = 1 });
+			}
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return director.GetStatus() == DanceStatus.d; }, 600));
+			Assert.Equal(mode, RoomState.GetInstance().GetGameMode());
+			Assert.Equal(song, RoomState.GetInstance().GetSelectedSceneIndex());
+			if (!offline)
+			{
+				Assert.Equal(form, NoteRegistry.GetInstance().GetPlayers().ConvertAll(p => ItemRegistry.GetInstance().FindById(p.roleId).GetGameObject().transform.position.x).OrderBy(x => x));
+			}
+
+			StarPlayer player = StarPlayer.Instance();
+			if (mode == GameMode.VOSNormal4Key)
+			{
+				// The shipped chart's taps, a beat apart from tick 192, on the lanes the start put
+				// up: each lane's key pressed on time.
+				KeyCode[] keys = { KeyCode.D, KeyCode.F, KeyCode.J, KeyCode.K };
+				for (int i = 0; i < keys.Length; i++)
+				{
+					Assert.True(FrameLoop.RunUntil(() => Frame() >= 48 + 15 * i, 300));
+					Input.SetKey(keys[i], true);
+					FrameLoop.Step();
+					Input.SetKey(keys[i], false);
+				}
+				Assert.True(FrameLoop.RunUntil(() => Frame() >= 120, 300));
+				Assert.Equal(4, player.JudgeStats[(int)JudgeGrade.Perfect]);
+			}
+			else
+			{
+				Assert.True(FrameLoop.RunUntil(() => Frame() >= 48, 300));
+				Input.touches = new[] { new Touch { position = new Vector2(200f, 360f), phase = TouchPhase.Began } };
+				FrameLoop.Step();
+				Input.touches = null;
+				// In the bubble song a star note scores to the bubble, the bubble itself to the round.
+				Assert.Equal(offline ? 100f : 0f, player.BubbleScore);
+				Assert.Equal(offline ? 0f : 100f, player.Score);
+				// The bubble segment's centre is tick 864 (frame 150), shown 4.5 frames late.
+				Assert.True(FrameLoop.RunUntil(() => Frame() >= 155, 300));
+				Input.SetKey(KeyCode.Space, true);
+				FrameLoop.Step();
+				Input.SetKey(KeyCode.Space, false);
+				Assert.Equal(100f, player.Score);
+				// The tap at 576 lies in the show time, which takes it out of the bubble song.
+				Assert.Equal(new[] { 1, 0, 0, offline ? 2 : 3 }, player.JudgeCountsByGrade());
+			}
+			if (offline)
+			{
+				Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.a() is StatisticsState, 300));
+				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene, 900));
+				FrameLoop.Reset();
+				return;
+			}
 			MusicEnd end = new MusicEnd();
-			end.scorelist.Add(new PlayerDanceScore { roleid = 1L, score = player.Score });
-			CommandDispatcher.Instance.DispatchCommand(end);
-
+			for (int i = 0; i < form.Length; i++)
+			{
+				end.scorelist.Add(new PlayerDanceScore { roleid = 41 + i, score = i == 0 ? player.Score : 0f });
+			}
+			HandOnTests.Receive(end);
 			Assert.IsType<StatisticsState>(CourseController.Instance.a());
 			Assert.True(DanceDirector.GetInstance().IsIdle());
-			Assert.Equal(75f, RoomState.GetInstance().GetDanceScores()[0].score);
+			Assert.Equal(player.Score, RoomState.GetInstance().GetDanceScores()[0].score);
+			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is WaitRoomWorld && Application.loadedLevelName == Game.Instance.waitRoom, 1200));
+			FrameLoop.Reset();
 		}
 
 		/// <summary>

@@ -283,6 +283,11 @@ namespace LANRAREL.Tests
 			Receive(new DanceSync { sec = 1 });
 			Assert.IsType<DanceGame.DancingSceneAction>(Activities.CourseController.Instance.a());
 			Assert.True(FrameLoop.RunUntil(() => DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d, 60));
+			// The server's status of the other dancer during the round puts it ahead of us in the rank.
+			Receive(new StarPlayerStatusNotify { roleid = 42, score = 500f, blood = 80f, combo = 3f });
+			DanceGame.DanceRole other = DanceGame.ActorRegistry.GetInstance().Get(42);
+			Assert.Equal(new[] { 500f, 80f, 3f }, new[] { other.GetScore(), other.GetBlood(), other.GetCombo() });
+			Assert.Equal(new[] { 1, 2 }, new[] { other.A(), DanceGame.ActorRegistry.GetInstance().Get(41).A() });
 
 			Receive(new RoomNotify { oper = 21, roleid = 41, para1 = 42 });
 			Assert.Equal(PlayerRole.Normal, RoomState.GetInstance().GetRoomKind());

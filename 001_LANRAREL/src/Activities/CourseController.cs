@@ -48,12 +48,14 @@ namespace Activities
 
         /// <summary>
         /// Listens to the round's commands, from the server or the local router: the start, the
-        /// sync that begins the dance and the results. Called when the game (re)starts.
+        /// sync that begins the dance, the other dancers' status and the results. Called when the
+        /// game (re)starts.
         /// </summary>
         public void RegisterHandlers()
         {
             global::DanceGame.MessageBus.Register("CourseController", LANRAREL.DanceStart.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(this.OnDanceStart));
             global::DanceGame.MessageBus.Register("CourseController", LANRAREL.DanceSync.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(this.OnDanceSync));
+            global::DanceGame.MessageBus.Register("CourseController", LANRAREL.StarPlayerStatusNotify.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(this.OnPlayerStatus));
             global::DanceGame.MessageBus.Register("CourseController", LANRAREL.MusicEnd.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(this.OnMusicEnd));
         }
 
@@ -66,6 +68,22 @@ namespace Activities
         private bool OnDanceSync(LANRAREL.Command command)
         {
             global::DanceGame.DanceNetMessages.SendDanceSync(((LANRAREL.DanceSync)command).sec);
+            return true;
+        }
+
+        /// <summary>
+        /// A dancer's score, blood and combo during the round, as the server has them.
+        /// </summary>
+        private bool OnPlayerStatus(LANRAREL.Command command)
+        {
+            LANRAREL.StarPlayerStatusNotify status = (LANRAREL.StarPlayerStatusNotify)command;
+            global::DanceGame.DanceRole dancer = global::DanceGame.ActorRegistry.GetInstance().Get(status.roleid);
+            if (dancer != null)
+            {
+                dancer.Score = status.score;
+                dancer.SetBlood(status.blood);
+                dancer.Combo = (int)status.combo;
+            }
             return true;
         }
 

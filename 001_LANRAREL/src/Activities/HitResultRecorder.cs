@@ -236,7 +236,8 @@ namespace Activities
             private void _PlayRecord(List<short> notes, JudgeType judgeResult)
             {
                 BubbleKeyNormal cmd = new BubbleKeyNormal();
-                cmd.notes.AddRange(notes);
+                // The protocol's queue holds a byte a note: each record's low byte, its type and judge.
+                notes.ForEach(note => cmd.notes.Add((byte)note));
                 cmd.finalperf = (byte)(int)MusicHelpers.ToJudgementGrade(judgeResult);
                 ProtocolSender.SendCommand(cmd);
                 notes.Clear();
