@@ -28,12 +28,7 @@ internal static class Program
 		}
 		FrameLoop.DataRoot = AppContext.BaseDirectory;
 		FrameLoop.Paced = true;
-		GameObject cameras = new GameObject("UICameras");
-		for (int i = 1; i <= 7; i++)
-		{
-			new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
-		}
-		cameras.AddComponent<MBUICameras>();
+		SceneObjects.PutUpUICameras();
 		new GameObject("Game").AddComponent<Game>();
 		bool loggingIn = false, creating = false, tutored = false, roomAsked = false, startAsked = false;
 		WorldBase world = null;

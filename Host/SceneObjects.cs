@@ -6,11 +6,23 @@
 // prefabs, absent), each bound to its controller as the screen binds itself once made. In the
 // waiting room, its scene's art object (MBWaitRoomArt, which adds the waiting room's camera and the
 // behaviours that bring the players into the room once their looks have loaded). In the hall, its
-// scene's fixed camera and the main-menu screen, started as the engine starts a screen once made.
+// scene's fixed camera, the main-menu screen and the shopping cart's screen, started as the engine
+// starts a screen once made. Also the first scene's UI cameras, which the start puts up first.
 using UnityEngine;
 
 public static class SceneObjects
 {
+	/// <summary>The UI cameras the first scene holds, blank, which the dialog manager takes on first use.</summary>
+	public static void PutUpUICameras()
+	{
+		GameObject cameras = new GameObject("UICameras");
+		for (int i = 1; i <= 7; i++)
+		{
+			new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
+		}
+		cameras.AddComponent<MBUICameras>();
+	}
+
 	/// <summary>Puts up what the loaded play or waiting room or hall has not got yet; nothing in another level.</summary>
 	public static void PutUp()
 	{
@@ -92,7 +104,7 @@ public static class SceneObjects
 	/// lists' clipping panel) over its four dialogs with the controls it binds (the left menu's
 	/// list and task button, the action menu's list and buttons, the player list, the menus' pop
 	/// tweens), started as the engine starts a screen once made, which binds it to the main menu
-	/// controller.
+	/// controller; so is the shopping cart's screen, which binds the cart to its controller.
 	/// </summary>
 	static void PutUpHall()
 	{
@@ -118,6 +130,23 @@ public static class SceneObjects
 			Put(Dialog(root, "dialog_playerlist"), "list_socialCategory", typeof(UIDynamicListView));
 			root.AddComponent<UIMainMenuRoot>().StartOnce();
 		}
+		if (GameObject.Find("UIShoppingCartRoot") == null)
+		{
+			// The shopping cart's screen: the cart and its list, and the give, renew and fast buy
+			// dialogs with the controls they bind.
+			GameObject cart = new GameObject("UIShoppingCartRoot");
+			Dialog(cart, "dialog_shoppingcart", typeof(UILinearListView), "list_item");
+			Dialog(cart, "dialog_give");
+			Dialog(cart, "dialog_renew", typeof(UILabel), "Label_nameTag", "Label_money_value", "Label_moneyNeeded_value", typeof(UISprite), "Sprite_itemColor",
+				"Sprite_moneyType", "Sprite_moneyNeededType", typeof(UICheckbox), "Checkbox_7days", "Checkbox_forever", typeof(UITexture), "Texture");
+			Dialog(cart, "dialog_quickbuy", typeof(UILabel), "Label_qucikBuyTitle", "Label_coin_RGolden_value", "Label_coin_RBlue_value", "Label_coin_G_value",
+				"Label_coinNeed_RGolden_value", "Label_coinNeed_RBlue_value", "Label_coinNeed_G_value", "ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_price",
+				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_nameTag", typeof(UISprite), "ctrlgroup_quickBuyItem/Sprite_itemColor",
+				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Checkmark", "ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Sprite_coinType", typeof(UITexture),
+				"ctrlgroup_quickBuyItem/Texture", typeof(UIInput), "ctrlgroup_quickBuyItem/subdialog_changeNumber/Input", typeof(UIButton),
+				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_add", "ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_minus");
+			cart.AddComponent<UIShoppingCartRoot>().StartOnce();
+		}
 	}
 
 	static GameObject Put(GameObject parent, string name, params System.Type[] components)
@@ -127,12 +156,32 @@ public static class SceneObjects
 		return child;
 	}
 
-	static GameObject Dialog(GameObject root, string name)
+	/// <summary>
+	/// A dialog as its screen's prefab holds it, blank, under the screen's root: the controls it
+	/// binds, each a path under the dialog ("group/child"), of the kind named before it.
+	/// </summary>
+	public static GameObject Dialog(GameObject root, string name, params object[] controls)
 	{
 		MBDialog dialog = Put(root, name, typeof(MBDialog)).GetComponent<MBDialog>();
 		dialog.Name = name;
 		// What a screen's prefab sets: its mutex slots, none here.
 		dialog.Mutex = new MBDialog.MutexSlot[0];
+		System.Type kind = null;
+		foreach (object control in controls)
+		{
+			if (control is System.Type)
+			{
+				kind = (System.Type)control;
+				continue;
+			}
+			Transform parent = dialog.transform;
+			foreach (string part in ((string)control).Split('/'))
+			{
+				Transform child = parent.Find(part);
+				parent = child != null ? child : Put(parent.gameObject, part).transform;
+			}
+			parent.gameObject.AddComponent(kind);
+		}
 		return dialog.gameObject;
 	}
 }

@@ -23,20 +23,16 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// A created club makes the local player its master; its details list both members under
-		/// the shipped title names; leaving it leaves no club, one member and the leave notice.
+		/// A role of a club, selected, is in it; the club's details list both members under the
+		/// shipped title names; leaving it leaves no club, one member and the leave notice.
 		/// </summary>
 		[Fact]
-		public void ClubIsCreatedListsItsTwoMembersAndIsLeft()
+		public void ClubOfTheRoleListsItsTwoMembersAndIsLeft()
 		{
-			HandOnTests.LoadShippedMetadata();
-			PlayerIdMapper.LoadConfig();
-			HandOnTests.Boot(false);
+			HandOnTests.Start();
 			ItemRegistry.GetInstance().Clear2();
-			new LocalPlayer("self", Gender.Male).SetId(101);
+			HandOnTests.SelectRole(101, 7);
 			PlayerIdMapper clubs = PlayerIdMapper.GetInstance();
-
-			Receive(new FactionCreate_Re { factionid = 7, factionname = new Octets("Stars"), factionsimplename = new Octets("S") });
 			Assert.Equal(7L, clubs.GetFactionId());
 			FactionInfo_Re info = new FactionInfo_Re { factionid = 7, factionname = new Octets("Stars"), factionsimplename = new Octets("S"), level = 1, population = 2 };
 			info.members.Add(new MemberInfo { roleid = 101, name = new Octets("self"), title = (byte)ClubTitle.Master, online = 1 });
@@ -85,8 +81,7 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void DailySignInNoticeMarksTheSignedDays()
 		{
-			HandOnTests.LoadShippedMetadata();
-			HandOnTests.Boot(false);
+			HandOnTests.Start();
 			ActivityManager activities = ActivityManager.GetInstance();
 			activities.Reset();
 
@@ -103,9 +98,8 @@ namespace LANRAREL.Tests
 			// Day 3 left unsigned is made up with the shipped re-sign item, as the shop offers it.
 			notice.status.day = 4;
 			HandOnTests.Receive(notice);
-			new LocalPlayer("self", Gender.Male);
+			HandOnTests.SelectRole(1);
 			Gameplay.CurrentRoom.a(Gameplay.CurrentRoom.GameModeType.a);
-			Shop.Init(Template.Items<ShopItemTemplate>());
 			ListItems.UIControllerProvider.GetActivityMain();
 			((ActivityControllers.DailySignActivity)ActivityControllers.ActivityHandler.GetHandler(sign)).OpenDetail();
 			ActivityControllers.HiddenBuyController buy = UIControllerManager.GetUIController<ActivityControllers.HiddenBuyController>("UIHiddenBuyController");

@@ -1,6 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Gameplay;
+using LANRAREL.IO;
 using LANRAREL.Rpcdata;
 using ListItems;
 using Metadata;
@@ -33,12 +38,7 @@ namespace LANRAREL.Tests
 		{
 			FrameLoop.Reset();
 			UIControllerManager.ClearUIController();
-			GameObject cameras = new GameObject("UICameras");
-			for (int i = 1; i <= 7; i++)
-			{
-				new GameObject("UIOrthoCamera" + i, typeof(Camera), typeof(UICamera)).transform.parent = cameras.transform;
-			}
-			cameras.AddComponent<MBUICameras>();
+			SceneObjects.PutUpUICameras();
 			new GameObject("Game").AddComponent<Game>().enabled = start;
 			if (!start)
 			{
@@ -47,6 +47,94 @@ namespace LANRAREL.Tests
 				Activities.StageManager.Initialize();
 				DanceGame.DialogManager.ResetGame();
 			}
+		}
+
+		/// <summary>
+		/// The boot object's own start on the Host's data, as a new player's (no settings kept), up
+		/// to its login screen.
+		/// </summary>
+		internal static void Start()
+		{
+			FrameLoop.DataRoot = System.AppContext.BaseDirectory;
+			File.Delete(Path.Combine(FrameLoop.DataRoot, "PlayerPrefs.txt"));
+			FrameLoop.Paced = false;
+			Game.WebRoot = null;
+			Game.CurProgress = 0f;
+			Boot(true);
+			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
+		}
+
+		/// <summary>
+		/// Our role, in the given club if any, picked from the server's role list and selected, as
+		/// the login's replies take it: the game makes the local player, sets up the shop's offers
+		/// and registers the player. Online with no link, what the game sends goes nowhere.
+		/// </summary>
+		internal static void SelectRole(long role, long club = 0)
+		{
+			Game.Instance.NetworkState = NetworkState.Onine;
+			RoleList_Re roles = new RoleList_Re { handle = -1 };
+			roles.roleinfo.id = role;
+			roles.roleinfo.factionid = club;
+			roles.roleinfo.name = new Common.Octets("self");
+			Receive(roles);
+			Receive(new SelectRole_Re());
+		}
+
+		/// <summary>
+		/// The login info of a role that played its first tutorial (customize data version 2, no
+		/// guide finished, dance partners on, the tutorial's bubble and guard flags off and its
+		/// init flag on), and the hall entered as the player info's answer enters it, with what the
+		/// start puts up there.
+		/// </summary>
+		internal static void EnterHall()
+		{
+			Receive(new BaseInfoNotify { customize_data = new Common.OctetsStream().marshal(2u).marshal(0u).marshal(true).marshal(false).marshal(false).marshal(true) });
+			DanceGame.PlayRoomScene.c();
+			Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == WorldType.RoleCreateRoom.ToString(), 60));
+			SceneObjects.PutUp();
+		}
+
+		/// <summary>
+		/// What the game sent to the socket since the last look, protocols and the commands their
+		/// game data carries, of the given type.
+		/// </summary>
+		internal static List<T> Sent<T>(Socket server)
+		{
+			Common.OctetsStream input = new Common.OctetsStream();
+			byte[] buffer = new byte[4096];
+			while (server.Poll(200000, SelectMode.SelectRead))
+			{
+				int read = server.Receive(buffer);
+				if (read == 0)
+				{
+					break;
+				}
+				input.insert(input.size(), buffer, 0, read);
+			}
+			List<object> sent = new List<object>();
+			for (Protocol protocol = Protocol.Decode(input); protocol != null; protocol = Protocol.Decode(input))
+			{
+				sent.Add(protocol is GameDataSend ? Command.Decode(((GameDataSend)protocol).data) : protocol);
+			}
+			return sent.OfType<T>().ToList();
+		}
+
+		/// <summary>The game logged out of the test's listener, and the link's close let go.</summary>
+		internal static void LogOut(Socket server)
+		{
+			NetworkSession.Instance().Logout();
+			server.Close();
+			for (int i = 0; i < 100 && GLinkClient.GetInstance().GetSession() != null; i++)
+			{
+				Thread.Sleep(10);
+			}
+			GLinkClient.GetInstance().FetchNewProtocols(new List<Protocol>());
+		}
+
+		internal static HandleResult Receive(Protocol protocol)
+		{
+			NetworkSession.Instance();
+			return SessionController.GetInstance().DispatchProtocol(protocol);
 		}
 
 		/// <summary>
@@ -215,96 +303,114 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// Online from the start, in the waiting room the room's detail fills the room state, the
+		/// Online from the start, with our role created and dressed as the server's answer has it,
+		/// in the waiting room the room's detail fills the room state, the
 		/// dancers (the other one with its player in the scene) and the lookers, our host entry
-		/// making us the host who starts the dance; the looks the other members' players were asked
-		/// for dress them and the waiting room brings them in; the other dancer's ready and its
-		/// cancel show in its entry. The dance start that answers the host's start makes both
-		/// dancers and loads the play room, where the round reaches its dancing; the host appointed
-		/// to the other dancer makes us a plain dancer, whose ready counts. A member that leaves is
-		/// let go, and our own leave goes back to the hall.
+		/// making us the host who starts the dance; a member who joins later is added too. The
+		/// looks the other members' players are asked for dress them and the waiting room brings
+		/// them in; the other dancer's ready and its cancel show in its entry. The dance start that
+		/// answers the host's start makes both dancers and loads the play room, where the round
+		/// reaches its dancing; the host appointed to the other dancer makes us a plain dancer,
+		/// whose ready counts. A member that leaves is let go, and our own leave goes back to the
+		/// hall.
 		/// </summary>
 		[Fact]
 		public void RoomRepliesFillTheWaitingRoomStartTheRoundAndOurLeaveGoesBackToTheHall()
 		{
-			FrameLoop.Reset();
-			FrameLoop.DataRoot = System.AppContext.BaseDirectory;
-			FrameLoop.Paced = false;
-			Game.WebRoot = null;
-			Game.CurProgress = 0f;
-			Boot(true);
-			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
-			Game.Instance.NetworkState = NetworkState.Onine;
+			Start();
 			ItemRegistry.GetInstance().Clear2();
-			// We and the others wear the shipped body the role-create patterns give.
-			GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re();
-			show.equipment.Add(new GInventory { id = 1001, pos = 1 });
-			LocalPlayer self = new LocalPlayer("self", Gender.Male);
-			self.SetId(41);
-			self.ActiveController(new AvatarBuilder(Gender.Male));
-			self.ActiveController().LoadInventory(show.equipment);
-			UIControllerProvider.GetWaitHall();
-			Receive(new RoomEnter_Re { roomid = 7 });
-
-			RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
-			detail.list.Add(new RoomRoleInfo { roleid = 41, player_type = 3 });
-			detail.list.Add(new RoomRoleInfo { roleid = 42, player_type = 2 });
-			detail.list.Add(new RoomRoleInfo { roleid = 43, player_type = 1 });
-			Receive(detail);
-			Assert.Equal(7, RoomState.GetInstance().GetRound());
-			Assert.Equal("room", RoomState.GetInstance().GetRoomName());
-			Assert.Equal(PlayerRole.c, RoomState.GetInstance().GetRoomKind());
-			Assert.Equal(new List<long> { 41, 42 }, NoteRegistry.GetInstance().GetPlayers().ConvertAll(p => p.roleId));
-			Assert.Equal(43L, Assert.Single(LookerManager.GetInstance().GetLookers()).roleId);
-			Assert.NotNull(ItemRegistry.GetInstance().FindById(42));
-			Assert.Equal(41L, WaitRoomWorld.GetFirstTimestamp());
-
-			foreach (long role in new long[] { 42, 43 })
+			// Logged in to a listener of the test's own that answers nothing: what the game sends
+			// comes out of its socket.
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Game.Instance.NetworkState = NetworkState.Onine;
+			Game.Instance.Login("self", "secret", "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+			Socket server = listener.AcceptSocket();
+			listener.Stop();
+			try
 			{
-				show.target_roleid = role;
-				Receive(show);
-				Assert.NotNull(ItemRegistry.GetInstance().FindById(role).ActiveController().FindItemById(1001));
+				// No role yet: ours is created on the role-create screen, and the server's answer,
+				// wearing the shipped body the role-create patterns give (as the others do), dresses
+				// it; its selection is answered.
+				Receive(new RoleList_Re { handle = -1 });
+				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is DanceGame.PlayRoomScene, 60));
+				Activities.RoleCreator creator = new Activities.RoleCreator();
+				creator.SetRoleName("self");
+				Assert.True(creator.CreateRole());
+				GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re();
+				show.equipment.Add(new GInventory { id = 1001, pos = 1 });
+				CreateRole_Re created = new CreateRole_Re { roleid = 41 };
+				created.roleinfo.id = 41;
+				created.roleinfo.equipment.AddRange(show.equipment);
+				Receive(created);
+				Receive(new SelectRole_Re());
+				Receive(new RoomEnter_Re { roomid = 7 });
+
+				RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
+				detail.list.Add(new RoomRoleInfo { roleid = 41, player_type = 3 });
+				detail.list.Add(new RoomRoleInfo { roleid = 42, player_type = 2 });
+				Receive(detail);
+				Receive(new RoomMember_Re { info = new RoomRoleInfo { roleid = 43, player_type = 1 } });
+				Assert.Equal(7, RoomState.GetInstance().GetRound());
+				Assert.Equal("room", RoomState.GetInstance().GetRoomName());
+				Assert.Equal(PlayerRole.c, RoomState.GetInstance().GetRoomKind());
+				Assert.Equal(new List<long> { 41, 42 }, NoteRegistry.GetInstance().GetPlayers().ConvertAll(p => p.roleId));
+				Assert.Equal(43L, Assert.Single(LookerManager.GetInstance().GetLookers()).roleId);
+				Assert.NotNull(ItemRegistry.GetInstance().FindById(42));
+				Assert.Equal(41L, WaitRoomWorld.GetFirstTimestamp());
+				Assert.Equal(new long[] { 42, 43 }, Sent<GetPlayerShowInfo>(server).Select(asked => asked.target_roleid));
+
+				foreach (long role in new long[] { 42, 43 })
+				{
+					show.target_roleid = role;
+					Receive(show);
+					Assert.NotNull(ItemRegistry.GetInstance().FindById(role).ActiveController().FindItemById(1001));
+				}
+				Receive(new RoomNotify { oper = 2, roleid = 42 });
+				Assert.Equal(2, NoteRegistry.GetInstance().FindPlayer(42).PlayerState);
+				Receive(new RoomNotify { oper = 3, roleid = 42 });
+				Assert.NotEqual(2, NoteRegistry.GetInstance().FindPlayer(42).PlayerState);
+				Receive(new RoomNotify { oper = 2, roleid = 42 });
+				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return ItemRegistry.GetInstance().FindById(42).HasTransform(); }, 60));
+
+				WaitRoomWorld.StartDance();
+				DanceStart start = new DanceStart { dancetype = 1, musicid = 0xf4241, mode = (int)GameMode.StarNormal };
+				start.players.Add(new DanceRoleInfo { roleid = 41 });
+				start.players.Add(new DanceRoleInfo { roleid = 42 });
+				Receive(start);
+				Assert.Equal(2, DanceGame.ActorRegistry.GetInstance().Count);
+				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Activities.CourseController.Instance.a() is Activities.DanceVoteController; }, 600));
+				Assert.Equal(Game.Instance.playRoom, Application.loadedLevelName);
+				Receive(new DanceSync { sec = 1 });
+				Assert.IsType<DanceGame.DancingSceneAction>(Activities.CourseController.Instance.a());
+				Assert.True(FrameLoop.RunUntil(() => DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d, 60));
+				// The server's status of the other dancer during the round puts it ahead of us in the rank.
+				Receive(new StarPlayerStatusNotify { roleid = 42, score = 500f, blood = 80f, combo = 3f });
+				DanceGame.DanceRole other = DanceGame.ActorRegistry.GetInstance().Get(42);
+				Assert.Equal(new[] { 500f, 80f, 3f }, new[] { other.GetScore(), other.GetBlood(), other.GetCombo() });
+				Assert.Equal(new[] { 1, 2 }, new[] { other.A(), DanceGame.ActorRegistry.GetInstance().Get(41).A() });
+
+				Receive(new RoomNotify { oper = 21, roleid = 41, para1 = 42 });
+				Assert.Equal(PlayerRole.Normal, RoomState.GetInstance().GetRoomKind());
+				Assert.Equal(42L, WaitRoomWorld.GetFirstTimestamp());
+				Receive(new RoomOperate_Re { oper = 2 });
+				Assert.True(UIControllerProvider.GetWaitingRoom().IsRoomPrepared());
+
+				Receive(new RoomLeave_Re { roleid = 42 });
+				Assert.Null(NoteRegistry.GetInstance().FindPlayer(42));
+				Assert.Null(ItemRegistry.GetInstance().FindById(42));
+
+				Receive(new RoomLeave_Re { roleid = 41 });
+				Assert.Equal(WorldType.RoleCreateRoom, WorldBase.Current().WorldType());
+				Assert.Empty(NoteRegistry.GetInstance().GetPlayers());
+				Assert.Empty(LookerManager.GetInstance().GetLookers());
+				Assert.Equal(PlayerRole.Normal, RoomState.GetInstance().GetRoomKind());
 			}
-			Receive(new RoomNotify { oper = 2, roleid = 42 });
-			Assert.Equal(2, NoteRegistry.GetInstance().FindPlayer(42).PlayerState);
-			Receive(new RoomNotify { oper = 3, roleid = 42 });
-			Assert.NotEqual(2, NoteRegistry.GetInstance().FindPlayer(42).PlayerState);
-			Receive(new RoomNotify { oper = 2, roleid = 42 });
-			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return ItemRegistry.GetInstance().FindById(42).HasTransform(); }, 60));
-
-			WaitRoomWorld.StartDance();
-			DanceStart start = new DanceStart { dancetype = 1, musicid = 0xf4241, mode = (int)GameMode.StarNormal };
-			start.players.Add(new DanceRoleInfo { roleid = 41 });
-			start.players.Add(new DanceRoleInfo { roleid = 42 });
-			Receive(start);
-			Assert.Equal(2, DanceGame.ActorRegistry.GetInstance().Count);
-			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Activities.CourseController.Instance.a() is Activities.DanceVoteController; }, 600));
-			Assert.Equal(Game.Instance.playRoom, Application.loadedLevelName);
-			Receive(new DanceSync { sec = 1 });
-			Assert.IsType<DanceGame.DancingSceneAction>(Activities.CourseController.Instance.a());
-			Assert.True(FrameLoop.RunUntil(() => DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d, 60));
-			// The server's status of the other dancer during the round puts it ahead of us in the rank.
-			Receive(new StarPlayerStatusNotify { roleid = 42, score = 500f, blood = 80f, combo = 3f });
-			DanceGame.DanceRole other = DanceGame.ActorRegistry.GetInstance().Get(42);
-			Assert.Equal(new[] { 500f, 80f, 3f }, new[] { other.GetScore(), other.GetBlood(), other.GetCombo() });
-			Assert.Equal(new[] { 1, 2 }, new[] { other.A(), DanceGame.ActorRegistry.GetInstance().Get(41).A() });
-
-			Receive(new RoomNotify { oper = 21, roleid = 41, para1 = 42 });
-			Assert.Equal(PlayerRole.Normal, RoomState.GetInstance().GetRoomKind());
-			Assert.Equal(42L, WaitRoomWorld.GetFirstTimestamp());
-			Receive(new RoomOperate_Re { oper = 2 });
-			Assert.True(UIControllerProvider.GetWaitingRoom().IsRoomPrepared());
-
-			Receive(new RoomLeave_Re { roleid = 42 });
-			Assert.Null(NoteRegistry.GetInstance().FindPlayer(42));
-			Assert.Null(ItemRegistry.GetInstance().FindById(42));
-
-			Receive(new RoomLeave_Re { roleid = 41 });
-			Assert.Equal(WorldType.RoleCreateRoom, WorldBase.Current().WorldType());
-			Assert.Empty(NoteRegistry.GetInstance().GetPlayers());
-			Assert.Empty(LookerManager.GetInstance().GetLookers());
-			Assert.Equal(PlayerRole.Normal, RoomState.GetInstance().GetRoomKind());
-			FrameLoop.Reset();
+			finally
+			{
+				LogOut(server);
+				FrameLoop.Reset();
+			}
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using Metadata;
 using UnityEngine;
@@ -32,16 +31,9 @@ namespace LANRAREL.Tests
 			return ms;
 		}
 
-		static IEnumerator LoadAsTheStartDoes(Action done)
-		{
-			yield return Game.StartCoroutine(Config.Download());
-			yield return Game.StartCoroutine(Template.Download());
-			done();
-		}
-
 		/// <summary>
-		/// The shipped metadata files come through the download queue as Game's start loads them:
-		/// both loads run and succeed (each clears the error a bad load left), and the role
+		/// The shipped metadata files come through the download queue in the boot object's own
+		/// start: both loads run and succeed (each clears the error a bad load left), and the role
 		/// creation record is read back with its two patterns.
 		/// </summary>
 		[Fact]
@@ -66,12 +58,10 @@ namespace LANRAREL.Tests
 			RoleCreateConfig before = Config.Item<RoleCreateConfig>();
 			try
 			{
-				FrameLoop.Reset();
 				FrameLoop.DataRoot = dataRoot;
-				new GameObject("Game").AddComponent<Game>().enabled = false;
-				bool done = false;
-				Game.StartCoroutine(LoadAsTheStartDoes(() => done = true));
-				Assert.True(FrameLoop.RunUntil(() => done, 300));
+				Game.CurProgress = 0f;
+				HandOnTests.Boot(true);
+				Assert.True(FrameLoop.RunUntil(() => Gameplay.WorldBase.Current() is Gameplay.LoginWorldState, 300));
 
 				Assert.Null(Config.ErrorInfo);
 				Assert.Null(Template.ErrorInfo);

@@ -17,10 +17,10 @@ namespace LANRAREL.Tests
 	[Collection("Engine")]
 	public class NetTests
 	{
+		/// <summary>The game link's session, whose making registers the protocols and commands.</summary>
 		static NetTests()
 		{
-			ProtocolList.RegisterProtocols();
-			CommandList.RegisterCommands();
+			Gameplay.NetworkSession.Instance();
 		}
 
 		private static OctetsStream Frame(Protocol p)
@@ -115,10 +115,6 @@ namespace LANRAREL.Tests
 			return null;
 		}
 
-		/// <summary>
-		/// Two frames in one read come out in order; the peer's close ends the session with
-		/// CLOSE_ONRECV and a ClientCloseSession for the game loop.
-		/// </summary>
 		/// <summary>
 		/// The link's key (HMAC-MD5 of the password and the nonce) and its cipher (ARCFOUR) must be
 		/// the standard ones a real server computes, not only agree with the server stand-in.

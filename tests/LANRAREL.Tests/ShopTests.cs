@@ -15,10 +15,14 @@ namespace LANRAREL.Tests
 	[Collection("Engine")]
 	public class ShopTests
 	{
+		/// <summary>
+		/// From the start, our role selected and in the hall, with what the start puts up there.
+		/// </summary>
 		static void Boot()
 		{
-			HandOnTests.LoadShippedMetadata();
-			HandOnTests.Boot(false);
+			HandOnTests.Start();
+			HandOnTests.SelectRole(1);
+			HandOnTests.EnterHall();
 			Game.Instance.Inventory = GameSingleton.GetZeroTypeBagItems();
 			CurrentRoom.a(CurrentRoom.GameModeType.a);
 		}
@@ -28,79 +32,30 @@ namespace LANRAREL.Tests
 			return UIControllerProvider.GetSysMessage().CurrentPopup().Text;
 		}
 
-		/// <summary>
-		/// A dialog as its screen (a prefab, absent here) holds it, blank, under the screen's root:
-		/// the controls it binds, each a path under the dialog, of the kind named before it; started
-		/// as the engine starts a screen once made, which binds it to its controller.
-		/// </summary>
-		static T Dialog<T>(params object[] controls) where T : MBDlgBase
+		/// <summary>A dialog of the shopping cart's screen, which the start puts up in the hall.</summary>
+		static T CartDialog<T>(string name) where T : MBDlgBase
 		{
-			GameObject dialog = new GameObject(typeof(T).Name, typeof(MBDialog));
-			dialog.transform.parent = new GameObject("UIRoot").transform;
-			dialog.GetComponent<MBDialog>().Name = typeof(T).Name;
-			dialog.GetComponent<MBDialog>().Mutex = new MBDialog.MutexSlot[0];
-			System.Type kind = null;
-			foreach (object control in controls)
-			{
-				if (control is System.Type)
-				{
-					kind = (System.Type)control;
-					continue;
-				}
-				Transform parent = dialog.transform;
-				foreach (string name in ((string)control).Split('/'))
-				{
-					Transform child = parent.Find(name);
-					if (child == null)
-					{
-						child = new GameObject(name).transform;
-						child.parent = parent;
-					}
-					parent = child;
-				}
-				parent.gameObject.AddComponent(kind);
-			}
-			T screen = dialog.AddComponent<T>();
-			screen.StartOnce();
-			return screen;
+			return (T)GameObject.Find("UIShoppingCartRoot").GetComponent<UIShoppingCartRoot>().GetDialog(name);
+		}
+
+		static void End()
+		{
+			Activities.TutorialManager.Instance().SetBubbleFinished(false);
+			FrameLoop.Reset();
 		}
 
 		/// <summary>
-		/// Two items bought from the cart: the answer to the first shows the purchase hint, the
-		/// refusal of the second the server's error. A fast buy is refused while the money falls
-		/// short and bought once the money notice covers it.
+		/// A fast buy is refused while the money falls short and bought once the money notice
+		/// covers it. Two items bought from the cart: the answer to the first shows the purchase
+		/// hint, the refusal of the second the server's error.
 		/// </summary>
 		[Fact]
 		public void PurchaseAnswersShowTheSuccessAndTheRefusal()
 		{
 			Boot();
-			new LocalPlayer("self", Gender.Male);
-			// The shop's offers, as the role's selection sets them up, and the shop the cart is
-			// opened from.
-			Shop.Init(Template.Items<ShopItemTemplate>());
-			UIControllerProvider.GetShop();
-			ShopController2 cart = UIControllerProvider.GetShoppingCart();
-			// What the cart's screen (a prefab, absent here) binds and, once up, fills.
-			cart.SetShopDialog(new GameObject("dialog_shoppingCart").AddComponent<MBDlgBase>());
-			cart.SetItemListView(new GameObject("list_item").AddComponent<UILinearListView>());
-			cart.LoadCart(new[] { 19001, 19002 }, null, Gender.Male);
-			cart.ReloadCart();
-			// Its buy button.
-			cart.StartRoutine();
-
-			Assert.Equal(HandleResult.OK, HandOnTests.Receive(new ItemShopping_Re { gshop_idx = 19101 }));
-			Assert.Equal(Config.Item<ShopWords>().hint_buy_success, Shown());
-			HandOnTests.Receive(new ItemShopping_Re { retcode = 7, gshop_idx = 19102 });
-			Assert.Equal(ErrorMessages.Instance().GetErrorMessage(7), Shown());
-
 			// The fast buy of the first item, refused while the game coins fall short; bought, which
 			// closes its dialog, once the money notice covers the price.
-			UIFastBuyDlg fastBuy = Dialog<UIFastBuyDlg>(typeof(UILabel), "Label_qucikBuyTitle", "Label_coin_RGolden_value", "Label_coin_RBlue_value", "Label_coin_G_value",
-				"Label_coinNeed_RGolden_value", "Label_coinNeed_RBlue_value", "Label_coinNeed_G_value", "ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_price",
-				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_nameTag", typeof(UISprite), "ctrlgroup_quickBuyItem/Sprite_itemColor",
-				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Checkmark", "ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Sprite_coinType", typeof(UITexture),
-				"ctrlgroup_quickBuyItem/Texture", typeof(UIInput), "ctrlgroup_quickBuyItem/subdialog_changeNumber/Input", typeof(UIButton),
-				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_add", "ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_minus");
+			UIFastBuyDlg fastBuy = CartDialog<UIFastBuyDlg>("dialog_quickBuy");
 			FastBuyController.OpenFastBuy(19001);
 			UIControllerProvider.GetFastBuy().StartRoutine();
 			Assert.Equal(Config.Item<ShopWords>().not_enough_money, Shown());
@@ -108,7 +63,20 @@ namespace LANRAREL.Tests
 			HandOnTests.Receive(new MoneyNotify { money = 100 });
 			UIControllerProvider.GetFastBuy().StartRoutine();
 			Assert.False(fastBuy.IsShow());
-			FrameLoop.Reset();
+
+			// The shop the cart is opened from, and the cart, which its screen fills once up; its
+			// buy button, with the cash the cash notice gives.
+			UIControllerProvider.GetShop();
+			ShopController2 cart = UIControllerProvider.GetShoppingCart();
+			cart.LoadCart(new[] { 19001, 19002 }, null, Gender.Male);
+			cart.ReloadCart();
+			HandOnTests.Receive(new CashNotify { cash = 1000 });
+			cart.StartRoutine();
+			Assert.Equal(HandleResult.OK, HandOnTests.Receive(new ItemShopping_Re { gshop_idx = 19101 }));
+			Assert.Equal(Config.Item<ShopWords>().hint_buy_success, Shown());
+			HandOnTests.Receive(new ItemShopping_Re { retcode = 7, gshop_idx = 19102 });
+			Assert.Equal(ErrorMessages.Instance().GetErrorMessage(7), Shown());
+			End();
 		}
 
 		/// <summary>
@@ -138,19 +106,17 @@ namespace LANRAREL.Tests
 
 				// The first stack's context menu lists its actions and the close entry.
 				ItemBagController itemBag = UIControllerProvider.GetItemBag();
-				UIDlgItemContextMenu menu = Dialog<UIDlgItemContextMenu>(typeof(UILabel), "Label_itemName", typeof(UILinearListView), "list_button");
+				UIDlgItemContextMenu menu = SceneObjects.Dialog(new GameObject("UIRoot"), "dialog_itemContextMenu", typeof(UILabel), "Label_itemName", typeof(UILinearListView), "list_button").AddComponent<UIDlgItemContextMenu>();
+				menu.StartOnce();
 				itemBag.OpenItemContextMenu(first);
 				ItemBagMenuItemName names = Config.Item<ItemBagMenuItemName>();
 				Assert.Equal(new[] { names.use, names.give, Config.Item<PlayerMenu>().Close },
 					System.Linq.Enumerable.Select(menu.GetDlgItem<UIListView>("list_button"), row => ((ItemContextMenuController.ContextMenuEntry)row.GetItemData()).Text));
-				// Its renew, with the role and the shop's offers the role's selection sets up: refused
-				// while the game coins fall short; opened again once the money notice covers the
-				// price, sent, which closes its dialog.
-				new LocalPlayer("self", Gender.Male);
-				Shop.Init(Template.Items<ShopItemTemplate>());
+				// Its renew, with the shop's offers the role's selection sets up: refused while the
+				// game coins fall short; opened again once the money notice covers the price, sent,
+				// which closes its dialog.
 				ItemRenewController renewing = UIControllerProvider.GetRenew();
-				UIItemRenewDlg renew = Dialog<UIItemRenewDlg>(typeof(UILabel), "Label_nameTag", "Label_money_value", "Label_moneyNeeded_value", typeof(UISprite), "Sprite_itemColor",
-					"Sprite_moneyType", "Sprite_moneyNeededType", typeof(UICheckbox), "Checkbox_7days", "Checkbox_forever", typeof(UITexture), "Texture");
+				UIItemRenewDlg renew = CartDialog<UIItemRenewDlg>("dialog_renew");
 				itemBag.OpenRenewMenu(bag.GetItemAt(first));
 				renewing.StartRoutine();
 				Assert.Equal(Config.Item<ShopWords>().not_enough_money, Shown());
@@ -175,7 +141,7 @@ namespace LANRAREL.Tests
 			finally
 			{
 				bag.ClearAll();
-				FrameLoop.Reset();
+				End();
 			}
 		}
 	}

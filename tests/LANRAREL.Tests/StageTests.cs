@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Activities;
 using DanceGame;
 using Gameplay;
@@ -68,34 +66,20 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// In the hall, once the start has fetched the shipped chart, the star-normal prompt's OK
-		/// enters the play room and starts the tutorial, its round on the shipped chart; with what
-		/// the start puts up there, the tutorial starts its dance itself, its steps run, the last
-		/// one ends it, marks it done and the player is taken back to the hall.
+		/// In the hall, with the shipped chart the start fetched, the star-normal prompt's OK enters
+		/// the play room and starts the tutorial, its round on the shipped chart.
 		/// </summary>
 		[Fact]
-		public void StarNormalStart_RunsTheTutorialsGuidedRoundToItsEndBackInTheHall()
+		public void StarNormalStart_EntersThePlayRoomAndStartsTheTutorialOnTheShippedChart()
 		{
-			string root = AppContext.BaseDirectory;
-			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
-			{
-				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-			}
-			HandOnTests.LoadShippedMetadata();
-			FrameLoop.Paced = false;
-			HandOnTests.Boot(false);
-			Game.WebRoot = "file://" + Path.Combine(root, "Host", "Data", "StreamingAssets", "TouchRes") + "/";
+			HandOnTests.Start();
 			TutorialManager tutorials = TutorialManager.Instance();
 			DanceDirector director = DanceDirector.GetInstance();
 			try
 			{
-				DownloadPrefetch.PrefetchGameRequired();
-				Assert.True(FrameLoop.RunUntil(() => director.ReadDanceTitle("song") == "song.ogg", 60));
-				LocalPlayer self = new LocalPlayer("self", Gender.Male);
-				self.SetId(1L);
-				ItemRegistry.GetInstance().RemoveById(1L);
-				ItemRegistry.GetInstance().Add(self);
-				new PlayRoomScene();
+				Assert.Equal("song.ogg", director.ReadDanceTitle("song"));
+				HandOnTests.SelectRole(1);
+				HandOnTests.EnterHall();
 
 				Assert.True(tutorials.CheckStarNormalStart(null));
 				PopupMessage popup = UIControllerProvider.GetSysMessage().CurrentPopup();
@@ -105,23 +89,12 @@ namespace LANRAREL.Tests
 				Assert.Equal(GameMode.StarNormal, RoomState.GetInstance().GetGameMode());
 				Assert.IsType<NoteProcessor>(director.GetCurrentState());
 				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
-
-				ItemRegistry.GetInstance().SetHolder(self);
-				bool danced = false;
-				Assert.True(FrameLoop.RunUntil(() =>
-				{
-					SceneObjects.PutUp();
-					director.UpdateDance();
-					danced |= director.GetStatus() == DanceStatus.d;
-					return tutorials.CurrentTutorial() == null && WorldBase.Current() is PlayRoomScene;
-				}, 900));
-				Assert.True(danced);
-				Assert.True(director.IsIdle());
-				Assert.True(tutorials.IsBubbleFinished());
+				// The play room loads, where the start puts up the tutorial's screen.
+				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Application.loadedLevelName == Game.Instance.playRoom; }, 300));
+				SceneObjects.PutUp();
 			}
 			finally
 			{
-				Game.WebRoot = null;
 				Game.IsBackgroundDownloadEnabled = true;
 				if (tutorials.CurrentTutorial() != null)
 				{

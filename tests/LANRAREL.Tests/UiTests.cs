@@ -36,7 +36,8 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void DialogFindsItsControlsThroughTheirGroups()
 		{
-			UiCameras();
+			FrameLoop.Reset();
+			SceneObjects.PutUpUICameras();
 			GameObject root = new GameObject("dialog_ui");
 			root.AddComponent<MBDialog>().Name = "dialog_ui";
 			GameObject first = Child(root, "Button_ok");
@@ -54,17 +55,6 @@ namespace LANRAREL.Tests
 			Assert.Null(dlg.GetDlgItem("Label_title"));
 			Assert.Null(dlg.GetDlgItem("ctrlgroup_inner/Label_title"));
 			Assert.Null(dlg.GetDlgItem("ctrlgroup_missing/Label_title"));
-		}
-
-		/// <summary>The UI cameras the first scene holds, which the dialog manager takes on first use.</summary>
-		static void UiCameras()
-		{
-			if (MBUICameras.Instance != null)
-				return;
-			GameObject cameras = new GameObject("UICameras");
-			for (int i = 1; i <= 7; i++)
-				Child(cameras, "UIOrthoCamera" + i).AddComponent<Camera>().gameObject.AddComponent<UICamera>();
-			cameras.AddComponent<MBUICameras>();
 		}
 
 		static GameObject Child(GameObject parent, string name)

@@ -183,8 +183,16 @@ namespace ActivityControllers
         public static void RegisterHandlers()
         {
             const string owner = "ActivityMainController";
-            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginStatusNotify.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(OnAccumulateLoginStatus));
-            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginObtainReward_Re.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(OnAccumulateLoginObtainReward));
+            DanceGame.MessageBus.Register(
+                owner,
+                LANRAREL.AccumulateLoginStatusNotify.COMMAND_TYPE,
+                3000,
+                new DanceGame.MessageBus.CommandHandler(OnAccumulateLoginStatus));
+            DanceGame.MessageBus.Register(
+                owner,
+                LANRAREL.AccumulateLoginObtainReward_Re.COMMAND_TYPE,
+                3000,
+                new DanceGame.MessageBus.CommandHandler(OnAccumulateLoginObtainReward));
         }
         static bool OnAccumulateLoginStatus(LANRAREL.Command command)
         {

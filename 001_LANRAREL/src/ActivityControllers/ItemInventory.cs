@@ -721,7 +721,7 @@ namespace ActivityControllers
 
 		/// <summary>
 		/// The counts of the last multi-sell leave their stacks, a stack sold whole its slot, but
-		/// for the positions the server failed to sell.
+		/// for the positions the server failed to sell; its reply answered, the sale is done.
 		/// </summary>
 		private static bool OnItemsSold(LANRAREL.Command command)
 		{
@@ -739,6 +739,7 @@ namespace ActivityControllers
 				}
 				ListItems.SysMessageController.Popup(Metadata.Config.Item<Metadata.ItemBagConfig>().sell_success);
 			}
+			MultiSelling.Clear();
 			return true;
 		}
 

@@ -175,7 +175,7 @@ namespace ListItems
         private bool OnRoomMember(RoomRoleInfo info)
         {
             bool looker = info.player_type == 1;
-            if (info.roleid == ((global::Gameplay.Player)global::Gameplay.LocalPlayer.MarkLevelUp()).GetId())
+            if (info.roleid == global::Gameplay.LocalPlayer.MarkLevelUp().GetId())
             {
                 global::Gameplay.RoomState.GetInstance().SetRoomKind(info.player_type == 3 ? global::Gameplay.PlayerRole.c : looker ? global::Gameplay.PlayerRole.Looker : global::Gameplay.PlayerRole.Normal);
             }
@@ -229,7 +229,11 @@ namespace ListItems
         private bool OnRoomOperateRe(global::LANRAREL.Command cmd)
         {
             var data = cmd as LANRAREL.RoomOperate_Re;
-            return data.retcode == 0 && OnRoomOperation(((global::Gameplay.Player)global::Gameplay.LocalPlayer.MarkLevelUp()).GetId(), data.oper, data.argument1, data.argument3);
+            if (data.retcode != 0)
+            {
+                return false;
+            }
+            return OnRoomOperation(global::Gameplay.LocalPlayer.MarkLevelUp().GetId(), data.oper, data.argument1, data.argument3);
         }
 
         /// <summary>
@@ -241,7 +245,7 @@ namespace ListItems
         private bool OnRoomOperation(long roleid, int oper, long para1, Octets para2)
         {
             global::Gameplay.RoomState room = global::Gameplay.RoomState.GetInstance();
-            long self = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.MarkLevelUp()).GetId();
+            long self = global::Gameplay.LocalPlayer.MarkLevelUp().GetId();
             switch (oper)
             {
             case 2:
