@@ -3,7 +3,8 @@
 // and screens are art, so each is blank: the play room scene's main camera (under the root its
 // camera moves shift), the star resource scene's MBStarResource with blank effects and blank note
 // prefabs, and the roots of the play room screen and of the tutorial screen (their dialogs are
-// prefabs, absent), each bound to its controller as the screen binds itself once made. In the
+// prefabs, absent), each bound to its controller as the screen binds itself once made, and the play
+// room screen's heart dialog, which the results clear. In the
 // waiting room, its scene's art object (MBWaitRoomArt, which adds the waiting room's camera and the
 // behaviours that bring the players into the room once their looks have loaded). In the hall, its
 // scene's fixed camera, the main-menu screen and the shopping cart's screen, started as the engine
@@ -91,6 +92,20 @@ public static class SceneObjects
 			ListItems.PlayRoomController controller = ListItems.UIControllerProvider.GetPlayRoom();
 			controller.SetPlayRoomView(new GameObject("UIPlayRoomRoot").AddComponent<UIPlayRoomRoot>());
 		}
+		if (UIPlayRoomDismiss.Instance == null)
+		{
+			// The play room screen's heart dialog (its root makes the component once its dialogs
+			// are made), which the results clear after an arena round: the popup and the three
+			// heart templates it finds.
+			GameObject dialog = Put(GameObject.Find("UIPlayRoomRoot"), "dialog_manual");
+			Put(dialog, "subdialog_missToCool");
+			GameObject hearts = Put(dialog, "subdialog_manual");
+			for (int i = 1; i <= 3; i++)
+			{
+				Put(Put(hearts, "sprite_manual" + i), "sprite_manual0");
+			}
+			dialog.AddComponent<UIPlayRoomDismiss>();
+		}
 		if (GameObject.Find("UITutorialRoot") == null)
 		{
 			// The tutorial screen's root, with the music source the tutorials play their clips on.
@@ -102,9 +117,10 @@ public static class SceneObjects
 	/// <summary>
 	/// The hall's fixed camera, which shows the previews, and the main-menu screen: its root (the
 	/// lists' clipping panel) over its four dialogs with the controls it binds (the left menu's
-	/// list and task button, the action menu's list and buttons, the player list, the menus' pop
-	/// tweens), started as the engine starts a screen once made, which binds it to the main menu
-	/// controller; so is the shopping cart's screen, which binds the cart to its controller.
+	/// list, its switch, which plays the list's tween, and the task button with its markers, the
+	/// action menu's list and buttons, the player list, the menus' pop tweens), started as the
+	/// engine starts a screen once made, which binds it to the main menu controller; so is the
+	/// shopping cart's screen, which binds the cart to its controller.
 	/// </summary>
 	static void PutUpHall()
 	{
@@ -116,8 +132,14 @@ public static class SceneObjects
 		{
 			GameObject root = new GameObject("UIMainMenuRoot", typeof(UIPanel));
 			GameObject menu = Dialog(root, "dialog_mainmenu");
-			Put(menu, "listDynamic_left", typeof(UIDynamicListView), typeof(TweenPosition));
-			Put(Put(menu, "ctrlgroup_taskGuide", typeof(UICtrlGroup)), "Button_taskGuide", typeof(UIButton));
+			GameObject left = Put(menu, "listDynamic_left", typeof(UIDynamicListView), typeof(TweenPosition));
+			Put(menu, "ImageButton_left", typeof(UIButtonTween)).GetComponent<UIButtonTween>().tweenTarget = left;
+			GameObject taskGuide = Put(menu, "ctrlgroup_taskGuide", typeof(UICtrlGroup));
+			Put(taskGuide, "Button_taskGuide", typeof(UIButton));
+			foreach (string marker in new[] { "ctrlgroup_completed", "ctrlgroup_newTask", "ctrlgroup_inProgress" })
+			{
+				Put(taskGuide, marker);
+			}
 			GameObject actions = Dialog(root, "dialog_actionlist");
 			Put(Put(actions, "popregion_right", typeof(TweenPosition)), "listDynamic_right", typeof(UIDynamicListView));
 			Put(actions, "ImageButton_right");

@@ -204,6 +204,14 @@ namespace LANRAREL.Tests
 				refused.state.activelist.Add(Detail(990004, TaskState2.Accepted, 0));
 				Receive(refused);
 				Assert.False(tasks.GetActiveTasks().ContainsKey(990004));
+
+				// The main menu's left switch folds its menu out and back.
+				ActivityControllers.MainMenuController menu = UIControllerManager.GetUIController<ActivityControllers.MainMenuController>("UIMainMenuController");
+				bool shown = menu.MainMenuShow;
+				menu.MainMenuSwitchLeft();
+				Assert.NotEqual(shown, menu.MainMenuShow);
+				menu.MainMenuSwitchLeft();
+				Assert.Equal(shown, menu.MainMenuShow);
 			}
 			finally
 			{

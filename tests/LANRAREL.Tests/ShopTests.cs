@@ -83,8 +83,9 @@ namespace LANRAREL.Tests
 		/// The inventory asked for on entering the world fills the player's bag at the server's
 		/// positions, past the worn slots; a use answered takes the used items off the stack, and a
 		/// stack used up leaves the bag, as do the stacks the sale cart sold once the sale is answered.
-		/// A stack's context menu lists its actions; its renew is refused while the money falls short
-		/// and sent once the money notice covers it.
+		/// A stack's context menu lists its actions; its renew is refused while the money falls short.
+		/// An out-of-date stack's menu offers its renew, sent once the money notice covers it; the
+		/// renew answered puts the stack in date again.
 		/// </summary>
 		[Fact]
 		public void InventoryFillsTheBagAndAnsweredUsesTakeFromTheStack()
@@ -122,9 +123,6 @@ namespace LANRAREL.Tests
 				Assert.Equal(Config.Item<ShopWords>().not_enough_money, Shown());
 				Assert.True(renew.IsShow());
 				HandOnTests.Receive(new MoneyNotify { money = 100 });
-				itemBag.OpenRenewMenu(bag.GetItemAt(first));
-				renewing.StartRoutine();
-				Assert.False(renew.IsShow());
 
 				HandOnTests.Receive(new ItemUse_Re { pos = first });
 				HandOnTests.Receive(new ItemUseNotify { pos = first, id = 19001, count = 1 });
@@ -137,6 +135,25 @@ namespace LANRAREL.Tests
 				UIControllerManager.GetUIController<ItemSelector>("UIItemSelectController").Confirm(new System.Collections.Generic.Dictionary<int, int> { { first, 2 }, { first + 2, 5 } }, 0);
 				HandOnTests.Receive(new ItemMultiSell_Re());
 				Assert.Equal(0, bag.GetOccupiedCount());
+
+				// Past the server's time, a stack of the renewable item is out of date: its menu offers
+				// renew and destroy; its renew, the money now covering the price, is sent, which closes
+				// its dialog; once the renew is answered the stack is in date and its menu offers its use.
+				SessionController.GetInstance().DispatchProtocol(new GetServerTime_Re { servertime = 1000 });
+				InventoryGet_Re expired = new InventoryGet_Re { capacity = 20 };
+				expired.items.Add(new GInventory { id = 19001, pos = first, count = 1, expire_date = 500 });
+				HandOnTests.Receive(expired);
+				itemBag.OpenItemContextMenu(first);
+				ItemContextMenuController.ContextMenuEntry[] entries = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(menu.GetDlgItem<UIListView>("list_button"), row => (ItemContextMenuController.ContextMenuEntry)row.GetItemData()));
+				Assert.Equal(new[] { names.renew, names.destroy, Config.Item<PlayerMenu>().Close }, System.Linq.Enumerable.Select(entries, entry => entry.Text));
+				UIControllerManager.GetUIController<ItemContextMenuController>("UIItemBagContextMenuController").OnMenuEntryClicked(entries[0]);
+				Assert.True(renew.IsShow());
+				renewing.StartRoutine();
+				Assert.False(renew.IsShow());
+				HandOnTests.Receive(new ItemRecharge_Re { pos = first, expire_date = 2000 });
+				Assert.False(bag.GetItemAt(first).OutOfDate);
+				itemBag.OpenItemContextMenu(first);
+				Assert.Equal(names.use, ((ItemContextMenuController.ContextMenuEntry)menu.GetDlgItem<UIListView>("list_button")[0].GetItemData()).Text);
 			}
 			finally
 			{

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Activities;
 using DanceGame;
 using Gameplay;
@@ -103,6 +105,150 @@ namespace LANRAREL.Tests
 				tutorials.SetBubbleFinished(false);
 				FrameLoop.Reset();
 			}
+		}
+
+		/// <summary>
+		/// Online, the server's replies fed, in the hall of a role made as the role-create screen
+		/// makes it, its tutorials done and its progress past sub-stage 1201: sub-stage 1202, chosen
+		/// and started from the chapter screen's entries, and then the arena's star, chosen and
+		/// confirmed from the arena screen's, each create their room, play their round on the
+		/// shipped star song their record names (four taps on time, all perfect), take what their
+		/// result and finish notices give (1202 its grade and best, the star set 1310 its best and
+		/// percent of the star's full point) and, once the score screen and the award screen close,
+		/// come back to the waiting room.
+		/// </summary>
+		[Fact]
+		public void SubStageAndArenaStar_PlayTheirRoundsAndComeBackToTheWaitingRoom()
+		{
+			string dataRoot = FrameLoop.DataRoot;
+			FrameLoop.Reset();
+			FrameLoop.DataRoot = AppContext.BaseDirectory;
+			FrameLoop.Paced = false;
+			Game.WebRoot = null;
+			Game.CurProgress = 0f;
+			HandOnTests.Boot(true);
+			TutorialManager tutorials = TutorialManager.Instance();
+			try
+			{
+				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
+				Game.Instance.NetworkState = LANRAREL.NetworkState.Onine;
+				ItemRegistry.GetInstance().Clear2();
+				RoleCreator creator = new RoleCreator();
+				creator.SetRoleName("self");
+				creator.CreateRole();
+				CreateRole_Re created = new CreateRole_Re();
+				created.roleinfo.id = 41;
+				created.roleinfo.equipment.Add(new LANRAREL.Rpcdata.GInventory { id = 1001, pos = 1 });
+				SessionController.GetInstance().DispatchProtocol(created);
+				tutorials.SetBubbleFinished(true);
+				tutorials.SetSkipTutorial(true);
+				PlayRoomScene.c();
+				FrameLoop.Step();
+				SceneObjects.PutUp();
+				StageInfoAllNotify progress = new StageInfoAllNotify();
+				progress.stage_info.passed_stages.Add(new LANRAREL.Rpcdata.Stage { stageid = 1201, score = 300, grade = 1 });
+				HandOnTests.Receive(progress);
+				StageManager stages = StageManager.GetInstance();
+				int badges = stages.GetBadgeCount(SubChapterTemplate.BadgeType.Normal);
+
+				ActivityControllers.ChapterController chapter = UIControllerProvider.GetChapter();
+				chapter.OpenProgress(-1, -1, -1);
+				chapter.SetSubchapter(1202);
+				chapter.StartSubchapter(false);
+				StageResultNotify stageResult = new StageResultNotify { roleid = 41, stageid = 1202, grade = 2 };
+				StageFinishNotify stageFinish = new StageFinishNotify { roleid = 41 };
+				stageFinish.stage.stageid = 1202;
+				stageFinish.stage.score = 400;
+				stageFinish.stage.grade = 2;
+				PlayRound(new RoomDetailInfo_Re { roomid = 7, roomtype = (int)RoomMode.StageSingleplayer, stageid = 1202 }, stages.GetSubChapterTemplate(1202).musicId,
+					new StageCurrentNotify { stageid = 1202 }, stageResult, stageFinish, () => UIControllerManager.GetUIController<SingleScoreListController>("UISingleStageScoreListController").StartRoutine());
+				Assert.True(stages.IsStageCleared(1202));
+				Assert.Equal(2, stages.GetStageGrade(1202));
+				Assert.Equal(400, stages.GetBestScore(1202));
+				Assert.True(stages.GetBadgeCount(SubChapterTemplate.BadgeType.Normal) > badges);
+
+				// Back to the hall, from which the arena's star is chosen.
+				HandOnTests.Receive(new RoomLeave_Re { roleid = 41 });
+				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Application.loadedLevelName == WorldType.RoleCreateRoom.ToString(); }, 60));
+				StarArenaController arena = UIControllerProvider.GetStarArena();
+				arena.OpenArenaAt(-1);
+				arena.ConfirmSelection(false);
+				ArenaResultNotify arenaResult = new ArenaResultNotify { roleid = 41, arenaid = 1310, grade = 2 };
+				ArenaFinishNotify arenaFinish = new ArenaFinishNotify { roleid = 41 };
+				arenaFinish.arena.arenaid = 1310;
+				arenaFinish.arena.score = 400;
+				arenaFinish.arena.grade = 2;
+				PlayRound(new RoomDetailInfo_Re { roomid = 8, roomtype = (int)RoomMode.DivisionFinals, arenaid = 1310 }, ArenaManager.GetInstance().GetStarTemplate(1310).musicId,
+					new ArenaCurrentNotify { arenaid = 1310 }, arenaResult, arenaFinish, () => UIControllerManager.GetUIController<StarArenaScoreListController>("UIStarArenaScoreListController").StartRoutine());
+				ArenaManager.ArenaStar star = ArenaManager.GetInstance().FindCurrentStar(1310);
+				Assert.Equal(2, star.Best);
+				Assert.Equal(100, star.Percent);
+				Assert.Equal(400L, ArenaManager.GetInstance().TotalScore);
+			}
+			finally
+			{
+				Input.touches = null;
+				Game.IsBackgroundDownloadEnabled = true;
+				// The room state lives as long as the process: the next room is not a stage's or an arena's.
+				RoomState.GetInstance().SetPlayPhase(RoomMode.Normal);
+				tutorials.SetSkipTutorial(false);
+				tutorials.SetBubbleFinished(false);
+				FrameLoop.Reset();
+				// What the role's creation kept on this machine.
+				File.Delete(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"));
+				FrameLoop.DataRoot = dataRoot;
+			}
+		}
+
+		/// <summary>
+		/// A stage or arena round from its room's creation, with our role the room's host and only
+		/// dancer: the room and its current stage or star, the waiting room, the dance start on the
+		/// record's song in StarNormal, the sync, a tap on each second of the song, the round's end,
+		/// its result and finish notices; then the score screen's close and the award screen's,
+		/// and the results take us back to the waiting room.
+		/// </summary>
+		static void PlayRound(RoomDetailInfo_Re detail, int music, Command current, Command result, Command finish, Action closeScore)
+		{
+			Assert.Equal(0xf4241, music);
+			Assert.Equal(GameMode.StarNormal, RoomState.GetInstance().GetGameMode());
+			HandOnTests.Receive(new RoomCreate_Re { roomid = detail.roomid });
+			detail.mode = (int)GameMode.StarNormal;
+			detail.music = music;
+			detail.list.Add(new LANRAREL.Rpcdata.RoomRoleInfo { roleid = 41, player_type = 3 });
+			HandOnTests.Receive(detail);
+			HandOnTests.Receive(current);
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Application.loadedLevelName == Game.Instance.waitRoom; }, 60));
+			// The waiting room's title names the record's track.
+			Assert.EndsWith(" -- song", UIControllerProvider.GetWaitingRoom().GetRoomTitle());
+			DanceStart start = new DanceStart { musicid = music, mode = (int)GameMode.StarNormal };
+			start.players.Add(new LANRAREL.Rpcdata.DanceRoleInfo { roleid = 41 });
+			HandOnTests.Receive(start);
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return CourseController.Instance.a() is PresentSceneAction; }, 300));
+			HandOnTests.Receive(new DanceSync { sec = 1 });
+			DanceDirector director = DanceDirector.GetInstance();
+			float tapped = 0f;
+			Assert.True(FrameLoop.RunUntil(() =>
+			{
+				float played = director.GetMusic().GetPlayedTime() - 0.1f;
+				bool tap = director.GetStatus() == DanceStatus.d && played >= tapped + 1f;
+				tapped = tap ? Mathf.Floor(played) : tapped;
+				Input.touches = tap ? new[] { new Touch { position = new Vector2(200f, 360f), phase = TouchPhase.Began } } : null;
+				return played >= 5.5f;
+			}, 600));
+			Assert.Equal(new[] { 4, 0, 0, 0 }, StarPlayer.Instance().JudgeCountsByGrade());
+			MusicEnd end = new MusicEnd();
+			end.scorelist.Add(new LANRAREL.Rpcdata.PlayerDanceScore { roleid = 41, score = ((DanceRole)StarPlayer.Instance()).n(), rank = 1 });
+			HandOnTests.Receive(end);
+			HandOnTests.Receive(result);
+			HandOnTests.Receive(finish);
+			Assert.Equal(400f, RoomState.GetInstance().GetDanceScores()[0].score);
+
+			ScoreListController scoreList = UIControllerProvider.GetScoreList();
+			Assert.True(FrameLoop.RunUntil(() => !scoreList.IsReady(), 300));
+			closeScore();
+			UIControllerManager.GetUIController<CareerAwardController>("UICareerCompleteAwardController").Name();
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return WorldBase.Current() is WaitRoomWorld; }, 300));
+			Assert.Equal(Game.Instance.waitRoom, Application.loadedLevelName);
 		}
 	}
 }
