@@ -8,8 +8,9 @@
 // server at PatchConfig.ServerHost, which the setting LANRAREL_SERVER_HOST points at this machine
 // (127.0.0.1 unless set otherwise), on PatchConfig.ServerPort, which the setting
 // LANRAREL_SERVER_PORT gives (20022 unless set, e.g. the port a server started on port 0 took), and
-// at the role-create screen it creates a role named after the account. Offline, in a run that did
-// not play the first tutorial, it makes a room in the hall, starts it and taps during the round.
+// at the role-create screen it creates a role named after the account. Offline, a second into the
+// hall (after the first tutorial, for a new role), it makes a room, starts it and taps during the
+// round.
 using System;
 using App.Layout;
 using Gameplay;
@@ -30,7 +31,7 @@ internal static class Program
 		FrameLoop.Paced = true;
 		SceneObjects.PutUpUICameras();
 		new GameObject("Game").AddComponent<Game>();
-		bool loggingIn = false, creating = false, tutored = false, roomAsked = false, startAsked = false;
+		bool loggingIn = false, creating = false, roomAsked = false, startAsked = false;
 		WorldBase world = null;
 		App.Layout.GameState state = null;
 		int n = 0, hallFrame = 0;
@@ -55,11 +56,11 @@ internal static class Program
 				}
 			}
 			SceneObjects.PutUp();
-			tutored |= Activities.TutorialManager.Instance().HasTutorial();
 			float played = DanceGame.DanceDirector.GetInstance().GetMusic().GetPlayedTime() - 0.1f;
 			if (account == "offline" && DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d && played >= tapped + 1f)
 			{
-				// The player taps the left middle of the screen on each second of the song.
+				// The player taps the left of the screen at half its height on each second of the
+				// song: the star grid's left middle lane (4), or the touch halves' left upper lane (7).
 				tapped = Mathf.Floor(played);
 				Input.touches = new[] { new Touch { position = new Vector2(200f, 360f), phase = TouchPhase.Began } };
 				Console.WriteLine("Host: frame " + n + ", tap");
@@ -86,11 +87,10 @@ internal static class Program
 				creator.SetRoleName(account);
 				creator.CreateRole();
 			}
-			else if (account == "offline" && !tutored && !roomAsked && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() > 0 && n >= hallFrame + 30)
+			else if (account == "offline" && !roomAsked && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() > 0 && n >= hallFrame + 30)
 			{
-				// Offline, a second into the hall: a room of the player's own, then its start. Not in
-				// a run that played the first tutorial: the hall's game mode is then the tutorial's
-				// StarTouch, whose judging and touch notes are not shipped.
+				// Offline, a second into the hall: a room of the player's own, in the hall's game mode
+				// (StarTouch after the first tutorial), then its start.
 				roomAsked = true;
 				ListItems.UIControllerProvider.GetWaitHall().QuickCreateRoom();
 			}

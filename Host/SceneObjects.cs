@@ -78,13 +78,19 @@ public static class SceneObjects
 			MBStarResource resource = root.AddComponent<MBStarResource>();
 			GameObject note = new GameObject("Note");
 			note.transform.parent = root.transform;
-			GameObject[] notes = new GameObject[10];
+			// A touch note holds the ring that shrinks over its life (MBAutoTranslateTouchNote).
+			GameObject touchNote = new GameObject("TouchNote");
+			touchNote.transform.parent = root.transform;
+			new GameObject("LifeTimeAeration").transform.parent = touchNote.transform;
+			GameObject[] notes = new GameObject[10], touchNotes = new GameObject[10];
 			for (int i = 0; i < notes.Length; i++)
 			{
 				notes[i] = note;
+				touchNotes[i] = touchNote;
 			}
 			resource.NoteNormal = resource.NoteNormalPartner = resource.NoteStar = resource.NoteStarPartner = notes;
-			resource.NoteLong = resource.NoteLongPartner = resource.NoteStarTouch = resource.NoteStarTouchPartner = notes;
+			resource.NoteLong = resource.NoteLongPartner = notes;
+			resource.NoteStarTouch = resource.NoteStarTouchPartner = touchNotes;
 			root.SetActive(true);
 		}
 		if (GameObject.Find("UIPlayRoomRoot") == null)

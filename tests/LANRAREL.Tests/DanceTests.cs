@@ -356,17 +356,20 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// Offline from the start, on a copy of the shipped data: the boot object hands the shipped
-		/// chart zip to the director; the login screen's offline choice logs in, through the game's
-		/// own local server, with the role kept on this machine and enters the hall; a room is
-		/// created, and the host's start is answered with the solo start, whose dance start loads
-		/// the chart of the song it names and enters the play room; with what the start puts up
-		/// there, the dancers are placed, the vote and the local server's sync start the round, two
-		/// taps on time and two notes let pass are judged, and the round's end goes through the
-		/// results back to the hall.
+		/// Offline from the start, on a copy of the shipped data and with no player kept on this
+		/// machine: the boot object hands the shipped chart zip to the director; the login screen's
+		/// offline choice logs in through the game's own local server, where a new role is created,
+		/// which the hall sends on to its first tutorial, whose end the local server keeps as the
+		/// role's customize data on this machine; back in the hall, left in StarTouch, a room is
+		/// created, whose host we are: through the mode menu's entries and the confirm, StarNormal
+		/// and then StarTouch are chosen with the mode's song, which the local server takes; the
+		/// host's start is answered with the solo start of that song, whose touch chart the
+		/// director loads; with what the start puts up there, the vote and the local server's sync
+		/// start the round, two taps on the touch lane on time and two notes let pass are judged,
+		/// and the round's end goes through the results back to the hall.
 		/// </summary>
 		[Fact]
-		public void Offline_FromTheStart_ARoomPlaysTheSoloRoundThroughTheResultsBackToTheHall()
+		public void Offline_FromTheStart_ANewRolesTutorialThenItsRoomsModeMenuAndStarTouchRoundThroughTheResultsBackToTheHall()
 		{
 			string root = System.AppContext.BaseDirectory;
 			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
@@ -388,52 +391,77 @@ namespace LANRAREL.Tests
 				Game.WebRoot = null;
 				GLinkClient.GetInstance().FetchNewProtocols(new System.Collections.Generic.List<LANRAREL.IO.Protocol>());
 				HandOnTests.Boot(false);
-				// The role an earlier offline run kept on this machine, with the customize data kept
-				// for it (version 2, no guide finished, dance partners on, then the tutorial flags:
-				// bubble off, guard off, and init on: its first tutorial was played).
-				PlayerPrefs.SetInt("HostPlayerRoleID", 1);
-				PlayerPrefs.SetString("RoleCustomize@1", "AAAAAgAAAAABAAAB");
 				Game.Instance.enabled = true;
 				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
-				Assert.Equal("song.ogg", DanceDirector.GetInstance().ReadDanceTitle("song"));
+				Assert.Equal("song.ogg", DanceDirector.GetInstance().ReadDanceTitle("touch"));
 				// The room state and the room's dancers live as long as the process: other tests
 				// left theirs, so they start over from the loaded metadata.
 				RoomState.GetInstance().Initialize();
 				NoteRegistry.b().a();
-				// So does the score calculator, which keeps the score tables it was first made with.
-				typeof(ScoreCalculator).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 
 				ListItems.UIControllerProvider.GetLogin().SetOfflineCallback();
 				ListItems.PopupMessage popup = ListItems.UIControllerProvider.GetSysMessage().CurrentPopup();
 				popup.OnOk(popup.Context);
 				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene, 30));
 				Assert.Equal(NetworkState.Offline, Game.Instance.NetworkState);
+				RoleCreator creator = new RoleCreator();
+				creator.SetRoleName("offline");
+				Assert.True(creator.CreateRole());
+				TutorialManager tutorials = TutorialManager.Instance();
+				Assert.True(FrameLoop.RunUntil(() => tutorials.CurrentTutorial() != null, 60));
+				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return tutorials.CurrentTutorial() == null && WorldBase.Current() is PlayRoomScene; }, 900));
 				Assert.Equal(1L, SessionController.GetInstance().GetRoleId());
+				// Its end, as the local server keeps it (version 2, no guide finished, then the
+				// tutorial flags: bubble off, guard off, and init on).
+				Assert.Equal("AAAAAgAAAAAAAAAB", PlayerPrefs.GetString("RoleCustomize@1", null));
+				Assert.Equal(GameMode.StarTouch, RoomState.GetInstance().GetGameMode());
 
 				ListItems.UIControllerProvider.GetWaitHall().QuickCreateRoom();
 				Assert.True(FrameLoop.RunUntil(() => WaitRoomWorld.Instance() != null, 30));
+				ActivityControllers.ChooseMusicController menu = ListItems.UIControllerProvider.GetChooseMusic();
+				ActivityControllers.SelectListController selector = ListItems.UIControllerProvider.GetCoveredSelect();
+				Assert.True(menu.IsFreePlayMode());
+				foreach ((GameMode mode, int song) in new[] { (GameMode.StarNormal, 0xf4241), (GameMode.StarTouch, 2) })
+				{
+					// The mode button opens the selector, whose pick and close hand the mode on; the
+					// song list then offers the mode's song, which the player picks and confirms.
+					menu.ShowGameModeSelector();
+					Assert.Equal("gameModeSelect_title", selector.Title);
+					selector.Select(selector.options.FindIndex(option => (GameMode)option.Value == mode));
+					selector.Name();
+					Assert.Equal(mode, menu.GetGameMode());
+					Assert.Equal(new[] { -1, song }, menu.GetMusicList().Select(music => music.MusicId));
+					menu.selectedMusicId = song;
+					RequestSender.SendChooseMode(menu.GetGameMode());
+					RoomState.GetInstance().SetGameMode(menu.GetGameMode());
+					menu.PlayFirstAvailableMusic();
+					FrameLoop.Step();
+					Assert.Equal(mode, RoomState.GetInstance().GetGameMode());
+					Assert.Equal(song, RoomState.GetInstance().GetSelectedSceneIndex());
+				}
 				WaitRoomWorld.StartDance();
 				Assert.True(FrameLoop.RunUntil(() => CurrentRoom.d() != null, 30));
 
-				// The start names the room's star song, whose star chart the director now holds: the
+				// The start names the StarTouch song, whose touch chart the director now holds: the
 				// star round's processor, six seconds long, the first lane of the timeline the chart's
-				// difficulty file built holding the four taps from tick 192.
+				// difficulty file built holding the four taps on lane 7 from tick 192.
 				Assert.Equal(PlayerRole.Solo, RoomState.GetInstance().GetRoomKind());
 				Assert.Equal(RoleKind.c, CourseController.Instance.CurrentDanceType());
-				Assert.Equal(GameMode.StarNormal, RoomState.GetInstance().GetGameMode());
-				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
+				Assert.Equal(GameMode.StarTouch, RoomState.GetInstance().GetGameMode());
+				Assert.Equal(2, RoomState.GetInstance().GetSelectedSceneIndex());
 				DanceDirector director = DanceDirector.GetInstance();
 				Assert.IsType<NoteProcessor>(director.GetCurrentState());
 				ElementGroup lane = ActionTimeline.Instance.Cast<ElementGroup>().First();
 				Assert.Equal(4, lane.Children().Count);
 				Assert.Equal(192, lane.Children()[0].GetPosition());
+				Assert.Equal(PositionMarker.Direction.Option7, ((AerationNote)lane.Children()[0]).Data().GetDirection());
 				Assert.Equal(1152, director.GetMusic().GetTotalBeatPos());
 				Assert.IsType<LoadingSceneAction>(CourseController.Instance.a());
 				Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == Game.Instance.playRoom, 30));
 
 				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return director.GetStatus() == DanceStatus.d; }, 600));
 				Assert.IsType<DancingSceneAction>(CourseController.Instance.a());
-				Assert.Equal(3, DanceProcessorBase.GetInstance().GetDancers().Length);
+				Assert.Single(DanceProcessorBase.GetInstance().GetDancers());
 				foreach (int frame in new[] { 48, 108 })
 				{
 					Assert.True(FrameLoop.RunUntil(() => Frame() >= frame, 300));
@@ -449,6 +477,7 @@ namespace LANRAREL.Tests
 			finally
 			{
 				GLinkClient.GetInstance().FetchNewProtocols(new System.Collections.Generic.List<LANRAREL.IO.Protocol>());
+				TutorialManager.Instance().SetBubbleFinished(false);
 				Game.IsBackgroundDownloadEnabled = true;
 				FrameLoop.Reset();
 				Directory.Delete(dataRoot, true);

@@ -335,6 +335,8 @@ namespace LANRAREL.Tests
 			Game.Instance.Login("self", "secret", "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
 			Socket server = listener.AcceptSocket();
 			listener.Stop();
+			// The link's poll thread takes the connection; what is sent before is held back.
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => GLinkClient.Instance.Status == LinkState.Connected, 5000));
 			try
 			{
 				// No role yet: ours is created on the role-create screen, and the server's answer,

@@ -1,8 +1,10 @@
 namespace Gameplay
 {
 	/// <summary>
-	/// Kind of a player in the scene, and of the local player in its room. c is the local player;
-	/// Up and Down, sent to switch between dancing and watching, are Dancer and Looker.
+	/// Kind of a player in the scene, and of the local player in its room. c is the local player,
+	/// and in a room its host, who may choose the room's mode (FreePlay) and enter the star arena
+	/// from it (StarTouch); Up and Down, sent to switch between dancing and watching, are Dancer
+	/// and Looker. The score lists' countdown kind is Play, also named Leisure.
 	/// </summary>
 	public enum PlayerRole
 	{
@@ -18,9 +20,6 @@ namespace Gameplay
 		Solo,
 		PLAYROOM_INVALID_TYPE,
 		Play,
-		Leisure,
-		FreePlay,
-		StarTouch,
 		SingDuet,
 		PK,
 		dance,
@@ -28,6 +27,9 @@ namespace Gameplay
 		Locked,
 		PLAYER_TEAM_A,
 		Local = c,
+		FreePlay = c,
+		StarTouch = c,
+		Leisure = Play,
 		Up = Dancer,
 		Player = Dancer,
 		Down = Looker,

@@ -105,10 +105,14 @@ namespace Gameplay
 			return a(group, mode, difficulty);
 		}
 
+		/// <summary>
+		/// One name a group, in MusicGroup's order: all, new, favorites, recommended (DLC), latin
+		/// (LA) and random (All_In).
+		/// </summary>
 		public static string[] GetCategoryNames(GameMode mode)
 		{
 			MusicListConfig names = Config.Item<MusicListConfig>();
-			return new string[] { names.all, names.New, names.favorites, names.recommend, names.random };
+			return new string[] { names.all, names.New, names.favorites, names.recommend, names.latin, names.random };
 		}
 
 		/// <summary>
