@@ -7,8 +7,8 @@
 // room screen's heart dialog, which the results clear. In the
 // waiting room, its scene's art object (MBWaitRoomArt, which adds the waiting room's camera and the
 // behaviours that bring the players into the room once their looks have loaded). In the hall, its
-// scene's fixed camera, the main-menu screen and the shopping cart's screen, started as the engine
-// starts a screen once made. Also the first scene's UI cameras, which the start puts up first.
+// scene's fixed camera, the main-menu screen, the shopping cart's screen and the club screen, started
+// as the engine starts a screen once made. Also the first scene's UI cameras, which the start puts up first.
 using UnityEngine;
 
 public static class SceneObjects
@@ -125,8 +125,9 @@ public static class SceneObjects
 	/// lists' clipping panel) over its four dialogs with the controls it binds (the left menu's
 	/// list, its switch, which plays the list's tween, and the task button with its markers, the
 	/// action menu's list and buttons, the player list, the menus' pop tweens), started as the
-	/// engine starts a screen once made, which binds it to the main menu controller; so is the
-	/// shopping cart's screen, which binds the cart to its controller.
+	/// engine starts a screen once made, which binds it to the main menu controller; so are the
+	/// shopping cart's screen, which binds the cart to its controller, and the club screen, which
+	/// binds itself to the club controller.
 	/// </summary>
 	static void PutUpHall()
 	{
@@ -174,6 +175,40 @@ public static class SceneObjects
 				"ctrlgroup_quickBuyItem/Texture", typeof(UIInput), "ctrlgroup_quickBuyItem/subdialog_changeNumber/Input", typeof(UIButton),
 				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_add", "ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_minus");
 			cart.AddComponent<UIShoppingCartRoot>().StartOnce();
+		}
+		if (GameObject.Find("UIClubRoot") == null)
+		{
+			// The club screen, which its controller opens (as the main menu's club entry gets it):
+			// the club's main dialog (its buttons, the club's info, the club and member lists), the
+			// create, rename, title, horn, contribute, award, used names, search and the two manage
+			// dialogs, with the controls they bind.
+			ListItems.UIControllerProvider.GetClubMain();
+			GameObject club = new GameObject("UIClubRoot", typeof(UIPanel));
+			Dialog(club, "dialog_association", typeof(UIImageButton), "Button_award", "Button_manage", "Button_create", "Button_search", "Button_sign",
+				"Button_contribute", "ctrlgroup_associationInfo/Button_usedName", typeof(UICheckbox), "Checkbox_allAssociations", "Checkbox_myAssociation",
+				typeof(BoxCollider), "Button_manage", "Button_create", "Button_sign", "Checkbox_myAssociation", typeof(UISprite), "Button_manage/Background",
+				"Button_create/Background", "Button_sign/Background", typeof(UILabel), "Button_manage/Label", "Button_manage/applyNumber/Label_number",
+				"Button_create/Label", "Button_sign/Label", "Button_sign/Label_signed", "Checkbox_myAssociation/Label", "ctrlgroup_associationInfo/Label_levelNumber",
+				"ctrlgroup_associationInfo/Label_people", "ctrlgroup_associationInfo/Label_peopleMax", "ctrlgroup_associationInfo/Label_nameShort",
+				"ctrlgroup_associationInfo/Label_name", "ctrlgroup_associationInfo/Label_president", "ctrlgroup_associationInfo/ctrlgroup_myInfo/Label_myContribute",
+				"ctrlgroup_associationInfo/ctrlgroup_myInfo/Label_myPosition", "ctrlgroup_associationInfo/Progress_experience/Label_expNow",
+				"ctrlgroup_associationInfo/Progress_experience/Label_expTotal", typeof(UICtrlGroup), "ctrlgroup_associationInfo", "ctrlgroup_associationList",
+				"ctrlgroup_playerList", "ctrlgroup_associationInfo/ctrlgroup_myInfo", typeof(UISlider), "ctrlgroup_associationInfo/Progress_experience", typeof(UIInput),
+				"ctrlgroup_associationInfo/Input", typeof(UITexture), "ctrlgroup_associationInfo/Texture_medal", typeof(UILinearListView),
+				"ctrlgroup_playerList/list_playerList", "ctrlgroup_associationList/list_associationList");
+			Dialog(club, "dialog_editposition", typeof(UIImageButton), "Button_confirm", typeof(UILinearListView), "list_editPosition");
+			Dialog(club, "dialog_createassociation", typeof(UIImageButton), "Button_confirm", "Button_modifyPosition", typeof(UIInput), "Input_name", "Input_shortName");
+			Dialog(club, "dialog_editname", typeof(UIImageButton), "Button_confirm", typeof(UIInput), "Input_name", "Input_shortName");
+			Dialog(club, "dialog_hornrecruit", typeof(UIImageButton), "Button_send");
+			Dialog(club, "dialog_searchassociation", typeof(UIInput), "Input");
+			Dialog(club, "dialog_usednames", typeof(UILinearListView), "list_usedName");
+			Dialog(club, "dialog_associationaward", typeof(UIImageButton), "Button_getAward", typeof(BoxCollider), "Button_getAward", typeof(UISprite),
+				"Button_getAward/Background", typeof(UILabel), "Button_getAward/Label", "Label_iGotAward", "Label_awardLevel", "Label_associationGotAward",
+				"Label_associationNoAward", "Label_nextTaskNumber", "Label_nextTaskTitle", "Label_associationLevel", "Label_presnetTaskNumber");
+			Dialog(club, "dialog_contribute", typeof(UIImageButton), "Button_contribute", typeof(UIInput), "Input");
+			Dialog(club, "dialog_manageapply", typeof(UILinearListView), "list_applyList");
+			Dialog(club, "dialog_managebuttonlist", typeof(UILinearListView), "list_manageButton");
+			club.AddComponent<UIClubRoot>().StartOnce();
 		}
 	}
 

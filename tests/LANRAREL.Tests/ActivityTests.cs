@@ -23,29 +23,45 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// A role of a club, selected, is in it; the club's details list both members under the
-		/// shipped title names; leaving it leaves no club, one member and the leave notice.
+		/// In the hall, with the club screen the start puts up, a club created makes the local
+		/// player its master, says so and shows the club screen on the player's club; its details
+		/// list both members under the shipped title names, there too; leaving it leaves no club,
+		/// one member and the leave notice, and the screen on all clubs.
 		/// </summary>
 		[Fact]
-		public void ClubOfTheRoleListsItsTwoMembersAndIsLeft()
+		public void ClubIsCreatedListsItsTwoMembersAndIsLeft()
 		{
 			HandOnTests.Start();
 			ItemRegistry.GetInstance().Clear2();
-			HandOnTests.SelectRole(101, 7);
+			HandOnTests.SelectRole(101);
+			HandOnTests.EnterHall();
 			PlayerIdMapper clubs = PlayerIdMapper.GetInstance();
-			Assert.Equal(7L, clubs.GetFactionId());
-			FactionInfo_Re info = new FactionInfo_Re { factionid = 7, factionname = new Octets("Stars"), factionsimplename = new Octets("S"), level = 1, population = 2 };
-			info.members.Add(new MemberInfo { roleid = 101, name = new Octets("self"), title = (byte)ClubTitle.Master, online = 1 });
-			info.members.Add(new MemberInfo { roleid = 102, name = new Octets("friend"), title = (byte)ClubTitle.Member });
-			Assert.Equal(HandleResult.OK, Receive(info));
-			Assert.Equal(new[] { "defaultTitles_1", "defaultTitles_3" }, clubs.GetMembers(7).Select(m => clubs.GetTitleName((ClubTitle)m.title, 7)));
+			try
+			{
+				Receive(new FactionCreate_Re { factionid = 7, factionname = new Octets("Stars"), factionsimplename = new Octets("S") });
+				Assert.Equal(7L, clubs.GetFactionId());
+				Assert.Equal("createClubSuccessHint Stars", ListItems.UIControllerProvider.GetSysMessage().CurrentPopup().Text);
+				MBDlgBase main = DanceGame.DialogManager.FindDialog("dialog_association");
+				Assert.True(main.IsShow());
+				Assert.True(main.GetDlgItem<UICheckbox>("Checkbox_myAssociation").isChecked);
+				FactionInfo_Re info = new FactionInfo_Re { factionid = 7, factionname = new Octets("Stars"), factionsimplename = new Octets("S"), level = 1, population = 2 };
+				info.members.Add(new MemberInfo { roleid = 101, name = new Octets("self"), title = (byte)ClubTitle.Master, online = 1 });
+				info.members.Add(new MemberInfo { roleid = 102, name = new Octets("friend"), title = (byte)ClubTitle.Member });
+				Assert.Equal(HandleResult.OK, Receive(info));
+				Assert.Equal(new[] { "defaultTitles_1", "defaultTitles_3" }, clubs.GetMembers(7).Select(m => clubs.GetTitleName((ClubTitle)m.title, 7)));
+				Assert.Equal(2, main.GetDlgItem<UIListView>("ctrlgroup_playerList/list_playerList").Length);
 
-			Receive(new FactionLeave_Re { roleid = 101, rolename = new Octets("self") });
-			Assert.True(PlayerIdMapper.IsNoFaction(clubs.GetFactionId()));
-			Assert.Equal(102L, clubs.GetMembers(7).Single().roleid);
-			Assert.Equal("leaveClubNotifySelf Stars", ActivityControllers.ChatMessenger.GetMessages().Last().Content);
-			clubs.Reset();
-			FrameLoop.Reset();
+				Receive(new FactionLeave_Re { roleid = 101, rolename = new Octets("self") });
+				Assert.True(PlayerIdMapper.IsNoFaction(clubs.GetFactionId()));
+				Assert.Equal(102L, clubs.GetMembers(7).Single().roleid);
+				Assert.Equal("leaveClubNotifySelf Stars", ActivityControllers.ChatMessenger.GetMessages().Last().Content);
+				Assert.True(main.GetDlgItem<UICheckbox>("Checkbox_allAssociations").isChecked);
+			}
+			finally
+			{
+				clubs.Reset();
+				FrameLoop.Reset();
+			}
 		}
 
 		/// <summary>

@@ -66,7 +66,6 @@ namespace LANRAREL.Tests
 			}
 			FrameLoop.DataRoot = dataRoot;
 			FrameLoop.Paced = false;
-			Game.WebRoot = null;
 			HandOnTests.Boot(true);
 			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
 			return dataRoot;

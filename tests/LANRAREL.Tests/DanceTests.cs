@@ -98,6 +98,8 @@ namespace LANRAREL.Tests
 			Assert.True(FrameLoop.RunUntil(() => director.ReadDanceTitle("round.dw") == "round", 30));
 			director.LoadDanceFile("round.dw");
 			File.Delete(Path.Combine(root, zip));
+			// The chart is read: resources come from the shipped root again.
+			Game.WebRoot = null;
 			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return GameObject.Find("VosLanes") != null; }, 60));
 			FrameLoop.Step();
 
@@ -236,27 +238,12 @@ namespace LANRAREL.Tests
 		{
 			// A room of our own, with no form of others to stand in, is played offline.
 			bool offline = form == null;
-			FrameLoop.Reset();
-			FrameLoop.DataRoot = System.AppContext.BaseDirectory;
-			FrameLoop.Paced = false;
-			Game.WebRoot = null;
-			Game.CurProgress = 0f;
-			HandOnTests.Boot(true);
-			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
+			HandOnTests.Start();
+			HandOnTests.SelectRole(41, created: true);
+			HandOnTests.EnterHall();
 			Game.Instance.NetworkState = offline ? NetworkState.Offline : NetworkState.Onine;
-			ItemRegistry.GetInstance().Clear2();
-			// The room state and scene loads live as long as the process: a load another test left
-			// running died with its frame loop, so the scenes load anew.
-			RoomState.GetInstance().Initialize();
-			NoteRegistry.b().a();
-			((System.Collections.IDictionary)typeof(SceneLoader).GetField("loaders", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 			GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re();
 			show.equipment.Add(new GInventory { id = 1001, pos = 1 });
-			LocalPlayer self = new LocalPlayer("self", Metadata.Gender.Male);
-			self.SetId(41);
-			self.ActiveController(new AvatarBuilder(Metadata.Gender.Male));
-			self.ActiveController().LoadInventory(show.equipment);
-			ListItems.UIControllerProvider.GetWaitHall();
 			DanceStart start = new DanceStart { musicid = song, mode = (int)mode };
 			RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
 			for (int i = 0; !offline && i < form.Length; i++)
@@ -339,6 +326,7 @@ namespace LANRAREL.Tests
 			{
 				Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.a() is StatisticsState, 300));
 				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene, 900));
+				TutorialManager.Instance().SetBubbleFinished(false);
 				FrameLoop.Reset();
 				return;
 			}
@@ -352,6 +340,7 @@ namespace LANRAREL.Tests
 			Assert.True(DanceDirector.GetInstance().IsIdle());
 			Assert.Equal(player.Score, RoomState.GetInstance().GetDanceScores()[0].score);
 			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is WaitRoomWorld && Application.loadedLevelName == Game.Instance.waitRoom, 1200));
+			TutorialManager.Instance().SetBubbleFinished(false);
 			FrameLoop.Reset();
 		}
 

@@ -67,16 +67,30 @@ namespace LANRAREL.Tests
 		/// <summary>
 		/// Our role, in the given club if any, picked from the server's role list and selected, as
 		/// the login's replies take it: the game makes the local player, sets up the shop's offers
-		/// and registers the player. Online with no link, what the game sends goes nowhere.
+		/// and registers the player. A role created instead is made on the role-create screen the
+		/// empty role list opens, and the server's answer, wearing the shipped body the role-create
+		/// patterns give, dresses our player, as a dancer needs. Online with no link, what the game
+		/// sends goes nowhere.
 		/// </summary>
-		internal static void SelectRole(long role, long club = 0)
+		internal static void SelectRole(long role, long club = 0, bool created = false)
 		{
 			Game.Instance.NetworkState = NetworkState.Onine;
 			RoleList_Re roles = new RoleList_Re { handle = -1 };
-			roles.roleinfo.id = role;
+			roles.roleinfo.id = created ? 0 : role;
 			roles.roleinfo.factionid = club;
 			roles.roleinfo.name = new Common.Octets("self");
 			Receive(roles);
+			if (created)
+			{
+				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is DanceGame.PlayRoomScene, 60));
+				Activities.RoleCreator creator = new Activities.RoleCreator();
+				creator.SetRoleName("self");
+				Assert.True(creator.CreateRole());
+				CreateRole_Re answer = new CreateRole_Re { roleid = role };
+				answer.roleinfo.id = role;
+				answer.roleinfo.equipment.Add(new GInventory { id = 1001, pos = 1 });
+				Receive(answer);
+			}
 			Receive(new SelectRole_Re());
 		}
 
@@ -282,15 +296,16 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// With the shipped metadata and the waiting hall's controller up, a room entered, created
-		/// or joined at random takes the game to the waiting room of that room, whose scene loads
-		/// and which is the room entered again later; a refusal stays.
+		/// With the shipped data and the waiting hall's controller up, a room entered, created or
+		/// joined at random takes the game to the waiting room of that room, which is the room
+		/// entered again later and whose scene loads; a refusal stays.
 		/// </summary>
 		[Fact]
 		public void RoomEnterRepliesEnterTheWaitingRoomOfTheirRoom()
 		{
 			LoadShippedMetadata();
 			Boot(false);
+			FrameLoop.DataRoot = System.AppContext.BaseDirectory;
 			ItemRegistry.GetInstance().Clear2();
 			new LocalPlayer("self", Gender.Male);
 			UIControllerProvider.GetWaitHall();
@@ -308,6 +323,8 @@ namespace LANRAREL.Tests
 			Assert.Equal(Game.Instance.waitRoom, Application.loadedLevelName);
 			Assert.NotNull(SceneLoader.Find(Game.Instance.waitRoom, WaitRoomWorld.Instance().StateId()));
 			Assert.Equal(9, WaitRoomWorld.EnterCurrent().RoomId());
+			// The scene loaded, the waiting room's entry goes on: its loading screen moves.
+			Assert.True(FrameLoop.RunUntil(() => Game.CurProgress > 0f, 60));
 		}
 
 		/// <summary>

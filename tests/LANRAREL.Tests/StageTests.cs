@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Activities;
 using DanceGame;
 using Gameplay;
@@ -120,31 +119,11 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void SubStageAndArenaStar_PlayTheirRoundsAndComeBackToTheWaitingRoom()
 		{
-			string dataRoot = FrameLoop.DataRoot;
-			FrameLoop.Reset();
-			FrameLoop.DataRoot = AppContext.BaseDirectory;
-			FrameLoop.Paced = false;
-			Game.WebRoot = null;
-			Game.CurProgress = 0f;
-			HandOnTests.Boot(true);
-			TutorialManager tutorials = TutorialManager.Instance();
+			HandOnTests.Start();
 			try
 			{
-				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
-				Game.Instance.NetworkState = LANRAREL.NetworkState.Onine;
-				ItemRegistry.GetInstance().Clear2();
-				RoleCreator creator = new RoleCreator();
-				creator.SetRoleName("self");
-				creator.CreateRole();
-				CreateRole_Re created = new CreateRole_Re();
-				created.roleinfo.id = 41;
-				created.roleinfo.equipment.Add(new LANRAREL.Rpcdata.GInventory { id = 1001, pos = 1 });
-				SessionController.GetInstance().DispatchProtocol(created);
-				tutorials.SetBubbleFinished(true);
-				tutorials.SetSkipTutorial(true);
-				PlayRoomScene.c();
-				FrameLoop.Step();
-				SceneObjects.PutUp();
+				HandOnTests.SelectRole(41, created: true);
+				HandOnTests.EnterHall();
 				StageInfoAllNotify progress = new StageInfoAllNotify();
 				progress.stage_info.passed_stages.Add(new LANRAREL.Rpcdata.Stage { stageid = 1201, score = 300, grade = 1 });
 				HandOnTests.Receive(progress);
@@ -191,12 +170,8 @@ namespace LANRAREL.Tests
 				Game.IsBackgroundDownloadEnabled = true;
 				// The room state lives as long as the process: the next room is not a stage's or an arena's.
 				RoomState.GetInstance().SetPlayPhase(RoomMode.Normal);
-				tutorials.SetSkipTutorial(false);
-				tutorials.SetBubbleFinished(false);
+				TutorialManager.Instance().SetBubbleFinished(false);
 				FrameLoop.Reset();
-				// What the role's creation kept on this machine.
-				File.Delete(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"));
-				FrameLoop.DataRoot = dataRoot;
 			}
 		}
 
