@@ -8,9 +8,9 @@
 // server at PatchConfig.ServerHost, which the setting LANRAREL_SERVER_HOST points at this machine
 // (127.0.0.1 unless set otherwise), on PatchConfig.ServerPort, which the setting
 // LANRAREL_SERVER_PORT gives (20022 unless set, e.g. the port a server started on port 0 took), and
-// at the role-create screen it creates a role named after the account. Offline, a second into the
-// hall (after the first tutorial, for a new role), it makes a room, starts it and taps during the
-// round.
+// at the role-create screen it creates a role named after the account. A second into the hall
+// (after the first tutorial, for a new role), online or offline, it makes a room, starts it and taps
+// during the round.
 using System;
 using App.Layout;
 using Gameplay;
@@ -57,7 +57,7 @@ internal static class Program
 			}
 			SceneObjects.PutUp();
 			float played = DanceGame.DanceDirector.GetInstance().GetMusic().GetPlayedTime() - 0.1f;
-			if (account == "offline" && DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d && played >= tapped + 1f)
+			if (DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d && played >= tapped + 1f)
 			{
 				// The player taps the left of the screen at half its height on each second of the
 				// song: the star grid's left middle lane (4), or the touch halves' left upper lane (7).
@@ -87,9 +87,9 @@ internal static class Program
 				creator.SetRoleName(account);
 				creator.CreateRole();
 			}
-			else if (account == "offline" && !roomAsked && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() > 0 && n >= hallFrame + 30)
+			else if (!roomAsked && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() > 0 && n >= hallFrame + 30)
 			{
-				// Offline, a second into the hall: a room of the player's own, in the hall's game mode
+				// A second into the hall: a room of the player's own, in the hall's game mode
 				// (StarTouch after the first tutorial), then its start.
 				roomAsked = true;
 				ListItems.UIControllerProvider.GetWaitHall().QuickCreateRoom();

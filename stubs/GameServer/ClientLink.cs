@@ -2,18 +2,22 @@
 // (challenge, response, key exchange, online announce), then keep-alive, server time, role list,
 // role creation, role selection, entering the world, player info and login info (the role's base
 // info), each answer computed from the request and the role store, which also keeps each role's
-// customize data the client sets.
+// customize data the client sets; and a room of the role's own: its creation, the scene, mode and
+// song chosen in it, the host's start, the round's sync and, once its song's duration has passed,
+// its end, answered from the room the store keeps.
 // Once keys are exchanged, what the client sends is ARCFOUR-enciphered, and what is sent to it is
 // raw deflate (one stream for the session) then ARCFOUR. Other requests are logged and left unanswered.
 using System;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using ICSharpCode.SharpZipLib.Zip.Compression;
 using LANRAREL;
 using LANRAREL.Common;
 using LANRAREL.Common.Security;
 using LANRAREL.IO;
 using LANRAREL.Rpcdata;
+using Metadata;
 
 namespace GameServer
 {
@@ -36,6 +40,10 @@ namespace GameServer
 		private Octets passwordHash;
 		private string account;
 		private GRoleInfo selected;
+		private Realm.Room room;
+		private Timer roundEnd;
+		private readonly object sending = new object();
+		private readonly Random random = new Random();
 
 		public ClientLink(Socket socket, Realm realm, int sid)
 		{
@@ -114,6 +122,15 @@ namespace GameServer
 				{
 				case AcquireLoginInfo _:
 					OnAcquireLoginInfo();
+					break;
+				case RoomCreate roomCreate:
+					OnRoomCreate(roomCreate);
+					break;
+				case RoomOperate roomOperate when room != null:
+					OnRoomOperate(roomOperate);
+					break;
+				case DanceStartConfirm _ when room != null && room.Started:
+					OnDanceStartConfirm();
 					break;
 				case PlayerCustomizeDataSet customizeDataSet:
 					// The role store keeps the client's customize data as the role's config data.
@@ -241,7 +258,112 @@ namespace GameServer
 			Send(new GameDataSend { data = notify.Encode() });
 		}
 
+		/// <summary>
+		/// A room of the selected role's own: its entry as the room's member comes first, so that
+		/// the client, host when the answer takes it into the waiting room, sends its scene, mode
+		/// and song; then the answer, the request's hall, scene and type with the new room's id.
+		/// </summary>
+		private void OnRoomCreate(RoomCreate create)
+		{
+			room = realm.CreateRoom(selected);
+			Log("room " + room.Id + " made by " + Describe(selected) + " in hall " + create.hallid + ", scene " + create.roomscene);
+			Send(new GameDataSend { data = new RoomMember_Re { info = Member(selected) }.Encode() });
+			Send(new GameDataSend { data = new RoomCreate_Re { hallid = create.hallid, roomid = room.Id, roomtype = create.roomtype, roommode = create.roommode, roomscene = create.roomscene, itemid = create.itemid, stageid = create.stageid }.Encode() });
+		}
+
+		/// <summary>
+		/// The room's operations the client sends, kept in the room and told back as room notices
+		/// (5 the song, with the client's category and difficulty, 6 the mode, 10 the dance scene);
+		/// the host's start (4) is told and answered with the dance start of the room's song,
+		/// mode and scene for its members, on a new seed (dance type 0, a room's round: no vote,
+		/// and its results go back to the waiting room).
+		/// </summary>
+		private void OnRoomOperate(RoomOperate operate)
+		{
+			RoomNotify notify = new RoomNotify { oper = operate.oper, roomid = room.Id, roleid = selected.id, para1 = operate.argument1 };
+			switch (operate.oper)
+			{
+			case 5:
+				room.Music = (int)operate.argument1;
+				notify.para2 = operate.argument3;
+				break;
+			case 6:
+				room.Mode = (int)operate.argument1;
+				break;
+			case 10:
+				room.DanceScene = (int)operate.argument1;
+				break;
+			case 4:
+				break;
+			default:
+				Log("not handled: room operation " + operate.oper);
+				return;
+			}
+			Log("room " + room.Id + ": operation " + operate.oper + ", song " + room.Music + ", mode " + room.Mode + ", dance scene " + room.DanceScene);
+			Send(new GameDataSend { data = notify.Encode() });
+			if (operate.oper == 4)
+			{
+				room.Started = true;
+				DanceStart start = new DanceStart { musicid = room.Music, mode = room.Mode, scene = room.DanceScene, seed = random.Next() };
+				foreach (GRoleInfo member in room.Members)
+				{
+					start.players.Add(new DanceRoleInfo { roleid = member.id, gender = member.gender });
+				}
+				Send(new GameDataSend { data = start.Encode() });
+			}
+		}
+
+		/// <summary>
+		/// The dancer's opening is done: the round's song starts in a second (the sync's
+		/// countdown), and once the song's duration (its music template) has passed too, the
+		/// round ends: MusicEnd ranks the room's members in their order.
+		/// </summary>
+		private void OnDanceStartConfirm()
+		{
+			const int countdown = 1;
+			room.Started = false;
+			Send(new GameDataSend { data = new DanceSync { sec = countdown }.Encode() });
+			MusicTemplate song = Template.GetValue<MusicTemplate>(room.Music);
+			if (song == null)
+			{
+				Log("room " + room.Id + ": no song " + room.Music + ", the round does not end");
+				return;
+			}
+			Realm.Room round = room;
+			roundEnd = new Timer(delegate
+			{
+				MusicEnd musicEnd = new MusicEnd();
+				foreach (GRoleInfo member in round.Members)
+				{
+					musicEnd.scorelist.Add(new PlayerDanceScore { roleid = member.id, rank = (byte)(musicEnd.scorelist.Count + 1) });
+				}
+				Log("room " + round.Id + ": the song " + round.Music + " ended");
+				try
+				{
+					Send(new GameDataSend { data = musicEnd.Encode() });
+				}
+				catch (Exception e)
+				{
+					Log(e.GetType().Name + ": " + e.Message);
+				}
+			}, null, (countdown + song.duration) * 1000, Timeout.Infinite);
+		}
+
+		/// <summary>A member's entry in the room: a dancer, player type 3 for the host, 2 for the others.</summary>
+		private RoomRoleInfo Member(GRoleInfo role)
+		{
+			return new RoomRoleInfo { roleid = role.id, roomid = room.Id, name = role.name, gender = role.gender, level = (short)role.level, player_type = (sbyte)(role == room.Host ? 3 : 2) };
+		}
+
 		private void Send(Protocol p)
+		{
+			lock (sending)
+			{
+				SendLocked(p);
+			}
+		}
+
+		private void SendLocked(Protocol p)
 		{
 			Octets data = p.Encode(new OctetsStream());
 			if (deflater != null)

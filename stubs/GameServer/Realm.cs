@@ -1,8 +1,10 @@
 // Stand-in for the game server's account and role store: the one account the server starts with,
-// and the roles created during the run (each with the customize data its client set, as the role's
-// config data), kept in memory and shared by every link.
+// the roles created during the run (each with the customize data its client set, as the role's
+// config data) and the rooms made (id, host, members, mode, song, dance scene), kept in memory and
+// shared by every link.
 using System.Collections.Generic;
 using System.Text;
+using System.Threading;
 using LANRAREL.Common;
 using LANRAREL.Common.Security;
 using LANRAREL.Rpcdata;
@@ -17,6 +19,19 @@ namespace GameServer
 		private readonly string password;
 		private readonly List<GRoleInfo> roles = new List<GRoleInfo>();
 		private long lastRoleId;
+		private int lastRoomId;
+
+		/// <summary>A room as the server keeps it: made by its host, with the mode, song and dance scene chosen in it.</summary>
+		public sealed class Room
+		{
+			public int Id;
+			public GRoleInfo Host;
+			public readonly List<GRoleInfo> Members = new List<GRoleInfo>();
+			public int Mode;
+			public int Music;
+			public int DanceScene;
+			public bool Started;
+		}
 
 		public Realm(string account, string password)
 		{
@@ -53,6 +68,14 @@ namespace GameServer
 		public GRoleInfo FindRole(long id)
 		{
 			lock (roles) return roles.Find(r => r.id == id);
+		}
+
+		/// <summary>A new room of the next id, whose host is its one member.</summary>
+		public Room CreateRoom(GRoleInfo host)
+		{
+			Room room = new Room { Id = Interlocked.Increment(ref lastRoomId), Host = host };
+			room.Members.Add(host);
+			return room;
 		}
 
 		/// <summary>A new level 1 role of the given name and gender, or null when the name is taken.</summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -27,10 +28,13 @@ namespace LANRAREL.Tests
 		/// runs to its end, which the server keeps as the role's customize data, and back in the
 		/// hall. A setting saved there is read back at the next start, whose login picks the role
 		/// made before, whose base info brings its finished tutorial: it enters the hall, which asks
-		/// for the activities, and stays there.
+		/// for the activities, and stays there. A room made there, whose host we are, sends the
+		/// hall's mode and its song, which the server keeps and starts the round on: two taps are
+		/// judged and the server's end at the song's end goes through the results back to the
+		/// waiting room.
 		/// </summary>
 		[Fact]
-		public void Login_CreatesSelectsAndEntersTheWorldAndTheHall_AgainstTheServerStandIn()
+		public void Login_CreatesSelectsEntersTheHallAndPlaysARoomsRound_AgainstTheServerStandIn()
 		{
 			string root = AppContext.BaseDirectory;
 			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
@@ -146,6 +150,31 @@ namespace LANRAREL.Tests
 					Assert.True(tutorials.IsBubbleFinished());
 					Assert.Null(tutorials.CurrentTutorial());
 					Assert.IsType<PlayRoomScene>(WorldBase.Current());
+
+					// In the hall's mode, StarNormal now: a room of our own, whose host the server's
+					// member entry makes us, takes the mode and its song; the server's start plays the
+					// star chart, two taps on time are judged, and the server's end at the song's end
+					// goes through the results back to the waiting room.
+					Assert.Equal(Metadata.GameMode.StarNormal, RoomState.GetInstance().GetGameMode());
+					UIControllerProvider.GetWaitHall().QuickCreateRoom();
+					Assert.True(FrameLoop.RunUntil(() => WaitRoomWorld.Instance() != null && RoomState.GetInstance().GetRoomKind() == PlayerRole.c, 60));
+					WaitRoomWorld.StartDance();
+					DanceDirector director = DanceDirector.GetInstance();
+					Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return director.GetStatus() == DanceStatus.d; }, 600));
+					Assert.Equal(Metadata.GameMode.StarNormal, CourseController.Instance.CurrentMode());
+					Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
+					foreach (int frame in new[] { 48, 108 })
+					{
+						Assert.True(FrameLoop.RunUntil(() => Mathf.RoundToInt((director.GetMusic().GetPlayedTime() + 0.5f) * 30f) >= frame, 300));
+						Input.touches = new[] { new Touch { position = new Vector2(200f, 360f), phase = TouchPhase.Began } };
+						FrameLoop.Step();
+						Input.touches = null;
+					}
+					Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.a() is StatisticsState, 300));
+					Assert.Equal(new[] { 2, 0, 0 }, StarPlayer.Instance().JudgeCountsByGrade().Take(3));
+					Assert.Equal(1L, Assert.Single(RoomState.GetInstance().GetDanceScores()).roleid);
+					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is WaitRoomWorld && Application.loadedLevelName == Game.Instance.waitRoom, 900));
+					Assert.Equal(1, Logged("room 1: the song 1000001 ended"));
 				}
 				finally
 				{
