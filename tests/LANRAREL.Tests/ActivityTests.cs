@@ -32,7 +32,6 @@ namespace LANRAREL.Tests
 		public void ClubIsCreatedListsItsTwoMembersAndIsLeft()
 		{
 			HandOnTests.Start();
-			ItemRegistry.GetInstance().Clear2();
 			HandOnTests.SelectRole(101);
 			HandOnTests.EnterHall();
 			PlayerIdMapper clubs = PlayerIdMapper.GetInstance();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using ActivityControllers;
 using Gameplay;
 using LANRAREL;
@@ -20,13 +19,6 @@ namespace LANRAREL.Tests
 	[Collection("Engine")]
 	public class CtrlTests
 	{
-		static LocalPlayer Self(long id)
-		{
-			LocalPlayer self = new LocalPlayer("self", Gender.Male);
-			self.SetId(id);
-			return self;
-		}
-
 		static HandleResult Receive(LANRAREL.IO.Protocol p)
 		{
 			NetworkSession.Instance();
@@ -43,32 +35,6 @@ namespace LANRAREL.Tests
 				mail.body.attachobject.Add(new MailAttachObject { itemid = 100 + i, itemnum = 1 });
 			}
 			return mail;
-		}
-
-		/// <summary>
-		/// The boot object runs to the login world, as the first scene starts it, on a copy of the
-		/// shipped data; the copy's folder is returned.
-		/// </summary>
-		static string BootToLogin()
-		{
-			string root = System.AppContext.BaseDirectory;
-			while (!File.Exists(Path.Combine(root, "LANRAREL.sln")))
-			{
-				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-			}
-			string data = Path.Combine(root, "Host", "Data");
-			string dataRoot = Path.Combine(Path.GetTempPath(), "lanrarel-ctrl-" + System.Guid.NewGuid().ToString("N"));
-			foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
-			{
-				string copy = Path.Combine(dataRoot, "Data", Path.GetRelativePath(data, file));
-				Directory.CreateDirectory(Path.GetDirectoryName(copy));
-				File.Copy(file, copy);
-			}
-			FrameLoop.DataRoot = dataRoot;
-			FrameLoop.Paced = false;
-			HandOnTests.Boot(true);
-			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is LoginWorldState && Game.CurProgress >= 1f, 600));
-			return dataRoot;
 		}
 
 		[Fact]
@@ -117,7 +83,6 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void MailboxFollowsFetchReadClaimDeleteAndRefusedReplies()
 		{
-			Self(1);
 			MailManager mails = MailManager.Instance();
 			int loaded = 0, removed = 0, taken = 0;
 			MailManager.SimpleNotifier onLoaded = () => loaded++;
@@ -169,7 +134,8 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void RelationsFollowTheFriendProtocols()
 		{
-			Self(1);
+			HandOnTests.Start();
+			HandOnTests.SelectRole(1);
 			FriendActionHelper.i();
 			int removed = 0;
 			System.Action<SocialPlayer, SocialPlayer.SocialCategory> onRemoved = (p, c) => removed++;
@@ -214,8 +180,9 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void GameCommandsUpdateMoneyAndReachTheLoverHandlersAfterLogin()
 		{
-			string dataRoot = BootToLogin();
-			LocalPlayer self = Self(1);
+			HandOnTests.Start();
+			HandOnTests.SelectRole(1);
+			LocalPlayer self = LocalPlayer.MarkLevelUp();
 			CoupleManager couple = CoupleManager.GetInstance();
 			int cashTold = 0;
 			CommandDispatcher.Instance.SubscribeCashChanged(() => cashTold++);
@@ -240,7 +207,6 @@ namespace LANRAREL.Tests
 			{
 				couple.OnLoverAdded -= onAdded;
 				couple.LoverRemoved -= onRemoved;
-				Directory.Delete(dataRoot, true);
 			}
 		}
 

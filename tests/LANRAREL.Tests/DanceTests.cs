@@ -65,17 +65,17 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// In a clean round on the shipped records, enters the play room in the 4-key mode, ships
-		/// the chart as a dance zip that the director downloads and loads, which brings the level
-		/// vos4key whose lanes the start puts up (lane 0 on key D), and seats the local player as
-		/// the dancer; then, from the opening scene, the sync command with no countdown starts the
-		/// round. The boot object runs the downloads; its frame step is RunTo's.
+		/// From the start, our role selected, in a clean round on the shipped records, enters the
+		/// play room in the 4-key mode, ships the chart as a dance zip that the director downloads
+		/// and loads, which brings the level vos4key whose lanes the start puts up (lane 0 on key
+		/// D), and seats the local player as the dancer; then, from the opening scene, the sync
+		/// command with no countdown starts the round. The boot object runs the downloads; its
+		/// frame step is RunTo's.
 		/// </summary>
 		static StarPlayer Start(params int[] marks)
 		{
-			FrameLoop.Paced = false;
-			HandOnTests.Boot(false);
-			FrameLoop.DataRoot = System.AppContext.BaseDirectory;
+			HandOnTests.Start();
+			HandOnTests.SelectRole(1);
 			Input.SetKey(Key, false);
 			RoomState.GetInstance().Initialize();
 			NoteRegistry.b().a();
@@ -103,10 +103,6 @@ namespace LANRAREL.Tests
 			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return GameObject.Find("VosLanes") != null; }, 60));
 			FrameLoop.Step();
 
-			LocalPlayer self = new LocalPlayer("self", Metadata.Gender.Male);
-			self.SetId(1L);
-			ItemRegistry.GetInstance().RemoveById(1L);
-			ItemRegistry.GetInstance().Add(self);
 			ActorRegistry.GetInstance().DespawnAll();
 			StarPlayer player = new StarPlayer(1L, Metadata.Gender.Male);
 			ActorRegistry.GetInstance().TryAdd(player);

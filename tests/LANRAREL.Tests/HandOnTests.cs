@@ -296,18 +296,15 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// With the shipped data and the waiting hall's controller up, a room entered, created or
-		/// joined at random takes the game to the waiting room of that room, which is the room
-		/// entered again later and whose scene loads; a refusal stays.
+		/// From the start on the shipped data, our role selected and the waiting hall's controller
+		/// up, a room entered, created or joined at random takes the game to the waiting room of
+		/// that room, which is the room entered again later and whose scene loads; a refusal stays.
 		/// </summary>
 		[Fact]
 		public void RoomEnterRepliesEnterTheWaitingRoomOfTheirRoom()
 		{
-			LoadShippedMetadata();
-			Boot(false);
-			FrameLoop.DataRoot = System.AppContext.BaseDirectory;
-			ItemRegistry.GetInstance().Clear2();
-			new LocalPlayer("self", Gender.Male);
+			Start();
+			SelectRole(1);
 			UIControllerProvider.GetWaitHall();
 			WorldBase before = WorldBase.Current();
 
@@ -343,7 +340,6 @@ namespace LANRAREL.Tests
 		public void RoomRepliesFillTheWaitingRoomStartTheRoundAndOurLeaveGoesBackToTheHall()
 		{
 			Start();
-			ItemRegistry.GetInstance().Clear2();
 			// Logged in to a listener of the test's own that answers nothing: what the game sends
 			// comes out of its socket.
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -356,21 +352,7 @@ namespace LANRAREL.Tests
 			Assert.True(System.Threading.SpinWait.SpinUntil(() => GLinkClient.Instance.Status == LinkState.Connected, 5000));
 			try
 			{
-				// No role yet: ours is created on the role-create screen, and the server's answer,
-				// wearing the shipped body the role-create patterns give (as the others do), dresses
-				// it; its selection is answered.
-				Receive(new RoleList_Re { handle = -1 });
-				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is DanceGame.PlayRoomScene, 60));
-				Activities.RoleCreator creator = new Activities.RoleCreator();
-				creator.SetRoleName("self");
-				Assert.True(creator.CreateRole());
-				GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re();
-				show.equipment.Add(new GInventory { id = 1001, pos = 1 });
-				CreateRole_Re created = new CreateRole_Re { roleid = 41 };
-				created.roleinfo.id = 41;
-				created.roleinfo.equipment.AddRange(show.equipment);
-				Receive(created);
-				Receive(new SelectRole_Re());
+				SelectRole(41, created: true);
 				Receive(new RoomEnter_Re { roomid = 7 });
 
 				RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
@@ -387,6 +369,9 @@ namespace LANRAREL.Tests
 				Assert.Equal(41L, WaitRoomWorld.GetFirstTimestamp());
 				Assert.Equal(new long[] { 42, 43 }, Sent<GetPlayerShowInfo>(server).Select(asked => asked.target_roleid));
 
+				// The others wear the shipped body, as our created role does.
+				GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re();
+				show.equipment.Add(new GInventory { id = 1001, pos = 1 });
 				foreach (long role in new long[] { 42, 43 })
 				{
 					show.target_roleid = role;

@@ -17,19 +17,18 @@ namespace LANRAREL.Tests
 	public class StageTests
 	{
 		/// <summary>
-		/// With the handlers the game's reset registers, the stage notices set the chapters' stage
-		/// point, the stage being played and the grade of a shipped sub-stage finished, and the arena
-		/// notices the arena being played, the local player's result in it and the score of the
-		/// shipped arena's star finished, which the arena's whole info resets.
+		/// From the start, our role selected, the stage notices set the chapters' stage point, the
+		/// stage being played and the grade of a shipped sub-stage finished, and the arena notices
+		/// the arena being played, the local player's result in it and the score of the shipped
+		/// arena's star finished, which the arena's whole info resets.
 		/// </summary>
 		[Fact]
 		public void StageAndArenaNotices_SetTheStagePointAndTheCurrentArena()
 		{
-			HandOnTests.LoadShippedMetadata();
-			HandOnTests.Boot(false);
+			HandOnTests.Start();
+			HandOnTests.SelectRole(1);
 			StageManager stages = StageManager.GetInstance();
 			ArenaManager arenas = ArenaManager.GetInstance();
-			new LocalPlayer("self", Gender.Male).SetId(1L);
 
 			StageInfoAllNotify all = new StageInfoAllNotify();
 			all.stage_info.stage_point = 40;
