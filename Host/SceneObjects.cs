@@ -161,19 +161,30 @@ public static class SceneObjects
 		}
 		if (GameObject.Find("UIShoppingCartRoot") == null)
 		{
-			// The shopping cart's screen: the cart and its list, and the give, renew and fast buy
-			// dialogs with the controls they bind.
-			GameObject cart = new GameObject("UIShoppingCartRoot");
-			Dialog(cart, "dialog_shoppingcart", typeof(UILinearListView), "list_item");
-			Dialog(cart, "dialog_give");
-			Dialog(cart, "dialog_renew", typeof(UILabel), "Label_nameTag", "Label_money_value", "Label_moneyNeeded_value", typeof(UISprite), "Sprite_itemColor",
-				"Sprite_moneyType", "Sprite_moneyNeededType", typeof(UICheckbox), "Checkbox_7days", "Checkbox_forever", typeof(UITexture), "Texture");
-			Dialog(cart, "dialog_quickbuy", typeof(UILabel), "Label_qucikBuyTitle", "Label_coin_RGolden_value", "Label_coin_RBlue_value", "Label_coin_G_value",
-				"Label_coinNeed_RGolden_value", "Label_coinNeed_RBlue_value", "Label_coinNeed_G_value", "ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_price",
-				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_nameTag", typeof(UISprite), "ctrlgroup_quickBuyItem/Sprite_itemColor",
-				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Checkmark", "ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Sprite_coinType", typeof(UITexture),
-				"ctrlgroup_quickBuyItem/Texture", typeof(UIInput), "ctrlgroup_quickBuyItem/subdialog_changeNumber/Input", typeof(UIButton),
-				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_add", "ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_minus");
+			// The shopping cart's screen, its root the list's clipping panel: the cart with its list,
+			// totals, the player's money and buttons, and the give, renew and fast buy dialogs, with
+			// the controls they bind.
+			GameObject cart = new GameObject("UIShoppingCartRoot", typeof(UIPanel));
+			Dialog(cart, "dialog_shoppingcart", typeof(UILinearListView), "list_item", typeof(UILabel), "Label_costR",
+				"Label_costRBinding", "Label_costG", "Label_haveR", "Label_haveRBinding", "Label_haveG",
+				typeof(UIImageButton), "Button_buy", "Button_give", "Button_close");
+			Dialog(cart, "dialog_give", typeof(UIInput), "Input_message", "Input_sendTo", typeof(UIImageButton),
+				"Button_send", "Button_selectFriend");
+			Dialog(cart, "dialog_renew", typeof(UILabel), "Label_nameTag", "Label_money_value",
+				"Label_moneyNeeded_value", typeof(UISprite), "Sprite_itemColor", "Sprite_moneyType",
+				"Sprite_moneyNeededType", typeof(UICheckbox), "Checkbox_7days", "Checkbox_forever", typeof(UITexture),
+				"Texture");
+			Dialog(cart, "dialog_quickbuy", typeof(UILabel), "Label_qucikBuyTitle", "Label_coin_RGolden_value",
+				"Label_coin_RBlue_value", "Label_coin_G_value", "Label_coinNeed_RGolden_value",
+				"Label_coinNeed_RBlue_value", "Label_coinNeed_G_value",
+				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_price",
+				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Label_nameTag", typeof(UISprite),
+				"ctrlgroup_quickBuyItem/Sprite_itemColor", "ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Checkmark",
+				"ctrlgroup_quickBuyItem/ctrlgroup_itemInfo/Sprite_coinType", typeof(UITexture),
+				"ctrlgroup_quickBuyItem/Texture", typeof(UIInput),
+				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Input", typeof(UIButton),
+				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_add",
+				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_minus");
 			cart.AddComponent<UIShoppingCartRoot>().StartOnce();
 		}
 		if (GameObject.Find("UIClubRoot") == null)
@@ -184,27 +195,42 @@ public static class SceneObjects
 			// dialogs, with the controls they bind.
 			ListItems.UIControllerProvider.GetClubMain();
 			GameObject club = new GameObject("UIClubRoot", typeof(UIPanel));
-			Dialog(club, "dialog_association", typeof(UIImageButton), "Button_award", "Button_manage", "Button_create", "Button_search", "Button_sign",
-				"Button_contribute", "ctrlgroup_associationInfo/Button_usedName", typeof(UICheckbox), "Checkbox_allAssociations", "Checkbox_myAssociation",
-				typeof(BoxCollider), "Button_manage", "Button_create", "Button_sign", "Checkbox_myAssociation", typeof(UISprite), "Button_manage/Background",
-				"Button_create/Background", "Button_sign/Background", typeof(UILabel), "Button_manage/Label", "Button_manage/applyNumber/Label_number",
-				"Button_create/Label", "Button_sign/Label", "Button_sign/Label_signed", "Checkbox_myAssociation/Label", "ctrlgroup_associationInfo/Label_levelNumber",
-				"ctrlgroup_associationInfo/Label_people", "ctrlgroup_associationInfo/Label_peopleMax", "ctrlgroup_associationInfo/Label_nameShort",
-				"ctrlgroup_associationInfo/Label_name", "ctrlgroup_associationInfo/Label_president", "ctrlgroup_associationInfo/ctrlgroup_myInfo/Label_myContribute",
-				"ctrlgroup_associationInfo/ctrlgroup_myInfo/Label_myPosition", "ctrlgroup_associationInfo/Progress_experience/Label_expNow",
-				"ctrlgroup_associationInfo/Progress_experience/Label_expTotal", typeof(UICtrlGroup), "ctrlgroup_associationInfo", "ctrlgroup_associationList",
-				"ctrlgroup_playerList", "ctrlgroup_associationInfo/ctrlgroup_myInfo", typeof(UISlider), "ctrlgroup_associationInfo/Progress_experience", typeof(UIInput),
-				"ctrlgroup_associationInfo/Input", typeof(UITexture), "ctrlgroup_associationInfo/Texture_medal", typeof(UILinearListView),
+			Dialog(club, "dialog_association", typeof(UIImageButton), "Button_award", "Button_manage", "Button_create",
+				"Button_search", "Button_sign", "Button_contribute", "ctrlgroup_associationInfo/Button_usedName",
+				typeof(UICheckbox), "Checkbox_allAssociations", "Checkbox_myAssociation", typeof(BoxCollider),
+				"Button_manage", "Button_create", "Button_sign", "Checkbox_myAssociation", typeof(UISprite),
+				"Button_manage/Background", "Button_create/Background", "Button_sign/Background", typeof(UILabel),
+				"Button_manage/Label", "Button_manage/applyNumber/Label_number", "Button_create/Label",
+				"Button_sign/Label", "Button_sign/Label_signed", "Checkbox_myAssociation/Label",
+				"ctrlgroup_associationInfo/Label_levelNumber", "ctrlgroup_associationInfo/Label_people",
+				"ctrlgroup_associationInfo/Label_peopleMax", "ctrlgroup_associationInfo/Label_nameShort",
+				"ctrlgroup_associationInfo/Label_name", "ctrlgroup_associationInfo/Label_president",
+				"ctrlgroup_associationInfo/ctrlgroup_myInfo/Label_myContribute",
+				"ctrlgroup_associationInfo/ctrlgroup_myInfo/Label_myPosition",
+				"ctrlgroup_associationInfo/Progress_experience/Label_expNow",
+				"ctrlgroup_associationInfo/Progress_experience/Label_expTotal", typeof(UICtrlGroup),
+				"ctrlgroup_associationInfo", "ctrlgroup_associationList", "ctrlgroup_playerList",
+				"ctrlgroup_associationInfo/ctrlgroup_myInfo", typeof(UISlider),
+				"ctrlgroup_associationInfo/Progress_experience", typeof(UIInput), "ctrlgroup_associationInfo/Input",
+				typeof(UITexture), "ctrlgroup_associationInfo/Texture_medal", typeof(UILinearListView),
 				"ctrlgroup_playerList/list_playerList", "ctrlgroup_associationList/list_associationList");
-			Dialog(club, "dialog_editposition", typeof(UIImageButton), "Button_confirm", typeof(UILinearListView), "list_editPosition");
-			Dialog(club, "dialog_createassociation", typeof(UIImageButton), "Button_confirm", "Button_modifyPosition", typeof(UIInput), "Input_name", "Input_shortName");
-			Dialog(club, "dialog_editname", typeof(UIImageButton), "Button_confirm", typeof(UIInput), "Input_name", "Input_shortName");
+			Dialog(club, "dialog_editposition", typeof(UIImageButton), "Button_confirm", typeof(UILinearListView),
+				"list_editPosition");
+			Dialog(club, "dialog_createassociation", typeof(UIImageButton), "button_cancel", "Button_confirm",
+				"Button_modifyPosition", typeof(UIInput), "Input_name", "Input_shortName", typeof(UILabel), "Label1",
+				"Label1_1", "Label2", "Label3", "Label4", "Label5", "Label6", "Label_levelRequirement",
+				"Label_moneyCost", "Label_nameShort", "Label_positionName", "Label_title", typeof(UITexture),
+				"Texture_medal", typeof(UISprite), "Sprite_moneyType");
+			Dialog(club, "dialog_editname", typeof(UIImageButton), "Button_confirm", typeof(UIInput), "Input_name",
+				"Input_shortName");
 			Dialog(club, "dialog_hornrecruit", typeof(UIImageButton), "Button_send");
 			Dialog(club, "dialog_searchassociation", typeof(UIInput), "Input");
 			Dialog(club, "dialog_usednames", typeof(UILinearListView), "list_usedName");
-			Dialog(club, "dialog_associationaward", typeof(UIImageButton), "Button_getAward", typeof(BoxCollider), "Button_getAward", typeof(UISprite),
-				"Button_getAward/Background", typeof(UILabel), "Button_getAward/Label", "Label_iGotAward", "Label_awardLevel", "Label_associationGotAward",
-				"Label_associationNoAward", "Label_nextTaskNumber", "Label_nextTaskTitle", "Label_associationLevel", "Label_presnetTaskNumber");
+			Dialog(club, "dialog_associationaward", typeof(UIImageButton), "Button_getAward", typeof(BoxCollider),
+				"Button_getAward", typeof(UISprite), "Button_getAward/Background", typeof(UILabel),
+				"Button_getAward/Label", "Label_iGotAward", "Label_awardLevel", "Label_associationGotAward",
+				"Label_associationNoAward", "Label_nextTaskNumber", "Label_nextTaskTitle", "Label_associationLevel",
+				"Label_presnetTaskNumber");
 			Dialog(club, "dialog_contribute", typeof(UIImageButton), "Button_contribute", typeof(UIInput), "Input");
 			Dialog(club, "dialog_manageapply", typeof(UILinearListView), "list_applyList");
 			Dialog(club, "dialog_managebuttonlist", typeof(UILinearListView), "list_manageButton");

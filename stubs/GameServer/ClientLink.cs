@@ -99,7 +99,8 @@ namespace GameServer
 				Send(new KeepAlive { max_id = keepAlive.max_id });
 				break;
 			case GetServerTime getServerTime:
-				Send(new GetServerTime_Re { localsid = getServerTime.localsid, servertime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+				Send(new GetServerTime_Re { localsid = getServerTime.localsid,
+					servertime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
 				break;
 			case RoleList roleList:
 				OnRoleList(roleList);
@@ -138,7 +139,8 @@ namespace GameServer
 					Log("customize data of " + Describe(selected) + " kept, " + selected.config_data.size() + " bytes");
 					break;
 				default:
-					Log("not handled: command " + (command != null ? command.GetType().Name + " (" + command.type + ")" : "that does not decode"));
+					Log("not handled: command " + (command != null ? command.GetType().Name + " (" + command.type + ")"
+						: "that does not decode"));
 					break;
 				}
 				break;
@@ -160,7 +162,8 @@ namespace GameServer
 			if (key == null || !Hmac(key, challenge).Equals(response.response))
 			{
 				Log("login refused for " + name);
-				Send(new ErrorInfo { retcode = WrongPassword, info = new Octets(Encoding.UTF8.GetBytes("wrong account or password")) });
+				Send(new ErrorInfo { retcode = WrongPassword,
+					info = new Octets(Encoding.UTF8.GetBytes("wrong account or password")) });
 				socket.Shutdown(SocketShutdown.Both);
 				return;
 			}
@@ -183,7 +186,8 @@ namespace GameServer
 			Log("key exchange done, blkickuser=" + keyExchange.blkickuser);
 			output = Cipher("ARCFOURSECURITY", Hmac(passwordHash, keyExchange.nonce));
 			deflater = new Deflater(Deflater.DEFAULT_COMPRESSION, true);
-			Send(new OnlineAnnounce { userid = new Octets(Encoding.UTF8.GetBytes(account)), localsid = (uint)sid, zoneid = Realm.ZoneId });
+			Send(new OnlineAnnounce { userid = new Octets(Encoding.UTF8.GetBytes(account)), localsid = (uint)sid,
+				zoneid = Realm.ZoneId });
 		}
 
 		/// <summary>One role an answer: the one at the asked handle, and the next handle, -1 after the last.</summary>
@@ -218,14 +222,16 @@ namespace GameServer
 		private void OnSelectRole(SelectRole selectRole)
 		{
 			selected = realm.FindRole(selectRole.roleid);
-			Log(selected != null ? "role selected: " + Describe(selected) + ", line " + selectRole.lineid : "no role " + selectRole.roleid + " to select");
+			Log(selected != null ? "role selected: " + Describe(selected) + ", line " + selectRole.lineid
+				: "no role " + selectRole.roleid + " to select");
 			Send(new SelectRole_Re { retcode = selected != null ? 0 : Failed });
 		}
 
 		private void OnEnterWorld(EnterWorld enterWorld)
 		{
 			bool ok = selected != null && selected.id == enterWorld.roleid;
-			Log(ok ? "role " + enterWorld.roleid + " entered the world" : "role " + enterWorld.roleid + " was not selected");
+			Log(ok ? "role " + enterWorld.roleid + " entered the world"
+				: "role " + enterWorld.roleid + " was not selected");
 			Send(new EnterWorld_Re { retcode = ok ? 0 : Failed, localsid = (uint)sid, roleid = enterWorld.roleid });
 		}
 
@@ -236,7 +242,9 @@ namespace GameServer
 		private void OnGetPlayerInfo(GetPlayerInfo getPlayerInfo)
 		{
 			GRoleInfo role = realm.FindRole(getPlayerInfo.target_roleid);
-			GetPlayerInfo_Re re = new GetPlayerInfo_Re { retcode = role != null ? 0 : NotOnline, roleid = getPlayerInfo.roleid, target_roleid = getPlayerInfo.target_roleid, client_data = getPlayerInfo.client_data, localsid = sid };
+			GetPlayerInfo_Re re = new GetPlayerInfo_Re { retcode = role != null ? 0 : NotOnline,
+				roleid = getPlayerInfo.roleid, target_roleid = getPlayerInfo.target_roleid,
+				client_data = getPlayerInfo.client_data, localsid = sid };
 			if (role != null)
 			{
 				re.playerinfo.id = role.id;
@@ -246,15 +254,18 @@ namespace GameServer
 				re.playerinfo.level = role.level;
 				re.playerinfo.equipment = role.equipment;
 			}
-			Log(role != null ? "player info of " + Describe(role) : "no role " + getPlayerInfo.target_roleid + " for player info");
+			Log(role != null ? "player info of " + Describe(role)
+				: "no role " + getPlayerInfo.target_roleid + " for player info");
 			Send(re);
 		}
 
 		/// <summary>The selected role's base info from the role store: level, VIP level and customize data.</summary>
 		private void OnAcquireLoginInfo()
 		{
-			BaseInfoNotify notify = new BaseInfoNotify { level = (short)selected.level, VIP_level = selected.vip_level, customize_data = selected.config_data };
-			Log("base info of " + Describe(selected) + ", " + notify.customize_data.size() + " bytes of customize data");
+			BaseInfoNotify notify = new BaseInfoNotify { level = (short)selected.level, VIP_level = selected.vip_level,
+				customize_data = selected.config_data };
+			Log("base info of " + Describe(selected) + ", " + notify.customize_data.size()
+				+ " bytes of customize data");
 			Send(new GameDataSend { data = notify.Encode() });
 		}
 
@@ -266,9 +277,12 @@ namespace GameServer
 		private void OnRoomCreate(RoomCreate create)
 		{
 			room = realm.CreateRoom(selected);
-			Log("room " + room.Id + " made by " + Describe(selected) + " in hall " + create.hallid + ", scene " + create.roomscene);
+			Log("room " + room.Id + " made by " + Describe(selected) + " in hall " + create.hallid
+				+ ", scene " + create.roomscene);
 			Send(new GameDataSend { data = new RoomMember_Re { info = Member(selected) }.Encode() });
-			Send(new GameDataSend { data = new RoomCreate_Re { hallid = create.hallid, roomid = room.Id, roomtype = create.roomtype, roommode = create.roommode, roomscene = create.roomscene, itemid = create.itemid, stageid = create.stageid }.Encode() });
+			Send(new GameDataSend { data = new RoomCreate_Re { hallid = create.hallid, roomid = room.Id,
+				roomtype = create.roomtype, roommode = create.roommode, roomscene = create.roomscene,
+				itemid = create.itemid, stageid = create.stageid }.Encode() });
 		}
 
 		/// <summary>
@@ -280,7 +294,8 @@ namespace GameServer
 		/// </summary>
 		private void OnRoomOperate(RoomOperate operate)
 		{
-			RoomNotify notify = new RoomNotify { oper = operate.oper, roomid = room.Id, roleid = selected.id, para1 = operate.argument1 };
+			RoomNotify notify = new RoomNotify { oper = operate.oper, roomid = room.Id, roleid = selected.id,
+				para1 = operate.argument1 };
 			switch (operate.oper)
 			{
 			case 5:
@@ -299,12 +314,14 @@ namespace GameServer
 				Log("not handled: room operation " + operate.oper);
 				return;
 			}
-			Log("room " + room.Id + ": operation " + operate.oper + ", song " + room.Music + ", mode " + room.Mode + ", dance scene " + room.DanceScene);
+			Log("room " + room.Id + ": operation " + operate.oper + ", song " + room.Music + ", mode " + room.Mode
+				+ ", dance scene " + room.DanceScene);
 			Send(new GameDataSend { data = notify.Encode() });
 			if (operate.oper == 4)
 			{
 				room.Started = true;
-				DanceStart start = new DanceStart { musicid = room.Music, mode = room.Mode, scene = room.DanceScene, seed = random.Next() };
+				DanceStart start = new DanceStart { musicid = room.Music, mode = room.Mode, scene = room.DanceScene,
+					seed = random.Next() };
 				foreach (GRoleInfo member in room.Members)
 				{
 					start.players.Add(new DanceRoleInfo { roleid = member.id, gender = member.gender });
@@ -335,7 +352,8 @@ namespace GameServer
 				MusicEnd musicEnd = new MusicEnd();
 				foreach (GRoleInfo member in round.Members)
 				{
-					musicEnd.scorelist.Add(new PlayerDanceScore { roleid = member.id, rank = (byte)(musicEnd.scorelist.Count + 1) });
+					musicEnd.scorelist.Add(new PlayerDanceScore { roleid = member.id,
+						rank = (byte)(musicEnd.scorelist.Count + 1) });
 				}
 				Log("room " + round.Id + ": the song " + round.Music + " ended");
 				try
@@ -352,7 +370,8 @@ namespace GameServer
 		/// <summary>A member's entry in the room: a dancer, player type 3 for the host, 2 for the others.</summary>
 		private RoomRoleInfo Member(GRoleInfo role)
 		{
-			return new RoomRoleInfo { roleid = role.id, roomid = room.Id, name = role.name, gender = role.gender, level = (short)role.level, player_type = (sbyte)(role == room.Host ? 3 : 2) };
+			return new RoomRoleInfo { roleid = role.id, roomid = room.Id, name = role.name, gender = role.gender,
+				level = (short)role.level, player_type = (sbyte)(role == room.Host ? 3 : 2) };
 		}
 
 		private void Send(Protocol p)

@@ -23,20 +23,39 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// In the hall, with the club screen the start puts up, a club created makes the local
-		/// player its master, says so and shows the club screen on the player's club; its details
-		/// list both members under the shipped title names, there too; leaving it leaves no club,
-		/// one member and the leave notice, and the screen on all clubs.
+		/// In the hall, with the club screen the start puts up, the create dialog sends the club
+		/// typed in it with the shipped default titles; the club created makes the local player its
+		/// master, says so and shows the club screen on the player's club; its details list both
+		/// members under the shipped title names, there too; leaving it leaves no club, one member
+		/// and the leave notice, and the screen on all clubs.
 		/// </summary>
 		[Fact]
 		public void ClubIsCreatedListsItsTwoMembersAndIsLeft()
 		{
 			HandOnTests.Start();
+			System.Net.Sockets.Socket server = HandOnTests.LogIn();
 			HandOnTests.SelectRole(101);
 			HandOnTests.EnterHall();
 			PlayerIdMapper clubs = PlayerIdMapper.GetInstance();
 			try
 			{
+				// The create dialog, opened as the main dialog's create button opens it: the name and
+				// the short name typed, its confirm button.
+				ListItems.UIControllerProvider.GetClubMain().StartRoutine();
+				MBDlgBase create = DanceGame.DialogManager.FindDialog("dialog_createassociation");
+				Assert.True(create.IsShow());
+				foreach (string[] typed in new[] { new[] { "Input_name", "Stars" }, new[] { "Input_shortName", "S" } })
+				{
+					create.GetDlgItem(typed[0]).SendMessage("OnSelect", true);
+					create.GetDlgItem(typed[0]).SendMessage("OnInput", typed[1]);
+				}
+				create.GetDlgItem("Button_confirm").SendMessage("OnClick");
+				FactionCreate sent = Assert.Single(HandOnTests.Sent<FactionCreate>(server));
+				Assert.Equal("Stars", sent.factionname.ToString());
+				Assert.Equal("S", sent.factionsimplename.ToString());
+				Assert.Equal(new[] { "defaultTitles_1", "defaultTitles_2", "defaultTitles_3" },
+					sent.faction_officer_title_vec.Select(title => title.title_str.ToString()));
+
 				Receive(new FactionCreate_Re { factionid = 7, factionname = new Octets("Stars"), factionsimplename = new Octets("S") });
 				Assert.Equal(7L, clubs.GetFactionId());
 				Assert.Equal("createClubSuccessHint Stars", ListItems.UIControllerProvider.GetSysMessage().CurrentPopup().Text);
@@ -58,6 +77,7 @@ namespace LANRAREL.Tests
 			}
 			finally
 			{
+				HandOnTests.LogOut(server);
 				clubs.Reset();
 				FrameLoop.Reset();
 			}

@@ -406,6 +406,8 @@ namespace LANRAREL.Tests
 				ActivityControllers.ChooseMusicController menu = ListItems.UIControllerProvider.GetChooseMusic();
 				ActivityControllers.SelectListController selector = ListItems.UIControllerProvider.GetCoveredSelect();
 				Assert.True(menu.IsFreePlayMode());
+				// The song groups' rows take one name a group, the sixth (random) its own.
+				Assert.Equal(Config.Item<MusicListConfig>().random, new ListItems.MusicGroupData(ListItems.MusicGroup.All_In).GroupName);
 				foreach ((GameMode mode, int song) in new[] { (GameMode.StarNormal, 0xf4241), (GameMode.StarTouch, 2) })
 				{
 					// The mode button opens the selector, whose pick and close hand the mode on; the

@@ -95,14 +95,15 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// The login info of a role that played its first tutorial (customize data version 2, no
-		/// guide finished, dance partners on, the tutorial's bubble and guard flags off and its
+		/// The login info of a role that played its first tutorial (level 1, customize data version
+		/// 2, no guide finished, dance partners on, the tutorial's bubble and guard flags off and its
 		/// init flag on), and the hall entered as the player info's answer enters it, with what the
 		/// start puts up there.
 		/// </summary>
 		internal static void EnterHall()
 		{
-			Receive(new BaseInfoNotify { customize_data = new Common.OctetsStream().marshal(2u).marshal(0u).marshal(true).marshal(false).marshal(false).marshal(true) });
+			Receive(new BaseInfoNotify { level = 1, customize_data = new Common.OctetsStream().marshal(2u).marshal(0u)
+				.marshal(true).marshal(false).marshal(false).marshal(true) });
 			DanceGame.PlayRoomScene.c();
 			Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == WorldType.RoleCreateRoom.ToString(), 60));
 			SceneObjects.PutUp();
@@ -133,15 +134,37 @@ namespace LANRAREL.Tests
 			return sent.OfType<T>().ToList();
 		}
 
-		/// <summary>The game logged out of the test's listener, and the link's close let go.</summary>
+		/// <summary>
+		/// From the login screen, logged in to a listener of the test's own that answers nothing:
+		/// what the game sends comes out of the socket returned. The link starts as a new start's,
+		/// whatever close an earlier run left it with.
+		/// </summary>
+		internal static Socket LogIn()
+		{
+			GLinkClient.GetInstance().Logout();
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Game.Instance.NetworkState = NetworkState.Onine;
+			Game.Instance.Login("self", "secret", "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+			Socket server = listener.AcceptSocket();
+			listener.Stop();
+			// The link's poll thread takes the connection; what is sent before is held back.
+			Assert.True(SpinWait.SpinUntil(() => GLinkClient.Instance.Status == LinkState.Connected, 5000));
+			return server;
+		}
+
+		/// <summary>
+		/// The game logged out of the test's listener, and the link's close let go; the listener's
+		/// socket closes after, so the link takes the close as its own and is ready for a new login.
+		/// </summary>
 		internal static void LogOut(Socket server)
 		{
 			NetworkSession.Instance().Logout();
-			server.Close();
 			for (int i = 0; i < 100 && GLinkClient.GetInstance().GetSession() != null; i++)
 			{
 				Thread.Sleep(10);
 			}
+			server.Close();
 			GLinkClient.GetInstance().FetchNewProtocols(new List<Protocol>());
 		}
 
@@ -340,16 +363,7 @@ namespace LANRAREL.Tests
 		public void RoomRepliesFillTheWaitingRoomStartTheRoundAndOurLeaveGoesBackToTheHall()
 		{
 			Start();
-			// Logged in to a listener of the test's own that answers nothing: what the game sends
-			// comes out of its socket.
-			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			Game.Instance.NetworkState = NetworkState.Onine;
-			Game.Instance.Login("self", "secret", "127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
-			Socket server = listener.AcceptSocket();
-			listener.Stop();
-			// The link's poll thread takes the connection; what is sent before is held back.
-			Assert.True(System.Threading.SpinWait.SpinUntil(() => GLinkClient.Instance.Status == LinkState.Connected, 5000));
+			Socket server = LogIn();
 			try
 			{
 				SelectRole(41, created: true);

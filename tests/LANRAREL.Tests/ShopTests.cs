@@ -3,6 +3,7 @@ using Gameplay;
 using LANRAREL.Rpcdata;
 using ListItems;
 using Metadata;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -16,15 +17,18 @@ namespace LANRAREL.Tests
 	public class ShopTests
 	{
 		/// <summary>
-		/// From the start, our role selected and in the hall, with what the start puts up there.
+		/// From the start, our role selected and in the hall, with what the start puts up there;
+		/// logged in first, where asked, to a listener of the test's own, whose socket is returned.
 		/// </summary>
-		static void Boot()
+		static Socket Boot(bool linked = false)
 		{
 			HandOnTests.Start();
+			Socket server = linked ? HandOnTests.LogIn() : null;
 			HandOnTests.SelectRole(1);
 			HandOnTests.EnterHall();
 			Game.Instance.Inventory = GameSingleton.GetZeroTypeBagItems();
 			CurrentRoom.a(CurrentRoom.GameModeType.a);
+			return server;
 		}
 
 		static string Shown()
@@ -46,13 +50,14 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// A fast buy is refused while the money falls short and bought once the money notice
-		/// covers it. Two items bought from the cart: the answer to the first shows the purchase
+		/// covers it. Two items in the cart, given through its give dialog to the receiver named
+		/// there, and bought through its buy button: the answer to the first shows the purchase
 		/// hint, the refusal of the second the server's error.
 		/// </summary>
 		[Fact]
 		public void PurchaseAnswersShowTheSuccessAndTheRefusal()
 		{
-			Boot();
+			Socket server = Boot(true);
 			// The fast buy of the first item, refused while the game coins fall short; bought, which
 			// closes its dialog, once the money notice covers the price.
 			UIFastBuyDlg fastBuy = CartDialog<UIFastBuyDlg>("dialog_quickBuy");
@@ -64,18 +69,38 @@ namespace LANRAREL.Tests
 			UIControllerProvider.GetFastBuy().StartRoutine();
 			Assert.False(fastBuy.IsShow());
 
-			// The shop the cart is opened from, and the cart, which its screen fills once up; its
-			// buy button, with the cash the cash notice gives.
+			// The shop the cart is opened from, and the cart, which its screen fills once up, with the
+			// cash the cash notice gives. Its give button opens the give dialog, whose send does
+			// nothing while no receiver is named and, once one is, sends the cart's items as a gift.
 			UIControllerProvider.GetShop();
-			ShopController2 cart = UIControllerProvider.GetShoppingCart();
-			cart.LoadCart(new[] { 19001, 19002 }, null, Gender.Male);
-			cart.ReloadCart();
+			UIControllerProvider.GetShoppingCart().LoadCart(new[] { 19001, 19002 }, null, Gender.Male);
 			HandOnTests.Receive(new CashNotify { cash = 1000 });
-			cart.StartRoutine();
+			MBDlgBase cart = CartDialog<MBDlgBase>("dialog_shoppingCart");
+			UIGiveDlg give = CartDialog<UIGiveDlg>("dialog_give");
+			cart.GetDlgItem("Button_give").SendMessage("OnClick");
+			Assert.True(give.IsShow());
+			PopupMessage shown = UIControllerProvider.GetSysMessage().CurrentPopup();
+			give.GetDlgItem("Button_send").SendMessage("OnClick");
+			Assert.Same(shown, UIControllerProvider.GetSysMessage().CurrentPopup());
+			give.GetDlgItem<UIInput>("Input_sendTo").text = "friend";
+			give.GetDlgItem("Button_send").SendMessage("OnClick");
+			PopupMessage confirm = UIControllerProvider.GetSysMessage().CurrentPopup();
+			confirm.OnOk(confirm.Context);
+			ItemShoppingSend gift = Assert.Single(HandOnTests.Sent<ItemShoppingSend>(server));
+			Assert.Equal("friend", gift.receiver_name.ToString());
+			Assert.Equal(2, gift.details.Count);
+			HandOnTests.Receive(new ItemShoppingSend_Re());
+			Assert.Equal(Config.Item<ShopWords>().send_success, Shown());
+			Assert.False(give.IsShow());
+
+			// Its buy button buys the cart.
+			cart.GetDlgItem("Button_buy").SendMessage("OnClick");
+			Assert.Equal(2, HandOnTests.Sent<ItemShopping>(server).Count);
 			Assert.Equal(HandleResult.OK, HandOnTests.Receive(new ItemShopping_Re { gshop_idx = 19101 }));
 			Assert.Equal(Config.Item<ShopWords>().hint_buy_success, Shown());
 			HandOnTests.Receive(new ItemShopping_Re { retcode = 7, gshop_idx = 19102 });
 			Assert.Equal(ErrorMessages.Instance().GetErrorMessage(7), Shown());
+			HandOnTests.LogOut(server);
 			End();
 		}
 
@@ -131,10 +156,18 @@ namespace LANRAREL.Tests
 				Assert.Null(bag.GetItemAt(first + 1));
 				Assert.Equal(2, bag.GetOccupiedCount());
 
-				UIControllerProvider.GetItemBag().OpenItemSelect();
-				UIControllerManager.GetUIController<ItemSelector>("UIItemSelectController").Confirm(new System.Collections.Generic.Dictionary<int, int> { { first, 2 }, { first + 2, 5 } }, 0);
+				// Two sales from the sale cart, each answered: the second's answer takes off only what
+				// the second sold.
+				ItemSelector sale = UIControllerManager.GetUIController<ItemSelector>("UIItemSelectController");
+				itemBag.OpenItemSelect();
+				sale.Confirm(new System.Collections.Generic.Dictionary<int, int> { { first, 1 } }, 0);
 				HandOnTests.Receive(new ItemMultiSell_Re());
-				Assert.Equal(0, bag.GetOccupiedCount());
+				Assert.Equal(1, bag.GetItemAt(first).Count);
+				itemBag.OpenItemSelect();
+				sale.Confirm(new System.Collections.Generic.Dictionary<int, int> { { first + 2, 5 } }, 0);
+				HandOnTests.Receive(new ItemMultiSell_Re());
+				Assert.Equal(1, bag.GetItemAt(first).Count);
+				Assert.Equal(1, bag.GetOccupiedCount());
 
 				// Past the server's time, a stack of the renewable item is out of date: its menu offers
 				// renew and destroy; its renew, the money now covering the price, is sent, which closes

@@ -183,16 +183,8 @@ namespace ActivityControllers
         public static void RegisterHandlers()
         {
             const string owner = "ActivityMainController";
-            DanceGame.MessageBus.Register(
-                owner,
-                LANRAREL.AccumulateLoginStatusNotify.COMMAND_TYPE,
-                3000,
-                new DanceGame.MessageBus.CommandHandler(OnAccumulateLoginStatus));
-            DanceGame.MessageBus.Register(
-                owner,
-                LANRAREL.AccumulateLoginObtainReward_Re.COMMAND_TYPE,
-                3000,
-                new DanceGame.MessageBus.CommandHandler(OnAccumulateLoginObtainReward));
+            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginStatusNotify.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(OnAccumulateLoginStatus));
+            global::DanceGame.MessageBus.Register(owner, LANRAREL.AccumulateLoginObtainReward_Re.COMMAND_TYPE, 3000, new global::DanceGame.MessageBus.CommandHandler(OnAccumulateLoginObtainReward));
         }
         static bool OnAccumulateLoginStatus(LANRAREL.Command command)
         {
