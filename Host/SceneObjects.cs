@@ -2,13 +2,13 @@
 // put up by the start once the play room level has loaded, as the engine would load them. Scenes
 // and screens are art, so each is blank: the play room scene's main camera (under the root its
 // camera moves shift), the star resource scene's MBStarResource with blank effects and blank note
-// prefabs, and the roots of the play room screen and of the tutorial screen (their dialogs are
-// prefabs, absent), each bound to its controller as the screen binds itself once made, and the play
-// room screen's heart dialog, which the results clear. In the
-// waiting room, its scene's art object (MBWaitRoomArt, which adds the waiting room's camera and the
-// behaviours that bring the players into the room once their looks have loaded). In the hall, its
-// scene's fixed camera, the main-menu screen, the shopping cart's screen and the club screen, started
-// as the engine starts a screen once made. Also the first scene's UI cameras, which the start puts up first.
+// prefabs, the play room screen's root (its dialogs are prefabs, absent), bound to its controller
+// as the screen binds itself once made, the tutorial screen over the dialogs it makes, started, and
+// the play room screen's heart dialog, which the results clear. In the waiting room, its scene's
+// art object (MBWaitRoomArt, which adds the waiting room's camera and the behaviours that bring the
+// players into the room once their looks have loaded). In the hall, its scene's fixed camera, the
+// main-menu screen, the shopping cart's screen and the club screen, started as the engine starts a
+// screen once made. Also the first scene's UI cameras, which the start puts up first.
 using UnityEngine;
 
 public static class SceneObjects
@@ -38,8 +38,8 @@ public static class SceneObjects
 		DanceGame.DanceDirector director = DanceGame.DanceDirector.GetInstance();
 		if (director.GetKind() == DanceGame.DanceType.c && director.IsReady() && GameObject.Find("VosLanes") == null)
 		{
-			// A four-key chart brings the level vos4key, loaded over the play room's: once the
-			// director is ready in the play room, its lanes, one a key (D, F, J, K), each with the
+			// A four-key chart brings the level vos4key: once the director holds such a chart and is
+			// ready, in whatever level is loaded, its lanes, one a key (D, F, J, K), each with the
 			// children it takes its marks and hit effects from.
 			GameObject lanes = new GameObject("VosLanes");
 			KeyCode[] keys = { KeyCode.D, KeyCode.F, KeyCode.J, KeyCode.K };
@@ -114,9 +114,22 @@ public static class SceneObjects
 		}
 		if (GameObject.Find("UITutorialRoot") == null)
 		{
-			// The tutorial screen's root, with the music source the tutorials play their clips on.
+			// The tutorial screen's root, with the music source the tutorials play their clips on,
+			// over the dialogs it makes (the title, the NPC's welcome and talk with the controls it
+			// binds, the skip, and the instruction with its title, content and hint groups), started
+			// as the engine starts a screen once made, which binds it to the tutorial's controller.
 			GameObject screen = new GameObject("UITutorialRoot", typeof(AudioSource));
-			ListItems.UIControllerProvider.GetStarTutorial().BindTutorialRoot(screen.AddComponent<UITutorialRoot>());
+			Dialog(screen, "dialog_tutorialtitle");
+			Dialog(screen, "dialog_tutorialnpc1", typeof(UILabel), "Label_instruction", typeof(UISprite),
+				"subdialog_NPC/Sprite (common_sprite_a11)");
+			Dialog(screen, "dialog_tutorialnpc", typeof(UISprite),
+				"subdialog_NPC/Sprite (common_checkbox_a03_background)", typeof(BoxCollider), "subdialog_NPC/collider");
+			Dialog(screen, "dialog_skip");
+			Dialog(screen, "dialog_instruction", typeof(UICtrlGroup), "ctrlgroup_instructionContent",
+				"ctrlgroup_instructionGesture", "ctrlgroup_instructionFourpieces", typeof(UILabel),
+				"ctrlgroup_instructionContent/Label_instructioTitle",
+				"ctrlgroup_instructionContent/Label_instructionContent");
+			screen.AddComponent<UITutorialRoot>().StartOnce();
 		}
 	}
 

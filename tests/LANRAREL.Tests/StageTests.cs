@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Net.Sockets;
 using Activities;
 using DanceGame;
 using Gameplay;
@@ -66,41 +68,79 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// In the hall, with the shipped chart the start fetched, the star-normal prompt's OK enters
-		/// the play room and starts the tutorial, its round on the shipped chart.
+		/// Online, logged in to a listener of the test's own, in the hall of a role made as the
+		/// role-create screen makes it, with the shipped chart the start fetched: the arena star's
+		/// button offers the star-normal tutorial, whose OK enters the play room and runs the
+		/// tutorial from its shipped template on the star song, its sections in order to the last,
+		/// which ends it, saves the role's customize data with the skip flag set and takes us back
+		/// to the hall. The star's button then creates the arena's room with no prompt, and so does
+		/// the sub-stage in the prompt's range.
 		/// </summary>
 		[Fact]
-		public void StarNormalStart_EntersThePlayRoomAndStartsTheTutorialOnTheShippedChart()
+		public void StarNormalStart_RunsTheTutorialFromItsTemplate_ThenTheStarAndTheSubStageCreateTheirRooms()
 		{
 			HandOnTests.Start();
+			Socket server = HandOnTests.LogIn();
 			TutorialManager tutorials = TutorialManager.Instance();
 			DanceDirector director = DanceDirector.GetInstance();
 			try
 			{
 				Assert.Equal("song.ogg", director.ReadDanceTitle("song"));
-				HandOnTests.SelectRole(1);
+				HandOnTests.SelectRole(41, created: true);
 				HandOnTests.EnterHall();
 
-				Assert.True(tutorials.CheckStarNormalStart(null));
+				StarArenaController arena = UIControllerProvider.GetStarArena();
+				arena.OpenArenaAt(-1);
+				arena.ConfirmSelection(false);
 				PopupMessage popup = UIControllerProvider.GetSysMessage().CurrentPopup();
+				Assert.Equal("star_normal_start_words", popup.Text);
 				popup.OnOk(popup.Context);
-				Assert.IsType<DanceTutorial>(tutorials.CurrentTutorial());
+				Assert.IsType<TutorialRunner>(tutorials.CurrentTutorial());
 				Assert.IsType<CurrentRoom>(WorldBase.Current());
 				Assert.Equal(GameMode.StarNormal, RoomState.GetInstance().GetGameMode());
 				Assert.IsType<NoteProcessor>(director.GetCurrentState());
 				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
-				// The play room loads, where the start puts up the tutorial's screen.
-				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Application.loadedLevelName == Game.Instance.playRoom; }, 300));
-				SceneObjects.PutUp();
+				// The play room loads, where the start puts up the tutorial's screen; the sections
+				// run as the song's beats pass them, the last (beat 960) ending the tutorial.
+				Assert.True(FrameLoop.RunUntil(() =>
+				{
+					SceneObjects.PutUp();
+					return tutorials.CurrentTutorial() == null;
+				}, 900));
+				Assert.True(tutorials.IsSkipTutorial());
+				Assert.True(FrameLoop.RunUntil(() =>
+				{
+					SceneObjects.PutUp();
+					return WorldBase.Current() is PlayRoomScene;
+				}, 300));
+				// The role's customize data (version 2, no guide finished, dance partners on, the
+				// tutorial's bubble flag off, its skip and init flags on).
+				Common.OctetsStream skipped = new Common.OctetsStream().marshal(2u).marshal(0u)
+					.marshal(true).marshal(false).marshal(true).marshal(true);
+				Assert.Equal(skipped.getBytes(),
+					HandOnTests.Sent<PlayerCustomizeDataSet>(server).Last().customize_data.getBytes());
+
+				arena.ConfirmSelection(false);
+				ActivityControllers.ChapterController chapter = UIControllerProvider.GetChapter();
+				chapter.OpenProgress(-1, -1, -1);
+				chapter.SetSubchapter(1201);
+				chapter.StartSubchapter(false);
+				Assert.Same(popup, UIControllerProvider.GetSysMessage().CurrentPopup());
+				Assert.Equal(new[] { ((int)RoomMode.DivisionFinals, 1310), ((int)RoomMode.StageSingleplayer, 1201) },
+					HandOnTests.Sent<RoomCreate>(server).Select(create => (create.roomtype, create.stageid)));
 			}
 			finally
 			{
+				HandOnTests.LogOut(server);
 				Game.IsBackgroundDownloadEnabled = true;
 				if (tutorials.CurrentTutorial() != null)
 				{
 					tutorials.EndTutorial();
 				}
+				tutorials.SetSkipTutorial(false);
 				tutorials.SetBubbleFinished(false);
+				// The room state lives as long as the process: the next room is not a stage's or an arena's.
+				RoomState.GetInstance().SetPlayPhase(RoomMode.Normal);
 				FrameLoop.Reset();
 			}
 		}
