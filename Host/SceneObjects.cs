@@ -7,8 +7,9 @@
 // the play room screen's heart dialog, which the results clear. In the waiting room, its scene's
 // art object (MBWaitRoomArt, which adds the waiting room's camera and the behaviours that bring the
 // players into the room once their looks have loaded). In the hall, its scene's fixed camera, the
-// main-menu screen, the shopping cart's screen and the club screen, started as the engine starts a
-// screen once made. Also the first scene's UI cameras, which the start puts up first.
+// main-menu screen, the shopping cart's, the shop's, the item bag's, the activity and the club
+// screens, started as the engine starts a screen once made. Also the first scene's UI cameras, which
+// the start puts up first.
 using UnityEngine;
 
 public static class SceneObjects
@@ -139,8 +140,9 @@ public static class SceneObjects
 	/// list, its switch, which plays the list's tween, and the task button with its markers, the
 	/// action menu's list and buttons, the player list, the menus' pop tweens), started as the
 	/// engine starts a screen once made, which binds it to the main menu controller; so are the
-	/// shopping cart's screen, which binds the cart to its controller, and the club screen, which
-	/// binds itself to the club controller.
+	/// shopping cart's screen, which binds the cart to its controller, the shop's, the item bag's
+	/// and the activity screens, each over the dialogs it makes, and the club screen, which binds
+	/// itself to the club controller.
 	/// </summary>
 	static void PutUpHall()
 	{
@@ -199,6 +201,96 @@ public static class SceneObjects
 				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_add",
 				"ctrlgroup_quickBuyItem/subdialog_changeNumber/Button_minus");
 			cart.AddComponent<UIShoppingCartRoot>().StartOnce();
+		}
+		if (GameObject.Find("UIShopRoot") == null)
+		{
+			// The shop's screen, which its controller opens (as the hall's shop entry calls it), its
+			// root the lists' clipping panel: the shop with its category and offer lists, the
+			// player's money, the gender and mode checkboxes, its quick start (to the cart, its label
+			// the cart's count) and close buttons, bound to the shop's controller.
+			GameObject shop = new GameObject("UIShopRoot", typeof(UIPanel));
+			Dialog(shop, "dialog_shop", typeof(UILinearListView), "list_category", "list_item", typeof(UIImageButton),
+				"Button_quickStart", "Button_close", typeof(UILabel), "Button_quickStart/Label",
+				"subdialog_R_golden/Label_coin_RGolden_value", "subdialog_R_blue/Label_coin_RBlue_value",
+				"subdialog_G/Label_coin_G_value", typeof(UICheckbox), "Checkbox_male", "Checkbox_female",
+				"Checkbox_player", "Checkbox_baby");
+			shop.AddComponent<UIShopRoot>().StartOnce();
+		}
+		if (GameObject.Find("UIItemBagRoot") == null)
+		{
+			// The item bag's screen, its root the lists' clipping panel: the bag with its item and
+			// category lists, money and its bag, shop and sale buttons, the renew prompt, a stack's
+			// context menu (its name and entries), the use-count dialog, the gift choice and the sale
+			// cart (its lists, titles, totals and buttons), with the controls they look up or bind.
+			GameObject bag = new GameObject("UIItemBagRoot", typeof(UIPanel));
+			Dialog(bag, "dialog_bag", typeof(UILinearListView), "list_room", "list_category", typeof(UILabel),
+				"Label_coin_RGolden_value", "Label_coin_RBlue_value", "Label_coin_G_value", typeof(UIImageButton),
+				"Button_babybag", "Button_adultbag", "Button_openBabyShop", "Button_openShop", "Button_sale");
+			Dialog(bag, "dialog_sysmessage1");
+			Dialog(bag, "dialog_itemoperation", typeof(UILabel), "Label_itemName", typeof(UILinearListView),
+				"list_button");
+			Dialog(bag, "dialog_useall", typeof(UIInput), "Input", typeof(UIButton), "Button_add", "Button_minus",
+				typeof(UIImageButton), "Button_confirm");
+			Dialog(bag, "dialog_choosablebag", typeof(UILinearListView), "list_choosableBag", typeof(UILabel),
+				"Label_description", typeof(UISprite), "Sprite_arrow1", "Sprite_arrow2");
+			Dialog(bag, "dialog_salecart", typeof(UILinearListView), "list_item", "list_category", typeof(UILabel),
+				"Label_title", "Label_title1", "Label", "Label_coin_G_value", "Label_coin_RBlue_value",
+				"Label_coin_RGolden_value", typeof(UISprite), "sprite_background", "Sprite_bar", "Sprite_left",
+				"Sprite_right", "sprite_adorn01", "Button_sale/Background", typeof(UIImageButton), "Button_cancel",
+				"button_return", "Button_sale", "Button_confirm", typeof(BoxCollider), "Button_sale");
+			bag.AddComponent<UIItemBagRoot>().StartOnce();
+		}
+		if (GameObject.Find("UIActivityRoot") == null)
+		{
+			// The activity screen, which its controller opens (as the hall's activity button gets it)
+			// and whose continuous login the hall pops, its root the lists' clipping panel: the
+			// activity list and close button, the start-server award's stage list and buttons, the
+			// detail (its text, award list, claim buttons and finished mark, and the layouts' groups,
+			// the gift card's with its button), the hidden buy and the resign dialog with the controls
+			// they bind, and the continuous login: its cancel button and its days' list, with its
+			// clipping panel and its day row (the award cells, the day labels and the claim states).
+			ListItems.UIControllerProvider.GetActivityMain();
+			GameObject activity = new GameObject("UIActivityRoot", typeof(UIPanel));
+			Dialog(activity, "dialog_activity", typeof(UILinearListView), "list_activityName", typeof(UIImageButton),
+				"Button_close");
+			Dialog(activity, "dialog_startserveraward", typeof(UIDynamicListView), "listDynamic_award",
+				typeof(UIImageButton), "Button_left", "Button_right");
+			string detail = "ctrlgroup_activityDetailCommon", reward = detail + "/ctrlgroup_activityReward";
+			string claim = reward + "/ctrlgroup_getreward";
+			Dialog(activity, "dialog_activitydetail", typeof(UICtrlGroup), detail, detail + "/ctrlgroup_activityDesc",
+				reward, claim, "ctrlgroup_dailyLogIn", "ctrlgroup_giftCard", "ctrlgroup_invitationCode",
+				"ctrlgroup_accumulate", "ctrlgroup_sceneAward", "ctrlgroup_upgradeAward", "ctrlgroup_rankingList",
+				"ctrlgroup_divineTune", "ctrlgroup_serialRecharge", "ctrlgroup_mysteryshop", typeof(UILabel),
+				detail + "/ctrlgroup_activityDesc/Label_detail", typeof(UILinearListView), reward + "/list_award",
+				typeof(UIImageButton), claim + "/Button_getAward", claim + "/Button_goto",
+				"ctrlgroup_giftCard/Button_getAward", typeof(UISprite), claim + "/Sprite_finished");
+			Dialog(activity, "dialog_invisiblepurchase", typeof(UICtrlGroup), "ctrlgroup_content",
+				"ctrlgroup_content/ctrlgroup_quickBuyItem", typeof(UILinearListView),
+				"ctrlgroup_content/list_chooseCurrency", typeof(UIImageButton), "ctrlgroup_content/Button_buy",
+				"ctrlgroup_content/Button_cancel", "ctrlgroup_content/ctrlgroup_quickBuyItem/Button_add",
+				"ctrlgroup_content/ctrlgroup_quickBuyItem/Button_minus", typeof(UILabel),
+				"ctrlgroup_content/Button_buy/Label");
+			Dialog(activity, "dialog_resign", typeof(UIImageButton), "Button_ok", "Button_add", "Button_minus",
+				"Button_cancel");
+			string days = "ctrlgroup_catalog/list_continuousLogin";
+			GameObject login = Dialog(activity, "dialog_continuouslogin", typeof(UICtrlGroup), "ctrlgroup_catalog",
+				typeof(UIImageButton), "ctrlgroup_catalog/Button_cancel", typeof(ListItemPrefab),
+				days + "/item_continuousLogin", typeof(UILinearListView), days, typeof(UIPanel), days);
+			Transform list = login.transform.Find(days);
+			// The days' clipping range, which a row must fall in to be made.
+			list.GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 100f, 100f);
+			GameObject day = list.Find("item_continuousLogin").gameObject;
+			foreach (string[] row in new[] { new[] { "award", "awardOne", "awardTwo", "awardThree", "awardFour" },
+				new[] { "label", "Label_dayOne", "Label_dayTwo", "Label_dayThree", "Label_dayFour", "Label_dayFive",
+				"Label_daySix", "Label_daySeven" }, new[] { "button", "Button_canGet", "can'tGet", "haveGot" } })
+			{
+				GameObject part = Put(day, row[0]);
+				for (int i = 1; i < row.Length; i++)
+				{
+					Put(part, row[i]);
+				}
+			}
+			activity.AddComponent<UIActivityRoot>().StartOnce();
 		}
 		if (GameObject.Find("UIClubRoot") == null)
 		{

@@ -10,8 +10,8 @@ using Xunit;
 namespace LANRAREL.Tests
 {
 	/// <summary>
-	/// The club, liveness and sign-in replies of the server, handed on from the game link with the
-	/// shipped metadata loaded, as the game's start loads it.
+	/// The club, liveness, sign-in and continuous-login replies of the server, handed on from the
+	/// game link with the shipped metadata loaded, as the game's start loads it.
 	/// </summary>
 	[Collection("Engine")]
 	public class ActivityTests
@@ -150,6 +150,52 @@ namespace LANRAREL.Tests
 			Assert.Equal(60f, ((AccumulateValueActivity)activities.GetActivity(2800006)).c(0));
 			activities.Reset();
 			FrameLoop.Reset();
+		}
+
+		/// <summary>
+		/// In the hall, the continuous login's status notice (three days logged in, the first
+		/// claimed) shows on the login dialog the start puts up, a row a day: the first claimed, the
+		/// next two to claim, the rest not yet; a day's button asks for that day's reward, which a
+		/// refusal leaves unclaimed and the reply marks claimed.
+		/// </summary>
+		[Fact]
+		public void ContinuousLoginDayIsClaimedThroughItsButton()
+		{
+			HandOnTests.Start();
+			System.Net.Sockets.Socket server = HandOnTests.LogIn();
+			HandOnTests.SelectRole(101);
+			HandOnTests.EnterHall();
+			try
+			{
+				AccumulateLoginStatusNotify notice = new AccumulateLoginStatusNotify();
+				notice.status.login_status = 7;
+				notice.status.reward_status = 1;
+				notice.status.day = 3;
+				Assert.Equal(HandleResult.OK, HandOnTests.Receive(notice));
+				// The login dialog, popped as the hall's activities routine pops it after the update notice.
+				ActivityControllers.ActivityMainController activity = ListItems.UIControllerProvider.GetActivityMain();
+				Game.StartCoroutine(activity.Name());
+				MBDlgBase login = DanceGame.DialogManager.FindDialog("dialog_continuouslogin");
+				Assert.True(login.IsShow());
+				UIListView days = login.GetDlgItem<UIListView>("ctrlgroup_catalog/list_continuousLogin");
+				Assert.True(FrameLoop.RunUntil(() => days.Length == 7 && days[6].listItem != null, 10));
+				Assert.True(days[0].listItem.transform.Find("button/haveGot").gameObject.activeSelf);
+				Assert.True(days[3].listItem.transform.Find("button/can'tGet").gameObject.activeSelf);
+				GameObject claim = days[2].listItem.transform.Find("button/Button_canGet").gameObject;
+				Assert.True(claim.activeSelf);
+
+				claim.SendMessage("OnClick");
+				Assert.Equal((byte)3, Assert.Single(HandOnTests.Sent<AccumulateLoginObtainReward>(server)).day_number);
+				HandOnTests.Receive(new AccumulateLoginObtainReward_Re { retcode = 1, day_number = 3 });
+				Assert.Equal(1, activity.GetAccumulateStatus().reward_status);
+				HandOnTests.Receive(new AccumulateLoginObtainReward_Re { day_number = 3 });
+				Assert.Equal(5, activity.GetAccumulateStatus().reward_status);
+			}
+			finally
+			{
+				HandOnTests.LogOut(server);
+				FrameLoop.Reset();
+			}
 		}
 	}
 }

@@ -209,7 +209,8 @@ namespace LANRAREL.Tests
 			RunTo(85, false);
 
 			Assert.Equal(0, player.JudgeStats[(int)JudgeGrade.Miss]);
-			Assert.Equal(9, player.JudgeStats[(int)JudgeGrade.Perfect] + player.JudgeStats[(int)JudgeGrade.Cool] + player.JudgeStats[(int)JudgeGrade.Nice]);
+			Assert.Equal(9, player.JudgeStats[(int)JudgeGrade.Perfect] + player.JudgeStats[(int)JudgeGrade.Cool]
+				+ player.JudgeStats[(int)JudgeGrade.Nice]);
 			Assert.Equal(8, player.Combo);
 		}
 
@@ -219,11 +220,12 @@ namespace LANRAREL.Tests
 		/// came from. Bubble, in a room of our own, offline: the local server answers the start
 		/// with the Bubble song, whose show time makes a bubble segment that a space press on its
 		/// centre judges Perfect (the shipped bubble score of 100, while the star notes score
-		/// apart), and the round ends through the results in the hall. The lovers (one other
-		/// dancer) and the two teams of two, online with the server's start, sync and results
-		/// fed: the dancers stand in the shipped form of their mode, and the round ends through
-		/// the results in the waiting room. Four-key, online: the shipped four-key song's lanes
-		/// judge their keys, and the server's results end the round the same way.
+		/// apart), its key record sent with a byte a note judged before it and the bubble's grade,
+		/// and the round ends through the results in the hall. The lovers (one other dancer) and
+		/// the two teams of two, online with the server's start, sync and results fed: the dancers
+		/// stand in the shipped form of their mode, and the round ends through the results in the
+		/// waiting room. Four-key, online: the shipped four-key song's lanes judge their keys, and
+		/// the server's results end the round the same way.
 		/// </summary>
 		[Theory]
 		[InlineData(GameMode.StarBubble, 3, null)]
@@ -235,6 +237,8 @@ namespace LANRAREL.Tests
 			// A room of our own, with no form of others to stand in, is played offline.
 			bool offline = form == null;
 			HandOnTests.Start();
+			// Logged in to the test's listener, where the bubble's key record is read.
+			System.Net.Sockets.Socket server = offline ? HandOnTests.LogIn() : null;
 			HandOnTests.SelectRole(41, created: true);
 			HandOnTests.EnterHall();
 			Game.Instance.NetworkState = offline ? NetworkState.Offline : NetworkState.Onine;
@@ -245,7 +249,8 @@ namespace LANRAREL.Tests
 			for (int i = 0; !offline && i < form.Length; i++)
 			{
 				// Seated as pairs: a boy and a girl in each team.
-				detail.list.Add(new RoomRoleInfo { roleid = 41 + i, player_type = (sbyte)(i == 0 ? 3 : 2), gender = (byte)(i % 2), team = (byte)(1 + i / 2) });
+				detail.list.Add(new RoomRoleInfo { roleid = 41 + i, player_type = (sbyte)(i == 0 ? 3 : 2), gender = (byte)(i % 2),
+					team = (byte)(1 + i / 2) });
 				start.players.Add(new DanceRoleInfo { roleid = 41 + i, gender = (byte)(i % 2), team = (byte)(1 + i / 2) });
 			}
 			if (offline)
@@ -265,7 +270,12 @@ namespace LANRAREL.Tests
 				HandOnTests.Receive(show);
 				HandOnTests.Receive(new RoomNotify { oper = 2, roleid = 41 + i });
 			}
-			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return RoomState.GetInstance().GetIsReady() && NoteRegistry.GetInstance().GetPlayers().TrueForAll(p => p.roleId == 41 || ItemRegistry.GetInstance().FindById(p.roleId).HasTransform()); }, 600));
+			Assert.True(FrameLoop.RunUntil(() =>
+			{
+				SceneObjects.PutUp();
+				return RoomState.GetInstance().GetIsReady() && NoteRegistry.GetInstance().GetPlayers()
+					.TrueForAll(p => p.roleId == 41 || ItemRegistry.GetInstance().FindById(p.roleId).HasTransform());
+			}, 600));
 
 			WaitRoomWorld.StartDance();
 			DanceDirector director = DanceDirector.GetInstance();
@@ -273,7 +283,11 @@ namespace LANRAREL.Tests
 			{
 				// A room's round has no vote: once the opening confirmed the start, the sync.
 				HandOnTests.Receive(start);
-				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Camera.main != null && Camera.main.GetComponent<MBStarCameraFollower>() != null; }, 600));
+				Assert.True(FrameLoop.RunUntil(() =>
+				{
+					SceneObjects.PutUp();
+					return Camera.main != null && Camera.main.GetComponent<MBStarCameraFollower>() != null;
+				}, 600));
 				HandOnTests.Receive(new DanceSync { sec = 1 });
 			}
 			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return director.GetStatus() == DanceStatus.d; }, 600));
@@ -281,7 +295,9 @@ namespace LANRAREL.Tests
 			Assert.Equal(song, RoomState.GetInstance().GetSelectedSceneIndex());
 			if (!offline)
 			{
-				Assert.Equal(form, NoteRegistry.GetInstance().GetPlayers().ConvertAll(p => ItemRegistry.GetInstance().FindById(p.roleId).GetGameObject().transform.position.x).OrderBy(x => x));
+				Assert.Equal(form, NoteRegistry.GetInstance().GetPlayers()
+					.ConvertAll(p => ItemRegistry.GetInstance().FindById(p.roleId).GetGameObject().transform.position.x)
+					.OrderBy(x => x));
 			}
 
 			StarPlayer player = StarPlayer.Instance();
@@ -311,17 +327,29 @@ namespace LANRAREL.Tests
 				Assert.Equal(offline ? 0f : 100f, player.Score);
 				// The bubble segment's centre is tick 864 (frame 150), shown 4.5 frames late.
 				Assert.True(FrameLoop.RunUntil(() => Frame() >= 155, 300));
+				// Offline, the local server keeps nothing of the bubble's key record: the press's frame
+				// is played online, its record going to the test's listener.
+				Game.Instance.NetworkState = NetworkState.Onine;
 				Input.SetKey(KeyCode.Space, true);
 				FrameLoop.Step();
 				Input.SetKey(KeyCode.Space, false);
+				Game.Instance.NetworkState = offline ? NetworkState.Offline : NetworkState.Onine;
 				Assert.Equal(100f, player.Score);
 				// The tap at 576 lies in the show time, which takes it out of the bubble song.
 				Assert.Equal(new[] { 1, 0, 0, offline ? 2 : 3 }, player.JudgeCountsByGrade());
 			}
 			if (offline)
 			{
+				// The bubble's key record as sent, a byte a note (the low byte of its record, the tap's
+				// type 0 and its judge): the star note tapped Perfect, the two let pass missed; then
+				// the bubble's own judge.
+				BubbleKeyNormal sent = Assert.Single(HandOnTests.Sent<BubbleKeyNormal>(server));
+				Assert.Equal(new[] { (byte)JudgeGrade.Perfect, (byte)JudgeGrade.Miss, (byte)JudgeGrade.Miss },
+					sent.notes.Cast<byte>());
+				Assert.Equal((byte)JudgeGrade.Perfect, sent.finalperf);
 				Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.a() is StatisticsState, 300));
 				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene, 900));
+				HandOnTests.LogOut(server);
 				TutorialManager.Instance().SetBubbleFinished(false);
 				FrameLoop.Reset();
 				return;
@@ -335,7 +363,8 @@ namespace LANRAREL.Tests
 			Assert.IsType<StatisticsState>(CourseController.Instance.a());
 			Assert.True(DanceDirector.GetInstance().IsIdle());
 			Assert.Equal(player.Score, RoomState.GetInstance().GetDanceScores()[0].score);
-			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is WaitRoomWorld && Application.loadedLevelName == Game.Instance.waitRoom, 1200));
+			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is WaitRoomWorld
+				&& Application.loadedLevelName == Game.Instance.waitRoom, 1200));
 			TutorialManager.Instance().SetBubbleFinished(false);
 			FrameLoop.Reset();
 		}
@@ -394,7 +423,11 @@ namespace LANRAREL.Tests
 				Assert.True(creator.CreateRole());
 				TutorialManager tutorials = TutorialManager.Instance();
 				Assert.True(FrameLoop.RunUntil(() => tutorials.CurrentTutorial() != null, 60));
-				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return tutorials.CurrentTutorial() == null && WorldBase.Current() is PlayRoomScene; }, 900));
+				Assert.True(FrameLoop.RunUntil(() =>
+				{
+					SceneObjects.PutUp();
+					return tutorials.CurrentTutorial() == null && WorldBase.Current() is PlayRoomScene;
+				}, 900));
 				Assert.Equal(1L, SessionController.GetInstance().GetRoleId());
 				// Its end, as the local server keeps it (version 2, no guide finished, then the
 				// tutorial flags: bubble off, guard off, and init on).
@@ -407,7 +440,8 @@ namespace LANRAREL.Tests
 				ActivityControllers.SelectListController selector = ListItems.UIControllerProvider.GetCoveredSelect();
 				Assert.True(menu.IsFreePlayMode());
 				// The song groups' rows take one name a group, the sixth (random) its own.
-				Assert.Equal(Config.Item<MusicListConfig>().random, new ListItems.MusicGroupData(ListItems.MusicGroup.All_In).GroupName);
+				Assert.Equal(Config.Item<MusicListConfig>().random,
+					new ListItems.MusicGroupData(ListItems.MusicGroup.All_In).GroupName);
 				foreach ((GameMode mode, int song) in new[] { (GameMode.StarNormal, 0xf4241), (GameMode.StarTouch, 2) })
 				{
 					// The mode button opens the selector, whose pick and close hand the mode on; the

@@ -96,14 +96,15 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// The login info of a role that played its first tutorial (level 1, customize data version
-		/// 2, no guide finished, dance partners on, the tutorial's bubble and guard flags off and its
-		/// init flag on), and the hall entered as the player info's answer enters it, with what the
-		/// start puts up there.
+		/// 2, no guide finished, dance partners on, the tutorial's bubble flag off, its guard flag,
+		/// the star-normal tutorial's skip, set when that tutorial is done, and its init flag on),
+		/// and the hall entered as the player info's answer enters it, with what the start puts up
+		/// there.
 		/// </summary>
-		internal static void EnterHall()
+		internal static void EnterHall(bool starNormalDone = false)
 		{
 			Receive(new BaseInfoNotify { level = 1, customize_data = new Common.OctetsStream().marshal(2u).marshal(0u)
-				.marshal(true).marshal(false).marshal(false).marshal(true) });
+				.marshal(true).marshal(false).marshal(starNormalDone).marshal(true) });
 			DanceGame.PlayRoomScene.c();
 			Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == WorldType.RoleCreateRoom.ToString(), 60));
 			SceneObjects.PutUp();
@@ -356,8 +357,8 @@ namespace LANRAREL.Tests
 		/// them in; the other dancer's ready and its cancel show in its entry. The dance start that
 		/// answers the host's start makes both dancers and loads the play room, where the round
 		/// reaches its dancing; the host appointed to the other dancer makes us a plain dancer,
-		/// whose ready counts. A member that leaves is let go, and our own leave goes back to the
-		/// hall.
+		/// whose ready counts once answered, not when refused. A member that leaves is let go, and
+		/// our own leave goes back to the hall.
 		/// </summary>
 		[Fact]
 		public void RoomRepliesFillTheWaitingRoomStartTheRoundAndOurLeaveGoesBackToTheHall()
@@ -419,6 +420,9 @@ namespace LANRAREL.Tests
 				Receive(new RoomNotify { oper = 21, roleid = 41, para1 = 42 });
 				Assert.Equal(PlayerRole.Normal, RoomState.GetInstance().GetRoomKind());
 				Assert.Equal(42L, WaitRoomWorld.GetFirstTimestamp());
+				// Our ready refused by the server leaves us not ready; answered, we are.
+				Receive(new RoomOperate_Re { retcode = 1, oper = 2 });
+				Assert.False(UIControllerProvider.GetWaitingRoom().IsRoomPrepared());
 				Receive(new RoomOperate_Re { oper = 2 });
 				Assert.True(UIControllerProvider.GetWaitingRoom().IsRoomPrepared());
 

@@ -50,9 +50,11 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// A fast buy is refused while the money falls short and bought once the money notice
-		/// covers it. Two items in the cart, given through its give dialog to the receiver named
-		/// there, and bought through its buy button: the answer to the first shows the purchase
-		/// hint, the refusal of the second the server's error.
+		/// covers it. The shop, opened from its entry in the hall, lists the shipped offers; two
+		/// of them, picked into its cart, go to the cart by its quick start, which shows their
+		/// costs by money type. The cart is given through its give dialog, with the message typed
+		/// there, to the receiver named there, and bought through its buy button: the answer to
+		/// the first shows the purchase hint, the refusal of the second the server's error.
 		/// </summary>
 		[Fact]
 		public void PurchaseAnswersShowTheSuccessAndTheRefusal()
@@ -69,13 +71,34 @@ namespace LANRAREL.Tests
 			UIControllerProvider.GetFastBuy().StartRoutine();
 			Assert.False(fastBuy.IsShow());
 
-			// The shop the cart is opened from, and the cart, which its screen fills once up, with the
-			// cash the cash notice gives. Its give button opens the give dialog, whose send does
-			// nothing while no receiver is named and, once one is, sends the cart's items as a gift.
-			UIControllerProvider.GetShop();
-			UIControllerProvider.GetShoppingCart().LoadCart(new[] { 19001, 19002 }, null, Gender.Male);
+			// The shop, opened from the hall's navigation as its shop button opens it, lists the
+			// shipped offers; the two, picked into the shop's cart as their rows pick them, go to
+			// the cart by the shop's quick start.
+			UIControllerManager.GetUIController<NavigationPresenter>("UINavigationPageController").OpenShop();
+			MBDlgBase shop = GameObject.Find("UIShopRoot").GetComponent<UIShopRoot>().GetDialog("dialog_shop");
+			Assert.True(shop.IsShow());
+			ShopItem[] offers = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
+				shop.GetDlgItem<UIListView>("list_item"), row => ((ItemPictureController)row.GetItemData()).shopItem));
+			Assert.Equal(new[] { 19101, 19102 },
+				System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Select(offers, offer => offer.GShopID), id => id));
+			foreach (ShopItem offer in offers)
+			{
+				UIControllerProvider.GetShop().SetItemSelected(offer, true);
+			}
+			shop.GetDlgItem("Button_quickStart").SendMessage("OnClick");
+
+			// The cart, which its screen fills once up, shows the sum of its items' shipped prices by
+			// money type, with the cash the cash notice gives. Its give button opens the give dialog,
+			// whose send does nothing while no receiver is named and, once one is, sends the cart's
+			// items as a gift, with the message typed there.
 			HandOnTests.Receive(new CashNotify { cash = 1000 });
 			MBDlgBase cart = CartDialog<MBDlgBase>("dialog_shoppingCart");
+			Assert.True(cart.IsShow());
+			System.Func<MoneyType, string> cost = type => System.Linq.Enumerable.Sum(offers,
+				offer => offer.MoneyType == type ? offer.Price1 : 0).ToString();
+			Assert.Equal(cost(MoneyType.R), cart.GetDlgItem<UILabel>("Label_costR").text);
+			Assert.Equal("0", cart.GetDlgItem<UILabel>("Label_costRBinding").text);
+			Assert.Equal(cost(MoneyType.GameCoin), cart.GetDlgItem<UILabel>("Label_costG").text);
 			UIGiveDlg give = CartDialog<UIGiveDlg>("dialog_give");
 			cart.GetDlgItem("Button_give").SendMessage("OnClick");
 			Assert.True(give.IsShow());
@@ -83,11 +106,13 @@ namespace LANRAREL.Tests
 			give.GetDlgItem("Button_send").SendMessage("OnClick");
 			Assert.Same(shown, UIControllerProvider.GetSysMessage().CurrentPopup());
 			give.GetDlgItem<UIInput>("Input_sendTo").text = "friend";
+			give.GetDlgItem<UIInput>("Input_message").text = "gift_message";
 			give.GetDlgItem("Button_send").SendMessage("OnClick");
 			PopupMessage confirm = UIControllerProvider.GetSysMessage().CurrentPopup();
 			confirm.OnOk(confirm.Context);
 			ItemShoppingSend gift = Assert.Single(HandOnTests.Sent<ItemShoppingSend>(server));
 			Assert.Equal("friend", gift.receiver_name.ToString());
+			Assert.Equal("gift_message", gift.content.ToString());
 			Assert.Equal(2, gift.details.Count);
 			HandOnTests.Receive(new ItemShoppingSend_Re());
 			Assert.Equal(Config.Item<ShopWords>().send_success, Shown());
@@ -108,9 +133,9 @@ namespace LANRAREL.Tests
 		/// The inventory asked for on entering the world fills the player's bag at the server's
 		/// positions, past the worn slots; a use answered takes the used items off the stack, and a
 		/// stack used up leaves the bag, as do the stacks the sale cart sold once the sale is answered.
-		/// A stack's context menu lists its actions; its renew is refused while the money falls short.
-		/// An out-of-date stack's menu offers its renew, sent once the money notice covers it; the
-		/// renew answered puts the stack in date again.
+		/// A stack's context menu, opened on the bag's screen put up in the hall, lists its actions; its
+		/// renew is refused while the money falls short. An out-of-date stack's menu offers its renew,
+		/// sent once the money notice covers it; the renew answered puts the stack in date again.
 		/// </summary>
 		[Fact]
 		public void InventoryFillsTheBagAndAnsweredUsesTakeFromTheStack()
@@ -130,14 +155,17 @@ namespace LANRAREL.Tests
 				Assert.Equal(19003, bag.GetItemAt(first + 2).ID);
 				Assert.Equal(5, bag.GetItemAt(first + 2).Count);
 
-				// The first stack's context menu lists its actions and the close entry.
+				// The first stack's context menu, opened on the bag's screen the start puts up in the hall,
+				// lists its actions and the close entry.
 				ItemBagController itemBag = UIControllerProvider.GetItemBag();
-				UIDlgItemContextMenu menu = SceneObjects.Dialog(new GameObject("UIRoot"), "dialog_itemContextMenu", typeof(UILabel), "Label_itemName", typeof(UILinearListView), "list_button").AddComponent<UIDlgItemContextMenu>();
-				menu.StartOnce();
+				UIDlgItemContextMenu menu = (UIDlgItemContextMenu)GameObject.Find("UIItemBagRoot")
+					.GetComponent<UIItemBagRoot>().GetDialog("dialog_itemOperation");
 				itemBag.OpenItemContextMenu(first);
+				Assert.True(menu.IsShow());
 				ItemBagMenuItemName names = Config.Item<ItemBagMenuItemName>();
 				Assert.Equal(new[] { names.use, names.give, Config.Item<PlayerMenu>().Close },
-					System.Linq.Enumerable.Select(menu.GetDlgItem<UIListView>("list_button"), row => ((ItemContextMenuController.ContextMenuEntry)row.GetItemData()).Text));
+					System.Linq.Enumerable.Select(menu.GetDlgItem<UIListView>("list_button"),
+						row => ((ItemContextMenuController.ContextMenuEntry)row.GetItemData()).Text));
 				// Its renew, with the shop's offers the role's selection sets up: refused while the
 				// game coins fall short; opened again once the money notice covers the price, sent,
 				// which closes its dialog.
@@ -177,16 +205,21 @@ namespace LANRAREL.Tests
 				expired.items.Add(new GInventory { id = 19001, pos = first, count = 1, expire_date = 500 });
 				HandOnTests.Receive(expired);
 				itemBag.OpenItemContextMenu(first);
-				ItemContextMenuController.ContextMenuEntry[] entries = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(menu.GetDlgItem<UIListView>("list_button"), row => (ItemContextMenuController.ContextMenuEntry)row.GetItemData()));
-				Assert.Equal(new[] { names.renew, names.destroy, Config.Item<PlayerMenu>().Close }, System.Linq.Enumerable.Select(entries, entry => entry.Text));
-				UIControllerManager.GetUIController<ItemContextMenuController>("UIItemBagContextMenuController").OnMenuEntryClicked(entries[0]);
+				ItemContextMenuController.ContextMenuEntry[] entries = System.Linq.Enumerable.ToArray(
+					System.Linq.Enumerable.Select(menu.GetDlgItem<UIListView>("list_button"),
+						row => (ItemContextMenuController.ContextMenuEntry)row.GetItemData()));
+				Assert.Equal(new[] { names.renew, names.destroy, Config.Item<PlayerMenu>().Close },
+					System.Linq.Enumerable.Select(entries, entry => entry.Text));
+				UIControllerManager.GetUIController<ItemContextMenuController>("UIItemBagContextMenuController")
+					.OnMenuEntryClicked(entries[0]);
 				Assert.True(renew.IsShow());
 				renewing.StartRoutine();
 				Assert.False(renew.IsShow());
 				HandOnTests.Receive(new ItemRecharge_Re { pos = first, expire_date = 2000 });
 				Assert.False(bag.GetItemAt(first).OutOfDate);
 				itemBag.OpenItemContextMenu(first);
-				Assert.Equal(names.use, ((ItemContextMenuController.ContextMenuEntry)menu.GetDlgItem<UIListView>("list_button")[0].GetItemData()).Text);
+				Assert.Equal(names.use, ((ItemContextMenuController.ContextMenuEntry)
+					menu.GetDlgItem<UIListView>("list_button")[0].GetItemData()).Text);
 			}
 			finally
 			{

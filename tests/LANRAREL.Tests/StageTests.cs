@@ -69,12 +69,15 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// Online, logged in to a listener of the test's own, in the hall of a role made as the
-		/// role-create screen makes it, with the shipped chart the start fetched: the arena star's
-		/// button offers the star-normal tutorial, whose OK enters the play room and runs the
-		/// tutorial from its shipped template on the star song, its sections in order to the last,
-		/// which ends it, saves the role's customize data with the skip flag set and takes us back
-		/// to the hall. The star's button then creates the arena's room with no prompt, and so does
-		/// the sub-stage in the prompt's range.
+		/// role-create screen makes it, with the shipped chart the start fetched: before the
+		/// star-normal tutorial is done, the chapter's sub-stage in the prompt's range (1201),
+		/// started from the chapter screen's entries, offers the tutorial and asks for no room,
+		/// while one outside it (1202) asks for its room with no prompt. The arena star's button
+		/// offers the tutorial too, whose OK enters the play room and runs the tutorial from its
+		/// shipped template on the star song, its sections shown as the beats reach them (the
+		/// welcome before the instruction) to the last, which ends it, saves the role's customize
+		/// data with the skip flag set and takes us back to the hall. The star's button then
+		/// creates the arena's room with no prompt, and so does the sub-stage in the prompt's range.
 		/// </summary>
 		[Fact]
 		public void StarNormalStart_RunsTheTutorialFromItsTemplate_ThenTheStarAndTheSubStageCreateTheirRooms()
@@ -89,6 +92,20 @@ namespace LANRAREL.Tests
 				HandOnTests.SelectRole(41, created: true);
 				HandOnTests.EnterHall();
 
+				ActivityControllers.ChapterController chapter = UIControllerProvider.GetChapter();
+				chapter.OpenProgress(-1, -1, -1);
+				chapter.SetSubchapter(1201);
+				chapter.StartSubchapter(false);
+				PopupMessage prompt = UIControllerProvider.GetSysMessage().CurrentPopup();
+				Assert.Equal("star_normal_start_words", prompt.Text);
+				Assert.Empty(HandOnTests.Sent<RoomCreate>(server));
+				// Out of the prompt's range, the sub-stage asks for its room as it would once the tutorial is done.
+				chapter.SetSubchapter(1202);
+				chapter.StartSubchapter(false);
+				Assert.Same(prompt, UIControllerProvider.GetSysMessage().CurrentPopup());
+				RoomCreate stage = Assert.Single(HandOnTests.Sent<RoomCreate>(server));
+				Assert.Equal(((int)RoomMode.StageSingleplayer, 1202), (stage.roomtype, stage.stageid));
+
 				StarArenaController arena = UIControllerProvider.GetStarArena();
 				arena.OpenArenaAt(-1);
 				arena.ConfirmSelection(false);
@@ -101,12 +118,30 @@ namespace LANRAREL.Tests
 				Assert.IsType<NoteProcessor>(director.GetCurrentState());
 				Assert.Equal(0xf4241, RoomState.GetInstance().GetSelectedSceneIndex());
 				// The play room loads, where the start puts up the tutorial's screen; the sections
-				// run as the song's beats pass them, the last (beat 960) ending the tutorial.
+				// run as the song's beats pass them, the last (beat 960) ending the tutorial. Each
+				// frame notes whether the NPC's welcome has shown yet, and the instruction's content
+				// (its dialog shows with the screen's title, its content only with a section's hint).
+				int frames = 0, welcomed = 0, instructed = 0;
 				Assert.True(FrameLoop.RunUntil(() =>
 				{
 					SceneObjects.PutUp();
+					GameObject screen = GameObject.Find("UITutorialRoot");
+					UITutorialRoot root = screen == null ? null : screen.GetComponent<UITutorialRoot>();
+					frames++;
+					if (welcomed == 0 && root != null && root.GetDialog("dialog_tutorialNPC1").IsShow())
+					{
+						welcomed = frames;
+					}
+					MBDlgBase instruction = root == null ? null : root.GetDialog("dialog_instruction");
+					if (instructed == 0 && instruction != null && instruction.IsShow()
+						&& instruction.IsItemShow("ctrlgroup_instructionContent"))
+					{
+						instructed = frames;
+					}
 					return tutorials.CurrentTutorial() == null;
 				}, 900));
+				Assert.NotEqual(0, welcomed);
+				Assert.True(welcomed < instructed);
 				Assert.True(tutorials.IsSkipTutorial());
 				Assert.True(FrameLoop.RunUntil(() =>
 				{
@@ -121,7 +156,6 @@ namespace LANRAREL.Tests
 					HandOnTests.Sent<PlayerCustomizeDataSet>(server).Last().customize_data.getBytes());
 
 				arena.ConfirmSelection(false);
-				ActivityControllers.ChapterController chapter = UIControllerProvider.GetChapter();
 				chapter.OpenProgress(-1, -1, -1);
 				chapter.SetSubchapter(1201);
 				chapter.StartSubchapter(false);
@@ -146,10 +180,12 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// Online, the server's replies fed, in the hall of a role made as the role-create screen
-		/// makes it, its tutorials done and its progress past sub-stage 1201: sub-stage 1202, chosen
-		/// and started from the chapter screen's entries, and then the arena's star, chosen and
-		/// confirmed from the arena screen's, each create their room, play their round on the
+		/// Online, logged in to a listener of the test's own, the server's replies fed once the
+		/// game has asked, in the hall of a role made as the role-create screen makes it, whose
+		/// login info says its tutorials done (the star-normal tutorial's skip flag set), and its
+		/// progress past sub-stage 1201: sub-stage 1202, chosen and started from the chapter
+		/// screen's entries, and then the arena's star, chosen and confirmed through the arena
+		/// screen's button with no prompt, each ask for their room, play their round on the
 		/// shipped star song their record names (four taps on time, all perfect), take what their
 		/// result and finish notices give (1202 its grade and best, the star set 1310 its best and
 		/// percent of the star's full point) and, once the score screen and the award screen close,
@@ -159,10 +195,11 @@ namespace LANRAREL.Tests
 		public void SubStageAndArenaStar_PlayTheirRoundsAndComeBackToTheWaitingRoom()
 		{
 			HandOnTests.Start();
+			Socket server = HandOnTests.LogIn();
 			try
 			{
 				HandOnTests.SelectRole(41, created: true);
-				HandOnTests.EnterHall();
+				HandOnTests.EnterHall(starNormalDone: true);
 				StageInfoAllNotify progress = new StageInfoAllNotify();
 				progress.stage_info.passed_stages.Add(new LANRAREL.Rpcdata.Stage { stageid = 1201, score = 300, grade = 1 });
 				HandOnTests.Receive(progress);
@@ -173,13 +210,17 @@ namespace LANRAREL.Tests
 				chapter.OpenProgress(-1, -1, -1);
 				chapter.SetSubchapter(1202);
 				chapter.StartSubchapter(false);
+				Assert.Equal(new[] { ((int)RoomMode.StageSingleplayer, 1202) },
+					HandOnTests.Sent<RoomCreate>(server).Select(create => (create.roomtype, create.stageid)));
 				StageResultNotify stageResult = new StageResultNotify { roleid = 41, stageid = 1202, grade = 2 };
 				StageFinishNotify stageFinish = new StageFinishNotify { roleid = 41 };
 				stageFinish.stage.stageid = 1202;
 				stageFinish.stage.score = 400;
 				stageFinish.stage.grade = 2;
-				PlayRound(new RoomDetailInfo_Re { roomid = 7, roomtype = (int)RoomMode.StageSingleplayer, stageid = 1202 }, stages.GetSubChapterTemplate(1202).musicId,
-					new StageCurrentNotify { stageid = 1202 }, stageResult, stageFinish, () => UIControllerManager.GetUIController<SingleScoreListController>("UISingleStageScoreListController").StartRoutine());
+				PlayRound(new RoomDetailInfo_Re { roomid = 7, roomtype = (int)RoomMode.StageSingleplayer, stageid = 1202 },
+					stages.GetSubChapterTemplate(1202).musicId, new StageCurrentNotify { stageid = 1202 }, stageResult,
+					stageFinish, () => UIControllerManager
+						.GetUIController<SingleScoreListController>("UISingleStageScoreListController").StartRoutine());
 				Assert.True(stages.IsStageCleared(1202));
 				Assert.Equal(2, stages.GetStageGrade(1202));
 				Assert.Equal(400, stages.GetBestScore(1202));
@@ -187,17 +228,25 @@ namespace LANRAREL.Tests
 
 				// Back to the hall, from which the arena's star is chosen.
 				HandOnTests.Receive(new RoomLeave_Re { roleid = 41 });
-				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Application.loadedLevelName == WorldType.RoleCreateRoom.ToString(); }, 60));
+				Assert.True(FrameLoop.RunUntil(() =>
+				{
+					SceneObjects.PutUp();
+					return Application.loadedLevelName == WorldType.RoleCreateRoom.ToString();
+				}, 60));
 				StarArenaController arena = UIControllerProvider.GetStarArena();
 				arena.OpenArenaAt(-1);
 				arena.ConfirmSelection(false);
+				Assert.Equal(new[] { ((int)RoomMode.DivisionFinals, 1310) },
+					HandOnTests.Sent<RoomCreate>(server).Select(create => (create.roomtype, create.stageid)));
 				ArenaResultNotify arenaResult = new ArenaResultNotify { roleid = 41, arenaid = 1310, grade = 2 };
 				ArenaFinishNotify arenaFinish = new ArenaFinishNotify { roleid = 41 };
 				arenaFinish.arena.arenaid = 1310;
 				arenaFinish.arena.score = 400;
 				arenaFinish.arena.grade = 2;
-				PlayRound(new RoomDetailInfo_Re { roomid = 8, roomtype = (int)RoomMode.DivisionFinals, arenaid = 1310 }, ArenaManager.GetInstance().GetStarTemplate(1310).musicId,
-					new ArenaCurrentNotify { arenaid = 1310 }, arenaResult, arenaFinish, () => UIControllerManager.GetUIController<StarArenaScoreListController>("UIStarArenaScoreListController").StartRoutine());
+				PlayRound(new RoomDetailInfo_Re { roomid = 8, roomtype = (int)RoomMode.DivisionFinals, arenaid = 1310 },
+					ArenaManager.GetInstance().GetStarTemplate(1310).musicId, new ArenaCurrentNotify { arenaid = 1310 },
+					arenaResult, arenaFinish, () => UIControllerManager
+						.GetUIController<StarArenaScoreListController>("UIStarArenaScoreListController").StartRoutine());
 				ArenaManager.ArenaStar star = ArenaManager.GetInstance().FindCurrentStar(1310);
 				Assert.Equal(2, star.Best);
 				Assert.Equal(100, star.Percent);
@@ -205,10 +254,13 @@ namespace LANRAREL.Tests
 			}
 			finally
 			{
+				HandOnTests.LogOut(server);
 				Input.touches = null;
 				Game.IsBackgroundDownloadEnabled = true;
 				// The room state lives as long as the process: the next room is not a stage's or an arena's.
 				RoomState.GetInstance().SetPlayPhase(RoomMode.Normal);
+				// The tutorials' flags live as long as the process: the next role has done none.
+				TutorialManager.Instance().SetSkipTutorial(false);
 				TutorialManager.Instance().SetBubbleFinished(false);
 				FrameLoop.Reset();
 			}
