@@ -7,9 +7,10 @@
 // the play room screen's heart dialog, which the results clear. In the waiting room, its scene's
 // art object (MBWaitRoomArt, which adds the waiting room's camera and the behaviours that bring the
 // players into the room once their looks have loaded). In the hall, its scene's fixed camera, the
-// main-menu screen, the shopping cart's, the shop's, the item bag's, the activity and the club
-// screens, started as the engine starts a screen once made. Also the first scene's UI cameras, which
-// the start puts up first.
+// main-menu screen, the shopping cart's, the shop's, the item bag's, the update notice's, the
+// activity and the club screens, started as the engine starts a screen once made. Also the first
+// scene's UI cameras, which the start puts up first, and, in whatever level, the common-data
+// level's object, kept across levels, whose blank children give the player guide its markers.
 using UnityEngine;
 
 public static class SceneObjects
@@ -25,9 +26,28 @@ public static class SceneObjects
 		cameras.AddComponent<MBUICameras>();
 	}
 
-	/// <summary>Puts up what the loaded play or waiting room or hall has not got yet; nothing in another level.</summary>
+	/// <summary>
+	/// Puts up what the loaded play or waiting room or hall has not got yet, and the common-data
+	/// object in any level.
+	/// </summary>
 	public static void PutUp()
 	{
+		if (MBCollector.Instace == null)
+		{
+			// The common-data level's object (UIPrefabs_commonData), as its load makes it: registered
+			// by its manager, kept across levels by its init script, which adds the collector, over
+			// the blank children the collector hands on (the guide's two rectangles and four
+			// arrows), then started as the level's load starts it.
+			GameObject common = new GameObject("UIPrefabs_commonData", typeof(MBUICommonPrefabsManager));
+			foreach (string name in new[] { "p_xinshouyindao07", "p_xinshouyindao08",
+				"chengxu_xinshouyindao_arrowLeft", "chengxu_xinshouyindao_arrowRight", "chengxu_xinshouyindao_arrowUp",
+				"chengxu_xinshouyindao_arrowDown" })
+			{
+				Put(common, name);
+			}
+			UICommonPrefabsInitScript.Initialise(common);
+			MBCollector.Instace.StartOnce();
+		}
 		if (Application.loadedLevelName == Game.Instance.waitRoom && GameObject.Find("WaitRoomArt") == null)
 		{
 			new GameObject("WaitRoomArt").AddComponent<MBWaitRoomArt>();
@@ -137,12 +157,12 @@ public static class SceneObjects
 	/// <summary>
 	/// The hall's fixed camera, which shows the previews, and the main-menu screen: its root (the
 	/// lists' clipping panel) over its four dialogs with the controls it binds (the left menu's
-	/// list, its switch, which plays the list's tween, and the task button with its markers, the
-	/// action menu's list and buttons, the player list, the menus' pop tweens), started as the
-	/// engine starts a screen once made, which binds it to the main menu controller; so are the
-	/// shopping cart's screen, which binds the cart to its controller, the shop's, the item bag's
-	/// and the activity screens, each over the dialogs it makes, and the club screen, which binds
-	/// itself to the club controller.
+	/// list, its switch, with a button's collider, which plays the list's tween, and the task
+	/// button with its markers, the action menu's list and buttons, the player list, the menus' pop
+	/// tweens), started as the engine starts a screen once made, which binds it to the main menu
+	/// controller; so are the shopping cart's screen, which binds the cart to its controller, the
+	/// shop's, the item bag's, the update notice's and the activity screens, each over the dialogs
+	/// it makes, and the club screen, which binds itself to the club controller.
 	/// </summary>
 	static void PutUpHall()
 	{
@@ -155,7 +175,8 @@ public static class SceneObjects
 			GameObject root = new GameObject("UIMainMenuRoot", typeof(UIPanel));
 			GameObject menu = Dialog(root, "dialog_mainmenu");
 			GameObject left = Put(menu, "listDynamic_left", typeof(UIDynamicListView), typeof(TweenPosition));
-			Put(menu, "ImageButton_left", typeof(UIButtonTween)).GetComponent<UIButtonTween>().tweenTarget = left;
+			Put(menu, "ImageButton_left", typeof(UIButtonTween), typeof(BoxCollider)).GetComponent<UIButtonTween>()
+				.tweenTarget = left;
 			GameObject taskGuide = Put(menu, "ctrlgroup_taskGuide", typeof(UICtrlGroup));
 			Put(taskGuide, "Button_taskGuide", typeof(UIButton));
 			foreach (string marker in new[] { "ctrlgroup_completed", "ctrlgroup_newTask", "ctrlgroup_inProgress" })
@@ -207,13 +228,14 @@ public static class SceneObjects
 			// The shop's screen, which its controller opens (as the hall's shop entry calls it), its
 			// root the lists' clipping panel: the shop with its category and offer lists, the
 			// player's money, the gender and mode checkboxes, its quick start (to the cart, its label
-			// the cart's count) and close buttons, bound to the shop's controller.
+			// the cart's count) and close buttons (the close with a button's collider), bound to the
+			// shop's controller.
 			GameObject shop = new GameObject("UIShopRoot", typeof(UIPanel));
 			Dialog(shop, "dialog_shop", typeof(UILinearListView), "list_category", "list_item", typeof(UIImageButton),
 				"Button_quickStart", "Button_close", typeof(UILabel), "Button_quickStart/Label",
 				"subdialog_R_golden/Label_coin_RGolden_value", "subdialog_R_blue/Label_coin_RBlue_value",
 				"subdialog_G/Label_coin_G_value", typeof(UICheckbox), "Checkbox_male", "Checkbox_female",
-				"Checkbox_player", "Checkbox_baby");
+				"Checkbox_player", "Checkbox_baby", typeof(BoxCollider), "Button_close");
 			shop.AddComponent<UIShopRoot>().StartOnce();
 		}
 		if (GameObject.Find("UIItemBagRoot") == null)
@@ -240,15 +262,32 @@ public static class SceneObjects
 				"button_return", "Button_sale", "Button_confirm", typeof(BoxCollider), "Button_sale");
 			bag.AddComponent<UIItemBagRoot>().StartOnce();
 		}
+		if (GameObject.Find("UIUpdateInfoRoot") == null)
+		{
+			// The update notice's screen, on which the hall's activities routine shows the
+			// announcement first and the star arena shows its help: its dialog with the text (a rich
+			// text, which lays its lines out with its label template's font, blank), the close
+			// button, the title and the title's background, bound to its controller.
+			ListItems.UIControllerProvider.GetUpdateInfo();
+			GameObject info = new GameObject("UIUpdateInfoRoot");
+			UIRichText text = Dialog(info, "dialog_updateinfo", typeof(UIRichText), "Label_content",
+				typeof(UIImageButton), "Button_close", typeof(UILabel), "Label_titleAnnoucement", typeof(UISprite),
+				"Sprite (common_button_a26_pressed)").transform.Find("Label_content").GetComponent<UIRichText>();
+			text.LabelTemplate = Put(info, "LabelTemplate", typeof(UILabel));
+			text.LabelTemplate.GetComponent<UILabel>().font = Put(info, "Font", typeof(UIFont)).GetComponent<UIFont>();
+			info.AddComponent<UIUpdateInfoRoot>().StartOnce();
+		}
 		if (GameObject.Find("UIActivityRoot") == null)
 		{
-			// The activity screen, which its controller opens (as the hall's activity button gets it)
-			// and whose continuous login the hall pops, its root the lists' clipping panel: the
-			// activity list and close button, the start-server award's stage list and buttons, the
-			// detail (its text, award list, claim buttons and finished mark, and the layouts' groups,
-			// the gift card's with its button), the hidden buy and the resign dialog with the controls
-			// they bind, and the continuous login: its cancel button and its days' list, with its
-			// clipping panel and its day row (the award cells, the day labels and the claim states).
+			// The activity screen, which its controller opens (as the hall's activity button gets
+			// it) and whose continuous login the hall's activities routine pops online once the
+			// update notice closes, its root the lists' clipping panel: the activity list and close
+			// button, the start-server award's stage list and buttons, the detail (its text, award
+			// list, claim buttons, the common one with its label, collider and background, and
+			// finished mark, and the layouts' groups, the gift card's with its button), the hidden
+			// buy (its title, count and words) and the resign dialog with the controls they bind,
+			// and the continuous login: its cancel button and its days' list, with its clipping
+			// panel and its day row (the award cells, the day labels and the claim states).
 			ListItems.UIControllerProvider.GetActivityMain();
 			GameObject activity = new GameObject("UIActivityRoot", typeof(UIPanel));
 			Dialog(activity, "dialog_activity", typeof(UILinearListView), "list_activityName", typeof(UIImageButton),
@@ -263,13 +302,16 @@ public static class SceneObjects
 				"ctrlgroup_divineTune", "ctrlgroup_serialRecharge", "ctrlgroup_mysteryshop", typeof(UILabel),
 				detail + "/ctrlgroup_activityDesc/Label_detail", typeof(UILinearListView), reward + "/list_award",
 				typeof(UIImageButton), claim + "/Button_getAward", claim + "/Button_goto",
-				"ctrlgroup_giftCard/Button_getAward", typeof(UISprite), claim + "/Sprite_finished");
+				"ctrlgroup_giftCard/Button_getAward", typeof(BoxCollider), claim + "/Button_getAward",
+				typeof(UISprite), claim + "/Sprite_finished", claim + "/Button_getAward/Background", typeof(UILabel),
+				claim + "/Button_getAward/Label");
 			Dialog(activity, "dialog_invisiblepurchase", typeof(UICtrlGroup), "ctrlgroup_content",
 				"ctrlgroup_content/ctrlgroup_quickBuyItem", typeof(UILinearListView),
 				"ctrlgroup_content/list_chooseCurrency", typeof(UIImageButton), "ctrlgroup_content/Button_buy",
 				"ctrlgroup_content/Button_cancel", "ctrlgroup_content/ctrlgroup_quickBuyItem/Button_add",
 				"ctrlgroup_content/ctrlgroup_quickBuyItem/Button_minus", typeof(UILabel),
-				"ctrlgroup_content/Button_buy/Label");
+				"ctrlgroup_content/Button_buy/Label", "ctrlgroup_content/Label_title",
+				"ctrlgroup_content/Label_content", "ctrlgroup_content/ctrlgroup_quickBuyItem/Label");
 			Dialog(activity, "dialog_resign", typeof(UIImageButton), "Button_ok", "Button_add", "Button_minus",
 				"Button_cancel");
 			string days = "ctrlgroup_catalog/list_continuousLogin";

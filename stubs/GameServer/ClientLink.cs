@@ -1,10 +1,11 @@
 // Stand-in for one client connection of the game's server: the link handshake the client expects
 // (challenge, response, key exchange, online announce), then keep-alive, server time, role list,
-// role creation, role selection, entering the world, player info and login info (the role's base
-// info), each answer computed from the request and the role store, which also keeps each role's
-// customize data the client sets; and a room of the role's own: its creation, the scene, mode and
-// song chosen in it, the host's start, the round's sync and, once its song's duration has passed,
-// its end, answered from the room the store keeps.
+// role creation, role selection, entering the world (with the role's continuous-login status),
+// player info and login info (the role's base info), each answer computed from the request and the
+// role store, which also keeps each role's customize data the client sets; the activity list (the
+// server runs no activity) and a continuous-login day's claim; and a room of the role's own: its
+// creation, the scene, mode and song chosen in it, the host's start, the round's sync and, once
+// its song's duration has passed, its end, answered from the room the store keeps.
 // Once keys are exchanged, what the client sends is ARCFOUR-enciphered, and what is sent to it is
 // raw deflate (one stream for the session) then ARCFOUR. Other requests are logged and left unanswered.
 using System;
@@ -117,12 +118,19 @@ namespace GameServer
 			case GetPlayerInfo getPlayerInfo:
 				OnGetPlayerInfo(getPlayerInfo);
 				break;
+			case ActivityGetList _:
+				// The server runs no activity: the list it sends is empty.
+				Send(new ActivityListNotify { localsid = sid });
+				break;
 			case GameDataSend gameDataSend:
 				Command command = Command.Decode(gameDataSend.data);
 				switch (command)
 				{
 				case AcquireLoginInfo _:
 					OnAcquireLoginInfo();
+					break;
+				case AccumulateLoginObtainReward obtainReward:
+					OnObtainLoginReward(obtainReward);
 					break;
 				case RoomCreate roomCreate:
 					OnRoomCreate(roomCreate);
@@ -233,6 +241,24 @@ namespace GameServer
 			Log(ok ? "role " + enterWorld.roleid + " entered the world"
 				: "role " + enterWorld.roleid + " was not selected");
 			Send(new EnterWorld_Re { retcode = ok ? 0 : Failed, localsid = (uint)sid, roleid = enterWorld.roleid });
+			if (ok)
+			{
+				AccumulateLoginStatus status = realm.EnterWorld(selected,
+					(int)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+				Log("continuous login of " + Describe(selected) + ": day " + status.day + ", days logged in "
+					+ status.login_status + ", claimed " + status.reward_status);
+				Send(new GameDataSend { data = new AccumulateLoginStatusNotify { status = status }.Encode() });
+			}
+		}
+
+		/// <summary>The day's claim of the continuous login: the day marked claimed, or refused (Failed).</summary>
+		private void OnObtainLoginReward(AccumulateLoginObtainReward obtain)
+		{
+			bool ok = realm.ClaimLoginReward(selected, obtain.day_number);
+			Log("continuous login of " + Describe(selected) + ": day " + obtain.day_number
+				+ (ok ? " claimed" : " refused"));
+			Send(new GameDataSend { data = new AccumulateLoginObtainReward_Re { retcode = ok ? 0 : Failed,
+				day_number = obtain.day_number }.Encode() });
 		}
 
 		/// <summary>

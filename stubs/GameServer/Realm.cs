@@ -1,6 +1,7 @@
 // Stand-in for the game server's account and role store: the one account the server starts with,
 // the roles created during the run (each with the customize data its client set, as the role's
-// config data) and the rooms made (id, host, members, mode, song, dance scene), kept in memory and
+// config data, and its continuous login: the days it entered the world on and the days' rewards
+// claimed) and the rooms made (id, host, members, mode, song, dance scene), kept in memory and
 // shared by every link.
 using System.Collections.Generic;
 using System.Text;
@@ -18,6 +19,7 @@ namespace GameServer
 		public readonly string Account;
 		private readonly string password;
 		private readonly List<GRoleInfo> roles = new List<GRoleInfo>();
+		private readonly Dictionary<long, AccumulateLoginStatus> logins = new Dictionary<long, AccumulateLoginStatus>();
 		private long lastRoleId;
 		private int lastRoomId;
 
@@ -68,6 +70,48 @@ namespace GameServer
 		public GRoleInfo FindRole(long id)
 		{
 			lock (roles) return roles.Find(r => r.id == id);
+		}
+
+		/// <summary>
+		/// The role's continuous login as it enters the world at the given time: a calendar day
+		/// it had not entered on counts as its next day, logged in; the days claimed stay.
+		/// </summary>
+		public AccumulateLoginStatus EnterWorld(GRoleInfo role, int now)
+		{
+			const int day = 24 * 3600;
+			lock (roles)
+			{
+				if (!logins.TryGetValue(role.id, out AccumulateLoginStatus status))
+				{
+					logins[role.id] = status = new AccumulateLoginStatus();
+				}
+				if (role.lastlogin_time / day != now / day)
+				{
+					status.day++;
+					status.login_status |= 1 << (status.day - 1);
+				}
+				role.lastlogin_time = now;
+				return (AccumulateLoginStatus)status.Clone();
+			}
+		}
+
+		/// <summary>
+		/// The given day's reward of the role's continuous login, claimed when that day is logged
+		/// in and not claimed yet: the day marked claimed, and true.
+		/// </summary>
+		public bool ClaimLoginReward(GRoleInfo role, int dayNumber)
+		{
+			int bit = 1 << (dayNumber - 1);
+			lock (roles)
+			{
+				AccumulateLoginStatus status = logins[role.id];
+				if ((status.login_status & bit) == 0 || (status.reward_status & bit) != 0)
+				{
+					return false;
+				}
+				status.reward_status |= bit;
+				return true;
+			}
 		}
 
 		/// <summary>A new room of the next id, whose host is its one member.</summary>

@@ -1,4 +1,6 @@
+using System.Diagnostics;
 using System.Linq;
+using System.Text;
 using Activities;
 using Gameplay;
 using LANRAREL.Common;
@@ -109,16 +111,28 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
+		/// In the hall, with the activity screen the start puts up, the activity list's notice shows
+		/// the accumulated recharge's detail, its claim button with its label and nothing to claim.
 		/// The daily sign-in notice loads the shipped sign-in activity and marks the signed days and
-		/// today, still to sign; a day missed is made up through the hidden buy, refused without the
-		/// money and bought with it. The accumulated recharge and spending notices load theirs.
+		/// today, still to sign; the days missed are made up on the hidden buy dialog, whose buttons
+		/// change its count and so the cost: refused past the money, bought within it. The
+		/// accumulated recharge and spending notices load theirs.
 		/// </summary>
 		[Fact]
 		public void DailySignInNoticeMarksTheSignedDays()
 		{
 			HandOnTests.Start();
+			HandOnTests.SelectRole(1);
+			HandOnTests.EnterHall();
 			ActivityManager activities = ActivityManager.GetInstance();
 			activities.Reset();
+			HandOnTests.Receive(new ActivityListNotify { activities = { new ActivityInfo { activity_id = 2800102 } } });
+			string reward = "ctrlgroup_activityDetailCommon/ctrlgroup_activityReward/ctrlgroup_getreward/";
+			GameObject claim = DanceGame.DialogManager.FindDialog("dialog_activitydetail")
+				.GetDlgItem(reward + "Button_getAward");
+			Assert.True(claim.activeSelf);
+			Assert.True(claim.transform.Find("Label").gameObject.activeSelf);
+			Assert.False(claim.GetComponent<BoxCollider>().enabled);
 
 			SignUpStatusNotify notice = new SignUpStatusNotify();
 			notice.status.day = 3;
@@ -130,18 +144,26 @@ namespace LANRAREL.Tests
 			Assert.Equal(2, sign.GetCurrentSignIndex());
 			Assert.True(sign.IsActive());
 
-			// Day 3 left unsigned is made up with the shipped re-sign item, as the shop offers it.
-			notice.status.day = 4;
+			// Days 3 and 4 left unsigned are made up with the shipped re-sign item, as the shop
+			// offers it at 100 coins a day, with 100 coins held.
+			notice.status.day = 5;
 			HandOnTests.Receive(notice);
-			HandOnTests.SelectRole(1);
+			HandOnTests.Receive(new MoneyNotify { money = 100 });
 			Gameplay.CurrentRoom.a(Gameplay.CurrentRoom.GameModeType.a);
-			ListItems.UIControllerProvider.GetActivityMain();
 			((ActivityControllers.DailySignActivity)ActivityControllers.ActivityHandler.GetHandler(sign)).OpenDetail();
 			ActivityControllers.HiddenBuyController buy = UIControllerManager.GetUIController<ActivityControllers.HiddenBuyController>("UIHiddenBuyController");
-			buy.Name();
+			MBDlgBase hidden = DanceGame.DialogManager.FindDialog("dialog_invisiblepurchase");
+			UILabel count = hidden.GetDlgItem<UILabel>("ctrlgroup_content/ctrlgroup_quickBuyItem/Label");
+			Assert.Equal("2", count.text);
+			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_minus").SendMessage("OnClick");
+			Assert.Equal("1", count.text);
+			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_add").SendMessage("OnClick");
+			Assert.Equal("2", count.text);
+			hidden.GetDlgItem("ctrlgroup_content/Button_buy").SendMessage("OnClick");
 			Assert.Equal(Config.Item<ShopWords>().not_enough_money, ListItems.UIControllerProvider.GetSysMessage().CurrentPopup().Text);
-			HandOnTests.Receive(new MoneyNotify { money = 100 });
-			buy.Name();
+			Assert.True(buy.IsOpen());
+			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_minus").SendMessage("OnClick");
+			hidden.GetDlgItem("ctrlgroup_content/Button_buy").SendMessage("OnClick");
 			Assert.False(buy.IsOpen());
 
 			HandOnTests.Receive(new ActivityAccumulateChargeNotify { info = { activity_id = 2800102, accumulate = 30 } });
@@ -153,48 +175,104 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// In the hall, the continuous login's status notice (three days logged in, the first
-		/// claimed) shows on the login dialog the start puts up, a row a day: the first claimed, the
-		/// next two to claim, the rest not yet; a day's button asks for that day's reward, which a
-		/// refusal leaves unclaimed and the reply marks claimed.
+		/// Online against the server stand-in, a new role plays its first tutorial and comes back
+		/// to the hall, whose entry shows the shipped announcement and, once its close button is
+		/// clicked, pops the continuous login the server told on entering the world: its first
+		/// day logged in, none claimed, a row a day with that day's label, the first to claim, the
+		/// rest not yet. The first day's button asks for its reward, which the server's answer
+		/// marks claimed. At the next login the server tells the day claimed; told instead that
+		/// all seven days are claimed, the hall's entry pops nothing once the announcement closes,
+		/// and goes on, the server's activity list come, past the ad board to the player guide.
 		/// </summary>
 		[Fact]
 		public void ContinuousLoginDayIsClaimedThroughItsButton()
 		{
 			HandOnTests.Start();
-			System.Net.Sockets.Socket server = HandOnTests.LogIn();
-			HandOnTests.SelectRole(101);
-			HandOnTests.EnterHall();
-			try
+			StringBuilder serverLog = new StringBuilder();
+			using (Process server = StartTests.StartServer(serverLog, out int port))
 			{
-				AccumulateLoginStatusNotify notice = new AccumulateLoginStatusNotify();
-				notice.status.login_status = 7;
-				notice.status.reward_status = 1;
-				notice.status.day = 3;
-				Assert.Equal(HandleResult.OK, HandOnTests.Receive(notice));
-				// The login dialog, popped as the hall's activities routine pops it after the update notice.
-				ActivityControllers.ActivityMainController activity = ListItems.UIControllerProvider.GetActivityMain();
-				Game.StartCoroutine(activity.Name());
-				MBDlgBase login = DanceGame.DialogManager.FindDialog("dialog_continuouslogin");
-				Assert.True(login.IsShow());
-				UIListView days = login.GetDlgItem<UIListView>("ctrlgroup_catalog/list_continuousLogin");
-				Assert.True(FrameLoop.RunUntil(() => days.Length == 7 && days[6].listItem != null, 10));
-				Assert.True(days[0].listItem.transform.Find("button/haveGot").gameObject.activeSelf);
-				Assert.True(days[3].listItem.transform.Find("button/can'tGet").gameObject.activeSelf);
-				GameObject claim = days[2].listItem.transform.Find("button/Button_canGet").gameObject;
-				Assert.True(claim.activeSelf);
+				try
+				{
+					Assert.NotEqual(0, port);
+					// A new start knows of no finished tutorial until the server's base info tells.
+					TutorialManager tutorials = TutorialManager.Instance();
+					tutorials.SetBubbleFinished(false);
+					FrameLoop.Paced = true;
+					Game.Instance.NetworkState = NetworkState.Onine;
+					Game.Instance.Login("player", "secret", "127.0.0.1", port);
+					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is DanceGame.PlayRoomScene,
+						300));
+					RoleCreator creator = new RoleCreator();
+					creator.SetRoleName("Dancer");
+					Assert.True(creator.CreateRole());
+					Assert.True(FrameLoop.RunUntil(() => tutorials.CurrentTutorial() != null, 300));
+					// Its round runs to its end and back to the hall, whose entry shows the
+					// announcement. (After an earlier test's role 1, whose player info the game
+					// keeps a minute, the hall is entered before the role's base info, which then
+					// sends the role through the tutorial once more.)
+					FrameLoop.Paced = false;
+					MBDlgBase announcement = null;
+					Assert.True(FrameLoop.RunUntil(() =>
+					{
+						SceneObjects.PutUp();
+						announcement = DanceGame.DialogManager.FindDialog("dialog_updateinfo");
+						return announcement != null && announcement.IsShow();
+					}, 2000));
+					FrameLoop.Paced = true;
+					Assert.True(tutorials.IsBubbleFinished());
+					Assert.Equal(Config.Item<CommonString>().announcements[0].content,
+						announcement.GetDlgItem<UIRichText>("Label_content").text);
+					MBDlgBase login = DanceGame.DialogManager.FindDialog("dialog_continuouslogin");
+					Assert.False(login.IsShow());
+					announcement.GetDlgItem("Button_close").SendMessage("OnClick");
+					Assert.True(FrameLoop.RunUntil(() => login.IsShow(), 30));
+					UIListView days = login.GetDlgItem<UIListView>("ctrlgroup_catalog/list_continuousLogin");
+					Assert.True(FrameLoop.RunUntil(() => days.Length == 7 && days[6].listItem != null, 10));
+					// A row's day label and its claim state, as the row shows them.
+					string[] labels = { "One", "Two", "Three", "Four", "Five", "Six", "Seven" };
+					string Shown(int row) => string.Join(" ", labels.Select(day => "label/Label_day" + day)
+						.Concat(new[] { "button/Button_canGet", "button/can'tGet", "button/haveGot" })
+						.Where(child => days[row].listItem.transform.Find(child).gameObject.activeSelf));
+					Assert.Equal(labels.Select((day, row) => "label/Label_day" + day
+						+ (row == 0 ? " button/Button_canGet" : " button/can'tGet")),
+						Enumerable.Range(0, 7).Select(Shown));
 
-				claim.SendMessage("OnClick");
-				Assert.Equal((byte)3, Assert.Single(HandOnTests.Sent<AccumulateLoginObtainReward>(server)).day_number);
-				HandOnTests.Receive(new AccumulateLoginObtainReward_Re { retcode = 1, day_number = 3 });
-				Assert.Equal(1, activity.GetAccumulateStatus().reward_status);
-				HandOnTests.Receive(new AccumulateLoginObtainReward_Re { day_number = 3 });
-				Assert.Equal(5, activity.GetAccumulateStatus().reward_status);
-			}
-			finally
-			{
-				HandOnTests.LogOut(server);
-				FrameLoop.Reset();
+					ActivityControllers.ActivityMainController activity =
+						ListItems.UIControllerProvider.GetActivityMain();
+					days[0].listItem.transform.Find("button/Button_canGet").gameObject.SendMessage("OnClick");
+					Assert.True(FrameLoop.RunUntil(() => activity.GetAccumulateStatus().reward_status == 1, 30));
+
+					StartTests.LogOut();
+					HandOnTests.Start();
+					FrameLoop.Paced = true;
+					Game.Instance.NetworkState = NetworkState.Onine;
+					Game.Instance.Login("player", "secret", "127.0.0.1", port);
+					Assert.True(FrameLoop.RunUntil(() =>
+					{
+						SceneObjects.PutUp();
+						announcement = DanceGame.DialogManager.FindDialog("dialog_updateinfo");
+						return announcement != null && announcement.IsShow();
+					}, 300));
+					activity = ListItems.UIControllerProvider.GetActivityMain();
+					Assert.Equal(1, activity.GetAccumulateStatus().reward_status);
+					AccumulateLoginStatusNotify claimed = new AccumulateLoginStatusNotify();
+					claimed.status.login_status = 127;
+					claimed.status.reward_status = 127;
+					claimed.status.day = 7;
+					HandOnTests.Receive(claimed);
+					Assert.False(PlayerGuideManager.enabled);
+					announcement.GetDlgItem("Button_close").SendMessage("OnClick");
+					Assert.True(FrameLoop.RunUntil(() => PlayerGuideManager.enabled, 30));
+					Assert.False(DanceGame.DialogManager.FindDialog("dialog_continuouslogin").IsShow());
+				}
+				finally
+				{
+					StartTests.LogOut();
+					server.Kill();
+					TutorialManager.Instance().SetBubbleFinished(false);
+					FrameLoop.Reset();
+					FrameLoop.Paced = false;
+				}
 			}
 		}
 	}

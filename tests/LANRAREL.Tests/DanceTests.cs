@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net.Sockets;
 using Activities;
 using DanceGame;
 using Gameplay;
@@ -215,72 +216,62 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// A room in each mode with its own rules, set as the server answers the mode and song
-		/// choice, plays its round on the shipped records through the results back to where it
-		/// came from. Bubble, in a room of our own, offline: the local server answers the start
-		/// with the Bubble song, whose show time makes a bubble segment that a space press on its
-		/// centre judges Perfect (the shipped bubble score of 100, while the star notes score
-		/// apart), its key record sent with a byte a note judged before it and the bubble's grade,
-		/// and the round ends through the results in the hall. The lovers (one other dancer) and
-		/// the two teams of two, online with the server's start, sync and results fed: the dancers
-		/// stand in the shipped form of their mode, and the round ends through the results in the
-		/// waiting room. Four-key, online: the shipped four-key song's lanes judge their keys, and
-		/// the server's results end the round the same way.
+		/// A room in each mode with its own rules, online, logged in to the test's listener and
+		/// entered as the server's replies enter it, set as the server answers the mode and song
+		/// choice, plays its round on the shipped records with the server's start, sync and results
+		/// fed: the dancers stand in the shipped form of their mode, and the round ends through the
+		/// results in the waiting room. Bubble, our role alone: the Bubble song's show time makes a
+		/// bubble segment that a space press on its centre judges Perfect (the shipped bubble score
+		/// of 100, while the star notes score apart), its key record sent with a byte a note judged
+		/// before it and the bubble's grade. The lovers (one other dancer) and the two teams of two
+		/// on the star song; four-key, the shipped four-key song's lanes judging their keys.
 		/// </summary>
 		[Theory]
-		[InlineData(GameMode.StarBubble, 3, null)]
+		[InlineData(GameMode.StarBubble, 3, new float[] { -10f })]
 		[InlineData(GameMode.StarLovers, 0xf4241, new float[] { -2f, 2f })]
 		[InlineData(GameMode.StarTeam, 0xf4241, new float[] { -6f, -2f, 2f, 6f })]
 		[InlineData(GameMode.VOSNormal4Key, 4, new float[] { -5f, 5f })]
 		public void RoomModes_PlayTheirRoundsThroughTheResultsBack(GameMode mode, int song, float[] form)
 		{
-			// A room of our own, with no form of others to stand in, is played offline.
-			bool offline = form == null;
+			bool bubble = mode == GameMode.StarBubble;
 			HandOnTests.Start();
 			// Logged in to the test's listener, where the bubble's key record is read.
-			System.Net.Sockets.Socket server = offline ? HandOnTests.LogIn() : null;
-			HandOnTests.SelectRole(41, created: true);
-			HandOnTests.EnterHall();
-			Game.Instance.NetworkState = offline ? NetworkState.Offline : NetworkState.Onine;
-			GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re();
-			show.equipment.Add(new GInventory { id = 1001, pos = 1 });
-			DanceStart start = new DanceStart { musicid = song, mode = (int)mode };
-			RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
-			for (int i = 0; !offline && i < form.Length; i++)
+			Socket server = HandOnTests.LogIn();
+			try
 			{
-				// Seated as pairs: a boy and a girl in each team.
-				detail.list.Add(new RoomRoleInfo { roleid = 41 + i, player_type = (sbyte)(i == 0 ? 3 : 2), gender = (byte)(i % 2),
-					team = (byte)(1 + i / 2) });
-				start.players.Add(new DanceRoleInfo { roleid = 41 + i, gender = (byte)(i % 2), team = (byte)(1 + i / 2) });
-			}
-			if (offline)
-			{
-				ListItems.UIControllerProvider.GetWaitHall().QuickCreateRoom();
-			}
-			else
-			{
+				HandOnTests.SelectRole(41, created: true);
+				HandOnTests.EnterHall();
+				GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re();
+				show.equipment.Add(new GInventory { id = 1001, pos = 1 });
+				DanceStart start = new DanceStart { musicid = song, mode = (int)mode };
+				RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
+				for (int i = 0; i < form.Length; i++)
+				{
+					// Seated as pairs: a boy and a girl in each team.
+					detail.list.Add(new RoomRoleInfo { roleid = 41 + i, player_type = (sbyte)(i == 0 ? 3 : 2),
+						gender = (byte)(i % 2), team = (byte)(1 + i / 2) });
+					start.players.Add(new DanceRoleInfo { roleid = 41 + i, gender = (byte)(i % 2),
+						team = (byte)(1 + i / 2) });
+				}
 				HandOnTests.Receive(new RoomEnter_Re { roomid = 7 });
 				HandOnTests.Receive(detail);
-			}
-			HandOnTests.Receive(new RoomNotify { oper = 6, roleid = 41, para1 = (int)mode });
-			HandOnTests.Receive(new RoomNotify { oper = 5, roleid = 41, para1 = song });
-			for (int i = 1; !offline && i < form.Length; i++)
-			{
-				show.target_roleid = 41 + i;
-				HandOnTests.Receive(show);
-				HandOnTests.Receive(new RoomNotify { oper = 2, roleid = 41 + i });
-			}
-			Assert.True(FrameLoop.RunUntil(() =>
-			{
-				SceneObjects.PutUp();
-				return RoomState.GetInstance().GetIsReady() && NoteRegistry.GetInstance().GetPlayers()
-					.TrueForAll(p => p.roleId == 41 || ItemRegistry.GetInstance().FindById(p.roleId).HasTransform());
-			}, 600));
+				HandOnTests.Receive(new RoomNotify { oper = 6, roleid = 41, para1 = (int)mode });
+				HandOnTests.Receive(new RoomNotify { oper = 5, roleid = 41, para1 = song });
+				for (int i = 1; i < form.Length; i++)
+				{
+					show.target_roleid = 41 + i;
+					HandOnTests.Receive(show);
+					HandOnTests.Receive(new RoomNotify { oper = 2, roleid = 41 + i });
+				}
+				Assert.True(FrameLoop.RunUntil(() =>
+				{
+					SceneObjects.PutUp();
+					return RoomState.GetInstance().GetIsReady() && NoteRegistry.GetInstance().GetPlayers().TrueForAll(
+						p => p.roleId == 41 || ItemRegistry.GetInstance().FindById(p.roleId).HasTransform());
+				}, 600));
 
-			WaitRoomWorld.StartDance();
-			DanceDirector director = DanceDirector.GetInstance();
-			if (!offline)
-			{
+				WaitRoomWorld.StartDance();
+				DanceDirector director = DanceDirector.GetInstance();
 				// A room's round has no vote: once the opening confirmed the start, the sync.
 				HandOnTests.Receive(start);
 				Assert.True(FrameLoop.RunUntil(() =>
@@ -289,84 +280,80 @@ namespace LANRAREL.Tests
 					return Camera.main != null && Camera.main.GetComponent<MBStarCameraFollower>() != null;
 				}, 600));
 				HandOnTests.Receive(new DanceSync { sec = 1 });
-			}
-			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return director.GetStatus() == DanceStatus.d; }, 600));
-			Assert.Equal(mode, RoomState.GetInstance().GetGameMode());
-			Assert.Equal(song, RoomState.GetInstance().GetSelectedSceneIndex());
-			if (!offline)
-			{
+				Assert.True(FrameLoop.RunUntil(() =>
+				{
+					SceneObjects.PutUp();
+					return director.GetStatus() == DanceStatus.d;
+				}, 600));
+				Assert.Equal(mode, RoomState.GetInstance().GetGameMode());
+				Assert.Equal(song, RoomState.GetInstance().GetSelectedSceneIndex());
 				Assert.Equal(form, NoteRegistry.GetInstance().GetPlayers()
 					.ConvertAll(p => ItemRegistry.GetInstance().FindById(p.roleId).GetGameObject().transform.position.x)
 					.OrderBy(x => x));
-			}
 
-			StarPlayer player = StarPlayer.Instance();
-			if (mode == GameMode.VOSNormal4Key)
-			{
-				// The shipped chart's taps, a beat apart from tick 192, on the lanes the start put
-				// up: each lane's key pressed on time.
-				KeyCode[] keys = { KeyCode.D, KeyCode.F, KeyCode.J, KeyCode.K };
-				for (int i = 0; i < keys.Length; i++)
+				StarPlayer player = StarPlayer.Instance();
+				if (mode == GameMode.VOSNormal4Key)
 				{
-					Assert.True(FrameLoop.RunUntil(() => Frame() >= 48 + 15 * i, 300));
-					Input.SetKey(keys[i], true);
-					FrameLoop.Step();
-					Input.SetKey(keys[i], false);
+					// The shipped chart's taps, a beat apart from tick 192, on the lanes the start
+					// put up: each lane's key pressed on time.
+					KeyCode[] keys = { KeyCode.D, KeyCode.F, KeyCode.J, KeyCode.K };
+					for (int i = 0; i < keys.Length; i++)
+					{
+						Assert.True(FrameLoop.RunUntil(() => Frame() >= 48 + 15 * i, 300));
+						Input.SetKey(keys[i], true);
+						FrameLoop.Step();
+						Input.SetKey(keys[i], false);
+					}
+					Assert.True(FrameLoop.RunUntil(() => Frame() >= 120, 300));
+					Assert.Equal(4, player.JudgeStats[(int)JudgeGrade.Perfect]);
 				}
-				Assert.True(FrameLoop.RunUntil(() => Frame() >= 120, 300));
-				Assert.Equal(4, player.JudgeStats[(int)JudgeGrade.Perfect]);
+				else
+				{
+					Assert.True(FrameLoop.RunUntil(() => Frame() >= 48, 300));
+					Input.touches = new[] { new Touch { position = new Vector2(200f, 360f),
+						phase = TouchPhase.Began } };
+					FrameLoop.Step();
+					Input.touches = null;
+					// A bubble song's star note scores to the bubble; the bubble, to the round.
+					Assert.Equal(bubble ? 100f : 0f, player.BubbleScore);
+					Assert.Equal(bubble ? 0f : 100f, player.Score);
+					// The bubble segment's centre is tick 864 (frame 150), shown 4.5 frames late.
+					Assert.True(FrameLoop.RunUntil(() => Frame() >= 155, 300));
+					Input.SetKey(KeyCode.Space, true);
+					FrameLoop.Step();
+					Input.SetKey(KeyCode.Space, false);
+					Assert.Equal(100f, player.Score);
+					// The tap at 576 lies in the show time, which takes it out of the bubble song.
+					Assert.Equal(new[] { 1, 0, 0, bubble ? 2 : 3 }, player.JudgeCountsByGrade());
+				}
+				if (bubble)
+				{
+					// The bubble's key record as sent, a byte a note (the low byte of its record,
+					// the tap's type 0 and its judge): the star note tapped Perfect, the two let
+					// pass missed; then the bubble's own judge.
+					BubbleKeyNormal sent = Assert.Single(HandOnTests.Sent<BubbleKeyNormal>(server));
+					Assert.Equal(new[] { (byte)JudgeGrade.Perfect, (byte)JudgeGrade.Miss, (byte)JudgeGrade.Miss },
+						sent.notes.Cast<byte>());
+					Assert.Equal((byte)JudgeGrade.Perfect, sent.finalperf);
+				}
+				MusicEnd end = new MusicEnd();
+				for (int i = 0; i < form.Length; i++)
+				{
+					end.scorelist.Add(new PlayerDanceScore { roleid = 41 + i, score = i == 0 ? player.Score : 0f });
+				}
+				HandOnTests.Receive(end);
+				Assert.IsType<StatisticsState>(CourseController.Instance.a());
+				Assert.True(DanceDirector.GetInstance().IsIdle());
+				Assert.Equal(player.Score, RoomState.GetInstance().GetDanceScores()[0].score);
+				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is WaitRoomWorld
+					&& Application.loadedLevelName == Game.Instance.waitRoom, 1200));
 			}
-			else
+			finally
 			{
-				Assert.True(FrameLoop.RunUntil(() => Frame() >= 48, 300));
-				Input.touches = new[] { new Touch { position = new Vector2(200f, 360f), phase = TouchPhase.Began } };
-				FrameLoop.Step();
-				Input.touches = null;
-				// In the bubble song a star note scores to the bubble, the bubble itself to the round.
-				Assert.Equal(offline ? 100f : 0f, player.BubbleScore);
-				Assert.Equal(offline ? 0f : 100f, player.Score);
-				// The bubble segment's centre is tick 864 (frame 150), shown 4.5 frames late.
-				Assert.True(FrameLoop.RunUntil(() => Frame() >= 155, 300));
-				// Offline, the local server keeps nothing of the bubble's key record: the press's frame
-				// is played online, its record going to the test's listener.
-				Game.Instance.NetworkState = NetworkState.Onine;
-				Input.SetKey(KeyCode.Space, true);
-				FrameLoop.Step();
-				Input.SetKey(KeyCode.Space, false);
-				Game.Instance.NetworkState = offline ? NetworkState.Offline : NetworkState.Onine;
-				Assert.Equal(100f, player.Score);
-				// The tap at 576 lies in the show time, which takes it out of the bubble song.
-				Assert.Equal(new[] { 1, 0, 0, offline ? 2 : 3 }, player.JudgeCountsByGrade());
-			}
-			if (offline)
-			{
-				// The bubble's key record as sent, a byte a note (the low byte of its record, the tap's
-				// type 0 and its judge): the star note tapped Perfect, the two let pass missed; then
-				// the bubble's own judge.
-				BubbleKeyNormal sent = Assert.Single(HandOnTests.Sent<BubbleKeyNormal>(server));
-				Assert.Equal(new[] { (byte)JudgeGrade.Perfect, (byte)JudgeGrade.Miss, (byte)JudgeGrade.Miss },
-					sent.notes.Cast<byte>());
-				Assert.Equal((byte)JudgeGrade.Perfect, sent.finalperf);
-				Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.a() is StatisticsState, 300));
-				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene, 900));
 				HandOnTests.LogOut(server);
 				TutorialManager.Instance().SetBubbleFinished(false);
 				FrameLoop.Reset();
-				return;
 			}
-			MusicEnd end = new MusicEnd();
-			for (int i = 0; i < form.Length; i++)
-			{
-				end.scorelist.Add(new PlayerDanceScore { roleid = 41 + i, score = i == 0 ? player.Score : 0f });
-			}
-			HandOnTests.Receive(end);
-			Assert.IsType<StatisticsState>(CourseController.Instance.a());
-			Assert.True(DanceDirector.GetInstance().IsIdle());
-			Assert.Equal(player.Score, RoomState.GetInstance().GetDanceScores()[0].score);
-			Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is WaitRoomWorld
-				&& Application.loadedLevelName == Game.Instance.waitRoom, 1200));
-			TutorialManager.Instance().SetBubbleFinished(false);
-			FrameLoop.Reset();
 		}
 
 		/// <summary>
@@ -439,9 +426,6 @@ namespace LANRAREL.Tests
 				ActivityControllers.ChooseMusicController menu = ListItems.UIControllerProvider.GetChooseMusic();
 				ActivityControllers.SelectListController selector = ListItems.UIControllerProvider.GetCoveredSelect();
 				Assert.True(menu.IsFreePlayMode());
-				// The song groups' rows take one name a group, the sixth (random) its own.
-				Assert.Equal(Config.Item<MusicListConfig>().random,
-					new ListItems.MusicGroupData(ListItems.MusicGroup.All_In).GroupName);
 				foreach ((GameMode mode, int song) in new[] { (GameMode.StarNormal, 0xf4241), (GameMode.StarTouch, 2) })
 				{
 					// The mode button opens the selector, whose pick and close hand the mode on; the

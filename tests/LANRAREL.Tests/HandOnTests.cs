@@ -30,14 +30,17 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// A reset engine holding what the first scene holds, the UI cameras and the boot object,
-		/// whose own start runs when start is set; no controller an earlier test made is left.
-		/// Without the start, the game is reset as the start's login world resets it, which
-		/// registers the handlers of the server's replies.
+		/// whose own start runs when start is set; no controller an earlier test made is left, nor
+		/// its dialog manager, which holds the UI cameras it took on first use, gone now: the next
+		/// one, made as a new start makes it, takes these. Without the start, the game is reset as
+		/// the start's login world resets it, which registers the handlers of the server's replies.
 		/// </summary>
 		internal static void Boot(bool start)
 		{
 			FrameLoop.Reset();
 			UIControllerManager.ClearUIController();
+			typeof(DanceGame.DialogManager).GetField("instance", System.Reflection.BindingFlags.NonPublic
+				| System.Reflection.BindingFlags.Static).SetValue(null, null);
 			SceneObjects.PutUpUICameras();
 			new GameObject("Game").AddComponent<Game>().enabled = start;
 			if (!start)
@@ -65,19 +68,20 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// Our role, in the given club if any, picked from the server's role list and selected, as
-		/// the login's replies take it: the game makes the local player, sets up the shop's offers
-		/// and registers the player. A role created instead is made on the role-create screen the
-		/// empty role list opens, and the server's answer, wearing the shipped body the role-create
-		/// patterns give, dresses our player, as a dancer needs. Online with no link, what the game
-		/// sends goes nowhere.
+		/// Our role, in the given club if any, made at the given time if any (Unix seconds), picked
+		/// from the server's role list and selected, as the login's replies take it: the game makes
+		/// the local player, sets up the shop's offers and registers the player. A role created
+		/// instead is made on the role-create screen the empty role list opens, and the server's
+		/// answer, wearing the shipped body the role-create patterns give, dresses our player, as a
+		/// dancer needs. Online with no link, what the game sends goes nowhere.
 		/// </summary>
-		internal static void SelectRole(long role, long club = 0, bool created = false)
+		internal static void SelectRole(long role, long club = 0, bool created = false, int createTime = 0)
 		{
 			Game.Instance.NetworkState = NetworkState.Onine;
 			RoleList_Re roles = new RoleList_Re { handle = -1 };
 			roles.roleinfo.id = created ? 0 : role;
 			roles.roleinfo.factionid = club;
+			roles.roleinfo.create_time = createTime;
 			roles.roleinfo.name = new Common.Octets("self");
 			Receive(roles);
 			if (created)
@@ -97,14 +101,14 @@ namespace LANRAREL.Tests
 		/// <summary>
 		/// The login info of a role that played its first tutorial (level 1, customize data version
 		/// 2, no guide finished, dance partners on, the tutorial's bubble flag off, its guard flag,
-		/// the star-normal tutorial's skip, set when that tutorial is done, and its init flag on),
-		/// and the hall entered as the player info's answer enters it, with what the start puts up
-		/// there.
+		/// the star-normal tutorial's skip, set when that tutorial is done, and its init flag on), or
+		/// the customize data given, and the hall entered as the player info's answer enters it, with
+		/// what the start puts up there.
 		/// </summary>
-		internal static void EnterHall(bool starNormalDone = false)
+		internal static void EnterHall(bool starNormalDone = false, Common.Octets customizeData = null)
 		{
-			Receive(new BaseInfoNotify { level = 1, customize_data = new Common.OctetsStream().marshal(2u).marshal(0u)
-				.marshal(true).marshal(false).marshal(starNormalDone).marshal(true) });
+			Receive(new BaseInfoNotify { level = 1, customize_data = customizeData ?? new Common.OctetsStream()
+				.marshal(2u).marshal(0u).marshal(true).marshal(false).marshal(starNormalDone).marshal(true) });
 			DanceGame.PlayRoomScene.c();
 			Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == WorldType.RoleCreateRoom.ToString(), 60));
 			SceneObjects.PutUp();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Sockets;
 using Activities;
 using App.Layout;
 using Gameplay;
@@ -13,7 +14,8 @@ namespace LANRAREL.Tests
 {
 	/// <summary>
 	/// The play part's jobs: the wait hall's room list, the dispatch of both links, the
-	/// countdown the item screens show, the play room world and the download queue.
+	/// countdown the item screens show, the play room world, the download queue and the player
+	/// guide.
 	/// </summary>
 	[Collection("Engine")]
 	public class PlayTests
@@ -135,6 +137,74 @@ namespace LANRAREL.Tests
 				Game.IsBackgroundDownloadEnabled = true;
 				FrameLoop.Reset();
 				Directory.Delete(dataRoot, true);
+			}
+		}
+
+		/// <summary>
+		/// Online, a new role (made now, after the guides' cut-off date, no system guide done) enters
+		/// the hall, whose entry routine runs to its end, and the shipped system guide starts with its
+		/// markers on the main menu's left switch. Another button's event leaves it there; the
+		/// switch's event sends its progress and takes it on to the shop's close, marked once the
+		/// shop opens, whose event ends it: its bit is saved in the customize data sent. The role's
+		/// next login, with that data, starts no guide.
+		/// </summary>
+		[Fact]
+		public void ShippedSystemGuideLeadsANewRoleOnceThroughTheHall()
+		{
+			// Our role enters the hall with the given customize data (none: a new role's), and the
+			// hall's entry routine runs to its end: the announcement closed, the continuous login all
+			// claimed, the activity list in.
+			Socket EnterHall(Common.Octets customizeData)
+			{
+				HandOnTests.Start();
+				Socket link = HandOnTests.LogIn();
+				HandOnTests.SelectRole(61, createTime: (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+				HandOnTests.EnterHall(customizeData: customizeData);
+				HandOnTests.Receive(new AccumulateLoginStatusNotify { status = { reward_status = 127 } });
+				HandOnTests.Receive(new ActivityListNotify());
+				MBDlgBase notice = DanceGame.DialogManager.FindDialog("dialog_updateinfo");
+				Assert.True(FrameLoop.RunUntil(() => notice.IsShow(), 30));
+				notice.GetDlgItem("Button_close").SendMessage("OnClick");
+				Assert.True(FrameLoop.RunUntil(() => PlayerGuideManager.enabled, 30));
+				return link;
+			}
+			Socket server = EnterHall(null);
+			try
+			{
+				PlayerGuideManager guides = PlayerGuideManager.Instance();
+				GameObject left = GameObject.Find("UIMainMenuRoot/dialog_mainmenu/ImageButton_left");
+				Assert.True(guides.IsGuideRunning());
+				Assert.Equal(2, left.GetComponentsInChildren<MBPlayerGuideGlitter>().Length);
+				DanceGame.DialogManager.FindDialog("dialog_actionlist").GetDlgItem("ImageButton_right")
+					.SendMessage("OnClick");
+				Assert.Equal(0, guides.CurrentGuide.GetStepIndex());
+				Assert.Equal(2, left.GetComponentsInChildren<MBPlayerGuideGlitter>().Length);
+
+				left.SendMessage("OnClick");
+				PlayerGuide progress = Assert.Single(HandOnTests.Sent<PlayerGuide>(server));
+				Assert.Equal(new[] { 1500, 0 }, new[] { progress.guide_id, progress.step_id });
+				Assert.Empty(left.GetComponentsInChildren<MBPlayerGuideGlitter>());
+				UIControllerManager.GetUIController<ListItems.NavigationPresenter>("UINavigationPageController")
+					.OpenShop();
+				GameObject close = GameObject.Find("UIShopRoot/dialog_shop/Button_close");
+				Assert.Equal(2, close.GetComponentsInChildren<MBPlayerGuideGlitter>().Length);
+				close.SendMessage("OnClick");
+				Assert.False(guides.IsGuideRunning());
+				// Its end is saved a frame later.
+				FrameLoop.Step();
+				PlayerCustomizeDataSet saved = HandOnTests.Sent<PlayerCustomizeDataSet>(server)[^1];
+				Common.OctetsStream data = new Common.OctetsStream(saved.customize_data);
+				Assert.Equal(new[] { 2u, 1u }, new[] { data.unmarshal_uint(), data.unmarshal_uint() });
+
+				HandOnTests.LogOut(server);
+				server = EnterHall(saved.customize_data);
+				Assert.Empty(GameObject.Find("UIMainMenuRoot/dialog_mainmenu/ImageButton_left")
+					.GetComponentsInChildren<MBPlayerGuideGlitter>());
+			}
+			finally
+			{
+				HandOnTests.LogOut(server);
+				FrameLoop.Reset();
 			}
 		}
 	}

@@ -50,11 +50,12 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// A fast buy is refused while the money falls short and bought once the money notice
-		/// covers it. The shop, opened from its entry in the hall, lists the shipped offers; two
-		/// of them, picked into its cart, go to the cart by its quick start, which shows their
-		/// costs by money type. The cart is given through its give dialog, with the message typed
-		/// there, to the receiver named there, and bought through its buy button: the answer to
-		/// the first shows the purchase hint, the refusal of the second the server's error.
+		/// covers it. The shop, opened from its entry in the hall, lists the shipped offers; its
+		/// quick start with nothing picked says so; two of them, picked into its cart, go to the
+		/// cart by its quick start, which shows their shipped costs by money type. The cart is
+		/// given through its give dialog, with the message typed there, to the receiver named
+		/// there, and bought through its buy button: the answer to the first shows the purchase
+		/// hint, the refusal of the second the server's error.
 		/// </summary>
 		[Fact]
 		public void PurchaseAnswersShowTheSuccessAndTheRefusal()
@@ -79,26 +80,26 @@ namespace LANRAREL.Tests
 			Assert.True(shop.IsShow());
 			ShopItem[] offers = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
 				shop.GetDlgItem<UIListView>("list_item"), row => ((ItemPictureController)row.GetItemData()).shopItem));
-			Assert.Equal(new[] { 19101, 19102 },
-				System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Select(offers, offer => offer.GShopID), id => id));
+			Assert.Equal(new[] { 19101, 19102 }, System.Linq.Enumerable.OrderBy(
+				System.Linq.Enumerable.Select(offers, offer => offer.GShopID), id => id));
+			shop.GetDlgItem("Button_quickStart").SendMessage("OnClick");
+			Assert.Equal(Config.Item<ShopWords>().no_item_in_shopcart, Shown());
 			foreach (ShopItem offer in offers)
 			{
 				UIControllerProvider.GetShop().SetItemSelected(offer, true);
 			}
 			shop.GetDlgItem("Button_quickStart").SendMessage("OnClick");
 
-			// The cart, which its screen fills once up, shows the sum of its items' shipped prices by
-			// money type, with the cash the cash notice gives. Its give button opens the give dialog,
-			// whose send does nothing while no receiver is named and, once one is, sends the cart's
-			// items as a gift, with the message typed there.
+			// The cart, which its screen fills once up, shows its items' costs by money type (the
+			// shipped offers' 10 R and 100 game coins), with the cash the cash notice gives. Its
+			// give button opens the give dialog, whose send does nothing while no receiver is named
+			// and, once one is, sends the cart's items as a gift, with the message typed there.
 			HandOnTests.Receive(new CashNotify { cash = 1000 });
 			MBDlgBase cart = CartDialog<MBDlgBase>("dialog_shoppingCart");
 			Assert.True(cart.IsShow());
-			System.Func<MoneyType, string> cost = type => System.Linq.Enumerable.Sum(offers,
-				offer => offer.MoneyType == type ? offer.Price1 : 0).ToString();
-			Assert.Equal(cost(MoneyType.R), cart.GetDlgItem<UILabel>("Label_costR").text);
+			Assert.Equal("10", cart.GetDlgItem<UILabel>("Label_costR").text);
 			Assert.Equal("0", cart.GetDlgItem<UILabel>("Label_costRBinding").text);
-			Assert.Equal(cost(MoneyType.GameCoin), cart.GetDlgItem<UILabel>("Label_costG").text);
+			Assert.Equal("100", cart.GetDlgItem<UILabel>("Label_costG").text);
 			UIGiveDlg give = CartDialog<UIGiveDlg>("dialog_give");
 			cart.GetDlgItem("Button_give").SendMessage("OnClick");
 			Assert.True(give.IsShow());
@@ -132,10 +133,11 @@ namespace LANRAREL.Tests
 		/// <summary>
 		/// The inventory asked for on entering the world fills the player's bag at the server's
 		/// positions, past the worn slots; a use answered takes the used items off the stack, and a
-		/// stack used up leaves the bag, as do the stacks the sale cart sold once the sale is answered.
-		/// A stack's context menu, opened on the bag's screen put up in the hall, lists its actions; its
-		/// renew is refused while the money falls short. An out-of-date stack's menu offers its renew,
-		/// sent once the money notice covers it; the renew answered puts the stack in date again.
+		/// stack used up leaves the bag, as do the stacks the sale cart sold once the sale is
+		/// answered. A stack's context menu, opened on the bag's screen put up in the hall, lists
+		/// its actions; its renew is refused while the money falls short. An out-of-date stack's
+		/// menu offers its renew, sent once the money notice covers it; the renew answered puts the
+		/// stack in date again.
 		/// </summary>
 		[Fact]
 		public void InventoryFillsTheBagAndAnsweredUsesTakeFromTheStack()
@@ -155,8 +157,8 @@ namespace LANRAREL.Tests
 				Assert.Equal(19003, bag.GetItemAt(first + 2).ID);
 				Assert.Equal(5, bag.GetItemAt(first + 2).Count);
 
-				// The first stack's context menu, opened on the bag's screen the start puts up in the hall,
-				// lists its actions and the close entry.
+				// The first stack's context menu, opened on the bag's screen the start puts up in
+				// the hall, lists its actions and the close entry.
 				ItemBagController itemBag = UIControllerProvider.GetItemBag();
 				UIDlgItemContextMenu menu = (UIDlgItemContextMenu)GameObject.Find("UIItemBagRoot")
 					.GetComponent<UIItemBagRoot>().GetDialog("dialog_itemOperation");

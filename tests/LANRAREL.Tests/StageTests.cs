@@ -72,12 +72,13 @@ namespace LANRAREL.Tests
 		/// role-create screen makes it, with the shipped chart the start fetched: before the
 		/// star-normal tutorial is done, the chapter's sub-stage in the prompt's range (1201),
 		/// started from the chapter screen's entries, offers the tutorial and asks for no room,
-		/// while one outside it (1202) asks for its room with no prompt. The arena star's button
-		/// offers the tutorial too, whose OK enters the play room and runs the tutorial from its
-		/// shipped template on the star song, its sections shown as the beats reach them (the
-		/// welcome before the instruction) to the last, which ends it, saves the role's customize
-		/// data with the skip flag set and takes us back to the hall. The star's button then
-		/// creates the arena's room with no prompt, and so does the sub-stage in the prompt's range.
+		/// while one outside it (1202) asks for its room with no prompt. That prompt cancelled, the
+		/// arena star's button offers the tutorial in a prompt of its own, whose OK enters the play
+		/// room and runs the tutorial from its shipped template on the star song, its sections
+		/// shown as the beats reach them (the welcome before the instruction) to the last, which
+		/// ends it, saves the role's customize data with the skip flag set and takes us back to the
+		/// hall. The star's button then creates the arena's room with no prompt, and so does the
+		/// sub-stage in the prompt's range.
 		/// </summary>
 		[Fact]
 		public void StarNormalStart_RunsTheTutorialFromItsTemplate_ThenTheStarAndTheSubStageCreateTheirRooms()
@@ -99,13 +100,17 @@ namespace LANRAREL.Tests
 				PopupMessage prompt = UIControllerProvider.GetSysMessage().CurrentPopup();
 				Assert.Equal("star_normal_start_words", prompt.Text);
 				Assert.Empty(HandOnTests.Sent<RoomCreate>(server));
-				// Out of the prompt's range, the sub-stage asks for its room as it would once the tutorial is done.
+				// Out of the prompt's range, the sub-stage asks for its room as it would once the
+				// tutorial is done.
 				chapter.SetSubchapter(1202);
 				chapter.StartSubchapter(false);
 				Assert.Same(prompt, UIControllerProvider.GetSysMessage().CurrentPopup());
 				RoomCreate stage = Assert.Single(HandOnTests.Sent<RoomCreate>(server));
 				Assert.Equal(((int)RoomMode.StageSingleplayer, 1202), (stage.roomtype, stage.stageid));
 
+				// The prompt cancelled as its box's cancel button cancels it, the star's button
+				// shows its own.
+				UIControllerProvider.GetSysMessage().CancelCurrent();
 				StarArenaController arena = UIControllerProvider.GetStarArena();
 				arena.OpenArenaAt(-1);
 				arena.ConfirmSelection(false);
@@ -217,7 +222,8 @@ namespace LANRAREL.Tests
 				stageFinish.stage.stageid = 1202;
 				stageFinish.stage.score = 400;
 				stageFinish.stage.grade = 2;
-				PlayRound(new RoomDetailInfo_Re { roomid = 7, roomtype = (int)RoomMode.StageSingleplayer, stageid = 1202 },
+				PlayRound(
+					new RoomDetailInfo_Re { roomid = 7, roomtype = (int)RoomMode.StageSingleplayer, stageid = 1202 },
 					stages.GetSubChapterTemplate(1202).musicId, new StageCurrentNotify { stageid = 1202 }, stageResult,
 					stageFinish, () => UIControllerManager
 						.GetUIController<SingleScoreListController>("UISingleStageScoreListController").StartRoutine());
@@ -245,8 +251,8 @@ namespace LANRAREL.Tests
 				arenaFinish.arena.grade = 2;
 				PlayRound(new RoomDetailInfo_Re { roomid = 8, roomtype = (int)RoomMode.DivisionFinals, arenaid = 1310 },
 					ArenaManager.GetInstance().GetStarTemplate(1310).musicId, new ArenaCurrentNotify { arenaid = 1310 },
-					arenaResult, arenaFinish, () => UIControllerManager
-						.GetUIController<StarArenaScoreListController>("UIStarArenaScoreListController").StartRoutine());
+					arenaResult, arenaFinish, () => UIControllerManager.GetUIController<StarArenaScoreListController>(
+						"UIStarArenaScoreListController").StartRoutine());
 				ArenaManager.ArenaStar star = ArenaManager.GetInstance().FindCurrentStar(1310);
 				Assert.Equal(2, star.Best);
 				Assert.Equal(100, star.Percent);

@@ -20,6 +20,46 @@ namespace LANRAREL.Tests
 	public class StartTests
 	{
 		/// <summary>
+		/// The server stand-in started as its own process on a free port, with the account player /
+		/// secret, what it logs added to the given log; the port it listens on, 0 if it does not.
+		/// </summary>
+		internal static Process StartServer(StringBuilder log, out int port)
+		{
+			ProcessStartInfo start = new ProcessStartInfo(
+				Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
+			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
+			start.ArgumentList.Add("0");
+			start.ArgumentList.Add("player");
+			start.ArgumentList.Add("secret");
+			start.RedirectStandardOutput = true;
+			Process server = Process.Start(start);
+			server.OutputDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
+			server.BeginOutputReadLine();
+			port = 0;
+			for (int i = 0; i < 100 && port == 0; i++)
+			{
+				Thread.Sleep(100);
+				lock (log)
+				{
+					Match listening = Regex.Match(log.ToString(), @"listening on 127\.0\.0\.1:(\d+)");
+					port = listening.Success ? int.Parse(listening.Groups[1].Value) : 0;
+				}
+			}
+			return server;
+		}
+
+		/// <summary>The game logged out of the server stand-in, and the link's close let go.</summary>
+		internal static void LogOut()
+		{
+			NetworkSession.Instance().Logout();
+			for (int i = 0; i < 100 && GLinkClient.GetInstance().GetSession() != null; i++)
+			{
+				Thread.Sleep(10);
+			}
+			GLinkClient.GetInstance().FetchNewProtocols(new List<LANRAREL.IO.Protocol>());
+		}
+
+		/// <summary>
 		/// The boot object runs through the frame loop to the login world, with the shipped zone in
 		/// the server list; the game's own login call against the server stand-in then logs in,
 		/// lists no role, creates one, selects it and enters the world, whose server time answer
@@ -28,10 +68,10 @@ namespace LANRAREL.Tests
 		/// runs to its end, which the server keeps as the role's customize data, and back in the
 		/// hall. A setting saved there is read back at the next start, whose login picks the role
 		/// made before, whose base info brings its finished tutorial: it enters the hall, which asks
-		/// for the activities, and stays there. A room made there, whose host we are, sends the
-		/// hall's mode and its song, which the server keeps and starts the round on: two taps are
-		/// judged and the server's end at the song's end goes through the results back to the
-		/// waiting room.
+		/// for the activities, which the server lists, and stays there. A room made there, whose
+		/// host we are, sends the hall's mode and its song, which the server keeps and starts the
+		/// round on: two taps are judged and the server's end at the song's end goes through the
+		/// results back to the waiting room.
 		/// </summary>
 		[Fact]
 		public void Login_CreatesSelectsEntersTheHallAndPlaysARoomsRound_AgainstTheServerStandIn()
@@ -49,28 +89,10 @@ namespace LANRAREL.Tests
 				File.Copy(file, copy);
 			}
 			StringBuilder serverLog = new StringBuilder();
-			ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
-			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "GameServer.dll"));
-			start.ArgumentList.Add("0");
-			start.ArgumentList.Add("player");
-			start.ArgumentList.Add("secret");
-			start.RedirectStandardOutput = true;
-			using (Process server = Process.Start(start))
+			using (Process server = StartServer(serverLog, out int port))
 			{
 				try
 				{
-					server.OutputDataReceived += (sender, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
-					server.BeginOutputReadLine();
-					int port = 0;
-					for (int i = 0; i < 100 && port == 0; i++)
-					{
-						Thread.Sleep(100);
-						lock (serverLog)
-						{
-							Match listening = Regex.Match(serverLog.ToString(), @"listening on 127\.0\.0\.1:(\d+)");
-							port = listening.Success ? int.Parse(listening.Groups[1].Value) : 0;
-						}
-					}
 					Assert.NotEqual(0, port);
 					int Logged(string line)
 					{
@@ -128,16 +150,11 @@ namespace LANRAREL.Tests
 					SystemSettings.Save();
 					Assert.Contains("f SystemSetting%20Music%20Volume 0.25", File.ReadAllText(Path.Combine(dataRoot, "PlayerPrefs.txt")));
 
-					NetworkSession.Instance().Logout();
-					for (int i = 0; i < 100 && GLinkClient.GetInstance().GetSession() != null; i++)
-					{
-						Thread.Sleep(10);
-					}
-					GLinkClient.GetInstance().FetchNewProtocols(new List<LANRAREL.IO.Protocol>());
+					LogOut();
 					SystemSettings.MusicVolume = 1f;
 					// A new start knows of no finished tutorial until the server's base info tells.
 					tutorials.SetBubbleFinished(false);
-					int activitiesAsked = Logged("ActivityGetList");
+					int activitiesAsked = Logged("sent ActivityListNotify");
 					Boot();
 					Assert.Equal(0.25f, SystemSettings.MusicVolume);
 					Game.Instance.NetworkState = NetworkState.Onine;
@@ -145,8 +162,9 @@ namespace LANRAREL.Tests
 					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene && SessionController.GetInstance().GetRoleId() == 1, 300));
 					Assert.True(FrameLoop.RunUntil(() => Logged("role 1 entered the world") == 2, 30));
 					Assert.Equal(1, Logged("role created"));
-					// The server time's answer asks for the activities, and entering the hall again.
-					Assert.True(FrameLoop.RunUntil(() => Logged("ActivityGetList") >= activitiesAsked + 2, 60));
+					// The server time's answer asks for the activities, and entering the hall again; the
+					// server answers each with its list.
+					Assert.True(FrameLoop.RunUntil(() => Logged("sent ActivityListNotify") >= activitiesAsked + 2, 60));
 					Assert.True(tutorials.IsBubbleFinished());
 					Assert.Null(tutorials.CurrentTutorial());
 					Assert.IsType<PlayRoomScene>(WorldBase.Current());
@@ -178,13 +196,8 @@ namespace LANRAREL.Tests
 				}
 				finally
 				{
-					NetworkSession.Instance().Logout();
+					LogOut();
 					server.Kill();
-					for (int i = 0; i < 100 && GLinkClient.GetInstance().GetSession() != null; i++)
-					{
-						Thread.Sleep(10);
-					}
-					GLinkClient.GetInstance().FetchNewProtocols(new List<LANRAREL.IO.Protocol>());
 					TutorialManager.Instance().SetBubbleFinished(false);
 					FrameLoop.Reset();
 					FrameLoop.Paced = false;
