@@ -2,15 +2,15 @@
 // cameras (blank) and the boot object with Game (and, once the play room level loaded, what its
 // scenes and screen hold: SceneObjects), and runs frames through the engine stand-in's frame loop
 // (paced, 30 a second), the game's log going to the console, until the game quits or the frame count
-// given first on the command line ran. It also does the player's part at the two
-// screens that have no pictures here: at the login screen, once it has loaded, it logs in with the
-// account and password given next (player / secret, the server stand-in's, by default) to the game
-// server at PatchConfig.ServerHost, which the setting LANRAREL_SERVER_HOST points at this machine
-// (127.0.0.1 unless set otherwise), on PatchConfig.ServerPort, which the setting
-// LANRAREL_SERVER_PORT gives (20022 unless set, e.g. the port a server started on port 0 took), and
-// at the role-create screen it creates a role named after the account. A second into the hall
-// (after the first tutorial, for a new role), online or offline, it makes a room, starts it and taps
-// during the round.
+// given first on the command line ran. It also does the player's part at the screens that have no
+// pictures here: at the login screen, once it has loaded, it logs in with the account and password
+// given next (player / secret, the server stand-in's, by default) to the game server at
+// PatchConfig.ServerHost, which the setting LANRAREL_SERVER_HOST points at this machine (127.0.0.1
+// unless set otherwise), on PatchConfig.ServerPort, which the setting LANRAREL_SERVER_PORT gives
+// (20022 unless set, e.g. the port a server started on port 0 took); at the role-create screen it
+// creates a role named after the account; in the hall it closes the announcement once shown. A
+// second into the hall (after the first tutorial, for a new role), online or offline, it makes a
+// room, starts it and taps during the round.
 using System;
 using App.Layout;
 using Gameplay;
@@ -86,6 +86,13 @@ internal static class Program
 				Activities.RoleCreator creator = new Activities.RoleCreator();
 				creator.SetRoleName(account);
 				creator.CreateRole();
+			}
+			else if (WorldBase.Current() is DanceGame.PlayRoomScene && GameObject.Find("UIUpdateInfoRoot") != null
+				&& GameObject.Find("UIUpdateInfoRoot").GetComponent<UIUpdateInfoRoot>().Visible)
+			{
+				// The hall's announcement: the player reads it and closes it.
+				Console.WriteLine("Host: frame " + n + ", the announcement closed");
+				DanceGame.DialogManager.FindDialog("dialog_updateinfo").GetDlgItem("Button_close").SendMessage("OnClick");
 			}
 			else if (!roomAsked && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() > 0 && n >= hallFrame + 30)
 			{
