@@ -92,7 +92,8 @@ internal static class Program
 			{
 				// The hall's announcement: the player reads it and closes it.
 				Console.WriteLine("Host: frame " + n + ", the announcement closed");
-				DanceGame.DialogManager.FindDialog("dialog_updateinfo").GetDlgItem("Button_close").SendMessage("OnClick");
+				DanceGame.DialogManager.FindDialog("dialog_updateinfo").GetDlgItem("Button_close")
+					.SendMessage("OnClick");
 			}
 			else if (!roomAsked && WorldBase.Current() is DanceGame.PlayRoomScene && SessionController.GetInstance().GetRoleId() > 0 && n >= hallFrame + 30)
 			{
