@@ -39,8 +39,8 @@ public static class SceneObjects
 			// the blank children the collector hands on (the guide's two rectangles and four
 			// arrows), then started as the level's load starts it.
 			GameObject common = new GameObject("UIPrefabs_commonData", typeof(MBUICommonPrefabsManager));
-			foreach (string name in new[] { "p_xinshouyindao07", "p_xinshouyindao08",
-				"chengxu_xinshouyindao_arrowLeft", "chengxu_xinshouyindao_arrowRight", "chengxu_xinshouyindao_arrowUp",
+			foreach (string name in new[] { "p_xinshouyindao07", "p_xinshouyindao08", "chengxu_xinshouyindao_arrowLeft",
+				"chengxu_xinshouyindao_arrowRight", "chengxu_xinshouyindao_arrowUp",
 				"chengxu_xinshouyindao_arrowDown" })
 			{
 				Put(common, name);
@@ -265,14 +265,15 @@ public static class SceneObjects
 		if (GameObject.Find("UIUpdateInfoRoot") == null)
 		{
 			// The update notice's screen, on which the hall's activities routine shows the
-			// announcement first and the star arena shows its help: its dialog with the text (a rich
-			// text, which lays its lines out with its label template's font, blank), the close
-			// button, the title and the title's background, bound to its controller.
+			// announcement: its dialog with the text (a rich text, which lays its lines out with its
+			// label template's font, blank), the close button, the title and the title's background,
+			// bound to its controller.
 			ListItems.UIControllerProvider.GetUpdateInfo();
 			GameObject info = new GameObject("UIUpdateInfoRoot");
-			UIRichText text = Dialog(info, "dialog_updateinfo", typeof(UIRichText), "Label_content",
+			GameObject dialog = Dialog(info, "dialog_updateinfo", typeof(UIRichText), "Label_content",
 				typeof(UIImageButton), "Button_close", typeof(UILabel), "Label_titleAnnoucement", typeof(UISprite),
-				"Sprite (common_button_a26_pressed)").transform.Find("Label_content").GetComponent<UIRichText>();
+				"Sprite (common_button_a26_pressed)");
+			UIRichText text = dialog.transform.Find("Label_content").GetComponent<UIRichText>();
 			text.LabelTemplate = Put(info, "LabelTemplate", typeof(UILabel));
 			text.LabelTemplate.GetComponent<UILabel>().font = Put(info, "Font", typeof(UIFont)).GetComponent<UIFont>();
 			info.AddComponent<UIUpdateInfoRoot>().StartOnce();
@@ -281,17 +282,23 @@ public static class SceneObjects
 		{
 			// The activity screen, which its controller opens (as the hall's activity button gets
 			// it) and whose continuous login the hall's activities routine pops online once the
-			// update notice closes, its root the lists' clipping panel: the activity list and close
+			// update notice closes, its root the award lists' clipping panel: the activity list,
+			// with its row (the name, the icon, the claimable and the selected marks), and close
 			// button, the start-server award's stage list and buttons, the detail (its text, award
 			// list, claim buttons, the common one with its label, collider and background, and
 			// finished mark, and the layouts' groups, the gift card's with its button), the hidden
-			// buy (its title, count and words) and the resign dialog with the controls they bind,
-			// and the continuous login: its cancel button and its days' list, with its clipping
-			// panel and its day row (the award cells, the day labels and the claim states).
+			// buy (its title, count, words and cost list, with its row: the cost, the balance left,
+			// their money icons and its check box) and the resign dialog with the controls they
+			// bind, and the continuous login: its cancel button and its days' list, with its day
+			// row (the award cells, the day labels and the claim states). The lists with rows have
+			// their own clipping panels.
 			ListItems.UIControllerProvider.GetActivityMain();
 			GameObject activity = new GameObject("UIActivityRoot", typeof(UIPanel));
-			Dialog(activity, "dialog_activity", typeof(UILinearListView), "list_activityName", typeof(UIImageButton),
-				"Button_close");
+			string entry = "list_activityName/item_activityName";
+			Dialog(activity, "dialog_activity", typeof(ListItemPrefab), entry, typeof(UILinearListView),
+				"list_activityName", typeof(UIPanel), "list_activityName", typeof(UIImageButton), "Button_close",
+				typeof(UILabel), entry + "/Label_activityName", typeof(UISprite), entry + "/Sprite_icon",
+				entry + "/Sprite_new", entry + "/Sprite_select");
 			Dialog(activity, "dialog_startserveraward", typeof(UIDynamicListView), "listDynamic_award",
 				typeof(UIImageButton), "Button_left", "Button_right");
 			string detail = "ctrlgroup_activityDetailCommon", reward = detail + "/ctrlgroup_activityReward";
@@ -305,23 +312,29 @@ public static class SceneObjects
 				"ctrlgroup_giftCard/Button_getAward", typeof(BoxCollider), claim + "/Button_getAward",
 				typeof(UISprite), claim + "/Sprite_finished", claim + "/Button_getAward/Background", typeof(UILabel),
 				claim + "/Button_getAward/Label");
+			string cost = "ctrlgroup_content/list_chooseCurrency", currency = cost + "/item_currencyType";
 			Dialog(activity, "dialog_invisiblepurchase", typeof(UICtrlGroup), "ctrlgroup_content",
-				"ctrlgroup_content/ctrlgroup_quickBuyItem", typeof(UILinearListView),
-				"ctrlgroup_content/list_chooseCurrency", typeof(UIImageButton), "ctrlgroup_content/Button_buy",
+				"ctrlgroup_content/ctrlgroup_quickBuyItem", typeof(ListItemPrefab), currency, typeof(UILinearListView),
+				cost, typeof(UIPanel), cost, typeof(UIImageButton), "ctrlgroup_content/Button_buy",
 				"ctrlgroup_content/Button_cancel", "ctrlgroup_content/ctrlgroup_quickBuyItem/Button_add",
 				"ctrlgroup_content/ctrlgroup_quickBuyItem/Button_minus", typeof(UILabel),
 				"ctrlgroup_content/Button_buy/Label", "ctrlgroup_content/Label_title",
-				"ctrlgroup_content/Label_content", "ctrlgroup_content/ctrlgroup_quickBuyItem/Label");
+				"ctrlgroup_content/Label_content", "ctrlgroup_content/ctrlgroup_quickBuyItem/Label",
+				currency + "/Label_currency", currency + "/Label_currencyNeed", typeof(UISprite),
+				currency + "/Sprite_G", currency + "/Sprite_GNeed", typeof(UICheckbox), currency + "/Checkbox");
 			Dialog(activity, "dialog_resign", typeof(UIImageButton), "Button_ok", "Button_add", "Button_minus",
 				"Button_cancel");
 			string days = "ctrlgroup_catalog/list_continuousLogin";
 			GameObject login = Dialog(activity, "dialog_continuouslogin", typeof(UICtrlGroup), "ctrlgroup_catalog",
 				typeof(UIImageButton), "ctrlgroup_catalog/Button_cancel", typeof(ListItemPrefab),
 				days + "/item_continuousLogin", typeof(UILinearListView), days, typeof(UIPanel), days);
-			Transform list = login.transform.Find(days);
-			// The days' clipping range, which a row must fall in to be made.
-			list.GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 100f, 100f);
-			GameObject day = list.Find("item_continuousLogin").gameObject;
+			// The lists' clipping ranges, which a row must fall in to be made.
+			foreach (string list in new[] { "dialog_activity/list_activityName", "dialog_invisiblepurchase/" + cost,
+				"dialog_continuouslogin/" + days })
+			{
+				activity.transform.Find(list).GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 100f, 100f);
+			}
+			GameObject day = login.transform.Find(days + "/item_continuousLogin").gameObject;
 			foreach (string[] row in new[] { new[] { "award", "awardOne", "awardTwo", "awardThree", "awardFour" },
 				new[] { "label", "Label_dayOne", "Label_dayTwo", "Label_dayThree", "Label_dayFour", "Label_dayFive",
 				"Label_daySix", "Label_daySeven" }, new[] { "button", "Button_canGet", "can'tGet", "haveGot" } })

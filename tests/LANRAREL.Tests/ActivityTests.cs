@@ -111,12 +111,15 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// In the hall, with the activity screen the start puts up, the activity list's notice shows
-		/// the accumulated recharge's detail, its claim button with its label and nothing to claim.
-		/// The daily sign-in notice loads the shipped sign-in activity and marks the signed days and
-		/// today, still to sign; the days missed are made up on the hidden buy dialog, whose buttons
-		/// change its count and so the cost: refused past the money, bought within it. The
-		/// accumulated recharge and spending notices load theirs.
+		/// In the hall, with the activity screen the start puts up opened, as the hall's activity
+		/// button opens it, the activity list's notice makes a row a listed activity, with its
+		/// name, and shows the first's detail, the accumulated recharge's: its claim button with
+		/// its label and nothing to claim; a tap on the sign-in's row shows the sign-in's days
+		/// instead. The daily sign-in notice marks the signed days and today, still to sign. The
+		/// screen's re-sign opens the hidden buy dialog on the days missed, whose + stops there
+		/// and whose cost row shows the cost and the balance left as its buttons change the
+		/// count: refused past the money, bought within it. The accumulated recharge and spending
+		/// notices load theirs.
 		/// </summary>
 		[Fact]
 		public void DailySignInNoticeMarksTheSignedDays()
@@ -126,13 +129,26 @@ namespace LANRAREL.Tests
 			HandOnTests.EnterHall();
 			ActivityManager activities = ActivityManager.GetInstance();
 			activities.Reset();
-			HandOnTests.Receive(new ActivityListNotify { activities = { new ActivityInfo { activity_id = 2800102 } } });
-			string reward = "ctrlgroup_activityDetailCommon/ctrlgroup_activityReward/ctrlgroup_getreward/";
-			GameObject claim = DanceGame.DialogManager.FindDialog("dialog_activitydetail")
-				.GetDlgItem(reward + "Button_getAward");
+			ActivityControllers.ActivityMainController activity = ListItems.UIControllerProvider.GetActivityMain();
+			activity.StartRoutine();
+			HandOnTests.Receive(new ActivityListNotify { activities = { new ActivityInfo { activity_id = 2800102 },
+				new ActivityInfo { activity_id = 2800004 } } });
+			// The rows are made in the list's next frame.
+			UIListView rows = DanceGame.DialogManager.FindDialog("dialog_activity")
+				.GetDlgItem<UIListView>("list_activityName");
+			Assert.True(FrameLoop.RunUntil(() => rows.Length == 2 && rows[1].listItem != null, 10));
+			Assert.Equal(new[] { "activity_2800102", "activity_2800004" }, Enumerable.Range(0, 2).Select(row =>
+				rows[row].listItem.transform.Find("Label_activityName").GetComponent<UILabel>().text));
+			MBDlgBase detail = DanceGame.DialogManager.FindDialog("dialog_activitydetail");
+			GameObject claim = detail.GetDlgItem(
+				"ctrlgroup_activityDetailCommon/ctrlgroup_activityReward/ctrlgroup_getreward/Button_getAward");
 			Assert.True(claim.activeSelf);
 			Assert.True(claim.transform.Find("Label").gameObject.activeSelf);
 			Assert.False(claim.GetComponent<BoxCollider>().enabled);
+			GameObject days = detail.GetDlgItem("ctrlgroup_dailyLogIn");
+			Assert.False(days.activeSelf);
+			rows[1].listItem.gameObject.SendMessage("OnClick");
+			Assert.True(days.activeSelf);
 
 			SignUpStatusNotify notice = new SignUpStatusNotify();
 			notice.status.day = 3;
@@ -145,20 +161,27 @@ namespace LANRAREL.Tests
 			Assert.True(sign.IsActive());
 
 			// Days 3 and 4 left unsigned are made up with the shipped re-sign item, as the shop
-			// offers it at 100 coins a day, with 100 coins held.
+			// offers it at 100 coins a day, with 100 coins held; the cost row is made in its list's
+			// next frame.
 			notice.status.day = 5;
 			HandOnTests.Receive(notice);
 			HandOnTests.Receive(new MoneyNotify { money = 100 });
-			Gameplay.CurrentRoom.a(Gameplay.CurrentRoom.GameModeType.a);
-			((ActivityControllers.DailySignActivity)ActivityControllers.ActivityHandler.GetHandler(sign)).OpenDetail();
+			activity.ShowSignUpPage();
 			ActivityControllers.HiddenBuyController buy = UIControllerManager.GetUIController<ActivityControllers.HiddenBuyController>("UIHiddenBuyController");
 			MBDlgBase hidden = DanceGame.DialogManager.FindDialog("dialog_invisiblepurchase");
 			UILabel count = hidden.GetDlgItem<UILabel>("ctrlgroup_content/ctrlgroup_quickBuyItem/Label");
-			Assert.Equal("2", count.text);
+			UIListView costs = hidden.GetDlgItem<UIListView>("ctrlgroup_content/list_chooseCurrency");
+			Assert.True(FrameLoop.RunUntil(() => costs.Length == 1 && costs[0].listItem != null, 10));
+			// The count, then the cost and the balance left its cost row shows.
+			string Shown() => string.Join(" ", new[] { "Label_currencyNeed", "Label_currency" }.Select(label =>
+				costs[0].listItem.transform.Find(label).GetComponent<UILabel>().text).Prepend(count.text));
+			Assert.Equal("2 200 -100", Shown());
 			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_minus").SendMessage("OnClick");
-			Assert.Equal("1", count.text);
+			Assert.Equal("1 100 0", Shown());
+			// + twice from one day stops at the two days missed.
 			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_add").SendMessage("OnClick");
-			Assert.Equal("2", count.text);
+			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_add").SendMessage("OnClick");
+			Assert.Equal("2 200 -100", Shown());
 			hidden.GetDlgItem("ctrlgroup_content/Button_buy").SendMessage("OnClick");
 			Assert.Equal(Config.Item<ShopWords>().not_enough_money, ListItems.UIControllerProvider.GetSysMessage().CurrentPopup().Text);
 			Assert.True(buy.IsOpen());
@@ -176,13 +199,14 @@ namespace LANRAREL.Tests
 
 		/// <summary>
 		/// Online against the server stand-in, a new role plays its first tutorial and comes back
-		/// to the hall, whose entry shows the shipped announcement and, once its close button is
-		/// clicked, pops the continuous login the server told on entering the world: its first
+		/// to the hall, whose entry shows the shipped announcement and, only once its close button
+		/// is clicked, pops the continuous login the server told on entering the world: its first
 		/// day logged in, none claimed, a row a day with that day's label, the first to claim, the
-		/// rest not yet. The first day's button asks for its reward, which the server's answer
-		/// marks claimed. At the next login the server tells the day claimed; told instead that
-		/// all seven days are claimed, the hall's entry pops nothing once the announcement closes,
-		/// and goes on, the server's activity list come, past the ad board to the player guide.
+		/// rest not yet. The second day's claim, not logged in, is refused and leaves it
+		/// unclaimed; the first day's button asks for its reward, which the server's answer marks
+		/// claimed. At the next login the server tells that day claimed, and the login popped
+		/// again shows its row claimed, with no claim button; the hall's entry waits while it is
+		/// open and, once it is cancelled, goes on past the ad board to the player guide.
 		/// </summary>
 		[Fact]
 		public void ContinuousLoginDayIsClaimedThroughItsButton()
@@ -222,8 +246,9 @@ namespace LANRAREL.Tests
 					Assert.True(tutorials.IsBubbleFinished());
 					Assert.Equal(Config.Item<CommonString>().announcements[0].content,
 						announcement.GetDlgItem<UIRichText>("Label_content").text);
+					// The login waits for the announcement's close, however long it stays open.
 					MBDlgBase login = DanceGame.DialogManager.FindDialog("dialog_continuouslogin");
-					Assert.False(login.IsShow());
+					Assert.False(FrameLoop.RunUntil(() => login.IsShow(), 30));
 					announcement.GetDlgItem("Button_close").SendMessage("OnClick");
 					Assert.True(FrameLoop.RunUntil(() => login.IsShow(), 30));
 					UIListView days = login.GetDlgItem<UIListView>("ctrlgroup_catalog/list_continuousLogin");
@@ -239,8 +264,13 @@ namespace LANRAREL.Tests
 
 					ActivityControllers.ActivityMainController activity =
 						ListItems.UIControllerProvider.GetActivityMain();
+					// The second day's claim, sent as its row's button sends it (inactive, the day
+					// not logged in), is refused; its answer comes before the first day's.
+					ProtocolSender.SendCommand(new AccumulateLoginObtainReward { day_number = 2 });
 					days[0].listItem.transform.Find("button/Button_canGet").gameObject.SendMessage("OnClick");
-					Assert.True(FrameLoop.RunUntil(() => activity.GetAccumulateStatus().reward_status == 1, 30));
+					Assert.True(FrameLoop.RunUntil(() => (activity.GetAccumulateStatus().reward_status & 1) != 0,
+						30));
+					Assert.Equal(1, activity.GetAccumulateStatus().reward_status);
 
 					StartTests.LogOut();
 					HandOnTests.Start();
@@ -255,15 +285,20 @@ namespace LANRAREL.Tests
 					}, 300));
 					activity = ListItems.UIControllerProvider.GetActivityMain();
 					Assert.Equal(1, activity.GetAccumulateStatus().reward_status);
-					AccumulateLoginStatusNotify claimed = new AccumulateLoginStatusNotify();
-					claimed.status.login_status = 127;
-					claimed.status.reward_status = 127;
-					claimed.status.day = 7;
-					HandOnTests.Receive(claimed);
-					Assert.False(PlayerGuideManager.enabled);
 					announcement.GetDlgItem("Button_close").SendMessage("OnClick");
+					login = DanceGame.DialogManager.FindDialog("dialog_continuouslogin");
+					Assert.True(FrameLoop.RunUntil(() => login.IsShow(), 30));
+					days = login.GetDlgItem<UIListView>("ctrlgroup_catalog/list_continuousLogin");
+					Assert.True(FrameLoop.RunUntil(() => days.Length == 7 && days[6].listItem != null, 10));
+					Assert.Equal(labels.Select((day, row) => "label/Label_day" + day
+						+ (row == 0 ? " button/haveGot" : " button/can'tGet")),
+						Enumerable.Range(0, 7).Select(Shown));
+					// The hall's entry waits while the login is open, and goes on to the guide
+					// once it is cancelled.
+					Assert.False(FrameLoop.RunUntil(() => PlayerGuideManager.enabled, 30));
+					login.GetDlgItem("ctrlgroup_catalog/Button_cancel").SendMessage("OnClick");
 					Assert.True(FrameLoop.RunUntil(() => PlayerGuideManager.enabled, 30));
-					Assert.False(DanceGame.DialogManager.FindDialog("dialog_continuouslogin").IsShow());
+					Assert.True(PlayerGuideManager.Instance().IsGuideRunning());
 				}
 				finally
 				{

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Gameplay;
 using LANRAREL.IO;
@@ -39,8 +40,8 @@ namespace LANRAREL.Tests
 		{
 			FrameLoop.Reset();
 			UIControllerManager.ClearUIController();
-			typeof(DanceGame.DialogManager).GetField("instance", System.Reflection.BindingFlags.NonPublic
-				| System.Reflection.BindingFlags.Static).SetValue(null, null);
+			typeof(DanceGame.DialogManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static)
+				.SetValue(null, null);
 			SceneObjects.PutUpUICameras();
 			new GameObject("Game").AddComponent<Game>().enabled = start;
 			if (!start)

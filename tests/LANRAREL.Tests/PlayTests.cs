@@ -141,19 +141,19 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// Online, a new role (made now, after the guides' cut-off date, no system guide done) enters
-		/// the hall, whose entry routine runs to its end, and the shipped system guide starts with its
-		/// markers on the main menu's left switch. Another button's event leaves it there; the
-		/// switch's event sends its progress and takes it on to the shop's close, marked once the
-		/// shop opens, whose event ends it: its bit is saved in the customize data sent. The role's
-		/// next login, with that data, starts no guide.
+		/// Online, a new role (made now, after the guides' cut-off date, no system guide done)
+		/// enters the hall, whose entry routine runs to its end, and the shipped system guide
+		/// starts with its markers on the main menu's left switch. Another button's event leaves it
+		/// there; the switch's event sends its progress and takes it on to the shop's close, marked
+		/// once the shop opens, whose event ends it: its bit is saved in the customize data sent.
+		/// The role's next login, with that data, starts no guide.
 		/// </summary>
 		[Fact]
 		public void ShippedSystemGuideLeadsANewRoleOnceThroughTheHall()
 		{
 			// Our role enters the hall with the given customize data (none: a new role's), and the
-			// hall's entry routine runs to its end: the announcement closed, the continuous login all
-			// claimed, the activity list in.
+			// hall's entry routine runs to its end: the announcement closed, the continuous login
+			// all claimed, the activity list in.
 			Socket EnterHall(Common.Octets customizeData)
 			{
 				HandOnTests.Start();
