@@ -286,7 +286,8 @@ public static class SceneObjects
 			// with its row (the name, the icon, the claimable and the selected marks), and close
 			// button, the start-server award's stage list and buttons, the detail (its text, award
 			// list, claim buttons, the common one with its label, collider and background, and
-			// finished mark, and the layouts' groups, the gift card's with its button), the hidden
+			// finished mark, and the layouts' groups, the gift card's with its button and the
+			// sign-in's with its days' list, whose day row holds the day's label and mark), the hidden
 			// buy (its title, count, words and cost list, with its row: the cost, the balance left,
 			// their money icons and its check box) and the resign dialog with the controls they
 			// bind, and the continuous login: its cancel button and its days' list, with its day
@@ -302,7 +303,7 @@ public static class SceneObjects
 			Dialog(activity, "dialog_startserveraward", typeof(UIDynamicListView), "listDynamic_award",
 				typeof(UIImageButton), "Button_left", "Button_right");
 			string detail = "ctrlgroup_activityDetailCommon", reward = detail + "/ctrlgroup_activityReward";
-			string claim = reward + "/ctrlgroup_getreward";
+			string claim = reward + "/ctrlgroup_getreward", signDays = "ctrlgroup_dailyLogIn/list_day";
 			Dialog(activity, "dialog_activitydetail", typeof(UICtrlGroup), detail, detail + "/ctrlgroup_activityDesc",
 				reward, claim, "ctrlgroup_dailyLogIn", "ctrlgroup_giftCard", "ctrlgroup_invitationCode",
 				"ctrlgroup_accumulate", "ctrlgroup_sceneAward", "ctrlgroup_upgradeAward", "ctrlgroup_rankingList",
@@ -311,7 +312,9 @@ public static class SceneObjects
 				typeof(UIImageButton), claim + "/Button_getAward", claim + "/Button_goto",
 				"ctrlgroup_giftCard/Button_getAward", typeof(BoxCollider), claim + "/Button_getAward",
 				typeof(UISprite), claim + "/Sprite_finished", claim + "/Button_getAward/Background", typeof(UILabel),
-				claim + "/Button_getAward/Label");
+				claim + "/Button_getAward/Label", typeof(ListItemPrefab), signDays + "/item_day",
+				typeof(UILinearListView), signDays, typeof(UIPanel), signDays, typeof(UILabel),
+				signDays + "/item_day/Label", typeof(UISprite), signDays + "/item_day/Sprite (common_sprite_a155)");
 			string cost = "ctrlgroup_content/list_chooseCurrency", currency = cost + "/item_currencyType";
 			Dialog(activity, "dialog_invisiblepurchase", typeof(UICtrlGroup), "ctrlgroup_content",
 				"ctrlgroup_content/ctrlgroup_quickBuyItem", typeof(ListItemPrefab), currency, typeof(UILinearListView),
@@ -329,8 +332,8 @@ public static class SceneObjects
 				typeof(UIImageButton), "ctrlgroup_catalog/Button_cancel", typeof(ListItemPrefab),
 				days + "/item_continuousLogin", typeof(UILinearListView), days, typeof(UIPanel), days);
 			// The lists' clipping ranges, which a row must fall in to be made.
-			foreach (string list in new[] { "dialog_activity/list_activityName", "dialog_invisiblepurchase/" + cost,
-				"dialog_continuouslogin/" + days })
+			foreach (string list in new[] { "dialog_activity/list_activityName", "dialog_activitydetail/" + signDays,
+				"dialog_invisiblepurchase/" + cost, "dialog_continuouslogin/" + days })
 			{
 				activity.transform.Find(list).GetComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 100f, 100f);
 			}

@@ -42,7 +42,7 @@ public class UIActivityListItem : UIListItemBase
 		if (_spriteIcon != null)
 			_spriteIcon.spriteName = entry.activity.Template.button_icon;
 		if (_goClaimable != null)
-			NGUITools.SetActive(_goClaimable, entry.activity.CanClaim());
+			NGUITools.SetActive(_goClaimable, entry.activity.GetState() == Activities.AwardEntry.AwardState.Completed);
 		if (_goSelected != null)
 			NGUITools.SetActive(_goSelected, Proxy != null && Proxy.IsHighlighted());
 	}

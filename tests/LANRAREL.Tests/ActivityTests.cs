@@ -111,90 +111,125 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
-		/// In the hall, with the activity screen the start puts up opened, as the hall's activity
-		/// button opens it, the activity list's notice makes a row a listed activity, with its
-		/// name, and shows the first's detail, the accumulated recharge's: its claim button with
-		/// its label and nothing to claim; a tap on the sign-in's row shows the sign-in's days
-		/// instead. The daily sign-in notice marks the signed days and today, still to sign. The
-		/// screen's re-sign opens the hidden buy dialog on the days missed, whose + stops there
-		/// and whose cost row shows the cost and the balance left as its buttons change the
-		/// count: refused past the money, bought within it. The accumulated recharge and spending
+		/// In the hall, with the activity screen the start puts up opened by the hall's activity
+		/// button, the activity list's notice makes a row a listed activity, with its name, the
+		/// sign-in's marked claimable while today is unsigned, and shows the first's detail, the
+		/// accumulated recharge's: its claim button with its label and nothing to claim; a tap on
+		/// the sign-in's row selects it and shows its days instead, a cell a day: the signed days,
+		/// today and the days missed each marked. The screen's re-sign opens the hidden buy dialog
+		/// on the days missed, whose count stays between one day and those days and whose cost row
+		/// shows the cost and the balance left as its buttons change the count: refused past the
+		/// money, bought within it, which sends the re-sign. The accumulated recharge and spending
 		/// notices load theirs.
 		/// </summary>
 		[Fact]
 		public void DailySignInNoticeMarksTheSignedDays()
 		{
 			HandOnTests.Start();
+			System.Net.Sockets.Socket server = HandOnTests.LogIn();
 			HandOnTests.SelectRole(1);
 			HandOnTests.EnterHall();
 			ActivityManager activities = ActivityManager.GetInstance();
 			activities.Reset();
-			ActivityControllers.ActivityMainController activity = ListItems.UIControllerProvider.GetActivityMain();
-			activity.StartRoutine();
-			HandOnTests.Receive(new ActivityListNotify { activities = { new ActivityInfo { activity_id = 2800102 },
-				new ActivityInfo { activity_id = 2800004 } } });
-			// The rows are made in the list's next frame.
-			UIListView rows = DanceGame.DialogManager.FindDialog("dialog_activity")
-				.GetDlgItem<UIListView>("list_activityName");
-			Assert.True(FrameLoop.RunUntil(() => rows.Length == 2 && rows[1].listItem != null, 10));
-			Assert.Equal(new[] { "activity_2800102", "activity_2800004" }, Enumerable.Range(0, 2).Select(row =>
-				rows[row].listItem.transform.Find("Label_activityName").GetComponent<UILabel>().text));
-			MBDlgBase detail = DanceGame.DialogManager.FindDialog("dialog_activitydetail");
-			GameObject claim = detail.GetDlgItem(
-				"ctrlgroup_activityDetailCommon/ctrlgroup_activityReward/ctrlgroup_getreward/Button_getAward");
-			Assert.True(claim.activeSelf);
-			Assert.True(claim.transform.Find("Label").gameObject.activeSelf);
-			Assert.False(claim.GetComponent<BoxCollider>().enabled);
-			GameObject days = detail.GetDlgItem("ctrlgroup_dailyLogIn");
-			Assert.False(days.activeSelf);
-			rows[1].listItem.gameObject.SendMessage("OnClick");
-			Assert.True(days.activeSelf);
+			try
+			{
+				UIControllerManager.GetUIController<ListItems.NavigationPresenter>("UINavigationPageController")
+					.OpenActivityList();
+				HandOnTests.Receive(new ActivityListNotify { activities = { new ActivityInfo { activity_id = 2800102 },
+					new ActivityInfo { activity_id = 2800004 } } });
+				// The rows are made in the list's next frame.
+				UIListView rows = DanceGame.DialogManager.FindDialog("dialog_activity")
+					.GetDlgItem<UIListView>("list_activityName");
+				Assert.True(FrameLoop.RunUntil(() => rows.Length == 2 && rows[1].listItem != null, 10));
+				// The rows' names, and which of their claimable and selected marks show.
+				string Marked(int row, string mark) => rows[row].listItem.transform.Find(mark).gameObject.activeSelf
+					? mark : "";
+				string Rows() => string.Join(" ", Enumerable.Range(0, 2).Select(row => rows[row].listItem.transform
+					.Find("Label_activityName").GetComponent<UILabel>().text + Marked(row, "Sprite_new")
+					+ Marked(row, "Sprite_select")));
+				Assert.Equal("activity_2800102Sprite_select activity_2800004Sprite_new", Rows());
+				MBDlgBase detail = DanceGame.DialogManager.FindDialog("dialog_activitydetail");
+				GameObject claim = detail.GetDlgItem(
+					"ctrlgroup_activityDetailCommon/ctrlgroup_activityReward/ctrlgroup_getreward/Button_getAward");
+				Assert.True(claim.activeSelf);
+				Assert.True(claim.transform.Find("Label").gameObject.activeSelf);
+				Assert.False(claim.GetComponent<BoxCollider>().enabled);
+				GameObject days = detail.GetDlgItem("ctrlgroup_dailyLogIn");
+				Assert.False(days.activeSelf);
+				rows[1].listItem.gameObject.SendMessage("OnClick");
+				Assert.True(days.activeSelf);
+				Assert.Equal("activity_2800102 activity_2800004Sprite_newSprite_select", Rows());
 
-			SignUpStatusNotify notice = new SignUpStatusNotify();
-			notice.status.day = 3;
-			notice.status.signup_status = 3;
-			Assert.Equal(HandleResult.OK, HandOnTests.Receive(notice));
-			DailySignActivity sign = Assert.IsType<DailySignActivity>(activities.GetActivity(2800004));
-			Assert.True(sign.IsInTimeWindow());
-			Assert.Equal(2, sign.GetSignedCount());
-			Assert.Equal(2, sign.GetCurrentSignIndex());
-			Assert.True(sign.IsActive());
+				SignUpStatusNotify notice = new SignUpStatusNotify();
+				notice.status.day = 3;
+				notice.status.signup_status = 3;
+				Assert.Equal(HandleResult.OK, HandOnTests.Receive(notice));
+				DailySignActivity sign = Assert.IsType<DailySignActivity>(activities.GetActivity(2800004));
+				Assert.True(sign.IsInTimeWindow());
+				Assert.Equal(2, sign.GetSignedCount());
+				Assert.Equal(2, sign.GetCurrentSignIndex());
+				Assert.True(sign.IsActive());
+				// The first five day cells, made in their list's next frame: each day's number and
+				// its mark, if shown.
+				UIListView cells = detail.GetDlgItem<UIListView>("ctrlgroup_dailyLogIn/list_day");
+				string Cells() => string.Join(" ", Enumerable.Range(0, 5).Select(day =>
+				{
+					Transform cell = cells[day].listItem.transform;
+					UISprite mark = cell.Find("Sprite (common_sprite_a155)").GetComponent<UISprite>();
+					return cell.Find("Label").GetComponent<UILabel>().text
+						+ (mark.gameObject.activeSelf ? mark.spriteName.Substring(14) : "");
+				}));
+				Assert.True(FrameLoop.RunUntil(() => cells.Length == 30 && cells[4].listItem != null, 10));
+				Assert.Equal("1a155 2a155 3a153 4 5", Cells());
 
-			// Days 3 and 4 left unsigned are made up with the shipped re-sign item, as the shop
-			// offers it at 100 coins a day, with 100 coins held; the cost row is made in its list's
-			// next frame.
-			notice.status.day = 5;
-			HandOnTests.Receive(notice);
-			HandOnTests.Receive(new MoneyNotify { money = 100 });
-			activity.ShowSignUpPage();
-			ActivityControllers.HiddenBuyController buy = UIControllerManager.GetUIController<ActivityControllers.HiddenBuyController>("UIHiddenBuyController");
-			MBDlgBase hidden = DanceGame.DialogManager.FindDialog("dialog_invisiblepurchase");
-			UILabel count = hidden.GetDlgItem<UILabel>("ctrlgroup_content/ctrlgroup_quickBuyItem/Label");
-			UIListView costs = hidden.GetDlgItem<UIListView>("ctrlgroup_content/list_chooseCurrency");
-			Assert.True(FrameLoop.RunUntil(() => costs.Length == 1 && costs[0].listItem != null, 10));
-			// The count, then the cost and the balance left its cost row shows.
-			string Shown() => string.Join(" ", new[] { "Label_currencyNeed", "Label_currency" }.Select(label =>
-				costs[0].listItem.transform.Find(label).GetComponent<UILabel>().text).Prepend(count.text));
-			Assert.Equal("2 200 -100", Shown());
-			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_minus").SendMessage("OnClick");
-			Assert.Equal("1 100 0", Shown());
-			// + twice from one day stops at the two days missed.
-			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_add").SendMessage("OnClick");
-			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_add").SendMessage("OnClick");
-			Assert.Equal("2 200 -100", Shown());
-			hidden.GetDlgItem("ctrlgroup_content/Button_buy").SendMessage("OnClick");
-			Assert.Equal(Config.Item<ShopWords>().not_enough_money, ListItems.UIControllerProvider.GetSysMessage().CurrentPopup().Text);
-			Assert.True(buy.IsOpen());
-			hidden.GetDlgItem("ctrlgroup_content/ctrlgroup_quickBuyItem/Button_minus").SendMessage("OnClick");
-			hidden.GetDlgItem("ctrlgroup_content/Button_buy").SendMessage("OnClick");
-			Assert.False(buy.IsOpen());
+				// Days 3 and 4 left unsigned are made up with the shipped re-sign item, as the shop
+				// offers it at 100 coins a day, with 100 coins held; the cost row is made in its
+				// list's next frame.
+				notice.status.day = 5;
+				HandOnTests.Receive(notice);
+				Assert.True(FrameLoop.RunUntil(() => cells.Length == 30 && cells[4].listItem != null
+					&& Cells() == "1a155 2a155 3a154 4a154 5a153", 10));
+				HandOnTests.Receive(new MoneyNotify { money = 100 });
+				ListItems.UIControllerProvider.GetActivityMain().ShowSignUpPage();
+				ActivityControllers.HiddenBuyController buy = UIControllerManager
+					.GetUIController<ActivityControllers.HiddenBuyController>("UIHiddenBuyController");
+				MBDlgBase hidden = DanceGame.DialogManager.FindDialog("dialog_invisiblepurchase");
+				UILabel count = hidden.GetDlgItem<UILabel>("ctrlgroup_content/ctrlgroup_quickBuyItem/Label");
+				UIListView costs = hidden.GetDlgItem<UIListView>("ctrlgroup_content/list_chooseCurrency");
+				Assert.True(FrameLoop.RunUntil(() => costs.Length == 1 && costs[0].listItem != null, 10));
+				// The count, then the cost and the balance left its cost row shows.
+				string Shown() => string.Join(" ", new[] { "Label_currencyNeed", "Label_currency" }.Select(label =>
+					costs[0].listItem.transform.Find(label).GetComponent<UILabel>().text).Prepend(count.text));
+				void Click(string button) => hidden.GetDlgItem("ctrlgroup_content/" + button).SendMessage("OnClick");
+				Assert.Equal("2 200 -100", Shown());
+				// - twice from two days stops at one day, + twice from there at the two days missed.
+				Click("ctrlgroup_quickBuyItem/Button_minus");
+				Click("ctrlgroup_quickBuyItem/Button_minus");
+				Assert.Equal("1 100 0", Shown());
+				Click("ctrlgroup_quickBuyItem/Button_add");
+				Click("ctrlgroup_quickBuyItem/Button_add");
+				Assert.Equal("2 200 -100", Shown());
+				Click("Button_buy");
+				Assert.Equal(Config.Item<ShopWords>().not_enough_money,
+					ListItems.UIControllerProvider.GetSysMessage().CurrentPopup().Text);
+				Assert.True(buy.IsOpen());
+				Click("ctrlgroup_quickBuyItem/Button_minus");
+				Click("Button_buy");
+				Assert.False(buy.IsOpen());
+				SignUpDelay resign = Assert.Single(HandOnTests.Sent<SignUpDelay>(server));
+				Assert.Equal(new[] { 19001, 1 }, new[] { resign.signup_itemid, resign.number });
 
-			HandOnTests.Receive(new ActivityAccumulateChargeNotify { info = { activity_id = 2800102, accumulate = 30 } });
-			HandOnTests.Receive(new ActivityAccumulateComsumeNotify { info = { activity_id = 2800006, accumulate = 40 } });
-			Assert.Equal(70f, ((AccumulateValueActivity)activities.GetActivity(2800102)).c(0));
-			Assert.Equal(60f, ((AccumulateValueActivity)activities.GetActivity(2800006)).c(0));
-			activities.Reset();
-			FrameLoop.Reset();
+				HandOnTests.Receive(new ActivityAccumulateChargeNotify { info = { activity_id = 2800102, accumulate = 30 } });
+				HandOnTests.Receive(new ActivityAccumulateComsumeNotify { info = { activity_id = 2800006, accumulate = 40 } });
+				Assert.Equal(70f, ((AccumulateValueActivity)activities.GetActivity(2800102)).c(0));
+				Assert.Equal(60f, ((AccumulateValueActivity)activities.GetActivity(2800006)).c(0));
+			}
+			finally
+			{
+				HandOnTests.LogOut(server);
+				activities.Reset();
+				FrameLoop.Reset();
+			}
 		}
 
 		/// <summary>

@@ -19,7 +19,9 @@ namespace ListItems
 		public override void Bind(UICtrlGroup ctrlGroup)
 		{
 			group = ctrlGroup;
-			dayList = ctrlGroup.GetComponentInChildren<UIListView>();
+			// The group's dialog is hidden once made, before its root binds the layouts.
+			UIListView[] lists = ctrlGroup.GetComponentsInChildren<UIListView>(true);
+			dayList = lists.Length > 0 ? lists[0] : null;
 			if (dayList != null)
 			{
 				dayList.SetPrefabType<DayToSignUI>("item_day");
