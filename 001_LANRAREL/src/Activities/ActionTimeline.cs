@@ -111,7 +111,7 @@ namespace Activities
                 }
                 else
                 {
-                    if (num == num2)
+                    if (num == num2 && num2 > 0)
                     {
                         Segment hH = this.segments[num2 - 1];
                         if (hH != null && i < hH.GetStartTime() + hH.GetDuration())
@@ -705,7 +705,7 @@ namespace Activities
                 {
                     ActionTimeline.ClipTable[] array = this.clipTables[i];
                     ActionTimeline.NameList[] array2 = this.nameLists[i];
-                    if (array.Length > 0)
+                    if (array != null && array.Length > 0)
                     {
                         for (int j = 0; j < array.Length; j++)
                         {

@@ -1926,6 +1926,10 @@ namespace Gameplay
 			if (segment == null)
 			{
 				ActionTimeline.Segment[] segments = timeline.GetSegments();
+				if (segments.Length == 0)
+				{
+					return;
+				}
 				segment = segments[segments.Length - 1];
 				float lastEnd = segment.GetStartTime() + segment.GetDuration();
 				if (hideTime - lastEnd > 0.159f)
