@@ -727,9 +727,8 @@ namespace Activities
 		}
 		public void RequestTopTable (int rangeStart, int rangeEnd, int tableId)
 		{
-			// A reply for the same range is reused without a new request. The table id is not
-			// compared, so a different table with the same range returns the cached data.
-			if (this.LastTopTableReply != null && this.LastTopTableReply.rangestart == rangeStart && this.LastTopTableReply.rangeend == rangeEnd) {
+			// A reply for the same table and range is reused without a new request.
+			if (this.LastTopTableReply != null && this.LastTopTableReply.tableid == tableId && this.LastTopTableReply.rangestart == rangeStart && this.LastTopTableReply.rangeend == rangeEnd) {
 				this.OnTopTableReply (this.LastTopTableReply);
 				return;
 			}
@@ -817,10 +816,9 @@ namespace Activities
 								}
 							} catch (Exception) {
 								Debug.Log ("*****Error when parsing updatetime: " + star.Template.updatetime);
-								// A bad updatetime aborts all template loading. The later stars,
-								// sets and groups are not built, and starSetCount is not
-								// recomputed.
-								return;
+								// A star with a bad updatetime is left out of the set lists, and
+								// loading goes on with the next star.
+								continue;
 							}
 						}
 						if (activeIndex == -1) {
