@@ -20,9 +20,8 @@ namespace Activities
 				if(dog == null){
 					Conductor.Instance.Beat(i);
 				}else{
-					// Listener receives the previous tick, not the new index; first call passes
-					// -1.
-					dog.OnBeat(tick);
+					// Listener receives the new beat index, same as the conductor.
+					dog.OnBeat(i);
 				}
 				tick = i;
 			}
