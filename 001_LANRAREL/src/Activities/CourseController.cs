@@ -167,11 +167,15 @@ namespace Activities
             else if (requiredm.IsNonBubble(CurrentMode()) || requiredm.IsDualFlag(CurrentMode()))
             {
                 // Sorts by team then gender. Team 1 with gender 0 gives key 10, ahead of team 1
-                // with gender 1 at key 11. This assumes gender stays below 10, and every role id
-                // must be registered, or array[j] is null.
+                // with gender 1 at key 11. This assumes gender stays below 10; a role id that is
+                // not registered gives a null entry, which gets no seat.
                 global::DanceGame.DanceRole[] array = roles.OrderBy(p => p.team * 10 + p.gender).MapTo(p => DancerPlayerModelInfoHandler.Get(p.roleid)).ToArray();
                 for (int j = 0; j < array.Length; j++)
                 {
+                    if (array[j] == null)
+                    {
+                        continue;
+                    }
                     array[j].f(j + 1);
                     array[j].g(j + 1);
                 }
@@ -198,6 +202,10 @@ namespace Activities
 
                 for (int j = 0; j < tt.Count; j++)
                 {
+                    if (tt[j] == null)
+                    {
+                        continue;
+                    }
                     tt[j].f(j + 1);
                     tt[j].g(j + 1);
                 }
