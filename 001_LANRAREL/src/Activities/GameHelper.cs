@@ -203,8 +203,8 @@ namespace Activities
             PersonalInfoController uIController = UIControllerManager.GetUIController<PersonalInfoController>("UIPersonalInfoController");
             if(method == 0) {
                 if (LocalPlayer.MarkLevelUp().EnsureFlyPose() <= 0L) {
-                    // Only stringparams[0] is read; an empty array would throw here.
-                    if ((stringparams != null) && !string.IsNullOrEmpty(stringparams[0])) {
+                    // Only stringparams[0] is read; an empty array shows no hint.
+                    if ((stringparams != null) && (stringparams.Length > 0) && !string.IsNullOrEmpty(stringparams[0])) {
                         SysMessageController.Popup(stringparams[0]);
                     }
 
@@ -306,7 +306,7 @@ namespace Activities
             HallRoomPage waitController = UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
             if(method == 0) {
                 if (WorldBase.Current().WorldType() != Metadata.WorldType.RoleCreateRoom) {
-                    if ((stringparams != null) && !string.IsNullOrEmpty(stringparams[0])) {
+                    if ((stringparams != null) && (stringparams.Length > 0) && !string.IsNullOrEmpty(stringparams[0])) {
                         this.SetMessage(stringparams[0]);
                     }
 
