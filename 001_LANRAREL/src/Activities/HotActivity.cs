@@ -272,9 +272,10 @@ namespace Activities
             if (info is Metadata.ActivityAwardItem)
             {
                 int id = (info as Metadata.ActivityAwardItem).itemid;
-                // Assumes the item template is an IvtrItemTemplate; the cast result is used
-                // without a null check, unlike in GetIconPath.
-                c = ColorHelper.GetColor((Metadata.Template.GetValue(id) as Metadata.IvtrItemTemplate).name_color);
+                // An item whose template is not an IvtrItemTemplate keeps white, as in GetIconPath.
+                Metadata.IvtrItemTemplate colorTmpl = Metadata.Template.GetValue(id) as Metadata.IvtrItemTemplate;
+                if (colorTmpl != null)
+                    c = ColorHelper.GetColor(colorTmpl.name_color);
             }
             return c;
         }
