@@ -738,7 +738,9 @@ namespace Activities
 					}
 				}
 				
-				oldMaster.title = (byte)(oldMaster.title ^ (newMaster.title = (byte)(newMaster.title ^ (oldMaster.title = (byte)(oldMaster.title ^ newMaster.title)))));
+				byte swapTitle = oldMaster.title;
+				oldMaster.title = newMaster.title;
+				newMaster.title = swapTitle;
 
 				if (null != this.titleChanged)
 				{
@@ -1896,12 +1898,12 @@ namespace Activities
 			GetInstance().titlePowers = new HashSet<Metadata.ClubOperation>[Enum.GetValues(typeof(Metadata.ClubTitle)).Length];
 			for (int i = 0; i < GetInstance().titleManagePowers.Length; ++i)
 			{
-				if (instance.config.titleManagePowerConfig != null && instance.config.titleManagePowerConfig.Length > i
+				if (instance.config != null && instance.config.titleManagePowerConfig != null && instance.config.titleManagePowerConfig.Length > i
 				    && instance.config.titleManagePowerConfig[i] != null && instance.config.titleManagePowerConfig[i].Length > 0)
 				{
 					GetInstance().titleManagePowers[i] = instance.config.titleManagePowerConfig[i].ToHashSet();
 				}
-				if (instance.config.titlePowerConfig != null && instance.config.titlePowerConfig.Length > i
+				if (instance.config != null && instance.config.titlePowerConfig != null && instance.config.titlePowerConfig.Length > i
 				    && instance.config.titlePowerConfig[i] != null && instance.config.titlePowerConfig[i].Length > 0)
 				{
 					GetInstance().titlePowers[i] = instance.config.titlePowerConfig[i].ToHashSet();
