@@ -67,8 +67,8 @@ namespace Activities
             }
             else if (gdata.IsNonLovers())
             {
-                // With i of 1 or 2 in NonLovers this gives -1, which is not a valid array index.
-                n2 = (i - 1) / 2 - 1;
+                // With i of 1 or 2 in NonLovers the row is held at 0, the first valid index.
+                n2 = Mathf.Max(0, (i - 1) / 2 - 1);
             }
 
             return new UnityEngine.Vector3(h_atr_i[n2][m - 1].x + spawnPoint.x,

@@ -263,8 +263,8 @@ namespace DanceGame
             else if (rules.IsNonLovers())
             {
                 // Team poses skip the first pair group. For example, max 4 gives (4-1)/2-1 = 0,
-                // while max 1 or 2 gives -1 and falls outside the array.
-                poses = mFormConfig.teamShowTimePoses[(max - 1) / 2 - 1];
+                // and max 1 or 2 is held at 0 as well.
+                poses = mFormConfig.teamShowTimePoses[Mathf.Max(0, (max - 1) / 2 - 1)];
             }
 
             int index = 0;
