@@ -96,9 +96,13 @@ namespace Activities
             {
                 Player player = ItemRegistry.GetInstance().FindById(score.roleid);
                 DanceRole role = ActorRegistry.GetInstance().Get(score.roleid);
+                if (player == null || role == null)
+                {
+                    continue;
+                }
                 DebugLog.irv("dancePlayer.CurScoreOrder = {0}", role.A());
                 // A() is a 1-based slot number, so slot 1 uses element 0 of every lovers array.
-                // Unlike the rank path, a missing player or role is not skipped here.
+                // As in the rank path, a missing player or role is skipped here.
                 var poseName = rankPoses[role.A() - 1];
                 var clamp = clamps[role.A() - 1];
                 Vector3 target = new Vector3(endPositions[role.A() - 1].x + spawnPoint.x, endPositions[role.A() - 1].y + spawnPoint.y, endPositions[role.A() - 1].z + spawnPoint.z);
