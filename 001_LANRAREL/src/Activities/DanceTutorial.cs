@@ -265,9 +265,12 @@ namespace Activities
                 }
 
                 m_music.Stop();
-                // PlayOneShot leaves clip unchanged, so the check at line 995 compares against the
-                // clip that was set before.
-                m_music.PlayOneShot(m_clip_dance_, SystemSettings.MusicVolume);
+                // The clip property is set so that the clip check above sees the dance clip on the
+                // next switch, and the saved position is applied to it.
+                m_music.clip = m_clip_dance_;
+                m_music.volume = SystemSettings.MusicVolume;
+                m_music.loop = false;
+                m_music.Play();
                 m_music.time = m_musicTimeBak;
             }
         }

@@ -478,9 +478,12 @@ namespace Activities {
                 this.mCurrentAudioClip.Stop();
                 if (null != this.m_DanceAudioClip)
                 {
-                    // PlayOneShot does not set the clip property, so the clip check above still
-                    // sees the old clip on the next switch.
-                    this.mCurrentAudioClip.PlayOneShot(this.m_DanceAudioClip, SystemSettings.MusicVolume);
+                    // The clip property is set so that the clip checks see the dance clip on the
+                    // next switch, and the saved position can be captured and applied.
+                    this.mCurrentAudioClip.clip = this.m_DanceAudioClip;
+                    this.mCurrentAudioClip.volume = SystemSettings.MusicVolume;
+                    this.mCurrentAudioClip.loop = false;
+                    this.mCurrentAudioClip.Play();
                     this.mCurrentAudioClip.time = this.m_DanceTime;
                 }
             }
