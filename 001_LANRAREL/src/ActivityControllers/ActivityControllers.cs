@@ -362,6 +362,7 @@ namespace ActivityControllers
 			else
 			{
 				Debug.Log ( "Server not selected, error!" );
+				return;
 			}
 			if ( this.loginDialog.GetRememberUser () && !string.IsNullOrEmpty ( text ) )
 			{
