@@ -77,7 +77,7 @@ namespace ActivityControllers
             });
             // Keeps yielding until the load callback has run and the popup is closed, so callers
             // can chain popups in sequence.
-            while (!isUIDone || ui.IsContinuousLoginShow())
+            while (!isUIDone || (ui != null && ui.IsContinuousLoginShow()))
                 yield return null;
         }
         public bool IsReady()
@@ -326,7 +326,7 @@ namespace ActivityControllers
         /// </summary>
         void OnActiveChange()
         {
-            if (detailController != null)
+            if (detailController != null && ui != null)
                 ui.RefreshSignState(detailController.GetCurrentActivity() as global::Activities.DailySignActivity);
         }
         /// <summary>
@@ -334,7 +334,7 @@ namespace ActivityControllers
         /// </summary>
         void OnShoppingCartChange()
         {
-            if (detailController != null)
+            if (detailController != null && ui != null)
                 ui.RefreshShoppingCart(detailController.GetCurrentActivity() as Activities.ShoppingCartInfo);
         }
         /// <summary>
