@@ -28,6 +28,11 @@ namespace ActivityControllers
         bool is_show;
 
         /// <summary>
+        /// The board was loaded in a PlayRoom and will not be shown this cycle.
+        /// </summary>
+        bool is_skipped;
+
+        /// <summary>
         /// 要同时显示紧急活动
         /// 当活动全部关闭后一并显示
         /// </summary>
@@ -68,7 +73,7 @@ namespace ActivityControllers
 
             if (ShowAds(true))
             {
-                while (!is_show || ui.IsShow())
+                while (!is_skipped && (!is_show || ui.IsShow()))
                     yield return null;
             }
             else
@@ -97,6 +102,7 @@ namespace ActivityControllers
                     return false;
                 }
                 is_show_en = true;
+                is_skipped = false;
 
                 DanceGame.DialogManager.Instance().SetInputMode(global::DanceGame.DialogManager.InputMode.Disabled);
                 DanceGame.DialogManager.Instance().GetUI(typeof(UIActivityAdBoardRoot), OnUIDone);
@@ -172,10 +178,11 @@ namespace ActivityControllers
             if (!global::Gameplay.PlayerGuideManager.Instance().IsGuideRunning())
                 DanceGame.DialogManager.Instance().SetInputMode(global::DanceGame.DialogManager.InputMode.Enabled);
 
-            // In a PlayRoom the board is not shown; only readiness is set.
+            // In a PlayRoom the board is not shown; readiness is set and the cycle is marked skipped.
             if (global::Gameplay.WorldBase.Current().WorldType() == Metadata.WorldType.PlayRoom)
             {// 玩家在凡间 
                 SetReady(true);
+                is_skipped = true;
             }
             else
             {// 没玩在凡间 
