@@ -27,10 +27,15 @@ namespace ActivityControllers
             }
             else
             {
-                string address = string.Format(LookupUrlFormat, g);
+                string address = string.Format(LookupUrlFormat, (uint)g);
                 // WebClient runs one async request at a time, so any pending lookup is cancelled
                 // first. Its completion arrives as Cancelled and is ignored.
                 this.webClient.CancelAsync();
+                if (this.webClient.IsBusy)
+                {
+                    this.webClient = new WebClient();
+                    this.webClient.DownloadDataCompleted += new DownloadDataCompletedEventHandler(this.OnDownloadCompleted);
+                }
                 try
                 {
                     // The key travels as user state so the completion handler knows which entry to
@@ -57,6 +62,10 @@ namespace ActivityControllers
             // Only the part before the first space is kept.
             int index = g.IndexOf(str) + str.Length + 6;
             int num2 = g.IndexOf(str2);
+            if (g.IndexOf(str) == -1 || num2 < index)
+            {
+                return string.Empty;
+            }
             int length = num2 - index;
             string text = g.Substring(index, length);
             int num4 = text.IndexOf(" ");
@@ -95,7 +104,7 @@ namespace ActivityControllers
 
         public string FormatAddress(int g)
         {
-            int num = g >> 0x18;
+            int num = (g >> 0x18) & 0xff;
             int num2 = (g >> 0x10) & 0xff;
             int num3 = (g >> 8) & 0xff;
             int num4 = g & 0xff;
