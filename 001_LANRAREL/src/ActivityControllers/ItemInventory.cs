@@ -172,9 +172,8 @@ namespace ActivityControllers
 		public void ExpandCapacity(int k)
 		{
 			this.SetCapacity(this.GetCapacity() + k);
-			// Only the capacity value changes here. Whether Slots itself grows depends on
-			// ExtendedArray.Resize, because its result is not assigned back.
-			ExtendedArray.Resize<IvtrItem>(Slots, this.GetCapacity());
+			// Slots is resized in place to match the new capacity.
+			Array.Resize<IvtrItem>(ref Slots, this.GetCapacity());
 		}
 		
 		//获得当前容器物品类别为type的总数
@@ -521,14 +520,14 @@ namespace ActivityControllers
 			//增加物品显示状态
 			foreach (int id in activeSlots)
 			{		
-				if (Slots[id] != null)
+				if (id >= 0 && Slots[id] != null)
 				{
 					Slots[id].Active = true;
 				}
 			}
 			
 			// The second pass only runs for mark 1 and resets ExtraData on active slots. Index -1
-			// is skipped here but not in the first loop.
+			// is skipped here as in the other loops.
 			if (mark == 1 && LocalPlayer.MarkLevelUp().RigLink() != null)
 			{			
 				foreach (int id in activeSlots)
@@ -548,7 +547,7 @@ namespace ActivityControllers
 			//使物品关闭其侦听状态
 			foreach (int id in inactiveSlots)
 			{
-				if (Slots[id] != null)
+				if (id >= 0 && Slots[id] != null)
 				{
 					Slots[id].Active = false;
 					Slots[id].ExtraData = 0;
