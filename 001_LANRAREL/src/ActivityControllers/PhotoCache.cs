@@ -429,9 +429,7 @@ namespace ActivityControllers
         private void NotifyFaceSubscribers(FaceKey key, Texture2D photo)
         {
             DebugLog.irv("OnGetPhoto2");
-            // Subscribers are notified only when at least one FacePhotoHandler is registered. With
-            // none, the list is kept and nobody is told.
-            if (facePhotoHandler != null)
+            // Subscribers are notified whether or not a FacePhotoHandler is registered.
             {
                 if (faceSubscribers.ContainsKey(key))
                 {
@@ -484,8 +482,8 @@ namespace ActivityControllers
         private void OnDefaultGirlPhotoLoaded(WebItem g)
         {
             girlTexture = g.texture;
-            // The girl texture is raised with the same gender value as the boy texture.
-            RaiseDefaultPhotoChanged(Metadata.Gender.Male, girlTexture);
+            // The girl texture is raised with the female gender value.
+            RaiseDefaultPhotoChanged(Metadata.Gender.Female, girlTexture);
         }
         #endregion
 
