@@ -318,6 +318,8 @@ class QueryGetPlayerInfo_Re : QueryBase
 {
     public static QueryGetPlayerInfo_Re Instance = new QueryGetPlayerInfo_Re();
 
+    private Dictionary<sbyte, int> _sentTickets = new Dictionary<sbyte, int>();
+
     protected QueryGetPlayerInfo_Re()
     {
         // Player info is cached for 60 seconds.
@@ -332,6 +334,7 @@ class QueryGetPlayerInfo_Re : QueryBase
     protected override void _SendQueryProtocol(object roleid, int ticket)
     {
         Debug.Log(string.Format("Send GetPlayerInfo:{0}", roleid));
+        _sentTickets[(sbyte)ticket] = ticket;
         Gameplay.ProtocolSender.SendProtocol(new LANRAREL.GetPlayerInfo()
             {
                 target_roleid = (long)roleid,
@@ -360,7 +363,8 @@ class QueryGetPlayerInfo_Re : QueryBase
         // Stores a copy of the reply, not the reply itself.
         v.Info = pro.Clone() as GetPlayerInfo_Re;
 
-        ticket = pro.client_data;
+        int sentTicket;
+        ticket = _sentTickets.TryGetValue((sbyte)pro.client_data, out sentTicket) ? sentTicket : pro.client_data;
         rd = v;
         return Gameplay.HandleResult.Handled;
     }
