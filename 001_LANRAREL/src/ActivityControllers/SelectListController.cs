@@ -67,7 +67,7 @@ namespace ActivityControllers
                     });
                     // When several items equal the current value, the last one wins because t is
                     // overwritten on each match.
-                    if (l != null && current.Value.Equals(l))
+                    if (l != null && object.Equals(current.Value, l))
                     {
                         t = this.options.Count - 1;
                     }
