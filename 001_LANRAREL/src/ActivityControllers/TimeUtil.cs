@@ -43,9 +43,9 @@ namespace ActivityControllers
         public static DateTime FromUnixSeconds(long seconds)
         {
             TimeSpan timeSpan = TimeSpan.FromSeconds((double)seconds);
-            return TimeUtil.epoch + timeSpan;
+            return (TimeUtil.epoch + timeSpan).ToLocalTime();
         }
 
-        private static DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToLocalTime();
+        private static DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     }
 }

@@ -50,7 +50,7 @@ namespace App.Layout
 
     public static int ToUnixTime(System.DateTime time)
     {
-      return (int) (time - new System.DateTime(1970, 1, 1, 0, 0, 0, 0).ToLocalTime()).TotalSeconds;
+      return (int) (time.ToUniversalTime() - new System.DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds;
     }
 
     /// <summary>
