@@ -749,7 +749,7 @@ namespace ActivityControllers
 					Name = chapter == null ? subchapterId.ToString() : chapter.name,
 					CoverPath = chapter == null ? subchapterId.ToString() : chapter.cover_path,
 					IsCompleted = global::Activities.StageManager.GetInstance().AreSubStagesCleared(subchapterId, false),
-					IsLocked = global::Activities.StageManager.GetInstance().IsChapterCleared(subchapterId),
+					IsLocked = !global::Activities.StageManager.GetInstance().IsChapterCleared(subchapterId),
 					Description = global::Activities.StageManager.GetInstance().GetChapterName(subchapterId),
 					OpenLowestLevel = global::Activities.StageManager.GetInstance().GetSubChapterTemplate(global::Activities.StageManager.GetInstance().GetSubStageId(subchapterId, 0, false)).open_lowest_level
 				});
