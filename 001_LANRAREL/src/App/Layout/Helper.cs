@@ -264,11 +264,13 @@ namespace App.Layout
         //-------------------res------------------
         public static IEnumerator LoadLevelCoroutine(string levelName, Metadata.Language language)
         {
+            levelName = levelName.ToLower();
             List<ElementInfo> _list;
             mDicUIData.TryGetValue(levelName, out _list);
 
             if (_list == null)
             {
+                _uiWebItemDictionary[levelName] = new List<WebItem>();
                 yield break;
             }
 
@@ -335,6 +337,8 @@ namespace App.Layout
                     continue;
                 }
             }
+
+            _uiWebItemDictionary[levelName] = new List<WebItem>(downloadItemSet);
 
             // Every download was requested before the first wait. Waiting one by one therefore
             // lasts about as long as the slowest download.
