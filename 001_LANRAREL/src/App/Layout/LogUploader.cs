@@ -53,8 +53,8 @@ namespace App.Layout
       string path = LogUploader.GetLogPath();
       if (isLast)
         path = LogUploader.GetBackupLogPath();
-      // If the file is missing, nothing is sent and onDone never runs, so the chained upload and
-      // the thanks popup are skipped.
+      // If the file is missing, nothing is sent and onDone runs at once, so the chained upload and
+      // the thanks popup still follow.
       if (File.Exists(path))
       {
         StreamReader streamReader = new StreamReader(path);
@@ -76,6 +76,8 @@ namespace App.Layout
           return true;
         }));
       }
+      else
+        callback();
     }
 
     public static string GetLogPath()
