@@ -173,12 +173,13 @@ namespace App.Layout
 				    _copiedCount ++;
                 }
 
-                // An exception leaves _isCopied false, so IsComplete never turns true.
+                // An exception ends the copy early, but IsComplete still turns true.
                 _isCopied = true;
             }
             catch (Exception e)
             {
                 Debug.LogException(e);
+                _isCopied = true;
             }
 
         }
