@@ -256,8 +256,7 @@ namespace App.Layout {
         }
 
         /// <summary>
-        /// Atlas, object and colour handlers are not cleared here and stay registered after this
-        /// call.
+        /// Removes every registered handler of every signature.
         /// </summary>
         public void ClearHandlers() {
             clickHandlers.Clear();
@@ -267,6 +266,9 @@ namespace App.Layout {
             vector2Handlers.Clear();
             stringHandlers.Clear();
             gameObjectHandlers.Clear();
+            atlasHandlers.Clear();
+            objectHandlers.Clear();
+            colorHandlers.Clear();
         }
 
         /// <summary>
@@ -817,19 +819,20 @@ namespace App.Layout {
         }
 
         public void SetSpriteByName(string name, string spname) {
-            if (null == GetSpriteByName(name)) {
+            UISprite named = GetSpriteByName(name);
+            if (null == named) {
                 return;
             }
-            mSprite.spriteName = spname;
-            mSprite.MakePixelPerfect();
+            named.spriteName = spname;
+            named.MakePixelPerfect();
         }
 
         /// <summary>
-        /// Once any sprite is cached, the name is not checked again and the cached sprite is
-        /// returned for every name.
+        /// Searches by name on every call; the result is not cached.
         /// </summary>
         private UISprite GetSpriteByName(string name) {
-            if (null == mSprite) {
+            UISprite found = null;
+            {
                 MonoBehaviour mono = GetEventTrigger() as MonoBehaviour;
                 if (null == mono) {
                     return null;
@@ -838,21 +841,21 @@ namespace App.Layout {
                 // Children are searched before the object's own components.
                 foreach (var sprite in arrSprite) {
                     if (name == sprite.gameObject.name) {
-                        mSprite = sprite;
+                        found = sprite;
                         break;
                     }
                 }
-                if (null == mSprite) {
+                if (null == found) {
                     arrSprite = mono.GetComponents<UISprite>();
                     foreach (var sprite in arrSprite) {
                         if (name == sprite.gameObject.name) {
-                            mSprite = sprite;
+                            found = sprite;
                             break;
                         }
                     }
                 }
             }
-            return mSprite;
+            return found;
         }
 
         #endregion
