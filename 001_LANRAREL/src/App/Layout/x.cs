@@ -266,12 +266,12 @@ namespace App.Layout
 				yield return currentItem.Www;
 				if (currentItem != null)
 				{
-					if (currentItem.IsFinished())
+					if (currentItem.IsFinished() && string.IsNullOrEmpty(currentItem.Www.error))
 					{
 						SaveDownloadedFile(currentItem);
 						currentItem = null;
 					}
-					else if (currentItem.HasFailed())
+					else if (!string.IsNullOrEmpty(currentItem.Www.error) || currentItem.HasFailed())
 					{
 						Debug.LogError((object) ("Invalid item=" + currentItem.SourceFileName));
 						currentItem = null;
