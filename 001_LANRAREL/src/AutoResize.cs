@@ -20,6 +20,7 @@ public class AutoResize : MonoBehaviour
     Transform mTrans;
     UIRoot    mRoot;
     Animation mAnim;
+    Vector3   mBaseScale;
 
     void Awake()
     {
@@ -50,6 +51,7 @@ public class AutoResize : MonoBehaviour
         if (mTrans == null)
         {
             mTrans = transform;
+            mBaseScale = mTrans.localScale;
         }
 
         float width = Screen.width;
@@ -66,17 +68,17 @@ public class AutoResize : MonoBehaviour
             height *= ratio;
         }
 
-        Vector3 scale = mTrans.localScale;
+        Vector3 scale = mBaseScale;
 
         if (style == ResizeStyle.FitHeight)
         {
-            scale.x *= height / designSize.x;
+            scale.x *= height / designSize.y;
             scale.y *= height / designSize.y;
         }
         else if (style == ResizeStyle.FitWidth)
         {
             scale.x *= width / designSize.x;
-            scale.y *= width / designSize.y;
+            scale.y *= width / designSize.x;
         }
         else
         {
