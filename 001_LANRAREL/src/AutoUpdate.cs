@@ -273,8 +273,8 @@ partial class AutoUpdate : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unlike the other MessageBox methods this one does not clear confirm, so an earlier answer
-	/// still set makes it return at once. An index outside tips shows the number itself as the
+	/// Like the other MessageBox methods this one clears confirm and waits for a new answer.
+	/// An index outside tips shows the number itself as the
 	/// format string.
 	/// </summary>
 	public IEnumerator ShowTipAsMessageBox(int tip, params string[] param) {
@@ -286,6 +286,7 @@ partial class AutoUpdate : MonoBehaviour {
             }
             Label_sysMessage1.text = string.Format(msg, param);
         }
+		confirm = null;
 		dialog_confirm.Show(true);
 		while (!confirm.HasValue) {
 			yield return null;				
