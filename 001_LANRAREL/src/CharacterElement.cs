@@ -115,12 +115,17 @@ public class CharacterElement : ItemDisplay
         SkinnedMeshRenderer rend = GenerateRenderer() as SkinnedMeshRenderer;
         Transform[] bones = new Transform[rend.bones.Length];
         int i = 0;
-        // Bone names missing from the avatar are skipped without advancing i, so later bones shift
-        // down and trailing slots stay null.
+        // Bone names missing from the avatar leave their own slot null, so later bones keep their
+        // indices.
         foreach (string boneName in BoneNames)
         {
+            if (i >= bones.Length)
+            {
+                break;
+            }
             if(!character.BoneMap().ContainsKey(boneName))
             {
+                i++;
                 continue;
             }
             bones[i] = character.BoneMap()[boneName];
