@@ -27,12 +27,14 @@ namespace DanceGame
         #region override实现
 
         /// <summary>
-        /// Unlike the other calls this one does not check PlatformObj, so it throws if
+        /// Like the other calls this one checks PlatformObj, and returns an empty account if
         /// InitializePlatform found no platform interface.
         /// </summary>
         public override UserAccount GetUserAccount()
         {
             UserAccount info = new UserAccount();
+            if (null == PlatformObj)
+                return info;
             // The using block disposes the Java-side account object once its fields are copied;
             // the field names must match the Java object's field names.
             using (AndroidJavaObject obj = PlatformObj.Call<AndroidJavaObject>("GetUserAccount"))
