@@ -83,7 +83,9 @@ namespace DanceGame
         {
             // Returns 0 until a current room exists.
             if (global::Gameplay.CurrentRoom.d() == null) return 0.0f;
-            return global::Gameplay.SceneLoader.Find(Game.Instance.playRoom, (global::Gameplay.CurrentRoom.d() as global::Gameplay.WorldBase).StateId()).Progress();
+            var loader = global::Gameplay.SceneLoader.Find(Game.Instance.playRoom, (global::Gameplay.CurrentRoom.d() as global::Gameplay.WorldBase).StateId());
+            if (loader == null) return 0.0f;
+            return loader.Progress();
         }
 
         public void OnLeave(global::App.Layout.HostOptions h)

@@ -449,8 +449,7 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Returns 0 when no waiting room is current. If no loader was registered for the current
-        /// state id, Find returns null and this call throws.
+        /// Returns 0 when no waiting room is current, or no loader was registered for its state id.
         /// </summary>
         public static float GetProgress()
         {
@@ -458,7 +457,9 @@ namespace Gameplay
             {
                 return 0f;
             }
-            return SceneLoader.Find(Game.Instance.waitRoom, ((WorldBase)Instance()).StateId()).Progress();
+            SceneLoader loader = SceneLoader.Find(Game.Instance.waitRoom, ((WorldBase)Instance()).StateId());
+            if (loader == null) return 0f;
+            return loader.Progress();
         }
 
         public void ApplyRoomInfo(LANRAREL.RoomWedInfoNotify info)
