@@ -385,9 +385,17 @@ internal class Adorment : ItemDisplay
 			{
 				progress += WebResource.progress;
 			}
+			else if (_modelIsDone)
+			{
+				progress += 1.0f;
+			}
 			if (null != AttachWebItem)
 			{
 				progress += AttachWebItem.progress;
+			}
+			else if (_attachIsDone)
+			{
+				progress += 1.0f;
 			}
 			if (null != ModelTexture)
 			{

@@ -300,6 +300,10 @@ public class CharacterElement : ItemDisplay
             {
                 progress += WebItem.progress;
             }
+            else if (_modelIsDone)
+            {
+                progress += 1.0f;
+            }
             
             if (null != AttachWebItem)
             {

@@ -485,10 +485,18 @@ class FlyAdornment : ItemDisplay
             {
                 st += WebResource.progress;
             }
+            else if (_modelIsDone)
+            {
+                st += 1.0f;
+            }
 
             if (null != AttachWebItem)
             {
                 st += AttachWebItem.progress;
+            }
+            else if (_attachIsDone)
+            {
+                st += 1.0f;
             }
 
             if (null != ModelTexture)
