@@ -146,8 +146,8 @@ namespace Gameplay {
         /// </summary>
         public static CharacterPresenter BuildDemoBabyScene(Gender gender, RpcDataVector<GInventory> inventory, ValidityCheck validityCheck) {
 
-            // The check is captured for the deferred callback; if it returns false by then, only
-            // the lock flags are cleared and the preview is not shown.
+            // The check is captured for the deferred callback; if it returns false by then, the
+            // lock flags are cleared, copied displays are freed and the preview is not shown.
             var IsValid = validityCheck;
 
             Vector3 pos = Vector3.zero;
@@ -243,6 +243,12 @@ namespace Gameplay {
                     // preview would stay locked.
                     ShopController.genderLocked = false;
                     IsDemoLocked = false;
+                    if (elements != null) {
+                        foreach (ItemDisplay item in elements) {
+                            item.DestroyObject();
+                            item.Dispose();
+                        }
+                    }
                     return true;
                 }
 
@@ -595,6 +601,12 @@ namespace Gameplay {
                 if (IsValid != null && !IsValid()) {
                     IsDemoLocked = false;
                     ShopController.genderLocked = false;
+                    if (elements != null) {
+                        foreach (ItemDisplay item in elements) {
+                            item.DestroyObject();
+                            item.Dispose();
+                        }
+                    }
                     return true;
                 }
 
