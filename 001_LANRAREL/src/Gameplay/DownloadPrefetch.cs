@@ -25,8 +25,8 @@ namespace Gameplay
 		public static void PrefetchLoginRequired()
 		{
 			DownloadListConfig downloadListConfig = Config.Item<DownloadListConfig>();
-			// Unlike the game-required path, the config itself is not null-checked here.
-			if (downloadListConfig.items_login_required != null)
+			// As in the game-required path, the config itself is null-checked here.
+			if (downloadListConfig != null && downloadListConfig.items_login_required != null)
 			{
 				DownloadListConfig.DownloadItem[] items_login_required = downloadListConfig.items_login_required;
 				ExtendedEnumerable.ForEach<DownloadListConfig.DownloadItem>(items_login_required, DownloadPrefetch.PrefetchItem);
