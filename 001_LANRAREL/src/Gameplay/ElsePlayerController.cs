@@ -21,7 +21,7 @@ internal class ElsePlayerController : Player {
 	}
 	/// <summary>
 	/// Throws KeyNotFoundException for unknown rooms; index 1 has no component list, so the play
-	/// room makes the foreach throw on a null array.
+	/// room adds no components.
 	/// </summary>
 	public void SetupRoomComponents(string room) {
 		if (null == ((SceneNode)this).GetTransform()) {
@@ -30,7 +30,7 @@ internal class ElsePlayerController : Player {
 		// 清理老组件
 		GetRight();
 		// 装入表现类, 表现类依据需求加载组件和脚本(组件会被释放时释放脚本, 脚本则不会被释放)
-		foreach (string str in roomComponents[roomIndices[room]]) {
+		foreach (string str in roomComponents[roomIndices[room]] ?? new string[0]) {
 			// Components are added by type name, so a misspelled or missing script name fails only
 			// at runtime.
 			GetGameObject().AddComponent(str);
