@@ -736,15 +736,22 @@ namespace Gameplay
                 if (this.isInitiatorLinking)
                 {
                     yield return null;
+                    continue;
                 }
 
                 if (this.isAcceptorLinking)
                 {
                     yield return null;
+                    continue;
                 }
 
                 this.FinalizeAction();
                 yield break;
+            }
+
+            if (ReferenceEquals(this.initiator.ActiveState(), this))
+            {
+                this.FinalizeAction();
             }
         }
 
