@@ -462,8 +462,8 @@ namespace Gameplay
                 return StageManager.GetInstance().GetSubChapterTemplate(StageManager.GetInstance().GetCurrentStageId()).game_mode;
             if (IsResultPhase() && ArenaManager.GetInstance().GetStarTemplate(ArenaManager.GetInstance().CurrentArenaId) != null)
                 return ArenaManager.GetInstance().GetStarTemplate(ArenaManager.GetInstance().CurrentArenaId).game_mode;
-            // WorldBase.Current() is not null-checked here, unlike in SetSceneIndex.
-            if (WorldBase.Current().WorldType() == Metadata.WorldType.PlayRoom)
+            // WorldBase.Current() is null-checked here, as in SetSceneIndex.
+            if (WorldBase.Current() != null && WorldBase.Current().WorldType() == Metadata.WorldType.PlayRoom)
             {
                 return CourseController.Instance.CurrentMode();
             }
