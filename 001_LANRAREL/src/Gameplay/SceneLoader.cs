@@ -22,6 +22,7 @@ namespace Gameplay
         private WebItem download;
         private UnityEngine.Object mainAsset;
         private bool isLoaded;
+        private GameObject hiddenRoot;
         public SceneLoader(string name, int index)
         {
             sceneName = name;
@@ -55,7 +56,7 @@ namespace Gameplay
         public static void Poll(string name, int index)
         {
             SceneLoader loader = SceneLoader.Find(name, index);
-            if (loader != null)
+            if (loader != null && loader.download != null)
             {
                 loader.TakeMainAsset();
             }
@@ -289,6 +290,11 @@ namespace Gameplay
             }
             DebugLog.irv("!!!!!Scene Visible" + visible, new object[0]);
             GameObject sceneRoot = GameObject.Find(mainAsset.name);
+            if (sceneRoot == null)
+            {
+                sceneRoot = hiddenRoot;
+            }
+            hiddenRoot = sceneRoot;
             sceneRoot.SetActive(visible);
         }
 
