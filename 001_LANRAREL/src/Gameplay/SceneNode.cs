@@ -83,9 +83,9 @@ namespace Gameplay
         /// </summary>
         public static byte ToAngleByte(float angle)
         {
-            float scale = 0.71111f;
+            float scale = 1.40625f;
             float wrapped = Mathf.Repeat(angle, 360f);
-            return (byte)(wrapped * scale);
+            return (byte)(wrapped / scale);
         }
 
         /// <summary>
