@@ -22,8 +22,12 @@ namespace Gameplay
         {
             SpawnPoints.LoadSpawnPoints();
             // Spawn slots are picked by id modulo the point count. If the scene id was out of
-            // range the count is 0 and this divides by zero. The int cast can also produce a
+            // range the count is 0 and the origin is returned. The int cast can also produce a
             // negative index.
+            if (SpawnPoints.pointCount == 0)
+            {
+                return Vector3.zero;
+            }
             return SpawnPoints.points[(int)id % SpawnPoints.pointCount];
         }
 
