@@ -78,10 +78,12 @@ namespace Gameplay {
                 return item.Texture;
             } else {     //资源不存在
                 if (m_Assets.Count < MaxCount) {
-                    // CreateFrom returns null for an unfinished or failed download, and that null
-                    // then throws on the next line, so callers should pass only completed
-                    // downloads.
+                    // CreateFrom returns null for an unfinished or failed download, and then
+                    // nothing is cached and null is returned.
                     item = CacheEntry.CreateFrom(web);
+                    if (null == item) {
+                        return null;
+                    }
                     item.RefCount = 1;
                     m_Assets.Add(url, item);
                     return item.Texture;
@@ -100,14 +102,21 @@ namespace Gameplay {
                         m_Assets.Remove(item.Url);
 
                         item.Destroy();
-                        // The reference count is not set to 1 here, unlike the under-capacity
-                        // path, so the first ReleaseEntry takes it to -1 and then clamps it to 0.
+                        // The reference count starts at 1, as in the under-capacity path.
                         item = CacheEntry.CreateFrom(web);
+                        if (null == item) {
+                            return null;
+                        }
+                        item.RefCount = 1;
                         m_Assets.Add(url, item);
                         return item.Texture;
 
                     } else {
                         item = CacheEntry.CreateFrom(web);
+                        if (null == item) {
+                            return null;
+                        }
+                        item.RefCount = 1;
                         m_Assets.Add(url, item);
                         return item.Texture;
                     }
