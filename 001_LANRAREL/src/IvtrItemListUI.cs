@@ -150,7 +150,7 @@ public class IvtrItemListUI : UIListItemBase
 		    NGUITools.SetActive(spriteSelected, !(this.Parent.Controller as UIItemSelectDlg).IsConfirmPhase && isSelected);
 			// The count editor only shows for selected rows of stackable items (pile limit above
 			// 1).
-			NGUITools.SetActive(goAdd.transform.parent.gameObject, (isSelected && ivItem.BackupTemplate.pilelimit > 1));
+			NGUITools.SetActive(goAdd.transform.parent.gameObject, (isSelected && ivItem != null && ivItem.BackupTemplate.pilelimit > 1));
 		    NGUITools.SetActive(goAdd, !(this.Parent.Controller as UIItemSelectDlg).IsConfirmPhase);
 		    NGUITools.SetActive(goMinus, !(this.Parent.Controller as UIItemSelectDlg).IsConfirmPhase);
 		
