@@ -85,8 +85,9 @@ namespace ListItems
                 for (var index = 0; index < callData.ListView.Length; ++index)
                 {
 
-                    // Unlike TryInvokeHandler, this does not check MatchPredicate for null first.
-                    if (callData.MatchPredicate(callData.ListView[index].GetItemData(), type, i))
+                    // Like TryInvokeHandler, this checks MatchPredicate for null first.
+                    if (callData.MatchPredicate != null &&
+                        callData.MatchPredicate(callData.ListView[index].GetItemData(), type, i))
                     {
                         if (callData.ListView[index].GetItemUI() != null)
                         {
