@@ -37,6 +37,7 @@ static RankManager() {
             tableCache.Add(RankManager.RankTable.PersonalPopularity, (LANRAREL.TopTableGet_Re) null);
             tableCache.Add(RankManager.RankTable.PersonalStagePoint, (LANRAREL.TopTableGet_Re) null);
             tableCache.Add(RankManager.RankTable.FactionLevel, (LANRAREL.TopTableGet_Re) null);
+            tableCache.Add(RankManager.RankTable.Other, (LANRAREL.TopTableGet_Re) null);
             tableIds.Add(RankManager.RankTable.PersonalLevel, 1);
             tableIds.Add(RankManager.RankTable.PersonalCash, 2);
             tableIds.Add(RankManager.RankTable.PersonalVip, 3);
