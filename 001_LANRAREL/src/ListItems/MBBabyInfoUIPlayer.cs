@@ -74,6 +74,11 @@ class MBBabyInfoUIPlayer : MonoBehaviour
         Instance = this;
     }
 
+    void OnDestroy()
+    {
+        Destroy();
+    }
+
     void Destroy()
     {
         Instance = null;
@@ -304,8 +309,8 @@ class MBBabyInfoUIPlayer : MonoBehaviour
                 }
             }
             // For stage d, the first fly adornment found in the inventory sets the pose to its
-            // stand animation. Gender 0 takes the female actions here, the reverse of the mapping
-            // used when building the avatar.
+            // stand animation. Gender 0 takes the male actions here, matching the mapping used
+            // when building the avatar.
             if (_babyBriefInfo.BabyPeriod == BabyManager.BabyStage.d && _babyBriefInfo.Inventory != null)
             {
                 foreach (GInventory inventoryData in _babyBriefInfo.Inventory)
@@ -313,7 +318,7 @@ class MBBabyInfoUIPlayer : MonoBehaviour
                     Metadata.FlyAdornmentTemplate flyAdorn = Metadata.Template.GetValue(inventoryData.id) as Metadata.FlyAdornmentTemplate;
                     if (flyAdorn != null)
                     {
-                        int flyingActionPart = _babyBriefInfo.Identity.Gender != 0 ? flyAdorn.maleFlyActions.standId : flyAdorn.femaleFlyActions.standId;
+                        int flyingActionPart = _babyBriefInfo.Identity.Gender == 0 ? flyAdorn.maleFlyActions.standId : flyAdorn.femaleFlyActions.standId;
                         Metadata.AnimationTemplate anim = Metadata.Template.GetValue(flyingActionPart) as Metadata.AnimationTemplate;
 
                         actionName = anim.name;
