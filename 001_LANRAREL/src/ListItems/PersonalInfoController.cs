@@ -41,7 +41,7 @@ namespace ListItems
             MessageBus.Register("PersonalInfo", SystemMessageReciever.MSG_TAKEPHOTO, 6000, new MessageBus.MessageHandler(this.OnTakePhoto));
             BabyManager.Instance().BriefInfoChanged += new Action<bool>(this.RefreshBabyInfo);
 
-            // The baby-info handler is added here but Unsubscribe does not remove it.
+            // The baby-info handler is added here and removed in Unsubscribe.
             CoupleManager.Instance().BabyInfoReceived += new Action<CoupleManager.CoupleInfo>(this.SetBabyId);
         }
 
@@ -69,6 +69,8 @@ namespace ListItems
             {
                 Debug.Log("LoadPhotoError:" + this.www.error);
                 SysMessageController.Popup("error:" + this.www.error);
+                this.www.Dispose();
+                this.www = null;
             }
             else
             {
@@ -347,6 +349,7 @@ namespace ListItems
 
             MessageBus.Unregister("PersonalInfo", SystemMessageReciever.MSG_TAKEPHOTO);
             BabyManager.Instance().BriefInfoChanged -= new Action<bool>(this.RefreshBabyInfo);
+            CoupleManager.Instance().BabyInfoReceived -= new Action<CoupleManager.CoupleInfo>(this.SetBabyId);
         }
 
         private void OnPersonalInfoLoaded(Component comp)
