@@ -280,7 +280,7 @@ namespace ListItems
         {
             StarArenaTemplate starsArenaTemplate = ArenaManager.GetInstance().GetArenaTemplate();
             StarCraftConfig starCraftConfig = Config.Item<StarCraftConfig>();
-            PopupMessage notice = SysMessageController.Popup(string.Format(starCraftConfig.arena_unlock, starsArenaTemplate.open_lowest_level));
+            PopupMessage notice = SysMessageController.Popup(string.Format(starCraftConfig.arena_unlock, starsArenaTemplate == null ? string.Empty : starsArenaTemplate.open_lowest_level.ToString()));
             if (show == true)
             {
                 notice.OnOk = new PopupMessage.MessageCallback(OnUnlockTipConfirmed);
@@ -821,7 +821,7 @@ namespace ListItems
             }
             catch
             {
-                Debug.Log("*****Error when parsing updatetime: " + starsTemplate.updatetime);
+                Debug.Log("*****Error when parsing updatetime: " + (starsTemplate == null ? "null" : starsTemplate.updatetime));
                 return string.Empty;
             }
             return i;
@@ -1057,15 +1057,15 @@ namespace ListItems
                 }
                 this.starList.Add(si);
             }
-            // Exactly one star per set is expected. If the set is empty, starInfo is null and the
-            // return below throws.
+            // Exactly one star per set is expected. If the set is empty, starInfo is null and -1
+            // is returned.
             if (this.starList.Count != 1 || starInfo == null)
             {
                 Debug.LogError("*****  ReloadStarList Error******");
             }
             this.RefreshStarList();
 
-            return starInfo.StarId;
+            return starInfo == null ? -1 : starInfo.StarId;
         }
 
         /// <summary>
