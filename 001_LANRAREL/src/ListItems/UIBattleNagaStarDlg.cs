@@ -404,11 +404,12 @@ public class UIStarArenaRoot:MBRootBase
 
 
         // Near the bottom of the list (above 90% scrolled) the next page of count (5) rows is
-        // requested right after the last requested rank. After RefreshArenaRank sets rangeend to
+        // requested right after the last requested rank, once the rows of the previous page have
+        // arrived. After RefreshArenaRank sets rangeend to
         // 4, the first page here asks for 5..9, then 10..14.
         _listArenaRank.VScrollBar.onChange += delegate(UIScrollBar sb)
         {
-            if (sb.scrollValue > 0.9)
+            if (sb.scrollValue > 0.9 && _listArenaRank.Length > rangeend)
             {
                 ArenaManager.GetInstance().RequestTopTable(rangeend + 1, rangeend + count, 8);
                 rangeend += count;
@@ -670,6 +671,7 @@ public class UIStarArenaRoot:MBRootBase
         ArenaManager.GetInstance().RequestTopTable(0, 4, 8);
         rangeend = 4;
         getPhotoIndex = 0;
+        getPhoto = false;
     }
 
     /// <summary>
