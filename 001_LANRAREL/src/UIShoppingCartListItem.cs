@@ -193,6 +193,7 @@ public class UIShoppingCartListItem : UIListItemBase
             }
             else
             {
+                texture.alpha = 1;
                 sMallData.itemDisplay.Render(texture.gameObject);
             }
         }

@@ -212,6 +212,7 @@ namespace ListItems
                 }
                 else
                 {
+                    texture.alpha = 1;
                     sMallData.itemDisplay.Render(texture.gameObject);
                 }
                 Metadata.IvtrItemTemplate t =
