@@ -61,9 +61,8 @@ class UIRechargeItem : UIListItemBase
         if (template != null)
             _labelName.text = template.name;
 
-        // Icon loads only when none exists, so a reused row with a new TemplateId keeps the old
-        // icon until LoadIcon is called again.
-        if (Displayer == null)
+        // Icon loads when none exists or the row is reused for a different TemplateId.
+        if (Displayer == null || Displayer.ID != item.TemplateId)
         {
             LoadIcon();
         }
