@@ -5,8 +5,8 @@ using ListItems;
 namespace ListItems
 {
     /// <summary>
-    /// One leaderboard tab; Registered ensures the checkbox handler is added only once for each
-    /// data object.
+    /// One leaderboard tab; the checkbox handler is added only once for each list view, which
+    /// reads the data object it currently shows.
     /// </summary>
     internal class RankCategoryData : DanceGame.ListItemData
     {
@@ -27,6 +27,8 @@ namespace ListItems
 
 class UIRankCategoryItem : UIListItemBase
 {
+    private RankCategoryData mItemData;
+    private bool mRegistered;
     protected override void OnUpdateItem(ListItemData data)
     {
         base.OnUpdateItem(data);
@@ -36,20 +38,22 @@ class UIRankCategoryItem : UIListItemBase
         {
             transform.GetChildByName("Label_rankCategory").GetComponent<UILabel>().text = itemdata.Label;
             UICheckbox checkbox = transform.GetChildByName("Checkbox_category").GetComponent<UICheckbox>();
+            mItemData = itemdata;
             checkbox.isChecked = itemdata.IsChecked;
-            // Views reuse this data when redrawn; without the flag each redraw would add another
+            // Views are reused when redrawn; without the flag each redraw would add another
             // onStateChange handler.
-            if (!itemdata.Registered)
+            if (!mRegistered)
             {
                 checkbox.onStateChange += (state) =>
                 {
-                    itemdata.IsChecked = checkbox.isChecked;
-                    if (itemdata.IsChecked)
+                    mItemData.IsChecked = checkbox.isChecked;
+                    if (mItemData.IsChecked)
                     {
                         // Only a checked tab switches the root's table; unchecking does nothing.
-                        UIRankRoot.Instance.Table = itemdata.Table;
+                        UIRankRoot.Instance.Table = mItemData.Table;
                     }
                 };
+                mRegistered = true;
                 itemdata.Registered = true;
             }
         }
