@@ -126,6 +126,8 @@ class UIRankItem : UIListItemBase
         item = data as RankItemData;
         if (item != null)
         {
+            NGUITools.SetActive(Label_upAndDown.gameObject, true);
+            NGUITools.SetActive(Sprite_upAndDown.gameObject, true);
             if (item.Category == RankManager.RankTable.FactionLevel)
             {
                 string clubname = PlayerIdMapper.Instance().GetBadgeIcon(item.PlayerId);
