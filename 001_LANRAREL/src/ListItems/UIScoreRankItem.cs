@@ -36,14 +36,14 @@ class UIScoreRankItem : UIListItemBase
 
             UISprite rankIcon = ExtendedTransform.GetChildByName(this.transform, "SlicedSprite_rank") 
                 .GetComponent<UISprite>();
+            rankIcon.gameObject.SetActive(true);
             switch (sd.Rank)
             {
                 case 1: rankIcon.spriteName = "common_sprite_a51";  break;     
                 case 2: rankIcon.spriteName = "common_sprite_a52";  break;     
                 case 3: rankIcon.spriteName = "common_sprite_a53"; break;     
                 case 4:  rankIcon.spriteName = "common_sprite_a54"; break;     
-                // Ranks above 4 hide the icon, and nothing in this method re-activates it. A
-                // recycled row that later gets rank 1 to 4 keeps the icon hidden.
+                // Ranks above 4 hide the icon; it is activated again above for each update.
                 default:  rankIcon.gameObject.SetActive(false); break;                                   
             }
         }
