@@ -538,7 +538,7 @@ namespace ListItems
         /// </summary>
         private void OnChapterEnergyChanged(int value)
         {
-            if (subchapterBeginTime<=0)
+            if (subchapterBeginTime<=0 && roomRoot != null)
             {
                 roomRoot.UpdateChapterEnergy();
             }
@@ -546,7 +546,7 @@ namespace ListItems
 
         private void OnArenaEnergyChanged(int value)
         {
-            if (subchapterBeginTime<=0)
+            if (subchapterBeginTime<=0 && roomRoot != null)
             { 
                 roomRoot.UpdateArenaEnergyAndBuff();
             }
