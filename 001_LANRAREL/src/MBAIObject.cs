@@ -24,13 +24,13 @@ internal class MBAIObject : MonoBehaviour
 
     private void _RotateToTargetDirection()
     {
-        float deltaE = TargetPlayer.eulerAngles.y - LastDirection;
+        float deltaE = Mathf.DeltaAngle(LastDirection, TargetPlayer.eulerAngles.y);
         // Repeat folds the difference into 0 to 360, so only a positive difference under 5 degrees
         // counts as aligned. A difference of -3 gives 357 and keeps turning.
         if (Mathf.Repeat(deltaE, 360.0f) < 5.0f)
             return;
-        // The turn goes by the sign of the raw difference, not the shortest way round. Example:
-        // 350 minus 10 turns +340 the long way.
+        // The turn goes by the sign of the shortest signed difference. Example:
+        // 350 minus 10 turns -20 the short way.
         float speed = (deltaE > 0) ? 1 : -1;
         LastDirection += _rotateSpeed * Time.deltaTime * speed;
         Motor.FaceDirection = Vector3.zero;

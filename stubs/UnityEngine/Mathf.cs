@@ -36,6 +36,7 @@ namespace UnityEngine
 		/// <summary>Equal within a millionth of the larger, or within a few of the smallest float near zero.</summary>
 		public static bool Approximately(float a, float b) { return Abs(a - b) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f); }
 		public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
+		public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360f); return d > 180f ? d - 360f : d; }
 		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
 	}
 }
