@@ -25,9 +25,9 @@ internal class MBBillboarding : MonoBehaviour
 
         Vector3 keptAxis = (axis == BillboardAxis.Up) ? transform.up : transform.right;
         float axisDot = Vector3.Dot(toCamera, keptAxis);
-        // The direction to the camera is projected onto the plane of the kept axis and forward, so
+        // The direction to the camera is projected onto the plane normal to the kept axis, so
         // the kept axis itself does not tilt.
-        Vector3 target = (keptAxis * axisDot + transform.forward * forwardDot).normalized;
+        Vector3 target = (toCamera - keptAxis * axisDot).normalized;
 
         Vector3 position = transform.position;
         // The position is moved to zero and then restored around the rotation, so the object's
