@@ -27,7 +27,7 @@ class MBCameraAnimation : MonoBehaviour
 	private void Awake()
 	{
 		_spawnPoint = PoseFormation.GetSpawnPosition(CameraPresets.kResPosition, CurrentRoom.GetInstance().StateId());
-		_isLoversMode = GameModeRules.GetInstance().IsNonLovers();
+		_isLoversMode = GameModeRules.GetInstance().IsNonBubble();
 		_isBubbleMode = GameModeRules.GetInstance().IsMode101();
 	}
 
@@ -467,6 +467,7 @@ class MBCameraAnimation : MonoBehaviour
 					state.time = startTime;
 					follower.enabled = false;
 					animation.Play(name);
+					yield return new WaitForSeconds(state.length - startTime);
 				}
 			}
 			else
