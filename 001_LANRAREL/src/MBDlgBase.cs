@@ -423,7 +423,7 @@ public class MBDlgBase : MonoBehaviour
         {
             // The anchor's screen position is mapped into the parent's local space so it can be
             // used as a localPosition tween endpoint. transform.parent must not be null here.
-            pos = transform.parent.InverseTransformPoint(CachedAnchor.GetDecentPosition());
+            pos = tweener.transform.parent.InverseTransformPoint(anchor.GetDecentPosition());
         }
         else if (transValue != null)
         {
