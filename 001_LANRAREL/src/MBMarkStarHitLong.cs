@@ -43,9 +43,13 @@ class MBMarkStarHitLong : MonoBehaviour
 	
 	System.Collections.IEnumerator _FadeOutAudioRoutine()
 	{
-		// Loops while the time left is under the fade length and only subtracts from it, so it
-		// ends only when the coroutine stops, such as on disable.
-		while(_leftTime < _fadeTime)
+		// Waits until the time left reaches the fade length, then fades until no time is left.
+		while(_leftTime > _fadeTime)
+		{
+			_leftTime -= Time.deltaTime;
+			yield return null;
+		}
+		while(_leftTime > 0.0f)
 		{
 			// Volume falls by one full unit per fade length, e.g. 0.2 s fades full volume in 0.2
 			// s.
@@ -73,6 +77,7 @@ class MBMarkStarHitLong : MonoBehaviour
 		// The fade starts from the music volume setting, not the source's previous volume.
 		_audio.volume = SystemSettings.MusicVolume;
 		
+		StopAllCoroutines();
 		StartCoroutine(_FadeOutAudioRoutine());
 	}
 }
