@@ -94,25 +94,25 @@ internal class MBPlayRoomMusicDetailInfoNew : MonoBehaviour
             return;
         }
 
-        // Only the latest reached step runs in each frame; earlier steps are shown in earlier
-        // frames. If a single frame jumps past several thresholds, the intermediate backs and
-        // labels are skipped. For example, a first frame at 1.3 s shows only _panelBacks[3].
+        // Every reached step runs in each frame, so a single frame that jumps past several
+        // thresholds still shows all earlier backs and labels. For example, a first frame at
+        // 1.3 s shows all four backs and the three labels.
         if (Time.time - _startTime >= _starShowTime)
         {
             NGUITools.SetActive(_panelBacks[3].gameObject, true);
             _isHaveShow = true;
         }
-        else if (Time.time - _startTime >= _labelBPMShowTime)
+        if (Time.time - _startTime >= _labelBPMShowTime)
         {
             NGUITools.SetActive(_panelBacks[2].gameObject, true);
             NGUITools.SetActive(_labelBPM.gameObject, true);
         }
-        else if (Time.time - _startTime >= _labelSingerShowTime)
+        if (Time.time - _startTime >= _labelSingerShowTime)
         {
             NGUITools.SetActive(_panelBacks[1].gameObject, true);
             NGUITools.SetActive(_labelSinger.gameObject, true);
         }
-        else if (Time.time - _startTime >= _labelSongShowTime)
+        if (Time.time - _startTime >= _labelSongShowTime)
         {
             NGUITools.SetActive(_panelBacks[0].gameObject, true);
             NGUITools.SetActive(_labelSong.gameObject, true);
