@@ -140,6 +140,8 @@ internal class MBShowItemDisplay : MonoBehaviour
             return;
         }
         _items = items;
+        _itemNums = null;
+        _moneys = null;
         ShowItem();
     }
 
@@ -154,6 +156,7 @@ internal class MBShowItemDisplay : MonoBehaviour
 
         _items = items;
         _itemNums = itemNum;
+        _moneys = null;
 
         ShowItem();
     }
@@ -174,8 +177,7 @@ internal class MBShowItemDisplay : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts are stored before SetItem because SetItem only replaces the items and ShowItem reads
-    /// _itemNums by index.
+    /// Counts are passed with the items because ShowItem reads _itemNums by index.
     /// </summary>
     public void SetItemByGiftBag(int id)
     {
@@ -190,8 +192,7 @@ internal class MBShowItemDisplay : MonoBehaviour
             items.Add(GetEquipInfo(gift));
             itemNums.Add(gift.count);
         }
-        _itemNums = itemNums;
-        SetItem(items);
+        SetItem(items, itemNums);
     }
 
     /// <summary>
@@ -213,8 +214,7 @@ internal class MBShowItemDisplay : MonoBehaviour
             items.Add(GetEquipInfo(gift));
             itemNums.Add(gift.count);
         }
-        _itemNums = itemNums;
-        SetItem(items);
+        SetItem(items, itemNums);
     }
 
     public bool IsDone(int index)
@@ -302,6 +302,7 @@ internal class MBShowItemDisplay : MonoBehaviour
                 else
                 {
                     _labelItemNums[index].text = "X " + _itemNums[index];
+                    NGUITools.SetActive(_labelItemNums[index].gameObject, true);
                 }
             }
             else
