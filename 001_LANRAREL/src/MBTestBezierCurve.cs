@@ -55,6 +55,8 @@ public class MBTestBezierCurve : MonoBehaviour {
 			Destroy(go);
 		});
 		_controlObjects.Clear();
+		_touchPoints.Clear();
+		_bezier.ControlPoints = _controlPoints.ToArray();
 		_SetLinePoints(_controlPoints.ToArray());
 	}
 
