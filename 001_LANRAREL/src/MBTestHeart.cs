@@ -39,7 +39,7 @@ class MBTestHeart : MonoBehaviour {
 
 	void _OnChange() {
 		foreach(var go in _hearts) {
-			Destroy(go);
+			if(Application.isPlaying) Destroy(go); else DestroyImmediate(go);
 		}
 		_hearts.Clear();
 

@@ -42,6 +42,7 @@ namespace UnityEngine
 		}
 
 		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
 		public static bool isWebPlayer { get { return false; } }
 		public static int targetFrameRate { get; set; }
 
