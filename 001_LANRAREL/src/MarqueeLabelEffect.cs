@@ -35,9 +35,11 @@ public class MarqueeLabelEffect : MonoBehaviour
       // A negative cached width marks the size stale, so the next Extent read measures again and
       // resets the layout.
       if (this._cachedText != value)
+      {
         this._cachedSize.x = -1f;
+        this._needMove = true;
+      }
       this._cachedText = value;
-      this._needMove = true;
     }
   }
 
