@@ -84,9 +84,11 @@ abstract class Shop : System.Collections.Generic.IEnumerable<ShopItem>
 					if (tmp != null) {
 						if (tmp.equip_location == 1) {
 							if (tmp.gender == Gender.Female) {
-								ShopItem.GShopIDFaceGirl = equip.GShopID;
-								CharacterElement.FaceIDGirl = id;
-							} else {
+								if (ShopItem.GShopIDFaceGirl == -1) {
+									ShopItem.GShopIDFaceGirl = equip.GShopID;
+									CharacterElement.FaceIDGirl = id;
+								}
+							} else if (ShopItem.GShopIDFaceBoy == -1) {
 								ShopItem.GShopIDFaceBoy = equip.GShopID;
 								CharacterElement.FaceIDBoy = id;
 							}
@@ -312,7 +314,7 @@ abstract class Shop : System.Collections.Generic.IEnumerable<ShopItem>
 		mt2 = mt2 == Metadata.MoneyType.RAll ? Metadata.MoneyType.Invalid : mt2;
 		if (mt1 == mt2)
 		{
-			if (item1.MoneyType == Metadata.MoneyType.Invalid || mt1 == Metadata.MoneyType.RAll)
+			if (mt1 == Metadata.MoneyType.Invalid || mt1 == Metadata.MoneyType.RAll)
 			{
 				// Plain int subtraction; prices large enough to overflow would flip the order.
 				return item2.Price1 - item1.Price1;
@@ -340,7 +342,7 @@ abstract class Shop : System.Collections.Generic.IEnumerable<ShopItem>
 		mt2 = mt2 == Metadata.MoneyType.RAll ? Metadata.MoneyType.Invalid : mt2;
 		if (mt1 == mt2)
 		{
-			if (item1.MoneyType == Metadata.MoneyType.Invalid || mt1 == Metadata.MoneyType.RAll)
+			if (mt1 == Metadata.MoneyType.Invalid || mt1 == Metadata.MoneyType.RAll)
 			{
 				return item1.Price1 - item2.Price1;
 			}
