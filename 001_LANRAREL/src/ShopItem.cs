@@ -453,7 +453,8 @@ public class ShopItem
 		var playerGoodRequire = new LANRAREL.PlayerGoodRequire();
 		playerGoodRequire.roleid		= ((Player)LocalPlayer.MarkLevelUp()).GetId();
 		playerGoodRequire.target_rolename = new LANRAREL.Common.Octets(targetName);
-		// Each unit becomes its own cloned detail, and every clone shares the same count field.
+		// Each unit becomes its own cloned detail, and every clone carries a count of one.
+		sdcmd.count = 1;
 		for (var i = 0; i < ShoppingCount; i++)
 			playerGoodRequire.goods.Add(sdcmd.Clone());
         
