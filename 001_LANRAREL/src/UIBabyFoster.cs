@@ -131,6 +131,8 @@ public class UIBabyFoster : MBDlgBase
     public void RefreshBabyFosterList()
     {
         _listFosterItem.RemoveAll();
+        curItemIdx = -1;
+        UpdateButonState();
 
         if (BabyManager.BabyConfig2.babyFosterItems != null)
         {
