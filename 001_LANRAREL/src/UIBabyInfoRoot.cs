@@ -216,9 +216,12 @@ public class UIBabyInfoRoot : MBRootBase
         }
 
         // Selection falls back to the first entry when the requested index is past the end, so a
-        // refresh after a baby is removed still leaves something selected. An empty list is not
-        // checked here, and the list itself is indexed with 0.
-        _listBaby.CurrentSelectedItem = (index < _listBaby.Length) ? _listBaby[index] : _listBaby[0];
+        // refresh after a baby is removed still leaves something selected. An empty list leaves
+        // the selection as it is.
+        if (_listBaby.Length > 0)
+        {
+            _listBaby.CurrentSelectedItem = (index < _listBaby.Length) ? _listBaby[index] : _listBaby[0];
+        }
     }
 
     void addBabyItem(BabyManager.BabyDetail baby)
