@@ -87,6 +87,10 @@ public class UIBabyUseListItem : UIListItemBase
         }
 
         var uibabyFeed = Parent.Controller as UIBabyFeed;
+        if (null == uibabyFeed)
+        {
+            return;
+        }
         uibabyFeed.UpdateRestFeedCount(restCount);
 
         if (restCount > 0)
