@@ -45,12 +45,12 @@ public class UIChapterItem : UIListItemBase
             // overwrite the current cover.
             tmp.ApplyWhenReady(cover, () => covertexture == tmp);
 
-            // The lock group is active when IsLocked is false.
-            NGUITools.SetActive(goLock, !item.IsLocked);
-            // The unlock-level labels show only when IsLocked is false and the required level is
+            // The lock group is active when IsLocked is true.
+            NGUITools.SetActive(goLock, item.IsLocked);
+            // The unlock-level labels show only when IsLocked is true and the required level is
             // above 0.
-            NGUITools.SetActive(Label_unlockLevel.gameObject, item.IsLocked == false && item.OpenLowestLevel > 0);
-            NGUITools.SetActive(Label_unlockLevelTitle.gameObject, item.IsLocked == false && item.OpenLowestLevel > 0);
+            NGUITools.SetActive(Label_unlockLevel.gameObject, item.IsLocked == true && item.OpenLowestLevel > 0);
+            NGUITools.SetActive(Label_unlockLevelTitle.gameObject, item.IsLocked == true && item.OpenLowestLevel > 0);
             Label_unlockLevel.text = item.OpenLowestLevel.ToString();
         }
     }
