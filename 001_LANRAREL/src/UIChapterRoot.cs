@@ -201,7 +201,7 @@ public class UISubchapterBigItem : UIListItemBase
             labelSinger.text = Data.Artist;
             labelBPM.text = Data.Bpm;
             labelMode.text = Data.GameModeName;
-            labelTitle.text = Data.Summary + " " + Data.Name;
+            if (labelTitle != null) { labelTitle.text = Data.Summary + " " + Data.Name; }
             UIChapterRoot.ShowBadgeIcon(spriteMedals, Data.Badges);
 
             // Fills stars up to Difficulty with the lit sprite and the rest with the unlit one;
