@@ -487,7 +487,7 @@ public class UIChatRoot : MBRootBase
             if (!isRecord)
             {
                 // Music is muted before SendVoice is checked. If SendVoice fails, isRecord stays
-                // false, and the release branch without a recording does not unmute.
+                // false and the music is unmuted again at once.
                 Gameplay.BackgroundMusicPlayer.Instance().SetMute(true);
                 if (ActivityControllers.ChatMessenger.SendVoice())
                 {
@@ -496,6 +496,10 @@ public class UIChatRoot : MBRootBase
                     // The recording is limited to 60000 ms. The coroutine ends by itself once
                     // isRecord goes false.
                     Game.StartCoroutine(_recordtimeout(60000));
+                }
+                else
+                {
+                    Gameplay.BackgroundMusicPlayer.Instance().SetMute(false);
                 }
             }
         }
