@@ -853,9 +853,9 @@ public class UIChildItem : UIListItemBase
                     //没有工作信息允许工作
                     else
                     {
-                        // With no work record the full daily maximum is passed as used, so the
-                        // remaining count shows 0.
-                        _RefreshBabyWorkingTime(0, BabyManager.BabyConfig2.BabyWorkMaxNumberPerday);
+                        // With no work record no starts are counted as used, so the remaining
+                        // count shows the full daily maximum.
+                        _RefreshBabyWorkingTime(0, 0);
                     }                 
                     
                     
