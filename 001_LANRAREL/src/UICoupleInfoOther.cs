@@ -54,9 +54,9 @@ public class UICoupleInfoOther : MBDlgBase
             PhotoCache.Instance.LoadDefaultPhotos();
         }
         this.info = info;
-        // The "Lover" label shows meInfo's pledge and the "Mine" label shows loverInfo's pledge.
-        Label_manifestoLover.text = info.meInfo.love_announce.getString();
-        Label_manifestoMine.text = info.loverInfo.love_announce.getString();
+        // The "Lover" label shows loverInfo's pledge and the "Mine" label shows meInfo's pledge.
+        Label_manifestoLover.text = info.loverInfo.love_announce.getString();
+        Label_manifestoMine.text = info.meInfo.love_announce.getString();
 
         Label_nameLover.text = info.lover.name;
         Label_nameLover.color = info.lover.gender == Gender.Female ? new Color(1, 0.34509804f, 0.87450981f) : new Color(0.4f, 0.69803923f, 0.99215686f);

@@ -66,10 +66,10 @@ public class UICoupleInfoSelf : MBDlgBase
 
           
         this.info = info;
-        // Crossed as in the other dialog: the lover label shows meInfo's pledge and the editable
-        // field shows loverInfo's.
-        Label_manifestoLover.text = info.meInfo.love_announce.getString();
-        Input_manifesto.text = info.loverInfo.love_announce.getString();
+        // The lover label shows loverInfo's pledge and the editable
+        // field shows meInfo's.
+        Label_manifestoLover.text = info.loverInfo.love_announce.getString();
+        Input_manifesto.text = info.meInfo.love_announce.getString();
 
         Label_nameLover.text = info.lover.name;
         Label_nameLover.color = info.lover.gender == Gender.Female ? new Color(1, 0.34509804f, 0.87450981f) : new Color(0.4f, 0.69803923f, 0.99215686f);
