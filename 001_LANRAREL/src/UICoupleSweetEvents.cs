@@ -43,6 +43,8 @@ public class UICoupleSweetEvents : MBDlgBase
 					break;
                 }
 			}
+			if (cfg == null)
+				continue;
 			list_sweetEvents.AddItem(new ListItems.SweetEventItemData(){Title=cfg.title, CurrentCount=pair.Value, MaxCount=cfg.max_count, LoveValue=cfg.love_value});
 		}
 	}
