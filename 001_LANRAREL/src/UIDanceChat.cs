@@ -165,6 +165,10 @@ class UIDanceChat :MBDlgBase
 					//启动超时计时
 					Game.StartCoroutine(_recordtimeout(60000));
 				}
+				else
+				{
+					BackgroundMusicPlayer.Instance().SetMute(false);//开始背景音乐
+				}
 			}
 		}
 		else//放开
