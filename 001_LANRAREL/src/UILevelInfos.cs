@@ -659,6 +659,11 @@ public class UIInputInfo :ElementInfo
 			ib.eventReceiver = container.Find (NameFormatter.g (eventReciever)).gameObject;
 		}
 		ib.functionName = functionName;
+		if (transinfo != null) {
+			tran.localPosition = new Vector3 (transinfo.pos.x, transinfo.pos.y, transinfo.pos.z);
+			tran.localRotation = Quaternion.Euler (new Vector3 (transinfo.rot.x, transinfo.rot.y, transinfo.rot.z));
+			tran.localScale = new Vector3 (transinfo.scale.x, transinfo.scale.y, transinfo.scale.z);
+		}
 	}
 	
 	protected override void _SetValue (Dictionary<string, string> attributes)
