@@ -29,7 +29,7 @@ public class UIListItemAnimator : MonoBehaviour
     {
 		// Recycled items get no move callbacks.
 		if (!UIBinded.Destroyed)
-			OnItemMove(listHeight, listWidth, posX, posY);
+			OnItemMove(listWidth, listHeight, posX, posY);
     }
 
 	protected virtual void OnItemMove(float listWidth, float listHeight, float posX, float posY) { }
