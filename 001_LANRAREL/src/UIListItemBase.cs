@@ -64,7 +64,9 @@ public class UIListItemBase : MonoBehaviour
 		{
 			// Scale is the ratio of the requested size to the current one. For example, a size of
 			// 50 with a target of 100 sets the scale to 2.
-			CachedTransform.localScale = new Vector3(x / _size.x, y / _size.y, z / _size.z);
+			// A component with no measured extent keeps its current scale.
+			Vector3 scale = CachedTransform.localScale;
+			CachedTransform.localScale = new Vector3(_size.x > 0.0001f ? x / _size.x : scale.x, _size.y > 0.0001f ? y / _size.y : scale.y, _size.z > 0.0001f ? z / _size.z : scale.z);
 			_size.x = x;
 			_size.y = y;
 			_size.z = z;
