@@ -187,7 +187,7 @@ public class UILoversScoreItemMine : UIListItemBase
 
             // The sprite is shown for ranks up to 3, but only ranks 0 to 3 set a sprite name, so a
             // negative rank keeps the previous sprite.
-            NGUITools.SetActive(Sprite_rank.gameObject, Proxy.GetRank() <= 3);
+            NGUITools.SetActive(Sprite_rankMine.gameObject, Proxy.GetRank() <= 3);
             switch (Proxy.GetRank())
             {
                 case 0:
