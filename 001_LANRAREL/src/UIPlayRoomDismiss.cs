@@ -66,6 +66,10 @@ public class UIPlayRoomDismiss : MonoBehaviour
             return;
         ActorRegistry d = ActorRegistry.GetInstance();
         DanceRole cc = d.Get(((Player)LocalPlayer.MarkLevelUp()).GetId());
+        if (cc == null)
+        {
+            return;
+        }
         // Indexes up to MissToCoolCount, so the count must not exceed the three slots or the
         // number of clones made.
         for (int i = 0; i < cc.MissToCoolCount(); i++)
