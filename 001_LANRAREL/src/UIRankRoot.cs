@@ -35,6 +35,7 @@ internal class UIRankRoot : MBRootBase {
     private int rangeend;
     private int getPhotoIndex;
     private bool getPhoto;
+    private bool pageRequested;
     private RankManager.RankTable curtable = RankManager.RankTable.PersonalLevel;
 
     /// <summary>
@@ -126,6 +127,7 @@ internal class UIRankRoot : MBRootBase {
         // Clears rows before requesting so the reply's rows are not appended to the previous
         // table's.
         list_rank.RemoveAll();
+        pageRequested = false;
         if (curtable == RankManager.RankTable.LineFriendStagePoint) {
             RankManager.RequestLineFriendsRank(0, 19);
         } else {
@@ -206,6 +208,7 @@ internal class UIRankRoot : MBRootBase {
 
     public void UpdateUI() {
         // Assumes the current table has a cached reply; a null entry throws here.
+        pageRequested = false;
         TopTableGet_Re info = RankManager.tableCache[Table];
         Debug.Log("UpdateUI list_rank->" + list_rank.Length + " Items->" + info.rangestart + "-" + info.rangeend + "-" + info.items.Count);
 
@@ -238,6 +241,8 @@ internal class UIRankRoot : MBRootBase {
         }
         if (info.rangestart == 0) {
             Label_myRank.text = selfrank == -1 ? "-" : selfrank.ToString();
+            NGUITools.SetActive(Label_myUpAndDown.gameObject, true);
+            NGUITools.SetActive(Sprite_upAndDown.gameObject, true);
             // No previous rank counts as unchanged, so the arrow shows level.
             if (selfoldrank == -1) {
                 selfoldrank = selfrank;
@@ -257,6 +262,7 @@ internal class UIRankRoot : MBRootBase {
     }
 
     public void UpdateLineFrdRankUI() {
+        pageRequested = false;
         GetLineFriendsRank_Re info = RankManager.lineFriendRankCache;
         Debug.Log("UpdateLineFrdRankUI list_rank->" + list_rank.Length + " Items->" + info.rankstart + "-" + info.rankend + "-" + info.line_friends_rank.Count);
         if (info.line_friends_rank.Count > 0) {
@@ -344,9 +350,10 @@ internal class UIRankRoot : MBRootBase {
 
     private void _RegisterEvent() {
         list_rank.VScrollBar.onChange += (UIScrollBar sb) => {
-            // Near the bottom, the next page is requested; rangeend moves on at once, so repeated
-            // scroll events ask for later pages rather than the same one.
-            if (sb.scrollValue > 0.9) {
+            // Near the bottom, the next page is requested; further scroll events wait until that
+            // page's reply arrives.
+            if (sb.scrollValue > 0.9 && !pageRequested) {
+                pageRequested = true;
                 if (curtable == RankManager.RankTable.LineFriendStagePoint) {
                     RankManager.RequestLineFriendsRank(rangeend + 1, rangeend + count);
                 } else {
