@@ -39,6 +39,8 @@ public class UIActivityAwardListItem : UIListItemBase
 		if (_textureIcon != null)
 		{
 			TextureLoader loader = new TextureLoader(AwardEntry.GetIconPath(award.Config));
+			if (_iconLoader != null)
+				_iconLoader.Release();
 			_iconLoader = loader;
 			// A reused row draws only the icon of the award it shows now.
 			loader.ApplyWhenReady(_textureIcon, delegate() { return _iconLoader == loader && Proxy != null; });

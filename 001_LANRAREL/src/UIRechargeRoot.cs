@@ -65,9 +65,9 @@ public class UIRechargeMoneyItem : UIListItemBase {
             TextureLoader icon = CurrencyFormatter.b((long)(p.Amount * 100));
             if(_moneyicon != null)
                 _moneyicon.Release();
+            _moneyicon = icon;
 
-            // The new icon is not stored in _moneyicon, so the earlier release only covers a
-            // loader set elsewhere.
+            // The new icon is stored in _moneyicon, so the next refresh releases it.
             icon.ApplyWhenReady(_texture, () => true);
         }
     }
