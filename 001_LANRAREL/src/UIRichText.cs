@@ -81,6 +81,8 @@ public class UIRichText : MonoBehaviour
 			mtext = value;
 			UpdateUI(Parse(mtext));
 			
+			if(panel != null)
+				Scroll = Scroll;
 			UpdateView();
 		}
 	}
@@ -527,7 +529,7 @@ public class UIRichText : MonoBehaviour
 			float curh = curheight - pos.y;
 		
 			// NaN for an axis leaves that axis where it is; ScrollToButtom and ScrollToRight rely
-			// on this and on the clamp turning MaxValue into the limit.
+			// on this and on the clamp turning MaxValue or MinValue into the limit.
 			if(!float.IsNaN(value.x))
 			{
 				if(curw < Width)
@@ -536,8 +538,8 @@ public class UIRichText : MonoBehaviour
 				}
 				else
 				{
-					float limitmax = Width;
-					float limitmin = - pos.x;
+					float limitmax = 0;
+					float limitmin = Width - curw;
 					
 					if(value.x < limitmin)
 						value.x = limitmin;
@@ -585,7 +587,7 @@ public class UIRichText : MonoBehaviour
 	
 	public void ScrollToRight()
 	{
-		Scroll = new Vector2(float.MaxValue, float.NaN);
+		Scroll = new Vector2(float.MinValue, float.NaN);
 	}
 
 	protected float mScroll = 0f;
@@ -870,6 +872,11 @@ public class UIRichText : MonoBehaviour
 				if(emoticon.FrameDurations != null && emoticon.FrameDurations.Length == emoticon.Sprites.Length && emoticon.Sprites.Length > 1)
 				{
 					asprite.GetComponent<AnimatedEmoticon>().Emoticon = emoticon;
+					asprite.GetComponent<AnimatedEmoticon>().enabled = true;
+				}
+				else
+				{
+					asprite.GetComponent<AnimatedEmoticon>().enabled = false;
 				}
 				asprite.MakePixelPerfect();
 				break;
