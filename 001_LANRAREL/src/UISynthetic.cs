@@ -104,7 +104,8 @@ internal class UISynthetic : MBDlgBase
         this.Label_itemName.text = name;
         this.Label_itemName.color = ColorHelper.UintToColor(itemTemplate.name_color);
         Metadata.IvtrItemTemplate temp = Metadata.Template.GetValue(itemTemplate.syntheticItems[0].itemID) as Metadata.IvtrItemTemplate;
-        this.Sprite_ColorName.spriteName = Shop.mapFromColor2Sprite[ColorHelper.UintToColor(temp.name_color)];
+        if (temp != null)
+            this.Sprite_ColorName.spriteName = Shop.mapFromColor2Sprite[ColorHelper.UintToColor(temp.name_color)];
         this.Label_conditions.text = itemTemplate.syntheticCondDesc;
         this.Label_moneyNeed.text = itemTemplate.price.ToString();
         // Money types not listed leave the balance label and sprites as the previous recipe set

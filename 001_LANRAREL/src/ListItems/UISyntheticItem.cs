@@ -51,7 +51,7 @@ internal class UISyntheticItem : UIListItemBase
             
             this.Label_itemName.color = ColorHelper.UintToColor (
                 item.synthesisInfo.name_color);
-            this.Label_itemName.text = temp.name; 
+            this.Label_itemName.text = temp != null ? temp.name : "ID=" + this.item.synthesisInfo.syntheticItems[0].itemID;
             // The icon is drawn only once its download is done; until then it is hidden with zero
             // alpha rather than showing a stale picture.
             if (this.item.itemIcon != null && this.item.itemIcon.IsDone)
@@ -63,7 +63,8 @@ internal class UISyntheticItem : UIListItemBase
                 Texture_itemIcon.alpha = 0.0f;
             }
             // The indexer throws if the product's colour has no entry in the sprite map.
-            this.NameColorSprite.spriteName = Shop.mapFromColor2Sprite[ColorHelper.UintToColor(temp.name_color)];
+            if (temp != null)
+                this.NameColorSprite.spriteName = Shop.mapFromColor2Sprite[ColorHelper.UintToColor(temp.name_color)];
         }
     }
 }
