@@ -12,6 +12,7 @@ internal class UISyntheticCateItem : UIListItemBase
 	private UILabel Label_catalog1Name = null;
 	private UICheckbox Checkbox = null;
 	private bool firstupdate = true;
+	private static readonly System.Collections.Generic.Dictionary<UIListView, object> autoSelectedHandlers = new System.Collections.Generic.Dictionary<UIListView, object>();
 
 	
 	private void _InitUIComponent()
@@ -49,12 +50,16 @@ internal class UISyntheticCateItem : UIListItemBase
     	TextItemData2 item = data as TextItemData2;
     	if(item!=null)
     	{
-    		// Row 0 starts checked and fires the select callback itself, so the first catalog is
-    		// chosen without a tap.
-    		this.Checkbox.isChecked = Proxy.GetItemIndex() == 0;
+    		// The first time a list binds row 0, it starts checked and fires the select callback
+    		// itself, so the first catalog is chosen without a tap.
+    		object selected;
+    		bool autoSelect = Proxy.GetItemIndex() == 0 && !(autoSelectedHandlers.TryGetValue(Parent, out selected) && selected == Proxy.GetHandler());
+    		if (autoSelect)
+    			this.Checkbox.isChecked = true;
 	        this.Label_catalog1Name.text = item.Text;
-	        if (Proxy.GetItemIndex() == 0)
+	        if (autoSelect)
             {
+                autoSelectedHandlers[Parent] = Proxy.GetHandler();
                 ListSelectCallbackHolder divi = Proxy.GetHandler() as ListSelectCallbackHolder;
                 if (divi != null)
                     if (divi.SelectCallback != null)
