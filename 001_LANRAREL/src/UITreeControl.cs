@@ -591,8 +591,17 @@ internal class UITreeControl : MonoBehaviour
 
 		private void Release()
 		{
-			SetVisible(false);
-			RootObject2 = null;
+			if(Owner._showLines.Contains(this))
+			{
+				SetVisible(false);
+				RootObject2 = null;
+			}
+			else
+			{
+				// The row may already be bound to another line, so only this line's references are dropped.
+				RootObject = null;
+				CheckboxObject = null;
+			}
 		}
 
 		public virtual void SetVisible(bool visible)
