@@ -201,6 +201,17 @@ public abstract class WebItem : IDisposable, IEquatable<WebItem>
                     DebugLog.LogErrorFormatted( "filename={0}, ex={1}", filename, e);
                 }
             }
+            else if (null != _handlerCoroutine)
+            {
+                try
+                {
+                    Game.StartCoroutine(_handlerCoroutine(this).GetEnumerator());
+                }
+                catch (Exception e)
+                {
+                    DebugLog.LogErrorFormatted( "filename={0}, ex={1}", filename, e);
+                }
+            }
 
             isHandled = true;
         }
