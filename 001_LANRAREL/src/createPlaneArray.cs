@@ -17,12 +17,20 @@ public class createPlaneArray : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Start also adds objScale to the spacing, so with stays at its Inspector value only until
-        // play; with = 0 and objScale = 32 gives a 32-unit pitch, so scaled planes just touch.
+        // The pitch is the spacing plus objScale, and with keeps its Inspector value; with = 0 and
+        // objScale = 32 gives a 32-unit pitch, so scaled planes just touch.
         planeWith = planeSize;
         planeheight = planeSize;
-        with += objScale;
-        height += objScale;
+        float stepX = with + objScale;
+        float stepY = height + objScale;
+        if (objects != null)
+        {
+            foreach (GameObject old in objects)
+            {
+                if (old != null && old.transform.parent == transform)
+                    DestroyImmediate(old);
+            }
+        }
         if (xCount <= 0)
             xCount = 1;
         if (yCount <= 0)
@@ -48,11 +56,11 @@ public class createPlaneArray : MonoBehaviour {
                 // renderer.material hands back this plane's own material instance, so each plane
                 // can be tinted alone.
                 planeMaterials[tmp] = go.renderer.material;
-                len += with;//X轴每次递增with
+                len += stepX;//X轴每次递增with
                 tmp += 1;
             }
             len = planeWith / 2;//X轴位置恢复起始位置
-            len2 -= height;//每次Y轴位置递减height
+            len2 -= stepY;//每次Y轴位置递减height
         }
 
         //所有平面设置与父节点在一个层上，并且设置大小
@@ -68,11 +76,11 @@ public class createPlaneArray : MonoBehaviour {
         {
             // Half the span from the first centre to the last, plus half a plane: 3 columns at
             // pitch 33 give (33 * 2 + 1) / 2 = 33.5.
-            float setX = (with * (xCount - 1f) + planeWith) / 2f;
-            float setY = (height * (yCount - 1f) + planeheight) / 2f;
+            float setX = (stepX * (xCount - 1f) + planeWith) / 2f;
+            float setY = (planeheight - stepY * (yCount - 1f)) / 2f;
             foreach (GameObject obj in objects)
             {
-                // X is shifted left, but Y is shifted down as well, though rows already run
+                // X is shifted left; Y is shifted by the vertical centre, since rows run
                 // downward from the origin.
                 obj.transform.localPosition = new Vector3(obj.transform.localPosition.x - setX, obj.transform.localPosition.y - setY, 0f);
             }
