@@ -30,8 +30,8 @@ public class tp_ObjActiveList : MonoBehaviour
 			GameObject[] currGos = States[_status].Items;
 			for(int i = 0; i < States.Length; ++i)
 			{
-				// States at index CurrentState are skipped when collecting items to hide.
-				if(i != CurrentState)
+				// The state being shown is skipped when collecting items to hide.
+				if(i != _status)
 				{
 					foreach(GameObject go in States[i].Items)
 					{
