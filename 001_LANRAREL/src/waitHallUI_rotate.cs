@@ -24,7 +24,7 @@ public class waitHallUI_rotate : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(rotatingJudge(rotating, buttonComp.rotating))
+		if(rotating)
 		{
 			x++;
 			rotObject.localEulerAngles = rotateRoot(startAngles, Time.time - nowTime, reverse);
