@@ -28,8 +28,9 @@ namespace LANRAREL.Tests
 		/// In the hall, with the club screen the start puts up, the create dialog sends the club
 		/// typed in it with the shipped default titles; the club created makes the local player its
 		/// master, says so and shows the club screen on the player's club; its details list both
-		/// members under the shipped title names, there too; leaving it leaves no club, one member
-		/// and the leave notice, and the screen on all clubs.
+		/// members under the shipped title names, there too; the server's master change swaps the two
+		/// members' titles; leaving it leaves no club, one member and the leave notice, and the
+		/// screen on all clubs.
 		/// </summary>
 		[Fact]
 		public void ClubIsCreatedListsItsTwoMembersAndIsLeft()
@@ -70,6 +71,9 @@ namespace LANRAREL.Tests
 				Assert.Equal(HandleResult.OK, Receive(info));
 				Assert.Equal(new[] { "defaultTitles_1", "defaultTitles_3" }, clubs.GetMembers(7).Select(m => clubs.GetTitleName((ClubTitle)m.title, 7)));
 				Assert.Equal(2, main.GetDlgItem<UIListView>("ctrlgroup_playerList/list_playerList").Length);
+				// The server's master change hands the master's title to the friend, and the friend's to us.
+				Assert.Equal(HandleResult.OK, Receive(new FactionMasterUpdateNotify { old_master = 101, new_master = 102 }));
+				Assert.Equal(new[] { "defaultTitles_3", "defaultTitles_1" }, clubs.GetMembers(7).Select(m => clubs.GetTitleName((ClubTitle)m.title, 7)));
 
 				Receive(new FactionLeave_Re { roleid = 101, rolename = new Octets("self") });
 				Assert.True(PlayerIdMapper.IsNoFaction(clubs.GetFactionId()));

@@ -224,12 +224,15 @@ namespace LANRAREL.Tests
 		/// bubble segment that a space press on its centre judges Perfect (the shipped bubble score
 		/// of 100, while the star notes score apart), its key record sent with a byte a note judged
 		/// before it and the bubble's grade. The lovers (one other dancer) and the two teams of two
-		/// on the star song; four-key, the shipped four-key song's lanes judging their keys.
+		/// on the star song, the lovers' start and results still naming a dancer who left the room
+		/// (role 99), and a team room of only two; four-key, the shipped four-key song's lanes
+		/// judging their keys.
 		/// </summary>
 		[Theory]
 		[InlineData(GameMode.StarBubble, 3, new float[] { -10f })]
 		[InlineData(GameMode.StarLovers, 0xf4241, new float[] { -2f, 2f })]
 		[InlineData(GameMode.StarTeam, 0xf4241, new float[] { -6f, -2f, 2f, 6f })]
+		[InlineData(GameMode.StarTeam, 0xf4241, new float[] { -6f, -2f })]
 		[InlineData(GameMode.VOSNormal4Key, 4, new float[] { -5f, 5f })]
 		public void RoomModes_PlayTheirRoundsThroughTheResultsBack(GameMode mode, int song, float[] form)
 		{
@@ -252,6 +255,11 @@ namespace LANRAREL.Tests
 						gender = (byte)(i % 2), team = (byte)(1 + i / 2) });
 					start.players.Add(new DanceRoleInfo { roleid = 41 + i, gender = (byte)(i % 2),
 						team = (byte)(1 + i / 2) });
+				}
+				if (mode == GameMode.StarLovers)
+				{
+					// A dancer who left the room since: the start still names it, seated last.
+					start.players.Add(new DanceRoleInfo { roleid = 99, gender = 1, team = 1 });
 				}
 				HandOnTests.Receive(new RoomEnter_Re { roomid = 7 });
 				HandOnTests.Receive(detail);
@@ -340,6 +348,10 @@ namespace LANRAREL.Tests
 				for (int i = 0; i < form.Length; i++)
 				{
 					end.scorelist.Add(new PlayerDanceScore { roleid = 41 + i, score = i == 0 ? player.Score : 0f });
+				}
+				if (mode == GameMode.StarLovers)
+				{
+					end.scorelist.Add(new PlayerDanceScore { roleid = 99 });
 				}
 				HandOnTests.Receive(end);
 				Assert.IsType<StatisticsState>(CourseController.Instance.a());

@@ -44,6 +44,15 @@ namespace LANRAREL.Tests
 			Assert.Equal(0x3A / 255f, sprite.color.r, 3);
 			Assert.Equal(1f, sprite.color.a, 3);
 			Assert.Same(root, UIRootObjectMananger.GetRoot("mb_layout"));
+
+			// A screen the layout file holds nothing for has nothing to download: once its loading
+			// ends it counts as loaded, whatever the case of the name it is loaded by.
+			System.Collections.IEnumerator load = UiLoader2.LoadLevelCoroutine("MB_Plain", default(Language));
+			while (load.MoveNext())
+			{
+			}
+			Assert.True(UiLoader2.IsLoaded("MB_Plain"));
+			Assert.Equal(1f, UiLoader2.GetProgress("MB_Plain"));
 		}
 
 		/// <summary>
@@ -66,6 +75,32 @@ namespace LANRAREL.Tests
 			Assert.Equal("boy", item.IconName);
 			Assert.Null(IvtrItem.Create(face, 0, 0, new LANRAREL.Common.Octets()));
 			Assert.Null(IvtrItem.Create(null, 0, 0, new LANRAREL.Common.Octets()));
+		}
+
+		/// <summary>
+		/// An object fitted to the screen's height takes the screen's height over the design's on
+		/// both axes, and keeps it frame after frame.
+		/// </summary>
+		[Fact]
+		public void AutoResizeFitsTheScreenHeightOnceNotAgainEachFrame()
+		{
+			FrameLoop.Reset();
+			try
+			{
+				AutoResize fit = new GameObject("mb_fit").AddComponent<AutoResize>();
+				fit.style = AutoResize.ResizeStyle.FitHeight;
+				for (int i = 0; i < 3; i++)
+				{
+					FrameLoop.Step();
+				}
+				float ratio = Screen.height / fit.designSize.y;
+				Assert.Equal(ratio, fit.transform.localScale.x, 4);
+				Assert.Equal(ratio, fit.transform.localScale.y, 4);
+			}
+			finally
+			{
+				FrameLoop.Reset();
+			}
 		}
 
 		[Fact]

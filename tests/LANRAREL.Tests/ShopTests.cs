@@ -17,14 +17,15 @@ namespace LANRAREL.Tests
 	public class ShopTests
 	{
 		/// <summary>
-		/// From the start, our role selected and in the hall, with what the start puts up there;
-		/// logged in first, where asked, to a listener of the test's own, whose socket is returned.
+		/// From the start, our role selected (created and dressed first, where asked) and in the
+		/// hall, with what the start puts up there; logged in first, where asked, to a listener of
+		/// the test's own, whose socket is returned.
 		/// </summary>
-		static Socket Boot(bool linked = false)
+		static Socket Boot(bool linked = false, bool created = false)
 		{
 			HandOnTests.Start();
 			Socket server = linked ? HandOnTests.LogIn() : null;
-			HandOnTests.SelectRole(1);
+			HandOnTests.SelectRole(1, created: created);
 			HandOnTests.EnterHall();
 			Game.Instance.Inventory = GameSingleton.GetZeroTypeBagItems();
 			CurrentRoom.a(CurrentRoom.GameModeType.a);
@@ -137,12 +138,12 @@ namespace LANRAREL.Tests
 		/// answered. A stack's context menu, opened on the bag's screen put up in the hall, lists
 		/// its actions; its renew is refused while the money falls short. An out-of-date stack's
 		/// menu offers its renew, sent once the money notice covers it; the renew answered puts the
-		/// stack in date again.
+		/// stack in date again, and the answer to its use, with nothing taken off, makes it active.
 		/// </summary>
 		[Fact]
 		public void InventoryFillsTheBagAndAnsweredUsesTakeFromTheStack()
 		{
-			Boot();
+			Boot(created: true);
 			ItemInventory bag = GameSingleton.GetZeroTypeBagItems();
 			int first = bag.GetOffset();
 			InventoryGet_Re inventory = new InventoryGet_Re { capacity = 20 };
@@ -222,6 +223,17 @@ namespace LANRAREL.Tests
 				itemBag.OpenItemContextMenu(first);
 				Assert.Equal(names.use, ((ItemContextMenuController.ContextMenuEntry)
 					menu.GetDlgItem<UIListView>("list_button")[0].GetItemData()).Text);
+
+				// Its use, which puts it on: the server's answer lists its position active and,
+				// nothing taken off, -1 inactive; the stack is active.
+				UIControllerManager.GetUIController<ItemContextMenuController>("UIItemBagContextMenuController")
+					.OnMenuEntryClicked((ItemContextMenuController.ContextMenuEntry)
+						menu.GetDlgItem<UIListView>("list_button")[0].GetItemData());
+				ItemActivate_Re activated = new ItemActivate_Re { oper = 1, pos = first };
+				activated.active_pos.Add(new ItemPosLoc { pos = first });
+				activated.inactive_pos.Add(new ItemPosLoc { pos = -1 });
+				Assert.Equal(HandleResult.OK, HandOnTests.Receive(activated));
+				Assert.True(bag.GetItemAt(first).Active);
 			}
 			finally
 			{

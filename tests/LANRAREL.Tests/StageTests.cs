@@ -194,7 +194,8 @@ namespace LANRAREL.Tests
 		/// shipped star song their record names (four taps on time, all perfect), take what their
 		/// result and finish notices give (1202 its grade and best, the star set 1310 its best and
 		/// percent of the star's full point) and, once the score screen and the award screen close,
-		/// come back to the waiting room.
+		/// come back to the waiting room. Back in the hall between the two, with no waiting-room
+		/// screen up, a stage notice sets the stage point.
 		/// </summary>
 		[Fact]
 		public void SubStageAndArenaStar_PlayTheirRoundsAndComeBackToTheWaitingRoom()
@@ -239,6 +240,9 @@ namespace LANRAREL.Tests
 					SceneObjects.PutUp();
 					return Application.loadedLevelName == WorldType.RoleCreateRoom.ToString();
 				}, 60));
+				// A stage notice in the hall, with no waiting-room screen up, sets the stage point.
+				HandOnTests.Receive(new StagePointNotify { stage_point = 60 });
+				Assert.Equal(60L, stages.GetStagePoint());
 				StarArenaController arena = UIControllerProvider.GetStarArena();
 				arena.OpenArenaAt(-1);
 				arena.ConfirmSelection(false);
