@@ -63,7 +63,7 @@ public class dialog_selectFriend : MBDlgBase
         list_info.RemoveAll();
         // The list is rebuilt from the friend list every time the dialog opens, so it is never out
         // of date.
-        foreach (var i in FriendActionHelper.x())
+        foreach (var i in FriendActionHelper.GetFriendList())
         {
             list_info.AddItem(new TextItemData2(i.Name));
         }

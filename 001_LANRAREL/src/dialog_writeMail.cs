@@ -43,7 +43,7 @@ public class dialog_writeMail : MBDlgBase
         Input_content.text = content;
 
         // Friend selection is disabled and greyed out when the friend list is empty.
-        Button_delete.isEnabled = FriendActionHelper.x().Count > 0;
+        Button_delete.isEnabled = FriendActionHelper.GetFriendList().Count > 0;
         Button_delete.transform.Find("Label").GetComponent<UILabel>().color = Button_delete.isEnabled ? Color.white : Color.gray;
         Button_delete.transform.Find("Background").GetComponent<UISprite>().color = Button_delete.isEnabled ? Color.white : Color.gray;
 

@@ -136,7 +136,7 @@ namespace LANRAREL.Tests
 		{
 			HandOnTests.Start();
 			HandOnTests.SelectRole(1);
-			FriendActionHelper.i();
+			FriendActionHelper.Reset();
 			int removed = 0;
 			System.Action<SocialPlayer, SocialPlayer.SocialCategory> onRemoved = (p, c) => removed++;
 			FriendActionHelper.OnFriendRemoved += onRemoved;
@@ -145,7 +145,7 @@ namespace LANRAREL.Tests
 				GetFriends_Re friends = new GetFriends_Re();
 				friends.friends.Add(new GFriendInfo { rid = 7, name = new Octets("seven"), online = 1, level = 3 });
 				Receive(friends);
-				Assert.Single(FriendActionHelper.x());
+				Assert.Single(FriendActionHelper.GetFriendList());
 				Assert.Equal(PopList.RelaionshipType.myAttention, FriendActionHelper.GetFriendShipByID(7));
 
 				FanUpdateNotify fan = new FanUpdateNotify();
@@ -163,13 +163,13 @@ namespace LANRAREL.Tests
 
 				Receive(new DelFriend_Re { friendid = 7 });
 				Assert.Equal(1, removed);
-				Assert.Empty(FriendActionHelper.x());
+				Assert.Empty(FriendActionHelper.GetFriendList());
 				Assert.Equal(PopList.RelaionshipType.attentionMe, FriendActionHelper.GetFriendShipByID(7));
 			}
 			finally
 			{
 				FriendActionHelper.OnFriendRemoved -= onRemoved;
-				FriendActionHelper.i();
+				FriendActionHelper.Reset();
 			}
 		}
 

@@ -225,7 +225,7 @@ namespace ActivityControllers
 		private void ShowLocalRoles() {
 			if(inviteRoot != null) {
 				List<InviteRoleEntry> ls = new List<InviteRoleEntry>();
-				foreach(var v in global::ListItems.FriendActionHelper.x()) {
+				foreach(var v in global::ListItems.FriendActionHelper.GetFriendList()) {
 					// A friend's Job is compared against the gender filter's value; Both accepts
 					// every friend.
 					if(v.Job == (int)genderFilter || genderFilter == Metadata.Gender.Both) {

@@ -851,8 +851,8 @@ namespace ActivityControllers
                         if (config.items[i].type == Metadata.MainMenu.ItemType.LineFriend)
                         {
                             // The LineFriend entry is dropped when PlatformSys is 0 and
-                            // FriendActionHelper.IsAccountPortrait() returns false.
-                            if (ApiManager.PlatformApi.PlatformSys == 0 && !FriendActionHelper.IsAccountPortrait())
+                            // FriendActionHelper.IsLineAccountBound() returns false.
+                            if (ApiManager.PlatformApi.PlatformSys == 0 && !FriendActionHelper.IsLineAccountBound())
                             {
                                 continue;
                             }

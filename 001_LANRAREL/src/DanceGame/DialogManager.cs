@@ -761,7 +761,7 @@ namespace DanceGame
 			StageManager.GetInstance().RegisterHandlers();
 			ArenaManager.GetInstance().RegisterHandlers();
 			LotteryDisplay.InitializeDisplayers();
-			FriendActionHelper.i();
+			FriendActionHelper.Reset();
 			BuffManager.EnsureInstance();
 			BuffManager.GetInstance().Refresh();
 			string channel = "Game";

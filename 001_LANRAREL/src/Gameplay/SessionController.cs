@@ -1060,7 +1060,7 @@ namespace Gameplay
 		private HandleResult OnGetPlayerPositionRe(Protocol p)
 		{
 			GetPlayerPosition_Re getPlayerPosition_Re = p as GetPlayerPosition_Re;
-			return FriendActionHelper.a(getPlayerPosition_Re);
+			return FriendActionHelper.OnGetPlayerPositionRe(getPlayerPosition_Re);
 		}
 		private HandleResult OnAnnounceForbidInfo(Protocol p)
 		{
@@ -2008,97 +2008,97 @@ namespace Gameplay
 		private HandleResult OnFriendProtocol315(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.e(p);
+			return FriendActionHelper.OnGetFriendsRe(p);
 		}
 		private HandleResult OnFriendProtocol332(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.f(p);
+			return FriendActionHelper.OnGetContactListRe(p);
 		}
 		private HandleResult OnFriendProtocol330(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.g(p);
+			return FriendActionHelper.OnGetBlackListRe(p);
 		}
 		private HandleResult OnFriendProtocol347(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.h(p);
+			return FriendActionHelper.OnGetInterVoteRolesRe(p);
 		}
 		private HandleResult OnFriendProtocol350(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.i(p);
+			return FriendActionHelper.OnGetDanceTogetherRolesRe(p);
 		}
 		private HandleResult OnFriendProtocol352(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.j(p);
+			return FriendActionHelper.OnGetOnlineInterVoteRolesBasicInfoRe(p);
 		}
 		private HandleResult OnFriendProtocol354(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.k(p);
+			return FriendActionHelper.OnGetOnlineDanceTogetherRolesBasicInfoRe(p);
 		}
 		private HandleResult OnFriendProtocol312(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.n(p);
+			return FriendActionHelper.OnAddFriendRe(p);
 		}
 		private HandleResult OnFriendProtocol319(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.o(p);
+			return FriendActionHelper.OnDelFriendRe(p);
 		}
 		private HandleResult OnFriendProtocol326(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.p(p);
+			return FriendActionHelper.OnAddToBlackListRe(p);
 		}
 		private HandleResult OnFriendProtocol328(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.q(p);
+			return FriendActionHelper.OnDelFromBlackListRe(p);
 		}
 		private HandleResult OnFriendProtocol313(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.r(p);
+			return FriendActionHelper.OnFanUpdateNotify(p);
 		}
 		private HandleResult OnFriendProtocol317(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.s(p);
+			return FriendActionHelper.OnGetFansRe(p);
 		}
 		private HandleResult OnFriendProtocol320(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.t(p);
+			return FriendActionHelper.OnFriendStatus(p);
 		}
 		private HandleResult OnFriendProtocol340(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.u(p);
+			return FriendActionHelper.OnFriendInviteRe(p);
 		}
 		private HandleResult OnFriendProtocol341(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.v(p);
+			return FriendActionHelper.OnFriendInviteNotify(p);
 		}
 		private HandleResult OnFriendProtocol336(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.l(p);
+			return FriendActionHelper.OnGetOnlineFriendsBasicInfoRe(p);
 		}
 		private HandleResult OnFriendProtocol186(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.m(p);
+			return FriendActionHelper.OnGetPlayerBasicInfoRe(p);
 		}
 		private HandleResult OnFriendProtocol342(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.w(p);
+			return FriendActionHelper.OnFriendShipUpdateNotify(p);
 		}
 		private HandleResult OnQueryPlayerInfo(Protocol p)
 		{
@@ -2122,22 +2122,22 @@ namespace Gameplay
 		private HandleResult OnFriendProtocol9001(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.a(p);
+			return FriendActionHelper.OnGetLineFriendsInfoRe(p);
 		}
 		private HandleResult OnFriendProtocol9003(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.b(p);
+			return FriendActionHelper.OnGetLineRolesInfoRe(p);
 		}
 		private HandleResult OnFriendProtocol9010(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.c(p);
+			return FriendActionHelper.OnLineUserInviteBackRequestRe(p);
 		}
 		private HandleResult OnFriendProtocol9013(Protocol p)
 		{
 			Debug.Log(p);
-			return FriendActionHelper.d(p);
+			return FriendActionHelper.OnLineUserInviteNewJoinRequestRe(p);
 		}
 		private HandleResult OnLineFriendsRankRe(Protocol p)
 		{

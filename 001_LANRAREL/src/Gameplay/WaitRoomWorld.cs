@@ -270,7 +270,7 @@ namespace Gameplay
             }
             SceneLoader.Load(Game.Instance.waitRoom, ((WorldBase)Instance()).StateId(), new SceneLoader.LoadedCallback(WaitRoomWorld.OnSceneLoaded));
             lastStateId = stateId;
-            FriendActionHelper.q();
+            FriendActionHelper.RequestSocialLists();
             return world;
         }
 

@@ -57,7 +57,7 @@ namespace ListItems
 		}
 
 		/// <summary>The followed players.</summary>
-		public static List<SocialPlayer> x()
+		public static List<SocialPlayer> GetFriendList()
 		{
 			return GetRelations().FindAll(p => p.HasCategory(SocialPlayer.SocialCategory.Friends));
 		}
@@ -112,7 +112,7 @@ namespace ListItems
 		}
 
 		/// <summary>Forgets everything, as for a new login.</summary>
-		public static void i()
+		public static void Reset()
 		{
 			relations.Clear();
 			recentContacts.Clear();
@@ -126,7 +126,7 @@ namespace ListItems
 		}
 
 		/// <summary>Asks the server for every social list.</summary>
-		public static void q()
+		public static void RequestSocialLists()
 		{
 			long self = SelfId();
 			ProtocolSender.SendProtocol(new GetFriends { roleid = self });
@@ -146,7 +146,6 @@ namespace ListItems
 
 		public static void FollowRole(long roleId) { Follow(roleId); }
 		public static void Attention(long roleId) { Follow(roleId); }
-		public static void e(long roleId) { Follow(roleId); }
 
 		public static void CancelAttention(long roleId)
 		{
@@ -154,7 +153,7 @@ namespace ListItems
 		}
 
 		/// <summary>Proposes marriage to the lover.</summary>
-		public static void a(long loverId)
+		public static void ProposeMarriage(long loverId)
 		{
 			if (loverId != 0)
 			{
@@ -218,12 +217,10 @@ namespace ListItems
 		}
 
 		/// <summary>Whether the account is bound to LINE: the server has answered a LINE friend page.</summary>
-		public static bool IsAccountPortrait()
+		public static bool IsLineAccountBound()
 		{
 			return lineAccountBound;
 		}
-
-		public static bool h() { return IsAccountPortrait(); }
 
 		public static LineFriendInfo2 GetFriendVisitInfo()
 		{
@@ -432,7 +429,7 @@ namespace ListItems
 		#endregion
 
 		#region protocols
-		public static HandleResult a(GetPlayerPosition_Re p)
+		public static HandleResult OnGetPlayerPositionRe(GetPlayerPosition_Re p)
 		{
 			Action<GetPlayerPosition_Re> callback;
 			if (positionQueries.TryGetValue(p.dstroleid, out callback))
@@ -451,7 +448,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetLineFriendsInfo_Re: one page of LINE friends.</summary>
-		public static HandleResult a(Protocol protocol)
+		public static HandleResult OnGetLineFriendsInfoRe(Protocol protocol)
 		{
 			GetLineFriendsInfo_Re p = protocol as GetLineFriendsInfo_Re;
 			if (ShowError(p.retcode))
@@ -480,7 +477,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetLineRolesInfo_Re: the names of the visited LINE friend's roles.</summary>
-		public static HandleResult b(Protocol protocol)
+		public static HandleResult OnGetLineRolesInfoRe(Protocol protocol)
 		{
 			GetLineRolesInfo_Re p = protocol as GetLineRolesInfo_Re;
 			if (ShowError(p.retcode))
@@ -504,7 +501,7 @@ namespace ListItems
 		}
 
 		/// <summary>LineUserInviteBackRequest_Re: a recall was sent.</summary>
-		public static HandleResult c(Protocol protocol)
+		public static HandleResult OnLineUserInviteBackRequestRe(Protocol protocol)
 		{
 			LineUserInviteBackRequest_Re p = protocol as LineUserInviteBackRequest_Re;
 			ShowError(p.retcode);
@@ -517,14 +514,14 @@ namespace ListItems
 		}
 
 		/// <summary>LineUserInviteNewJoinRequest_Re</summary>
-		public static HandleResult d(Protocol protocol)
+		public static HandleResult OnLineUserInviteNewJoinRequestRe(Protocol protocol)
 		{
 			ShowError((protocol as LineUserInviteNewJoinRequest_Re).retcode);
 			return HandleResult.OK;
 		}
 
 		/// <summary>GetFriends_Re: the followed players.</summary>
-		public static HandleResult e(Protocol protocol)
+		public static HandleResult OnGetFriendsRe(Protocol protocol)
 		{
 			GetFriends_Re p = protocol as GetFriends_Re;
 			ReplaceCategory(SocialPlayer.SocialCategory.Friends);
@@ -545,7 +542,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetContactList_Re: the recent contacts.</summary>
-		public static HandleResult f(Protocol protocol)
+		public static HandleResult OnGetContactListRe(Protocol protocol)
 		{
 			foreach (GContactListMemberInfo info in (protocol as GetContactList_Re).contactlist)
 			{
@@ -555,7 +552,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetBlackList_Re: the blocked players.</summary>
-		public static HandleResult g(Protocol protocol)
+		public static HandleResult OnGetBlackListRe(Protocol protocol)
 		{
 			ReplaceCategory(SocialPlayer.SocialCategory.Blocked);
 			foreach (GBlackListMemberInfo info in (protocol as GetBlackList_Re).blacklist)
@@ -570,7 +567,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetInterVoteRoles_Re: players who voted with the local player; their status is asked.</summary>
-		public static HandleResult h(Protocol protocol)
+		public static HandleResult OnGetInterVoteRolesRe(Protocol protocol)
 		{
 			LongVector ids = new LongVector();
 			foreach (GInterVoteRoleInfo info in (protocol as GetInterVoteRoles_Re).inter_votes)
@@ -585,7 +582,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetDanceTogetherRoles_Re: players the local player danced with become contacts.</summary>
-		public static HandleResult i(Protocol protocol)
+		public static HandleResult OnGetDanceTogetherRolesRe(Protocol protocol)
 		{
 			foreach (GDanceTogetherRoleInfo info in (protocol as GetDanceTogetherRoles_Re).dance_togehers)
 			{
@@ -595,7 +592,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetOnlineInterVoteRolesBasicInfo_Re</summary>
-		public static HandleResult j(Protocol protocol)
+		public static HandleResult OnGetOnlineInterVoteRolesBasicInfoRe(Protocol protocol)
 		{
 			foreach (GInterVoteRoleBasicInfo info in (protocol as GetOnlineInterVoteRolesBasicInfo_Re).inter_vote_roles_basicinfo)
 			{
@@ -605,7 +602,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetOnlineDanceTogetherRolesBasicInfo_Re</summary>
-		public static HandleResult k(Protocol protocol)
+		public static HandleResult OnGetOnlineDanceTogetherRolesBasicInfoRe(Protocol protocol)
 		{
 			foreach (GDanceTogetherRoleBasicInfo info in (protocol as GetOnlineDanceTogetherRolesBasicInfo_Re).dance_together_roles_basicinfo)
 			{
@@ -615,7 +612,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetOnlineFriendsBasicInfo_Re: the status QueryRoleStatus asked.</summary>
-		public static HandleResult l(Protocol protocol)
+		public static HandleResult OnGetOnlineFriendsBasicInfoRe(Protocol protocol)
 		{
 			foreach (FriendBasicInfo info in (protocol as GetOnlineFriendsBasicInfo_Re).player_basic_info_vec)
 			{
@@ -625,7 +622,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetPlayerBasicInfo_Re: a player's card for the info handlers and the lover queries.</summary>
-		public static HandleResult m(Protocol protocol)
+		public static HandleResult OnGetPlayerBasicInfoRe(Protocol protocol)
 		{
 			GetPlayerBasicInfo_Re p = protocol as GetPlayerBasicInfo_Re;
 			if (ShowError(p.retcode))
@@ -671,35 +668,35 @@ namespace ListItems
 		}
 
 		/// <summary>AddFriend_Re</summary>
-		public static HandleResult n(Protocol protocol)
+		public static HandleResult OnAddFriendRe(Protocol protocol)
 		{
 			AddFriend_Re p = protocol as AddFriend_Re;
 			return Apply(p.retcode, () => AddRelation(p.info.rid, p.info.name.getString(), p.info.gender, p.info.level, p.info.online != 0, SocialPlayer.SocialCategory.Friends));
 		}
 
 		/// <summary>DelFriend_Re</summary>
-		public static HandleResult o(Protocol protocol)
+		public static HandleResult OnDelFriendRe(Protocol protocol)
 		{
 			DelFriend_Re p = protocol as DelFriend_Re;
 			return Apply(p.retcode, () => RemoveRelation(p.friendid, SocialPlayer.SocialCategory.Friends));
 		}
 
 		/// <summary>AddToBlackList_Re</summary>
-		public static HandleResult p(Protocol protocol)
+		public static HandleResult OnAddToBlackListRe(Protocol protocol)
 		{
 			AddToBlackList_Re p = protocol as AddToBlackList_Re;
 			return Apply(p.retcode, () => AddRelation(p.info.rid, p.info.name.getString(), 0, 0, false, SocialPlayer.SocialCategory.Blocked));
 		}
 
 		/// <summary>DelFromBlackList_Re</summary>
-		public static HandleResult q(Protocol protocol)
+		public static HandleResult OnDelFromBlackListRe(Protocol protocol)
 		{
 			DelFromBlackList_Re p = protocol as DelFromBlackList_Re;
 			return Apply(p.retcode, () => RemoveRelation(p.memberid, SocialPlayer.SocialCategory.Blocked));
 		}
 
 		/// <summary>FanUpdateNotify: oper 0 adds a fan, any other value removes one.</summary>
-		public static HandleResult r(Protocol protocol)
+		public static HandleResult OnFanUpdateNotify(Protocol protocol)
 		{
 			FanUpdateNotify p = protocol as FanUpdateNotify;
 			if (p.oper == 0)
@@ -716,7 +713,7 @@ namespace ListItems
 		}
 
 		/// <summary>GetFans_Re</summary>
-		public static HandleResult s(Protocol protocol)
+		public static HandleResult OnGetFansRe(Protocol protocol)
 		{
 			foreach (GFanInfo info in (protocol as GetFans_Re).fans)
 			{
@@ -727,7 +724,7 @@ namespace ListItems
 		}
 
 		/// <summary>FriendStatus: a friend logged in or out.</summary>
-		public static HandleResult t(Protocol protocol)
+		public static HandleResult OnFriendStatus(Protocol protocol)
 		{
 			FriendStatus p = protocol as FriendStatus;
 			SetOnline(p.roleid, p.online != 0, 0);
@@ -735,14 +732,14 @@ namespace ListItems
 		}
 
 		/// <summary>FriendInvite_Re</summary>
-		public static HandleResult u(Protocol protocol)
+		public static HandleResult OnFriendInviteRe(Protocol protocol)
 		{
 			ShowError((protocol as FriendInvite_Re).retcode);
 			return HandleResult.OK;
 		}
 
 		/// <summary>FriendInviteNotify: the inviter is listed as having invited the local player.</summary>
-		public static HandleResult v(Protocol protocol)
+		public static HandleResult OnFriendInviteNotify(Protocol protocol)
 		{
 			FriendInviteNotify p = protocol as FriendInviteNotify;
 			SocialPlayer player = FindPlayer(p.inviter);
@@ -751,7 +748,7 @@ namespace ListItems
 		}
 
 		/// <summary>FriendShipUpdateNotify: the friendship value of a friend changed.</summary>
-		public static HandleResult w(Protocol protocol)
+		public static HandleResult OnFriendShipUpdateNotify(Protocol protocol)
 		{
 			FriendShipUpdateNotify p = protocol as FriendShipUpdateNotify;
 			SocialPlayer player = FindPlayer(p.friendid);

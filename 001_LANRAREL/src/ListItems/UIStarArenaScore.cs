@@ -133,7 +133,7 @@ class UIStarArenaScoreItem : UIListItemBase
         var masterItem = Proxy.k() as StarArenaScoreData;
         if (masterItem != null)
         {
-            FriendActionHelper.e(masterItem.RoleId);
+            FriendActionHelper.Follow(masterItem.RoleId);
         }
     }
 

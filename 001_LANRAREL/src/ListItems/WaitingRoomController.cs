@@ -215,7 +215,7 @@ namespace ListItems
 
         private void SendProposal(GameObject sender)
         {
-            FriendActionHelper.a(LocalPlayer.MarkLevelUp().EnsureFlyPose());
+            FriendActionHelper.ProposeMarriage(LocalPlayer.MarkLevelUp().EnsureFlyPose());
         }
 
         public void SetMarryDialogVisible(bool hidden)
