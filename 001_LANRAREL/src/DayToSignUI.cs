@@ -33,14 +33,14 @@ public class DayToSignUI : UIListItemBase {
             labelDay.text = (item.Day + 1).ToString();
             // A signed day, today's unsigned day and an earlier missed day each get their own
             // sprite. Days after today have no mark.
-            if (item.Day <= cont.e().GetCurrentSignIndex())
+            if (item.Day <= cont.GetSignActivity().GetCurrentSignIndex())
             {
                 spriteMark.gameObject.SetActive(true);
                 if (item.IsSigned)
                 {
                     spriteMark.spriteName = "common_sprite_a155";
                 }
-                else if (item.Day == cont.e().GetCurrentSignIndex())
+                else if (item.Day == cont.GetSignActivity().GetCurrentSignIndex())
                 {
                     spriteMark.spriteName = "common_sprite_a153";
                 }

@@ -216,7 +216,7 @@ namespace LANRAREL.Tests
 			Activities.DailySignActivity sign = new Activities.DailySignActivity { Template = new DailySignActivityTemplate { layout_type = 2 } };
 			SignStateGroup layout = GroupLayout.CreateLayout(sign) as SignStateGroup;
 			Assert.NotNull(layout);
-			Assert.Same(sign, layout.e());
+			Assert.Same(sign, layout.GetSignActivity());
 			Assert.IsType<ShoppingCartGroup>(GroupLayout.CreateLayout(new Activities.ShoppingCartInfo { Template = new ActivityTemplate { layout_type = 10 } }));
 			Assert.Null(GroupLayout.CreateLayout(new Activities.ActivityAward { Template = new ActivityTemplate { layout_type = 11 } }));
 			Assert.Null(GroupLayout.CreateLayout(null));

@@ -19,8 +19,8 @@ namespace ListItems
 
         private static GroupLayout awardCodeLayout = new AwardCodeLayout();
         private static SignStateGroup signStateGroup = new SignStateGroup();
-        private static MM layoutType4 = new MM();
-        private static UU layoutType9 = new UU();
+        private static AccumulatedValueLayout layoutType4 = new AccumulatedValueLayout();
+        private static SerialRechargeLayout layoutType9 = new SerialRechargeLayout();
         /// <summary>
         /// Returns null when the award or its template is missing, or when the layout type is
         /// unknown.
@@ -55,28 +55,28 @@ namespace ListItems
                 layout = signStateGroup;
                 break;
             case 3:
-                layout = KK.b();
+                layout = InvitationCodeLayout.GetInstance();
                 break;
             case 4:
                 layout = layoutType4;
                 break;
             case 5:
-                layout =  NN.b();
+                layout =  SceneAwardLayout.GetInstance();
                 break;
             case 6:
-                layout =  PP.b();
+                layout =  UpgradeAwardLayout.GetInstance();
                 break;
             case 7:
-                layout =  SS.b();
+                layout =  RankingListLayout.GetInstance();
                 break;
             case 8:
-                layout =  TT.b();
+                layout =  DivineTuneLayout.GetInstance();
                 break;
             case 9:
                 layout = layoutType9;
                 break;
             case 10:
-                layout = ShoppingCartGroup.d();
+                layout = ShoppingCartGroup.GetInstance();
                 break;
             }
 

@@ -20,47 +20,47 @@ namespace ListItems
 	}
 
 	/// <summary>Layout 3, the invitation code.</summary>
-	public class KK : ShownGroupLayout
+	public class InvitationCodeLayout : ShownGroupLayout
 	{
-		private static readonly KK instance = new KK();
-		public static KK b() { return instance; }
+		private static readonly InvitationCodeLayout instance = new InvitationCodeLayout();
+		public static InvitationCodeLayout GetInstance() { return instance; }
 	}
 
 	/// <summary>Layout 4, the accumulated value.</summary>
-	public class MM : ShownGroupLayout
+	public class AccumulatedValueLayout : ShownGroupLayout
 	{
 	}
 
 	/// <summary>Layout 5, the scene award.</summary>
-	public class NN : ShownGroupLayout
+	public class SceneAwardLayout : ShownGroupLayout
 	{
-		private static readonly NN instance = new NN();
-		public static NN b() { return instance; }
+		private static readonly SceneAwardLayout instance = new SceneAwardLayout();
+		public static SceneAwardLayout GetInstance() { return instance; }
 	}
 
 	/// <summary>Layout 6, the upgrade award.</summary>
-	public class PP : ShownGroupLayout
+	public class UpgradeAwardLayout : ShownGroupLayout
 	{
-		private static readonly PP instance = new PP();
-		public static PP b() { return instance; }
+		private static readonly UpgradeAwardLayout instance = new UpgradeAwardLayout();
+		public static UpgradeAwardLayout GetInstance() { return instance; }
 	}
 
 	/// <summary>Layout 7, the ranking list.</summary>
-	public class SS : ShownGroupLayout
+	public class RankingListLayout : ShownGroupLayout
 	{
-		private static readonly SS instance = new SS();
-		public static SS b() { return instance; }
+		private static readonly RankingListLayout instance = new RankingListLayout();
+		public static RankingListLayout GetInstance() { return instance; }
 	}
 
 	/// <summary>Layout 8, the divine tune.</summary>
-	public class TT : ShownGroupLayout
+	public class DivineTuneLayout : ShownGroupLayout
 	{
-		private static readonly TT instance = new TT();
-		public static TT b() { return instance; }
+		private static readonly DivineTuneLayout instance = new DivineTuneLayout();
+		public static DivineTuneLayout GetInstance() { return instance; }
 	}
 
 	/// <summary>Layout 9, the serial recharge.</summary>
-	public class UU : ShownGroupLayout
+	public class SerialRechargeLayout : ShownGroupLayout
 	{
 	}
 }

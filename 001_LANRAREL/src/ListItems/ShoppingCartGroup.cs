@@ -7,7 +7,7 @@ namespace ListItems
 	{
 		private static readonly ShoppingCartGroup instance = new ShoppingCartGroup();
 
-		public static ShoppingCartGroup d()
+		public static ShoppingCartGroup GetInstance()
 		{
 			return instance;
 		}

@@ -4,14 +4,14 @@ namespace ListItems
 {
 	/// <summary>
 	/// The daily sign-in layout: the group's day list shows one DayToSignUI cell a sign day, and
-	/// the cells read the activity back through e().
+	/// the cells read the activity back through GetSignActivity().
 	/// </summary>
 	public class SignStateGroup : GroupLayout
 	{
 		private UICtrlGroup group;
 		private UIListView dayList;
 
-		public DailySignActivity e()
+		public DailySignActivity GetSignActivity()
 		{
 			return GetConfig() as DailySignActivity;
 		}
@@ -38,7 +38,7 @@ namespace ListItems
 
 		public void RefreshSignState()
 		{
-			DailySignActivity activity = e();
+			DailySignActivity activity = GetSignActivity();
 			if (dayList == null || activity == null)
 			{
 				return;
