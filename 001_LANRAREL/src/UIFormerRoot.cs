@@ -25,13 +25,13 @@ public class UIFormerNameItem : UIListItemBase
     {
         FindCtrl();
 
-        CoupleManager.EE itemData = data as CoupleManager.EE;
+        CoupleManager.FormerNameItem itemData = data as CoupleManager.FormerNameItem;
 
         // Rows whose index is negative, or whose data is not this type, keep whatever text they
         // had.
         if (itemData != null && Proxy.GetItemIndex() >= 0)
         {
-            Label_formerName.text = itemData.a;
+            Label_formerName.text = itemData.name;
         }
     }
 }
@@ -89,7 +89,7 @@ public class UIFormerName : MBDlgBase
         // duplicate rows.
         _listFormerName.RemoveAll();
 
-        foreach (CoupleManager.EE itemData in CoupleManager.s().m())
+        foreach (CoupleManager.FormerNameItem itemData in CoupleManager.GetInstance().GetFormerNames())
         {
             _listFormerName.AddItem(itemData);
         }

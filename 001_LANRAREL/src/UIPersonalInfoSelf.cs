@@ -521,7 +521,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		_demoPlayer = Gameplay.DemoBabyManager.GetDemoBabyForRoleCreate(Gameplay.LocalPlayer.MarkLevelUp().CurrentGender(), null);
 		FocusHelper.ForceSetFocusType(FocusHelper.FocusType2.Dialog);
 		Gameplay.DemoBabyManager.ExitDemoBaby();
-        ActivityControllers.CoupleManager.CoupleInfo ctx = ActivityControllers.CoupleManager.Instance().CurrentCoupleInfo;
+        ActivityControllers.CoupleManager.CoupleInfo ctx = ActivityControllers.CoupleManager.Instance().mainInfo;
         // Without couple info the ring status and role info are not loaded, but the demo and focus
         // changes above still apply.
         if (ctx == null) {

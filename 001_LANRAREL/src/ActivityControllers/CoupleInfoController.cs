@@ -32,9 +32,9 @@ namespace ActivityControllers
             this.candidates = new List<CoupleCandidate>();
             // These subscriptions are made for the controller's whole lifetime. Unsubscribe must
             // remove each one, or the manager keeps calling back into a dead controller.
-            CoupleManager.s().dkx += this.OnCoupleInfoUpdated;
-            CoupleManager.s().LoverAdded += new System.Action<long, bool>(this.OnLoveResult);
-            CoupleManager.s().LoverRemoved += new System.Action<long, bool>(this.OnBreakLoveResult);
+            CoupleManager.GetInstance().CoupleInfoUpdated += this.OnCoupleInfoUpdated;
+            CoupleManager.GetInstance().LoverAdded += new System.Action<long, bool>(this.OnLoveResult);
+            CoupleManager.GetInstance().LoverRemoved += new System.Action<long, bool>(this.OnBreakLoveResult);
         }
 
         public void SetRingShopView(UICoupleInfoRingShop k)
@@ -49,16 +49,16 @@ namespace ActivityControllers
 
         public override void Unsubscribe()
         {
-            CoupleManager.s().dkx -= this.OnCoupleInfoUpdated;
+            CoupleManager.GetInstance().CoupleInfoUpdated -= this.OnCoupleInfoUpdated;
             // Removing a newly built delegate still works, because delegates compare equal by
             // target and method.
-            CoupleManager.s().LoverAdded -= new System.Action<long, bool>(this.OnLoveResult);
-            CoupleManager.s().LoverRemoved -= new System.Action<long, bool>(this.OnBreakLoveResult);
+            CoupleManager.GetInstance().LoverAdded -= new System.Action<long, bool>(this.OnLoveResult);
+            CoupleManager.GetInstance().LoverRemoved -= new System.Action<long, bool>(this.OnBreakLoveResult);
         }
 
         private void OnCoupleInfoUpdated()
         {
-            CoupleManager.CoupleInfo ff = CoupleManager.s().CurrentCouple;
+            CoupleManager.CoupleInfo ff = CoupleManager.GetInstance().CurrentCouple;
             // The screen opens only when the update matches the role that RequestMarry asked about
             // and the partner data is complete. Other updates are ignored, and the request stays
             // pending.
@@ -157,15 +157,15 @@ namespace ActivityControllers
         {
             this.showInfo = l;
             this.pendingRoleId = k;
-            CoupleManager.s().n();
-            CoupleManager.s().RequestCoupleInfo(k);
+            CoupleManager.GetInstance().ClearCurrentCouple();
+            CoupleManager.GetInstance().RequestCoupleInfo(k);
         }
 
         private void OnShowCouple(Component k)
         {
             if (this.coupleView != null)
             {
-                this.coupleView.Show(CoupleManager.s().CurrentCouple);
+                this.coupleView.Show(CoupleManager.GetInstance().CurrentCouple);
             }
         }
 
@@ -173,7 +173,7 @@ namespace ActivityControllers
         {
             if (this.coupleView != null)
             {
-                this.coupleView.ClickMarryButton(CoupleManager.s().CurrentCouple);
+                this.coupleView.ClickMarryButton(CoupleManager.GetInstance().CurrentCouple);
             }
         }
 

@@ -49,7 +49,6 @@ namespace ActivityControllers
 
 			public PlayerBriefInfo Info { get { return meInfo; } set { meInfo = value; } }
 			public PlayerBriefInfo BriefInfo { get { return meInfo; } set { meInfo = value; } }
-			public PlayerBriefInfo dli { get { return meInfo; } }
 			public CoupleMember Owner { get { return me; } }
 			public CoupleMember PartnerA { get { return me; } }
 			public CoupleMember Partner { get { return lover; } }
@@ -57,9 +56,9 @@ namespace ActivityControllers
 		}
 
 		/// <summary>A former name, as a list row.</summary>
-		public class EE : ListItemData
+		public class FormerNameItem : ListItemData
 		{
-			public string a;
+			public string name;
 		}
 
 		public delegate void LoverNameHandler();
@@ -73,7 +72,7 @@ namespace ActivityControllers
 
 		private readonly Dictionary<int, MessageBus.CommandHandler> commands = new Dictionary<int, MessageBus.CommandHandler>();
 		private readonly Dictionary<int, int> sweetEvents = new Dictionary<int, int>();
-		private readonly List<EE> formerNames = new List<EE>();
+		private readonly List<FormerNameItem> formerNames = new List<FormerNameItem>();
 		private PersonalInfoString strings;
 
 		public event LoverNameHandler LoverNameReceived;
@@ -88,7 +87,7 @@ namespace ActivityControllers
 		public event Action<CoupleInfo> BabyInfoReceived;
 		public event Action<long> onLoveValueChanged;
 		public event Action SweetEventsUpdated;
-		public event Action dkx;
+		public event Action CoupleInfoUpdated;
 
 		public event Action<long, bool> OnLoverAdded { add { LoverAdded += value; } remove { LoverAdded -= value; } }
 		public event Action<long, bool> OnLoverRemoved { add { LoverRemoved += value; } remove { LoverRemoved -= value; } }
@@ -102,8 +101,6 @@ namespace ActivityControllers
 		/// <summary>The local player's couple.</summary>
 		public CoupleInfo mainInfo { get; private set; }
 
-		public CoupleInfo CurrentCoupleInfo { get { return mainInfo; } }
-		public CoupleInfo dkv { get { return CurrentCouple; } }
 		public Dictionary<int, int> SweetEvents { get { return sweetEvents; } }
 
 		private CoupleManager()
@@ -128,7 +125,6 @@ namespace ActivityControllers
 		}
 
 		public static CoupleManager Instance() { return GetInstance(); }
-		public static CoupleManager s() { return GetInstance(); }
 
 		/// <summary>
 		/// The become-lovers effect waits hidden under the shared panel root until a lover is won.
@@ -205,7 +201,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>Forgets the couple last loaded, before another is asked.</summary>
-		public void n()
+		public void ClearCurrentCouple()
 		{
 			CurrentCouple = null;
 		}
@@ -218,9 +214,9 @@ namespace ActivityControllers
 			{
 				mainInfo = info;
 			}
-			if (dkx != null)
+			if (CoupleInfoUpdated != null)
 			{
-				dkx();
+				CoupleInfoUpdated();
 			}
 			if (LoverNameReceived != null)
 			{
@@ -250,13 +246,13 @@ namespace ActivityControllers
 		}
 
 		/// <summary>Asks the lover to break up.</summary>
-		public void b(long loverId)
+		public void ApplyForBreakUp(long loverId)
 		{
 			RequestSender.SendInvitationPost(loverId, InvitationType.b);
 		}
 
 		/// <summary>Breaks up without the lover's consent, at the configured cost.</summary>
-		public void c(long loverId)
+		public void ForceBreakUp(long loverId)
 		{
 			RequestSender.SendInvitationPost(loverId, InvitationType.c);
 		}
@@ -278,25 +274,25 @@ namespace ActivityControllers
 		}
 
 		/// <summary>A player asks to become the local player's lover.</summary>
-		public void a(InvationRequest request)
+		public void OnLoverRequest(InvationRequest request)
 		{
 			AskAndAnswer(request, InvitationType.a, Strings().textRequest_BeLove);
 		}
 
 		/// <summary>The lover asks to break up.</summary>
-		public void b(InvationRequest request)
+		public void OnBreakUpRequest(InvationRequest request)
 		{
 			AskAndAnswer(request, InvitationType.b, Strings().textRequest_BreakLove);
 		}
 
 		/// <summary>The lover proposes marriage.</summary>
-		public void c(InvationRequest request)
+		public void OnMarriageProposal(InvationRequest request)
 		{
 			AskAndAnswer(request, InvitationType.f, Config.Item<MarryConfig>().marryRequest);
 		}
 
 		/// <summary>The answer to the local player's lover request.</summary>
-		public void a(InvationPost_Re response)
+		public void OnLoverRequestAnswered(InvationPost_Re response)
 		{
 			if (LoverAdded != null)
 			{
@@ -305,7 +301,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>The answer to the local player's break-up request.</summary>
-		public void b(InvationPost_Re response)
+		public void OnBreakUpRequestAnswered(InvationPost_Re response)
 		{
 			if (LoverRemoved != null)
 			{
@@ -314,7 +310,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>The forced break-up went through.</summary>
-		public void c(InvationPost_Re response)
+		public void OnForceBreakUpAnswered(InvationPost_Re response)
 		{
 			if (LoverRemoved != null)
 			{
@@ -323,7 +319,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>The answer to the local player's proposal: refused on any code but 0.</summary>
-		public void d(InvationPost_Re response)
+		public void OnMarriageProposalAnswered(InvationPost_Re response)
 		{
 			if (response.retcode != 0)
 			{
@@ -344,7 +340,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>PlayerSendLove_Re</summary>
-		public HandleResult a(Protocol p)
+		public HandleResult OnPlayerSendLoveRe(Protocol p)
 		{
 			PlayerSendLove_Re re = p as PlayerSendLove_Re;
 			if (re.retcode != 0)
@@ -356,7 +352,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>PlayerSendLoveNotify: the lover sent a kiss.</summary>
-		public HandleResult b(Protocol p)
+		public HandleResult OnPlayerSendLoveNotify(Protocol p)
 		{
 			PlayerSendLoveNotify notify = p as PlayerSendLoveNotify;
 			ChatMessenger.c(string.Format(Strings().formatReceiveKiss, notify.rolename.getString()));
@@ -364,7 +360,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>GetLoverShare_Re: the shared wedding of a player; the record is loaded again.</summary>
-		public HandleResult c(Protocol p)
+		public HandleResult OnGetLoverShareRe(Protocol p)
 		{
 			GetLoverShare_Re re = p as GetLoverShare_Re;
 			if (re.retcode != 0)
@@ -376,7 +372,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>PlayerTokenGet_Re: the upload token of a head photo.</summary>
-		public HandleResult d(Protocol p)
+		public HandleResult OnPlayerTokenGetRe(Protocol p)
 		{
 			PlayerTokenGet_Re re = p as PlayerTokenGet_Re;
 			if (re.retcode != 0)
@@ -481,7 +477,7 @@ namespace ActivityControllers
 
 		public void OpenFormerNameDialog() { ShowFormerNames(); }
 
-		public List<EE> m()
+		public List<FormerNameItem> GetFormerNames()
 		{
 			return formerNames;
 		}
@@ -573,7 +569,7 @@ namespace ActivityControllers
 			{
 				foreach (DBFormerNameInfo former in re.former_names)
 				{
-					formerNames.Add(new EE { a = former.name.getString() });
+					formerNames.Add(new FormerNameItem { name = former.name.getString() });
 				}
 			}
 			if (FormerNameListUpdated != null)

@@ -17,13 +17,13 @@ namespace ActivityControllers
             {
                 case InvitationType.a:
                     if (InviteController.CanInvite())
-                        CoupleManager.s().a(proto);
+                        CoupleManager.GetInstance().OnLoverRequest(proto);
                     break;
                 case InvitationType.b:
-                    CoupleManager.s().b(proto);
+                    CoupleManager.GetInstance().OnBreakUpRequest(proto);
                     break;
                 case InvitationType.f:
-                    CoupleManager.s().c(proto);
+                    CoupleManager.GetInstance().OnMarriageProposal(proto);
                     break;
             }
         }
@@ -44,16 +44,16 @@ namespace ActivityControllers
             switch ((InvitationType)proto.itype)
             {
                 case InvitationType.a:
-                    CoupleManager.s().a(proto);
+                    CoupleManager.GetInstance().OnLoverRequestAnswered(proto);
                     break;
                 case InvitationType.b:
-                    CoupleManager.s().b(proto);
+                    CoupleManager.GetInstance().OnBreakUpRequestAnswered(proto);
                     break;
                 case InvitationType.c:
-                    CoupleManager.s().c(proto);
+                    CoupleManager.GetInstance().OnForceBreakUpAnswered(proto);
                     break;
                 case InvitationType.f:
-                    CoupleManager.s().d(proto);
+                    CoupleManager.GetInstance().OnMarriageProposalAnswered(proto);
                     break;
             }
         }

@@ -254,7 +254,7 @@ namespace DanceGame
 		{
 			get
 			{
-				CoupleManager.CoupleInfo couple = CoupleManager.Instance().CurrentCoupleInfo;
+				CoupleManager.CoupleInfo couple = CoupleManager.Instance().mainInfo;
 				return couple != null && couple.lover != null && couple.lover.id > 0L;
 			}
 		}

@@ -994,17 +994,17 @@ namespace Gameplay
 		private HandleResult OnCoupleProtocolB(Protocol p)
 		{
 			Debug.Log(p);
-			return CoupleManager.s().b(p);
+			return CoupleManager.GetInstance().OnPlayerSendLoveNotify(p);
 		}
 		private HandleResult OnCoupleProtocolA(Protocol p)
 		{
 			Debug.Log(p);
-			return CoupleManager.s().a(p);
+			return CoupleManager.GetInstance().OnPlayerSendLoveRe(p);
 		}
 		private HandleResult OnCoupleProtocolC(Protocol p)
 		{
 			Debug.Log(p);
-			return CoupleManager.s().c(p);
+			return CoupleManager.GetInstance().OnGetLoverShareRe(p);
 		}
 		private HandleResult OnFindQualifiedFriendsRe(Protocol p)
 		{
@@ -2107,7 +2107,7 @@ namespace Gameplay
 		private HandleResult OnCoupleProtocolD(Protocol p)
 		{
 			Debug.Log(p);
-			return CoupleManager.s().d(p);
+			return CoupleManager.GetInstance().OnPlayerTokenGetRe(p);
 		}
 		private HandleResult OnTopTableGetRe(Protocol p)
 		{
