@@ -63,11 +63,11 @@ public class dialog_mailBox : MBDlgBase
             {
                 // g() is the store used for the system tab and h() is the store used for the
                 // player tab. The unread counts below follow the same mapping.
-                data = MailManager.p().g().Values;
+                data = MailManager.Instance().GetSystemMails().Values;
             }//刷新玩家
             else
             {
-                data = MailManager.p().h().Values;
+                data = MailManager.Instance().GetUserMails().Values;
             }
 
             // The values are copied into a list so they can be sorted without touching the
@@ -90,8 +90,8 @@ public class dialog_mailBox : MBDlgBase
 
             // Both unread counts are always computed, whichever tab is showing, so both tab badges
             // stay correct.
-            int sysUnread = MailManager.p().g().Values.Count(m => !MailManager.a(m));
-            int playerUnread = MailManager.p().h().Values.Count(m => !MailManager.a(m));
+            int sysUnread = MailManager.Instance().GetSystemMails().Values.Count(m => !MailManager.IsRead(m));
+            int playerUnread = MailManager.Instance().GetUserMails().Values.Count(m => !MailManager.IsRead(m));
             Label_sysUnread.text = sysUnread.ToString();
             Label_playerUnread.text = playerUnread.ToString();
 
@@ -161,8 +161,8 @@ public class dialog_mailBox : MBDlgBase
             // Claims attachments from both stores, in store order, not in the sorted order shown
             // on screen.
             List<LANRAREL.Rpcdata.Mail> mailList = new List<Mail>();
-            mailList.AddRange(MailManager.p().g().Values);
-            mailList.AddRange(MailManager.p().h().Values);
+            mailList.AddRange(MailManager.Instance().GetSystemMails().Values);
+            mailList.AddRange(MailManager.Instance().GetUserMails().Values);
             foreach (var m in mailList)
             {
                 if (m.body.attachobject.Count > 0)
@@ -175,7 +175,7 @@ public class dialog_mailBox : MBDlgBase
                         // Occupied count is read again on each pass. It grows only after the bag
                         // itself updates, so later mails are checked against the count at that
                         // moment.
-                        MailManager.p().b(m.head.mailid, uint.MaxValue);
+                        MailManager.Instance().ClaimAttachment(m.head.mailid, uint.MaxValue);
                     }
                     else
                     {
@@ -213,7 +213,7 @@ public class dialog_mailBox : MBDlgBase
                         ListItemProxy item = list_mail[j];
                         if (((MailListItem)item.GetItemData()).IsMarked)
                         {
-                            MailManager.p().h(((MailListItem)item.GetItemData()).MailData);
+                            MailManager.Instance().Delete(((MailListItem)item.GetItemData()).MailData);
                         }
                     }
 

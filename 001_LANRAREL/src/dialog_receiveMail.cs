@@ -48,7 +48,7 @@ public class dialog_receiveMail : MBDlgBase
 
         // When flag b is clear, the sender is treated as a player. The name is resolved to an id
         // and then to a gender to pick the male or female label.
-        if((mail.head.attribute & MailManager.MailAttributeFlags.b) == 0)
+        if((mail.head.attribute & MailManager.MailAttributeFlags.FromSystem) == 0)
         {
             PlayerQueries.GetIdByName(mail.head.sendername.getString(), (long roleID, string name) =>
             {
@@ -70,7 +70,7 @@ public class dialog_receiveMail : MBDlgBase
 
         // Reply is offered only when flag b is clear, which is the same rule the reply handler
         // checks again.
-        NGUITools.SetActive(Button_reply.gameObject, (mail.head.attribute & MailManager.MailAttributeFlags.b) == 0);
+        NGUITools.SetActive(Button_reply.gameObject, (mail.head.attribute & MailManager.MailAttributeFlags.FromSystem) == 0);
 
         DoModal();
     }
@@ -95,7 +95,7 @@ public class dialog_receiveMail : MBDlgBase
             SysMessageController.Popup(mailString.deleteRemind, PopupMessage.MessageBoxStyle.Confirm)
                 .OnOk += new PopupMessage.MessageCallback(delegate(MessageContext i) 
                 {
-                    MailManager.p().h(mail);
+                    MailManager.Instance().Delete(mail);
                     Show(false);
                 });
         });
@@ -103,7 +103,7 @@ public class dialog_receiveMail : MBDlgBase
         {
             // Checks flag b again, so a reply cannot be written to a sender that Show hid the
             // reply button for.
-            if ((mail.head.attribute & MailManager.MailAttributeFlags.b) == 0)
+            if ((mail.head.attribute & MailManager.MailAttributeFlags.FromSystem) == 0)
             {
                 controller.WriteMail(mail.head.sendername.getString(), "Re:" + mail.head.title.getString());
             }

@@ -56,7 +56,7 @@ public class dialog_receiveMailAttatchment : MBDlgBase
         // Unlike dialog_receiveMail, the female label is shown until the gender lookup answers.
         NGUITools.SetActive(Label_nameGirl.gameObject, true);
 
-        if ((mail.head.attribute & MailManager.MailAttributeFlags.b) == 0)
+        if ((mail.head.attribute & MailManager.MailAttributeFlags.FromSystem) == 0)
         {
             PlayerQueries.GetIdByName(mail.head.sendername.getString(), (long roleID, string name) =>
             {
@@ -91,7 +91,7 @@ public class dialog_receiveMailAttatchment : MBDlgBase
         Button_getAttachment.isEnabled = !bAllReceived;
         Button_getAttachment.transform.GetChildComponent<UILabel>("Label").text = bAllReceived ? Config.Item<MailString>().attach_obtained : Config.Item<MailString>().obtaine;
 
-        NGUITools.SetActive(Button_reply.gameObject, (mail.head.attribute & MailManager.MailAttributeFlags.b) == 0);
+        NGUITools.SetActive(Button_reply.gameObject, (mail.head.attribute & MailManager.MailAttributeFlags.FromSystem) == 0);
     }
 
     #region 私有辅助方法
@@ -126,13 +126,13 @@ public class dialog_receiveMailAttatchment : MBDlgBase
                         SysMessageController.Popup(mailString.deleteRemindAttach, PopupMessage.MessageBoxStyle.Confirm)
                             .OnOk += new PopupMessage.MessageCallback(delegate(MessageContext h) 
                         {
-                            MailManager.p().h(mail);
+                            MailManager.Instance().Delete(mail);
                             Show(false);
                         });
                     }
                     else
                     {
-                        MailManager.p().h(mail);
+                        MailManager.Instance().Delete(mail);
                         Show(false);
                     }
                 });
@@ -145,7 +145,7 @@ public class dialog_receiveMailAttatchment : MBDlgBase
             {
                 // uint.MaxValue is passed as the second argument here and in the mailbox's
                 // claim-all handler.
-                MailManager.p().b(mail.head.mailid, uint.MaxValue);
+                MailManager.Instance().ClaimAttachment(mail.head.mailid, uint.MaxValue);
             }
             else
             {
@@ -154,7 +154,7 @@ public class dialog_receiveMailAttatchment : MBDlgBase
         });
         UIEventListener.Get(this.Button_reply.gameObject).onClick += new UIEventListener.ClickHandler(delegate(UnityEngine.GameObject g)
         {
-            if ((mail.head.attribute & MailManager.MailAttributeFlags.b) == 0)
+            if ((mail.head.attribute & MailManager.MailAttributeFlags.FromSystem) == 0)
             {
                 controller.WriteMail(mail.head.sendername.getString(), "Re:" + mail.head.title.getString());
             }

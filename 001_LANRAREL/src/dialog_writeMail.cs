@@ -106,7 +106,7 @@ public class dialog_writeMail : MBDlgBase
                         mail.body.content = new Octets(WordFilter.Censor(Input_content.text));
                         // The recipient is read from the input again here, so an edit made while
                         // the popup is open changes who receives the mail.
-                        MailManager.p().a(mail, Input_sendTo.text);
+                        MailManager.Instance().Send(mail, Input_sendTo.text);
                         Show(false);
                     });
                 });

@@ -98,29 +98,29 @@ namespace LANRAREL.Tests
 				fetch.mailbox.usermails.Add(NewMail(2, 0, 0));
 				Assert.Equal(HandleResult.OK, Receive(fetch));
 				Assert.Equal(1, loaded);
-				Assert.True(mails.g().ContainsKey(1));
-				Assert.True(mails.h().ContainsKey(2));
+				Assert.True(mails.GetSystemMails().ContainsKey(1));
+				Assert.True(mails.GetUserMails().ContainsKey(2));
 
-				Assert.False(MailManager.a(mails.h()[2]));
+				Assert.False(MailManager.IsRead(mails.GetUserMails()[2]));
 				Assert.Equal(HandleResult.FAILED, Receive(new MarkReadMail_Re { mailid = 2, retcode = 5 }));
-				Assert.False(MailManager.a(mails.h()[2]));
+				Assert.False(MailManager.IsRead(mails.GetUserMails()[2]));
 				Receive(new MarkReadMail_Re { mailid = 2 });
-				Assert.True(MailManager.a(mails.h()[2]));
+				Assert.True(MailManager.IsRead(mails.GetUserMails()[2]));
 
 				Assert.Equal(HandleResult.FAILED, Receive(new ObtainMailAttach_Re { mailid = 9 }));
 				Receive(new ObtainMailAttach_Re { mailid = 1, index = uint.MaxValue });
 				Assert.Equal(1, taken);
-				foreach (MailAttachObject attachment in mails.g()[1].body.attachobject)
+				foreach (MailAttachObject attachment in mails.GetSystemMails()[1].body.attachobject)
 				{
 					Assert.Equal((byte)MailManager.AttachmentState.a, attachment.state);
 				}
 
 				Receive(new DeleteMail_Re { mailid = 1 });
 				Assert.Equal(1, removed);
-				Assert.False(mails.g().ContainsKey(1));
+				Assert.False(mails.GetSystemMails().ContainsKey(1));
 
 				Assert.Equal(HandleResult.FAILED, Receive(new FetchMail_Re { retcode = 5 }));
-				Assert.True(mails.h().ContainsKey(2));
+				Assert.True(mails.GetUserMails().ContainsKey(2));
 				Assert.Equal(1, loaded);
 			}
 			finally

@@ -19,13 +19,13 @@ namespace ActivityControllers
 		public delegate void MailUpdateNotifier(Mail mail, int index);
 
 		/// <summary>
-		/// Bits of MailHeader.attribute: Read once opened, b when the sender is the system, which
-		/// takes no reply.
+		/// Bits of MailHeader.attribute: Read once opened, FromSystem when the sender is the system,
+		/// which takes no reply.
 		/// </summary>
 		public static class MailAttributeFlags
 		{
 			public const int Read = 0x1;
-			public const int b = 0x2;
+			public const int FromSystem = 0x2;
 		}
 
 		/// <summary>
@@ -65,28 +65,20 @@ namespace ActivityControllers
 			return instance;
 		}
 
-		public static MailManager p()
-		{
-			return instance;
-		}
-
-		public static bool a(Mail mail)
+		public static bool IsRead(Mail mail)
 		{
 			return (mail.head.attribute & MailAttributeFlags.Read) != 0;
 		}
 
-		public Dictionary<int, Mail> g()
+		public Dictionary<int, Mail> GetSystemMails()
 		{
 			return systemMails;
 		}
 
-		public Dictionary<int, Mail> h()
+		public Dictionary<int, Mail> GetUserMails()
 		{
 			return userMails;
 		}
-
-		public Dictionary<int, Mail> GetSystemMails() { return g(); }
-		public Dictionary<int, Mail> GetUserMails() { return h(); }
 
 		private static long RoleId()
 		{
@@ -116,26 +108,26 @@ namespace ActivityControllers
 
 		private void MarkRead(Mail mail)
 		{
-			if (mail != null && !a(mail))
+			if (mail != null && !IsRead(mail))
 			{
 				ProtocolSender.SendProtocol(new MarkReadMail { roleid = RoleId(), mailid = mail.head.mailid });
 			}
 		}
 
 		/// <summary>Deletes the mail on the server.</summary>
-		public void h(Mail mail)
+		public void Delete(Mail mail)
 		{
 			ProtocolSender.SendProtocol(new DeleteMail { roleid = RoleId(), mailid = mail.head.mailid });
 		}
 
 		/// <summary>Claims attachment index of the mail; uint.MaxValue claims them all.</summary>
-		public void b(int mailId, uint index)
+		public void ClaimAttachment(int mailId, uint index)
 		{
 			ProtocolSender.SendProtocol(new ObtainMailAttach { roleid = RoleId(), mailid = mailId, index = index });
 		}
 
 		/// <summary>Sends the mail's title and content to the named player.</summary>
-		public void a(Mail mail, string receiver)
+		public void Send(Mail mail, string receiver)
 		{
 			ProtocolSender.SendProtocol(new PostMail
 			{
@@ -148,7 +140,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>DeleteMail_Re</summary>
-		public HandleResult a(Protocol p)
+		public HandleResult OnDeleteMailRe(Protocol p)
 		{
 			DeleteMail_Re re = p as DeleteMail_Re;
 			if (re.retcode != 0)
@@ -163,7 +155,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>FetchMail_Re: the whole mailbox.</summary>
-		public HandleResult b(Protocol p)
+		public HandleResult OnFetchMailRe(Protocol p)
 		{
 			FetchMail_Re re = p as FetchMail_Re;
 			if (re.retcode != 0)
@@ -188,7 +180,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>MarkReadMail_Re</summary>
-		public HandleResult c(Protocol p)
+		public HandleResult OnMarkReadMailRe(Protocol p)
 		{
 			MarkReadMail_Re re = p as MarkReadMail_Re;
 			Mail mail = Find(re.retcode, re.mailid);
@@ -205,7 +197,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>ObtainMailAttach_Re: the claimed attachments are marked taken.</summary>
-		public HandleResult d(Protocol p)
+		public HandleResult OnObtainMailAttachRe(Protocol p)
 		{
 			ObtainMailAttach_Re re = p as ObtainMailAttach_Re;
 			Mail mail = Find(re.retcode, re.mailid);
@@ -232,7 +224,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>NewMailNotify</summary>
-		public HandleResult e(Protocol p)
+		public HandleResult OnNewMailNotify(Protocol p)
 		{
 			NewMailNotify notify = p as NewMailNotify;
 			Store(notify.mail);
@@ -244,7 +236,7 @@ namespace ActivityControllers
 		}
 
 		/// <summary>PostMail_Re</summary>
-		public HandleResult f(Protocol p)
+		public HandleResult OnPostMailRe(Protocol p)
 		{
 			PostMail_Re re = p as PostMail_Re;
 			if (re.retcode != 0)

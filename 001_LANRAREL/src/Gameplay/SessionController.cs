@@ -1547,27 +1547,27 @@ namespace Gameplay
 		}
 		private HandleResult OnMailProtocol1208(Protocol p)
 		{
-			return MailManager.p().a(p);
+			return MailManager.Instance().OnDeleteMailRe(p);
 		}
 		private HandleResult OnMailProtocol1201(Protocol p)
 		{
-			return MailManager.p().b(p);
+			return MailManager.Instance().OnFetchMailRe(p);
 		}
 		private HandleResult OnMailProtocol1210(Protocol p)
 		{
-			return MailManager.p().c(p);
+			return MailManager.Instance().OnMarkReadMailRe(p);
 		}
 		private HandleResult OnMailProtocol1202(Protocol p)
 		{
-			return MailManager.p().e(p);
+			return MailManager.Instance().OnNewMailNotify(p);
 		}
 		private HandleResult OnMailProtocol1204(Protocol p)
 		{
-			return MailManager.p().f(p);
+			return MailManager.Instance().OnPostMailRe(p);
 		}
 		private HandleResult OnMailProtocol1216(Protocol p)
 		{
-			return MailManager.p().d(p);
+			return MailManager.Instance().OnObtainMailAttachRe(p);
 		}
 		private HandleResult OnGetServerMusicTopDancersRe(Protocol p)
 		{
