@@ -40,7 +40,7 @@ internal class AdormentIvtrItem : IvtrItem
             Game.StartCoroutine(_CoEquipChangeInRoleCreateRoom(elements));
             // In the role-create room both the hall presenter and the local player's active
             // controller are updated.
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
+            AvatarBuilder character = LocalPlayer.GetInstance().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -48,7 +48,7 @@ internal class AdormentIvtrItem : IvtrItem
         }
         else
         {
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
+            AvatarBuilder character = LocalPlayer.GetInstance().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -105,7 +105,7 @@ internal class AdormentIvtrItem : IvtrItem
                 removeItems.Add(item);
             }
             
-            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController().TakeItemAt(Pos);
+            ItemDisplay item2 = LocalPlayer.GetInstance().ActiveController().TakeItemAt(Pos);
             if (item2 != null)
             {
                 removeItems.Add(item2);
@@ -164,7 +164,7 @@ internal class AdormentIvtrItem : IvtrItem
                 removeItems.Add(item);
             }
 
-            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController().TakeItemAt(Pos);
+            ItemDisplay item2 = LocalPlayer.GetInstance().ActiveController().TakeItemAt(Pos);
             if (item2 != null)
             {
                 removeItems.Add(item2);

@@ -51,9 +51,9 @@ class AdormentShopItem : ShopItem
             {
                 dispay.AddRange(demoPlayer.Character().AddItemByIdReplacing(ItemID));
             }
-            if (UIControllerManager.GetUIController<ShopController>("UIShopController").GetGender() == LocalPlayer.MarkLevelUp().CurrentGender())
+            if (UIControllerManager.GetUIController<ShopController>("UIShopController").GetGender() == LocalPlayer.GetInstance().CurrentGender())
             {
-                demoPlayer.Character().CopyItemsFrom(LocalPlayer.MarkLevelUp().ActiveController());
+                demoPlayer.Character().CopyItemsFrom(LocalPlayer.GetInstance().ActiveController());
                 DefaultEquips.ApplyDefaultEquips(demoPlayer.Character());
             }
             else if (demoPlayer.Character().CharacterGender() == Gender.Female)
@@ -76,9 +76,9 @@ class AdormentShopItem : ShopItem
                 {
                     dispay.Add(idp);
                 }
-                if (UIControllerManager.GetUIController<ShopController>("UIShopController").GetGender() == LocalPlayer.MarkLevelUp().CurrentGender())
+                if (UIControllerManager.GetUIController<ShopController>("UIShopController").GetGender() == LocalPlayer.GetInstance().CurrentGender())
                 {
-                    demoPlayer.Character().CopyItemsFrom(LocalPlayer.MarkLevelUp().ActiveController());
+                    demoPlayer.Character().CopyItemsFrom(LocalPlayer.GetInstance().ActiveController());
                     DefaultEquips.ApplyDefaultEquips(demoPlayer.Character());
                 }
                 else if (demoPlayer.Character().CharacterGender() == Gender.Female)

@@ -33,7 +33,7 @@ internal class EquipIvtrItem : IvtrItem
         else if (WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom)
         {
             Game.StartCoroutine(_CoEquipChangeInRoleCreateRoom(elements));
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
+            AvatarBuilder character = LocalPlayer.GetInstance().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -41,7 +41,7 @@ internal class EquipIvtrItem : IvtrItem
         }
         else
         {
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
+            AvatarBuilder character = LocalPlayer.GetInstance().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));

@@ -127,9 +127,9 @@ class EquipShopItem : ShopItem
 			if (ui.shopMode != 1) { //非宝宝
 				// When the shop gender matches the local player, the model copies the player's
 				// look before the defaults are applied; otherwise it gets gender defaults only.
-				if (ui.GetGender() == LocalPlayer.MarkLevelUp().CurrentGender())
+				if (ui.GetGender() == LocalPlayer.GetInstance().CurrentGender())
 				{
-					demoPlayer.Character().CopyItemsFrom(LocalPlayer.MarkLevelUp().ActiveController());
+					demoPlayer.Character().CopyItemsFrom(LocalPlayer.GetInstance().ActiveController());
 					DefaultEquips.ApplyDefaultEquips(demoPlayer.Character());
 				}
 				else 
@@ -174,9 +174,9 @@ class EquipShopItem : ShopItem
 	
 				ShopController ui = UIControllerManager.GetUIController<ShopController>("UIShopController");
 				if (ui.shopMode != 1) { //非宝宝
-					if (UIControllerManager.GetUIController<ShopController>("UIShopController").GetGender() == LocalPlayer.MarkLevelUp().CurrentGender())
+					if (UIControllerManager.GetUIController<ShopController>("UIShopController").GetGender() == LocalPlayer.GetInstance().CurrentGender())
 					{
-						demoPlayer.Character().CopyItemsFrom(LocalPlayer.MarkLevelUp().ActiveController());
+						demoPlayer.Character().CopyItemsFrom(LocalPlayer.GetInstance().ActiveController());
 						DefaultEquips.ApplyDefaultEquips(demoPlayer.Character());
 					}
 					else 

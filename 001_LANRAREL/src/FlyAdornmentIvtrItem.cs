@@ -35,7 +35,7 @@ internal class FlyAdornmentIvtrItem : IvtrItem
         else if (WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom)
         {
             Game.StartCoroutine(_CoEquipChangeInRoleCreateRoom(elements));
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
+            AvatarBuilder character = LocalPlayer.GetInstance().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -43,7 +43,7 @@ internal class FlyAdornmentIvtrItem : IvtrItem
         }
         else
         {
-            AvatarBuilder character = LocalPlayer.MarkLevelUp().ActiveController();
+            AvatarBuilder character = LocalPlayer.GetInstance().ActiveController();
             foreach (int element in elements)
             {
                 removeItems.AddRange(character.AddItemByIdReplacing(element));
@@ -97,7 +97,7 @@ internal class FlyAdornmentIvtrItem : IvtrItem
                 removeItems.Add(item);
             }
             
-            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController().TakeItemAt(Pos);
+            ItemDisplay item2 = LocalPlayer.GetInstance().ActiveController().TakeItemAt(Pos);
             if (item2 != null)
             {
                 removeItems.Add(item2);
@@ -153,7 +153,7 @@ internal class FlyAdornmentIvtrItem : IvtrItem
                 removeItems.Add(item);
             }
 
-            ItemDisplay item2 = LocalPlayer.MarkLevelUp().ActiveController().TakeItemAt(Pos);
+            ItemDisplay item2 = LocalPlayer.GetInstance().ActiveController().TakeItemAt(Pos);
             if (item2 != null)
             {
                 removeItems.Add(item2);

@@ -27,7 +27,7 @@ internal class FreeMovementMotor : MonoBehaviour
     private void FixedUpdate()
     {
         Vector3 b = this.MovementDirection * this.WalkingSpeed;
-        if (!LocalPlayer.MarkLevelUp().IsFlagged() && !this.AddToAIObject)
+        if (!LocalPlayer.GetInstance().IsFlagged() && !this.AddToAIObject)
         {
             // A fixed downward velocity of -1 is added to the target, except for AI objects or
             // when the level-up flag is set.

@@ -94,7 +94,7 @@ public class Game : MonoBehaviour
 
 	private static Metadata.VIPProp CurrentVip()
 	{
-		return Metadata.Config.Item<Metadata.VIPConfig>().vips[LocalPlayer.MarkLevelUp().VipLevel()];
+		return Metadata.Config.Item<Metadata.VIPConfig>().vips[LocalPlayer.GetInstance().VipLevel()];
 	}
 
 	/// <summary>Root the resources shipped with the game are read from, as a URL ending in '/'.</summary>

@@ -70,9 +70,9 @@ internal class GiftBagIvtrItem : IvtrItem
         {
             if (_template.auto_use != 0)
             {
-                if (_template.gender == Metadata.Gender.Both || _template.gender == LocalPlayer.MarkLevelUp().CurrentGender())
+                if (_template.gender == Metadata.Gender.Both || _template.gender == LocalPlayer.GetInstance().CurrentGender())
                 {
-                    if (_template.open_level <= LocalPlayer.MarkLevelUp().DisplayLevel())
+                    if (_template.open_level <= LocalPlayer.GetInstance().DisplayLevel())
                     {
                         return true;
                     }

@@ -210,7 +210,7 @@ public class ItemBagListItemUI : UIListItemBase
 		bool b = false;
 		foreach (Metadata.ItemSyntheticFormulaTemplate current in Metadata.Template.AllItems<Metadata.ItemSyntheticFormulaTemplate>())
 		{
-			if (current.gender == Metadata.Gender.Both || current.gender == LocalPlayer.MarkLevelUp().CurrentGender())
+			if (current.gender == Metadata.Gender.Both || current.gender == LocalPlayer.GetInstance().CurrentGender())
 			{
 				if (!current.is_hide)
 				{

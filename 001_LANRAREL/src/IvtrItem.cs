@@ -210,7 +210,7 @@ public class IvtrItem
         // both checks and sends nothing.
         if (isBabyItem == 0)
         {
-            if (Gender != Gender.Both && Gender != LocalPlayer.MarkLevelUp().CurrentGender())
+            if (Gender != Gender.Both && Gender != LocalPlayer.GetInstance().CurrentGender())
             {
                 SysMessageController.Popup(Config.Item<ItemBagConfig>().wrong_gender, PopupMessage.MessageBoxStyle.Default, true);
                 return;
@@ -219,12 +219,12 @@ public class IvtrItem
         else if (isBabyItem == 1)
         {
             
-            if (LocalPlayer.MarkLevelUp().RigLink() == null)
+            if (LocalPlayer.GetInstance().RigLink() == null)
             {
                 SysMessageController.Popup(Config.Item<BabyConfig>().cannot_open_babyShop_hint, PopupMessage.MessageBoxStyle.Default, true);
                 return;
             }
-            if (Gender != Gender.Both && Gender != LocalPlayer.MarkLevelUp().RigLink().Gender())
+            if (Gender != Gender.Both && Gender != LocalPlayer.GetInstance().RigLink().Gender())
             {
                 SysMessageController.Popup(Config.Item<ItemBagConfig>().wrong_gender, PopupMessage.MessageBoxStyle.Default, true);
                 return;
@@ -311,7 +311,7 @@ public class IvtrItem
         AvatarBuilder character = null;
         if (!controller.IsBagDialogShown())
         {
-            character = LocalPlayer.MarkLevelUp().ActiveController();
+            character = LocalPlayer.GetInstance().ActiveController();
         }
         else
         {
@@ -400,7 +400,7 @@ public class IvtrItem
     /// </summary>
     public virtual void ActivateBabyEquip()
     {
-        BabyController baby = LocalPlayer.MarkLevelUp().RigLink();
+        BabyController baby = LocalPlayer.GetInstance().RigLink();
 
         if (baby == null)
         {
@@ -447,7 +447,7 @@ public class IvtrItem
     }
     public virtual void Activate()
     {
-        AvatarBuilder t = LocalPlayer.MarkLevelUp().ActiveController();
+        AvatarBuilder t = LocalPlayer.GetInstance().ActiveController();
 
         var itemDisLst = new List<ItemDisplay>();
         // Deactivating takes the item off first, so the OtherUsedItems put on next can fill its
@@ -524,16 +524,16 @@ public class IvtrItem
         }
 
         if (WorldBase.Current().WorldType() == WorldType.WaitRoom
-            && null != LocalPlayer.MarkLevelUp().GetGameObject())
+            && null != LocalPlayer.GetInstance().GetGameObject())
         {
 
-            Vector3 openDoor1 = new Vector3(0, 0, 0) - ( (SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
+            Vector3 openDoor1 = new Vector3(0, 0, 0) - ( (SceneNode)LocalPlayer.GetInstance()).GetPosition();
             openDoor1.y = 0;
             openDoor1 = openDoor1.normalized;
             float angle1 = Quaternion.FromToRotation(new Vector3(0, 0, 1), openDoor1).eulerAngles.y;
             rotation = Quaternion.Euler(0, angle1, 0);
 
-            position = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
+            position = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
             return true;
         }
 
@@ -581,9 +581,9 @@ public class IvtrItem
         // transform, which wins over _GetPos_Rot.
         if (WorldBase.Current().WorldType() == WorldType.WaitRoom)
         {
-            position = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
-            rotation = ((SceneNode)LocalPlayer.MarkLevelUp()).GetRotation();
-            scale = LocalPlayer.MarkLevelUp().ActiveController().ModelRoot().transform.localScale;
+            position = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+            rotation = ((SceneNode)LocalPlayer.GetInstance()).GetRotation();
+            scale = LocalPlayer.GetInstance().ActiveController().ModelRoot().transform.localScale;
         }
 
         if (null != player.ModelObject())
@@ -599,7 +599,7 @@ public class IvtrItem
         }
         else
         {
-            ((Player)LocalPlayer.MarkLevelUp()).EnterWorld(position, rotation, WorldBase.Current().WorldType());
+            ((Player)LocalPlayer.GetInstance()).EnterWorld(position, rotation, WorldBase.Current().WorldType());
             
         }
 
@@ -655,7 +655,7 @@ public class IvtrItem
         controller.OnItemListChanged();
         CharacterPresenter demoPlayer = controller.CurrentRole();
 
-        if (LocalPlayer.MarkLevelUp().ActiveController() != null && controller.CurrentRole() != null && controller.CurrentRole().Character() != null)
+        if (LocalPlayer.GetInstance().ActiveController() != null && controller.CurrentRole() != null && controller.CurrentRole().Character() != null)
         {
             int flyToNormalLinkId = -1;
             if (actions != null)
@@ -666,7 +666,7 @@ public class IvtrItem
         }
         // Waits for both the demo role and the host player models, then one extra frame before the
         // camera action runs.
-        while (!controller.CurrentRole().Character().AreItemsReady() || LocalPlayer.MarkLevelUp().ActiveController() != null && !LocalPlayer.MarkLevelUp().ActiveController().AreItemsReady())
+        while (!controller.CurrentRole().Character().AreItemsReady() || LocalPlayer.GetInstance().ActiveController() != null && !LocalPlayer.GetInstance().ActiveController().AreItemsReady())
         {
              yield return null;
         }
@@ -694,9 +694,9 @@ public class IvtrItem
             {
                 DemoBabyManager.EnterDemoPlayer(Vector3.forward, Quaternion.identity);
             }
-            else if (LocalPlayer.MarkLevelUp().GetGameObject() != null)
+            else if (LocalPlayer.GetInstance().GetGameObject() != null)
             {
-                DemoBabyManager.EnterDemoPlayer(((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition(), ((SceneNode)LocalPlayer.MarkLevelUp()).GetRotation());
+                DemoBabyManager.EnterDemoPlayer(((SceneNode)LocalPlayer.GetInstance()).GetPosition(), ((SceneNode)LocalPlayer.GetInstance()).GetRotation());
             }
         }
 

@@ -153,7 +153,7 @@ class MBCameraAnimation : MonoBehaviour
 				if (null != actionCamera)
 					actionCamera.gameObject.AddComponent<MBStarCameraFollower>();
 
-				DanceProcessorBase.GetInstance().SetCurrentPlayer(LocalPlayer.MarkLevelUp());
+				DanceProcessorBase.GetInstance().SetCurrentPlayer(LocalPlayer.GetInstance());
 			}
 
 			// Players are fetched again on every pass; null entries and unknown ids are skipped.

@@ -13,14 +13,14 @@ internal class MBCameraWaiting : MonoBehaviour {
 	public Vector3 TargetPosition {
 		get {
 			// Zero when there is no local player object.
-			if (null == LocalPlayer.MarkLevelUp().GetGameObject())
+			if (null == LocalPlayer.GetInstance().GetGameObject())
 				return Vector3.zero;
 			// When bound to a parent whose position is settled, follow the parent instead of the
 			// player.
-			if (LocalPlayer.MarkLevelUp().BindParent() != null && !LocalPlayer.MarkLevelUp().BindParent().PositionDirty()) {
-				return LocalPlayer.MarkLevelUp().BindParent().GetPosition() + Vector3.up * _height;
+			if (LocalPlayer.GetInstance().BindParent() != null && !LocalPlayer.GetInstance().BindParent().PositionDirty()) {
+				return LocalPlayer.GetInstance().BindParent().GetPosition() + Vector3.up * _height;
 			}
-			return LocalPlayer.MarkLevelUp().GetPosition() + Vector3.up * _height;
+			return LocalPlayer.GetInstance().GetPosition() + Vector3.up * _height;
 		}
 	}
 	public static MBCameraWaiting Instance { get; set; }
@@ -65,7 +65,7 @@ internal class MBCameraWaiting : MonoBehaviour {
 		bool IsBabyInfoOpen = babyInfo.Name();
 
 		// Camera control pauses while any of these panels or the loading screen is open.
-		if (null == LocalPlayer.MarkLevelUp().GetGameObject() || IsShopReady || IsItemBagShown || IsRankOpen || IsPersonalInfoVisible || IsSocialVisible || IsBabyInfoOpen ||
+		if (null == LocalPlayer.GetInstance().GetGameObject() || IsShopReady || IsItemBagShown || IsRankOpen || IsPersonalInfoVisible || IsSocialVisible || IsBabyInfoOpen ||
 			FocusHelper.FocusType == FocusHelper.FocusType2.None || MBLoadingUIRoot.Instance.Opened)
 			return;
 

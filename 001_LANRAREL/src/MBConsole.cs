@@ -106,7 +106,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
         // console adds the callback again here and OnDestroy removes it.
         if (_isShowActionName)
         {
-            LocalPlayer.MarkLevelUp().AddAnimationPlayed(_OnPlayDanceAction);
+            LocalPlayer.GetInstance().AddAnimationPlayed(_OnPlayDanceAction);
         }
 		
 		gameObject.SetActive(false);
@@ -121,7 +121,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 	{
 		if (_isShowActionName)
 		{
-			LocalPlayer.MarkLevelUp().RemoveAnimationPlayed(_OnPlayDanceAction);
+			LocalPlayer.GetInstance().RemoveAnimationPlayed(_OnPlayDanceAction);
 		}
 	}
 	
@@ -626,7 +626,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 		var musicPlay = new MusicEnd();
 		musicPlay.scorelist = new RpcDataVector<PlayerDanceScore>();
 		PlayerDanceScore score = new PlayerDanceScore();
-		score.roleid = LocalPlayer.MarkLevelUp().GetId();
+		score.roleid = LocalPlayer.GetInstance().GetId();
 		score.accuracy = (float)NoteProcessor.GetInstance().JudgeEffects().GetScore();
 		score.score = ((DanceRole)StarPlayer.Instance()).GetScore();
 		// Accuracy bands go from 1 (best) to 5: 1.0 gives 1, 0.95 and up gives 2, 0.85 and up
@@ -720,7 +720,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 	{
 		Debug.Log("_OnExecuteGMHide");
 		GMHide ghm = new GMHide(); 
-		ghm.gmroleid = LocalPlayer.MarkLevelUp().GetId();
+		ghm.gmroleid = LocalPlayer.GetInstance().GetId();
 		ghm.is_hide = 1;
 		ProtocolSender.SendProtocol(ghm);
 	}
@@ -729,14 +729,14 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 	{
 		Debug.Log("_OnExecuteGMShow");
 		GMHide ghm = new GMHide(); 
-		ghm.gmroleid = LocalPlayer.MarkLevelUp().GetId();
+		ghm.gmroleid = LocalPlayer.GetInstance().GetId();
 		ghm.is_hide = 0;
 		ProtocolSender.SendProtocol(ghm);
 	}
 	
 	void _OnExecuteShowGMConsole(string[] splitedCommand)
 	{
-		if (LocalPlayer.MarkLevelUp().IsLoaded())
+		if (LocalPlayer.GetInstance().IsLoaded())
 			Game.StartCoroutine(_ShowGMConsoleCoroutine());
 	}
 	
@@ -807,7 +807,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 		var arrDouble = new double[]{0, 0, 0, 0};
 		var str = string.Empty;
 		var arrIndex = 0;
-		cmd.roleid = LocalPlayer.MarkLevelUp().GetId();
+		cmd.roleid = LocalPlayer.GetInstance().GetId();
 		cmd.id = int.Parse(splitedCommand[1]);
 		// Up to four numeric tokens fill double0 to double3 in order. Any other token, including a
 		// fifth number, replaces str, so only the last such token is kept.
@@ -893,7 +893,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 				_AddLog("Invalid card number = " + splitedCommand[1]);
 				return;
 			}
-			ugc.roleid = LocalPlayer.MarkLevelUp().GetId();
+			ugc.roleid = LocalPlayer.GetInstance().GetId();
 			OctetsStream cardNumberStream = new OctetsStream();
 			// The card number is serialized as an int. With no argument the request is still sent,
 			// with its fields left at their defaults.
@@ -981,7 +981,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 	{
 		_isShowActionName = !_isShowActionName;
 		
-		var localPlayer = LocalPlayer.MarkLevelUp();
+		var localPlayer = LocalPlayer.GetInstance();
 		
 		if (_isShowActionName)
 		{
@@ -1038,7 +1038,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
         Metadata.Gender _gender = rand % 2 == 0 ? Metadata.Gender.Male : Metadata.Gender.Female;
         string name = "test";
         ElsePlayerController agent = new ElsePlayerController(name + lastMaxID, _gender);
-        agent.SetUp(LocalPlayer.MarkLevelUp().GetPosition() + deltaPos);
+        agent.SetUp(LocalPlayer.GetInstance().GetPosition() + deltaPos);
         agent.DisplayLevel((short)_logMaxCount);
         // The name uses lastMaxID but the id is lastMaxID+1, so agent "test100000" gets id 100001;
         // lastMaxID then moves to that id.

@@ -79,7 +79,7 @@ internal class MBElsePlayerWaiting : MonoBehaviour
         foreach (Player t in ItemRegistry.GetInstance())
         {
             // Whether is host
-            if (t == Gameplay.LocalPlayer.MarkLevelUp())
+            if (t == Gameplay.LocalPlayer.GetInstance())
             {
                 continue;
             }

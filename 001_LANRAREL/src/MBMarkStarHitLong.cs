@@ -30,13 +30,13 @@ class MBMarkStarHitLong : MonoBehaviour
 
 	void OnEnable()
 	{
-		LocalPlayer gameObjectManager = LocalPlayer.MarkLevelUp();
+		LocalPlayer gameObjectManager = LocalPlayer.GetInstance();
 		gameObjectManager.AddFollower(base.gameObject, 9.5f);
 	}
 	
 	void OnDisable()
 	{
-		LocalPlayer gameObjectManager = LocalPlayer.MarkLevelUp();
+		LocalPlayer gameObjectManager = LocalPlayer.GetInstance();
 		gameObjectManager.RemoveFollower(base.gameObject);
 		audio.enabled = false;
 	}

@@ -12,7 +12,7 @@ internal class MBPlayer : MonoBehaviour
 
     void Start()
     {
-        _hostPlayer = Gameplay.LocalPlayer.MarkLevelUp();
+        _hostPlayer = Gameplay.LocalPlayer.GetInstance();
     }
 
     void OnCollisionEnter(Collision collision)

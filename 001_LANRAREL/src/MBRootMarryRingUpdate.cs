@@ -90,7 +90,7 @@ public class MBRootMarryRingUpdate : MonoBehaviour
 
     void Update()
     {
-        if (LocalPlayer.MarkLevelUp() == null)
+        if (LocalPlayer.GetInstance() == null)
         {
             return;
         }
@@ -103,7 +103,7 @@ public class MBRootMarryRingUpdate : MonoBehaviour
         // The ring the player currently wears is compared with the highlighted ring. If they
         // match, only remove is shown, and otherwise only wear. This runs every frame, so the
         // buttons follow the selection.
-        if (((Player)LocalPlayer.MarkLevelUp()).TitleRank() == (PackageRingList.HighlightItems[0].GetItemData() as RingItem).Id)
+        if (((Player)LocalPlayer.GetInstance()).TitleRank() == (PackageRingList.HighlightItems[0].GetItemData() as RingItem).Id)
         {
             NGUITools.SetActive(transform.Find("subdialog_button/button_remove").gameObject, true);
             NGUITools.SetActive(transform.Find("subdialog_button/button_wear").gameObject, false);
@@ -169,7 +169,7 @@ public class MBRootMarryRingUpdate : MonoBehaviour
         // Ring ids go from 1 to ringCount, and the template for ring i comes from
         // ringpics_level[i]. For example, with a count of 3 the ids are 1, 2 and 3, using entries
         // 0 to 2. The config array needs at least ringCount entries.
-        int ringCount = ((Player)LocalPlayer.MarkLevelUp()).CurrentRank();
+        int ringCount = ((Player)LocalPlayer.GetInstance()).CurrentRank();
         for (int i = 0; i != ringCount; ++i)
         {
             RingItem data = new RingItem();

@@ -9,7 +9,7 @@ class MBWaitRoomBabyListener : MonoBehaviour
     {
         if (Input.GetMouseButtonUp(0) && _RaycastBaby())
         {
-            LocalPlayer.MarkLevelUp().RigLink(baby);
+            LocalPlayer.GetInstance().RigLink(baby);
         }
     }
     bool _RaycastBaby()

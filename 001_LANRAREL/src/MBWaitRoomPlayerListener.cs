@@ -24,11 +24,11 @@ internal class MBWaitRoomPlayerListener : MonoBehaviour
 			// is over this object.
 			if(Input.GetMouseButtonUp(0))
 			{
-                LocalPlayer.MarkLevelUp().StartMallEntryFor(_player);
+                LocalPlayer.GetInstance().StartMallEntryFor(_player);
 			}
 			else if(Input.GetMouseButtonUp(1))
 			{
-                LocalPlayer.MarkLevelUp().StartMallEntryFor(_player);
+                LocalPlayer.GetInstance().StartMallEntryFor(_player);
 			}
 		}
 	}

@@ -28,9 +28,9 @@ class MoneyExpIvtrItem : IvtrItem
     {
         if (_template.auto_use == true)
         {
-            if (_template.gender == Gender.Both || _template.gender == LocalPlayer.MarkLevelUp().CurrentGender())
+            if (_template.gender == Gender.Both || _template.gender == LocalPlayer.GetInstance().CurrentGender())
             {
-                if (_template.player_level <= LocalPlayer.MarkLevelUp().DisplayLevel())
+                if (_template.player_level <= LocalPlayer.GetInstance().DisplayLevel())
                 {
                     return true;
                 }       

@@ -304,18 +304,18 @@ public class ShopItem
             // Fixed yaw for the role-creation room.
             rotation = Quaternion.Euler(0f, 20.21656f, 0f);
 		}
-		else if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom && null != LocalPlayer.MarkLevelUp().GetGameObject())
+		else if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom && null != LocalPlayer.GetInstance().GetGameObject())
 		{
 			// In the wait room the model stands where the local player stands, turned toward the
 			// world origin with the height difference ignored. For example, a player at (0,0,-5)
 			// gets a direction of (0,0,1) and a yaw of 0.
-			var direction = Vector3.zero - ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
+			var direction = Vector3.zero - ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
 			direction.y = 0f;
 			direction = direction.normalized;
 			float eulerY = Quaternion.FromToRotation(Vector3.forward, direction).eulerAngles.y;
 	
 			rotation = Quaternion.Euler(0f, eulerY, 0f);
-			position = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
+			position = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
 		}
 		
 		// An existing model keeps its current placement, which overrides both world-specific
@@ -451,7 +451,7 @@ public class ShopItem
 		string targetName)
 	{
 		var playerGoodRequire = new LANRAREL.PlayerGoodRequire();
-		playerGoodRequire.roleid		= ((Player)LocalPlayer.MarkLevelUp()).GetId();
+		playerGoodRequire.roleid		= ((Player)LocalPlayer.GetInstance()).GetId();
 		playerGoodRequire.target_rolename = new LANRAREL.Common.Octets(targetName);
 		// Each unit becomes its own cloned detail, and every clone carries a count of one.
 		sdcmd.count = 1;

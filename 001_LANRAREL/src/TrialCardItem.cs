@@ -26,14 +26,14 @@ class TrialCardIvtrItem : IvtrItem
         Metadata.ItemBagConfig config = Metadata.Config.Item<Metadata.ItemBagConfig>();
 
         // 检查现在是不是在试卡中
-        if (LocalPlayer.MarkLevelUp().PendingIds().Count != 0)
+        if (LocalPlayer.GetInstance().PendingIds().Count != 0)
         {
             SysMessageController.Popup(config.in_trial_mode, PopupMessage.MessageBoxStyle.Confirm, true);
             return;
         }
 
         // 等级限制不满足，不能使用
-        if (0 != LevelLimit && LocalPlayer.MarkLevelUp().DisplayLevel() < LevelLimit)
+        if (0 != LevelLimit && LocalPlayer.GetInstance().DisplayLevel() < LevelLimit)
         {
             SysMessageController.Popup(config.level_low, PopupMessage.MessageBoxStyle.Confirm, true);
             return;
@@ -101,7 +101,7 @@ internal class MBTrialCardStatus : UnityEngine.MonoBehaviour
             return;
         }
         Metadata.ItemBagConfig config = Metadata.Config.Item<Metadata.ItemBagConfig>();
-        LocalPlayer.MarkLevelUp().PendingIds().Clear();
+        LocalPlayer.GetInstance().PendingIds().Clear();
         ChatMessenger.ShowSystemMessage(config.trial_card_out_of_date);
         
         Destroy(gameObject);

@@ -425,7 +425,7 @@ public class UIContinuousLogin : MBDlgBase
         int[][] awards;
 
         // Gender 0 selects the male tables. Any other value selects the female ones.
-        if (LocalPlayer.MarkLevelUp().CurrentGender() == 0)
+        if (LocalPlayer.GetInstance().CurrentGender() == 0)
         {
             counts =continuousLoginAwards.counts_male;
             awards= continuousLoginAwards.awards_male;
@@ -590,7 +590,7 @@ public class UICostDataItem : UIListItemBase
             // The total cost scales with both the per-item multiplier and the chosen quantity. For
             // example, a price of 10, a count of 2 and a quantity of 3 gives 60.
             int needNumber = Data.Item.Price1 * Data.count* (Parent.Controller as HiddenBuyController).GetBuyCount();
-            int currencyNumber = LocalPlayer.MarkLevelUp().GetMoneyAmount(Data.Item.MoneyType);
+            int currencyNumber = LocalPlayer.GetInstance().GetMoneyAmount(Data.Item.MoneyType);
             // This shows the balance left after buying, which can be negative. The red colour
             // below marks a shortfall.
             Label_currency.text =(currencyNumber - needNumber).ToString();

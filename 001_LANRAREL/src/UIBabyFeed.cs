@@ -92,7 +92,7 @@ public class UIBabyFeed : MBDlgBase
                 var money = item.ComputeMoney(1);
                 // Pay type 0 is checked against Stamp(); when funds are short the recharge prompt
                 // is tried first, and a plain message is shown only if it does not open.
-                if ((int)money.PayMoneyType == 0 && money.Price > LocalPlayer.MarkLevelUp().Stamp())
+                if ((int)money.PayMoneyType == 0 && money.Price > LocalPlayer.GetInstance().Stamp())
                 {
                     if (!RechargeController.TryPromptRecharge(money.Price, false))
                     {
@@ -103,7 +103,7 @@ public class UIBabyFeed : MBDlgBase
                 }
                 else if (money.PayMoneyType == MoneyType.RBinding || money.PayMoneyType == MoneyType.RAll)
                 {
-                    if (money.Price > LocalPlayer.MarkLevelUp().StartBlink())
+                    if (money.Price > LocalPlayer.GetInstance().StartBlink())
                     {
                         SysMessageController.Popup(Config.Item<ShopWords>().not_enough_money);
                         return;

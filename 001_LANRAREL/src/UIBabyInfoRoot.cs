@@ -152,8 +152,8 @@ public class UIBabyInfoRoot : MBRootBase
 
         _controller.SelectedIndex = -1;
 
-        var pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
-        var rot = ((SceneNode)LocalPlayer.MarkLevelUp()).GetRotation();
+        var pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+        var rot = ((SceneNode)LocalPlayer.GetInstance()).GetRotation();
         // Clearing _demoPlayer stops Update from rotating a presenter this screen no longer owns.
         _demoPlayer = null;
         DemoBabyManager.EnterDemoPlayer(pos, rot);
@@ -193,7 +193,7 @@ public class UIBabyInfoRoot : MBRootBase
     {
         var shItemData = BabyManager.Instance();
         BabyManager.BabyCollection itemList = null;
-        if (shItemData._playerID == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+        if (shItemData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
         {
             itemList = shItemData._playerSelf;
         }
@@ -279,7 +279,7 @@ public class UIBabyInfoRoot : MBRootBase
 
         var shItemData = BabyManager.Instance();
         BabyManager.BabyCollection itemList = null;
-        if (shItemData._playerID == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+        if (shItemData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
         {
             itemList = shItemData._playerSelf;
         }
@@ -291,7 +291,7 @@ public class UIBabyInfoRoot : MBRootBase
         int childCnt = itemList.babyDetails.Count;
         // The start-breeding entry only counts toward childCnt when the list belongs to the local
         // player. That mirrors how OnBabyListRefresh added the entry.
-        if (shItemData._playerID == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+        if (shItemData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
         {
             if (_controller.CanFeedNow())
             {
@@ -346,7 +346,7 @@ public class UIBabyInfoRoot : MBRootBase
         {
             // With no brief info, the model falls back to the local player's gender with no
             // equipment.
-            _demoPlayer = DemoBabyManager.GetDemoBabyForRoleCreate(LocalPlayer.MarkLevelUp().CurrentGender(), null);
+            _demoPlayer = DemoBabyManager.GetDemoBabyForRoleCreate(LocalPlayer.GetInstance().CurrentGender(), null);
         }
     }
 
@@ -471,7 +471,7 @@ public class UIBabyInfoRoot : MBRootBase
         _controller.FeedHintTargetId = babyId;
         _controller.CurrentStage = period;
 
-        RequestSender.SendBabyGet(((Player)LocalPlayer.MarkLevelUp()).GetId(), babyId, BabyRequestType.CLONE_ITEM);
+        RequestSender.SendBabyGet(((Player)LocalPlayer.GetInstance()).GetId(), babyId, BabyRequestType.CLONE_ITEM);
     }
 
     public void OpenBabyFeedDlg()
@@ -561,7 +561,7 @@ public class UIBabyInfoRoot : MBRootBase
         }
         if (null != rpc3Info)
         {
-            var mainPlayer = LocalPlayer.MarkLevelUp();
+            var mainPlayer = LocalPlayer.GetInstance();
             // A stage 3 or stage 4 baby is only sent out when it is not already the one linked to
             // the player, which avoids a duplicate request.
             if (null == mainPlayer.RigLink() || ((EntityBase)mainPlayer.RigLink()).GetId() != rpc3Info.id)
@@ -571,7 +571,7 @@ public class UIBabyInfoRoot : MBRootBase
         }
         else if (null != rpc4Info)
         {
-            var mainPlayer = LocalPlayer.MarkLevelUp();
+            var mainPlayer = LocalPlayer.GetInstance();
             if (null == mainPlayer.RigLink() || ((EntityBase)mainPlayer.RigLink()).GetId() != rpc4Info.id)
             {
                 BabyRequests.TakeoutBaby(rpc4Info.id);
@@ -589,7 +589,7 @@ public class UIBabyInfoRoot : MBRootBase
             SysMessageController.Popup(BabyManager.BabyConfig2.cannot_take_baby_hint, PopupMessage.MessageBoxStyle.Default, true);
             return;
         }
-        var mainPlayer = LocalPlayer.MarkLevelUp();
+        var mainPlayer = LocalPlayer.GetInstance();
         if (mainPlayer != null)
         {
             // Passing 0 as the id requests taking the current baby back rather than a specific
@@ -624,7 +624,7 @@ public class UIBabyInfoRoot : MBRootBase
             var shItemData = BabyManager.Instance();
             BabyManager.BabyDetail curListItem = null;
             BabyManager.BabyCollection itemList = null;
-            if (shItemData._playerID == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+            if (shItemData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
             {
                 itemList = shItemData._playerSelf;
             }
@@ -954,7 +954,7 @@ public class UIBreedingItem : UIListItemBase
 
                 // The sign, gender and born-now buttons only show when viewing the local player's
                 // own babies.
-                if (tempData._playerID == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+                if (tempData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
                 {
                     NGUITools.SetActive(_goConstellationChange, true);
                     NGUITools.SetActive(_goSexChange, true);
@@ -1013,7 +1013,7 @@ public class UIBreedingItem : UIListItemBase
 
                 _SetBabyHoroscope(_pregnantcyInfo.astrology);
 
-                if (componet._playerID == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+                if (componet._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
                 {
                     NGUITools.SetActive(_goSexChange, true);
                 }

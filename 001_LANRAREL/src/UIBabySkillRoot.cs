@@ -247,7 +247,7 @@ public class UIBabySkillRoot : MBRootBase
                     int unlockItemID=0;
                     // Gender 0 takes the male product and any other value the female one; the
                     // unlock hint names that item.
-                    if (LocalPlayer.MarkLevelUp().CurrentGender() == 0) {
+                    if (LocalPlayer.GetInstance().CurrentGender() == 0) {
                         unlockItemID = lockItemTemp.generalMaleMakeItem.itemID;
                     } else {
                         unlockItemID = lockItemTemp.generalFemaleMakeItem.itemID;

@@ -27,7 +27,7 @@ internal class UIChannelSelect : MBDlgBase
         if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom)
             ((CallbackItemData)list_button.AddItem(new TextItemData2(chatString.current)).GetHandler()).Callback = OnSelect;
         ((CallbackItemData)list_button.AddItem(new TextItemData2(chatString.whisper)).GetHandler()).Callback = OnSelect;
-        if(LocalPlayer.MarkLevelUp().ClubId() != 0L)
+        if(LocalPlayer.GetInstance().ClubId() != 0L)
             ((CallbackItemData)list_button.AddItem(new TextItemData2(chatString.club)).GetHandler()).Callback = OnSelect;
         ((CallbackItemData)list_button.AddItem(new TextItemData2(chatString.smallhorn)).GetHandler()).Callback = OnSelect;
         ((CallbackItemData)list_button.AddItem(new TextItemData2(chatString.bighorn)).GetHandler()).Callback = OnSelect;

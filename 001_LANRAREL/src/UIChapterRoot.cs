@@ -292,7 +292,7 @@ public class UISubchapterRankItem : UIListItemBase
             _spriteSex.spriteName = data.Gender == Gender.Female ? "common_waitHall_sprite_a81" : "common_waitHall_sprite_a82";
 
             // Highlights the row of the local player by comparing role ids.
-            if (data.RoleId == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+            if (data.RoleId == ((Player)LocalPlayer.GetInstance()).GetId())
             {
                 _current.SetActive(true);
             }

@@ -339,7 +339,7 @@ public class UIChatRoot : MBRootBase
                         long id = 0;
                         // Clicking your own name opens no menu; a value that does not parse as a
                         // long is also ignored.
-                        if (long.TryParse(value, out id) && id != Gameplay.LocalPlayer.MarkLevelUp().GetId())
+                        if (long.TryParse(value, out id) && id != Gameplay.LocalPlayer.GetInstance().GetId())
                         {
                             ActivityControllers.PlayerQueries.GetNameById(id, (roleID, name, gender) => ListItems.UIControllerProvider.GetPlayerMenu().ShowPlayerMenu(id, gender, name));
                             break;

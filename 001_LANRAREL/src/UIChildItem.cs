@@ -363,7 +363,7 @@ public class UIChildItem : UIListItemBase
 
             // Only the signed-in player's own children get the action buttons; viewing another
             // player's children hides every control.
-            if (babyManager.focusRoleId == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+            if (babyManager.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
             {                
                 //自己能操作，如果是在界面上放生宝宝或者添加宝宝则要直接刷新数据
                 NGUITools.SetActive(_goRename, true);
@@ -450,7 +450,7 @@ public class UIChildItem : UIListItemBase
                 {
                     //满级，隐藏按钮
                     if (curLevel == BabyManager.BabyConfig2.talentSetting.talentWingItems.Length &&
-                       babyManager.focusRoleId == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+                       babyManager.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
                     {
                         NGUITools.SetActive(_goFoster, false);
                     }
@@ -461,7 +461,7 @@ public class UIChildItem : UIListItemBase
                 else
                 {
                     //自己能操作的宝宝
-                    if (babyManager.focusRoleId == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+                    if (babyManager.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
                     {
                         NGUITools.SetActive(_goFoster, true);
                     }
@@ -484,13 +484,13 @@ public class UIChildItem : UIListItemBase
                     NGUITools.SetActive(_labelQualifyLel.gameObject, false);
                 }
                 //--------------------------
-                if (babyManager.focusRoleId == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+                if (babyManager.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
                 {
                     bool bBabyOut = false;
                     // The child counts as deployed when the entity linked to the local player has
                     // this child's id.
-                    if (LocalPlayer.MarkLevelUp().RigLink() != null &&
-                       ((EntityBase)LocalPlayer.MarkLevelUp().RigLink()).GetId() == detailBabyData.brief_info.id)
+                    if (LocalPlayer.GetInstance().RigLink() != null &&
+                       ((EntityBase)LocalPlayer.GetInstance().RigLink()).GetId() == detailBabyData.brief_info.id)
                     {
                         bBabyOut = true;
                     }
@@ -623,7 +623,7 @@ public class UIChildItem : UIListItemBase
         BabyManager.BabyCollection parentsInfoData = null;
         // Parent data comes from the own-children collection for the local player and from the
         // searched player's collection otherwise.
-        if (sys.focusRoleId == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+        if (sys.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
         {
             parentsInfoData = sys.curBabyParentInfoData;
         }
@@ -826,7 +826,7 @@ public class UIChildItem : UIListItemBase
         }
         
         // Countdowns refresh at most once per second and only for the local player's own children.
-        if (Time.time - _lastRefreshAbandonTime >= 1.0f && BabyManager.Instance().focusRoleId == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+        if (Time.time - _lastRefreshAbandonTime >= 1.0f && BabyManager.Instance().focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
         {                        
             // Uses the parent screen's selected child, not this item's Proxy data.
             BabyManager.BabyDetail baby_detail_data = (this.Parent.Controller as UIBabyInfoRoot).curSelectedBabyDetailData;

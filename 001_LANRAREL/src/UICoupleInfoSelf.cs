@@ -86,7 +86,7 @@ public class UICoupleInfoSelf : MBDlgBase
         PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, info.lover.id, true, false);
         // The marry button is disabled while Stamp() is above zero and enabled when it is zero or
         // below.
-        if (((Player)LocalPlayer.MarkLevelUp()).Stamp() > 0)
+        if (((Player)LocalPlayer.GetInstance()).Stamp() > 0)
         {
             if (null != Button_marry)
                 Button_marry.isEnabled = false;

@@ -73,7 +73,7 @@ public class UICoupleRoot : MBRootBase {
 		Hide();
 		// Owner matching the local player shows the editable self dialog; anyone else gets the
 		// modal read-only dialog.
-		if( info.Owner.RoleId == ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).GetId() ) 
+		if( info.Owner.RoleId == ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId() ) 
 		{
 			_dlgSelf.Show(true);
 			_dlgSelf.SetInfo(info);

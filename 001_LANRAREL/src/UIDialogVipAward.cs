@@ -61,7 +61,7 @@ class UIDialogVipAward : MBDlgBase
     {
         list_vipAward.RemoveAll();
         Metadata.VIPProp vp = _vipConfig.vips[viplevel];
-        var gift_bag = Gameplay.LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? vp.levelup_gift_bag_girl : vp.levelup_gift_bag_boy;
+        var gift_bag = Gameplay.LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? vp.levelup_gift_bag_girl : vp.levelup_gift_bag_boy;
         var giftbag = (Template.GetValue(gift_bag)) as GiftBagTemplate;
         if (giftbag != null)
         {

@@ -74,25 +74,25 @@ class UIDialogVipSetting : MBDlgBase
         list_nameColor.RemoveAll();
 
         VIPPrivilege vipChat = _vipConfig.privileges[0];
-        string[] chatList = LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? vipChat.female_icons : vipChat.male_icons;
+        string[] chatList = LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? vipChat.female_icons : vipChat.male_icons;
         VIPPrivilege vipName = _vipConfig.privileges[1];
-        string[] nameList = LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? vipName.female_icons : vipName.male_icons;
+        string[] nameList = LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? vipName.female_icons : vipName.male_icons;
 
         // Starts at 0, then has 1 added when the player has a saved choice, e.g. saved option 0
         // becomes 1.
         chatColor = 0;
-        if (LocalPlayer.MarkLevelUp().VipChoices().TryGetValue(0, out chatColor))
+        if (LocalPlayer.GetInstance().VipChoices().TryGetValue(0, out chatColor))
         {
             chatColor++;
         }
         nameColor = 0;
-        if (LocalPlayer.MarkLevelUp().VipChoices().TryGetValue(1, out nameColor))
+        if (LocalPlayer.GetInstance().VipChoices().TryGetValue(1, out nameColor))
         {
             nameColor++;
         }
         // One option per premium level the player has, so the icon arrays must hold at least
         // VipLevel entries.
-        for (int i = 0; i < LocalPlayer.MarkLevelUp().VipLevel(); i++)
+        for (int i = 0; i < LocalPlayer.GetInstance().VipLevel(); i++)
         {
             Action<int> cc = (int value) =>
             {

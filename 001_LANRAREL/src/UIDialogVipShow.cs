@@ -114,7 +114,7 @@ class UIDialogVipShow : MBDlgBase
         }
         // Highlights the row for the current level, which is row level - 1. Level 0 has no row of
         // its own, so row 0 (level 1) is used.
-        listDynamic_vipPrivileges.AddHighLightItem(listDynamic_vipPrivileges[LocalPlayer.MarkLevelUp().VipLevel() == 0 ? 0 : LocalPlayer.MarkLevelUp().VipLevel() - 1]);
+        listDynamic_vipPrivileges.AddHighLightItem(listDynamic_vipPrivileges[LocalPlayer.GetInstance().VipLevel() == 0 ? 0 : LocalPlayer.GetInstance().VipLevel() - 1]);
         listDynamic_vipPrivileges.OnControlOver();
 
         UpdateInfo();
@@ -122,25 +122,25 @@ class UIDialogVipShow : MBDlgBase
 
     public void UpdateInfo()
     {
-        int point = (int)LocalPlayer.MarkLevelUp().SavedRoomId();
-        Debug.Log("HostPlayer.Instance.VIPPoint = " + LocalPlayer.MarkLevelUp().SavedRoomId());
+        int point = (int)LocalPlayer.GetInstance().SavedRoomId();
+        Debug.Log("HostPlayer.Instance.VIPPoint = " + LocalPlayer.GetInstance().SavedRoomId());
         Debug.Log("_cashFactor = " + _cashFactor);
         int upPoint;
         // At the top level there is no next threshold, so the current level's own threshold
         // becomes the bar's maximum and the final hint is shown.
-        if (LocalPlayer.MarkLevelUp().VipLevel() >= this._vipConfig.vips.Length - 1)
+        if (LocalPlayer.GetInstance().VipLevel() >= this._vipConfig.vips.Length - 1)
         {
-            upPoint = this._vipConfig.vips[LocalPlayer.MarkLevelUp().VipLevel()].levelup_point;
+            upPoint = this._vipConfig.vips[LocalPlayer.GetInstance().VipLevel()].levelup_point;
             Label.text = this._vipString.rechargeHint3;
         }
         else
         {
-            upPoint = this._vipConfig.vips[LocalPlayer.MarkLevelUp().VipLevel() + 1].levelup_point;
+            upPoint = this._vipConfig.vips[LocalPlayer.GetInstance().VipLevel() + 1].levelup_point;
             // Remaining points are turned into a top-up amount and rounded up so the hint never
             // understates it. Example: 250 points short with a cash factor of 100 gives ceil(2.5)
             // = 3.
             int point2 = (int)Mathf.Ceil((float)(upPoint - point) / this._cashFactor);
-            this.Label.text = this._vipString.rechargeHint1 + point2 + this._vipString.rechargeHint2 + (1 + LocalPlayer.MarkLevelUp().VipLevel());
+            this.Label.text = this._vipString.rechargeHint1 + point2 + this._vipString.rechargeHint2 + (1 + LocalPlayer.GetInstance().VipLevel());
         }
 
         Label_vipNow.text = point.ToString();
@@ -148,14 +148,14 @@ class UIDialogVipShow : MBDlgBase
         // A threshold of 0 would give infinity or NaN here. The value can go above 1 at the top
         // level.
         Progress_Bar_vipLv.sliderValue = (float)point / upPoint;
-        Sprite_vipLv.spriteName = "common_vip_sprite_a" + LocalPlayer.MarkLevelUp().VipLevel();
-        Button_vipSetting.isEnabled = LocalPlayer.MarkLevelUp().VipLevel() > 0;
+        Sprite_vipLv.spriteName = "common_vip_sprite_a" + LocalPlayer.GetInstance().VipLevel();
+        Button_vipSetting.isEnabled = LocalPlayer.GetInstance().VipLevel() > 0;
         // Level 0 cannot open the settings, so both the button and its control group are hidden.
-        Ctrl_vipSetting.SetActive(LocalPlayer.MarkLevelUp().VipLevel() > 0);
+        Ctrl_vipSetting.SetActive(LocalPlayer.GetInstance().VipLevel() > 0);
 
         // Refreshes only the rows for levels 1..VipLevel, whose reward state can change. Rows
         // above that are left as they are.
-        for (int i = 0; i < LocalPlayer.MarkLevelUp().VipLevel(); i++)
+        for (int i = 0; i < LocalPlayer.GetInstance().VipLevel(); i++)
         {
             listDynamic_vipPrivileges[i].RefreshItemUI();
         }

@@ -77,7 +77,7 @@ public class UIDlgItemBag : MBDlgBase
 		if (_controller.IsAdultBag())
 		{
 			ShopController.openPhase = 2;
-			controller.OpenShopForGender(LocalPlayer.MarkLevelUp().RigLink().Gender());
+			controller.OpenShopForGender(LocalPlayer.GetInstance().RigLink().Gender());
 		}
 		else
 		{

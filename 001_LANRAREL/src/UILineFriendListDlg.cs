@@ -59,7 +59,7 @@ public class UILineFriendListDlg : MBDlgBase
     public void UpdateUI()
     {        
         //角色名字
-        _labelRoleName.text = LocalPlayer.MarkLevelUp().DisplayName();
+        _labelRoleName.text = LocalPlayer.GetInstance().DisplayName();
 
         //刷新列表
         List<LineFriendInfo2> buddylist = FriendActionHelper.GetLineFriendList();

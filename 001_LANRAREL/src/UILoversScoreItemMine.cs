@@ -176,7 +176,7 @@ public class UILoversScoreItemMine : UIListItemBase
         {
             // The local score is assumed to be in this pair; if it is not, sc_item is null and the
             // next field reads throw.
-            PlayerDanceScore sc_item = _item.Scores.Find(i => i.roleid == ((Player)LocalPlayer.MarkLevelUp()).GetId());
+            PlayerDanceScore sc_item = _item.Scores.Find(i => i.roleid == ((Player)LocalPlayer.GetInstance()).GetId());
             var dialog_reward = transform.Find("subdialog_reward");
             if (dialog_reward != null)
             {
@@ -266,14 +266,14 @@ public class UILoversScoreItemMine : UIListItemBase
                 cheerMagn += 1;
             }
 
-            // The bonus labels show only for a player where GetBack is true and the rate is above
+            // The bonus labels show only for a player where IsVipSystemOpen is true and the rate is above
             // zero; the disabled sprites cover the no-bonus case for the same players.
-            NGUITools.SetActive(Label_coinVipPrivilege.gameObject, cheerCoin > 1 && LocalPlayer.GetBack());
-            NGUITools.SetActive(Label_expVipPrivilege.gameObject, cheerExp > 1 && LocalPlayer.GetBack());
-            NGUITools.SetActive(Sprite_vip1_disabled.gameObject, cheerExp <= 1 && LocalPlayer.GetBack());
-            NGUITools.SetActive(Sprite_vip2_disabled.gameObject, cheerCoin <= 1 && LocalPlayer.GetBack());
-            NGUITools.SetActive(Sprite_vip1.gameObject, LocalPlayer.GetBack());
-            NGUITools.SetActive(Sprite_vip2.gameObject, LocalPlayer.GetBack());
+            NGUITools.SetActive(Label_coinVipPrivilege.gameObject, cheerCoin > 1 && LocalPlayer.IsVipSystemOpen());
+            NGUITools.SetActive(Label_expVipPrivilege.gameObject, cheerExp > 1 && LocalPlayer.IsVipSystemOpen());
+            NGUITools.SetActive(Sprite_vip1_disabled.gameObject, cheerExp <= 1 && LocalPlayer.IsVipSystemOpen());
+            NGUITools.SetActive(Sprite_vip2_disabled.gameObject, cheerCoin <= 1 && LocalPlayer.IsVipSystemOpen());
+            NGUITools.SetActive(Sprite_vip1.gameObject, LocalPlayer.IsVipSystemOpen());
+            NGUITools.SetActive(Sprite_vip2.gameObject, LocalPlayer.IsVipSystemOpen());
 
             // The label shows the multiplier, not the bonus: a 0.5 rate becomes 1.5 and is shown
             // as "150%"; a zero rate shows "0%".
@@ -369,7 +369,7 @@ public class UILoversScoreItemMine : UIListItemBase
             NGUITools.SetActive(P_ui_allcombo_01Mine, sc_item.miss_number == 0);
             NGUITools.SetActive(P_ui_allcombo_03Mine, sc_item.miss_number == 0);
 
-            sc_item = _item.Scores.Find(i => i.roleid != ((Player)LocalPlayer.MarkLevelUp()).GetId());
+            sc_item = _item.Scores.Find(i => i.roleid != ((Player)LocalPlayer.GetInstance()).GetId());
             if (sc_item == null)
             {
                 NGUITools.SetActive(groupOther, false);

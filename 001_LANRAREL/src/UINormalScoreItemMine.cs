@@ -224,16 +224,16 @@ public class UINormalScoreItemMine : UIListItemBase
             ef4 += 1;
 
 
-        // Multiplier labels and sprites are shown only when LocalPlayer.GetBack() is true; a rate
+        // Multiplier labels and sprites are shown only when LocalPlayer.IsVipSystemOpen() is true; a rate
         // above 1 shows the label, otherwise the disabled sprite.
-        NGUITools.SetActive(Label_coinVipPrivilege.gameObject, ef2 > 1 && Gameplay.LocalPlayer.GetBack());
-        NGUITools.SetActive(Label_expVipPrivilege.gameObject, ef1 > 1 && Gameplay.LocalPlayer.GetBack());
+        NGUITools.SetActive(Label_coinVipPrivilege.gameObject, ef2 > 1 && Gameplay.LocalPlayer.IsVipSystemOpen());
+        NGUITools.SetActive(Label_expVipPrivilege.gameObject, ef1 > 1 && Gameplay.LocalPlayer.IsVipSystemOpen());
 
-        NGUITools.SetActive(this.Sprite_vip1_disabled.gameObject, ef1 <= 1 && Gameplay.LocalPlayer.GetBack());
-        NGUITools.SetActive(this.Sprite_vip2_disabled.gameObject, ef2 <= 1 && Gameplay.LocalPlayer.GetBack());
+        NGUITools.SetActive(this.Sprite_vip1_disabled.gameObject, ef1 <= 1 && Gameplay.LocalPlayer.IsVipSystemOpen());
+        NGUITools.SetActive(this.Sprite_vip2_disabled.gameObject, ef2 <= 1 && Gameplay.LocalPlayer.IsVipSystemOpen());
 
-        NGUITools.SetActive(this.Sprite_vip1.gameObject, Gameplay.LocalPlayer.GetBack());
-        NGUITools.SetActive(this.Sprite_vip2.gameObject, Gameplay.LocalPlayer.GetBack());
+        NGUITools.SetActive(this.Sprite_vip1.gameObject, Gameplay.LocalPlayer.IsVipSystemOpen());
+        NGUITools.SetActive(this.Sprite_vip2.gameObject, Gameplay.LocalPlayer.IsVipSystemOpen());
 
         // Text shows the full multiplier, so a rate of 0.5 reads "150%"; with no rate it reads
         // "0%".

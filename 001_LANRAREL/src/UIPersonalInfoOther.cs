@@ -63,7 +63,7 @@ public class UIPersonalInfoOther : MBDlgBase
 		this.Texture_headImage = this.Button.transform.Find("Texture_headImage").GetComponent<UITexture>();
 		this.spritevip = base.GetDlgItem<UISprite>("Sprite (common_sprite_a70)");
 		// The VIP sprite's visibility is set once here from LocalPlayer, not per shown player.
-		NGUITools.SetActive(this.spritevip.gameObject, LocalPlayer.GetBack());
+		NGUITools.SetActive(this.spritevip.gameObject, LocalPlayer.IsVipSystemOpen());
 		this.Button_babyInfo = base.GetDlgItem<UIImageButton>("Button_baby");
 		this.Button_babyBreed = this.Button_babyInfo.GetChildComponent<UIImageButton>("Button_inoculation");
 		this.Label_babyNone = this.Button_babyInfo.GetChildComponent<UILabel>("Label_nobaby");
@@ -108,8 +108,8 @@ public class UIPersonalInfoOther : MBDlgBase
 	{
 		// The local player's pose is read before the preview is dropped so the local demo player
 		// can be put back at the same place.
-		Vector3 position = (LocalPlayer.MarkLevelUp() as SceneNode).GetPosition();
-		Quaternion rotation = (LocalPlayer.MarkLevelUp() as SceneNode).GetRotation();
+		Vector3 position = (LocalPlayer.GetInstance() as SceneNode).GetPosition();
+		Quaternion rotation = (LocalPlayer.GetInstance() as SceneNode).GetRotation();
 		this._demoPlayer = null;
 		if (CoupleManager.Instance().OnCoupleInfoChanged != null)
 		{
@@ -126,7 +126,7 @@ public class UIPersonalInfoOther : MBDlgBase
 
 	public void OnCurRoleIdChanged()
 	{
-		BabyManager.Instance().CurrentRoleId = (LocalPlayer.MarkLevelUp() as Player).GetId();
+		BabyManager.Instance().CurrentRoleId = (LocalPlayer.GetInstance() as Player).GetId();
 	}
 
 	/// <summary>

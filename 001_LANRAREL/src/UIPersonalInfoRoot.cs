@@ -84,7 +84,7 @@ public class UIPersonalInfoRoot : MBRootBase
 		{
 			if (issamll)
 			{
-				if (roleID == (LocalPlayer.MarkLevelUp() as Player).GetId())
+				if (roleID == (LocalPlayer.GetInstance() as Player).GetId())
 				{
 					this._dlgSelf.SetHeadImage(texture);
 				}
@@ -93,11 +93,11 @@ public class UIPersonalInfoRoot : MBRootBase
 					this._dlgOther.SetHeadImage(texture);
 				}
 			}
-			else if (roleID == (LocalPlayer.MarkLevelUp() as Player).GetId())
+			else if (roleID == (LocalPlayer.GetInstance() as Player).GetId())
 			{
 				// The own full-size photo always opens the viewer, using the gender default if no
 				// photo exists. Another player's viewer opens only when a photo came back.
-				this._dlgViewerSelf.ShowDialog(texture ?? ((LocalPlayer.MarkLevelUp().CurrentGender() != 0) ? PhotoCache.Instance.girlTexture : PhotoCache.Instance.boyPhotoTexture));
+				this._dlgViewerSelf.ShowDialog(texture ?? ((LocalPlayer.GetInstance().CurrentGender() != 0) ? PhotoCache.Instance.girlTexture : PhotoCache.Instance.boyPhotoTexture));
 			}
 			else if (texture != null)
 			{
@@ -118,7 +118,7 @@ public class UIPersonalInfoRoot : MBRootBase
 		// Zone 1 and the top zone are closed first so the profile is not covered by other dialogs.
 		DialogManager.Instance().CloseZoneDialogs(1);
 		DialogManager.Instance().CloseZoneDialogs(DialogManager.Instance().MaxZoneIndex);
-		if (state.RoleId == (LocalPlayer.MarkLevelUp() as Player).GetId())
+		if (state.RoleId == (LocalPlayer.GetInstance() as Player).GetId())
 		{
 			this._dlgSelf.Show(true);
 			this._dlgSelf.SetInfo(state);

@@ -174,10 +174,10 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		//Hide the parent
 		GameObject targetOBJ = transform.parent.Find("dialog_retatintHint").gameObject;
 		targetOBJ.GetComponent<MBDlgBase>().DoModal();
-		// MarkLevelUp() is checked for null before the cast.
-		if(null != Gameplay.LocalPlayer.MarkLevelUp())
+		// GetInstance() is checked for null before the cast.
+		if(null != Gameplay.LocalPlayer.GetInstance())
 		{
-		    ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).ShapeFlags((byte)2);
+		    ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).ShapeFlags((byte)2);
 		}
 		GameObject btn = targetOBJ.transform.Find("content/subdialog_button/button_adorn").gameObject;
 		// Plain assignment, not +=, replaces the previous handlers, so reopening the hint dialog
@@ -233,7 +233,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		_RegisterEvent();
 
 		if (Button_addVIP != null) {
-			NGUITools.SetActive (Button_addVIP.gameObject, Gameplay.LocalPlayer.GetBack ());
+			NGUITools.SetActive (Button_addVIP.gameObject, Gameplay.LocalPlayer.IsVipSystemOpen ());
 		}
 
 		if (null != Go_babyInfo) {
@@ -255,11 +255,11 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 		// A partner id of 0 means no partner. The button stays disabled and shows the alone text
 		// until the name lookup returns.
-		if (Gameplay.LocalPlayer.MarkLevelUp().EnsureFlyPose() != 0)
+		if (Gameplay.LocalPlayer.GetInstance().EnsureFlyPose() != 0)
         {
 			// The lookup is asynchronous, and the callback re-enables the button and sets the
 			// sprite by the partner's gender.
-			ActivityControllers.PlayerQueries.GetNameById(Gameplay.LocalPlayer.MarkLevelUp().EnsureFlyPose(), (long id, string name, Metadata.Gender gender) => {
+			ActivityControllers.PlayerQueries.GetNameById(Gameplay.LocalPlayer.GetInstance().EnsureFlyPose(), (long id, string name, Metadata.Gender gender) => {
 				NGUITools.SetActive(Button_lover.transform.Find("Sprite (common_checkbox_a05_background)").gameObject, true);
 				((Transform)Button_lover.transform.Find("Label_loverName")).GetComponent<UILabel>().text = name;
 				((Transform)Button_lover.transform.Find("Sprite (common_checkbox_a05_background)")).GetComponent<UISprite>().spriteName = 
@@ -279,13 +279,13 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		// The total experience has the cost of every completed level subtracted, which leaves the
 		// progress within the current level. For example, with costs 100 and 200 and a total of
 		// 350 at level 3, the result is 350 - 100 - 200 = 50, shown against UpgradeExperiences[2].
-		long currExp = (long)Gameplay.LocalPlayer.MarkLevelUp().FaceExpression();
-		for (int i = 0; i < (int)Gameplay.LocalPlayer.MarkLevelUp().DisplayLevel() - 1; ++i) {
+		long currExp = (long)Gameplay.LocalPlayer.GetInstance().FaceExpression();
+		for (int i = 0; i < (int)Gameplay.LocalPlayer.GetInstance().DisplayLevel() - 1; ++i) {
 			currExp -= levelupExps[i];
 		}
 		// DisplayLevel() - 1 is used as an index, so a level of 0 or one beyond the configured
 		// table would go out of range.
-		int levelMaxExp = (int)Config.Item<PlayerConfig>().UpgradeExperiences[Gameplay.LocalPlayer.MarkLevelUp().DisplayLevel() - 1];
+		int levelMaxExp = (int)Config.Item<PlayerConfig>().UpgradeExperiences[Gameplay.LocalPlayer.GetInstance().DisplayLevel() - 1];
 		
 		// Both values are cast to float so the fill is a fraction, not an integer division that
 		// would be 0 or 1.
@@ -298,20 +298,20 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		if (ActivityControllers.PhotoCache.Instance.boyPhotoTexture==null || ActivityControllers.PhotoCache.Instance.girlTexture == null) {
 			ActivityControllers.PhotoCache.Instance.LoadDefaultPhotos();
 		}
-		Label_levelNumber.text = Gameplay.LocalPlayer.MarkLevelUp().DisplayLevel().ToString();	
+		Label_levelNumber.text = Gameplay.LocalPlayer.GetInstance().DisplayLevel().ToString();	
 
 		// Gender value 0 selects the male label and photo, and any other value selects the female
 		// ones. UpdateNameStr uses the same split.
-		if ((int)Gameplay.LocalPlayer.MarkLevelUp().CurrentGender() == 0x00)
+		if ((int)Gameplay.LocalPlayer.GetInstance().CurrentGender() == 0x00)
         {
-			Label_namemale.text = Gameplay.LocalPlayer.MarkLevelUp().DisplayName();
+			Label_namemale.text = Gameplay.LocalPlayer.GetInstance().DisplayName();
 			NGUITools.SetActive(Label_nameFemale.gameObject, false);
 			NGUITools.SetActive(Label_namemale.gameObject, true);
 			Texture_headImage.mainTexture = ActivityControllers.PhotoCache.Instance.boyPhotoTexture;
 		}
         else
         {
-			Label_nameFemale.text = Gameplay.LocalPlayer.MarkLevelUp().DisplayName();
+			Label_nameFemale.text = Gameplay.LocalPlayer.GetInstance().DisplayName();
 			NGUITools.SetActive(Label_nameFemale.gameObject, true);
 			NGUITools.SetActive(Label_namemale.gameObject, false);
 			Texture_headImage.mainTexture = ActivityControllers.PhotoCache.Instance.girlTexture;
@@ -338,12 +338,12 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		// The baby list is requested with each refresh, and the reply drives RefreshBabyState.
 		DanceGame.RequestSender.SendBabyListGet(state.RoleId, 2);
 
-		ActivityControllers.PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).GetId(), true, false);
+		ActivityControllers.PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId(), true, false);
 	}
 
 	public void UpdateNameStr(string newName)
 	{
-		if((int)Gameplay.LocalPlayer.MarkLevelUp().CurrentGender() == 0x00)
+		if((int)Gameplay.LocalPlayer.GetInstance().CurrentGender() == 0x00)
 		{
 			Label_namemale.text = newName;
 		}
@@ -393,9 +393,9 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		// the VIP sprite.
 		spritevip = GetDlgItem<UISprite>("Sprite (common_sprite_a70)") as UISprite;
 
-		// The VIP sprite is shown only when GetBack() is true, which matches the Add VIP button in
+		// The VIP sprite is shown only when IsVipSystemOpen() is true, which matches the Add VIP button in
 		// OnPostInit.
-		NGUITools.SetActive(spritevip.gameObject, Gameplay.LocalPlayer.GetBack());
+		NGUITools.SetActive(spritevip.gameObject, Gameplay.LocalPlayer.IsVipSystemOpen());
 
 		Go_babyInfo = GetDlgItem<UIImageButton> ("Button_baby").gameObject;
 		Button_babyBreed = Go_babyInfo.transform.Find ("Button_inoculation").GetComponent<UIImageButton> ();
@@ -406,7 +406,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
     {
 		UIEventListener.Get(Button.gameObject).onClick += 
 			(GameObject g) => {
-				ActivityControllers.PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).GetId(), false, false);
+				ActivityControllers.PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId(), false, false);
 			};
 
 		UIEventListener.Get(Button_addVIP.gameObject).onClick += 
@@ -488,8 +488,8 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 	public void onButtonLoverClick(GameObject go)
     {
-		if (Gameplay.LocalPlayer.MarkLevelUp().EnsureFlyPose() != 0) {
-			long key = ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).GetId();
+		if (Gameplay.LocalPlayer.GetInstance().EnsureFlyPose() != 0) {
+			long key = ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId();
 			UIControllerManager.GetUIController<ActivityControllers.CoupleInfoController>("UICoupleController").RequestMarry(key, true);
 		}
 		else {
@@ -505,9 +505,9 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 	public void RingStateRefresh()
 	{
-		if(null != Gameplay.LocalPlayer.MarkLevelUp())
+		if(null != Gameplay.LocalPlayer.GetInstance())
 		{
-		    this.UpdateRingInfo((Gameplay.RingStatus)((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).ShapeFlags(), ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).TitleRank(), ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).CurrentRank());
+		    this.UpdateRingInfo((Gameplay.RingStatus)((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).ShapeFlags(), ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).TitleRank(), ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).CurrentRank());
 		}
 	}
 
@@ -518,7 +518,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		
 		// The demo baby is created before ExitDemoBaby runs, and Update rotates it by touch while
 		// it is shown.
-		_demoPlayer = Gameplay.DemoBabyManager.GetDemoBabyForRoleCreate(Gameplay.LocalPlayer.MarkLevelUp().CurrentGender(), null);
+		_demoPlayer = Gameplay.DemoBabyManager.GetDemoBabyForRoleCreate(Gameplay.LocalPlayer.GetInstance().CurrentGender(), null);
 		FocusHelper.ForceSetFocusType(FocusHelper.FocusType2.Dialog);
 		Gameplay.DemoBabyManager.ExitDemoBaby();
         ActivityControllers.CoupleManager.CoupleInfo ctx = ActivityControllers.CoupleManager.Instance().mainInfo;
@@ -530,7 +530,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 		RingStateRefresh();
 
-		ActivityControllers.CoupleManager.Instance().LoadRoleInfo(((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).GetId());
+		ActivityControllers.CoupleManager.Instance().LoadRoleInfo(((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId());
 	}
 
 	public void UpdateFormerNameButton(bool isActive)
@@ -635,8 +635,8 @@ public class UIPersonalInfoSelf : MBDlgBase {
 			return;
 		}
 
-		Vector3 position = Gameplay.LocalPlayer.MarkLevelUp().GetPosition();
-		Quaternion rotation = ((Gameplay.SceneNode)Gameplay.LocalPlayer.MarkLevelUp()).GetRotation();
+		Vector3 position = Gameplay.LocalPlayer.GetInstance().GetPosition();
+		Quaternion rotation = ((Gameplay.SceneNode)Gameplay.LocalPlayer.GetInstance()).GetRotation();
 		_demoPlayer = null;
 		// The demo player is placed at the local player's current pose before focus returns to the
 		// world.

@@ -136,7 +136,7 @@ public class UIPlayRoomTestResults : MBDlgBase
 
                 // The local player's row is looked up so the score can be read by their pid; if
                 // either is missing the score stays 0.
-                RankPlayer sRoleResult = NoteRegistry.GetInstance().GetPlayers().Find((player) => player.roleId == LocalPlayer.MarkLevelUp().GetId());
+                RankPlayer sRoleResult = NoteRegistry.GetInstance().GetPlayers().Find((player) => player.roleId == LocalPlayer.GetInstance().GetId());
                 if (sRoleResult != null && topic.answerByQuestion.ContainsKey((int)sRoleResult.pid))
                 {
                     score = topic.answerByQuestion[(int)sRoleResult.pid];

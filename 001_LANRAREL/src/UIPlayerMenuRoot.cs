@@ -72,7 +72,7 @@ public class UIPlayerMenuRoot : MBRootBase
     /// </summary>
     public bool Show(long id, Metadata.Gender gender, string name)
     {
-        if (_dlg != null && id != LocalPlayer.MarkLevelUp().GetId())
+        if (_dlg != null && id != LocalPlayer.GetInstance().GetId())
         {
             // The dialog is opened before the fields are filled; the button closures built in
             // UpdateUI capture playerid and playername, which are set below.
@@ -122,7 +122,7 @@ public class UIPlayerMenuRoot : MBRootBase
         // when nothing is known.
         LANRAREL.Rpcdata.MemberInfo member = PlayerIdMapper.Instance().FindMember(playerid, ref clubID, ref clubPosition);
 
-        LocalPlayer.MarkLevelUp().StartMallEntryFor(ItemRegistry.GetInstance().FindById(playerid));
+        LocalPlayer.GetInstance().StartMallEntryFor(ItemRegistry.GetInstance().FindById(playerid));
 
         // When the config has no Visible list, only the Close button is added.
         if (_PlayerMenuConfig.Visible != null)
@@ -198,7 +198,7 @@ public class UIPlayerMenuRoot : MBRootBase
                         // phases.
                         if (NoteRegistry.GetInstance() != null && RoomState.GetInstance() != null && RoomState.GetInstance().GetPlayPhase() != RoomMode.StarLobby && RoomState.GetInstance().GetPlayPhase() != RoomMode.StarIOS)
                         {
-                            RankPlayer myRoleResult = NoteRegistry.GetInstance().FindPlayer(LocalPlayer.MarkLevelUp().GetId());
+                            RankPlayer myRoleResult = NoteRegistry.GetInstance().FindPlayer(LocalPlayer.GetInstance().GetId());
                             // Only a local player with layout 3 gets this action, and only for a
                             // target who is also in the room.
                             if (myRoleResult != null && myRoleResult.layout == 3)
@@ -220,7 +220,7 @@ public class UIPlayerMenuRoot : MBRootBase
                     case PlayerMenuVisible.DelPlayer://请离
                         if (NoteRegistry.GetInstance() != null)
                         {
-                            RankPlayer roleResult = NoteRegistry.GetInstance().FindPlayer(LocalPlayer.MarkLevelUp().GetId());
+                            RankPlayer roleResult = NoteRegistry.GetInstance().FindPlayer(LocalPlayer.GetInstance().GetId());
                             // Kicking also needs the local layout to be 3; the target is looked up
                             // among spawned players, not among the room list.
                             if (roleResult != null && roleResult.layout == 3)
@@ -258,7 +258,7 @@ public class UIPlayerMenuRoot : MBRootBase
                         break;
                     case PlayerMenuVisible.Lover:
                         // The lover request is offered only while EnsureFlyPose returns 0.
-                        if (LocalPlayer.MarkLevelUp().EnsureFlyPose() == 0L)
+                        if (LocalPlayer.GetInstance().EnsureFlyPose() == 0L)
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.Lover, () =>
                             {

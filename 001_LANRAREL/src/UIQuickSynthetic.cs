@@ -41,7 +41,7 @@ public class UIQuickSynthetic : MBDlgBase
                     isOk = true;
             }
 
-            if (itemTemplate.gender == Metadata.Gender.Both || itemTemplate.gender == LocalPlayer.MarkLevelUp().CurrentGender())
+            if (itemTemplate.gender == Metadata.Gender.Both || itemTemplate.gender == LocalPlayer.GetInstance().CurrentGender())
             {
                 if (!itemTemplate.is_hide && isOk)
                     list_itemList.AddItem<QuickItemRangeHandler>(new UISyntheticItemData(itemTemplate));

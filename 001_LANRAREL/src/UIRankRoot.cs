@@ -376,8 +376,8 @@ internal class UIRankRoot : MBRootBase {
     }
 
     public void OnCloseRankDialog() {
-        Vector3 pos = (LocalPlayer.MarkLevelUp() as SceneNode).GetPosition();
-        Quaternion rotate = (LocalPlayer.MarkLevelUp() as SceneNode).GetRotation();
+        Vector3 pos = (LocalPlayer.GetInstance() as SceneNode).GetPosition();
+        Quaternion rotate = (LocalPlayer.GetInstance() as SceneNode).GetRotation();
         _demoPlayer = null;
         DemoBabyManager.EnterDemoPlayer(pos, rotate);
         FocusHelper.ForceSetFocusType(FocusHelper.FocusType2.b);
@@ -399,7 +399,7 @@ internal class UIRankRoot : MBRootBase {
         } else {
             // With no selected player, the local player's own gender is previewed without
             // equipment.
-            _demoPlayer = DemoBabyManager.GetDemoBabyForRoleCreate(LocalPlayer.MarkLevelUp().CurrentGender(), null);
+            _demoPlayer = DemoBabyManager.GetDemoBabyForRoleCreate(LocalPlayer.GetInstance().CurrentGender(), null);
         }
         DemoBabyManager.ExitDemoBaby();
         GC_COUNT++;

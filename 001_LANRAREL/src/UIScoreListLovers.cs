@@ -77,11 +77,11 @@ class UIScoreListLovers : MBDlgBase
         {
             // The first or last member matching the local id picks which local prefab is used;
             // other pairs get the plain row.
-            if (group.Value[0].roleid == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+            if (group.Value[0].roleid == ((Player)LocalPlayer.GetInstance()).GetId())
             {
                 list_scoreList.AddItem(new DanceScoreList(group.Key, group.Value, bestAccuracyList, bestComboList), "item_scoreMine1");
             }
-            else if (group.Value[group.Value.Count - 1].roleid == ((Player)LocalPlayer.MarkLevelUp()).GetId())
+            else if (group.Value[group.Value.Count - 1].roleid == ((Player)LocalPlayer.GetInstance()).GetId())
             {
                 list_scoreList.AddItem(new DanceScoreList(group.Key, group.Value, bestAccuracyList, bestComboList), "item_scoreMine2");
             }

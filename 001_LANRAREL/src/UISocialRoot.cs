@@ -215,9 +215,9 @@ public class UISocialRoot : MBRootBase
     {
         if (_dlgSocial != null)
         {
-            // The VIP prefix is added only when GetBack() is true and the VIP level is above zero;
+            // The VIP prefix is added only when IsVipSystemOpen() is true and the VIP level is above zero;
             // otherwise the null concatenates as an empty string, leaving just the display name.
-            Label_playerName.text = (LocalPlayer.GetBack() && LocalPlayer.MarkLevelUp().VipLevel() > 0 ? "VIP" + LocalPlayer.MarkLevelUp().VipLevel() + " " : null) + LocalPlayer.MarkLevelUp().DisplayName();
+            Label_playerName.text = (LocalPlayer.IsVipSystemOpen() && LocalPlayer.GetInstance().VipLevel() > 0 ? "VIP" + LocalPlayer.GetInstance().VipLevel() + " " : null) + LocalPlayer.GetInstance().DisplayName();
             _dlgSocial.Show(isShow);
             return true;
         }
@@ -408,8 +408,8 @@ public class UISocialRoot : MBRootBase
                         roleIds.Add(contact.RoleId);
                 }
                 // A value of 0 from EnsureFlyPose means no lover, so no lover id is queried.
-                if (LocalPlayer.MarkLevelUp().EnsureFlyPose() != 0 && !roleIds.Contains(LocalPlayer.MarkLevelUp().EnsureFlyPose()))
-                    roleIds.Add(LocalPlayer.MarkLevelUp().EnsureFlyPose());
+                if (LocalPlayer.GetInstance().EnsureFlyPose() != 0 && !roleIds.Contains(LocalPlayer.GetInstance().EnsureFlyPose()))
+                    roleIds.Add(LocalPlayer.GetInstance().EnsureFlyPose());
                 FriendActionHelper.QueryRoleStatus(roleIds);
 
                 demoPlayer = DemoBabyManager.GetDefaultDemoBaby();
@@ -419,8 +419,8 @@ public class UISocialRoot : MBRootBase
         _dlgSocial.EventDialogHide = _dlgSocial_ =>
             {
                 FocusHelper.ForceSetFocusType(FocusHelper.FocusType2.MainPage);
-                Vector3 pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
-                UnityEngine.Quaternion quat = ((SceneNode)LocalPlayer.MarkLevelUp()).GetRotation();
+                Vector3 pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+                UnityEngine.Quaternion quat = ((SceneNode)LocalPlayer.GetInstance()).GetRotation();
                 DemoBabyManager.EnterDemoPlayer(pos, quat);
             };
         if (Button_search != null)
@@ -460,17 +460,17 @@ public class UISocialRoot : MBRootBase
 		// Lover id 0 means no lover, and the Lover group is emptied. Otherwise the lover is looked
 		// up in relations, then in apply requests, and only then fetched asynchronously, with the
 		// item added when the reply comes.
-		if(LocalPlayer.MarkLevelUp().EnsureFlyPose() == 0)
+		if(LocalPlayer.GetInstance().EnsureFlyPose() == 0)
 		{
 			Clear(this.items[SocialCategory.Lover]);
 		}
 		else
 		{
-			var lover = FriendActionHelper.GetRelation(LocalPlayer.MarkLevelUp().EnsureFlyPose());
+			var lover = FriendActionHelper.GetRelation(LocalPlayer.GetInstance().EnsureFlyPose());
 
 			if (lover == null)
 			{
-				lover = FriendActionHelper.GetApplyFriend(LocalPlayer.MarkLevelUp().EnsureFlyPose());
+				lover = FriendActionHelper.GetApplyFriend(LocalPlayer.GetInstance().EnsureFlyPose());
 
 				if (lover == null)
 				{
@@ -486,7 +486,7 @@ public class UISocialRoot : MBRootBase
 	}
 	internal void OnAdd( SocialPlayer info )
 	{
-		if ( info.RoleId == LocalPlayer.MarkLevelUp().EnsureFlyPose() )
+		if ( info.RoleId == LocalPlayer.GetInstance().EnsureFlyPose() )
 			this.AddItem( this.items[SocialCategory.Lover] , new FriendItem( info ) );
 
 		if ( info.HasCategory( SocialCategory.Friends ) )

@@ -115,23 +115,23 @@ internal class UISynthetic : MBDlgBase
             case Metadata.MoneyType.GameCoin:
                 this.Sprite_moneyLeft.spriteName = "common_shopBag_sprite_a76";
                 this.Sprite_moneyNeed.spriteName = "common_shopBag_sprite_a76";
-                this.Label_moneyLeft.text = LocalPlayer.MarkLevelUp().GameCoinAmount().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().GameCoinAmount().ToString();
                 break;
             case Metadata.MoneyType.R:
                 this.Sprite_moneyLeft.spriteName = "common_shopBag_sprite_a74";
                 this.Sprite_moneyNeed.spriteName = "common_shopBag_sprite_a74";
-                this.Label_moneyLeft.text = LocalPlayer.MarkLevelUp().Stamp().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().Stamp().ToString();
                 break;
             case Metadata.MoneyType.RAll:
                 this.Sprite_moneyLeft.spriteName = "common_shopBag_sprite_a74";
                 this.Sprite_moneyNeed.spriteName = "common_shopBag_sprite_a74";
                 // This type shows the sum of both balances; e.g. 120 and 30 show 150.
-                this.Label_moneyLeft.text = (LocalPlayer.MarkLevelUp().Stamp() + LocalPlayer.MarkLevelUp().StartBlink()).ToString();
+                this.Label_moneyLeft.text = (LocalPlayer.GetInstance().Stamp() + LocalPlayer.GetInstance().StartBlink()).ToString();
                 break;
             case Metadata.MoneyType.RBinding:
                 this.Sprite_moneyLeft.spriteName = "common_shopBag_sprite_a75";
                 this.Sprite_moneyNeed.spriteName = "common_shopBag_sprite_a75";
-                this.Label_moneyLeft.text = LocalPlayer.MarkLevelUp().StartBlink().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().StartBlink().ToString();
                 break;
         }
 
@@ -395,16 +395,16 @@ internal class UISynthetic : MBDlgBase
         switch (itemTemplate.money_type)
         {
             case Metadata.MoneyType.GameCoin:
-                this.Label_moneyLeft.text = LocalPlayer.MarkLevelUp().GameCoinAmount().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().GameCoinAmount().ToString();
                 break;
             case Metadata.MoneyType.R:
-                this.Label_moneyLeft.text = LocalPlayer.MarkLevelUp().Stamp().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().Stamp().ToString();
                 break;
             case Metadata.MoneyType.RAll:
-                this.Label_moneyLeft.text = (LocalPlayer.MarkLevelUp().Stamp() + LocalPlayer.MarkLevelUp().StartBlink()).ToString();
+                this.Label_moneyLeft.text = (LocalPlayer.GetInstance().Stamp() + LocalPlayer.GetInstance().StartBlink()).ToString();
                 break;
             case Metadata.MoneyType.RBinding:
-                this.Label_moneyLeft.text = LocalPlayer.MarkLevelUp().StartBlink().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().StartBlink().ToString();
                 break;
         }
 

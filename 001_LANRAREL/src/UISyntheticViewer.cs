@@ -112,7 +112,7 @@ public class UISyntheticViewer : MBDlgBase {
                 // directly in the recipe list.
                 if (index == 0) {
                     foreach (ItemSyntheticFormulaTemplate formula in Template.AllItems<ItemSyntheticFormulaTemplate>()) {
-                        if (formula.gender == Gender.Both || formula.gender == LocalPlayer.MarkLevelUp().CurrentGender()) {
+                        if (formula.gender == Gender.Both || formula.gender == LocalPlayer.GetInstance().CurrentGender()) {
                             if (formula.is_new && !formula.is_hide) {
                                 list_catalog3.AddItem<QuickItemRangeHandler>(new UISyntheticItemData(formula));
                             }
@@ -140,7 +140,7 @@ public class UISyntheticViewer : MBDlgBase {
 
             list_catalog3.RemoveAll();
             foreach (ItemSyntheticFormulaTemplate formula in Template.AllItems<ItemSyntheticFormulaTemplate>()) {
-                if (formula.gender == Gender.Both || formula.gender == LocalPlayer.MarkLevelUp().CurrentGender()) {
+                if (formula.gender == Gender.Both || formula.gender == LocalPlayer.GetInstance().CurrentGender()) {
                     // Filters on the stored catalog1, so a level-2 pick only makes sense after a
                     // level-1 pick in this session.
                     if (!formula.is_hide && formula.level1 == catalog1 && formula.level2 == catalog2) {

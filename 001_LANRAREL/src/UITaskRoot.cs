@@ -336,7 +336,7 @@ public class UITaskRoot : MBRootBase
                     IEnumerable<AwardItem> array = null;
                     // Rewards come from the male or female list to match the player's gender. Any
                     // other gender value adds no reward items.
-                    switch (LocalPlayer.MarkLevelUp().CurrentGender())
+                    switch (LocalPlayer.GetInstance().CurrentGender())
                     {
                         case Gender.Male:
                             array = taskAwardInfo.awardMaleItems;

@@ -334,7 +334,7 @@ public class UITopicLotteryRoot : MBRootBase
                 break;
             case TopicLotteryState.PastTopics:
                 Debug.Log("QuizTermListGet");                
-                ProtocolSender.SendProtocol(new QuizTermListGet() { roleid = ((Player)LocalPlayer.MarkLevelUp()).GetId() });
+                ProtocolSender.SendProtocol(new QuizTermListGet() { roleid = ((Player)LocalPlayer.GetInstance()).GetId() });
                 break;
             case TopicLotteryState.Exchange:
                 Refresh();
@@ -585,7 +585,7 @@ public class UITopicLotteryRoot : MBRootBase
     {
         if (null != _listExchange)
         {
-            int myLuckyNum = LocalPlayer.MarkLevelUp().ShapeFlags();
+            int myLuckyNum = LocalPlayer.GetInstance().ShapeFlags();
             _myLucyNum.text = myLuckyNum.ToString();
             // The data of each old item is disposed before the items are removed, because
             // RemoveAll alone does not dispose it.
@@ -601,7 +601,7 @@ public class UITopicLotteryRoot : MBRootBase
                 gainItem = new TopicExchangeData();
                 // The picture shown depends on the local player's gender. Any gender other than
                 // Female uses the male item id.
-                if (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Female)
+                if (LocalPlayer.GetInstance().CurrentGender() == Metadata.Gender.Female)
                     gainItem.pictureId = config.femalItemId;
                 else
                     gainItem.pictureId = config.maleItemId;

@@ -54,7 +54,7 @@ public class WaitingRoomLookerListUI : UIListItemBase
                 _labelName.text = roleinfo.DisplayName();
                 _labelName.color = roleinfo.NameColor();
                 _spriteVip.spriteName = "common_vip_sprite_a" + roleinfo.VipLevel();
-                NGUITools.SetActive(_spriteVip.gameObject, LocalPlayer.GetBack());
+                NGUITools.SetActive(_spriteVip.gameObject, LocalPlayer.IsVipSystemOpen());
             }
         }
     }

@@ -107,7 +107,7 @@ public class WaitingRoomPlayerListUI : UIListItemBase
                     ExtendedGameObject.SetActiveDeeply(_spritePlayerType.gameObject, false);
                 }
 
-                NGUITools.SetActive(_spriteVip.gameObject, LocalPlayer.GetBack());
+                NGUITools.SetActive(_spriteVip.gameObject, LocalPlayer.IsVipSystemOpen());
                 
             }
         }

@@ -182,7 +182,7 @@ namespace LANRAREL.Tests
 		{
 			HandOnTests.Start();
 			HandOnTests.SelectRole(1);
-			LocalPlayer self = LocalPlayer.MarkLevelUp();
+			LocalPlayer self = LocalPlayer.GetInstance();
 			CoupleManager couple = CoupleManager.GetInstance();
 			int cashTold = 0;
 			CommandDispatcher.Instance.SubscribeCashChanged(() => cashTold++);

@@ -95,7 +95,7 @@ namespace Activities
 
         public void SendActivityListRequest()
         {
-            LocalPlayer instance = LocalPlayer.MarkLevelUp();
+            LocalPlayer instance = LocalPlayer.GetInstance();
             ProtocolSender.SendProtocol(new ActivityGetList()
             {
                 roleid = instance.GetId()

@@ -314,7 +314,7 @@ namespace Activities
 				foreach (LANRAREL.Rpcdata.GArenaRank current in ranks) {
 					// The rank entry of the local player sets the star's rank, and it sets
 					// Progress.Wins too when this is the current arena.
-					if (current.roleid == ((Player)LocalPlayer.MarkLevelUp ()).GetId ()) {
+					if (current.roleid == ((Player)LocalPlayer.GetInstance ()).GetId ()) {
 						star.Rank = current.rank;
 						if (isCurrent) {
 							this.Progress.Wins = current.rank;
@@ -384,7 +384,7 @@ namespace Activities
 		}
 		public void OnArenaResult (LANRAREL.ArenaResultNotify notify)
 		{
-			if (notify.roleid == ((Player)LocalPlayer.MarkLevelUp ()).GetId ()) {
+			if (notify.roleid == ((Player)LocalPlayer.GetInstance ()).GetId ()) {
 				this.Progress.GameScores.Clear ();
 				// conditions and scores are read at the same index as results, so they must be at
 				// least as long. Duplicate condition ids keep the last entry.
@@ -410,7 +410,7 @@ namespace Activities
 			}
 			this.Raise (this.StarFinished, arenaId);
 			// BuffPoint is compared to the local role id, and RoundFinished fires only on a match.
-			if (this.Progress.BuffPoint == ((Player)LocalPlayer.MarkLevelUp ()).GetId ()) {
+			if (this.Progress.BuffPoint == ((Player)LocalPlayer.GetInstance ()).GetId ()) {
 				this.Raise (this.RoundFinished, arenaId);
 			}
 		}
@@ -736,7 +736,7 @@ namespace Activities
 				rangestart = rangeStart,
 				rangeend = rangeEnd,
 				tableid = tableId,
-				roleid = ((Player)LocalPlayer.MarkLevelUp ()).GetId ()
+				roleid = ((Player)LocalPlayer.GetInstance ()).GetId ()
 			});
 		}
 		public HandleResult OnTopTableReply (LANRAREL.IO.Protocol protocol)

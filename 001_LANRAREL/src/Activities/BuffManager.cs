@@ -757,9 +757,9 @@ namespace Activities {
                     // Only the local player's entry counts. It is 0 if that player has recorded
                     // nothing.
                     case ChapterGradeCondition.DataFilter.Single:
-                        if (this.valuesById.ContainsKey(((Player) LocalPlayer.MarkLevelUp()).GetId()))
+                        if (this.valuesById.ContainsKey(((Player) LocalPlayer.GetInstance()).GetId()))
                         {
-                            return this.valuesById[((Player) LocalPlayer.MarkLevelUp()).GetId()];
+                            return this.valuesById[((Player) LocalPlayer.GetInstance()).GetId()];
                         }
                         return 0.0;
 

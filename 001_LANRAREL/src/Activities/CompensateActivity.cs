@@ -29,7 +29,7 @@ public class CompensateActivity : ActivityAward {
 		global::Metadata.CompensateActivityTemplate i = Template as global::Metadata.CompensateActivityTemplate;
 		global::Metadata.ActivityAwardConfig m = i.compensateMaleItem;
 		// Female players get the female item; every other gender keeps the male item.
-		if (global::Gameplay.LocalPlayer.MarkLevelUp().CurrentGender() == global::Metadata.Gender.Female) {
+		if (global::Gameplay.LocalPlayer.GetInstance().CurrentGender() == global::Metadata.Gender.Female) {
 			m = i.compensateFemaleItem;
 		}
 		award = new AwardEntry() {

@@ -105,7 +105,7 @@ namespace Activities
             //这里的代码不规范，不应该穿透到playroom里面去
             global::Gameplay.RoomState.GetInstance().SetMaxPlayers(i.players.Count);
             System.Collections.Generic.Dictionary<long, global::Gameplay.Player> dict = global::Gameplay.ItemRegistry.GetInstance().GetItems();
-            global::Gameplay.LocalPlayer localPlayer = global::Gameplay.LocalPlayer.MarkLevelUp();
+            global::Gameplay.LocalPlayer localPlayer = global::Gameplay.LocalPlayer.GetInstance();
             // Must be set before the branch below that chooses PvP or waiting for the room.
             _voteType = (RoleKind)i.dancetype;
 

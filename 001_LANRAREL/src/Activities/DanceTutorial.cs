@@ -153,7 +153,7 @@ namespace Activities
             ActorRegistry dd = ActorRegistry.GetInstance();
             dd.DespawnAll();
             // The tutorial runs with only the local player, in a single-player room of kind c.
-            dd.TryAdd(new StarPlayer(((Player)LocalPlayer.MarkLevelUp()).GetId(), LocalPlayer.MarkLevelUp().CurrentGender()));
+            dd.TryAdd(new StarPlayer(((Player)LocalPlayer.GetInstance()).GetId(), LocalPlayer.GetInstance().CurrentGender()));
 
             // Fixed seeds make every tutorial run play out the same way.
             dd.Owner.Aeration(new SeededRandom(114u));
@@ -465,7 +465,7 @@ namespace Activities
                     camera.gameObject.AddComponent<MBStarCameraFollower>();
                 }
 
-                DanceProcessorBase.GetInstance().SetCurrentPlayer((Player)LocalPlayer.MarkLevelUp());
+                DanceProcessorBase.GetInstance().SetCurrentPlayer((Player)LocalPlayer.GetInstance());
             }
         }
     }

@@ -126,7 +126,7 @@ namespace Activities
                     camera.gameObject.AddComponent<MBStarCameraFollower>();
                 }
 
-                DanceProcessorBase.GetInstance().SetCurrentPlayer((Player)LocalPlayer.MarkLevelUp());
+                DanceProcessorBase.GetInstance().SetCurrentPlayer((Player)LocalPlayer.GetInstance());
             }
 
             var tw = DanceDirector.GetInstance();
@@ -538,7 +538,7 @@ namespace Activities
                 }
             });
             
-            Player player_local = (Player)LocalPlayer.MarkLevelUp();
+            Player player_local = (Player)LocalPlayer.GetInstance();
             long localPlayerID = player_local.GetId();
 
             long firstVoterID = 0;

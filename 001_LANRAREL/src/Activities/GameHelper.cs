@@ -202,7 +202,7 @@ namespace Activities
         {
             PersonalInfoController uIController = UIControllerManager.GetUIController<PersonalInfoController>("UIPersonalInfoController");
             if(method == 0) {
-                if (LocalPlayer.MarkLevelUp().EnsureFlyPose() <= 0L) {
+                if (LocalPlayer.GetInstance().EnsureFlyPose() <= 0L) {
                     // Only stringparams[0] is read; an empty array shows no hint.
                     if ((stringparams != null) && (stringparams.Length > 0) && !string.IsNullOrEmpty(stringparams[0])) {
                         SysMessageController.Popup(stringparams[0]);
@@ -212,7 +212,7 @@ namespace Activities
                     
                     return true;
                 }else {
-                    uIController.SetLoverId(((Player)LocalPlayer.MarkLevelUp()).GetId());
+                    uIController.SetLoverId(((Player)LocalPlayer.GetInstance()).GetId());
                 }
 
                 return true;

@@ -14,7 +14,7 @@ public class HappyPartyActivity : ActivityAward {
 	public override void OnRefresh() {
 		HappPartyActivityTemplate i = Template as HappPartyActivityTemplate;
 		award = new AwardEntry() {
-			Config = global::Gameplay.LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? i.happypartyFemaleItem : i.happypartyMaleItem
+			Config = global::Gameplay.LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? i.happypartyFemaleItem : i.happypartyMaleItem
 		};
 	}
 	/// <summary>

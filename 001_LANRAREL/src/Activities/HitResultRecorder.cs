@@ -175,7 +175,7 @@ namespace Activities
                 // ticks ahead. The cursor then moves to the next note.
                 if (audioTime >= _NoteEndPositions.Current)
                 {
-                    LocalPlayer judgeSystem = LocalPlayer.MarkLevelUp();
+                    LocalPlayer judgeSystem = LocalPlayer.GetInstance();
                     ((Player)judgeSystem).ApplyShadowAt(audioTime + 128);
                     _NoteEndPositions.MoveNext();
                 }
@@ -205,7 +205,7 @@ namespace Activities
                 JudgeType judgeType = JudgeType.Miss;
                 if (!autoFire)
                 {
-                    var judgeSystem = LocalPlayer.MarkLevelUp();
+                    var judgeSystem = LocalPlayer.GetInstance();
                     stars.FireAllBubbles(judgeSystem);
                     // The judgement comes from the beat offset between now and the segment's judge
                     // centre.
@@ -259,7 +259,7 @@ namespace Activities
                     JudgeType judgeType = JudgeType.Miss;
                     if (!autoFire)
                     {
-                        var judgeSystem = LocalPlayer.MarkLevelUp();
+                        var judgeSystem = LocalPlayer.GetInstance();
                         stars.FireAllBubbles(judgeSystem);
                         judgeType = _BubbleJudge();
                     }

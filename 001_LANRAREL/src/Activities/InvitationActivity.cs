@@ -18,25 +18,25 @@ public class InvitationActivity : ActivityAward {
 		// false.
 		switch (i.getCommandType()) {
 		case 3702:
-			LocalPlayer.MarkLevelUp().SetRoleName(((RecommendGetInvationCode_Re) (i)).code.getUTF8String());
+			LocalPlayer.GetInstance().SetRoleName(((RecommendGetInvationCode_Re) (i)).code.getUTF8String());
 			// When MallEntryRoutine is non-empty, bit 0 is ORed into the value from BeginMallEntry
 			// and passed on.
-			if (!string.IsNullOrEmpty(LocalPlayer.MarkLevelUp().MallEntryRoutine())) {
-				LocalPlayer o = LocalPlayer.MarkLevelUp();
+			if (!string.IsNullOrEmpty(LocalPlayer.GetInstance().MallEntryRoutine())) {
+				LocalPlayer o = LocalPlayer.GetInstance();
 				o.ClubTitleKind(((sbyte) ((o.BeginMallEntry() | 1))));
 			}
 			m = true;
 			break;
 		case 3706:
-			LocalPlayer.MarkLevelUp().SetRoleName(((RecommendGetInvationData_Re) (i)).recommend_data.invationcode.getUTF8String());
-			LocalPlayer.MarkLevelUp().GetVipValue(((RecommendGetInvationData_Re) (i)).recommend_data.reward_bind_cash);
-			LocalPlayer.MarkLevelUp().ClubTitleKind(((RecommendGetInvationData_Re) (i)).recommend_data.mask);
+			LocalPlayer.GetInstance().SetRoleName(((RecommendGetInvationData_Re) (i)).recommend_data.invationcode.getUTF8String());
+			LocalPlayer.GetInstance().GetVipValue(((RecommendGetInvationData_Re) (i)).recommend_data.reward_bind_cash);
+			LocalPlayer.GetInstance().ClubTitleKind(((RecommendGetInvationData_Re) (i)).recommend_data.mask);
 			m = true;
 			break;
 		case 3707:
-			LocalPlayer.MarkLevelUp().SetRoleName(((RecommendInvationDataNotify) (i)).recommend_data.invationcode.getUTF8String());
-			LocalPlayer.MarkLevelUp().GetVipValue(((RecommendInvationDataNotify) (i)).recommend_data.reward_bind_cash);
-			LocalPlayer.MarkLevelUp().ClubTitleKind(((RecommendInvationDataNotify) (i)).recommend_data.mask);
+			LocalPlayer.GetInstance().SetRoleName(((RecommendInvationDataNotify) (i)).recommend_data.invationcode.getUTF8String());
+			LocalPlayer.GetInstance().GetVipValue(((RecommendInvationDataNotify) (i)).recommend_data.reward_bind_cash);
+			LocalPlayer.GetInstance().ClubTitleKind(((RecommendInvationDataNotify) (i)).recommend_data.mask);
 			m = true;
 			break;
 		}

@@ -229,7 +229,7 @@ namespace Activities
             // player id, so the group each note gets can differ per player.
             SeededRandom randomForTimeline = new SeededRandom(director.GetRevision());
 
-            var localPlayer = LocalPlayer.MarkLevelUp();
+            var localPlayer = LocalPlayer.GetInstance();
             SeededRandom randomForNoteChange = new SeededRandom((uint)(director.GetRevision() + ((Player)localPlayer).GetId()));
 
 
@@ -341,7 +341,7 @@ namespace Activities
         private Player FindPairedPlayer()
         {
             int sessionState = (int)RoomState.GetInstance().GetSessionState();
-            LocalPlayer localPlayer = LocalPlayer.MarkLevelUp();
+            LocalPlayer localPlayer = LocalPlayer.GetInstance();
             foreach (RankPlayer rankPlayer in (IEnumerable<RankPlayer>)NoteRegistry.b())
             {
                 // The first other player in the same session state becomes the partner; if none
@@ -358,7 +358,7 @@ namespace Activities
 
         private Vector3 GetHeartCenter()
         {
-            LocalPlayer localPlayer = LocalPlayer.MarkLevelUp();
+            LocalPlayer localPlayer = LocalPlayer.GetInstance();
             Transform transform = ((Player)localPlayer).GetTransform();
             if (null == transform)
             {
@@ -377,7 +377,7 @@ namespace Activities
 
         public void SpawnFloatingHearts(int count)
         {
-            var localPlayer = LocalPlayer.MarkLevelUp();
+            var localPlayer = LocalPlayer.GetInstance();
             Transform playerTransform = ((Player)localPlayer).GetTransform();
             if ((playerTransform == null) || (count <= 0))
             {
@@ -401,7 +401,7 @@ namespace Activities
 
         public void GetSongTimer()
         {
-            LocalPlayer localPlayer = LocalPlayer.MarkLevelUp();
+            LocalPlayer localPlayer = LocalPlayer.GetInstance();
             Transform setAvatar = ((Player)localPlayer).GetTransform();
             Transform keyAvatar = null;
             if (this.pairedPlayer != null)
@@ -722,7 +722,7 @@ namespace Activities
                 this.judgeEffects = new HitResultRecorder();
             }
 
-            var localPlayer = LocalPlayer.MarkLevelUp();
+            var localPlayer = LocalPlayer.GetInstance();
             if (null != ((SceneNode)localPlayer).GetTransform())
             {
                 this.SetLastHeartPosition(((SceneNode)localPlayer).GetTransform().position);
@@ -1595,10 +1595,10 @@ namespace Activities
                     StarPlayer dancer = StarPlayer.Instance();
                     // After a confirmed all-combo the method returns without refreshing
                     // lastGradeCount; the next section compares against the same earlier count.
-                    if (dancer != null && this.lastGradeCount == dancer.JudgeCountsByGrade()[3] && LocalPlayer.MarkLevelUp() != null && LocalPlayer.MarkLevelUp().GetGameObject() != null)
+                    if (dancer != null && this.lastGradeCount == dancer.JudgeCountsByGrade()[3] && LocalPlayer.GetInstance() != null && LocalPlayer.GetInstance().GetGameObject() != null)
                     {
                         UnityEngine.Debug.LogError("AllComboJudge: Confirmed AllCombo");
-                        Game.StartCoroutineInWorld(LocalPlayer.MarkLevelUp().FlashGfx(PlayerGfxType.AllCombo, 5f));
+                        Game.StartCoroutineInWorld(LocalPlayer.GetInstance().FlashGfx(PlayerGfxType.AllCombo, 5f));
                         return;
                     }
                 }

@@ -392,9 +392,9 @@ namespace Activities
 				newDiff.Money = 0;
 				newDiff.Level = 1;
 				newDiff.Population = 1;
-				newDiff.MasterName = LocalPlayer.MarkLevelUp().DisplayName();
-				newDiff.MasterGender = LocalPlayer.MarkLevelUp().CurrentGender();
-				newDiff.MasterRoleId = (LocalPlayer.MarkLevelUp() as Player).GetId();
+				newDiff.MasterName = LocalPlayer.GetInstance().DisplayName();
+				newDiff.MasterGender = LocalPlayer.GetInstance().CurrentGender();
+				newDiff.MasterRoleId = (LocalPlayer.GetInstance() as Player).GetId();
 				newDiff.MarkUpdated();
 				if (null != this.factionChanged)
 				{
@@ -402,7 +402,7 @@ namespace Activities
 				}
 				if (null != this.roleFactionChanged)
 				{
-					this.roleFactionChanged((LocalPlayer.MarkLevelUp() as Player).GetId(), originaldiff, originalname, this.factionId, this.factionName);
+					this.roleFactionChanged((LocalPlayer.GetInstance() as Player).GetId(), originaldiff, originalname, this.factionId, this.factionName);
 				}
 			}
 			if (null != this.createResult)
@@ -498,7 +498,7 @@ namespace Activities
 					for (int i = 0; i < diff.Members.Count; ++i)
 					{
 						LANRAREL.Rpcdata.MemberInfo info = diff.Members[i];
-						if (info.roleid == (LocalPlayer.MarkLevelUp() as Player).GetId())
+						if (info.roleid == (LocalPlayer.GetInstance() as Player).GetId())
 						{
 							if (this.selfContribution != info.contribution_total)
 							{
@@ -507,7 +507,7 @@ namespace Activities
 								if (null != this.contributionChanged)
 								{
 									// The second argument is the total before the change.
-									this.contributionChanged((LocalPlayer.MarkLevelUp() as Player).GetId(), originalc);
+									this.contributionChanged((LocalPlayer.GetInstance() as Player).GetId(), originalc);
 								}
 							}
 							
@@ -517,7 +517,7 @@ namespace Activities
 								this.SetCurrentTitle((Metadata.ClubTitle)info.title);
 								if (null != this.titleChanged)
 								{
-									this.titleChanged((LocalPlayer.MarkLevelUp() as Player).GetId(), origin, this.CurrentTitle());
+									this.titleChanged((LocalPlayer.GetInstance() as Player).GetId(), origin, this.CurrentTitle());
 								}
 							}
 				
@@ -711,7 +711,7 @@ namespace Activities
 				// 发送传位提示
 				{
 					string promoteMsg = this.GetStrings().masterAbdicateForOther;
-					if (notify.old_master == (LocalPlayer.MarkLevelUp() as Player).GetId())
+					if (notify.old_master == (LocalPlayer.GetInstance() as Player).GetId())
 					{
 						promoteMsg = this.GetStrings().masterAbdicateForOldMaster;
 						if (!string.IsNullOrEmpty(promoteMsg))
@@ -719,7 +719,7 @@ namespace Activities
 							promoteMsg = string.Format(promoteMsg, newMaster.name.ToString());
 						}
 					}
-					else if (notify.new_master == (LocalPlayer.MarkLevelUp() as Player).GetId())
+					else if (notify.new_master == (LocalPlayer.GetInstance() as Player).GetId())
 					{
 						promoteMsg = this.GetStrings().masterAbdicateForTarget;
 						if (!string.IsNullOrEmpty(promoteMsg))
@@ -767,7 +767,7 @@ namespace Activities
 					// counts as a demotion, so lower values rank higher.
 					if (callee.title < re.title)
 					{
-						if (re.candidate == (LocalPlayer.MarkLevelUp() as Player).GetId())
+						if (re.candidate == (LocalPlayer.GetInstance() as Player).GetId())
 						{
 							hint = this.GetStrings().demotionHintForTarget;
 							if (!string.IsNullOrEmpty(hint))
@@ -788,7 +788,7 @@ namespace Activities
 					}
 					else
 					{
-						if (re.candidate == (LocalPlayer.MarkLevelUp() as Player).GetId())
+						if (re.candidate == (LocalPlayer.GetInstance() as Player).GetId())
 						{
 							hint = this.GetStrings().promotionHintForTarget;
 							if (!string.IsNullOrEmpty(hint))
@@ -810,7 +810,7 @@ namespace Activities
 					Metadata.ClubTitle origin = (Metadata.ClubTitle)callee.title;
 					callee.title = (byte)re.title;
 
-					if(re.candidate == (LocalPlayer.MarkLevelUp() as Player).GetId())
+					if(re.candidate == (LocalPlayer.GetInstance() as Player).GetId())
 					{	// set club title change
 						this.SetCurrentTitle((Metadata.ClubTitle)re.title);
 					}
@@ -858,7 +858,7 @@ namespace Activities
 			// Stays 0 when the member is neither the local player nor found, so
 			// contributionChanged then reports 0 as the old value.
 			int originalContribution = 0;
-			if (notify.roleid == (LocalPlayer.MarkLevelUp() as Player).GetId())
+			if (notify.roleid == (LocalPlayer.GetInstance() as Player).GetId())
 			{
 				originalContribution = this.selfContribution;
 				this.selfContribution += (int)notify.contribute;
@@ -1127,7 +1127,7 @@ namespace Activities
 			if (0 == re.retcode)
 			{
 				string leaveClubHint = this.GetStrings().leaveClubNotifySelf;
-				if (re.roleid != (LocalPlayer.MarkLevelUp() as Player).GetId())
+				if (re.roleid != (LocalPlayer.GetInstance() as Player).GetId())
 				{
 					leaveClubHint = this.GetStrings().leaveClubNotifyOther;
 					if (!string.IsNullOrEmpty(leaveClubHint))
@@ -1208,7 +1208,7 @@ namespace Activities
 				// Looked up before the local state is cleared; with originalId -1 FindMember tries
 				// the player registry and then every cached list.
 				LANRAREL.Rpcdata.MemberInfo info = this.FindMember(re.roleid, ref originalId, ref memberIndex);
-				if (re.roleid == (LocalPlayer.MarkLevelUp() as Player).GetId())
+				if (re.roleid == (LocalPlayer.GetInstance() as Player).GetId())
 				{
 					originalId = this.factionId;
 					originalName = this.factionName;
@@ -1309,7 +1309,7 @@ namespace Activities
 				
 				if (null != this.roleFactionChanged)
 				{
-					this.roleFactionChanged((LocalPlayer.MarkLevelUp() as Player).GetId(), originalId, originalName, this.factionId, this.factionName);
+					this.roleFactionChanged((LocalPlayer.GetInstance() as Player).GetId(), originalId, originalName, this.factionId, this.factionName);
 				}
 				this.factions.Remove(originalId);
 			}
@@ -1324,7 +1324,7 @@ namespace Activities
 			this.rankPosition = period;
 			if (null != this.contributionChanged)
 			{
-				this.contributionChanged((LocalPlayer.MarkLevelUp() as Player).GetId(), this.selfContribution);
+				this.contributionChanged((LocalPlayer.GetInstance() as Player).GetId(), this.selfContribution);
 			}
 		}
 
@@ -1543,7 +1543,7 @@ namespace Activities
 			// When the local player joined: application flags are cleared, invite and recommend
 			// icons removed and the role lists requested again. Level starts at 1 and the simple
 			// name is empty until a later details reply fills them.
-			if (notify.roleid == (LocalPlayer.MarkLevelUp() as Player).GetId())
+			if (notify.roleid == (LocalPlayer.GetInstance() as Player).GetId())
 			{
 				this.factionId = notify.factionid;
 				this.factionName = notify.factionname.ToString();
@@ -1711,13 +1711,13 @@ namespace Activities
 				{
 					Metadata.ClubTitle originalTitle = (Metadata.ClubTitle)member.title;
 					member.title = (byte)datae.factiontitle;
-					if (member.roleid != (LocalPlayer.MarkLevelUp() as Player).GetId() && null != this.titleChanged)
+					if (member.roleid != (LocalPlayer.GetInstance() as Player).GetId() && null != this.titleChanged)
 					{
 						this.titleChanged(datae.roleid, originalTitle, (Metadata.ClubTitle)datae.factiontitle);
 					}
 				}
 			}
-			if (datae.roleid == (LocalPlayer.MarkLevelUp() as Player).GetId())
+			if (datae.roleid == (LocalPlayer.GetInstance() as Player).GetId())
 			{
 				this.factionId = datae.factionid;
 				this.factionLevel = (int)datae.factionlevel;
@@ -1760,7 +1760,7 @@ namespace Activities
 				// The total is not changed here; it is raised by HandleContributeNotify.
 				if (null != this.contributionChanged)
 				{
-					this.contributionChanged((LocalPlayer.MarkLevelUp() as Player).GetId(), this.selfContribution);
+					this.contributionChanged((LocalPlayer.GetInstance() as Player).GetId(), this.selfContribution);
 				}
 			}
 			else
@@ -1774,7 +1774,7 @@ namespace Activities
 			LANRAREL.FactionAnnounce_Re re = rpc as LANRAREL.FactionAnnounce_Re;
 			if (re.retcode == 0)
 			{
-				if (re.roleid == (LocalPlayer.MarkLevelUp() as Player).GetId())
+				if (re.roleid == (LocalPlayer.GetInstance() as Player).GetId())
 				{
 					string value = this.GetStrings().modifyAnnounceSucc;
 					ChatMessenger.d(value);
@@ -2393,7 +2393,7 @@ namespace Activities
 
 		public int GetJoinTime()
 		{
-			LANRAREL.Rpcdata.MemberInfo info = this.FindMemberInFaction((LocalPlayer.MarkLevelUp() as Player).GetId(), this.factionId);
+			LANRAREL.Rpcdata.MemberInfo info = this.FindMemberInFaction((LocalPlayer.GetInstance() as Player).GetId(), this.factionId);
 			if (null == info)
 			{
 				return 0;
@@ -2494,7 +2494,7 @@ namespace Activities
 				this.factionId = info.factionid;
 				if (null != this.roleFactionChanged)
 				{
-					this.roleFactionChanged((LocalPlayer.MarkLevelUp() as Player).GetId(), originId, origin, this.factionId, this.factionName);
+					this.roleFactionChanged((LocalPlayer.GetInstance() as Player).GetId(), originId, origin, this.factionId, this.factionName);
 				}
 			}
 			
@@ -2504,7 +2504,7 @@ namespace Activities
 				this.SetCurrentTitle((Metadata.ClubTitle)info.factiontitle);
 				if (null != this.titleChanged)
 				{
-					this.titleChanged((LocalPlayer.MarkLevelUp() as Player).GetId(), origin, this.CurrentTitle());
+					this.titleChanged((LocalPlayer.GetInstance() as Player).GetId(), origin, this.CurrentTitle());
 				}
 			}
 		}
@@ -2543,9 +2543,9 @@ namespace Activities
 		public void PruneStaleFactions()
 		{
 			var list = this.factions.Keys.ToList<long>();
-			if (LocalPlayer.MarkLevelUp() != null)
+			if (LocalPlayer.GetInstance() != null)
 			{
-				list.Remove(LocalPlayer.MarkLevelUp().ClubId());
+				list.Remove(LocalPlayer.GetInstance().ClubId());
 			}
 			if (WorldBase.Current() != null)
 			{

@@ -17,7 +17,7 @@ namespace Activities
 
         public override void OnRefresh()
         {
-            ProtocolSender.SendProtocol(new GetBlackShopSellItem() { roleid = LocalPlayer.MarkLevelUp().GetId() });
+            ProtocolSender.SendProtocol(new GetBlackShopSellItem() { roleid = LocalPlayer.GetInstance().GetId() });
         }
 
         public override bool HandleProtocol(LANRAREL.IO.Protocol protocol)

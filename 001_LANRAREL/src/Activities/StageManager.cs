@@ -625,7 +625,7 @@ namespace Activities
             }
             // The only other condition checked is the player's displayed level against the
             // template's minimum level.
-            if (subStage.template.open_lowest_level > LocalPlayer.MarkLevelUp().DisplayLevel())
+            if (subStage.template.open_lowest_level > LocalPlayer.GetInstance().DisplayLevel())
             {
                 result.Add(qqqq.a);
                 if (requiredValues != null)
@@ -634,7 +634,7 @@ namespace Activities
                 }
                 if (currentValues != null)
                 {
-                    currentValues.Add((long)LocalPlayer.MarkLevelUp().DisplayLevel());
+                    currentValues.Add((long)LocalPlayer.GetInstance().DisplayLevel());
                 }
             }
             return result;
@@ -645,7 +645,7 @@ namespace Activities
         /// </summary>
         public void HandleStageResultNotify(LANRAREL.StageResultNotify p1)
         {
-            if (p1.roleid == LocalPlayer.MarkLevelUp().GetId())
+            if (p1.roleid == LocalPlayer.GetInstance().GetId())
             {
                 this.GetSession().gameScores.Clear();
                 for (int i = 0; i < p1.results.Count; i++)
@@ -767,7 +767,7 @@ namespace Activities
             {
                 foreach (GStageRank current in ranks)
                 {
-                    if (current.roleid == LocalPlayer.MarkLevelUp().GetId())
+                    if (current.roleid == LocalPlayer.GetInstance().GetId())
                     {
                         subStage.rank = (int)current.rank;
                         if (flag2)
@@ -811,7 +811,7 @@ namespace Activities
             this.Notify(this.stageEntered, stageId);
             // Compares elapsed time with the player id. stageFinished fires only when these happen
             // to be equal.
-            if (this.GetSession().GetElapsedTime() == LocalPlayer.MarkLevelUp().GetId())
+            if (this.GetSession().GetElapsedTime() == LocalPlayer.GetInstance().GetId())
             {
                 this.Notify(this.stageFinished, stageId);
             }

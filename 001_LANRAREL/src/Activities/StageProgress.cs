@@ -226,7 +226,7 @@ namespace Activities
             {
                 for (int i = 0; i < upgradeAwardActivityTemplate.levels.Length; i++)
                 {
-                    if (LocalPlayer.MarkLevelUp().DisplayLevel() >= upgradeAwardActivityTemplate.levels[i] && !this.SetInfoId(i))
+                    if (LocalPlayer.GetInstance().DisplayLevel() >= upgradeAwardActivityTemplate.levels[i] && !this.SetInfoId(i))
                     {
                         return AwardEntry.AwardState.Completed;
                     }

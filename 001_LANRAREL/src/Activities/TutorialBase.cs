@@ -202,10 +202,10 @@ namespace Activities
             dancingPlayers[0].ToLocalDirection(PoseFormation.GetFormationPosition(CameraPresets.Default, playerCount, 1, idxScene));
             
             dancingPlayers[0].GetTransform().position = dancingPlayers[0].AltOffset();
-            string clipName = LocalPlayer.MarkLevelUp().Rig().CurrentClipName;
+            string clipName = LocalPlayer.GetInstance().Rig().CurrentClipName;
             if (null != clipName)
             {
-                AnimationState state = LocalPlayer.MarkLevelUp().GetGameObject().animation[clipName];
+                AnimationState state = LocalPlayer.GetInstance().GetGameObject().animation[clipName];
                 if (DancePartnerManager.Instance().Partners() != null)
                 {
                     foreach (Gameplay.Player player in DancePartnerManager.Instance().Partners())
@@ -234,7 +234,7 @@ namespace Activities
             yield return new WaitForSeconds(1.0f);
 
             LocalPlayer hostPlayer = ItemRegistry.GetInstance().GetHolder();
-            LocalPlayer.MarkLevelUp().StartMallEntryFor(null);
+            LocalPlayer.GetInstance().StartMallEntryFor(null);
             hostPlayer.RemoveGfxByName(Defaults.DefaultGfxName);
             hostPlayer.SetControlEnabled(true, false);
             hostPlayer.ExitMall();

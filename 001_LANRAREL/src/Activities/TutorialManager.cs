@@ -102,10 +102,10 @@ namespace Activities
             
             // The rank board gets an entry for the local player with a score of 0.
             RankPlayer rank = new RankPlayer();
-            rank.RoleId = LocalPlayer.MarkLevelUp().GetId();
-            rank.Name = LocalPlayer.MarkLevelUp().DisplayName();
-            rank.Gender = (sbyte)LocalPlayer.MarkLevelUp().CurrentGender();
-            rank.Level = (sbyte)LocalPlayer.MarkLevelUp().DisplayLevel();
+            rank.RoleId = LocalPlayer.GetInstance().GetId();
+            rank.Name = LocalPlayer.GetInstance().DisplayName();
+            rank.Gender = (sbyte)LocalPlayer.GetInstance().CurrentGender();
+            rank.Level = (sbyte)LocalPlayer.GetInstance().DisplayLevel();
             rank.Score = 0;
             NoteRegistry.GetInstance().AddPlayer(rank);
 

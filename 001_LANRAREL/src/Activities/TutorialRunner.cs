@@ -323,7 +323,7 @@ namespace Activities {
             if (null != mainCamera)
                 mainCamera.gameObject.AddComponent<MBStarCameraFollower>();
 
-            DanceProcessorBase.GetInstance().SetCurrentPlayer(LocalPlayer.MarkLevelUp());
+            DanceProcessorBase.GetInstance().SetCurrentPlayer(LocalPlayer.GetInstance());
         }
 
         private void InitTutorialData()
@@ -334,7 +334,7 @@ namespace Activities {
             registry.DespawnAll();
             // The registry is rebuilt so that the local player is its only actor. Fixed seeds give
             // the same random sequence on every run.
-            registry.TryAdd(new StarPlayer(LocalPlayer.MarkLevelUp().GetId(), LocalPlayer.MarkLevelUp().CurrentGender()));
+            registry.TryAdd(new StarPlayer(LocalPlayer.GetInstance().GetId(), LocalPlayer.GetInstance().CurrentGender()));
             registry.Owner.Aeration(new SeededRandom(114u));
             registry.Randomizer = new SeededRandom(228u);
             ((DanceRole)registry.Owner).SetSlot(1);

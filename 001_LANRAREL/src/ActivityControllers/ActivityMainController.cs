@@ -423,7 +423,7 @@ namespace ActivityControllers
                     dialog.RefreshMoney(
                         shopItem.MoneyType,
                         shopItem.Price1 * day,
-                        global::Gameplay.LocalPlayer.MarkLevelUp().GetMoneyAmount(shopItem.MoneyType));
+                        global::Gameplay.LocalPlayer.GetInstance().GetMoneyAmount(shopItem.MoneyType));
                 }
             }
             public void RefreshDay()

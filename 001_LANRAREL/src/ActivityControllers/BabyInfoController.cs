@@ -101,7 +101,7 @@ namespace ActivityControllers
             BabyManager.BabyCollection collection = null;
             // Whether the viewed role is the local player decides between the player's own list
             // and another player's list.
-            if (manager.ViewedRoleId == LocalPlayer.MarkLevelUp().GetId())
+            if (manager.ViewedRoleId == LocalPlayer.GetInstance().GetId())
             {
                 collection = manager.OwnBabies;
             }
@@ -114,10 +114,10 @@ namespace ActivityControllers
             // The rig link only seeds the focus when nothing else set it. Because that read runs
             // before the null checks, a null local player would fail on the first call before
             // those checks are reached.
-            if (manager.ViewedRoleId == LocalPlayer.MarkLevelUp().GetId() && manager.FocusBabyId == 0L &&
-                LocalPlayer.MarkLevelUp() != null && LocalPlayer.MarkLevelUp().RigLink() != null)
+            if (manager.ViewedRoleId == LocalPlayer.GetInstance().GetId() && manager.FocusBabyId == 0L &&
+                LocalPlayer.GetInstance() != null && LocalPlayer.GetInstance().RigLink() != null)
             {
-                manager.FocusBabyId = ((EntityBase)LocalPlayer.MarkLevelUp().RigLink()).GetId();
+                manager.FocusBabyId = ((EntityBase)LocalPlayer.GetInstance().RigLink()).GetId();
             }
             // If the focused id is not in the list, the selection stays at 0, the first baby.
             for (int i = 0; i < collection.Details.Count; i++)
@@ -165,7 +165,7 @@ namespace ActivityControllers
             BabyManager manager = BabyManager.Instance();
             foreach (BabyManager.BabyDetail detail in manager.OwnBabies.Details)
             {
-                if (detail.Info != null && detail.Info.owner == LocalPlayer.MarkLevelUp().GetId())
+                if (detail.Info != null && detail.Info.owner == LocalPlayer.GetInstance().GetId())
                 {
                     babyNum = babyNum + 1;
                 }
@@ -440,8 +440,8 @@ namespace ActivityControllers
                         // Affordability is checked against a full hour (Price * 60), not the
                         // actual cost, so a player who could pay for the remaining minutes can
                         // still get the shortage message.
-                        if (cost.PayMoneyType == MoneyType.R && cost.Price * 60 > LocalPlayer.MarkLevelUp().Stamp() ||
-                            cost.PayMoneyType == MoneyType.RBinding && cost.Price * 60 > LocalPlayer.MarkLevelUp().StartBlink())
+                        if (cost.PayMoneyType == MoneyType.R && cost.Price * 60 > LocalPlayer.GetInstance().Stamp() ||
+                            cost.PayMoneyType == MoneyType.RBinding && cost.Price * 60 > LocalPlayer.GetInstance().StartBlink())
                         {
                             string lackText = string.Format(BabyManager.BabyConfig2.clear_feedcd_hint2,
                                 new object[] { cost.Price * 60, cost.GetText(), cost.Price * minutes, cost.GetText(), cost.GetText() });

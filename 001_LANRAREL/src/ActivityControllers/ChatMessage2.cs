@@ -320,7 +320,7 @@ namespace ActivityControllers
                 }
                 else if (string.IsNullOrEmpty(this.ToName))
                 {
-                    if (LocalPlayer.GetBack())
+                    if (LocalPlayer.IsVipSystemOpen())
                     {
                         atg = "[-]{0}[common_vip_sprite_a" + this.FromVipLevel + "][^{3}][@{1} Player_{2}][-]:{7}";
                     }
@@ -329,11 +329,11 @@ namespace ActivityControllers
                         atg = "[-]{0}[^{3}][@{1} Player_{2}][-]:{7}";
                     }
                 }
-                else if (this.ToId == LocalPlayer.MarkLevelUp().GetId())
+                else if (this.ToId == LocalPlayer.GetInstance().GetId())
                 {
                     atg = "[-]{0}[^{3}][@{1} Player_{2}][-]" + this.prefixConfig.to + this.prefixConfig.you + this.prefixConfig.speak + "{7}";
                 }
-                else if (this.FromId == LocalPlayer.MarkLevelUp().GetId())
+                else if (this.FromId == LocalPlayer.GetInstance().GetId())
                 {
                     atg = "[-]{0}" + this.prefixConfig.you + this.prefixConfig.to + "[^{6}][@{4} Player_{5}][-]" + this.prefixConfig.speak + "{7}";
                 }

@@ -302,7 +302,7 @@ namespace ActivityControllers
 		public static void SetVoiceHiperLink(ChannelType channel, string fileName, long voiceLength, GameObject link)
 		{
 			pendingPullFile = fileName;
-			ProtocolSender.SendProtocol(new GtPullFileGetToken { roleid = LocalPlayer.MarkLevelUp().GetId(), message_type = 0 });
+			ProtocolSender.SendProtocol(new GtPullFileGetToken { roleid = LocalPlayer.GetInstance().GetId(), message_type = 0 });
 		}
 
 		public static void PlayChatVoice(ChannelType channel, string fileName, long voiceLength, GameObject link) { SetVoiceHiperLink(channel, fileName, voiceLength, link); }

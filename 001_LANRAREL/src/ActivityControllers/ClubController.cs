@@ -181,7 +181,7 @@ namespace ActivityControllers
 
 		public void OpenMemberMenu(ClubMember member)
 		{
-			if(member.RoleId != ((Player)LocalPlayer.MarkLevelUp()).GetId())
+			if(member.RoleId != ((Player)LocalPlayer.GetInstance()).GetId())
 			{
 				PlayerMenuController menu = UIControllerManager.GetUIController<PlayerMenuController>("UIPlayerMenuController");
 				menu.ShowPlayerMenu(member.RoleId, member.Gender, member.RoleName);
@@ -403,7 +403,7 @@ namespace ActivityControllers
 		}
 		public int GetMoneyAmount(MoneyType type)
 		{
-			return LocalPlayer.MarkLevelUp().GetMoneyAmount(type);
+			return LocalPlayer.GetInstance().GetMoneyAmount(type);
 		}
 		public int GetContributeCost()
 		{
@@ -848,7 +848,7 @@ namespace ActivityControllers
 		{
 			if(!ValidateClubName(name, shortname))//输入为有效
 				return;
-			if(PlayerIdMapper.Instance().GetConfig().creatorMinLevel> LocalPlayer.MarkLevelUp().DisplayLevel())
+			if(PlayerIdMapper.Instance().GetConfig().creatorMinLevel> LocalPlayer.GetInstance().DisplayLevel())
 				SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().levelNotEnough,PlayerIdMapper.Instance().GetConfig().creatorMinLevel));
 			else
 			{
@@ -1439,7 +1439,7 @@ namespace ActivityControllers
 
 		private void OnDonateResult(long roleid, long contribution_total)
 		{
-			if(roleid == ((Player)LocalPlayer.MarkLevelUp()).GetId() && m_UIRoot != null)
+			if(roleid == ((Player)LocalPlayer.GetInstance()).GetId() && m_UIRoot != null)
 			{
 				m_UIRoot.UpdateHostInfo();
 			}

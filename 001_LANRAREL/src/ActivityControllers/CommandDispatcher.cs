@@ -47,15 +47,15 @@ namespace Gameplay
 			{
 				if (cash != null)
 				{
-					LocalPlayer.MarkLevelUp().ApplyShadowAt(cash.cash);
+					LocalPlayer.GetInstance().ApplyShadowAt(cash.cash);
 				}
 				else if (bindCash != null)
 				{
-					LocalPlayer.MarkLevelUp().HasVisibilityFlagBits(bindCash.cash);
+					LocalPlayer.GetInstance().HasVisibilityFlagBits(bindCash.cash);
 				}
 				else
 				{
-					LocalPlayer.MarkLevelUp().PlayAnimTemplate(money.money);
+					LocalPlayer.GetInstance().PlayAnimTemplate(money.money);
 				}
 				if (cashChanged != null)
 				{
@@ -63,16 +63,16 @@ namespace Gameplay
 				}
 			}
 			PlayerLevelUp levelUp = command as PlayerLevelUp;
-			if (levelUp != null && levelUp.roleid == LocalPlayer.MarkLevelUp().GetId())
+			if (levelUp != null && levelUp.roleid == LocalPlayer.GetInstance().GetId())
 			{
-				LocalPlayer.MarkLevelUp().DisplayLevel(levelUp.level);
+				LocalPlayer.GetInstance().DisplayLevel(levelUp.level);
 				ListItems.UIControllerProvider.GetLevelupHint().OnLevelUp(levelUp.level);
 			}
 			BaseInfoNotify baseInfo = command as BaseInfoNotify;
 			if (baseInfo != null)
 			{
-				LocalPlayer.MarkLevelUp().DisplayLevel(baseInfo.level);
-				LocalPlayer.MarkLevelUp().VipLevel(baseInfo.VIP_level);
+				LocalPlayer.GetInstance().DisplayLevel(baseInfo.level);
+				LocalPlayer.GetInstance().VipLevel(baseInfo.VIP_level);
 				ActivityControllers.CustomizeData.Instance.Load(baseInfo.customize_data);
 			}
 			ActivityControllers.CoupleManager.GetInstance().HandleCommand(command);

@@ -139,7 +139,7 @@ namespace ActivityControllers
 
 		private static long SelfId()
 		{
-			return LocalPlayer.MarkLevelUp().GetId();
+			return LocalPlayer.GetInstance().GetId();
 		}
 
 		private PersonalInfoString Strings()
@@ -235,7 +235,7 @@ namespace ActivityControllers
 		/// <summary>A vip couple: the local player has a vip level.</summary>
 		public bool IsVip()
 		{
-			return LocalPlayer.MarkLevelUp().VipLevel() > 0;
+			return LocalPlayer.GetInstance().VipLevel() > 0;
 		}
 		#endregion
 
@@ -332,7 +332,7 @@ namespace ActivityControllers
 		/// <summary>Sends the lover a kiss (action 1).</summary>
 		public void SwitchAction(int action)
 		{
-			long lover = LocalPlayer.MarkLevelUp().EnsureFlyPose();
+			long lover = LocalPlayer.GetInstance().EnsureFlyPose();
 			if (lover != 0)
 			{
 				ProtocolSender.SendProtocol(new PlayerSendLove { roleid = lover, flag = (sbyte)action });
@@ -487,7 +487,7 @@ namespace ActivityControllers
 		private bool OnLoverNotify(Command command)
 		{
 			long lover = (command as LoverNotify).lover;
-			LocalPlayer.MarkLevelUp().Stamp(lover);
+			LocalPlayer.GetInstance().Stamp(lover);
 			if (CommonPrefabs.Instance.panelRoot != null)
 			{
 				NGUITools.SetActive(CommonPrefabs.Instance.panelRoot, true);
@@ -502,7 +502,7 @@ namespace ActivityControllers
 		private bool OnLoverBreak(Command command)
 		{
 			long lover = command is LoverBreakNotify ? (command as LoverBreakNotify).lover : (command as LoverForceBreakNotify).lover;
-			LocalPlayer.MarkLevelUp().Stamp(0L);
+			LocalPlayer.GetInstance().Stamp(0L);
 			sweetEvents.Clear();
 			if (LoverRemoved != null)
 			{

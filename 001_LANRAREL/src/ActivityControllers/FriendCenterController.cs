@@ -182,7 +182,7 @@ namespace ActivityControllers
         {
             // Only events about the local player change the button. Events for other roles are
             // ignored.
-            if (q == LocalPlayer.MarkLevelUp().GetId() && this.view != null)
+            if (q == LocalPlayer.GetInstance().GetId() && this.view != null)
             {
                 this.view.EnableMeetRoomButton(false);
             }
@@ -190,7 +190,7 @@ namespace ActivityControllers
 
         private void OnNoteRemoved(long q)
         {
-            if (q == LocalPlayer.MarkLevelUp().GetId() && this.view != null)
+            if (q == LocalPlayer.GetInstance().GetId() && this.view != null)
             {
                 this.view.EnableMeetRoomButton(true);
             }
@@ -198,7 +198,7 @@ namespace ActivityControllers
 
         private void OnLookerAdded(long q)
         {
-            if (q == LocalPlayer.MarkLevelUp().GetId() && this.view != null)
+            if (q == LocalPlayer.GetInstance().GetId() && this.view != null)
             {
                 this.view.EnableMeetRoomButton(false);
             }
@@ -206,7 +206,7 @@ namespace ActivityControllers
 
         private void OnLookerRemoved(long q)
         {
-            if (q == LocalPlayer.MarkLevelUp().GetId() && this.view != null)
+            if (q == LocalPlayer.GetInstance().GetId() && this.view != null)
             {
                 this.view.EnableMeetRoomButton(true);
             }

@@ -175,7 +175,7 @@ namespace ActivityControllers
         {
             ProtocolSender.SendProtocol(new LANRAREL.FindQualifiedFriends
             {
-                roleid = LocalPlayer.MarkLevelUp().GetId(), 
+                roleid = LocalPlayer.GetInstance().GetId(), 
                 city = this.filter.CityCode, 
                 gender = this.filter.Gender, 
                 marriage = this.filter.Marriage, 
@@ -323,7 +323,7 @@ namespace ActivityControllers
         {
             ProtocolSender.SendProtocol(new LANRAREL.DatingAttend
             {
-                roleid = LocalPlayer.MarkLevelUp().GetId(),
+                roleid = LocalPlayer.GetInstance().GetId(),
                 filter_gender = this.GetGenderFilter(),
                 dating_fate = q
             });
@@ -354,7 +354,7 @@ namespace ActivityControllers
         {
             ProtocolSender.SendProtocol(new LANRAREL.DatingLeave
             {
-                roleid = LocalPlayer.MarkLevelUp().GetId(),
+                roleid = LocalPlayer.GetInstance().GetId(),
                 leave_reason = (int)q
             });
         }
@@ -448,7 +448,7 @@ namespace ActivityControllers
         {
             ProtocolSender.SendProtocol(new LANRAREL.DatingRoomInvite
             {
-                roleid = LocalPlayer.MarkLevelUp().GetId()
+                roleid = LocalPlayer.GetInstance().GetId()
             });
         }
 

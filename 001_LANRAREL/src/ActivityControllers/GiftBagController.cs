@@ -54,11 +54,11 @@ namespace ActivityControllers
 				Metadata.IvtrItemTemplate ivtrItem = Metadata.Template.GetValue(this.StartRoutine().gifts[i].id) as Metadata.IvtrItemTemplate;
 				if(ivtrItem == null)
 					continue;
-				if(this.StartRoutine().gifts[i].level_lower_bound > 0 && global::Gameplay.LocalPlayer.MarkLevelUp().DisplayLevel() < this.StartRoutine().gifts[i].level_lower_bound)
+				if(this.StartRoutine().gifts[i].level_lower_bound > 0 && global::Gameplay.LocalPlayer.GetInstance().DisplayLevel() < this.StartRoutine().gifts[i].level_lower_bound)
 					continue;
-				if(this.StartRoutine().gifts[i].level_upper_bound != 0 && global::Gameplay.LocalPlayer.MarkLevelUp().DisplayLevel() > this.StartRoutine().gifts[i].level_upper_bound)
+				if(this.StartRoutine().gifts[i].level_upper_bound != 0 && global::Gameplay.LocalPlayer.GetInstance().DisplayLevel() > this.StartRoutine().gifts[i].level_upper_bound)
 					continue;
-				if(ivtrItem.gender != Metadata.Gender.Both && ivtrItem.gender != global::Gameplay.LocalPlayer.MarkLevelUp().CurrentGender())
+				if(ivtrItem.gender != Metadata.Gender.Both && ivtrItem.gender != global::Gameplay.LocalPlayer.GetInstance().CurrentGender())
 					continue;
 				gifts.Add(new GiftBagController.GiftEntry() {
 					GiftIndex = i,

@@ -108,7 +108,7 @@ namespace ActivityControllers
         public void Name()
         {
             int mcurrency_max = dps.Item.Price1 * dps.count * dpr;
-            int money_amount = global::Gameplay.LocalPlayer.MarkLevelUp().GetMoneyAmount(dps.Item.MoneyType);
+            int money_amount = global::Gameplay.LocalPlayer.GetInstance().GetMoneyAmount(dps.Item.MoneyType);
             if (mcurrency_max > money_amount)
             {
                 ListItems.SysMessageController.Popup(global::Metadata.Config.Item<global::Metadata.ShopWords>().not_enough_money);

@@ -126,9 +126,9 @@ namespace ActivityControllers
 	    {
 	        if (bOpen)
 	        {
-	            if (LocalPlayer.MarkLevelUp().IsMainPlayerBusy())
+	            if (LocalPlayer.GetInstance().IsMainPlayerBusy())
 	            {
-	                if (LocalPlayer.MarkLevelUp().IsFollowing())
+	                if (LocalPlayer.GetInstance().IsFollowing())
 	                {
 	                    SysMessageController.Popup(Metadata.Config.Item<Metadata.NonDanceActionMsgConfig>().in_interactive_instant_action_hint, PopupMessage.MessageBoxStyle.Default);
 	                    return;
@@ -159,7 +159,7 @@ namespace ActivityControllers
 	    private IEnumerator _CoSwithItemBagType()
 	    {
 	        Debug.Log("~~~~~~~~~~~~~~~~~~~~~~~_CoSwithItemBagType");
-	        if (LocalPlayer.MarkLevelUp().RigLink() == null || (int)LocalPlayer.MarkLevelUp().RigLink().BabyType() < 3)
+	        if (LocalPlayer.GetInstance().RigLink() == null || (int)LocalPlayer.GetInstance().RigLink().BabyType() < 3)
 	        {
 	            Game.Instance.Inventory = GameSingleton.GetZeroTypeBagItems();
 	            SysMessageController.Popup(BabyManager.BabyConfig2.cannot_open_babyShop_hint, PopupMessage.MessageBoxStyle.Default, true);
@@ -203,8 +203,8 @@ namespace ActivityControllers
 
 	        // The pose is read before the demo player is recreated, so the demo player appears
 	        // where the local player stands.
-	        Vector3 pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
-	        Quaternion dir = ((SceneNode)LocalPlayer.MarkLevelUp()).GetRotation();
+	        Vector3 pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+	        Quaternion dir = ((SceneNode)LocalPlayer.GetInstance()).GetRotation();
 
 	        GameObject fixedCamera = GameObject.Find("FixedCamera");
 	        if (null != fixedCamera){
@@ -269,7 +269,7 @@ namespace ActivityControllers
 	    {
 	        if (this.m_ItemBagDlg != null)
 	        {
-	            this.m_ItemBagDlg.RefreshMoney(LocalPlayer.MarkLevelUp().Stamp(), LocalPlayer.MarkLevelUp().StartBlink(), LocalPlayer.MarkLevelUp().GameCoinAmount());
+	            this.m_ItemBagDlg.RefreshMoney(LocalPlayer.GetInstance().Stamp(), LocalPlayer.GetInstance().StartBlink(), LocalPlayer.GetInstance().GameCoinAmount());
 	        }
 	    }
 
@@ -489,7 +489,7 @@ namespace ActivityControllers
 
 	    private void PrepareChildPresenter()
 	    {
-	        if (LocalPlayer.MarkLevelUp().RigLink() == null)
+	        if (LocalPlayer.GetInstance().RigLink() == null)
 	        {
 	            Debug.LogError("No Baby taken out!!");
 	            return;
@@ -530,7 +530,7 @@ namespace ActivityControllers
 	    public void OnSwitchToChild()
 	    {
 	        Debug.Log("~~~~~~~~~~~~~~~~~~~~~~~OnSwitch2Child");
-	        if (LocalPlayer.MarkLevelUp().RigLink() == null || (int)LocalPlayer.MarkLevelUp().RigLink().BabyType() < 3)
+	        if (LocalPlayer.GetInstance().RigLink() == null || (int)LocalPlayer.GetInstance().RigLink().BabyType() < 3)
 	        {
 	            Game.Instance.Inventory = GameSingleton.GetZeroTypeBagItems();
 	            PopupMessage babyLevelHint = SysMessageController.Popup(BabyManager.BabyConfig2.cannot_open_babyShop_hint, PopupMessage.MessageBoxStyle.Default, true);
@@ -943,7 +943,7 @@ namespace ActivityControllers
 
 	    private void OnStopActionConfirmed(MessageContext context)
 	    {
-	        LocalPlayer.MarkLevelUp().SetControlEnabled(true, true);
+	        LocalPlayer.GetInstance().SetControlEnabled(true, true);
 	        this.OpenItemBagEnsure();
 	    }
 

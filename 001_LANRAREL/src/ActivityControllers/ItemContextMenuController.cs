@@ -70,7 +70,7 @@ namespace ActivityControllers
                     // 是否能合成道具？
                     bool synthetic = false;
                     foreach(var v in Metadata.Template.AllItems<Metadata.ItemSyntheticFormulaTemplate>()) {
-                        if(v.gender == Metadata.Gender.Both || v.gender == global::Gameplay.LocalPlayer.MarkLevelUp().CurrentGender()) {
+                        if(v.gender == Metadata.Gender.Both || v.gender == global::Gameplay.LocalPlayer.GetInstance().CurrentGender()) {
                             if(!v.is_hide) { // 不显示隐藏的合成公式。
                                 for(int i = 0; i < v.stuffItems.Length; i++) { // 遍历材料物品。
                                     if(v.stuffItems[i].itemID == item.ID) { // 如果材料物品列表中包含当前物品.

@@ -528,7 +528,7 @@ namespace ActivityControllers
 			
 			// The second pass only runs for mark 1 and resets ExtraData on active slots. Index -1
 			// is skipped here as in the other loops.
-			if (mark == 1 && LocalPlayer.MarkLevelUp().RigLink() != null)
+			if (mark == 1 && LocalPlayer.GetInstance().RigLink() != null)
 			{			
 				foreach (int id in activeSlots)
 				{	

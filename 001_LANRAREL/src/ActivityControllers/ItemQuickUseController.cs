@@ -304,7 +304,7 @@ namespace ActivityControllers
             // RigLink returns null, or for a shielded ID.
             if (Gameplay.WorldBase.Current().WorldType() == Metadata.WorldType.PlayRoom
                 || (controller != null && controller.IsReady() || (controller1 != null && controller1.GetTicketCount()))
-                || ((item.isBabyItem == 1 && Gameplay.LocalPlayer.MarkLevelUp().RigLink() == null) || hasShortcutUseItem)//宠物装备道具不可打开
+                || ((item.isBabyItem == 1 && Gameplay.LocalPlayer.GetInstance().RigLink() == null) || hasShortcutUseItem)//宠物装备道具不可打开
                 )//活动直播间不能快捷弹出
             {
                 return false;

@@ -81,16 +81,16 @@ namespace ActivityControllers
             // By default the balance is the Stamp amount. Game coin and RBinding use their own
             // amounts, and RAll adds Stamp and y together. For example, 30 plus 20 gives a balance
             // of 50.
-            int playerRMB = Gameplay.LocalPlayer.MarkLevelUp().Stamp();
+            int playerRMB = Gameplay.LocalPlayer.GetInstance().Stamp();
             switch (type) {
             case Metadata.MoneyType.GameCoin:
-                playerRMB = Gameplay.LocalPlayer.MarkLevelUp().GameCoinAmount();
+                playerRMB = Gameplay.LocalPlayer.GetInstance().GameCoinAmount();
                 break;
             case Metadata.MoneyType.RBinding:
-                playerRMB = Gameplay.LocalPlayer.MarkLevelUp().StartBlink();
+                playerRMB = Gameplay.LocalPlayer.GetInstance().StartBlink();
                 break;
             case Metadata.MoneyType.RAll:
-                playerRMB = Gameplay.LocalPlayer.MarkLevelUp().Stamp() + Gameplay.LocalPlayer.MarkLevelUp().StartBlink();
+                playerRMB = Gameplay.LocalPlayer.GetInstance().Stamp() + Gameplay.LocalPlayer.GetInstance().StartBlink();
                 break;
 
             }

@@ -311,7 +311,7 @@ namespace ActivityControllers
         /// </summary>
         public void UseGiftCard(string g)
         {
-            ProtocolSender.SendProtocol(new LANRAREL.UseGiftCard(){cardnumber=new LANRAREL.Common.Octets(Encoding.UTF8.GetBytes(g)),roleid=LocalPlayer.MarkLevelUp().GetId()});
+            ProtocolSender.SendProtocol(new LANRAREL.UseGiftCard(){cardnumber=new LANRAREL.Common.Octets(Encoding.UTF8.GetBytes(g)),roleid=LocalPlayer.GetInstance().GetId()});
         }
         #endregion
     }

@@ -66,7 +66,7 @@ namespace ActivityControllers
                 actionnum = 1,
                 actiontype = 0,
                 retcode = 0,
-                roleid = LocalPlayer.MarkLevelUp().GetId(),
+                roleid = LocalPlayer.GetInstance().GetId(),
                 targetroleid = 0L
             };
             return CommandDispatcher.Instance.DispatchCommand(_re);
@@ -138,7 +138,7 @@ namespace ActivityControllers
             this.client.OnRecvProtocol(null, send);
             if (operate.oper == 4)
             {
-                LocalPlayer player = LocalPlayer.MarkLevelUp();
+                LocalPlayer player = LocalPlayer.GetInstance();
                 RankPlayer rankPlayer = new RankPlayer
                 {
                     roleId = ((Player)player).GetId(),

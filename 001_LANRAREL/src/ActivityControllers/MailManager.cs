@@ -82,7 +82,7 @@ namespace ActivityControllers
 
 		private static long RoleId()
 		{
-			return LocalPlayer.MarkLevelUp().GetId();
+			return LocalPlayer.GetInstance().GetId();
 		}
 
 		/// <summary>The mail a reply is about; null when the reply refuses or the mail is unknown.</summary>

@@ -291,7 +291,7 @@ namespace ActivityControllers
 
         public void HandleOnDancing()
         {
-            LocalPlayer.MarkLevelUp().SetControlEnabled(false, true);
+            LocalPlayer.GetInstance().SetControlEnabled(false, true);
         }
 
         public void SetMainMenu(bool state)
@@ -334,7 +334,7 @@ namespace ActivityControllers
                 foreach (RankPlayer player in NoteRegistry.GetInstance().GetPlayers())
                 {
                     // The local player is left out of their own target list.
-                    if (((Player)LocalPlayer.MarkLevelUp()).GetId() != player.Id)
+                    if (((Player)LocalPlayer.GetInstance()).GetId() != player.Id)
                     {
                         var tmp = new RoomPlayerData { PlayerId = player.Id, PlayerName = player.Name };
                         list_社交列表.AddItem(tmp);
@@ -342,7 +342,7 @@ namespace ActivityControllers
                 }
                 foreach (RankPlayer player in LookerManager.GetInstance().GetLookers())
                 {
-                    if (((Player)LocalPlayer.MarkLevelUp()).GetId() != player.Id)
+                    if (((Player)LocalPlayer.GetInstance()).GetId() != player.Id)
                     {
                         // Lookers are added after room players and marked with the Leader role.
                         var tmp = new RoomPlayerData { PlayerId = player.Id, PlayerName = player.Name, Role = RoomPlayerData.PlayerRole.Leader };
@@ -442,7 +442,7 @@ namespace ActivityControllers
                 {
                     foreach (Metadata.NonDanceActionInteractiveTemplate[] templates in NonDanceActionManager.Instance().GetInteractiveTemplateSets())
                     {
-                        int index = (int)LocalPlayer.MarkLevelUp().CurrentGender();
+                        int index = (int)LocalPlayer.GetInstance().CurrentGender();
                         // Each template set is indexed by the player's gender, with a fallback
                         // entry two slots further on. A set is skipped when both slots are null.
                         // When only the gender slot is null, the fallback slot is used instead.
@@ -556,7 +556,7 @@ namespace ActivityControllers
             PersonalInfoController pi = UIControllerManager.GetUIController<PersonalInfoController>("UIPersonalInfoController");
             if (!pi.IsSelfInfoVisible())
             {
-                pi.SetLoverId(((Player)LocalPlayer.MarkLevelUp()).GetId());
+                pi.SetLoverId(((Player)LocalPlayer.GetInstance()).GetId());
             }
             else
             {
@@ -568,19 +568,19 @@ namespace ActivityControllers
         {
             // With no lover there is only a hint. With a lover, a Stamp of 0 sends a marriage
             // request; otherwise personal info opens.
-            if (LocalPlayer.MarkLevelUp().EnsureFlyPose() == 0L)
+            if (LocalPlayer.GetInstance().EnsureFlyPose() == 0L)
             {
                 Metadata.PersonalInfoString personalInfoString = Metadata.Config.Item<Metadata.PersonalInfoString>();
                 SysMessageController.Popup(personalInfoString.textNoLoverHint);
             }
             else
             {
-                if (((Player)LocalPlayer.MarkLevelUp()).Stamp() == 0L)
+                if (((Player)LocalPlayer.GetInstance()).Stamp() == 0L)
                 {
                     CoupleInfoController coupleController = UIControllerManager.GetUIController<CoupleInfoController>("UICoupleController");
 
                     if (null != coupleController)
-                        coupleController.RequestMarry(((Player)LocalPlayer.MarkLevelUp()).GetId(), false);
+                        coupleController.RequestMarry(((Player)LocalPlayer.GetInstance()).GetId(), false);
                     return;
                 }
                 else
@@ -719,7 +719,7 @@ namespace ActivityControllers
 
             Player player = ItemRegistry.GetInstance().FindById(playerRoleID);
             if (null != player)
-                LocalPlayer.MarkLevelUp().StartMallEntryFor(player);
+                LocalPlayer.GetInstance().StartMallEntryFor(player);
 
             // The player list closes before the action starts, whether or not a matching player
             // was found.
@@ -860,8 +860,8 @@ namespace ActivityControllers
 
                         if (config.items[i].type == Metadata.MainMenu.ItemType.VIP)
                         {
-                            // The VIP entry appears only when LocalPlayer.GetBack() is true.
-                            if (!LocalPlayer.GetBack()) continue;
+                            // The VIP entry appears only when LocalPlayer.IsVipSystemOpen() is true.
+                            if (!LocalPlayer.IsVipSystemOpen()) continue;
                         }
 
                         ConnectionOptions item = new ConnectionOptions()

@@ -113,7 +113,7 @@ namespace ActivityControllers
                 {
                     HintItemId = BabyManager.BabyConfig2.itemLockHolderItemId;
                 }
-                else if (LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Male)
+                else if (LocalPlayer.GetInstance().CurrentGender() == Gender.Male)
                 {
                     HintItemId = formula.generalMaleMakeItem.itemID;
                 }

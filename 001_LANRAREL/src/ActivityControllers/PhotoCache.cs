@@ -185,7 +185,7 @@ namespace ActivityControllers
         {
             // The service is told whether the role is the local player's own. The form posts the
             // bool as "True" or "False", while only the log line lowercases it.
-            bool isSelf = key.roleId == LocalPlayer.MarkLevelUp().GetId();
+            bool isSelf = key.roleId == LocalPlayer.GetInstance().GetId();
 
             WWWForm form = new WWWForm();
             form.AddField("serverid", key.serverId.ToString());
@@ -333,7 +333,7 @@ namespace ActivityControllers
         private IEnumerator QueryFacePhotoRoutine(int serverId, long roleId, FaceKey key)
         {
             DebugLog.irv("_CoQueryFacePhoto_Client2");
-            bool isSelf = roleId == LocalPlayer.MarkLevelUp().GetId();
+            bool isSelf = roleId == LocalPlayer.GetInstance().GetId();
 
             WWWForm form = new WWWForm();
             form.AddField("serverid", serverId.ToString());

@@ -338,7 +338,7 @@ class QueryGetPlayerInfo_Re : QueryBase
         Gameplay.ProtocolSender.SendProtocol(new LANRAREL.GetPlayerInfo()
             {
                 target_roleid = (long)roleid,
-                roleid = ((Gameplay.Player)Gameplay.LocalPlayer.MarkLevelUp()).GetId(),
+                roleid = ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId(),
                 client_data = (sbyte)ticket
             });
     }

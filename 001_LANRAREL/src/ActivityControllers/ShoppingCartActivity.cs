@@ -59,7 +59,7 @@ namespace ActivityControllers
                 calc.value = info.ShoppingCount;
                 items.Add(calc);
             }
-            ProtocolSender.SendProtocol(new LANRAREL.DecBlackShopSellItem() { roleid = LocalPlayer.MarkLevelUp().GetId(), client_data = client_data, sell_items = items });
+            ProtocolSender.SendProtocol(new LANRAREL.DecBlackShopSellItem() { roleid = LocalPlayer.GetInstance().GetId(), client_data = client_data, sell_items = items });
 
         }
         #endregion

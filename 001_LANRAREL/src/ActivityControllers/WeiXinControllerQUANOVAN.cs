@@ -462,7 +462,7 @@ namespace ActivityControllers
 			isEliteRank = is_elite;
 			var p = new LANRAREL.StageGetRank();
 			p.stageid = currentSubchapter;
-			p.roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.MarkLevelUp()).GetId();
+			p.roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
 			// The board type is stored in isEliteRank before sending, because OnStageRankReceived
 			// checks the reply against it.
 			p.rank_type = isEliteRank ? (byte)2 : (byte)1;

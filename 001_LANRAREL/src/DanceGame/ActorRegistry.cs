@@ -336,8 +336,8 @@ namespace DanceGame
                     }
                 }
             }
-            // Current-player focus returns to the value from LocalPlayer.MarkLevelUp().
-            DanceProcessorBase.GetInstance().SetCurrentPlayer(LocalPlayer.MarkLevelUp());
+            // Current-player focus returns to the value from LocalPlayer.GetInstance().
+            DanceProcessorBase.GetInstance().SetCurrentPlayer(LocalPlayer.GetInstance());
             var bots = DancePartnerManager.Instance().Partners();
             if (bots != null)
             {

@@ -261,7 +261,7 @@ namespace DanceGame
 
 		private static long LocalId()
 		{
-			Player player = LocalPlayer.MarkLevelUp();
+			Player player = LocalPlayer.GetInstance();
 			return player == null ? 0L : player.GetId();
 		}
 

@@ -131,7 +131,7 @@ namespace DanceGame
 
 		public static void reqStopBabyWork(long babyId)
 		{
-			ProtocolSender.SendProtocol(new BabyWorkCancel() { roleid = LocalPlayer.MarkLevelUp().GetId(), babyid = babyId });
+			ProtocolSender.SendProtocol(new BabyWorkCancel() { roleid = LocalPlayer.GetInstance().GetId(), babyid = babyId });
 		}
 
 		/// <summary>
@@ -147,7 +147,7 @@ namespace DanceGame
 		/// </summary>
 		public static void DoBet()
 		{
-			ProtocolSender.SendProtocol(new QuizTermListGet() { roleid = LocalPlayer.MarkLevelUp().GetId() });
+			ProtocolSender.SendProtocol(new QuizTermListGet() { roleid = LocalPlayer.GetInstance().GetId() });
 		}
 
 		public static void QuizTopCurGet()

@@ -172,7 +172,7 @@ namespace DanceGame {
 		private static bool IsInDanceRole(Player s) {
 			// For the local player the role comes from the room state; for everyone else it comes
 			// from the player's own scene kind. Role a counts as not dancing.
-			bool isLocal = s.GetId() == LocalPlayer.MarkLevelUp().GetId();
+			bool isLocal = s.GetId() == LocalPlayer.GetInstance().GetId();
 
 			PlayerRole role;
 			if(isLocal)

@@ -47,7 +47,7 @@ namespace DanceGame
 			MusicEnd music_end = new MusicEnd();
 			music_end.scorelist = new RpcDataVector<PlayerDanceScore>();
             var danceScore = new PlayerDanceScore();
-			danceScore.roleid = LocalPlayer.MarkLevelUp().GetId();
+			danceScore.roleid = LocalPlayer.GetInstance().GetId();
 			// The accuracy is a fraction where 1.0 means perfect. For example, 0.9 lands in grade
 			// 3 and 0.69 in grade 5.
 			danceScore.accuracy = (float) NoteProcessor.GetInstance().JudgeEffects().GetScore();

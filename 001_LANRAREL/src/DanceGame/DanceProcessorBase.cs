@@ -55,7 +55,7 @@ namespace DanceGame
 			if (IsSingleDancerState())
 			{
 				global::Gameplay.Player player = GetDancers()[0];
-				global::App.Layout.DebugLog.Log(player == global::Gameplay.LocalPlayer.MarkLevelUp(), "The only DancingPlayers should be the HostPlayer", new object[0]);
+				global::App.Layout.DebugLog.Log(player == global::Gameplay.LocalPlayer.GetInstance(), "The only DancingPlayers should be the HostPlayer", new object[0]);
 				partnerManager.SpawnPartners(player.CurrentGender());
 				// Example: with 3 partners the array has 4 slots, the player in slot 0 and the
 				// partners in slots 1 to 3.
@@ -123,7 +123,7 @@ namespace DanceGame
 				Vector3 position = p1.GetGameObject().transform.position;
 				return position.x.CompareTo(p2.GetGameObject().transform.position.x);
 			});
-			global::Gameplay.LocalPlayer localPlayer = global::Gameplay.LocalPlayer.MarkLevelUp();
+			global::Gameplay.LocalPlayer localPlayer = global::Gameplay.LocalPlayer.GetInstance();
 			SetCurrentPlayer(localPlayer);
 			DeactivatePlayers();
 			OnStart();

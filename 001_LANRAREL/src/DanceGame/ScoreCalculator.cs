@@ -242,7 +242,7 @@ namespace DanceGame
 				// current beat has passed that position plus missPunishPhase * 96 beats.
 				if (player.CoolCharges() == -1 || MusicPlayback.GetCurrent().GetCurrentBeat() > player.CoolCharges() + config.missPunishPhase * 96)
 				{
-					section.SetBlood(section.GetBlood() - config.bloodDecTable[global::Gameplay.LocalPlayer.MarkLevelUp().VipLevel()][music.Level - 1]);
+					section.SetBlood(section.GetBlood() - config.bloodDecTable[global::Gameplay.LocalPlayer.GetInstance().VipLevel()][music.Level - 1]);
 				}
 				// Low-health is signalled only when a change crosses 35% of full blood. Example:
 				// with bloodFull 100, the threshold is 35.

@@ -1493,9 +1493,9 @@ namespace Gameplay
                 }
                 // The cast to object compares references, so the link is cleared only when the
                 // local player's link is this very instance.
-                if ((object)LocalPlayer.MarkLevelUp().RigLink() == (object)this)
+                if ((object)LocalPlayer.GetInstance().RigLink() == (object)this)
                 {
-                    LocalPlayer.MarkLevelUp().RigLink(null);
+                    LocalPlayer.GetInstance().RigLink(null);
                 }
             }
             if (null != this.babyModel)
@@ -1749,7 +1749,7 @@ namespace Gameplay
 			if (WorldBase.Current ().WorldType () == WorldType.WaitRoom) {
 				// The mood hint appears only for the local player's own baby, matched by the
 				// player's id or stamp.
-				if (this.BabyId () == ((Player)LocalPlayer.MarkLevelUp ()).GetId () || this.BabyId () == ((Player)LocalPlayer.MarkLevelUp ()).Stamp ()) {
+				if (this.BabyId () == ((Player)LocalPlayer.GetInstance ()).GetId () || this.BabyId () == ((Player)LocalPlayer.GetInstance ()).Stamp ()) {
 					string defaultMoodHint = this.infantMoodConfig.mood_change_hints [(int)this.Mood ()];
 					string hintsMessage = string.Format ("{0}{1}{2}", this.BabyName (), this.chatPrefixConfig.speak, defaultMoodHint);
 					ChatMessenger.ShowSystemMessage (hintsMessage);
@@ -1911,7 +1911,7 @@ namespace Gameplay
 
 			// Lines are spoken only for the local player's baby, matched by either the player's id
 			// or stamp.
-			if (this.BabyId () != ((Player)LocalPlayer.MarkLevelUp ()).GetId () && this.BabyId () != ((Player)LocalPlayer.MarkLevelUp ()).Stamp ())
+			if (this.BabyId () != ((Player)LocalPlayer.GetInstance ()).GetId () && this.BabyId () != ((Player)LocalPlayer.GetInstance ()).Stamp ())
 				return;
 
 			if (null == this.BabyModel ())
@@ -1947,7 +1947,7 @@ namespace Gameplay
 				int index = UnityEngine.Random.Range (0, languages.Count);
 
 				string language = languages [index].language;
-				string name = (LocalPlayer.MarkLevelUp ().CurrentGender () == Metadata.Gender.Male) ? this.childLanguageConfig.father : this.childLanguageConfig.mother;
+				string name = (LocalPlayer.GetInstance ().CurrentGender () == Metadata.Gender.Male) ? this.childLanguageConfig.father : this.childLanguageConfig.mother;
 
 				// The chosen name is passed five times, so a language template may use any of the
 				// placeholders {0} through {4}.
@@ -1968,7 +1968,7 @@ namespace Gameplay
 			if (WorldBase.Current ().WorldType () == WorldType.RoleCreateRoom) {
 				RefreshInventoryInCreateRoom ();
 			} else {
-				BabyController baby = LocalPlayer.MarkLevelUp ().RigLink ();
+				BabyController baby = LocalPlayer.GetInstance ().RigLink ();
 				if (null == baby)
 					return;
 

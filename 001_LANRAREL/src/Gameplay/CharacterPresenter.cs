@@ -141,7 +141,7 @@ namespace Gameplay
 			}
 
 			// Nothing is animated while this flag is set; the timers keep their last values.
-			if(LocalPlayer.MarkLevelUp().IsMallPending())
+			if(LocalPlayer.GetInstance().IsMallPending())
 			return;
 						
 			string aniname = string.Empty;
@@ -217,7 +217,7 @@ namespace Gameplay
             UnityEngine.Random.seed = (int)time;
 
 			global::DanceGame.BabyManager tm = global::DanceGame.BabyManager.Instance();
-			BabyController user = LocalPlayer.MarkLevelUp().RigLink();
+			BabyController user = LocalPlayer.GetInstance().RigLink();
 
 			switch (user.BabyType())
 			{
@@ -310,7 +310,7 @@ namespace Gameplay
 		
 		public void PlayMoodExpression()
 		{
-            BabyController user = LocalPlayer.MarkLevelUp().RigLink();
+            BabyController user = LocalPlayer.GetInstance().RigLink();
             if (user == null)
             {
                 return;
@@ -331,7 +331,7 @@ namespace Gameplay
 
 		public void PlayRandomExpression (float time)
 		{
-			BabyController user = LocalPlayer.MarkLevelUp().RigLink();
+			BabyController user = LocalPlayer.GetInstance().RigLink();
             if (user == null)
             {
                 return;
@@ -383,7 +383,7 @@ namespace Gameplay
 			if (lastmoodexpressiontime < 0)
 			{
 				lastmoodexpressiontime = time;
-				BabyController user = LocalPlayer.MarkLevelUp().RigLink();
+				BabyController user = LocalPlayer.GetInstance().RigLink();
 				if (user != null)
 				{
 					float minidletime = 0;

@@ -65,7 +65,7 @@ namespace Gameplay {
         /// item in myClothes refills it.
         /// </summary>
         public static void PlaceItemsInWaitRoom(List<ItemDisplay> myClothes, List<int> eqList, Vector3 pos, Quaternion rot) {
-            BabyController baby = LocalPlayer.MarkLevelUp().RigLink();
+            BabyController baby = LocalPlayer.GetInstance().RigLink();
 
             // Logs and returns without doing anything when the local player has no baby.
             if (null == baby) {
@@ -102,11 +102,11 @@ namespace Gameplay {
             if (demoBaby == null || null == demoBaby.ModelObject()) {
                 return;
             }
-            LocalPlayer player = LocalPlayer.MarkLevelUp();
+            LocalPlayer player = LocalPlayer.GetInstance();
             if (null == player) {
                 return;
             }
-            BabyController baby = LocalPlayer.MarkLevelUp().RigLink();
+            BabyController baby = LocalPlayer.GetInstance().RigLink();
             if (null == baby) {
                 return;
             }
@@ -157,21 +157,21 @@ namespace Gameplay {
             Quaternion camRot = Quaternion.identity;
             Transform fixedCam = GameObject.Find("FixedCamera").transform;
 
-            BabyController baby = LocalPlayer.MarkLevelUp().RigLink();
+            BabyController baby = LocalPlayer.GetInstance().RigLink();
             if (WorldBase.Current().WorldType() == WorldType.RoleCreateRoom) {
 
                 //新生成的宝宝的位置要与现在服务器上尚未选择的宝宝的位置相同
-                pos = (LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? DefaultFemalePosition : DefaultMalePosition);
-                rot = (LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? DefaultFemaleRotation : DefaultMaleRotation);
+                pos = (LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? DefaultFemalePosition : DefaultMalePosition);
+                rot = (LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? DefaultFemaleRotation : DefaultMaleRotation);
 
                 camPos = PlayerCameraPosition;
                 camRot = PlayerCameraRotation;
 
             } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 if (baby != null && baby.BabyType() == AvatarBuilder.AgeGroup.Child) {
-                    pos = ((SceneNode)LocalPlayer.MarkLevelUp().RigLink()).GetPosition();
+                    pos = ((SceneNode)LocalPlayer.GetInstance().RigLink()).GetPosition();
                 } else {
-                    pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
+                    pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
                 }
 
                 // Faces the demo toward the world origin on the horizontal plane. A position
@@ -291,21 +291,21 @@ namespace Gameplay {
             Quaternion camRot = Quaternion.identity;
             Transform fixedCam = GameObject.Find("FixedCamera").transform;
 
-            BabyController activeBaby = LocalPlayer.MarkLevelUp().RigLink();
+            BabyController activeBaby = LocalPlayer.GetInstance().RigLink();
             if (WorldBase.Current().WorldType() == WorldType.RoleCreateRoom) {
 
                 //新生成的宝宝的位置要与现在服务器上尚未选择的宝宝的位置相同
-                pos = (LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? DefaultFemalePosition : DefaultMalePosition);
-                rot = (LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? DefaultFemaleRotation : DefaultMaleRotation);
+                pos = (LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? DefaultFemalePosition : DefaultMalePosition);
+                rot = (LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? DefaultFemaleRotation : DefaultMaleRotation);
 
                 camPos = PlayerCameraPosition;
                 camRot = PlayerCameraRotation;
 
             } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 if (activeBaby != null && activeBaby.BabyType() == AvatarBuilder.AgeGroup.Child) {
-                    pos = ((SceneNode)LocalPlayer.MarkLevelUp().RigLink()).GetPosition();
+                    pos = ((SceneNode)LocalPlayer.GetInstance().RigLink()).GetPosition();
                 } else {
-                    pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
+                    pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
                 }
 
                 Vector3 dir = Vector3.zero - pos;
@@ -407,7 +407,7 @@ namespace Gameplay {
 
         public static void ExitDemoBaby() {
             if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
-                LocalPlayer.MarkLevelUp().SetVisibilityFlag(false, Player.VisibilityFlag.All);
+                LocalPlayer.GetInstance().SetVisibilityFlag(false, Player.VisibilityFlag.All);
             }
             // Saves the baby's transform and hides it in the wait room; in other scenes it hides
             // the hall page's demo baby instead.
@@ -417,7 +417,7 @@ namespace Gameplay {
 
         public static void SaveBabyTransform() {
             if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
-                BabyController wBaby = LocalPlayer.MarkLevelUp().RigLink();   //waitRoomBaby
+                BabyController wBaby = LocalPlayer.GetInstance().RigLink();   //waitRoomBaby
 
                 if (null != wBaby) {
                     //记录坐标和朝向
@@ -439,7 +439,7 @@ namespace Gameplay {
             HidePreviews();
 
             if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
-                BabyController wBaby = LocalPlayer.MarkLevelUp().RigLink();   //waitRoomBaby
+                BabyController wBaby = LocalPlayer.GetInstance().RigLink();   //waitRoomBaby
                 if (null != wBaby) {
                     wBaby.SetDisplayFlag(true, BabyController.DisplayFlag.Extra);
 
@@ -494,15 +494,15 @@ namespace Gameplay {
                 fixedCam.position = savedCameraPosition;
                 fixedCam.rotation = savedCameraRotation;
 
-                LocalPlayer.MarkLevelUp().SetVisibilityFlag(true, Player.VisibilityFlag.All);
+                LocalPlayer.GetInstance().SetVisibilityFlag(true, Player.VisibilityFlag.All);
                 // The predicate is created once and reused on every call.
                 if (null == readyPredicate) {
                     readyPredicate = new AsyncTask.TaskPredicate(IsActiveControllerReady);
                 }
                 AsyncTask.Enqueue(null, null, readyPredicate, (context) => {
 
-                    if (((Player)LocalPlayer.MarkLevelUp()).HasVisibilityFlag(Player.VisibilityFlag.Body) && WorldBase.Current().WorldType() == WorldType.WaitRoom) {
-                        ((Player)LocalPlayer.MarkLevelUp()).EnterWorld(_pos, _rot, WorldBase.Current().WorldType());
+                    if (((Player)LocalPlayer.GetInstance()).HasVisibilityFlag(Player.VisibilityFlag.Body) && WorldBase.Current().WorldType() == WorldType.WaitRoom) {
+                        ((Player)LocalPlayer.GetInstance()).EnterWorld(_pos, _rot, WorldBase.Current().WorldType());
                     }
                     return true;
 
@@ -553,7 +553,7 @@ namespace Gameplay {
                 // Saves the wait-room camera so StartDemoPlayer can restore it later.
                 savedCameraPosition = fixedCam.position;
                 savedCameraRotation = fixedCam.rotation;
-                pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
+                pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
 
                 Vector3 dir = Vector3.zero - pos;
                 dir.y = 0;
@@ -576,8 +576,8 @@ namespace Gameplay {
             if (inventory != null) {
                 AvatarBuilder builder = demo.Character();
                 builder.LoadInventory(inventory);
-            } else if (LocalPlayer.MarkLevelUp().CurrentGender() == gender) {
-                elements = demo.GetItemDisplays(LocalPlayer.MarkLevelUp().ActiveController());
+            } else if (LocalPlayer.GetInstance().CurrentGender() == gender) {
+                elements = demo.GetItemDisplays(LocalPlayer.GetInstance().ActiveController());
             } else {
                 // Another gender with no inventory gets a random look instead of the player's
                 // outfit.
@@ -668,7 +668,7 @@ namespace Gameplay {
             } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 savedCameraPosition = fixedCam.position;
                 savedCameraRotation = fixedCam.rotation;
-                pos = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
+                pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
 
                 Vector3 dir = Vector3.zero - pos;
                 dir.y = 0;
@@ -685,12 +685,12 @@ namespace Gameplay {
                 float screendL = Mathf.Atan(1f - screenspotX * 2f) * Mathf.Rad2Deg;
                 camRot = Quaternion.Euler(5.202879f, rot.eulerAngles.y + 180f + screendL, 0f);
             }
-            CharacterPresenter demo = GetDemoPlayer(LocalPlayer.MarkLevelUp().CurrentGender());
+            CharacterPresenter demo = GetDemoPlayer(LocalPlayer.GetInstance().CurrentGender());
 
-            List<ItemDisplay> elements = demo.GetItemDisplays(LocalPlayer.MarkLevelUp().ActiveController());
+            List<ItemDisplay> elements = demo.GetItemDisplays(LocalPlayer.GetInstance().ActiveController());
 
             AsyncTask.Enqueue(null, null, (context) => {
-                return demo.Character().AreItemsReady() && LocalPlayer.MarkLevelUp().ActiveController().AreItemsReady();
+                return demo.Character().AreItemsReady() && LocalPlayer.GetInstance().ActiveController().AreItemsReady();
             }, (context) => {
                 // elements is never null here, so no guard is needed before the loop.
                 foreach (ItemDisplay item in elements) {
@@ -724,7 +724,7 @@ namespace Gameplay {
             if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 maleDemoPlayer.SetRenderersEnabled(false);
                 femaleDemoPlayer.SetRenderersEnabled(false);
-                LocalPlayer.MarkLevelUp().SetVisibilityFlag(false, Player.VisibilityFlag.All);
+                LocalPlayer.GetInstance().SetVisibilityFlag(false, Player.VisibilityFlag.All);
             } else {
                 maleDemoPlayer.SetRenderersEnabled(false);
                 femaleDemoPlayer.SetRenderersEnabled(false);
@@ -795,7 +795,7 @@ namespace Gameplay {
         }
 
         private static bool IsActiveControllerReady(object context) {
-            return LocalPlayer.MarkLevelUp().ActiveController().AreItemsReady();
+            return LocalPlayer.GetInstance().ActiveController().AreItemsReady();
         }
 
         public delegate bool ValidityCheck();

@@ -84,7 +84,7 @@ namespace Gameplay
 					
 					state = NonDanceActionState.Finished;
 					
-					LocalPlayer.MarkLevelUp().SetControlEnabled(true, true);
+					LocalPlayer.GetInstance().SetControlEnabled(true, true);
 				}
 				else 
 				{

@@ -122,14 +122,14 @@ namespace Gameplay
 		}
 
 		/// <summary>
-		/// Every player other than the one whose id matches LocalPlayer.MarkLevelUp() is cast to
+		/// Every player other than the one whose id matches LocalPlayer.GetInstance() is cast to
 		/// ElsePlayerController, so each such entry must be of that type.
 		/// </summary>
 		public void DisableOthers()
 		{
 			foreach (var player in _players.Values)
 			{
-				if (player.GetId() != ((Player) LocalPlayer.MarkLevelUp()).GetId())
+				if (player.GetId() != ((Player) LocalPlayer.GetInstance()).GetId())
 				{
 					var controller = player as ElsePlayerController;
 					controller.ResetPlayer(false);

@@ -12,7 +12,7 @@ namespace Gameplay
 	/// <summary>
 	/// Local avatar in the waiting room: turns tap, arrow-key and joystick input into motor
 	/// directions and reports moves and stops to the server. Only the most recently built instance
-	/// is reachable through MarkLevelUp.
+	/// is reachable through GetInstance.
 	/// </summary>
 	internal class LocalPlayer : Player
 	{
@@ -102,7 +102,7 @@ namespace Gameplay
 			}
 		}
 
-		public static bool GetBack()
+		public static bool IsVipSystemOpen()
 		{
 			return Metadata.Config.Item<Metadata.VIPConfig>().open_vip_system;
 		}
@@ -701,7 +701,7 @@ namespace Gameplay
 			}
 		}
 
-		public static LocalPlayer MarkLevelUp()
+		public static LocalPlayer GetInstance()
 		{
 			return LocalPlayer.instance;
 		}

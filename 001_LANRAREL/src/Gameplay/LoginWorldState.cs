@@ -51,9 +51,9 @@ namespace Gameplay
 			ChatMessenger.Reset();
 			RankManager.ClearTableCache();
 			FriendMatchManager.GetInstance().ResetState();
-			if (LocalPlayer.MarkLevelUp() != null)
+			if (LocalPlayer.GetInstance() != null)
 			{
-				((Player)LocalPlayer.MarkLevelUp()).SetMovementLocked(false);
+				((Player)LocalPlayer.GetInstance()).SetMovementLocked(false);
 			}
 			ItemRegistry.GetInstance().Clear2();
 			// Web player builds set the kick flag to 1, all others to 0.

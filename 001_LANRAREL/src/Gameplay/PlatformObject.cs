@@ -349,7 +349,7 @@ namespace Gameplay
 				ProtocolSender.SendProtocol(new AppValidateReceipt
 				{
 					app_receipt = new Octets(args[0]),
-					roleid = LocalPlayer.MarkLevelUp().GetId()
+					roleid = LocalPlayer.GetInstance().GetId()
 				});
 			}
 			return false;

@@ -946,7 +946,7 @@ namespace Gameplay
 
 		public static void ShowGfxIfSelected(Player player)
 		{
-			if (LocalPlayer.MarkLevelUp().SelectedPlayer() == player)
+			if (LocalPlayer.GetInstance().SelectedPlayer() == player)
 			{
 				player.ShowGfx(PlayerGfxType.PlayerSelected);
 			}
@@ -1284,9 +1284,9 @@ namespace Gameplay
 			// RestoreInteractionState then re-applies them on the new model.
 			this.interactionState.mallPending = this.mallPending;
 			this.interactionState.inMall = this.inMall;
-			if (LocalPlayer.MarkLevelUp().SelectedPlayer() == this)
+			if (LocalPlayer.GetInstance().SelectedPlayer() == this)
 			{
-				LocalPlayer.MarkLevelUp().StartMallEntryFor(null);
+				LocalPlayer.GetInstance().StartMallEntryFor(null);
 				this.interactionState.wasSelected = true;
 			}
 			else
@@ -1305,7 +1305,7 @@ namespace Gameplay
 			}
 			if (this.interactionState.wasSelected)
 			{
-				LocalPlayer.MarkLevelUp().StartMallEntryFor(this);
+				LocalPlayer.GetInstance().StartMallEntryFor(this);
 			}
 		}
 
@@ -1501,7 +1501,7 @@ namespace Gameplay
 
 		public bool IsMainPlayerBusy()
 		{
-			return LocalPlayer.MarkLevelUp().IsBusy();
+			return LocalPlayer.GetInstance().IsBusy();
 		}
 
 		public bool IsFollowing()
@@ -1531,7 +1531,7 @@ namespace Gameplay
 				// The local player leaving a bound action ends the parent's action locally only
 				// when it is the follow type and in state 0. Otherwise the end is sent to the
 				// room.
-				if (isLocal && this == LocalPlayer.MarkLevelUp())
+				if (isLocal && this == LocalPlayer.GetInstance())
 				{
 					NonDanceActionBase parentState = this.bindParent.ActiveState();
 					if (parentState is InteractionActionBase && (int)parentState.State() == 0)
@@ -2040,7 +2040,7 @@ namespace Gameplay
 			// The name is centred by shifting it left by half its screen width. A VIP icon then
 			// takes the left part of that span.
 			float offsetX = -this.NameTitle.guiText.GetScreenRect().width / 2f;
-			if (LocalPlayer.GetBack() && this.VipLevel() > 0)
+			if (LocalPlayer.IsVipSystemOpen() && this.VipLevel() > 0)
 			{
 				offsetX = this.ApplyVipIcon(scale);
 			}
@@ -3786,7 +3786,7 @@ namespace Gameplay
 		public void VipLevel(int value)
 		{
 			this.vipLevel = value;
-			if (this == LocalPlayer.MarkLevelUp())
+			if (this == LocalPlayer.GetInstance())
 			{
 				PlayerGuideManager2.GetInstance().FinishGuidesOfKind(PlayerGuideManager2.GuideStatusKind.Vip);
 			}

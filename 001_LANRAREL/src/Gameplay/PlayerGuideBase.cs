@@ -76,7 +76,7 @@ namespace Gameplay
                 PlayerGuideStep.ListItemGlitter listGlitter = this.StepTemplate.listGlitter;
                 // The boy and girl id lists are chosen by the local player's gender. Every other
                 // gendered lookup here uses the same rule.
-                int[] ids = (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Male) ? listGlitter.ids_boy : listGlitter.ids_girl;
+                int[] ids = (LocalPlayer.GetInstance().CurrentGender() == Metadata.Gender.Male) ? listGlitter.ids_boy : listGlitter.ids_girl;
                 int dest = -1;
                 for (int i = 0; i < ids.Length; i++)
                 {
@@ -164,7 +164,7 @@ namespace Gameplay
             {
                 this.InitUIManager();
             }
-            int[] ids = (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Male) ? this.StepTemplate.listGlitter.ids_boy : this.StepTemplate.listGlitter.ids_girl;
+            int[] ids = (LocalPlayer.GetInstance().CurrentGender() == Metadata.Gender.Male) ? this.StepTemplate.listGlitter.ids_boy : this.StepTemplate.listGlitter.ids_girl;
             this.uiManager.AddItemAction(this.Template.name, new ListItemBindingRegistry.ItemActionHandler((data, ui, i) => this.OnStepGlitterChanged(data, true, true)), ids, this.StepTemplate.listGlitter.listName, this.StepTemplate.listGlitter.searchType);
         }
 
@@ -457,7 +457,7 @@ namespace Gameplay
             }
             // The tip is shown only once per step, and only if the player's gendered word list is
             // non-empty. Once false, it stays false until a step change resets it.
-            this.needSayWords = this.needSayWords && ((((LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Female) && (this.StepTemplate.npcWords_girl != null)) && (this.StepTemplate.npcWords_girl.Length > 0)) || (((LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Male) && (this.StepTemplate.npcWords_boy != null)) && (this.StepTemplate.npcWords_boy.Length > 0)));
+            this.needSayWords = this.needSayWords && ((((LocalPlayer.GetInstance().CurrentGender() == Metadata.Gender.Female) && (this.StepTemplate.npcWords_girl != null)) && (this.StepTemplate.npcWords_girl.Length > 0)) || (((LocalPlayer.GetInstance().CurrentGender() == Metadata.Gender.Male) && (this.StepTemplate.npcWords_boy != null)) && (this.StepTemplate.npcWords_boy.Length > 0)));
             if (found)
             {
                 if (this.needSayWords)
@@ -465,7 +465,7 @@ namespace Gameplay
                     TutorialGuideController uIController = UIControllerManager.GetUIController<TutorialGuideController>("UIPlayerGuideController");
                     // While a tip is shown, no markers are placed. The callback re-enters through
                     // OnStepGlitterChanged to add them.
-                    uIController.StartGuide(new TutorialGuideController.GuideCallback(this.OnStepGlitterChanged), null, (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Female) ? this.StepTemplate.npcWords_girl : this.StepTemplate.npcWords_boy);
+                    uIController.StartGuide(new TutorialGuideController.GuideCallback(this.OnStepGlitterChanged), null, (LocalPlayer.GetInstance().CurrentGender() == Metadata.Gender.Female) ? this.StepTemplate.npcWords_girl : this.StepTemplate.npcWords_boy);
                 }
                 else
                 {

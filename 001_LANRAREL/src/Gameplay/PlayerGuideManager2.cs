@@ -54,9 +54,9 @@ namespace Gameplay
 				// RoleCreateRoom serves two cases: a local player id of zero or less means role
 				// creation, a positive id means the wait hall.
 				case GameStatusBase.WorldTypeDefine.RoleCreateWorld:
-					return WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom && !(((Player)LocalPlayer.MarkLevelUp()).GetId() > 0L);
+					return WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom && !(((Player)LocalPlayer.GetInstance()).GetId() > 0L);
 				case GameStatusBase.WorldTypeDefine.WaitHall:
-					return WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom && ((Player)LocalPlayer.MarkLevelUp()).GetId() > 0L;
+					return WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom && ((Player)LocalPlayer.GetInstance()).GetId() > 0L;
 				case GameStatusBase.WorldTypeDefine.WaitingRoom:
 					return WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom;
 				default:
@@ -76,9 +76,9 @@ namespace Gameplay
 				GameStatusBase.ItemInBag itemInBag = statusBase as GameStatusBase.ItemInBag;
 				// Gender picks which id and count arrays apply; the three arrays are matched by
 				// index.
-				int[] array = LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? itemInBag.girl_ids : itemInBag.boy_ids;
-				int[] array2 = LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? itemInBag.girl_ids_max_count : itemInBag.boy_ids_max_count;
-				int[] array3 = LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? itemInBag.girl_ids_min_count : itemInBag.boy_ids_min_count;
+				int[] array = LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? itemInBag.girl_ids : itemInBag.boy_ids;
+				int[] array2 = LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? itemInBag.girl_ids_max_count : itemInBag.boy_ids_max_count;
+				int[] array3 = LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? itemInBag.girl_ids_min_count : itemInBag.boy_ids_min_count;
 				// No item ids means no restriction.
 				if (array == null || array.Length == 0)
 				{
@@ -107,7 +107,7 @@ namespace Gameplay
 			public bool IsSatisfied(GameStatusBase statusBase)
 			{
 				GameStatusBase.ItemInShoppingCart itemInShoppingCart = statusBase as GameStatusBase.ItemInShoppingCart;
-				int[] array = LocalPlayer.MarkLevelUp().CurrentGender() == Gender.Female ? itemInShoppingCart.girl_ids : itemInShoppingCart.boy_ids;
+				int[] array = LocalPlayer.GetInstance().CurrentGender() == Gender.Female ? itemInShoppingCart.girl_ids : itemInShoppingCart.boy_ids;
 				// The cart is looked up by the shop controller's gender, while the item ids follow
 				// the local player's gender.
 				global::ListItems.ShopController shopController = UIControllerManager.GetUIController<global::ListItems.ShopController>("UIShopController");
@@ -176,9 +176,9 @@ namespace Gameplay
 				GameStatusBase.VIPStatus vipStatus = statusBase as GameStatusBase.VIPStatus;
 				// A bound of -1 disables that side, so min=-1, max=3 accepts VIP levels up to 3
 				// inclusive.
-				if (vipStatus.vipLevelMax == -1 || vipStatus.vipLevelMax >= LocalPlayer.MarkLevelUp().VipLevel())
+				if (vipStatus.vipLevelMax == -1 || vipStatus.vipLevelMax >= LocalPlayer.GetInstance().VipLevel())
 				{
-					if (vipStatus.vipLevelMin == -1 || vipStatus.vipLevelMin <= LocalPlayer.MarkLevelUp().VipLevel())
+					if (vipStatus.vipLevelMin == -1 || vipStatus.vipLevelMin <= LocalPlayer.GetInstance().VipLevel())
 					{
 						return true;
 					}

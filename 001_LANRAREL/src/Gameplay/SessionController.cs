@@ -653,8 +653,8 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionCreate_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			LocalPlayer.MarkLevelUp().ClubId(factionCreate_Re.factionid);
-			RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
+			LocalPlayer.GetInstance().ClubId(factionCreate_Re.factionid);
+			RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
 			PlayerIdMapper.GetInstance().HandleFactionCreate(p);
 			return HandleResult.OK;
 		}
@@ -727,7 +727,7 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionDismiss_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			LocalPlayer.MarkLevelUp().ClubId(0L);
+			LocalPlayer.GetInstance().ClubId(0L);
 			if (this.OnFactionDismissed != null)
 			{
 				this.OnFactionDismissed(p);
@@ -756,7 +756,7 @@ namespace Gameplay
 				return HandleResult.OK;
 			}
 			ClubString clubString = Config.Item<ClubString>();
-			LocalPlayer host = LocalPlayer.MarkLevelUp();
+			LocalPlayer host = LocalPlayer.GetInstance();
 			if (factionExpel_Re.expellee == host.GetId())
 			{
 				string text = string.Format(clubString.kickOutMsgToSelf, host.ClubTitleName());
@@ -771,7 +771,7 @@ namespace Gameplay
 			{
 				string text2 = string.Format(clubString.kickOutMsgToOther, factionExpel_Re.expellee_name.getString());
 				ChatMessenger.d(text2);
-				RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
+				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
 			}
 			return HandleResult.OK;
 		}
@@ -784,11 +784,11 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionInfo_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			if (factionInfo_Re.factionid == LocalPlayer.MarkLevelUp().ClubId())
+			if (factionInfo_Re.factionid == LocalPlayer.GetInstance().ClubId())
 			{
-				LocalPlayer.MarkLevelUp().ClubTitleName(factionInfo_Re.factionname.getString());
-				LocalPlayer.MarkLevelUp().ClubBadgeLevel(factionInfo_Re.level);
-				LocalPlayer.MarkLevelUp().ClubIconName(factionInfo_Re.factionsimplename.getString());
+				LocalPlayer.GetInstance().ClubTitleName(factionInfo_Re.factionname.getString());
+				LocalPlayer.GetInstance().ClubBadgeLevel(factionInfo_Re.level);
+				LocalPlayer.GetInstance().ClubIconName(factionInfo_Re.factionsimplename.getString());
 			}
 			if (this.OnFactionInfoReceived != null)
 			{
@@ -812,7 +812,7 @@ namespace Gameplay
 				RequestSender.SendFactionEx();
 				if (factionInvite_Re.flag == 1)
 				{
-					RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
+					RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
 				}
 			}
 			else if (factionInvite_Re.flag == 2)
@@ -858,10 +858,10 @@ namespace Gameplay
 			Debug.Log("_OnProtocol_FactionJoinNotify");
 			FactionJoinNotify factionJoinNotify = p as FactionJoinNotify;
 			ClubString clubString = Config.Item<ClubString>();
-			if (factionJoinNotify.roleid == LocalPlayer.MarkLevelUp().GetId())
+			if (factionJoinNotify.roleid == LocalPlayer.GetInstance().GetId())
 			{
-				LocalPlayer.MarkLevelUp().ClubId(factionJoinNotify.factionid);
-				RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
+				LocalPlayer.GetInstance().ClubId(factionJoinNotify.factionid);
+				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
 				if (this.OnFactionJoined != null)
 				{
 					this.OnFactionJoined(factionJoinNotify);
@@ -884,7 +884,7 @@ namespace Gameplay
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(factionLeave_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			LocalPlayer host = LocalPlayer.MarkLevelUp();
+			LocalPlayer host = LocalPlayer.GetInstance();
 			if (host.GetId() == factionLeave_Re.roleid)
 			{
 				host.ClubId(0L);
@@ -917,7 +917,7 @@ namespace Gameplay
 		private HandleResult OnFactionMasterUpdateNotify(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionMasterUpdateNotify");
-			RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
+			RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
 			PlayerIdMapper.GetInstance().HandleMasterUpdate(p);
 			return HandleResult.OK;
 		}
@@ -1234,7 +1234,7 @@ namespace Gameplay
 			}
 			else if (this._glink.Status == LinkState.Disconnected && this._glink.LinkCloseCode != CloseCode.CLOSE_ACTIVE)
 			{
-				LocalPlayer host = LocalPlayer.MarkLevelUp();
+				LocalPlayer host = LocalPlayer.GetInstance();
 				DebugLog.irv("DisconnectResponse, host={0}", new object[]
 				{
 					host
@@ -1594,10 +1594,10 @@ namespace Gameplay
 			RoomState.GetInstance().SetSceneIndex(pvpPKNotify.musicid);
 			RoomState.GetInstance().SetRoomKind(PlayerRole.c);
 			RankPlayer self = new RankPlayer();
-			self.a = LocalPlayer.MarkLevelUp().GetId();
-			self.ilw = LocalPlayer.MarkLevelUp().DisplayName();
-			self.ilx = (sbyte)LocalPlayer.MarkLevelUp().CurrentGender();
-			self.b = (sbyte)LocalPlayer.MarkLevelUp().DisplayLevel();
+			self.a = LocalPlayer.GetInstance().GetId();
+			self.ilw = LocalPlayer.GetInstance().DisplayName();
+			self.ilx = (sbyte)LocalPlayer.GetInstance().CurrentGender();
+			self.b = (sbyte)LocalPlayer.GetInstance().DisplayLevel();
 			((uuuu)NoteRegistry.b()).a(self);
 			Gender rivalGender = (Gender)((pvpPKNotify.rival.gender != 0) ? 1 : 0);
 			ElsePlayerController rivalPlayer = new ElsePlayerController(pvpPKNotify.rival.name.getString(), rivalGender);
@@ -1721,7 +1721,7 @@ namespace Gameplay
 				localPlayer.GetAnimationState(roleinfo.invation_mask);
 				localPlayer.SetRoleName(roleinfo.invation_code.getUTF8String());
 				localPlayer.DisplayLevel((short)roleinfo.level);
-				LocalPlayer.MarkLevelUp().SetSparkEnabled(roleinfo.is_first_cashadded == 1);
+				LocalPlayer.GetInstance().SetSparkEnabled(roleinfo.is_first_cashadded == 1);
 				Game.Instance.CurServerId = roleinfo.server_id;
 				this.SaveHostPlayerPrefs();
 				HostPlayerData.Current.ApplyRoleInfo(roleList_Re.roleinfo);
@@ -1754,8 +1754,8 @@ namespace Gameplay
 		}
 		private void SaveHostPlayerPrefs()
 		{
-			PlayerPrefs.SetString("HostPlayerName", LocalPlayer.MarkLevelUp().DisplayName());
-			PlayerPrefs.SetInt("HostPlayerGender", (int)LocalPlayer.MarkLevelUp().CurrentGender());
+			PlayerPrefs.SetString("HostPlayerName", LocalPlayer.GetInstance().DisplayName());
+			PlayerPrefs.SetInt("HostPlayerGender", (int)LocalPlayer.GetInstance().CurrentGender());
 			PlayerPrefs.Save();
 		}
 		private HandleResult OnCreateRoleRe(Protocol p)
@@ -1781,9 +1781,9 @@ namespace Gameplay
 			HostPlayerData.Current.SetEquipment(createRole_Re.roleinfo.equipment);
 			this.SetRoleCreateTime(TimeFormatter.FromUnixTime(createRole_Re.roleinfo.create_time));
 			RoleCreateController roleCreateController2 = UIControllerManager.GetUIController("UIRoleCreateRoomController") as RoleCreateController;
-			LocalPlayer.MarkLevelUp().ActiveController(new AvatarBuilder((Gender)createRole_Re.roleinfo.gender));
-			LocalPlayer.MarkLevelUp().ActiveController().LoadInventory(createRole_Re.roleinfo.equipment);
-			LocalPlayer.MarkLevelUp().SetId(this._roleId);
+			LocalPlayer.GetInstance().ActiveController(new AvatarBuilder((Gender)createRole_Re.roleinfo.gender));
+			LocalPlayer.GetInstance().ActiveController().LoadInventory(createRole_Re.roleinfo.equipment);
+			LocalPlayer.GetInstance().SetId(this._roleId);
 			if (roleCreateController2 != null)
 			{
 				roleCreateController2.SetVisible(false);
@@ -1819,14 +1819,14 @@ namespace Gameplay
 			}
 			// A created role and one picked from the list both get here.
 			Shop.Init(Template.Items<ShopItemTemplate>());
-			ItemRegistry.GetInstance().SetHolder(LocalPlayer.MarkLevelUp());
-			ItemRegistry.GetInstance().Add(LocalPlayer.MarkLevelUp());
+			ItemRegistry.GetInstance().SetHolder(LocalPlayer.GetInstance());
+			ItemRegistry.GetInstance().Add(LocalPlayer.GetInstance());
 			Debug.Log("Role Selected.");
 			DebugLog.irv("p.auth.Count = {0}", new object[]
 			{
 				selectRole_Re.auth.Count
 			});
-			LocalPlayer.MarkLevelUp().SetMovementLocked(selectRole_Re.auth.Count > 0);
+			LocalPlayer.GetInstance().SetMovementLocked(selectRole_Re.auth.Count > 0);
 			EnterWorld enterWorld = (EnterWorld)Protocol.Create(72);
 			enterWorld.roleid = this._roleId;
 			this._glink.SendProtocol(enterWorld);
@@ -1852,18 +1852,18 @@ namespace Gameplay
 			ProtocolSender.SendCommand(p3);
 			Debug.Log("********Sycn Arena Musci : GetAllArenaMusic**********");
 			RequestSender.SendGetAllArenaMusic();
-			if (LocalPlayer.MarkLevelUp().ClubId() > 0L)
+			if (LocalPlayer.GetInstance().ClubId() > 0L)
 			{
-				RequestSender.SendFactionInfo(LocalPlayer.MarkLevelUp().ClubId(), (sbyte)0);
+				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
 			}
 			RequestSender.SendRoleFactionEx();
 			RequestSender.SendFactionEx();
 			ProtocolSender.SendCommand(new GetTaskInfo());
-			if (!TutorialManager.Instance().IsSkipTutorial() || LocalPlayer.MarkLevelUp() == null || LocalPlayer.MarkLevelUp().DisplayLevel() <= Config.Item<WaitHallConfig>().freeHallLowLev)
+			if (!TutorialManager.Instance().IsSkipTutorial() || LocalPlayer.GetInstance() == null || LocalPlayer.GetInstance().DisplayLevel() <= Config.Item<WaitHallConfig>().freeHallLowLev)
 			{
 				Game.Instance.HallType = HallKind.b;
 			}
-			else if (LocalPlayer.MarkLevelUp().DisplayLevel() <= Config.Item<WaitHallConfig>().pvpHallLowLev)
+			else if (LocalPlayer.GetInstance().DisplayLevel() <= Config.Item<WaitHallConfig>().pvpHallLowLev)
 			{
 				Game.Instance.HallType = HallKind.d;
 			}
@@ -1884,7 +1884,7 @@ namespace Gameplay
 					playerBriefInfo.name = new Octets(roleRecord.name);
 					playerBriefInfo.level = roleRecord.level;
 					playerBriefInfo.equipment = HostPlayerData.Current.BuildEquipmentInventory();
-					LocalPlayer.MarkLevelUp().InitFromBriefInfo(playerBriefInfo);
+					LocalPlayer.GetInstance().InitFromBriefInfo(playerBriefInfo);
 					PlayRoomScene.c();
 				}
 				else
@@ -1897,16 +1897,16 @@ namespace Gameplay
 				QueryGetPlayerInfo_Re.Instance.GetData(this.GetRoleId(), new Action<PlayerInfoEntry>(this.OnPlayerInfoReceived));
 			}
 			this._isLoggedIn = true;
-			if (LocalPlayer.MarkLevelUp() != null)
+			if (LocalPlayer.GetInstance() != null)
 			{
-				if (ExtendedString.IsNullOrEmpty(LocalPlayer.MarkLevelUp().MallEntryRoutine()))
+				if (ExtendedString.IsNullOrEmpty(LocalPlayer.GetInstance().MallEntryRoutine()))
 				{
 					ProtocolSender.SendCommand(new RecommendGetInvationCode());
 				}
 				if (Game.Instance.NetworkState == NetworkState.Online)
 				{
 					Debug.Log("Send user data, serverid:" + Game.Instance.CurServerId);
-					ApiManager.PlatformApi.a(LocalPlayer.MarkLevelUp().GetId(), LocalPlayer.MarkLevelUp().DisplayName(), (int)LocalPlayer.MarkLevelUp().DisplayLevel(), LocalPlayer.MarkLevelUp().VipLevel(), (long)Game.Instance.CurServerId, Game.Instance.CurServerName, (long)TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
+					ApiManager.PlatformApi.a(LocalPlayer.GetInstance().GetId(), LocalPlayer.GetInstance().DisplayName(), (int)LocalPlayer.GetInstance().DisplayLevel(), LocalPlayer.GetInstance().VipLevel(), (long)Game.Instance.CurServerId, Game.Instance.CurServerName, (long)TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
 				}
 			}
 			return HandleResult.OK;
@@ -1915,7 +1915,7 @@ namespace Gameplay
 		{
 			CashFirstAddNotify cashFirstAddNotify = p as CashFirstAddNotify;
 			Debug.Log("_OnProtocol_CashFirstAddNotify");
-			LocalPlayer.MarkLevelUp().SetSparkEnabled(true);
+			LocalPlayer.GetInstance().SetSparkEnabled(true);
 			return HandleResult.OK;
 		}
 		private HandleResult OnDeleteRoleRe(Protocol p)
@@ -1927,7 +1927,7 @@ namespace Gameplay
 			}
 			DebugLog.irv("Role Deleted.", new object[0]);
 			this._roleId = -1L;
-			LocalPlayer.MarkLevelUp().SetDisplayName("");
+			LocalPlayer.GetInstance().SetDisplayName("");
 			return HandleResult.OK;
 		}
 		private HandleResult OnMigrateGuestRe(Protocol p)
@@ -2254,7 +2254,7 @@ namespace Gameplay
 				{
 					SysStatusController.SetStatus(SysStatusController.SysStatus.None);
 				}
-				LocalPlayer.MarkLevelUp().InitFromBriefInfo(ar.Info.playerinfo);
+				LocalPlayer.GetInstance().InitFromBriefInfo(ar.Info.playerinfo);
 				PlayRoomScene.c();
 			}
 			else

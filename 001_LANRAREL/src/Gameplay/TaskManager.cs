@@ -143,7 +143,7 @@ namespace Gameplay
 			// templates are ever shown. A null showCond shows the task with no further checks.
 			// Level bounds are inclusive: lowerLevel 10 and upperLevel 20 admit levels 10 through
 			// 20.
-			var	player	= LocalPlayer.MarkLevelUp();
+			var	player	= LocalPlayer.GetInstance();
 			
 			TaskTemplate taskTemp = Template.GetValue(taskId) as TaskTemplate;
 			if (taskTemp == null)
@@ -342,7 +342,7 @@ namespace Gameplay
 			// is_married requires Stamp() to be non-zero.
 			if (taskTemp.showCond.is_married)
 			{
-				if (((Player)LocalPlayer.MarkLevelUp()).Stamp() == 0)
+				if (((Player)LocalPlayer.GetInstance()).Stamp() == 0)
 				{
 					return false;
 				}
@@ -352,7 +352,7 @@ namespace Gameplay
 			// and needs both.
 			if (taskTemp.showCond.faction_level_range != null)
 			{
-				if ((LocalPlayer.MarkLevelUp().ClubBadgeLevel() < taskTemp.showCond.faction_level_range[0]) || (LocalPlayer.MarkLevelUp().ClubBadgeLevel() > taskTemp.showCond.faction_level_range[1]))
+				if ((LocalPlayer.GetInstance().ClubBadgeLevel() < taskTemp.showCond.faction_level_range[0]) || (LocalPlayer.GetInstance().ClubBadgeLevel() > taskTemp.showCond.faction_level_range[1]))
 				{
 					return false;
 				}
@@ -376,7 +376,7 @@ namespace Gameplay
 			// Mirrors CanShowTask without the style, marriage, club level and room checks; a null
 			// acceptCond accepts. Here the repeat limits run before the time checks, which only
 			// changes which reason gets logged.
-			var	player	= LocalPlayer.MarkLevelUp();
+			var	player	= LocalPlayer.GetInstance();
 			
 			TaskTemplate taskTemp = Template.GetValue(taskId) as TaskTemplate;
 			if (taskTemp == null)

@@ -251,7 +251,7 @@ namespace Gameplay
                 progressDelegate = new MBLoadingProgress.oo(WaitRoomWorld.GetLoadingProgress);
             }
             MBLoadingProgress.progressDelegate = progressDelegate;
-            LocalPlayer.MarkLevelUp().SetMovingFlag(false);
+            LocalPlayer.GetInstance().SetMovingFlag(false);
             WaitRoomWorld world = new WaitRoomWorld(stateId, string.Empty);
             if (!BackgroundMusicPlayer.Instance().IsPlaying())
             {

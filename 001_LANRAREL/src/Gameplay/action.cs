@@ -180,13 +180,13 @@ namespace Gameplay
 			if (m_interactiveTemplate.TryGetValue(command, out templateGroup))
 			{
 				int index;
-				if (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Male)
+				if (LocalPlayer.GetInstance().CurrentGender() == Metadata.Gender.Male)
 					index = 0;
 				else
 					index = 1;
-                if (LocalPlayer.MarkLevelUp().SelectedPlayer() != null)
+                if (LocalPlayer.GetInstance().SelectedPlayer() != null)
                 {
-					if (LocalPlayer.MarkLevelUp().SelectedPlayer().CurrentGender() == Metadata.Gender.Female)
+					if (LocalPlayer.GetInstance().SelectedPlayer().CurrentGender() == Metadata.Gender.Female)
 						index += 2;
 					template = templateGroup[index];
 				}
@@ -225,8 +225,8 @@ namespace Gameplay
                 action.actiontype = 0;
                 action.actionid = single.id;
                 action.actionnum = 1;
-                if (LocalPlayer.MarkLevelUp().SelectedPlayer() != null)
-                    action.targetroleid = LocalPlayer.MarkLevelUp().SelectedPlayer().GetId();
+                if (LocalPlayer.GetInstance().SelectedPlayer() != null)
+                    action.targetroleid = LocalPlayer.GetInstance().SelectedPlayer().GetId();
                 ProtocolSender.SendCommand(action);
             }
             else if (particular is Metadata.NonDanceActionInteractiveTemplate)
@@ -272,7 +272,7 @@ namespace Gameplay
             action.actionid = particular.id;
             // This dereferences the selected player without a null check. It relies on
             // CheckInteractiveConditions having rejected a missing selection first.
-            action.targetroleid = LocalPlayer.MarkLevelUp().SelectedPlayer().GetId();
+            action.targetroleid = LocalPlayer.GetInstance().SelectedPlayer().GetId();
             action.actionnum = 1;
             ProtocolSender.SendCommand(action);
             DebugLog.irv("RoomAction Send!!! actiontype: {0}, actionid: {1}, targetroleid: {2}", action.actiontype, action.actionid, action.targetroleid);
@@ -280,7 +280,7 @@ namespace Gameplay
 		 
 		private bool CheckSingleConditions(Metadata.NonDanceActionSingleTemplate particular, out string error)
 		{
-			LocalPlayer instance = LocalPlayer.MarkLevelUp();
+			LocalPlayer instance = LocalPlayer.GetInstance();
 			// When the player is busy, an idle state gets the downloading message and any other
 			// state gets the "stop other action" message.
 			if (instance.IsBusy())
@@ -295,7 +295,7 @@ namespace Gameplay
 				}
 				return false;
 			}
-			if (particular.initiator_gender != Metadata.Gender.Both && particular.initiator_gender != LocalPlayer.MarkLevelUp().CurrentGender())
+			if (particular.initiator_gender != Metadata.Gender.Both && particular.initiator_gender != LocalPlayer.GetInstance().CurrentGender())
 			{
                 error = m_msgConfig.error_wrong_gender;
 				return false;
@@ -306,18 +306,18 @@ namespace Gameplay
 
 		private bool CheckInteractiveConditions(Metadata.NonDanceActionInteractiveTemplate particular, out string error)
 		{
-			LocalPlayer instance = LocalPlayer.MarkLevelUp();
+			LocalPlayer instance = LocalPlayer.GetInstance();
 			if (instance.IsBusy())
 			{
                 error = m_msgConfig.error_stop_other_action;
 				return false;
 			}
-			if (LocalPlayer.MarkLevelUp().SelectedPlayer() == null)
+			if (LocalPlayer.GetInstance().SelectedPlayer() == null)
 			{
                 error = m_msgConfig.error_no_selected_player;
 				return false;
 			}
-            if (LocalPlayer.MarkLevelUp().SelectedPlayer().IsMallPending())
+            if (LocalPlayer.GetInstance().SelectedPlayer().IsMallPending())
             {
                 error = m_msgConfig.error_in_mall;
                 return false;
@@ -487,7 +487,7 @@ namespace Gameplay
         /// </summary>
         public int CheckRestriction(Metadata.NonDanceActionRestrictTemplate particular)
         {
-            LocalPlayer instance = LocalPlayer.MarkLevelUp();
+            LocalPlayer instance = LocalPlayer.GetInstance();
             int equipId;
             switch (particular.restrict_type)
             {
@@ -556,7 +556,7 @@ namespace Gameplay
             if (m_actionValidation == null)
                 m_actionValidation = new Dictionary<Metadata.Template, int>();
             m_actionValidation.Clear();
-            Metadata.Gender gender = LocalPlayer.MarkLevelUp().CurrentGender();
+            Metadata.Gender gender = LocalPlayer.GetInstance().CurrentGender();
             foreach (Metadata.NonDanceActionInteractiveTemplate[] templateGroup in m_interactiveTemplate.Values)
 			{
                 foreach (Metadata.NonDanceActionInteractiveTemplate template in templateGroup)
@@ -734,9 +734,9 @@ namespace Gameplay
         /// </summary>
         public Metadata.NonDanceActionInteractiveTemplate FindDisplayedItemAction()
         {
-            if (LocalPlayer.MarkLevelUp().ActiveController() == null)
+            if (LocalPlayer.GetInstance().ActiveController() == null)
                 return null;
-            ItemDisplay itemDisplay = LocalPlayer.MarkLevelUp().ActiveController().GetItemAt(56);
+            ItemDisplay itemDisplay = LocalPlayer.GetInstance().ActiveController().GetItemAt(56);
             if (itemDisplay == null)
                 return null;
             foreach (Metadata.NonDanceActionInteractiveTemplate item in Metadata.Template.Items<Metadata.NonDanceActionInteractiveTemplate>())

@@ -62,7 +62,7 @@ public class UITopicExchangeItem : UIListItemBase
 
         // The cost in prob.index is compared against ShapeFlags before the confirmation dialog is
         // shown.
-        if (LocalPlayer.MarkLevelUp().ShapeFlags() < prob.index)
+        if (LocalPlayer.GetInstance().ShapeFlags() < prob.index)
         {
             SysMessageController.Popup(TopicLottery.topicStrings.exchangeError);
             return;

@@ -47,7 +47,7 @@ namespace ListItems
 
 		private static long SelfId()
 		{
-			return LocalPlayer.MarkLevelUp().GetId();
+			return LocalPlayer.GetInstance().GetId();
 		}
 
 		#region lists
@@ -169,7 +169,7 @@ namespace ListItems
 		/// <summary>Asks the lover's basic info; the callback gets the lover once it is known.</summary>
 		public static void RequestRelationInfo(Action<SocialPlayer> callback)
 		{
-			long loverId = LocalPlayer.MarkLevelUp().EnsureFlyPose();
+			long loverId = LocalPlayer.GetInstance().EnsureFlyPose();
 			if (loverId == 0)
 			{
 				return;
@@ -653,7 +653,7 @@ namespace ListItems
 			{
 				infoHandlers(state);
 			}
-			if (info.id == LocalPlayer.MarkLevelUp().EnsureFlyPose() && loverQueries.Count > 0)
+			if (info.id == LocalPlayer.GetInstance().EnsureFlyPose() && loverQueries.Count > 0)
 			{
 				SocialPlayer lover = new SocialPlayer { RoleId = info.id, Name = state.Name, Gender = info.gender, Job = info.gender, Level = info.level, Server = info.server_id, IsOnline = true };
 				lover.AddCategory(SocialPlayer.SocialCategory.Lover);

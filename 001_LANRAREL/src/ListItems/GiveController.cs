@@ -50,7 +50,7 @@ namespace ListItems
             m_WaysOfPayments = null;
 
             m_SendMessage = Config.Item<MailString>().giveGiftTitle_Shop;
-            m_SendMessage = string.Format(m_SendMessage, global::Gameplay.LocalPlayer.MarkLevelUp().DisplayName());
+            m_SendMessage = string.Format(m_SendMessage, global::Gameplay.LocalPlayer.GetInstance().DisplayName());
 
             global::DanceGame.DialogManager.Instance().GetUI(typeof(UIGiveDlg), ShowGiftDlg);
         }
@@ -68,7 +68,7 @@ namespace ListItems
             selectedIvtrItem = null;
 
             m_SendMessage = Config.Item<MailString>().giveGiftTitle_Shop;
-            m_SendMessage = string.Format(m_SendMessage, global::Gameplay.LocalPlayer.MarkLevelUp().DisplayName());
+            m_SendMessage = string.Format(m_SendMessage, global::Gameplay.LocalPlayer.GetInstance().DisplayName());
             SendCallback = shopFriendHandler;
 
 			global::DanceGame.DialogManager.Instance().GetUI(typeof(UIGiveDlg), ShowShopItemsDlg);

@@ -175,7 +175,7 @@ namespace ListItems
         private bool OnRoomMember(RoomRoleInfo info)
         {
             bool looker = info.player_type == 1;
-            if (info.roleid == global::Gameplay.LocalPlayer.MarkLevelUp().GetId())
+            if (info.roleid == global::Gameplay.LocalPlayer.GetInstance().GetId())
             {
                 global::Gameplay.RoomState.GetInstance().SetRoomKind(info.player_type == 3 ? global::Gameplay.PlayerRole.c : looker ? global::Gameplay.PlayerRole.Looker : global::Gameplay.PlayerRole.Normal);
             }
@@ -233,7 +233,7 @@ namespace ListItems
             {
                 return false;
             }
-            return OnRoomOperation(global::Gameplay.LocalPlayer.MarkLevelUp().GetId(), data.oper, data.argument1, data.argument3);
+            return OnRoomOperation(global::Gameplay.LocalPlayer.GetInstance().GetId(), data.oper, data.argument1, data.argument3);
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace ListItems
         private bool OnRoomOperation(long roleid, int oper, long para1, Octets para2)
         {
             global::Gameplay.RoomState room = global::Gameplay.RoomState.GetInstance();
-            long self = global::Gameplay.LocalPlayer.MarkLevelUp().GetId();
+            long self = global::Gameplay.LocalPlayer.GetInstance().GetId();
             switch (oper)
             {
             case 2:
@@ -300,7 +300,7 @@ namespace ListItems
             {
                 return false;
             }
-            long self = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.MarkLevelUp()).GetId();
+            long self = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
             List<global::Gameplay.RankPlayer> members = new List<global::Gameplay.RankPlayer>(global::Gameplay.NoteRegistry.b());
             members.AddRange(global::Gameplay.LookerManager.a());
             foreach (global::Gameplay.RankPlayer member in members)
@@ -350,7 +350,7 @@ namespace ListItems
         {
             if (DemoStage() == null)
             {
-                global::Gameplay.BabyController babyDataEntity = global::Gameplay.LocalPlayer.MarkLevelUp().RigLink();
+                global::Gameplay.BabyController babyDataEntity = global::Gameplay.LocalPlayer.GetInstance().RigLink();
                 if (babyDataEntity != null)
                 {
                     var camera = global::Gameplay.DemoBabyManager.GetDemoBaby(babyDataEntity.Gender(), babyDataEntity.BabyType());
@@ -362,7 +362,7 @@ namespace ListItems
         IEnumerator ShowDemoBabyRoutine()
         {
             Debug.Log("_CoShowDemoBabyInScene");
-            global::Gameplay.LocalPlayer hostPlayer = global::Gameplay.LocalPlayer.MarkLevelUp();
+            global::Gameplay.LocalPlayer hostPlayer = global::Gameplay.LocalPlayer.GetInstance();
             if (hostPlayer != null)
             {
                 global::Gameplay.BabyController activeBaby = hostPlayer.RigLink();
@@ -465,12 +465,12 @@ namespace ListItems
 
         public void SetDemoBabyVisible(bool isShow)
         {
-            global::Gameplay.LocalPlayer hostPlayer = global::Gameplay.LocalPlayer.MarkLevelUp();
+            global::Gameplay.LocalPlayer hostPlayer = global::Gameplay.LocalPlayer.GetInstance();
             if (hostPlayer == null)
             {
                 return;
             }
-            global::Gameplay.BabyController activeBaby = global::Gameplay.LocalPlayer.MarkLevelUp().RigLink();
+            global::Gameplay.BabyController activeBaby = global::Gameplay.LocalPlayer.GetInstance().RigLink();
             if (activeBaby == null)
             {
                 return;
@@ -782,7 +782,7 @@ namespace ListItems
         {
             if (waitHallRoot != null)
             {
-                waitHallRoot.RefreshMoney(global::Gameplay.LocalPlayer.MarkLevelUp().Stamp(), global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink(), global::Gameplay.LocalPlayer.MarkLevelUp().GameCoinAmount());
+                waitHallRoot.RefreshMoney(global::Gameplay.LocalPlayer.GetInstance().Stamp(), global::Gameplay.LocalPlayer.GetInstance().StartBlink(), global::Gameplay.LocalPlayer.GetInstance().GameCoinAmount());
             }
         }
 
@@ -1102,13 +1102,13 @@ namespace ListItems
             // The player stage is cleared and fetched again for the current gender, and the demo
             // child is rebuilt from scratch.
             CurrentStage(null);
-            CurrentStage(global::Gameplay.DemoBabyManager.GetDemoPlayer(global::Gameplay.LocalPlayer.MarkLevelUp().CurrentGender()));
+            CurrentStage(global::Gameplay.DemoBabyManager.GetDemoPlayer(global::Gameplay.LocalPlayer.GetInstance().CurrentGender()));
 
-            var elements = CurrentStage().GetItemDisplays(global::Gameplay.LocalPlayer.MarkLevelUp().ActiveController());
+            var elements = CurrentStage().GetItemDisplays(global::Gameplay.LocalPlayer.GetInstance().ActiveController());
             Game.StartCoroutine(DestroyItemsRoutine(elements));
             DemoStage(null);
 
-            global::Gameplay.BabyController activeBaby = global::Gameplay.LocalPlayer.MarkLevelUp().RigLink();
+            global::Gameplay.BabyController activeBaby = global::Gameplay.LocalPlayer.GetInstance().RigLink();
             if (activeBaby != null)
             {
                 var camera = global::Gameplay.DemoBabyManager.GetDemoBaby(activeBaby.Gender(), activeBaby.BabyType());
@@ -1121,11 +1121,11 @@ namespace ListItems
         public void RefreshDemoPanel(bool isShow)
         {
             CurrentStage(null);
-            CurrentStage(global::Gameplay.DemoBabyManager.GetDemoPlayer(global::Gameplay.LocalPlayer.MarkLevelUp().CurrentGender()));
+            CurrentStage(global::Gameplay.DemoBabyManager.GetDemoPlayer(global::Gameplay.LocalPlayer.GetInstance().CurrentGender()));
 
             if (isShow)
             {
-                var elements = CurrentStage().GetItemDisplays(global::Gameplay.LocalPlayer.MarkLevelUp().ActiveController());
+                var elements = CurrentStage().GetItemDisplays(global::Gameplay.LocalPlayer.GetInstance().ActiveController());
                 Game.StartCoroutine(DestroyItemsRoutine(elements));
             }
             else

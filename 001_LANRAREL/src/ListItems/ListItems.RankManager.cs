@@ -71,7 +71,7 @@ static RankManager() {
             LANRAREL.GetLineFriendsRank msg = new LANRAREL.GetLineFriendsRank();
             msg.rankstart = rankStart;
             msg.rankend = rankEnd;
-            msg.roleid = ((global::Gameplay.Player) global::Gameplay.LocalPlayer.MarkLevelUp()).GetId();
+            msg.roleid = ((global::Gameplay.Player) global::Gameplay.LocalPlayer.GetInstance()).GetId();
             msg.friend_playerids = new LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.LinePlayerID>();
             global::App.Layout.DebugLog.irv("msg.friend_playerids:", new object[] {});
             for (int i = 0; i < lineFriends.Count; i++) {
@@ -183,7 +183,7 @@ static RankManager() {
                 rangestart = rangeStart,
                 rangeend = rangeEnd,
                 tableid = tableIds[table],
-                roleid = ((global::Gameplay.Player) global::Gameplay.LocalPlayer.MarkLevelUp()).GetId()
+                roleid = ((global::Gameplay.Player) global::Gameplay.LocalPlayer.GetInstance()).GetId()
             });
         }
         public static global::Gameplay.HandleResult OnTopTableReceived(LANRAREL.IO.Protocol protocol) {

@@ -623,7 +623,7 @@ namespace ListItems
                 }
                 else
                 {
-                    DemoBabyManager.EnterDemoPlayer(((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition(), ((SceneNode)LocalPlayer.MarkLevelUp()).GetRotation());
+                    DemoBabyManager.EnterDemoPlayer(((SceneNode)LocalPlayer.GetInstance()).GetPosition(), ((SceneNode)LocalPlayer.GetInstance()).GetRotation());
                 }
                 yield break;
             }
@@ -660,14 +660,14 @@ namespace ListItems
 
             if (WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom)
             {
-                demoBabyPosition = (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Female ? FemaleRoleCreatePosition : RoleCreatePosition);
-                demoBabyRotation = (LocalPlayer.MarkLevelUp().CurrentGender() == Metadata.Gender.Female ? FemaleRoleCreateRotation : RoleCreateRotation);
+                demoBabyPosition = (LocalPlayer.GetInstance().CurrentGender() == Metadata.Gender.Female ? FemaleRoleCreatePosition : RoleCreatePosition);
+                demoBabyRotation = (LocalPlayer.GetInstance().CurrentGender() == Metadata.Gender.Female ? FemaleRoleCreateRotation : RoleCreateRotation);
                 mainCameraPosition = DemoBabyManager.PlayerCameraPosition;
                 mainCameraRotation = DemoBabyManager.PlayerCameraRotation;
             }
             else if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom)
             {
-                demoBabyPosition = ((SceneNode)LocalPlayer.MarkLevelUp()).GetPosition();
+                demoBabyPosition = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
                 // In the wait room the baby faces the world origin horizontally. A player at the
                 // origin gives a zero direction, which falls back to forward.
                 var lookAtDir = Vector3.zero - demoBabyPosition;

@@ -49,7 +49,7 @@ namespace ListItems
                     DialogManager.Instance().RegisterVisibilityRule("NavigationPage", this.DialogEntries, new DialogManager.VisibilityChangedHandler(this.OnClickButton_Close));
                     // The recharge label is refreshed on every show; the flag passed is the
                     // negation of ReleaseAllGfx on the local player.
-                    this.SetRechargeState(!LocalPlayer.MarkLevelUp().ReleaseAllGfx());
+                    this.SetRechargeState(!LocalPlayer.GetInstance().ReleaseAllGfx());
                 }
                 // Button state is applied after Show on every call, hidden or shown, so the
                 // buttons always match the current network state.

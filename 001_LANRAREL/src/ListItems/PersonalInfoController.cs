@@ -79,7 +79,7 @@ namespace ListItems
                     this.dlg.SetSelfHeadImage(this.www.texture);
                 }
                 // The head image refresh for the local player runs even when no dialog is open.
-                CoupleManager.Instance().RefreshHeadImage(((Player) LocalPlayer.MarkLevelUp()).GetId());
+                CoupleManager.Instance().RefreshHeadImage(((Player) LocalPlayer.GetInstance()).GetId());
             }
         }
 
@@ -113,8 +113,8 @@ namespace ListItems
             {
                 // The cached face photo is dropped before it is queried again, so the newly
                 // uploaded image is fetched instead of the stale copy.
-                PhotoCache.Instance.RemoveFacePhoto(Game.Instance.CurServerId, ((Player) LocalPlayer.MarkLevelUp()).GetId(), false);
-                PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, ((Player) LocalPlayer.MarkLevelUp()).GetId(), true, true);
+                PhotoCache.Instance.RemoveFacePhoto(Game.Instance.CurServerId, ((Player) LocalPlayer.GetInstance()).GetId(), false);
+                PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, ((Player) LocalPlayer.GetInstance()).GetId(), true, true);
             }
         }
 
@@ -195,9 +195,9 @@ namespace ListItems
             // Role info is ignored entirely while the world type is PlayRoom.
             if (WorldBase.Current().WorldType() != Metadata.WorldType.PlayRoom)
             {
-                if (LocalPlayer.MarkLevelUp().IsMainPlayerBusy())
+                if (LocalPlayer.GetInstance().IsMainPlayerBusy())
                 {
-                    if (LocalPlayer.MarkLevelUp().IsFollowing())
+                    if (LocalPlayer.GetInstance().IsFollowing())
                     {
                         SysMessageController.Popup(Metadata.Config.Item<Metadata.NonDanceActionMsgConfig>().in_interactive_instant_action_hint, PopupMessage.MessageBoxStyle.Default);
                     }
@@ -208,7 +208,7 @@ namespace ListItems
                         PopupMessage _x = SysMessageController.Popup(Metadata.Config.Item<Metadata.NonDanceActionMsgConfig>().cant_open_personalInfo_hint, PopupMessage.MessageBoxStyle.Confirm);
                         _x.OnOk = delegate (MessageContext userdata)
                         {
-                            LocalPlayer.MarkLevelUp().SetControlEnabled(true, true);
+                            LocalPlayer.GetInstance().SetControlEnabled(true, true);
                             this.ShowRoleInfo(state);
                         };
                     }
@@ -329,7 +329,7 @@ namespace ListItems
             }
             else
             {
-                BabyManager.Instance().SelectedRoleId = ((Player) LocalPlayer.MarkLevelUp()).GetId();
+                BabyManager.Instance().SelectedRoleId = ((Player) LocalPlayer.GetInstance()).GetId();
             }
         }
 

@@ -133,16 +133,16 @@ namespace ListItems
 			RankManager.RankTable newTable = table;
 
 			// 玩家忙碌时不可直接打开排行榜
-			if (show && global::Gameplay.LocalPlayer.MarkLevelUp().IsMainPlayerBusy())
+			if (show && global::Gameplay.LocalPlayer.GetInstance().IsMainPlayerBusy())
 			{
-                if (global::Gameplay.LocalPlayer.MarkLevelUp().IsFollowing())
+                if (global::Gameplay.LocalPlayer.GetInstance().IsFollowing())
                 {
                     PopupMessage msgCmdData = SysMessageController.Popup(Config.Item<global::Metadata.NonDanceActionMsgConfig>().in_interactive_instant_action_hint, PopupMessage.MessageBoxStyle.Default);
                     return;
                 }
 				PopupMessage uiMsgCmdData = SysMessageController.Popup(Config.Item<global::Metadata.NonDanceActionMsgConfig>().cant_open_rank_hint, PopupMessage.MessageBoxStyle.Confirm);
 				uiMsgCmdData.OnOk = delegate(MessageContext userdata) {
-					global::Gameplay.LocalPlayer.MarkLevelUp().SetControlEnabled(true, true);
+					global::Gameplay.LocalPlayer.GetInstance().SetControlEnabled(true, true);
 					ShowRankng(newTable);
 					return;
 				};

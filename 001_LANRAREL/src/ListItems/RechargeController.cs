@@ -53,10 +53,10 @@ namespace ListItems
 		/// </summary>
 		public static bool TryPromptRecharge(int cost, bool earth)
 		{
-			var money = global::Gameplay.LocalPlayer.MarkLevelUp().Stamp() + (earth ? global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink() : 0);
+			var money = global::Gameplay.LocalPlayer.GetInstance().Stamp() + (earth ? global::Gameplay.LocalPlayer.GetInstance().StartBlink() : 0);
 			if(money < cost && Config.Item<ShopWords>() != null) {
 				string dialogmsg = Config.Item<ShopWords>().ask_when_need_recharge;
-				dialogmsg = string.Format(dialogmsg, cost - (earth ? global::Gameplay.LocalPlayer.MarkLevelUp().StartBlink() : 0), global::Gameplay.LocalPlayer.MarkLevelUp().Stamp());
+				dialogmsg = string.Format(dialogmsg, cost - (earth ? global::Gameplay.LocalPlayer.GetInstance().StartBlink() : 0), global::Gameplay.LocalPlayer.GetInstance().Stamp());
 				PopupMessage msgCmdData = SysMessageController.Popup(dialogmsg, PopupMessage.MessageBoxStyle.Confirm);
 				msgCmdData.OnConfirm = Recharge;
 
@@ -71,7 +71,7 @@ namespace ListItems
 			var waitFor = Config.Item<RechargeHintConfig>();
 			if (waitFor != null)
 			{
-				if (!global::Gameplay.LocalPlayer.MarkLevelUp().ReleaseAllGfx())
+				if (!global::Gameplay.LocalPlayer.GetInstance().ReleaseAllGfx())
 				{
 					return waitFor.first_recharge_hint;
 				}

@@ -46,9 +46,9 @@ namespace ListItems
             // Does nothing until the shop root is bound, because the labels come from BindDialog.
             if (this.shopRoot != null)
             {
-                this.goldenCoinLabel.text = string.Empty + LocalPlayer.MarkLevelUp().Stamp();
-                this.blueCoinLabel.text = string.Empty + LocalPlayer.MarkLevelUp().StartBlink();
-                this.gameCoinLabel.text = string.Empty + LocalPlayer.MarkLevelUp().GameCoinAmount();
+                this.goldenCoinLabel.text = string.Empty + LocalPlayer.GetInstance().Stamp();
+                this.blueCoinLabel.text = string.Empty + LocalPlayer.GetInstance().StartBlink();
+                this.gameCoinLabel.text = string.Empty + LocalPlayer.GetInstance().GameCoinAmount();
             }
         }
 
@@ -95,11 +95,11 @@ namespace ListItems
 
         public void OpenShopTab(Gender gender, int tabId)
         {
-            if (LocalPlayer.MarkLevelUp().IsMainPlayerBusy())
+            if (LocalPlayer.GetInstance().IsMainPlayerBusy())
             {
                 // A player who is following someone gets only an informational popup. There is no
                 // confirm path here, so the shop cannot be opened from this state.
-                if (LocalPlayer.MarkLevelUp().IsFollowing())
+                if (LocalPlayer.GetInstance().IsFollowing())
                 {
                     SysMessageController.Popup(Config.Item<NonDanceActionMsgConfig>().in_interactive_instant_action_hint, PopupMessage.MessageBoxStyle.Default);
                     return;
@@ -110,7 +110,7 @@ namespace ListItems
                 // closed.
                 stopActionPrompt.OnOk = userdata =>
                 {
-                    LocalPlayer.MarkLevelUp().SetControlEnabled(true, true);
+                    LocalPlayer.GetInstance().SetControlEnabled(true, true);
                     this.OpenShopTabInternal(gender, tabId);
                     return;
                 };
@@ -118,12 +118,12 @@ namespace ListItems
             }
             // A second blocking state comes from the rig link, when both of its checks hold. It is
             // handled the same way: confirm, release it, then open.
-            if (((LocalPlayer.MarkLevelUp().RigLink() != null) && LocalPlayer.MarkLevelUp().RigLink().IsBound()) && LocalPlayer.MarkLevelUp().RigLink().IsChildOutsideHome())
+            if (((LocalPlayer.GetInstance().RigLink() != null) && LocalPlayer.GetInstance().RigLink().IsBound()) && LocalPlayer.GetInstance().RigLink().IsChildOutsideHome())
             {
                 PopupMessage stopRigPrompt = SysMessageController.Popup(Config.Item<ShopWords>().stop_action_first, PopupMessage.MessageBoxStyle.Confirm);
                 stopRigPrompt.OnOk = userdata =>
                 {
-                    LocalPlayer.MarkLevelUp().RigLink().ReleaseBaby(true);
+                    LocalPlayer.GetInstance().RigLink().ReleaseBaby(true);
                     this.OpenShopTabInternal(gender, tabId);
                     return;
                 };
@@ -218,7 +218,7 @@ namespace ListItems
         {
             if (open)
             {
-                this.OpenShopTab(LocalPlayer.MarkLevelUp().CurrentGender(), tabId);
+                this.OpenShopTab(LocalPlayer.GetInstance().CurrentGender(), tabId);
             }
             else if (this.shopDialog != null)
             {
@@ -233,7 +233,7 @@ namespace ListItems
                 // Only the waiting room gets the open or close operation. In other worlds the call
                 // does nothing, including the position flag update.
                 ProtocolSender.SendCommand(new LANRAREL.RoomOperate { oper = isOpen ? ((sbyte)0x11) : ((sbyte)0x12) });
-                LocalPlayer.MarkLevelUp().PositionDirty(isOpen);
+                LocalPlayer.GetInstance().PositionDirty(isOpen);
             }
         }
 
@@ -660,8 +660,8 @@ namespace ListItems
             this.shopMode = 0;
             // The player's pose is read before the preview is torn down, so the demo player comes
             // back at the same position and rotation.
-            Vector3 position = ((SceneNode) LocalPlayer.MarkLevelUp()).GetPosition();
-            Quaternion rotation = ((SceneNode) LocalPlayer.MarkLevelUp()).GetRotation();
+            Vector3 position = ((SceneNode) LocalPlayer.GetInstance()).GetPosition();
+            Quaternion rotation = ((SceneNode) LocalPlayer.GetInstance()).GetRotation();
             GetActiveSession().StopFlyState();
             GameObject cameraObject = GameObject.Find("FixedCamera");
             MBCameraLookAtPlayerPart lookAtPart = cameraObject.GetComponent<MBCameraLookAtPlayerPart>();

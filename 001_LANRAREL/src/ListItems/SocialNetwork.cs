@@ -104,7 +104,7 @@ namespace ListItems
 
         public void StartRoutine()
         {
-            if (!LocalPlayer.GetBack()) return;
+            if (!LocalPlayer.IsVipSystemOpen()) return;
             if (vipRoot != null)
             {
                 vipRoot.ShowSetting();
@@ -113,7 +113,7 @@ namespace ListItems
 
         public void SetVipVisible(bool isShow)
         {
-            if (!LocalPlayer.GetBack()) return;
+            if (!LocalPlayer.IsVipSystemOpen()) return;
 
             if (isShow)
             {
@@ -136,12 +136,12 @@ namespace ListItems
         /// </summary>
         public static int GetAccessState(int index)
         {
-            if (index < 0 || index > LocalPlayer.MarkLevelUp().VipLevel())
+            if (index < 0 || index > LocalPlayer.GetInstance().VipLevel())
             {
                 return 1;
             }
 
-            if (LocalPlayer.MarkLevelUp().EnabledFlags!=null&& index< LocalPlayer.MarkLevelUp().EnabledFlags.Length && LocalPlayer.MarkLevelUp().EnabledFlags[index])
+            if (LocalPlayer.GetInstance().EnabledFlags!=null&& index< LocalPlayer.GetInstance().EnabledFlags.Length && LocalPlayer.GetInstance().EnabledFlags[index])
             {
                 return 2;
             }
@@ -156,7 +156,7 @@ namespace ListItems
 
         public void IsReady()
         {
-            if (!LocalPlayer.GetBack()) return;
+            if (!LocalPlayer.IsVipSystemOpen()) return;
 
             if (vipRoot != null)
             {
@@ -167,7 +167,7 @@ namespace ListItems
 
         public void ShowVipAward(int index)
         {
-            if (!LocalPlayer.GetBack()) return;
+            if (!LocalPlayer.IsVipSystemOpen()) return;
 
             if (vipRoot != null)
             {

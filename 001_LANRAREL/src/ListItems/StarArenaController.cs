@@ -265,7 +265,7 @@ namespace ListItems
         public bool Name()
         {
             StarArenaTemplate starsArenaTemplate = ArenaManager.GetInstance().GetArenaTemplate();
-            if (starsArenaTemplate != null && LocalPlayer.MarkLevelUp().DisplayLevel() >= starsArenaTemplate.open_lowest_level)
+            if (starsArenaTemplate != null && LocalPlayer.GetInstance().DisplayLevel() >= starsArenaTemplate.open_lowest_level)
             {
                 return true;
             }
@@ -427,7 +427,7 @@ namespace ListItems
             ProtocolSender.SendProtocol(new ArenaGetRank
             {
                 arenaid     = this.currentStarSetId,
-                roleid      = ((Player) LocalPlayer.MarkLevelUp()).GetId(),
+                roleid      = ((Player) LocalPlayer.GetInstance()).GetId(),
                 rank_type = this.showOverallRank ? (byte) 2 : (byte) 1,
                 serverid = ((NetworkSession) NetworkSession.Instance()).ProfileIndex()
             });

@@ -92,7 +92,7 @@ class UIRankItem : UIListItemBase
                 if (item != null)
                 {
                     item.IsSelected = ischecked;
-                    if (item.PlayerId == LocalPlayer.MarkLevelUp().GetId())
+                    if (item.PlayerId == LocalPlayer.GetInstance().GetId())
                     { 
                         ischecked = false; 
                     }
@@ -201,7 +201,7 @@ class UIRankItem : UIListItemBase
             // Only the size of the change is printed; the arrow sprite below shows its direction.
             Label_upAndDown.text = System.Math.Abs(item.Change).ToString();
             Sprite_vip.spriteName = "common_vip_sprite_a" + item.VipLevel;
-            NGUITools.SetActive(Sprite_vip.gameObject, LocalPlayer.GetBack());
+            NGUITools.SetActive(Sprite_vip.gameObject, LocalPlayer.IsVipSystemOpen());
             // The checkbox is reset from the data, because list items are reused for other rows.
             if (!item.IsSelected)
             {

@@ -569,7 +569,7 @@ public class UISearchFriendDlg : MBDlgBase
         }
 
         //20 level, open meet entry
-        if (LocalPlayer.MarkLevelUp().DisplayLevel() >= 20)
+        if (LocalPlayer.GetInstance().DisplayLevel() >= 20)
         {
             NGUITools.SetActive(_checkboxMeet.gameObject, true);
         }

@@ -128,7 +128,7 @@ namespace ListItems
 				// together, cash spending must fit the cash balance alone, and coin spending must
 				// fit the coin balance. These totals come from UpdateTotals, so they hold whatever
 				// it last computed.
-				bool flag2 = this.boundCost + this.cashCost > LocalPlayer.MarkLevelUp().Stamp() + LocalPlayer.MarkLevelUp().StartBlink() || this.cashCost > LocalPlayer.MarkLevelUp().Stamp() || this.coinCost > LocalPlayer.MarkLevelUp().GameCoinAmount();
+				bool flag2 = this.boundCost + this.cashCost > LocalPlayer.GetInstance().Stamp() + LocalPlayer.GetInstance().StartBlink() || this.cashCost > LocalPlayer.GetInstance().Stamp() || this.coinCost > LocalPlayer.GetInstance().GameCoinAmount();
 				if (flag2)
 				{
 					// Recharge is offered for the cash shortfall only; the not-enough-money popup
@@ -148,7 +148,7 @@ namespace ListItems
 						// Items marked Both or IsBaby pass for any player; any other item must
 						// match the player's current gender, and one mismatch blocks the whole
 						// cart.
-						bool flag5 = cell != null && cell.shopItem.Gender != Gender.Both && !cell.shopItem.IsBaby && cell.shopItem.Gender != LocalPlayer.MarkLevelUp().CurrentGender();
+						bool flag5 = cell != null && cell.shopItem.Gender != Gender.Both && !cell.shopItem.IsBaby && cell.shopItem.Gender != LocalPlayer.GetInstance().CurrentGender();
 						if (flag5)
 						{
 							flag4 = true;
@@ -233,7 +233,7 @@ namespace ListItems
 			}
 			else
 			{
-				bool flag2 = this.boundCost + this.cashCost > LocalPlayer.MarkLevelUp().Stamp() + LocalPlayer.MarkLevelUp().StartBlink() || this.cashCost > LocalPlayer.MarkLevelUp().Stamp() || this.coinCost > LocalPlayer.MarkLevelUp().GameCoinAmount();
+				bool flag2 = this.boundCost + this.cashCost > LocalPlayer.GetInstance().Stamp() + LocalPlayer.GetInstance().StartBlink() || this.cashCost > LocalPlayer.GetInstance().Stamp() || this.coinCost > LocalPlayer.GetInstance().GameCoinAmount();
 				if (flag2)
 				{
 					bool flag3 = !RechargeController.TryPromptRecharge(this.cashCost, false);
@@ -511,7 +511,7 @@ namespace ListItems
 				}
 				// Bound balance left after bound-only items covers the whole either-currency
 				// total; e.g. bound 100, boundCost 30, num 50 puts boundCost at 80.
-				bool flag3 = LocalPlayer.MarkLevelUp().StartBlink() - this.boundCost > num;
+				bool flag3 = LocalPlayer.GetInstance().StartBlink() - this.boundCost > num;
 				if (flag3)
 				{
 					this.boundCost += num;
@@ -521,11 +521,11 @@ namespace ListItems
 					// Partial cover: bound balance is used up and the rest of num moves to cash;
 					// e.g. bound 100, boundCost 30, num 120 gives boundCost 100 and cashCost plus
 					// 50.
-					bool flag4 = LocalPlayer.MarkLevelUp().StartBlink() > this.boundCost;
+					bool flag4 = LocalPlayer.GetInstance().StartBlink() > this.boundCost;
 					if (flag4)
 					{
-						this.cashCost += num - LocalPlayer.MarkLevelUp().StartBlink() + this.boundCost;
-						this.boundCost = LocalPlayer.MarkLevelUp().StartBlink();
+						this.cashCost += num - LocalPlayer.GetInstance().StartBlink() + this.boundCost;
+						this.boundCost = LocalPlayer.GetInstance().StartBlink();
 					}
 					else
 					{
@@ -535,7 +535,7 @@ namespace ListItems
 					}
 				}
 				this.cartRoot.SetMoney(this.cashCost, this.boundCost, this.coinCost);
-				this.cartRoot.SetPlayerMoney(LocalPlayer.MarkLevelUp().Stamp(), LocalPlayer.MarkLevelUp().StartBlink(), LocalPlayer.MarkLevelUp().GameCoinAmount());
+				this.cartRoot.SetPlayerMoney(LocalPlayer.GetInstance().Stamp(), LocalPlayer.GetInstance().StartBlink(), LocalPlayer.GetInstance().GameCoinAmount());
 			}
 		}
 
@@ -814,10 +814,10 @@ namespace ListItems
 			bool flag = WorldBase.Current().WorldType() == WorldType.PlayRoom;
 			if (!flag)
 			{
-				bool flag2 = LocalPlayer.MarkLevelUp().IsMainPlayerBusy();
+				bool flag2 = LocalPlayer.GetInstance().IsMainPlayerBusy();
 				if (flag2)
 				{
-					bool flag3 = LocalPlayer.MarkLevelUp().IsFollowing();
+					bool flag3 = LocalPlayer.GetInstance().IsFollowing();
 					if (flag3)
 					{
 						SysMessageController.Popup(Config.Item<NonDanceActionMsgConfig>().in_interactive_instant_action_hint, PopupMessage.MessageBoxStyle.Default);
@@ -827,7 +827,7 @@ namespace ListItems
 						PopupMessage popup = SysMessageController.Popup(Config.Item<NonDanceActionMsgConfig>().cant_open_social_hint, PopupMessage.MessageBoxStyle.Confirm);
 						popup.OnOk = delegate(MessageContext userdata)
 						{
-							LocalPlayer.MarkLevelUp().SetControlEnabled(true, true);
+							LocalPlayer.GetInstance().SetControlEnabled(true, true);
 							this.ShowSocialRoot(isShow2);
 						};
 					}

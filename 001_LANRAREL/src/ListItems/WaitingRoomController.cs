@@ -215,7 +215,7 @@ namespace ListItems
 
         private void SendProposal(GameObject sender)
         {
-            FriendActionHelper.ProposeMarriage(LocalPlayer.MarkLevelUp().EnsureFlyPose());
+            FriendActionHelper.ProposeMarriage(LocalPlayer.GetInstance().EnsureFlyPose());
         }
 
         public void SetMarryDialogVisible(bool hidden)
@@ -235,9 +235,9 @@ namespace ListItems
                 roomRoot.GetDialog("dialog_marry").Show(false);
                 return;
             }
-            if (LocalPlayer.MarkLevelUp() != null && ((Player)LocalPlayer.MarkLevelUp()).Stamp() > 0)
+            if (LocalPlayer.GetInstance() != null && ((Player)LocalPlayer.GetInstance()).Stamp() > 0)
             {
-                if (RoomState.GetInstance().GetRoomKind() == PlayerRole.c || ((Player)LocalPlayer.MarkLevelUp()).Stamp() == WaitRoomWorld.GetFirstTimestamp())
+                if (RoomState.GetInstance().GetRoomKind() == PlayerRole.c || ((Player)LocalPlayer.GetInstance()).Stamp() == WaitRoomWorld.GetFirstTimestamp())
                 {
                     roomRoot.GetDialog("dialog_marry").Show(false);
                     return;
@@ -248,7 +248,7 @@ namespace ListItems
             proposalButton = roomRoot.transform.Find("dialog_marry/subdialog_marry/Button_proposal");
             // With EnsureFlyPose equal to 0, only blessing is offered. Otherwise proposal is
             // offered to the PlayerRole.c role, or when EnsureFlyPose matches the first timestamp.
-            if (LocalPlayer.MarkLevelUp() != null && LocalPlayer.MarkLevelUp().EnsureFlyPose() == 0)
+            if (LocalPlayer.GetInstance() != null && LocalPlayer.GetInstance().EnsureFlyPose() == 0)
             {
                 NGUITools.SetActive(proposalButton.gameObject, false);
                 NGUITools.SetActive(blessButton.gameObject, true);
@@ -267,7 +267,7 @@ namespace ListItems
                 else
                 {
                     long trueAnswerOpenId = WaitRoomWorld.GetFirstTimestamp();
-                    if (LocalPlayer.MarkLevelUp().EnsureFlyPose() == trueAnswerOpenId)
+                    if (LocalPlayer.GetInstance().EnsureFlyPose() == trueAnswerOpenId)
                     {
                         NGUITools.SetActive(blessButton.gameObject, false);
                         NGUITools.SetActive(proposalButton.gameObject, true);
@@ -471,9 +471,9 @@ namespace ListItems
                 playerList.RefreshListItem(playerId);
             }
 
-            // Casts LocalPlayer.MarkLevelUp() and calls GetId without a null check, so these
+            // Casts LocalPlayer.GetInstance() and calls GetId without a null check, so these
             // handlers assume a local player exists.
-            Player uuidplayer = ((Player)LocalPlayer.MarkLevelUp());
+            Player uuidplayer = ((Player)LocalPlayer.GetInstance());
             if (playerId == uuidplayer.GetId())
             {
                 RefreshRoomUI();
@@ -491,7 +491,7 @@ namespace ListItems
                 lookerList.Refresh();
             }
 
-            Player uuidplayer = ((Player)LocalPlayer.MarkLevelUp());
+            Player uuidplayer = ((Player)LocalPlayer.GetInstance());
             if (playerId == uuidplayer.GetId())
             {
                 RefreshRoomUI();
@@ -509,7 +509,7 @@ namespace ListItems
                 lookerList.Refresh();
             }
 
-            Player uuidplayer = ((Player)LocalPlayer.MarkLevelUp());
+            Player uuidplayer = ((Player)LocalPlayer.GetInstance());
             if (playerId == uuidplayer.GetId())
             {
                 RefreshRoomUI();
@@ -825,7 +825,7 @@ namespace ListItems
 
         public bool IsRoomPrepared()
         {
-            RankPlayer self = NoteRegistry.b().b(((Player)LocalPlayer.MarkLevelUp()).GetId());
+            RankPlayer self = NoteRegistry.b().b(((Player)LocalPlayer.GetInstance()).GetId());
             if (self != null)
             {
                 // A player counts as prepared only when the registry entry's state c equals 2. A
@@ -968,7 +968,7 @@ namespace ListItems
         public void OpenPlayerMenu(long playerId)
         {
             Player player = ItemRegistry.GetInstance().FindById(playerId);
-            if (player != null && playerId != ((Player)LocalPlayer.MarkLevelUp()).GetId())
+            if (player != null && playerId != ((Player)LocalPlayer.GetInstance()).GetId())
             {
                 PlayerMenuController menu = UIControllerManager.GetUIController<PlayerMenuController>("UIPlayerMenuController");
                 menu.ShowPlayerMenu(playerId, player.CurrentGender(), player.DisplayName());

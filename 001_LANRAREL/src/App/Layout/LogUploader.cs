@@ -62,8 +62,8 @@ namespace App.Layout
         string str2 = WWW.EscapeURL(NameFormatter.c(ApiManager.SystemApi.GetSystemModel() + ":" + ApiManager.SystemApi.GetOSInfo()));
         string str3 = WWW.EscapeURL(NameFormatter.c(DateTime.Now.ToString("yyyy-MM-dd-HH-mm")));
         string str4 = "notlogin";
-        if (LoginWorldState.CurrentType() == null && LocalPlayer.MarkLevelUp() != null)
-          str4 = LocalPlayer.MarkLevelUp().DisplayName();
+        if (LoginWorldState.CurrentType() == null && LocalPlayer.GetInstance() != null)
+          str4 = LocalPlayer.GetInstance().DisplayName();
         // islast is "last" for the backup log and "curr" for the current one; the role name stays
         // "notlogin" unless that check finds a player.
         string url = LogUploader.GetUploadUrl() + "?islast=" + (!isLast ? "curr" : "last") + "&timestamp=" + str3 + "&model=" + str2 + "&userid=" + WWW.EscapeURL(NetworkSession.Instance().Account()) + "&issue=" + (object) issue + "&rolename=" + WWW.EscapeURL(str4, System.Text.Encoding.UTF8) + "&version=" + PatchConfig.SystemId;
