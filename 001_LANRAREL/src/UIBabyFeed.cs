@@ -90,9 +90,9 @@ public class UIBabyFeed : MBDlgBase
             if (item != null)
             {
                 var money = item.ComputeMoney(1);
-                // Pay type 0 is checked against Stamp(); when funds are short the recharge prompt
+                // Pay type 0 is checked against RMoney(); when funds are short the recharge prompt
                 // is tried first, and a plain message is shown only if it does not open.
-                if ((int)money.PayMoneyType == 0 && money.Price > LocalPlayer.GetInstance().Stamp())
+                if ((int)money.PayMoneyType == 0 && money.Price > LocalPlayer.GetInstance().RMoney())
                 {
                     if (!RechargeController.TryPromptRecharge(money.Price, false))
                     {
@@ -103,7 +103,7 @@ public class UIBabyFeed : MBDlgBase
                 }
                 else if (money.PayMoneyType == MoneyType.RBinding || money.PayMoneyType == MoneyType.RAll)
                 {
-                    if (money.Price > LocalPlayer.GetInstance().StartBlink())
+                    if (money.Price > LocalPlayer.GetInstance().BindingMoney())
                     {
                         SysMessageController.Popup(Config.Item<ShopWords>().not_enough_money);
                         return;

@@ -84,7 +84,7 @@ public class UIBabyFoster : MBDlgBase
                 var money = item.ComputeMoney(1);
                 // Only pay type 0 is checked against the balance; any other pay type sends the
                 // request without a balance check.
-                if ((int)money.PayMoneyType == 0 && money.Price > LocalPlayer.GetInstance().Stamp())
+                if ((int)money.PayMoneyType == 0 && money.Price > LocalPlayer.GetInstance().RMoney())
                 {
                     if (!RechargeController.TryPromptRecharge(money.Price, false))
                     {

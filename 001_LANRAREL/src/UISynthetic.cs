@@ -120,18 +120,18 @@ internal class UISynthetic : MBDlgBase
             case Metadata.MoneyType.R:
                 this.Sprite_moneyLeft.spriteName = "common_shopBag_sprite_a74";
                 this.Sprite_moneyNeed.spriteName = "common_shopBag_sprite_a74";
-                this.Label_moneyLeft.text = LocalPlayer.GetInstance().Stamp().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().RMoney().ToString();
                 break;
             case Metadata.MoneyType.RAll:
                 this.Sprite_moneyLeft.spriteName = "common_shopBag_sprite_a74";
                 this.Sprite_moneyNeed.spriteName = "common_shopBag_sprite_a74";
                 // This type shows the sum of both balances; e.g. 120 and 30 show 150.
-                this.Label_moneyLeft.text = (LocalPlayer.GetInstance().Stamp() + LocalPlayer.GetInstance().StartBlink()).ToString();
+                this.Label_moneyLeft.text = (LocalPlayer.GetInstance().RMoney() + LocalPlayer.GetInstance().BindingMoney()).ToString();
                 break;
             case Metadata.MoneyType.RBinding:
                 this.Sprite_moneyLeft.spriteName = "common_shopBag_sprite_a75";
                 this.Sprite_moneyNeed.spriteName = "common_shopBag_sprite_a75";
-                this.Label_moneyLeft.text = LocalPlayer.GetInstance().StartBlink().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().BindingMoney().ToString();
                 break;
         }
 
@@ -398,13 +398,13 @@ internal class UISynthetic : MBDlgBase
                 this.Label_moneyLeft.text = LocalPlayer.GetInstance().GameCoinAmount().ToString();
                 break;
             case Metadata.MoneyType.R:
-                this.Label_moneyLeft.text = LocalPlayer.GetInstance().Stamp().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().RMoney().ToString();
                 break;
             case Metadata.MoneyType.RAll:
-                this.Label_moneyLeft.text = (LocalPlayer.GetInstance().Stamp() + LocalPlayer.GetInstance().StartBlink()).ToString();
+                this.Label_moneyLeft.text = (LocalPlayer.GetInstance().RMoney() + LocalPlayer.GetInstance().BindingMoney()).ToString();
                 break;
             case Metadata.MoneyType.RBinding:
-                this.Label_moneyLeft.text = LocalPlayer.GetInstance().StartBlink().ToString();
+                this.Label_moneyLeft.text = LocalPlayer.GetInstance().BindingMoney().ToString();
                 break;
         }
 

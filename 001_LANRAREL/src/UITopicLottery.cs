@@ -299,6 +299,6 @@ public class UITopicBet : MBDlgBase
     {
         _labelCashNeeded.text = (_betNum * 100).ToString();
 
-        _labelCashOwn.text = LocalPlayer.GetInstance().Stamp().ToString();
+        _labelCashOwn.text = LocalPlayer.GetInstance().RMoney().ToString();
     }
 }

@@ -194,7 +194,7 @@ namespace LANRAREL.Tests
 			try
 			{
 				Assert.Equal(HandleResult.OK, Receive(new GameDataSend { data = new CashNotify { cash = 250 }.Encode() }));
-				Assert.Equal(250, self.Stamp());
+				Assert.Equal(250, self.RMoney());
 				Assert.Equal(1, cashTold);
 
 				Receive(new GameDataSend { data = new LoverNotify { lover = 42 }.Encode() });

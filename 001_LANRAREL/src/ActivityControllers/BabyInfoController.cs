@@ -440,8 +440,8 @@ namespace ActivityControllers
                         // Affordability is checked against a full hour (Price * 60), not the
                         // actual cost, so a player who could pay for the remaining minutes can
                         // still get the shortage message.
-                        if (cost.PayMoneyType == MoneyType.R && cost.Price * 60 > LocalPlayer.GetInstance().Stamp() ||
-                            cost.PayMoneyType == MoneyType.RBinding && cost.Price * 60 > LocalPlayer.GetInstance().StartBlink())
+                        if (cost.PayMoneyType == MoneyType.R && cost.Price * 60 > LocalPlayer.GetInstance().RMoney() ||
+                            cost.PayMoneyType == MoneyType.RBinding && cost.Price * 60 > LocalPlayer.GetInstance().BindingMoney())
                         {
                             string lackText = string.Format(BabyManager.BabyConfig2.clear_feedcd_hint2,
                                 new object[] { cost.Price * 60, cost.GetText(), cost.Price * minutes, cost.GetText(), cost.GetText() });

@@ -47,15 +47,15 @@ namespace Gameplay
 			{
 				if (cash != null)
 				{
-					LocalPlayer.GetInstance().ApplyShadowAt(cash.cash);
+					LocalPlayer.GetInstance().SetRMoney(cash.cash);
 				}
 				else if (bindCash != null)
 				{
-					LocalPlayer.GetInstance().HasVisibilityFlagBits(bindCash.cash);
+					LocalPlayer.GetInstance().SetBindingMoney(bindCash.cash);
 				}
 				else
 				{
-					LocalPlayer.GetInstance().PlayAnimTemplate(money.money);
+					LocalPlayer.GetInstance().SetGameCoinAmount(money.money);
 				}
 				if (cashChanged != null)
 				{

@@ -269,7 +269,7 @@ namespace ActivityControllers
 	    {
 	        if (this.m_ItemBagDlg != null)
 	        {
-	            this.m_ItemBagDlg.RefreshMoney(LocalPlayer.GetInstance().Stamp(), LocalPlayer.GetInstance().StartBlink(), LocalPlayer.GetInstance().GameCoinAmount());
+	            this.m_ItemBagDlg.RefreshMoney(LocalPlayer.GetInstance().RMoney(), LocalPlayer.GetInstance().BindingMoney(), LocalPlayer.GetInstance().GameCoinAmount());
 	        }
 	    }
 

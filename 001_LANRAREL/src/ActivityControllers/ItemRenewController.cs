@@ -78,19 +78,19 @@ namespace ActivityControllers
                 cost = shopItem.Price3;
             }
             Metadata.MoneyType type = shopItem.MoneyType;
-            // By default the balance is the Stamp amount. Game coin and RBinding use their own
-            // amounts, and RAll adds Stamp and y together. For example, 30 plus 20 gives a balance
-            // of 50.
-            int playerRMB = Gameplay.LocalPlayer.GetInstance().Stamp();
+            // By default the balance is the RMoney amount. Game coin and RBinding use their own
+            // amounts, and RAll adds RMoney and BindingMoney together. For example, 30 plus 20
+            // gives a balance of 50.
+            int playerRMB = Gameplay.LocalPlayer.GetInstance().RMoney();
             switch (type) {
             case Metadata.MoneyType.GameCoin:
                 playerRMB = Gameplay.LocalPlayer.GetInstance().GameCoinAmount();
                 break;
             case Metadata.MoneyType.RBinding:
-                playerRMB = Gameplay.LocalPlayer.GetInstance().StartBlink();
+                playerRMB = Gameplay.LocalPlayer.GetInstance().BindingMoney();
                 break;
             case Metadata.MoneyType.RAll:
-                playerRMB = Gameplay.LocalPlayer.GetInstance().Stamp() + Gameplay.LocalPlayer.GetInstance().StartBlink();
+                playerRMB = Gameplay.LocalPlayer.GetInstance().RMoney() + Gameplay.LocalPlayer.GetInstance().BindingMoney();
                 break;
 
             }

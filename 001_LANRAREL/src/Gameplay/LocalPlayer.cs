@@ -387,18 +387,18 @@ namespace Gameplay
 			}
 			if (type == Metadata.MoneyType.R)
 			{
-				return this.Stamp();
+				return this.RMoney();
 			}
 			if (type == Metadata.MoneyType.RAll)
 			{
 				// RAll is R plus binding money; unlisted types fall back to R.
-				return this.Stamp() + this.StartBlink();
+				return this.RMoney() + this.BindingMoney();
 			}
 			if (type != Metadata.MoneyType.RBinding)
 			{
-				return this.Stamp();
+				return this.RMoney();
 			}
-			return this.StartBlink();
+			return this.BindingMoney();
 		}
 
 		public bool PackIds(int rCost, int coinCost, int bindingCost)
@@ -406,7 +406,7 @@ namespace Gameplay
 			// Coin and R costs must each be covered. Binding cost must fit in binding money, or R
 			// plus binding together must cover both costs; e.g. R 10, binding 5 and costs 8 and 6
 			// pass the second check (14 ≤ 15).
-			return coinCost <= this.GameCoinAmount() && rCost <= this.Stamp() && (bindingCost <= this.StartBlink() || rCost + bindingCost <= this.StartBlink() + this.Stamp());
+			return coinCost <= this.GameCoinAmount() && rCost <= this.RMoney() && (bindingCost <= this.BindingMoney() || rCost + bindingCost <= this.BindingMoney() + this.RMoney());
 		}
 
 		private void ApplyBipRotation()
@@ -581,22 +581,22 @@ namespace Gameplay
 			this.shapeFlags = value;
 		}
 
-		public int Stamp()
+		public int RMoney()
 		{
 			return this.rMoney;
 		}
 
-		public void ApplyShadowAt(int value)
+		public void SetRMoney(int value)
 		{
 			this.rMoney = value;
 		}
 
-		public int StartBlink()
+		public int BindingMoney()
 		{
 			return this.bindingMoney;
 		}
 
-		public void HasVisibilityFlagBits(int value)
+		public void SetBindingMoney(int value)
 		{
 			this.bindingMoney = value;
 		}
@@ -606,7 +606,7 @@ namespace Gameplay
 			return this.gameCoin;
 		}
 
-		public void PlayAnimTemplate(int value)
+		public void SetGameCoinAmount(int value)
 		{
 			this.gameCoin = value;
 		}

@@ -30,7 +30,7 @@ namespace ListItems
 		/// </summary>
 		public void StartRoutine()
 		{
-			if(m_giftCoin > global::Gameplay.LocalPlayer.GetInstance().StartBlink() || m_moneyEarth > global::Gameplay.LocalPlayer.GetInstance().Stamp() || m_moneyGoldCoin > global::Gameplay.LocalPlayer.GetInstance().GameCoinAmount())
+			if(m_giftCoin > global::Gameplay.LocalPlayer.GetInstance().BindingMoney() || m_moneyEarth > global::Gameplay.LocalPlayer.GetInstance().RMoney() || m_moneyGoldCoin > global::Gameplay.LocalPlayer.GetInstance().GameCoinAmount())
             {
 			    if (RechargeController.TryPromptRecharge(m_moneyEarth, false) == false)
 			    {
@@ -154,7 +154,7 @@ namespace ListItems
 					}
 				}
 
-				int rbindDiff = global::Gameplay.LocalPlayer.GetInstance().StartBlink() - m_giftCoin;
+				int rbindDiff = global::Gameplay.LocalPlayer.GetInstance().BindingMoney() - m_giftCoin;
 
 				if (rbindDiff > addRB)
 				{
@@ -162,8 +162,8 @@ namespace ListItems
 				}
 				else if (rbindDiff > 0)
 				{
-					m_moneyEarth += addRB - global::Gameplay.LocalPlayer.GetInstance().StartBlink() + m_giftCoin;
-					m_giftCoin = global::Gameplay.LocalPlayer.GetInstance().StartBlink();
+					m_moneyEarth += addRB - global::Gameplay.LocalPlayer.GetInstance().BindingMoney() + m_giftCoin;
+					m_giftCoin = global::Gameplay.LocalPlayer.GetInstance().BindingMoney();
 				}
 				else
 				{
@@ -171,7 +171,7 @@ namespace ListItems
 				}
 
 				m_UIFastBuyDlg.SetMoney(m_moneyEarth, m_giftCoin, m_moneyGoldCoin);
-				m_UIFastBuyDlg.SetPlayerMoney(global::Gameplay.LocalPlayer.GetInstance().Stamp(), global::Gameplay.LocalPlayer.GetInstance().StartBlink(), global::Gameplay.LocalPlayer.GetInstance().GameCoinAmount());
+				m_UIFastBuyDlg.SetPlayerMoney(global::Gameplay.LocalPlayer.GetInstance().RMoney(), global::Gameplay.LocalPlayer.GetInstance().BindingMoney(), global::Gameplay.LocalPlayer.GetInstance().GameCoinAmount());
 			}
 		}
 

@@ -782,7 +782,7 @@ namespace ListItems
         {
             if (waitHallRoot != null)
             {
-                waitHallRoot.RefreshMoney(global::Gameplay.LocalPlayer.GetInstance().Stamp(), global::Gameplay.LocalPlayer.GetInstance().StartBlink(), global::Gameplay.LocalPlayer.GetInstance().GameCoinAmount());
+                waitHallRoot.RefreshMoney(global::Gameplay.LocalPlayer.GetInstance().RMoney(), global::Gameplay.LocalPlayer.GetInstance().BindingMoney(), global::Gameplay.LocalPlayer.GetInstance().GameCoinAmount());
             }
         }
 

@@ -53,10 +53,10 @@ namespace ListItems
 		/// </summary>
 		public static bool TryPromptRecharge(int cost, bool earth)
 		{
-			var money = global::Gameplay.LocalPlayer.GetInstance().Stamp() + (earth ? global::Gameplay.LocalPlayer.GetInstance().StartBlink() : 0);
+			var money = global::Gameplay.LocalPlayer.GetInstance().RMoney() + (earth ? global::Gameplay.LocalPlayer.GetInstance().BindingMoney() : 0);
 			if(money < cost && Config.Item<ShopWords>() != null) {
 				string dialogmsg = Config.Item<ShopWords>().ask_when_need_recharge;
-				dialogmsg = string.Format(dialogmsg, cost - (earth ? global::Gameplay.LocalPlayer.GetInstance().StartBlink() : 0), global::Gameplay.LocalPlayer.GetInstance().Stamp());
+				dialogmsg = string.Format(dialogmsg, cost - (earth ? global::Gameplay.LocalPlayer.GetInstance().BindingMoney() : 0), global::Gameplay.LocalPlayer.GetInstance().RMoney());
 				PopupMessage msgCmdData = SysMessageController.Popup(dialogmsg, PopupMessage.MessageBoxStyle.Confirm);
 				msgCmdData.OnConfirm = Recharge;
 

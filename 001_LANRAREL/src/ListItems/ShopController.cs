@@ -46,8 +46,8 @@ namespace ListItems
             // Does nothing until the shop root is bound, because the labels come from BindDialog.
             if (this.shopRoot != null)
             {
-                this.goldenCoinLabel.text = string.Empty + LocalPlayer.GetInstance().Stamp();
-                this.blueCoinLabel.text = string.Empty + LocalPlayer.GetInstance().StartBlink();
+                this.goldenCoinLabel.text = string.Empty + LocalPlayer.GetInstance().RMoney();
+                this.blueCoinLabel.text = string.Empty + LocalPlayer.GetInstance().BindingMoney();
                 this.gameCoinLabel.text = string.Empty + LocalPlayer.GetInstance().GameCoinAmount();
             }
         }

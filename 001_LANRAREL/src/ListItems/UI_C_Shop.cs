@@ -128,7 +128,7 @@ namespace ListItems
 				// together, cash spending must fit the cash balance alone, and coin spending must
 				// fit the coin balance. These totals come from UpdateTotals, so they hold whatever
 				// it last computed.
-				bool flag2 = this.boundCost + this.cashCost > LocalPlayer.GetInstance().Stamp() + LocalPlayer.GetInstance().StartBlink() || this.cashCost > LocalPlayer.GetInstance().Stamp() || this.coinCost > LocalPlayer.GetInstance().GameCoinAmount();
+				bool flag2 = this.boundCost + this.cashCost > LocalPlayer.GetInstance().RMoney() + LocalPlayer.GetInstance().BindingMoney() || this.cashCost > LocalPlayer.GetInstance().RMoney() || this.coinCost > LocalPlayer.GetInstance().GameCoinAmount();
 				if (flag2)
 				{
 					// Recharge is offered for the cash shortfall only; the not-enough-money popup
@@ -233,7 +233,7 @@ namespace ListItems
 			}
 			else
 			{
-				bool flag2 = this.boundCost + this.cashCost > LocalPlayer.GetInstance().Stamp() + LocalPlayer.GetInstance().StartBlink() || this.cashCost > LocalPlayer.GetInstance().Stamp() || this.coinCost > LocalPlayer.GetInstance().GameCoinAmount();
+				bool flag2 = this.boundCost + this.cashCost > LocalPlayer.GetInstance().RMoney() + LocalPlayer.GetInstance().BindingMoney() || this.cashCost > LocalPlayer.GetInstance().RMoney() || this.coinCost > LocalPlayer.GetInstance().GameCoinAmount();
 				if (flag2)
 				{
 					bool flag3 = !RechargeController.TryPromptRecharge(this.cashCost, false);
@@ -511,7 +511,7 @@ namespace ListItems
 				}
 				// Bound balance left after bound-only items covers the whole either-currency
 				// total; e.g. bound 100, boundCost 30, num 50 puts boundCost at 80.
-				bool flag3 = LocalPlayer.GetInstance().StartBlink() - this.boundCost > num;
+				bool flag3 = LocalPlayer.GetInstance().BindingMoney() - this.boundCost > num;
 				if (flag3)
 				{
 					this.boundCost += num;
@@ -521,11 +521,11 @@ namespace ListItems
 					// Partial cover: bound balance is used up and the rest of num moves to cash;
 					// e.g. bound 100, boundCost 30, num 120 gives boundCost 100 and cashCost plus
 					// 50.
-					bool flag4 = LocalPlayer.GetInstance().StartBlink() > this.boundCost;
+					bool flag4 = LocalPlayer.GetInstance().BindingMoney() > this.boundCost;
 					if (flag4)
 					{
-						this.cashCost += num - LocalPlayer.GetInstance().StartBlink() + this.boundCost;
-						this.boundCost = LocalPlayer.GetInstance().StartBlink();
+						this.cashCost += num - LocalPlayer.GetInstance().BindingMoney() + this.boundCost;
+						this.boundCost = LocalPlayer.GetInstance().BindingMoney();
 					}
 					else
 					{
@@ -535,7 +535,7 @@ namespace ListItems
 					}
 				}
 				this.cartRoot.SetMoney(this.cashCost, this.boundCost, this.coinCost);
-				this.cartRoot.SetPlayerMoney(LocalPlayer.GetInstance().Stamp(), LocalPlayer.GetInstance().StartBlink(), LocalPlayer.GetInstance().GameCoinAmount());
+				this.cartRoot.SetPlayerMoney(LocalPlayer.GetInstance().RMoney(), LocalPlayer.GetInstance().BindingMoney(), LocalPlayer.GetInstance().GameCoinAmount());
 			}
 		}
 
