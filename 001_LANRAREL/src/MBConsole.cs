@@ -736,7 +736,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 	
 	void _OnExecuteShowGMConsole(string[] splitedCommand)
 	{
-		if (LocalPlayer.GetInstance().IsLoaded())
+		if (LocalPlayer.GetInstance().HasAuth())
 			Game.StartCoroutine(_ShowGMConsoleCoroutine());
 	}
 	

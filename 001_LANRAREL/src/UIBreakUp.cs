@@ -38,7 +38,7 @@ public class UIBreakUp : MBDlgBase
             var dlg = ListItems.SysMessageController.Popup(string.Format(config.textNotify_BreakLove, lover), ListItems.PopupMessage.MessageBoxStyle.Confirm);
             dlg.OnOk = (ListItems.MessageContext context) =>
             {
-                ActivityControllers.CoupleManager.GetInstance().ApplyForBreakUp(Gameplay.LocalPlayer.GetInstance().EnsureFlyPose());
+                ActivityControllers.CoupleManager.GetInstance().ApplyForBreakUp(Gameplay.LocalPlayer.GetInstance().LoverId());
             };
 			// Only the normal break-up confirm is given a delay of 30.
 			dlg.Delay(30.0f);
@@ -53,7 +53,7 @@ public class UIBreakUp : MBDlgBase
             var dlg = ListItems.SysMessageController.Popup(string.Format(config.textNotify_ForceBreakLove, config.numForceBreakCost, lover), ListItems.PopupMessage.MessageBoxStyle.Confirm);
             dlg.OnOk = (ListItems.MessageContext context) =>
             {
-                ActivityControllers.CoupleManager.GetInstance().ForceBreakUp(Gameplay.LocalPlayer.GetInstance().EnsureFlyPose());
+                ActivityControllers.CoupleManager.GetInstance().ForceBreakUp(Gameplay.LocalPlayer.GetInstance().LoverId());
             };
             Show(false);
         };

@@ -147,7 +147,7 @@ public class UINavigationPageRoot : MBRootBase
     {
         // The branch depends on the local player's state. One path opens the activity screen with
         // a fixed entry preselected, and the other falls back to the system status screen.
-        if (LocalPlayer.GetInstance().ReleaseAllGfx())
+        if (LocalPlayer.GetInstance().IsFirstCashAdded())
         {
             ActivityMainController controller = UIControllerManager.GetUIController<ActivityMainController>("UIActivityMainController");
             if (controller != null)

@@ -255,11 +255,11 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 		// A partner id of 0 means no partner. The button stays disabled and shows the alone text
 		// until the name lookup returns.
-		if (Gameplay.LocalPlayer.GetInstance().EnsureFlyPose() != 0)
+		if (Gameplay.LocalPlayer.GetInstance().LoverId() != 0)
         {
 			// The lookup is asynchronous, and the callback re-enables the button and sets the
 			// sprite by the partner's gender.
-			ActivityControllers.PlayerQueries.GetNameById(Gameplay.LocalPlayer.GetInstance().EnsureFlyPose(), (long id, string name, Metadata.Gender gender) => {
+			ActivityControllers.PlayerQueries.GetNameById(Gameplay.LocalPlayer.GetInstance().LoverId(), (long id, string name, Metadata.Gender gender) => {
 				NGUITools.SetActive(Button_lover.transform.Find("Sprite (common_checkbox_a05_background)").gameObject, true);
 				((Transform)Button_lover.transform.Find("Label_loverName")).GetComponent<UILabel>().text = name;
 				((Transform)Button_lover.transform.Find("Sprite (common_checkbox_a05_background)")).GetComponent<UISprite>().spriteName = 
@@ -279,7 +279,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		// The total experience has the cost of every completed level subtracted, which leaves the
 		// progress within the current level. For example, with costs 100 and 200 and a total of
 		// 350 at level 3, the result is 350 - 100 - 200 = 50, shown against UpgradeExperiences[2].
-		long currExp = (long)Gameplay.LocalPlayer.GetInstance().FaceExpression();
+		long currExp = (long)Gameplay.LocalPlayer.GetInstance().Experience();
 		for (int i = 0; i < (int)Gameplay.LocalPlayer.GetInstance().DisplayLevel() - 1; ++i) {
 			currExp -= levelupExps[i];
 		}
@@ -488,7 +488,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 	public void onButtonLoverClick(GameObject go)
     {
-		if (Gameplay.LocalPlayer.GetInstance().EnsureFlyPose() != 0) {
+		if (Gameplay.LocalPlayer.GetInstance().LoverId() != 0) {
 			long key = ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId();
 			UIControllerManager.GetUIController<ActivityControllers.CoupleInfoController>("UICoupleController").RequestMarry(key, true);
 		}

@@ -257,8 +257,8 @@ public class UIPlayerMenuRoot : MBRootBase
                         }));
                         break;
                     case PlayerMenuVisible.Lover:
-                        // The lover request is offered only while EnsureFlyPose returns 0.
-                        if (LocalPlayer.GetInstance().EnsureFlyPose() == 0L)
+                        // The lover request is offered only while LoverId returns 0.
+                        if (LocalPlayer.GetInstance().LoverId() == 0L)
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.Lover, () =>
                             {

@@ -407,9 +407,9 @@ public class UISocialRoot : MBRootBase
                     if (!roleIds.Contains(contact.RoleId))
                         roleIds.Add(contact.RoleId);
                 }
-                // A value of 0 from EnsureFlyPose means no lover, so no lover id is queried.
-                if (LocalPlayer.GetInstance().EnsureFlyPose() != 0 && !roleIds.Contains(LocalPlayer.GetInstance().EnsureFlyPose()))
-                    roleIds.Add(LocalPlayer.GetInstance().EnsureFlyPose());
+                // A value of 0 from LoverId means no lover, so no lover id is queried.
+                if (LocalPlayer.GetInstance().LoverId() != 0 && !roleIds.Contains(LocalPlayer.GetInstance().LoverId()))
+                    roleIds.Add(LocalPlayer.GetInstance().LoverId());
                 FriendActionHelper.QueryRoleStatus(roleIds);
 
                 demoPlayer = DemoBabyManager.GetDefaultDemoBaby();
@@ -460,17 +460,17 @@ public class UISocialRoot : MBRootBase
 		// Lover id 0 means no lover, and the Lover group is emptied. Otherwise the lover is looked
 		// up in relations, then in apply requests, and only then fetched asynchronously, with the
 		// item added when the reply comes.
-		if(LocalPlayer.GetInstance().EnsureFlyPose() == 0)
+		if(LocalPlayer.GetInstance().LoverId() == 0)
 		{
 			Clear(this.items[SocialCategory.Lover]);
 		}
 		else
 		{
-			var lover = FriendActionHelper.GetRelation(LocalPlayer.GetInstance().EnsureFlyPose());
+			var lover = FriendActionHelper.GetRelation(LocalPlayer.GetInstance().LoverId());
 
 			if (lover == null)
 			{
-				lover = FriendActionHelper.GetApplyFriend(LocalPlayer.GetInstance().EnsureFlyPose());
+				lover = FriendActionHelper.GetApplyFriend(LocalPlayer.GetInstance().LoverId());
 
 				if (lover == null)
 				{
@@ -486,7 +486,7 @@ public class UISocialRoot : MBRootBase
 	}
 	internal void OnAdd( SocialPlayer info )
 	{
-		if ( info.RoleId == LocalPlayer.GetInstance().EnsureFlyPose() )
+		if ( info.RoleId == LocalPlayer.GetInstance().LoverId() )
 			this.AddItem( this.items[SocialCategory.Lover] , new FriendItem( info ) );
 
 		if ( info.HasCategory( SocialCategory.Friends ) )

@@ -585,7 +585,7 @@ public class UITopicLotteryRoot : MBRootBase
     {
         if (null != _listExchange)
         {
-            int myLuckyNum = LocalPlayer.GetInstance().ShapeFlags();
+            int myLuckyNum = LocalPlayer.GetInstance().LuckyPoints();
             _myLucyNum.text = myLuckyNum.ToString();
             // The data of each old item is disposed before the items are removed, because
             // RemoveAll alone does not dispose it.

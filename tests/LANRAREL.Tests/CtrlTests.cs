@@ -198,9 +198,9 @@ namespace LANRAREL.Tests
 				Assert.Equal(1, cashTold);
 
 				Receive(new GameDataSend { data = new LoverNotify { lover = 42 }.Encode() });
-				Assert.Equal(42L, self.EnsureFlyPose());
+				Assert.Equal(42L, self.LoverId());
 				Receive(new GameDataSend { data = new LoverBreakNotify { lover = 42 }.Encode() });
-				Assert.Equal(0L, self.EnsureFlyPose());
+				Assert.Equal(0L, self.LoverId());
 				Assert.Equal(new[] { "added 42", "removed 42" }, lovers.ToArray());
 			}
 			finally

@@ -195,14 +195,14 @@ namespace Activities
         }
 
         /// <summary>
-        /// A value of zero or less from EnsureFlyPose stops the screen from opening: the optional
+        /// A value of zero or less from LoverId stops the screen from opening: the optional
         /// hint in stringparams[0] is shown and the helper stays open, yet true is still returned.
         /// </summary>
         private bool OpenPersonalInfo(Metadata.GameHelperTarget nam, int method, int[] intparams, string[] stringparams)
         {
             PersonalInfoController uIController = UIControllerManager.GetUIController<PersonalInfoController>("UIPersonalInfoController");
             if(method == 0) {
-                if (LocalPlayer.GetInstance().EnsureFlyPose() <= 0L) {
+                if (LocalPlayer.GetInstance().LoverId() <= 0L) {
                     // Only stringparams[0] is read; an empty array shows no hint.
                     if ((stringparams != null) && (stringparams.Length > 0) && !string.IsNullOrEmpty(stringparams[0])) {
                         SysMessageController.Popup(stringparams[0]);

@@ -18,25 +18,25 @@ public class InvitationActivity : ActivityAward {
 		// false.
 		switch (i.getCommandType()) {
 		case 3702:
-			LocalPlayer.GetInstance().SetRoleName(((RecommendGetInvationCode_Re) (i)).code.getUTF8String());
-			// When MallEntryRoutine is non-empty, bit 0 is ORed into the value from BeginMallEntry
+			LocalPlayer.GetInstance().SetInvitationCode(((RecommendGetInvationCode_Re) (i)).code.getUTF8String());
+			// When InvitationCode is non-empty, bit 0 is ORed into the value from InvitationMask
 			// and passed on.
-			if (!string.IsNullOrEmpty(LocalPlayer.GetInstance().MallEntryRoutine())) {
+			if (!string.IsNullOrEmpty(LocalPlayer.GetInstance().InvitationCode())) {
 				LocalPlayer o = LocalPlayer.GetInstance();
-				o.ClubTitleKind(((sbyte) ((o.BeginMallEntry() | 1))));
+				o.SetInvitationMask(((sbyte) ((o.InvitationMask() | 1))));
 			}
 			m = true;
 			break;
 		case 3706:
-			LocalPlayer.GetInstance().SetRoleName(((RecommendGetInvationData_Re) (i)).recommend_data.invationcode.getUTF8String());
-			LocalPlayer.GetInstance().GetVipValue(((RecommendGetInvationData_Re) (i)).recommend_data.reward_bind_cash);
-			LocalPlayer.GetInstance().ClubTitleKind(((RecommendGetInvationData_Re) (i)).recommend_data.mask);
+			LocalPlayer.GetInstance().SetInvitationCode(((RecommendGetInvationData_Re) (i)).recommend_data.invationcode.getUTF8String());
+			LocalPlayer.GetInstance().SetInvitationReward(((RecommendGetInvationData_Re) (i)).recommend_data.reward_bind_cash);
+			LocalPlayer.GetInstance().SetInvitationMask(((RecommendGetInvationData_Re) (i)).recommend_data.mask);
 			m = true;
 			break;
 		case 3707:
-			LocalPlayer.GetInstance().SetRoleName(((RecommendInvationDataNotify) (i)).recommend_data.invationcode.getUTF8String());
-			LocalPlayer.GetInstance().GetVipValue(((RecommendInvationDataNotify) (i)).recommend_data.reward_bind_cash);
-			LocalPlayer.GetInstance().ClubTitleKind(((RecommendInvationDataNotify) (i)).recommend_data.mask);
+			LocalPlayer.GetInstance().SetInvitationCode(((RecommendInvationDataNotify) (i)).recommend_data.invationcode.getUTF8String());
+			LocalPlayer.GetInstance().SetInvitationReward(((RecommendInvationDataNotify) (i)).recommend_data.reward_bind_cash);
+			LocalPlayer.GetInstance().SetInvitationMask(((RecommendInvationDataNotify) (i)).recommend_data.mask);
 			m = true;
 			break;
 		}

@@ -74,7 +74,7 @@ namespace Activities
             LuckyPointNotify note = p as LuckyPointNotify;
             if (note != null)
             {
-                LocalPlayer.GetInstance().GetAnimationState(note.point_num);
+                LocalPlayer.GetInstance().SetLuckyPoints(note.point_num);
             }
             return EResult.a;
         }

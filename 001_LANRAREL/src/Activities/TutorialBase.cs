@@ -237,7 +237,7 @@ namespace Activities
             LocalPlayer.GetInstance().StartMallEntryFor(null);
             hostPlayer.RemoveGfxByName(Defaults.DefaultGfxName);
             hostPlayer.SetControlEnabled(true, false);
-            hostPlayer.ExitMall();
+            hostPlayer.InvitationReward();
             PlayRoomScene.Clear();
 
             // Frees the music clips that were added to CreatedObjects during preload.

@@ -159,7 +159,7 @@ namespace ActivityControllers
                         continue;
                     }
                     // 充值
-                    if (item.show_condition == 1 && global::Gameplay.LocalPlayer.GetInstance().ReleaseAllGfx())
+                    if (item.show_condition == 1 && global::Gameplay.LocalPlayer.GetInstance().IsFirstCashAdded())
                     {
                         continue;
                     }

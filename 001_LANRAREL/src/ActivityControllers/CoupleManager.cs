@@ -332,7 +332,7 @@ namespace ActivityControllers
 		/// <summary>Sends the lover a kiss (action 1).</summary>
 		public void SwitchAction(int action)
 		{
-			long lover = LocalPlayer.GetInstance().EnsureFlyPose();
+			long lover = LocalPlayer.GetInstance().LoverId();
 			if (lover != 0)
 			{
 				ProtocolSender.SendProtocol(new PlayerSendLove { roleid = lover, flag = (sbyte)action });
@@ -487,7 +487,7 @@ namespace ActivityControllers
 		private bool OnLoverNotify(Command command)
 		{
 			long lover = (command as LoverNotify).lover;
-			LocalPlayer.GetInstance().Stamp(lover);
+			LocalPlayer.GetInstance().SetLoverId(lover);
 			if (CommonPrefabs.Instance.panelRoot != null)
 			{
 				NGUITools.SetActive(CommonPrefabs.Instance.panelRoot, true);
@@ -502,7 +502,7 @@ namespace ActivityControllers
 		private bool OnLoverBreak(Command command)
 		{
 			long lover = command is LoverBreakNotify ? (command as LoverBreakNotify).lover : (command as LoverForceBreakNotify).lover;
-			LocalPlayer.GetInstance().Stamp(0L);
+			LocalPlayer.GetInstance().SetLoverId(0L);
 			sweetEvents.Clear();
 			if (LoverRemoved != null)
 			{

@@ -568,7 +568,7 @@ namespace ActivityControllers
         {
             // With no lover there is only a hint. With a lover, a Stamp of 0 sends a marriage
             // request; otherwise personal info opens.
-            if (LocalPlayer.GetInstance().EnsureFlyPose() == 0L)
+            if (LocalPlayer.GetInstance().LoverId() == 0L)
             {
                 Metadata.PersonalInfoString personalInfoString = Metadata.Config.Item<Metadata.PersonalInfoString>();
                 SysMessageController.Popup(personalInfoString.textNoLoverHint);

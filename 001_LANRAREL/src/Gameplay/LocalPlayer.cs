@@ -18,7 +18,7 @@ namespace Gameplay
 	{
 		private BabyController rigLink;
 
-		private bool sparkEnabled;
+		private bool firstCashAdded;
 
 		protected bool movementLocked;
 
@@ -32,7 +32,7 @@ namespace Gameplay
 
 		protected ushort moveStamp;
 
-		private int shapeFlags = 0;
+		private int luckyPoints = 0;
 
 		private int rMoney = 0;
 
@@ -40,13 +40,13 @@ namespace Gameplay
 
 		private int gameCoin = 0;
 
-		private long faceExpression = 0L;
+		private long experience = 0L;
 
-		private long stampValue = 0L;
+		private long loverId = 0L;
 
 		private long saveTicks = 0L;
 
-		private bool loaded = false;
+		private bool hasAuth = false;
 
 		private int playerLayerMask;
 
@@ -54,11 +54,11 @@ namespace Gameplay
 
 		private Player selectedPlayer;
 
-		private sbyte clubTitleKind;
+		private sbyte invitationMask;
 
-		private string roleName;
+		private string invitationCode;
 
-		private int vipValue;
+		private int invitationReward;
 
 		private static LocalPlayer instance;
 
@@ -571,14 +571,14 @@ namespace Gameplay
 			this.mallPending = value;
 		}
 
-		public int ShapeFlags()
+		public int LuckyPoints()
 		{
-			return this.shapeFlags;
+			return this.luckyPoints;
 		}
 
-		public void GetAnimationState(int value)
+		public void SetLuckyPoints(int value)
 		{
-			this.shapeFlags = value;
+			this.luckyPoints = value;
 		}
 
 		public int RMoney()
@@ -611,27 +611,27 @@ namespace Gameplay
 			this.gameCoin = value;
 		}
 
-		public long FaceExpression()
+		public long Experience()
 		{
-			return this.faceExpression;
+			return this.experience;
 		}
 
-		public void FaceExpression(long value)
+		public void SetExperience(long value)
 		{
-			this.faceExpression = value;
+			this.experience = value;
 		}
 
-		public long EnsureFlyPose()
+		public long LoverId()
 		{
-			return this.stampValue;
+			return this.loverId;
 		}
 
-		public void Stamp(long value)
+		public void SetLoverId(long value)
 		{
-			this.stampValue = value;
+			this.loverId = value;
 		}
 
-		public long ApplyFlyActions()
+		public long SaveTicks()
 		{
 			return this.saveTicks;
 		}
@@ -641,63 +641,63 @@ namespace Gameplay
 			this.saveTicks = value;
 		}
 
-		public bool IsLoaded()
+		public bool HasAuth()
 		{
-			return this.loaded;
+			return this.hasAuth;
 		}
 
-		public void SetMovementLocked(bool value)
+		public void SetHasAuth(bool value)
 		{
-			this.loaded = value;
+			this.hasAuth = value;
 		}
 
-		public sbyte BeginMallEntry()
+		public sbyte InvitationMask()
 		{
-			return this.clubTitleKind;
+			return this.invitationMask;
 		}
 
-		public void ClubTitleKind(sbyte value)
+		public void SetInvitationMask(sbyte value)
 		{
-			this.clubTitleKind = value;
+			this.invitationMask = value;
 		}
 
-		public string MallEntryRoutine()
+		public string InvitationCode()
 		{
-			return this.roleName;
+			return this.invitationCode;
 		}
 
-		public void SetRoleName(string value)
+		public void SetInvitationCode(string value)
 		{
-			this.roleName = value;
+			this.invitationCode = value;
 		}
 
-		public int ExitMall()
+		public int InvitationReward()
 		{
-			return this.vipValue;
+			return this.invitationReward;
 		}
 
-		public void GetVipValue(int value)
+		public void SetInvitationReward(int value)
 		{
-			this.vipValue = value;
+			this.invitationReward = value;
 		}
 
-		public bool ReleaseAllGfx()
+		public bool IsFirstCashAdded()
 		{
-			return this.sparkEnabled;
+			return this.firstCashAdded;
 		}
 
-		public void SetSparkEnabled(bool value)
+		public void SetFirstCashAdded(bool value)
 		{
 			// The UI is refreshed even when the value is unchanged; recharge shows only while
-			// spark is off.
-			if (this.sparkEnabled != value)
+			// no first cash is added.
+			if (this.firstCashAdded != value)
 			{
-				this.sparkEnabled = value;
+				this.firstCashAdded = value;
 			}
 			global::ListItems.NavigationPresenter uicontroller = UIControllerManager.GetUIController<global::ListItems.NavigationPresenter>("UINavigationPageController");
 			if (uicontroller != null)
 			{
-				uicontroller.SetRechargeState(!this.sparkEnabled);
+				uicontroller.SetRechargeState(!this.firstCashAdded);
 			}
 		}
 

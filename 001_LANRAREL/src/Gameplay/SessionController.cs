@@ -1715,13 +1715,13 @@ namespace Gameplay
 				Gender gender = (Gender)((roleinfo.gender != 0) ? 1 : 0);
 				LocalPlayer localPlayer = new LocalPlayer(this._roleInfo.name.ToString(), gender);
 				localPlayer.ClubId(roleinfo.factionid);
-				localPlayer.ClubTitleKind(roleinfo.factiontitle);
+				localPlayer.SetInvitationMask(roleinfo.factiontitle);
 				localPlayer.SetId(this._roleId);
-				localPlayer.Stamp(roleinfo.lover);
-				localPlayer.GetAnimationState(roleinfo.invation_mask);
-				localPlayer.SetRoleName(roleinfo.invation_code.getUTF8String());
+				localPlayer.SetLoverId(roleinfo.lover);
+				localPlayer.SetLuckyPoints(roleinfo.invation_mask);
+				localPlayer.SetInvitationCode(roleinfo.invation_code.getUTF8String());
 				localPlayer.DisplayLevel((short)roleinfo.level);
-				LocalPlayer.GetInstance().SetSparkEnabled(roleinfo.is_first_cashadded == 1);
+				LocalPlayer.GetInstance().SetFirstCashAdded(roleinfo.is_first_cashadded == 1);
 				Game.Instance.CurServerId = roleinfo.server_id;
 				this.SaveHostPlayerPrefs();
 				HostPlayerData.Current.ApplyRoleInfo(roleList_Re.roleinfo);
@@ -1826,7 +1826,7 @@ namespace Gameplay
 			{
 				selectRole_Re.auth.Count
 			});
-			LocalPlayer.GetInstance().SetMovementLocked(selectRole_Re.auth.Count > 0);
+			LocalPlayer.GetInstance().SetHasAuth(selectRole_Re.auth.Count > 0);
 			EnterWorld enterWorld = (EnterWorld)Protocol.Create(72);
 			enterWorld.roleid = this._roleId;
 			this._glink.SendProtocol(enterWorld);
@@ -1899,7 +1899,7 @@ namespace Gameplay
 			this._isLoggedIn = true;
 			if (LocalPlayer.GetInstance() != null)
 			{
-				if (ExtendedString.IsNullOrEmpty(LocalPlayer.GetInstance().MallEntryRoutine()))
+				if (ExtendedString.IsNullOrEmpty(LocalPlayer.GetInstance().InvitationCode()))
 				{
 					ProtocolSender.SendCommand(new RecommendGetInvationCode());
 				}
@@ -1915,7 +1915,7 @@ namespace Gameplay
 		{
 			CashFirstAddNotify cashFirstAddNotify = p as CashFirstAddNotify;
 			Debug.Log("_OnProtocol_CashFirstAddNotify");
-			LocalPlayer.GetInstance().SetSparkEnabled(true);
+			LocalPlayer.GetInstance().SetFirstCashAdded(true);
 			return HandleResult.OK;
 		}
 		private HandleResult OnDeleteRoleRe(Protocol p)

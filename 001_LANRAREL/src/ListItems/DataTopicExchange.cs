@@ -60,9 +60,9 @@ public class UITopicExchangeItem : UIListItemBase
             return;
         }
 
-        // The cost in prob.index is compared against ShapeFlags before the confirmation dialog is
+        // The cost in prob.index is compared against LuckyPoints before the confirmation dialog is
         // shown.
-        if (LocalPlayer.GetInstance().ShapeFlags() < prob.index)
+        if (LocalPlayer.GetInstance().LuckyPoints() < prob.index)
         {
             SysMessageController.Popup(TopicLottery.topicStrings.exchangeError);
             return;

@@ -169,7 +169,7 @@ namespace ListItems
 		/// <summary>Asks the lover's basic info; the callback gets the lover once it is known.</summary>
 		public static void RequestRelationInfo(Action<SocialPlayer> callback)
 		{
-			long loverId = LocalPlayer.GetInstance().EnsureFlyPose();
+			long loverId = LocalPlayer.GetInstance().LoverId();
 			if (loverId == 0)
 			{
 				return;
@@ -653,7 +653,7 @@ namespace ListItems
 			{
 				infoHandlers(state);
 			}
-			if (info.id == LocalPlayer.GetInstance().EnsureFlyPose() && loverQueries.Count > 0)
+			if (info.id == LocalPlayer.GetInstance().LoverId() && loverQueries.Count > 0)
 			{
 				SocialPlayer lover = new SocialPlayer { RoleId = info.id, Name = state.Name, Gender = info.gender, Job = info.gender, Level = info.level, Server = info.server_id, IsOnline = true };
 				lover.AddCategory(SocialPlayer.SocialCategory.Lover);

@@ -48,8 +48,8 @@ namespace ListItems
                     // OnClickButton_Close is wired up by the time the page appears.
                     DialogManager.Instance().RegisterVisibilityRule("NavigationPage", this.DialogEntries, new DialogManager.VisibilityChangedHandler(this.OnClickButton_Close));
                     // The recharge label is refreshed on every show; the flag passed is the
-                    // negation of ReleaseAllGfx on the local player.
-                    this.SetRechargeState(!LocalPlayer.GetInstance().ReleaseAllGfx());
+                    // negation of IsFirstCashAdded on the local player.
+                    this.SetRechargeState(!LocalPlayer.GetInstance().IsFirstCashAdded());
                 }
                 // Button state is applied after Show on every call, hidden or shown, so the
                 // buttons always match the current network state.

@@ -71,7 +71,7 @@ namespace ListItems
 			var waitFor = Config.Item<RechargeHintConfig>();
 			if (waitFor != null)
 			{
-				if (!global::Gameplay.LocalPlayer.GetInstance().ReleaseAllGfx())
+				if (!global::Gameplay.LocalPlayer.GetInstance().IsFirstCashAdded())
 				{
 					return waitFor.first_recharge_hint;
 				}

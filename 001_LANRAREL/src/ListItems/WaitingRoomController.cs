@@ -215,7 +215,7 @@ namespace ListItems
 
         private void SendProposal(GameObject sender)
         {
-            FriendActionHelper.ProposeMarriage(LocalPlayer.GetInstance().EnsureFlyPose());
+            FriendActionHelper.ProposeMarriage(LocalPlayer.GetInstance().LoverId());
         }
 
         public void SetMarryDialogVisible(bool hidden)
@@ -246,9 +246,9 @@ namespace ListItems
             roomRoot.GetDialog("dialog_marry").Show(true);
             blessButton = roomRoot.transform.Find("dialog_marry/subdialog_marry/Button_blessing");
             proposalButton = roomRoot.transform.Find("dialog_marry/subdialog_marry/Button_proposal");
-            // With EnsureFlyPose equal to 0, only blessing is offered. Otherwise proposal is
-            // offered to the PlayerRole.c role, or when EnsureFlyPose matches the first timestamp.
-            if (LocalPlayer.GetInstance() != null && LocalPlayer.GetInstance().EnsureFlyPose() == 0)
+            // With LoverId equal to 0, only blessing is offered. Otherwise proposal is
+            // offered to the PlayerRole.c role, or when LoverId matches the first timestamp.
+            if (LocalPlayer.GetInstance() != null && LocalPlayer.GetInstance().LoverId() == 0)
             {
                 NGUITools.SetActive(proposalButton.gameObject, false);
                 NGUITools.SetActive(blessButton.gameObject, true);
@@ -267,7 +267,7 @@ namespace ListItems
                 else
                 {
                     long trueAnswerOpenId = WaitRoomWorld.GetFirstTimestamp();
-                    if (LocalPlayer.GetInstance().EnsureFlyPose() == trueAnswerOpenId)
+                    if (LocalPlayer.GetInstance().LoverId() == trueAnswerOpenId)
                     {
                         NGUITools.SetActive(blessButton.gameObject, false);
                         NGUITools.SetActive(proposalButton.gameObject, true);
