@@ -62,7 +62,7 @@ internal class MBPlayerWaiting : MonoBehaviour
 		player.ActionFlags((byte)(player.ActionFlags() & 0xF0));
 		player.ActionFlags((byte)(player.ActionFlags() | 3));
 		stopMove.dest = 1;
-		stopMove.stamp = player.CurrentRank();
+		stopMove.stamp = player.NextMoveStamp();
 		stopMove.info.x = pos.x;
 		stopMove.info.y = pos.y;
 		stopMove.info.z = pos.z;

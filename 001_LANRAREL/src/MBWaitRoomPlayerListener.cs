@@ -24,11 +24,11 @@ internal class MBWaitRoomPlayerListener : MonoBehaviour
 			// is over this object.
 			if(Input.GetMouseButtonUp(0))
 			{
-                LocalPlayer.GetInstance().StartMallEntryFor(_player);
+                LocalPlayer.GetInstance().SetSelectedPlayer(_player);
 			}
 			else if(Input.GetMouseButtonUp(1))
 			{
-                LocalPlayer.GetInstance().StartMallEntryFor(_player);
+                LocalPlayer.GetInstance().SetSelectedPlayer(_player);
 			}
 		}
 	}

@@ -122,7 +122,7 @@ public class UIPlayerMenuRoot : MBRootBase
         // when nothing is known.
         LANRAREL.Rpcdata.MemberInfo member = PlayerIdMapper.Instance().FindMember(playerid, ref clubID, ref clubPosition);
 
-        LocalPlayer.GetInstance().StartMallEntryFor(ItemRegistry.GetInstance().FindById(playerid));
+        LocalPlayer.GetInstance().SetSelectedPlayer(ItemRegistry.GetInstance().FindById(playerid));
 
         // When the config has no Visible list, only the Close button is added.
         if (_PlayerMenuConfig.Visible != null)

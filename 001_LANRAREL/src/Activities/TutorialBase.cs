@@ -234,7 +234,7 @@ namespace Activities
             yield return new WaitForSeconds(1.0f);
 
             LocalPlayer hostPlayer = ItemRegistry.GetInstance().GetHolder();
-            LocalPlayer.GetInstance().StartMallEntryFor(null);
+            LocalPlayer.GetInstance().SetSelectedPlayer(null);
             hostPlayer.RemoveGfxByName(Defaults.DefaultGfxName);
             hostPlayer.SetControlEnabled(true, false);
             hostPlayer.InvitationReward();

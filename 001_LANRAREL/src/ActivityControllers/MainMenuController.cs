@@ -719,7 +719,7 @@ namespace ActivityControllers
 
             Player player = ItemRegistry.GetInstance().FindById(playerRoleID);
             if (null != player)
-                LocalPlayer.GetInstance().StartMallEntryFor(player);
+                LocalPlayer.GetInstance().SetSelectedPlayer(player);
 
             // The player list closes before the action starts, whether or not a matching player
             // was found.

@@ -314,9 +314,9 @@ namespace Gameplay
 			LocalPlayer local_player = initiator as LocalPlayer;
 			if(local_player != null)
 			{
-				if(local_player.PlayLevelUpIfReady() != null)
+				if(local_player.MovementMotor() != null)
 				{
-					local_player.PlayLevelUpIfReady().enabled = false;
+					local_player.MovementMotor().enabled = false;
 				}
 				if(local_player.GetGameObject().collider != null)
 				{
@@ -334,9 +334,9 @@ namespace Gameplay
 			LocalPlayer local_player = initiator as LocalPlayer;
 			if(local_player != null && local_player.GetGameObject() != null)
 			{
-				if(local_player.PlayLevelUpIfReady() != null)
+				if(local_player.MovementMotor() != null)
 				{
-					local_player.PlayLevelUpIfReady().enabled = true;
+					local_player.MovementMotor().enabled = true;
 				}
 				if(local_player.GetGameObject().collider != null)
 				{

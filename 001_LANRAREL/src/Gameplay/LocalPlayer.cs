@@ -111,7 +111,7 @@ namespace Gameplay
 		{
 			base.GetRight();
 			// Clears the selection so the selected player's highlight is hidden as well.
-			this.StartMallEntryFor(null);
+			this.SetSelectedPlayer(null);
 		}
 
 		protected override void OnTick(float time)
@@ -130,14 +130,14 @@ namespace Gameplay
 			{
 				// The motor is added lazily on the first free-moving frame and given the current
 				// walking speed.
-				if (null == this.PlayLevelUpIfReady())
+				if (null == this.MovementMotor())
 				{
 					this.SetMovementMotor(this.GetGameObject().AddComponent<FreeMovementMotor>());
-					this.PlayLevelUpIfReady().WalkingSpeed = this.MoveSpeed();
+					this.MovementMotor().WalkingSpeed = this.MoveSpeed();
 				}
 				// Direction is zeroed each frame, so the avatar stays put unless a target or some
 				// input sets it again below.
-				this.PlayLevelUpIfReady().MovementDirection = UnityEngine.Vector3.zero;
+				this.MovementMotor().MovementDirection = UnityEngine.Vector3.zero;
 				this.TryPickGroundTarget();
 				this.UpdateMovement();
 			}
@@ -152,10 +152,10 @@ namespace Gameplay
 				}
 				this.SetMovingToTarget(false);
 				base.ToWorldDirection(this.GetPosition());
-				if (null != this.PlayLevelUpIfReady())
+				if (null != this.MovementMotor())
 				{
-					this.PlayLevelUpIfReady().FaceDirection = this.GetTransform().forward;
-					this.PlayLevelUpIfReady().MovementDirection = UnityEngine.Vector3.zero;
+					this.MovementMotor().FaceDirection = this.GetTransform().forward;
+					this.MovementMotor().MovementDirection = UnityEngine.Vector3.zero;
 				}
 			}
 			// Reports go out at most once every 0.3 s of the passed time; e.g. frames at 1.0 and
@@ -212,9 +212,9 @@ namespace Gameplay
 						}
 						PlayerStopMove playerStopMove = new PlayerStopMove();
 						playerStopMove.dest = 1;
-						// Each message takes the next stamp in sequence; CurrentRank increments it
+						// Each message takes the next stamp in sequence; NextMoveStamp increments it
 						// on every call.
-						playerStopMove.stamp = this.CurrentRank();
+						playerStopMove.stamp = this.NextMoveStamp();
 						playerStopMove.info.x = this.GetPosition().x;
 						playerStopMove.info.y = this.GetPosition().y;
 						playerStopMove.info.z = this.GetPosition().z;
@@ -232,7 +232,7 @@ namespace Gameplay
 			{
 				PlayerMove playerMove = new PlayerMove();
 				playerMove.dest = 1;
-				playerMove.stamp = this.CurrentRank();
+				playerMove.stamp = this.NextMoveStamp();
 				playerMove.info.move_mode = this.actionFlags;
 				playerMove.info.roleid = base.GetId();
 				playerMove.info.speed = 0;
@@ -294,8 +294,8 @@ namespace Gameplay
 				{
 					this.GetTransform();
 					UnityEngine.Vector3 direction = (target - this.GetPosition()).normalized;
-					this.PlayLevelUpIfReady().FaceDirection = direction;
-					this.PlayLevelUpIfReady().MovementDirection = direction;
+					this.MovementMotor().FaceDirection = direction;
+					this.MovementMotor().MovementDirection = direction;
 					// Clears bits 1 to 3, leaving mode 1 (move) when the mode was 1 or 3.
 					this.actionFlags &= 241;
 					if (this.activeState != null)
@@ -362,8 +362,8 @@ namespace Gameplay
 				UnityEngine.Vector3 flatForward = new UnityEngine.Vector3(cameraForward.x, 0f, cameraForward.z);
 				flatForward = flatForward.normalized;
 				UnityEngine.Vector3 moveDirection = UnityEngine.Quaternion.AngleAxis(angle, UnityEngine.Vector3.up) * flatForward;
-				this.PlayLevelUpIfReady().FaceDirection = moveDirection;
-				this.PlayLevelUpIfReady().MovementDirection = moveDirection;
+				this.MovementMotor().FaceDirection = moveDirection;
+				this.MovementMotor().MovementDirection = moveDirection;
 				if (this.activeState != null)
 				{
 					this.ApplyBipRotation();
@@ -416,11 +416,11 @@ namespace Gameplay
 			case Metadata.BipRoationType.None:
 				break;
 			case Metadata.BipRoationType.Reverse:
-				this.PlayLevelUpIfReady().FaceDirection = -this.PlayLevelUpIfReady().FaceDirection;
+				this.MovementMotor().FaceDirection = -this.MovementMotor().FaceDirection;
 				break;
 			case Metadata.BipRoationType.Left:
 				// Rotates the facing 90° about the vertical axis: (x, y, z) becomes (-z, y, x).
-				this.PlayLevelUpIfReady().FaceDirection = new UnityEngine.Vector3(-this.PlayLevelUpIfReady().FaceDirection.z, this.PlayLevelUpIfReady().FaceDirection.y, this.PlayLevelUpIfReady().FaceDirection.x);
+				this.MovementMotor().FaceDirection = new UnityEngine.Vector3(-this.MovementMotor().FaceDirection.z, this.MovementMotor().FaceDirection.y, this.MovementMotor().FaceDirection.x);
 				break;
 			}
 		}
@@ -519,12 +519,12 @@ namespace Gameplay
 			return isClick;
 		}
 
-		public void HeadTransform()
+		public void ResetMoveStamp()
 		{
 			this.moveStamp = 0;
 		}
 
-		public bool RefreshNameTitle()
+		public bool MovingFlag()
 		{
 			return this.IsMovingToTarget();
 		}
@@ -534,7 +534,7 @@ namespace Gameplay
 			this.SetMovingToTarget(value);
 		}
 
-		public ushort CurrentRank()
+		public ushort NextMoveStamp()
 		{
 			// Post-increment stamp; the ushort wraps from 65535 to 0.
 			ushort result = this.moveStamp;
@@ -542,12 +542,12 @@ namespace Gameplay
 			return result;
 		}
 
-		public bool TitleRank()
+		public bool MovementLocked()
 		{
 			return this.movementLocked;
 		}
 
-		public void SetFlagged(bool value)
+		public void SetMovementLocked(bool value)
 		{
 			this.movementLocked = value;
 		}
@@ -560,13 +560,13 @@ namespace Gameplay
 		public override void MoveSpeed(float speed)
 		{
 			base.MoveSpeed(speed);
-			if (null != this.PlayLevelUpIfReady())
+			if (null != this.MovementMotor())
 			{
-				this.PlayLevelUpIfReady().WalkingSpeed = speed;
+				this.MovementMotor().WalkingSpeed = speed;
 			}
 		}
 
-		public void PositionDirty(bool value)
+		public void SetMallPending(bool value)
 		{
 			this.mallPending = value;
 		}
@@ -711,7 +711,7 @@ namespace Gameplay
 			LocalPlayer.instance = player;
 		}
 
-		public FreeMovementMotor PlayLevelUpIfReady()
+		public FreeMovementMotor MovementMotor()
 		{
 			return this.movementMotor;
 		}
@@ -742,7 +742,7 @@ namespace Gameplay
 			return this.selectedPlayer;
 		}
 
-		public void StartMallEntryFor(Player player)
+		public void SetSelectedPlayer(Player player)
 		{
 			// Reselecting the same player or selecting yourself does nothing.
 			if (this.selectedPlayer == player || player == this)
@@ -780,7 +780,7 @@ namespace Gameplay
 			return this.inputSequence;
 		}
 
-		public void PackedValue(int value)
+		public void SetInputSequence(int value)
 		{
 			this.inputSequence = value;
 		}

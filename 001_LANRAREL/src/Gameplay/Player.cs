@@ -1286,7 +1286,7 @@ namespace Gameplay
 			this.interactionState.inMall = this.inMall;
 			if (LocalPlayer.GetInstance().SelectedPlayer() == this)
 			{
-				LocalPlayer.GetInstance().StartMallEntryFor(null);
+				LocalPlayer.GetInstance().SetSelectedPlayer(null);
 				this.interactionState.wasSelected = true;
 			}
 			else
@@ -1305,7 +1305,7 @@ namespace Gameplay
 			}
 			if (this.interactionState.wasSelected)
 			{
-				LocalPlayer.GetInstance().StartMallEntryFor(this);
+				LocalPlayer.GetInstance().SetSelectedPlayer(this);
 			}
 		}
 
@@ -1597,9 +1597,9 @@ namespace Gameplay
 				return;
 			}
 			LocalPlayer localPlayer = this as LocalPlayer;
-			if (localPlayer.PlayLevelUpIfReady() != null)
+			if (localPlayer.MovementMotor() != null)
 			{
-				localPlayer.PlayLevelUpIfReady().enabled = false;
+				localPlayer.MovementMotor().enabled = false;
 			}
 			if (localPlayer.GetGameObject().collider != null)
 			{
@@ -1623,9 +1623,9 @@ namespace Gameplay
 				return;
 			}
 			LocalPlayer localPlayer = this as LocalPlayer;
-			if (localPlayer.PlayLevelUpIfReady() != null)
+			if (localPlayer.MovementMotor() != null)
 			{
-				localPlayer.PlayLevelUpIfReady().enabled = true;
+				localPlayer.MovementMotor().enabled = true;
 			}
 			if (localPlayer.GetGameObject().collider != null)
 			{
@@ -2745,16 +2745,16 @@ namespace Gameplay
 			if (this is LocalPlayer)
 			{
 				LocalPlayer localPlayer = this as LocalPlayer;
-				if (localPlayer.PlayLevelUpIfReady() != null && localPlayer.PlayLevelUpIfReady().enabled)
+				if (localPlayer.MovementMotor() != null && localPlayer.MovementMotor().enabled)
 				{
-					localPlayer.PlayLevelUpIfReady().FaceDirection = direction;
+					localPlayer.MovementMotor().FaceDirection = direction;
 				}
 				else
 				{
 					this.SetRotation(Quaternion.LookRotation(direction, Vector3.up));
-					if (localPlayer.PlayLevelUpIfReady() != null)
+					if (localPlayer.MovementMotor() != null)
 					{
-						localPlayer.PlayLevelUpIfReady().FaceDirection = direction;
+						localPlayer.MovementMotor().FaceDirection = direction;
 					}
 				}
 				// The local player reports its new facing to the server as a zero-speed move at
@@ -2762,7 +2762,7 @@ namespace Gameplay
 				LocalPlayer sender = this as LocalPlayer;
 				PlayerMove playerMove = new PlayerMove();
 				playerMove.dest = 1;
-				playerMove.stamp = sender.CurrentRank();
+				playerMove.stamp = sender.NextMoveStamp();
 				playerMove.info.move_mode = this.actionFlags;
 				playerMove.info.roleid = this.GetId();
 				playerMove.info.speed = 0;

@@ -233,7 +233,7 @@ namespace ListItems
                 // Only the waiting room gets the open or close operation. In other worlds the call
                 // does nothing, including the position flag update.
                 ProtocolSender.SendCommand(new LANRAREL.RoomOperate { oper = isOpen ? ((sbyte)0x11) : ((sbyte)0x12) });
-                LocalPlayer.GetInstance().PositionDirty(isOpen);
+                LocalPlayer.GetInstance().SetMallPending(isOpen);
             }
         }
 
