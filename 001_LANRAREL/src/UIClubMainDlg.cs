@@ -279,7 +279,7 @@ public class UIClubMainDlg : MBDlgBase
 
     private void _UpdateClubInfo()
     {
-        this.Label_name.text = this._controller.GetMasterName();
+        this.Label_name.text = this._controller.GetClubName();
         this.Label_nameShort.text = this._controller.GetClubDescription();
         this.Label_levelNumber.text = this._controller.GetClubLevel().ToString();
         this.Label_people.text = this._controller.GetClubScore().ToString();
@@ -292,7 +292,7 @@ public class UIClubMainDlg : MBDlgBase
         this.Slider_contribute.sliderValue = this._controller.GetNextLevelMemberLimit() <= this._controller.GetCurrentLevelMemberLimit() ? 1f : (float)Mathf.Max(0, this._controller.GetClubMemberCount() - this._controller.GetCurrentLevelMemberLimit()) / (float)(this._controller.GetNextLevelMemberLimit() - this._controller.GetCurrentLevelMemberLimit());
         this.Label_myContribute.text = this._controller.GetClubExperience().ToString();
         this.Label_president.color = this._controller.GetGenderColor(this._controller.GetMasterGender());
-        this.Label_president.text = this._controller.GetClubName();
+        this.Label_president.text = this._controller.GetMasterName();
         // Releases the previous badge loader before replacing it so each refresh holds one loader.
         if (this._currentClubBadge != null)
         {

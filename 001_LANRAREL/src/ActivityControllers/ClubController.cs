@@ -450,7 +450,7 @@ namespace ActivityControllers
 		}
 		#endregion
 		#region 查看帮会帮助信息
-		public string GetClubName()
+		public string GetMasterName()
 		{
 			// The selected club takes priority; with none selected, the getters fall back to the
 			// club from the first list entry.
@@ -467,7 +467,7 @@ namespace ActivityControllers
 			return PlayerIdMapper.Instance().GetMasterGender(id);
 		}
 
-		public string GetMasterName()
+		public string GetClubName()
 		{
 			long id = myClubInfoId > 0? myClubInfoId:  myClubId;
 			string name = PlayerIdMapper.Instance().GetFactionName(id);
@@ -551,7 +551,7 @@ namespace ActivityControllers
 		public string GetDefaultAnnounce()
 		{
 			string announcement = PlayerIdMapper.Instance().GetStrings().defaultClubAnnounce;
-			announcement =string.Format(announcement, GetMasterName());
+			announcement =string.Format(announcement, GetClubName());
 			return announcement;
 		}
 
