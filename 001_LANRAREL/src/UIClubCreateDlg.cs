@@ -201,7 +201,7 @@ public class UIClubCreateDlg : MBDlgBase
 
         UIHelper.SetMoneyIcon(this._controller.GetCreateCostType(), Sprite_moneyType);
 
-        if (_badgeTexture == null || !TextureLoader.NeedsReload(_badgeTexture))
+        if (_badgeTexture == null || !TextureLoader.IsUsable(_badgeTexture))
         {
             if (_badgeTexture != null) { _badgeTexture.Release(); }
             _badgeTexture = new TextureLoader(this._controller.GetBadgeIcon());

@@ -151,7 +151,7 @@ namespace ActivityControllers
 			{
 				return;
 			}
-			if ( this.Connection == null || !TextureLoader.NeedsReload ( this.Connection ) )
+			if ( this.Connection == null || !TextureLoader.IsUsable ( this.Connection ) )
 			{
 				this.Connection = new TextureLoader ( this.Options.IconUrl );
 			}

@@ -49,7 +49,7 @@ public class UICreateDanceSceneItem : UIListItemBase
 			if (texture != null)
 			{
 
-				if (_createDanceSceneItem.Preview == null || !App.Layout.TextureLoader.NeedsReload(_createDanceSceneItem.Preview))
+				if (_createDanceSceneItem.Preview == null || !App.Layout.TextureLoader.IsUsable(_createDanceSceneItem.Preview))
 				{
 					_createDanceSceneItem.Preview = new App.Layout.TextureLoader(scene.preview);
 

@@ -91,7 +91,7 @@ namespace App.Layout
       return this._path.Equals(path);
     }
 
-    public static bool NeedsReload(TextureLoader loader)
+    public static bool IsUsable(TextureLoader loader)
     {
       return loader != null && loader.HasLoaded() && (loader._downloading || !((Object) loader._texture == (Object) null)) && !TextureCache.IsTextureStale(loader._path, loader._texture);
     }
