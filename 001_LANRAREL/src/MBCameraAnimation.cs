@@ -27,8 +27,8 @@ class MBCameraAnimation : MonoBehaviour
 	private void Awake()
 	{
 		_spawnPoint = PoseFormation.GetSpawnPosition(CameraPresets.kResPosition, CurrentRoom.GetInstance().StateId());
-		_isLoversMode = GameModeRules.GetInstance().IsNonBubble();
-		_isBubbleMode = GameModeRules.GetInstance().IsMode101();
+		_isLoversMode = GameModeRules.GetInstance().IsLovers();
+		_isBubbleMode = GameModeRules.GetInstance().IsBubble();
 	}
 
 	/// <summary>

@@ -55,7 +55,7 @@ class MBStarCombo : MonoBehaviour
 		Instance = this;
 
 		// In mode 101 UpdateComboNum returns at once, so the combo display is never updated.
-		_isBubbleMode = GameModeRules.GetInstance().IsMode101();
+		_isBubbleMode = GameModeRules.GetInstance().IsBubble();
 	}
 
     UISprite _GetSprite(string name)

@@ -463,7 +463,7 @@ public class UILoversScoreItemMine : UIListItemBase
             StarQuestionMode loversInfo = null;
             // The handler is looked up only in dual mode, and the cast leaves it null when the
             // handler is not a StarQuestionMode, which hides the digits.
-            if (GameModeRules.GetInstance().IsDualFlag())
+            if (GameModeRules.GetInstance().IsQuestion())
             {
                 loversInfo = ModeRuleRegistry.GetInstance().GetHandler(RoomState.GetInstance().GetGameMode()) as StarQuestionMode;
             }

@@ -88,7 +88,7 @@ public class UIPlayRoomRank:MBDlgBase {
         rank_list.RemoveAll();
         // The layout direction follows the mode. The same check chooses couple rows or single rows
         // in UpdateRankList, so the orientation matches the item type being used.
-        rank_list.layoutType=(GameModeRules.GetInstance().IsNonBubble() ? UILinearListView.LinearLayoutType.Vertical : UILinearListView.LinearLayoutType.Horizontal);
+        rank_list.layoutType=(GameModeRules.GetInstance().IsLovers() ? UILinearListView.LinearLayoutType.Vertical : UILinearListView.LinearLayoutType.Horizontal);
         UpdateRankList();
         NGUITools.SetActive(Button_spectator,!(LookerManager.GetInstance().GetLookers().Count==0));
         list_spectator.RemoveAll();
@@ -115,7 +115,7 @@ public class UIPlayRoomRank:MBDlgBase {
         presentUserList.Sort((p1,p2) => {
             return -Math.Sign(userManager.Get(p1.RoleId).GetScore()-userManager.Get(p2.RoleId).GetScore());
         });
-        if (!GameModeRules.GetInstance().IsNonBubble()) {
+        if (!GameModeRules.GetInstance().IsLovers()) {
             RankPlayer[] users=presentUserList.ToArray();
             int count=users.Length;
             // Brings the list length up or down to one row per present player. Surplus rows are

@@ -473,9 +473,9 @@ public class UIPlayRoomRoot : MBRootBase
             _dlgLogo.Show(bShow);
             // Only one logo shows at a time: touch when the mode uses bubbles, otherwise yhms if
             // the dual flag is set, otherwise qlms.
-            NGUITools.SetActive(_dlgLogo.transform.Find("P_touch_logo").gameObject, !GameModeRules.GetInstance().IsNonBubble());
-            NGUITools.SetActive(_dlgLogo.transform.Find("P_yhms_logo").gameObject, GameModeRules.GetInstance().IsDualFlag());
-            NGUITools.SetActive(_dlgLogo.transform.Find("P_qlms_logo").gameObject, GameModeRules.GetInstance().IsNonBubble() && !GameModeRules.GetInstance().IsDualFlag());
+            NGUITools.SetActive(_dlgLogo.transform.Find("P_touch_logo").gameObject, !GameModeRules.GetInstance().IsLovers());
+            NGUITools.SetActive(_dlgLogo.transform.Find("P_yhms_logo").gameObject, GameModeRules.GetInstance().IsQuestion());
+            NGUITools.SetActive(_dlgLogo.transform.Find("P_qlms_logo").gameObject, GameModeRules.GetInstance().IsLovers() && !GameModeRules.GetInstance().IsQuestion());
             // The logo hides after 4 seconds; the winner dialogs below hide after 2.5.
             StartCoroutine(_WaitAndDisableObj(_dlgLogo, 4f));
         }
@@ -543,7 +543,7 @@ public class UIPlayRoomRoot : MBRootBase
         }
 
         // The lover explosion panel follows the panels only in non-bubble mode.
-        if (GameModeRules.GetInstance().IsNonBubble() && _dlgLoverExplosion != null)
+        if (GameModeRules.GetInstance().IsLovers() && _dlgLoverExplosion != null)
         {
             _dlgLoverExplosion.Show(bShow);
         }

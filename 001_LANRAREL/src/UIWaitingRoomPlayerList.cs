@@ -98,7 +98,7 @@ public class WaitingRoomPlayerListUI : UIListItemBase
                 
                 // The type icon is shown for tag 3 members always, and for others only in
                 // non-bubble mode.
-                if(GameModeRules.GetInstance().IsNonBubble() || roommember.Tag == 3)
+                if(GameModeRules.GetInstance().IsLovers() || roommember.Tag == 3)
                 {
                     ExtendedGameObject.SetActiveDeeply(_spritePlayerType.gameObject, true);
                 }

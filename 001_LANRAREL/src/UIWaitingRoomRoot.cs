@@ -729,7 +729,7 @@ public class UIWaitingRoomRoot : MBRootBase
     {
         // Team choice is enabled only when the mode is non-lovers or non-bubble; otherwise the
         // widgets are greyed out but not hidden.
-        if (GameModeRules.GetInstance().IsNonLovers() || GameModeRules.GetInstance().IsNonBubble())
+        if (GameModeRules.GetInstance().IsTeam() || GameModeRules.GetInstance().IsLovers())
         {
             UIHelper.SetChildWidgetsEnabled(_buttonSelectTeamGuest.gameObject, true, new string[] { "SlicedSprite (common_button_a02_normal)", "Label_chooseTeam" });
             UIHelper.SetChildWidgetsEnabled(_buttonSelectTeamHost.gameObject, true, new string[] { "SlicedSprite (common_button_a02_normal)", "Label_chooseTeam" });

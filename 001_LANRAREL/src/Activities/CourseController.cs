@@ -164,7 +164,7 @@ namespace Activities
                     }
                 }
             }
-            else if (requiredm.IsNonBubble(CurrentMode()) || requiredm.IsDualFlag(CurrentMode()))
+            else if (requiredm.IsLovers(CurrentMode()) || requiredm.IsQuestion(CurrentMode()))
             {
                 // Sorts by team then gender. Team 1 with gender 0 gives key 10, ahead of team 1
                 // with gender 1 at key 11. This assumes gender stays below 10; a role id that is
@@ -180,7 +180,7 @@ namespace Activities
                     array[j].g(j + 1);
                 }
             }
-            else if (requiredm.IsNonLovers(CurrentMode()))
+            else if (requiredm.IsTeam(CurrentMode()))
             {
                 List<LANRAREL.Rpcdata.DanceRoleInfo> t = new List<LANRAREL.Rpcdata.DanceRoleInfo>();
                 for (int j = 0; j < roles.Count; j++)
@@ -258,7 +258,7 @@ namespace Activities
                 Game.StartCoroutine(_lpfnWaitRoomReadyToLoadScene(global::Gameplay.RoomState.GetInstance().GetRound()));
             }
 
-            if (requiredm.IsDualFlag(CurrentMode()))
+            if (requiredm.IsQuestion(CurrentMode()))
             {
                 if (global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.d || global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.a)
                 {

@@ -691,10 +691,10 @@ namespace Activities
             // anything else falls back to Cookie.
             if (globalData.IsPlain(gameMode))
                 return PlayerGfxType.Cookie;
-            else if (globalData.IsNonBubble(gameMode) ||
-                        globalData.IsDualFlag(gameMode))
+            else if (globalData.IsLovers(gameMode) ||
+                        globalData.IsQuestion(gameMode))
                 return PlayerGfxType.CookieLover;
-            else if (globalData.IsNonLovers(gameMode))
+            else if (globalData.IsTeam(gameMode))
                 return PlayerGfxType.CookieLover;
 
             return PlayerGfxType.Cookie;

@@ -21,7 +21,7 @@ namespace Activities
         {
             // Mode 101 uses the bubble handler, which judges per note segment. All other modes
             // send key-star packets on a fixed beat cycle.
-            __SRecord = GameModeRules.GetInstance().IsMode101() ? (HitHandler)new BubbleHitHandler() : (HitHandler)new KeyStarHitHandler();
+            __SRecord = GameModeRules.GetInstance().IsBubble() ? (HitHandler)new BubbleHitHandler() : (HitHandler)new KeyStarHitHandler();
 
         }
 

@@ -330,7 +330,7 @@ namespace Activities
         private void BindPairedPlayer()
         {
             var rules = GameModeRules.GetInstance();
-            if (!rules.IsNonBubble())
+            if (!rules.IsLovers())
             {
                 return;
             }
@@ -616,7 +616,7 @@ namespace Activities
                 PlayRoomController playRoom = UIControllerProvider.GetPlayRoom();
                 playRoom.SetStarLogo(true);
             }
-            else if (rules.IsNonBubble())
+            else if (rules.IsLovers())
             {
                 PlayRoomController playRoom = UIControllerProvider.GetPlayRoom();
                 playRoom.SetStarLogo(true);

@@ -61,11 +61,11 @@ namespace Activities
             int n2 = i - 1;
 
             GameModeRules gdata = GameModeRules.GetInstance();
-            if (gdata.IsNonBubble())
+            if (gdata.IsLovers())
             {
                 n2 = (i - 1) / 2;
             }
-            else if (gdata.IsNonLovers())
+            else if (gdata.IsTeam())
             {
                 // With i of 1 or 2 in NonLovers the row is held at 0, the first valid index.
                 n2 = Mathf.Max(0, (i - 1) / 2 - 1);
@@ -101,12 +101,12 @@ namespace Activities
             {
                 result = CameraPresets.a;
             }
-            else if (data.IsNonBubble(h) ||
-                        data.IsDualFlag(h))
+            else if (data.IsLovers(h) ||
+                        data.IsQuestion(h))
             {
                 result = CameraPresets.b;
             }
-            else if (data.IsNonLovers(h))
+            else if (data.IsTeam(h))
             {
                 result = CameraPresets.c;
             }

@@ -300,7 +300,7 @@ namespace Activities
                 var mode = GameModeRules.GetInstance();
                 // In standard modes other than 101, the play-room rank panel takes the place of
                 // the LR and combo panels.
-                if (!mode.IsMode101() && mode.IsStandard())
+                if (!mode.IsBubble() && mode.IsStandard())
                 {
                     var gc = UIControllerProvider.GetPlayRoom();
                     gc.SetPlayRoomLR(false);
@@ -310,7 +310,7 @@ namespace Activities
                 }
 
                 #region 查卡题挑战：自动显示
-                if (mode.IsDualFlag() && !bc.IsFinishedState())
+                if (mode.IsQuestion() && !bc.IsFinishedState())
                 {
                     NoteProcessor tt = NoteProcessor.GetInstance();
                     // The answer dialog only opens when the chain count is between zero and the
@@ -390,7 +390,7 @@ namespace Activities
                 }
 
                 var mode = GameModeRules.GetInstance();
-                if (!mode.IsMode101() && mode.IsStandard())
+                if (!mode.IsBubble() && mode.IsStandard())
                 {
                     var gc = UIControllerProvider.GetPlayRoom();
                     gc.SetNoteVisible(false);

@@ -63,7 +63,7 @@ namespace Activities
             room.SetBuffs(ExtendedEnumerable.ToList(musicEnd.buffs));
             room.GetDanceScores().Sort(CompareByRank);
             GameModeRules rules = GameModeRules.GetInstance();
-            if (rules.IsNonBubble())
+            if (rules.IsLovers())
             {
                 PlayLoversDanceEnd();
             }
@@ -334,7 +334,7 @@ namespace Activities
         {
             DebugLog.irv("_CoWaitDanceEnd");
             yield return new WaitForSeconds(waitTime);
-            if (GameModeRules.GetInstance().IsNonBubble())
+            if (GameModeRules.GetInstance().IsLovers())
             {
                 var poseNames = CourseController.GetCourseConfig().end_poseShowLovers;
                 float snapshotDuration = 0.0f;

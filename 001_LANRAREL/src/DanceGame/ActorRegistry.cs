@@ -255,12 +255,12 @@ namespace DanceGame
             int max = Mathf.Max(RoomState.GetInstance().GetMaxPlayers(), DanceProcessorBase.GetInstance().GetDancers().Length);
             VECTOR3[][] poses = mFormConfig.showTimePoses[max - 1];
             GameModeRules rules = GameModeRules.GetInstance();
-            if (rules.IsNonBubble())
+            if (rules.IsLovers())
             {
                 // Pair poses are grouped per two dancers. For example, max 4 gives (4-1)/2 = 1.
                 poses = mFormConfig.loversShowTimePoses[(max - 1) / 2];
             }
-            else if (rules.IsNonLovers())
+            else if (rules.IsTeam())
             {
                 // Team poses skip the first pair group. For example, max 4 gives (4-1)/2-1 = 0,
                 // and max 1 or 2 is held at 0 as well.
@@ -290,13 +290,13 @@ namespace DanceGame
                     // current scene id.
                     node.GetTransform().position = new Vector3(pos[team.pos - 1].x + mFormConfig.spawnPoints[songId].x, pos[team.pos - 1].y + mFormConfig.spawnPoints[songId].y, pos[team.pos - 1].z + mFormConfig.spawnPoints[songId].z);
                     // Position 1 becomes the current player and gets the show-time effect; in the
-                    // mode checked by IsNonBubble, position 2 gets it as well.
+                    // mode checked by IsLovers, position 2 gets it as well.
                     if (team.pos == 1)
                     {
                         DanceProcessorBase.GetInstance().SetCurrentPlayer(node);
                         node.ShowGfx(type());
                     }
-                    if (rules.IsNonBubble() && team.pos == 2)
+                    if (rules.IsLovers() && team.pos == 2)
                     {
                         node.ShowGfx(type());
                     }
@@ -330,7 +330,7 @@ namespace DanceGame
                     {
                         node.HideGfx(type());
                     }
-                    if (rules.IsNonBubble() && team.pos == 2)
+                    if (rules.IsLovers() && team.pos == 2)
                     {
                         node.HideGfx(type());
                     }
@@ -409,11 +409,11 @@ namespace DanceGame
             {
                 return PlayerGfxType.LightShowTime;
             }
-            else if (rules.IsNonBubble(sm) || rules.IsDualFlag(sm))
+            else if (rules.IsLovers(sm) || rules.IsQuestion(sm))
             {
                 return PlayerGfxType.LightShowTimeLover;
             }
-            else if (rules.IsNonLovers(sm))
+            else if (rules.IsTeam(sm))
             {
                 return PlayerGfxType.LightShowTime;
             }

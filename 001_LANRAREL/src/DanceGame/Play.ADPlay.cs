@@ -53,7 +53,7 @@ namespace DanceGame {
             ShotCount = 0;
             MissCount = -1;
             coolCharges = -1;
-            isBubbleJudge = GameModeRules.GetInstance().IsMode101();
+            isBubbleJudge = GameModeRules.GetInstance().IsBubble();
             JudgeHistory = new List<JudgeGrade>();
             base.CurrentJudge = JudgeGrade.None;
             base.LastJudge = JudgeGrade.None;
@@ -175,7 +175,7 @@ namespace DanceGame {
             if (base.Mode == Metadata.GameMode.StarNormal || base.Mode == Metadata.GameMode.StarTouch) {
                 SetStarGlowRing(index, show);
             } else if (base.Mode == Metadata.GameMode.StarLovers
-                     || GameModeRules.GetInstance().IsDualFlag(base.Mode)) {
+                     || GameModeRules.GetInstance().IsQuestion(base.Mode)) {
                 SetLoverGlowRing(index, show);
             }
         }

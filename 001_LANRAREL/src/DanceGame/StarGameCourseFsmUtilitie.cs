@@ -21,14 +21,14 @@ namespace DanceGame
         /// True only when neither 0x10000 nor 0x20000 is set.
         /// </summary>
         public bool IsPlain(Metadata.GameMode l) { return (((Int32)l & 0x30000) == 0); }
-        public bool IsNonBubble(Metadata.GameMode l) { return (((Int32)l & 0x20000) != 0); }
-        public bool IsNonLovers(Metadata.GameMode l) { return (((Int32)l & 0x10000) != 0); }
-        public bool IsMode101(Metadata.GameMode l) { return (101 == ((Int32)l & 0xFFFF)); }
+        public bool IsLovers(Metadata.GameMode l) { return (((Int32)l & 0x20000) != 0); }
+        public bool IsTeam(Metadata.GameMode l) { return (((Int32)l & 0x10000) != 0); }
+        public bool IsBubble(Metadata.GameMode l) { return (101 == ((Int32)l & 0xFFFF)); }
         /// <summary>
         /// Needs both 0x80000 and 0x20000, so any mode that passes this check also passes
-        /// IsNonBubble.
+        /// IsLovers.
         /// </summary>
-        public bool IsDualFlag(Metadata.GameMode l) { return (0xA0000 == ((Int32)l & 0xA0000)); }
+        public bool IsQuestion(Metadata.GameMode l) { return (0xA0000 == ((Int32)l & 0xA0000)); }
 
         public bool IsVos4Key() { return IsVos4Key(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
         public bool IsNone() { return IsNone(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
@@ -37,10 +37,10 @@ namespace DanceGame
 
         public bool HasColorBuff() { return global::Gameplay.RoomState.GetInstance().IsResultPhase() && (Int32)(global::Activities.BuffManager.GetInstance().GetEffectOfType(Metadata.BuffSetTemplate.Type.Color)) > 0; }
         public bool IsPlain() { return IsPlain(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
-        public bool IsNonBubble() { return IsNonBubble(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
-        public bool IsNonLovers() { return IsNonLovers(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
-        public bool IsMode101() { return IsMode101(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
-        public bool IsDualFlag() { return IsDualFlag(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
+        public bool IsLovers() { return IsLovers(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
+        public bool IsTeam() { return IsTeam(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
+        public bool IsBubble() { return IsBubble(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
+        public bool IsQuestion() { return IsQuestion(global::Gameplay.RoomState.GetInstance().GetGameMode()); }
 
         /// <summary>
         /// Returns 1 for plain modes and 2 for modes with 0x20000. Modes with 0x10000 return 2 with
@@ -50,9 +50,9 @@ namespace DanceGame
         {
             if (IsPlain(l))
                 return 1;
-            if (IsNonBubble(l) || IsDualFlag(l))
+            if (IsLovers(l) || IsQuestion(l))
                 return 2;
-            if (IsNonLovers(l))
+            if (IsTeam(l))
             {
                 if (global::Gameplay.RoomState.GetInstance().GetMaxPlayers() == 4)
                     return 2;

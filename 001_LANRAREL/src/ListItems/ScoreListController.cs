@@ -62,7 +62,7 @@ namespace ListItems
 			{
 				m_starArenaScoreListController.SetVisible(isShow);
 			}
-			else if (global::DanceGame.GameModeRules.GetInstance().IsNonBubble())
+			else if (global::DanceGame.GameModeRules.GetInstance().IsLovers())
 			{
 				m_loversScoreListController.SetVisible(isShow);
 			}

@@ -164,7 +164,7 @@ public class UILoversScoreItem : UIListItemBase
 
         // In a dual game whose mode handler is a StarQuestionMode, the row shows its answer count,
         // 0 when the id has no entry, and returns before the digits are hidden.
-        if (DanceGame.GameModeRules.GetInstance().IsDualFlag())
+        if (DanceGame.GameModeRules.GetInstance().IsQuestion())
         {
             DanceGame.StarQuestionMode questionMode = DanceGame.ModeRuleRegistry.GetInstance().GetHandler(Gameplay.RoomState.GetInstance().GetGameMode()) as DanceGame.StarQuestionMode;
 
