@@ -15,14 +15,14 @@ namespace Activities
 
         public override ChartObject CreateChild() { return new AerationNote(); }
 
-        public void Read(BinaryReader b, int version)
+        public void Read(BinaryReader b, int startTick)
         {
             int num = b.ReadInt32();
             for (int i = 0; i < num; i++)
             {
                 var mk = new AerationNote();
                 mk.SetTrack(this);
-                ((ChartObject)mk).SetPosition(b.ReadInt32() + version);
+                ((ChartObject)mk).SetPosition(b.ReadInt32() + startTick);
                 mk.Deserialize(b);
 
                 childList.Add(mk);
