@@ -302,7 +302,7 @@ internal class Adorment : ItemDisplay
 
 		if (_attachIsDone)
 		{
-			adorment._attach = GameObject.Instantiate(_attach) as GameObject;
+			adorment._attach = GameObject.Instantiate(_attach);
 			adorment._attachIsDone = true;
 		}
 

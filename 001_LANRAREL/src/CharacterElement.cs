@@ -386,7 +386,7 @@ public class CharacterElement : ItemDisplay
 
         if (_attachIsDone)
         {
-            element._attach = GameObject.Instantiate(_attach) as GameObject;
+            element._attach = GameObject.Instantiate(_attach);
             element._attachIsDone = true;
         }
         return element;

@@ -147,7 +147,7 @@ public class EffectPool
 
 	GameObject _New()
 	{
-		GameObject go = UnityEngine.Object.Instantiate(_prefab) as GameObject;
+		GameObject go = UnityEngine.Object.Instantiate(_prefab);
 		_all.Add(go);
 		_owners[go] = this;
 		return go;

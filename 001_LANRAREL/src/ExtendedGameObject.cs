@@ -75,7 +75,7 @@ public static class ExtendedGameObject
 	/// </summary>
 	public static GameObject Clone(this GameObject go)
 	{
-		GameObject clone = Object.Instantiate(go) as GameObject;
+		GameObject clone = Object.Instantiate(go);
 		clone.name = go.name;
 		clone.transform.parent = go.transform.parent;
 		ExtendedTransform.SetLocalTransform(clone.transform, go.transform);

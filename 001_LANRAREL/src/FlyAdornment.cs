@@ -400,7 +400,7 @@ class FlyAdornment : ItemDisplay
         }
         if (_attachIsDone)
         {
-            fly._attach = UnityEngine.Object.Instantiate(_attach) as GameObject;
+            fly._attach = UnityEngine.Object.Instantiate(_attach);
             fly._attachIsDone = true;
         }
 

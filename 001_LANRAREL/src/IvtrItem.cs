@@ -236,7 +236,7 @@ public class IvtrItem
         if (isBabyItem == 0)
         {
              cmd = new LANRAREL.ItemActivate();
-            (cmd as ItemActivate).pos = (int)PosInInventory;
+            (cmd as ItemActivate).pos = PosInInventory;
             (cmd as ItemActivate).oper = (byte)(Active ? 0 : 1);
         }
         else if (isBabyItem ==1)
@@ -249,16 +249,16 @@ public class IvtrItem
             {
                 if (ExtraData == 99)
                 {
-                    (cmd as BabyItemActivate).oper = (byte)1;
+                    (cmd as BabyItemActivate).oper = 1;
                 }
                 else
                 {
-                    (cmd as BabyItemActivate).oper = (byte)0;
+                    (cmd as BabyItemActivate).oper = 0;
                 }
             }
             else
             {
-                (cmd as BabyItemActivate).oper = (byte)1;
+                (cmd as BabyItemActivate).oper = 1;
             }
             
         }
@@ -527,13 +527,13 @@ public class IvtrItem
             && null != LocalPlayer.GetInstance().GetGameObject())
         {
 
-            Vector3 openDoor1 = new Vector3(0, 0, 0) - ( (SceneNode)LocalPlayer.GetInstance()).GetPosition();
+            Vector3 openDoor1 = new Vector3(0, 0, 0) -  LocalPlayer.GetInstance().GetPosition();
             openDoor1.y = 0;
             openDoor1 = openDoor1.normalized;
             float angle1 = Quaternion.FromToRotation(new Vector3(0, 0, 1), openDoor1).eulerAngles.y;
             rotation = Quaternion.Euler(0, angle1, 0);
 
-            position = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+            position = LocalPlayer.GetInstance().GetPosition();
             return true;
         }
 
@@ -581,7 +581,7 @@ public class IvtrItem
         // transform, which wins over _GetPos_Rot.
         if (WorldBase.Current().WorldType() == WorldType.WaitRoom)
         {
-            position = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+            position = LocalPlayer.GetInstance().GetPosition();
             rotation = ((SceneNode)LocalPlayer.GetInstance()).GetRotation();
             scale = LocalPlayer.GetInstance().ActiveController().ModelRoot().transform.localScale;
         }
@@ -599,7 +599,7 @@ public class IvtrItem
         }
         else
         {
-            ((Player)LocalPlayer.GetInstance()).EnterWorld(position, rotation, WorldBase.Current().WorldType());
+            LocalPlayer.GetInstance().EnterWorld(position, rotation, WorldBase.Current().WorldType());
             
         }
 
@@ -696,7 +696,7 @@ public class IvtrItem
             }
             else if (LocalPlayer.GetInstance().GetGameObject() != null)
             {
-                DemoBabyManager.EnterDemoPlayer(((SceneNode)LocalPlayer.GetInstance()).GetPosition(), ((SceneNode)LocalPlayer.GetInstance()).GetRotation());
+                DemoBabyManager.EnterDemoPlayer(LocalPlayer.GetInstance().GetPosition(), ((SceneNode)LocalPlayer.GetInstance()).GetRotation());
             }
         }
 

@@ -241,7 +241,7 @@ class MBCameraAnimation : MonoBehaviour
 			if (count == 0)
 				yield break;
 
-			pos /= (float)count;
+			pos /= count;
 			pos = pos - cameraTrans.root.position + offset;
 			// Slerp is from the current pose with a growing factor, so motion eases in and reaches
 			// the target as delta nears 1.

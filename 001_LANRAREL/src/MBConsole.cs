@@ -628,7 +628,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
 		PlayerDanceScore score = new PlayerDanceScore();
 		score.roleid = LocalPlayer.GetInstance().GetId();
 		score.accuracy = (float)NoteProcessor.GetInstance().JudgeEffects().GetScore();
-		score.score = ((DanceRole)StarPlayer.Instance()).GetScore();
+		score.score = StarPlayer.Instance().GetScore();
 		// Accuracy bands go from 1 (best) to 5: 1.0 gives 1, 0.95 and up gives 2, 0.85 and up
 		// gives 3, 0.7 and up gives 4, below that 5. For example, 0.9 gives 3.
 		if (score.accuracy >= 1f)
@@ -1039,7 +1039,7 @@ internal class MBConsole : UnityEngine.MonoBehaviour
         string name = "test";
         ElsePlayerController agent = new ElsePlayerController(name + lastMaxID, _gender);
         agent.SetUp(LocalPlayer.GetInstance().GetPosition() + deltaPos);
-        agent.DisplayLevel((short)_logMaxCount);
+        agent.DisplayLevel(_logMaxCount);
         // The name uses lastMaxID but the id is lastMaxID+1, so agent "test100000" gets id 100001;
         // lastMaxID then moves to that id.
         agent.SetId(lastMaxID + 1);

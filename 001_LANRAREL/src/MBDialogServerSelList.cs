@@ -109,13 +109,13 @@ public class MBDialogServerSelList : MBDlgBase
     
     protected override void OnPostInit()
     {
-        _subServerList = GetDlgItem<UIListView>("list_server") as UIListView;		//子服务器列表
+        _subServerList = GetDlgItem<UIListView>("list_server");		//子服务器列表
         _subServerList.Controller = this;
         _subServerList.DefaultItemType = "item_server";
         _subServerList.SetPrefabType<ServerItemUI>("item_server");				//默认创建的图片列表Icon类型
 		
 		
-        _serverList = GetDlgItem<UIListView>("list_zone") as UIListView;			//父服务器列表（已按区域分类）
+        _serverList = GetDlgItem<UIListView>("list_zone");			//父服务器列表（已按区域分类）
         _serverList.Controller = this;
         _serverList.DefaultItemType = "item_zone";
         _serverList.SetPrefabType<ZoneItemUI>("item_zone");				//默认创建的图片列表Icon类型

@@ -22,8 +22,8 @@ public class MBLogin : MBDlgBase
 
 	protected override void OnPostInit()
 	{
-        _userName = GetDlgItem<UIInput>("Input_ID") as UIInput;
-        _password = GetDlgItem<UIInput>("Input_passWord") as UIInput;
+        _userName = GetDlgItem<UIInput>("Input_ID");
+        _password = GetDlgItem<UIInput>("Input_passWord");
         _userName.type = UIInput.ccc.a;
         _password.type = UIInput.ccc.a;
         _buttonLogin = GetDlgItem("Button_logIn");

@@ -63,7 +63,7 @@ class MBMarkStarHitLong : MonoBehaviour
 	{
 		DanceGame.MusicPlayback playback = DanceGame.MusicPlayback.GetCurrent();
 		// End of the held note in beats: start position plus length.
-		int judgeTime = ((ChartObject)mark).GetPosition() + ((ChartObject)mark).GetLength();
+		int judgeTime = mark.GetPosition() + mark.GetLength();
 		int remaining = judgeTime - playback.GetCurrentBeat();
 		// A note already past its end gets no fade and the audio stays as it was.
 		if(remaining <= 0)

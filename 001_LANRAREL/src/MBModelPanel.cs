@@ -53,7 +53,7 @@ class MBModelPanel : MonoBehaviour
                 }
 
                 MBRootModelPanelBack.Instance.PanelModelBack.GetComponent<MBUIPanel>().Cameras = cams;
-                _modelPanel = Instantiate(MBRootModelPanelBack.Instance.PanelModelBack) as GameObject;
+                _modelPanel = Instantiate(MBRootModelPanelBack.Instance.PanelModelBack);
 
                 _modelPanel.transform.parent = MBRootModelPanelBack.Instance.transform;
                 ExtendedTransform.SetLocalTransform(_modelPanel.transform, MBRootModelPanelBack.Instance.PanelModelBack.transform);

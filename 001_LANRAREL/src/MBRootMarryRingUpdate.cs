@@ -50,7 +50,7 @@ public class MBRootMarryRingUpdate : MonoBehaviour
         {
             // Sending ring id 0 means take the ring off, since real ring ids start at 1 (see
             // FillInRingContainer).
-            RequestSender.SendRingActivate((short)0);
+            RequestSender.SendRingActivate(0);
         };
 
         GameObject button_wear = transform.Find("subdialog_button/button_wear").gameObject;

@@ -71,7 +71,7 @@ public class MBUIPanel : MonoBehaviour
                 // The camera list is written to the template before Instantiate so the copy starts
                 // with it.
                 MBRootModelPanelBack.Instance.PanelModelBack.GetComponent<MBUIPanel>().Cameras = cams;
-                _modelPanel = Instantiate(MBRootModelPanelBack.Instance.PanelModelBack) as GameObject;
+                _modelPanel = Instantiate(MBRootModelPanelBack.Instance.PanelModelBack);
 
                 _modelPanel.transform.parent = MBRootModelPanelBack.Instance.transform;
                 ExtendedTransform.SetLocalTransform(_modelPanel.transform, MBRootModelPanelBack.Instance.PanelModelBack.transform);

@@ -60,9 +60,9 @@ public class MarqueeLabelEffect : MonoBehaviour
 
   public static MarqueeLabelEffect MakeMarqueeLabel(UILabel label, string text, float speed, float space)
   {
-    MarqueeLabelEffect marqueeLabelEffect = ((UnityEngine.Component) label).gameObject.GetComponent<MarqueeLabelEffect>();
-    if ((UnityEngine.Object) marqueeLabelEffect == (UnityEngine.Object) null)
-      marqueeLabelEffect = ((UnityEngine.Component) label).gameObject.AddComponent<MarqueeLabelEffect>();
+    MarqueeLabelEffect marqueeLabelEffect = label.gameObject.GetComponent<MarqueeLabelEffect>();
+    if (marqueeLabelEffect == null)
+      marqueeLabelEffect = label.gameObject.AddComponent<MarqueeLabelEffect>();
     label.pivot = UIWidget.Pivot.Center;
     marqueeLabelEffect.speedx = speed;
     marqueeLabelEffect.text = text;
@@ -72,14 +72,14 @@ public class MarqueeLabelEffect : MonoBehaviour
 
   private void Awake()
   {
-    this._pool = new MarqueeLabelEffect.LabelPool(((Component) this).GetComponent<UILabel>());
+    this._pool = new MarqueeLabelEffect.LabelPool(this.GetComponent<UILabel>());
   }
 
   private void Update()
   {
     // Nothing moves until the text is non-empty, the clip width is positive and a UILabel is on
     // this object.
-    if (ExtendedString.IsNullOrEmpty(this._text) || (double) this.ClipRange.z <= 0.0 || !((UnityEngine.Object) this.Target != (UnityEngine.Object) null))
+    if (ExtendedString.IsNullOrEmpty(this._text) || this.ClipRange.z <= 0.0 || !(this.Target != null))
       return;
     this.Move(Time.deltaTime);
   }
@@ -95,14 +95,14 @@ public class MarqueeLabelEffect : MonoBehaviour
     localPosition.y = num2 = localPosition.y + vector2.y;
     // Once the label is fully past one clip edge it jumps _wholeSizeX the other way, which makes
     // the loop.
-    if ((double) num3 + (double) this.Extent.x < (double) this.ClipRange.x - (double) this.ClipRange.z / 2.0)
+    if ((double) num3 + this.Extent.x < this.ClipRange.x - this.ClipRange.z / 2.0)
       localPosition.x += this._wholeSizeX;
-    else if ((double) num3 - (double) this.Extent.x > (double) this.ClipRange.x + (double) this.ClipRange.z / 2.0)
+    else if ((double) num3 - this.Extent.x > this.ClipRange.x + this.ClipRange.z / 2.0)
       localPosition.x -= this._wholeSizeX;
-    if ((double) num2 + (double) this.Extent.y < (double) this.ClipRange.y - (double) this.ClipRange.w / 2.0)
-      localPosition.y += (float) ((double) this.ClipRange.w + 2.0 * (double) this.Extent.y);
-    else if ((double) num2 - (double) this.Extent.y > (double) this.ClipRange.y + (double) this.ClipRange.w / 2.0)
-      localPosition.y -= (float) ((double) this.ClipRange.w + 2.0 * (double) this.Extent.y);
+    if ((double) num2 + this.Extent.y < this.ClipRange.y - this.ClipRange.w / 2.0)
+      localPosition.y += (float) (this.ClipRange.w + 2.0 * this.Extent.y);
+    else if ((double) num2 - this.Extent.y > this.ClipRange.y + this.ClipRange.w / 2.0)
+      localPosition.y -= (float) (this.ClipRange.w + 2.0 * this.Extent.y);
     // When the text fits, the position is kept as it is and only the copies are laid out again.
     if (!this._needMove)
       localPosition = this.CachedTransform.localPosition;
@@ -124,11 +124,11 @@ public class MarqueeLabelEffect : MonoBehaviour
     {
       // Copies needed to fill the clip. Example: half-width 50, space 20, clip 300 gives
       // ceil(420/120)-1 = 3; at least 1.
-      num = Mathf.CeilToInt(((float) (2.0 * (double) this._cachedSize.x + (double) this.SpaceX + (double) this.ClipRange.z) / (float) (2.0 * (double) this._cachedSize.x + (double) this.SpaceX))) - 1;
+      num = Mathf.CeilToInt(((float) (2.0 * this._cachedSize.x + (double) this.SpaceX + this.ClipRange.z) / (float) (2.0 * this._cachedSize.x + (double) this.SpaceX))) - 1;
       if (num < 1)
         num = 1;
       // The wrap distance covers the main label and every copy, each one text width plus spacing.
-      this._wholeSizeX = (float) ((double) (num + 1) * ((double) this._cachedSize.x * 2.0 + (double) this.SpaceX));
+      this._wholeSizeX = (float) ((num + 1) * (this._cachedSize.x * 2.0 + (double) this.SpaceX));
     }
     int count1 = this._labels.Count;
     for (int index = 0; index < num - count1; ++index)
@@ -152,21 +152,21 @@ public class MarqueeLabelEffect : MonoBehaviour
     int num = 0;
     Vector3 vector3 = new Vector3(mainPos.x - (this.Extent.x * 2f + this.SpaceX), mainPos.y, mainPos.z);
     // Copies go left of the main label until they pass the clip's left edge, then to the right.
-    while ((double) vector3.x > (double) this.ClipRange.x - (double) this.ClipRange.z / 2.0 - (double) this.SpaceX - (double) this.Extent.x && num < count)
+    while (vector3.x > this.ClipRange.x - this.ClipRange.z / 2.0 - (double) this.SpaceX - this.Extent.x && num < count)
     {
       this._labels[num].transform.localPosition = vector3;
-      vector3.x -= (float) ((double) this.SpaceX + 2.0 * (double) this.Extent.x);
+      vector3.x -= (float) ((double) this.SpaceX + 2.0 * this.Extent.x);
       ++num;
     }
     vector3.x = mainPos.x + (this.Extent.x * 2f + this.SpaceX);
-    while ((double) vector3.x < (double) this.ClipRange.x + (double) this.ClipRange.z / 2.0 + (double) this.SpaceX + (double) this.Extent.x && num < count)
+    while (vector3.x < this.ClipRange.x + this.ClipRange.z / 2.0 + (double) this.SpaceX + this.Extent.x && num < count)
     {
       this._labels[num].transform.localPosition = vector3;
-      vector3.x += (float) ((double) this.SpaceX + 2.0 * (double) this.Extent.x);
+      vector3.x += (float) ((double) this.SpaceX + 2.0 * this.Extent.x);
       ++num;
     }
     // Copies that are not needed are parked just past the left clip edge.
-    vector3.x = (float) ((double) this.ClipRange.x - (double) this.ClipRange.z / 2.0 - (double) this.SpaceX - (double) this.Extent.x);
+    vector3.x = (float) (this.ClipRange.x - this.ClipRange.z / 2.0 - (double) this.SpaceX - this.Extent.x);
     for (int index = num; index < this._labels.Count; ++index)
       this._labels[index].transform.localPosition = vector3;
   }
@@ -179,10 +179,10 @@ public class MarqueeLabelEffect : MonoBehaviour
     vector2.x *= this.CachedTransform.localScale.x;
     vector2.y *= this.CachedTransform.localScale.y;
     this.Target.text = this._text;
-    Debug.Log((object) ("Marqueen text: " + this._text + "; Extent:(" + (object) vector2.x + "," + (object) vector2.y + ")"));
+    Debug.Log("Marqueen text: " + this._text + "; Extent:(" + vector2.x + "," + vector2.y + ")");
     this._wholeSizeX = this.ClipRange.z + vector2.x;
     // Scrolling is needed only when the text is wider than the clip.
-    this._needMove = (double) this.ClipRange.z < (double) vector2.x * 2.0;
+    this._needMove = this.ClipRange.z < vector2.x * 2.0;
     return vector2;
   }
 
@@ -192,13 +192,13 @@ public class MarqueeLabelEffect : MonoBehaviour
     // The start position puts the text just inside the edge it scrolls away from; without
     // scrolling it stays where it was.
     if ((double) this.speedx == 0.0 || !this._needMove)
-      Debug.Log((object) "Marquee no x");
+      Debug.Log("Marquee no x");
     else if ((double) this.speedx < 0.0)
       origPosition.x = this.ClipRange.x - this.ClipRange.z / 2f + this._cachedSize.x;
     else if ((double) this.speedx > 0.0)
       origPosition.x = this.ClipRange.x + this.ClipRange.z / 2f - this._cachedSize.x;
     if ((double) this.speedy == 0.0 || !this._needMove)
-      Debug.Log((object) "Marquee no y");
+      Debug.Log("Marquee no y");
     else if ((double) this.speedy < 0.0)
       origPosition.y = this.ClipRange.y + this.ClipRange.w / 2f - this._cachedSize.y;
     else if ((double) this.speedy > 0.0)
@@ -258,7 +258,7 @@ public class MarqueeLabelEffect : MonoBehaviour
       this.distX = value;
       // Before the first measurement there is no width, so the copies are laid out later from
       // Extent.
-      if ((double) this._cachedSize.x <= 0.0)
+      if (this._cachedSize.x <= 0.0)
         return;
       this.RefreshLabelCount();
     }
@@ -270,9 +270,9 @@ public class MarqueeLabelEffect : MonoBehaviour
     {
       // A negative x marks the clip range as not yet fetched. Once fetched it is cached, so later
       // panel changes are ignored.
-      if ((double) this._cachedClipRange.x < 0.0)
+      if (this._cachedClipRange.x < 0.0)
       {
-        if ((UnityEngine.Object) this.ClipPanel != (UnityEngine.Object) null && this._useClipPanel)
+        if (this.ClipPanel != null && this._useClipPanel)
           this._cachedClipRange = this.ClipPanel.clipRange;
         else if (!this._useClipPanel)
           this._cachedClipRange = new Vector4(this.CachedTransform.localPosition.x, this.CachedTransform.localPosition.y, this._selfClipSize.x, this._selfClipSize.y);
@@ -285,7 +285,7 @@ public class MarqueeLabelEffect : MonoBehaviour
   {
     get
     {
-      if ((UnityEngine.Object) this._cachedUIPanel == (UnityEngine.Object) null)
+      if (this._cachedUIPanel == null)
         this._cachedUIPanel = UIPanel.Find(this.transform);
       return this._cachedUIPanel;
     }
@@ -295,8 +295,8 @@ public class MarqueeLabelEffect : MonoBehaviour
   {
     get
     {
-      if ((UnityEngine.Object) this._cachedTarget == (UnityEngine.Object) null)
-        this._cachedTarget = ((Component) this).gameObject.GetComponent<UILabel>();
+      if (this._cachedTarget == null)
+        this._cachedTarget = this.gameObject.GetComponent<UILabel>();
       return this._cachedTarget;
     }
   }
@@ -305,7 +305,7 @@ public class MarqueeLabelEffect : MonoBehaviour
   {
     get
     {
-      if ((UnityEngine.Object) this._transform == (UnityEngine.Object) null)
+      if (this._transform == null)
         this._transform = this.transform;
       // Every read of this property also records the current position as the origin that
       // ResetPosition returns to.
@@ -319,7 +319,7 @@ public class MarqueeLabelEffect : MonoBehaviour
     get
     {
       // Reading Extent can re-measure the text, rebuild the copies and reset the position.
-      if ((double) this._cachedSize.x < 0.0 && (UnityEngine.Object) this.Target != (UnityEngine.Object) null)
+      if (this._cachedSize.x < 0.0 && this.Target != null)
       {
         this._cachedSize = this.RefreshSize();
         this.RefreshLabelCount();
@@ -347,25 +347,25 @@ public class MarqueeLabelEffect : MonoBehaviour
       if (this._freeLabels.Count > 0)
       {
         UILabel label = this._freeLabels[0];
-        ((Component) label).gameObject.SetActive(true);
+        label.gameObject.SetActive(true);
         this._freeLabels.RemoveAt(0);
         return label;
       }
-      GameObject gameObject = UnityEngine.Object.Instantiate((UnityEngine.Object) ((Component) this._template).gameObject) as GameObject;
+      GameObject gameObject = UnityEngine.Object.Instantiate((UnityEngine.Object) this._template.gameObject) as GameObject;
       gameObject.name = ".shadowlabel";
-      gameObject.transform.parent = ((Component) this._template).transform.parent;
-      ExtendedTransform.SetLocalTransform(gameObject.transform, ((Component) this._template).transform);
+      gameObject.transform.parent = this._template.transform.parent;
+      ExtendedTransform.SetLocalTransform(gameObject.transform, this._template.transform);
       // The copy is made from this label's object, so its own marquee component is removed;
       // otherwise it would scroll too.
-      MarqueeLabelEffect component = ((Component) gameObject.transform).GetComponent<MarqueeLabelEffect>();
-      if ((UnityEngine.Object) component != (UnityEngine.Object) null)
-        UnityEngine.Object.DestroyImmediate((UnityEngine.Object) component);
+      MarqueeLabelEffect component = gameObject.transform.GetComponent<MarqueeLabelEffect>();
+      if (component != null)
+        UnityEngine.Object.DestroyImmediate(component);
       return gameObject.GetComponent<UILabel>();
     }
 
     public void Release(UILabel label)
     {
-      ((Component) label).gameObject.SetActive(false);
+      label.gameObject.SetActive(false);
       this._freeLabels.Add(label);
     }
   }

@@ -43,7 +43,7 @@ internal class RideAdorment : Adorment
 
         if (_attachIsDone)
         {
-            displayer._attach = UnityEngine.Object.Instantiate(this._attach) as UnityEngine.GameObject;
+            displayer._attach = UnityEngine.Object.Instantiate(this._attach);
             displayer._attachIsDone = true;
         }
 

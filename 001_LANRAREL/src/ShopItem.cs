@@ -309,13 +309,13 @@ public class ShopItem
 			// In the wait room the model stands where the local player stands, turned toward the
 			// world origin with the height difference ignored. For example, a player at (0,0,-5)
 			// gets a direction of (0,0,1) and a yaw of 0.
-			var direction = Vector3.zero - ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+			var direction = Vector3.zero - LocalPlayer.GetInstance().GetPosition();
 			direction.y = 0f;
 			direction = direction.normalized;
 			float eulerY = Quaternion.FromToRotation(Vector3.forward, direction).eulerAngles.y;
 	
 			rotation = Quaternion.Euler(0f, eulerY, 0f);
-			position = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+			position = LocalPlayer.GetInstance().GetPosition();
 		}
 		
 		// An existing model keeps its current placement, which overrides both world-specific
@@ -451,7 +451,7 @@ public class ShopItem
 		string targetName)
 	{
 		var playerGoodRequire = new LANRAREL.PlayerGoodRequire();
-		playerGoodRequire.roleid		= ((Player)LocalPlayer.GetInstance()).GetId();
+		playerGoodRequire.roleid		= LocalPlayer.GetInstance().GetId();
 		playerGoodRequire.target_rolename = new LANRAREL.Common.Octets(targetName);
 		// Each unit becomes its own cloned detail, and every clone carries a count of one.
 		sdcmd.count = 1;

@@ -152,7 +152,7 @@ public class UIBabyInfoRoot : MBRootBase
 
         _controller.SelectedIndex = -1;
 
-        var pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+        var pos = LocalPlayer.GetInstance().GetPosition();
         var rot = ((SceneNode)LocalPlayer.GetInstance()).GetRotation();
         // Clearing _demoPlayer stops Update from rotating a presenter this screen no longer owns.
         _demoPlayer = null;
@@ -193,7 +193,7 @@ public class UIBabyInfoRoot : MBRootBase
     {
         var shItemData = BabyManager.Instance();
         BabyManager.BabyCollection itemList = null;
-        if (shItemData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
+        if (shItemData._playerID == LocalPlayer.GetInstance().GetId())
         {
             itemList = shItemData._playerSelf;
         }
@@ -279,7 +279,7 @@ public class UIBabyInfoRoot : MBRootBase
 
         var shItemData = BabyManager.Instance();
         BabyManager.BabyCollection itemList = null;
-        if (shItemData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
+        if (shItemData._playerID == LocalPlayer.GetInstance().GetId())
         {
             itemList = shItemData._playerSelf;
         }
@@ -291,7 +291,7 @@ public class UIBabyInfoRoot : MBRootBase
         int childCnt = itemList.babyDetails.Count;
         // The start-breeding entry only counts toward childCnt when the list belongs to the local
         // player. That mirrors how OnBabyListRefresh added the entry.
-        if (shItemData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
+        if (shItemData._playerID == LocalPlayer.GetInstance().GetId())
         {
             if (_controller.CanFeedNow())
             {
@@ -471,7 +471,7 @@ public class UIBabyInfoRoot : MBRootBase
         _controller.FeedHintTargetId = babyId;
         _controller.CurrentStage = period;
 
-        RequestSender.SendBabyGet(((Player)LocalPlayer.GetInstance()).GetId(), babyId, BabyRequestType.CLONE_ITEM);
+        RequestSender.SendBabyGet(LocalPlayer.GetInstance().GetId(), babyId, BabyRequestType.CLONE_ITEM);
     }
 
     public void OpenBabyFeedDlg()
@@ -624,7 +624,7 @@ public class UIBabyInfoRoot : MBRootBase
             var shItemData = BabyManager.Instance();
             BabyManager.BabyDetail curListItem = null;
             BabyManager.BabyCollection itemList = null;
-            if (shItemData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
+            if (shItemData._playerID == LocalPlayer.GetInstance().GetId())
             {
                 itemList = shItemData._playerSelf;
             }
@@ -954,7 +954,7 @@ public class UIBreedingItem : UIListItemBase
 
                 // The sign, gender and born-now buttons only show when viewing the local player's
                 // own babies.
-                if (tempData._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
+                if (tempData._playerID == LocalPlayer.GetInstance().GetId())
                 {
                     NGUITools.SetActive(_goConstellationChange, true);
                     NGUITools.SetActive(_goSexChange, true);
@@ -1013,7 +1013,7 @@ public class UIBreedingItem : UIListItemBase
 
                 _SetBabyHoroscope(_pregnantcyInfo.astrology);
 
-                if (componet._playerID == ((Player)LocalPlayer.GetInstance()).GetId())
+                if (componet._playerID == LocalPlayer.GetInstance().GetId())
                 {
                     NGUITools.SetActive(_goSexChange, true);
                 }

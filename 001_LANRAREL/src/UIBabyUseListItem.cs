@@ -97,7 +97,7 @@ public class UIBabyUseListItem : UIListItemBase
         {
             // feed_colddown_time is an absolute server time; for example 125 seconds remaining is
             // shown as 2 min 5 s.
-            int leftSecs = (int)((feed_colddown_time) - Game.Instance.CurrentTimeServer);
+            int leftSecs = (feed_colddown_time) - Game.Instance.CurrentTimeServer;
             if (leftSecs <= 0)
             {
                 NGUITools.SetActive(_labelCoolingCountDown.gameObject, false);

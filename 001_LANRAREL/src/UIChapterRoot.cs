@@ -161,7 +161,7 @@ public class UISubchapterBigItem : UIListItemBase
             labelSongName = transform.Find("ctrlgroup_songInfo/Label_songName").GetComponent<UILabel>();
             // The title label may be absent from the prefab; unlike the others it is fetched
             // without a Find that would throw.
-            labelTitle = transform.GetComponentNull<UILabel>("Label_levelTitle") as UILabel;
+            labelTitle = transform.GetComponentNull<UILabel>("Label_levelTitle");
             labelSinger = transform.Find("ctrlgroup_songInfo/Label_songSinger").GetComponent<UILabel>();
             labelMode = transform.Find("ctrlgroup_songInfo/Label_mode").GetComponent<UILabel>();
 
@@ -292,7 +292,7 @@ public class UISubchapterRankItem : UIListItemBase
             _spriteSex.spriteName = data.Gender == Gender.Female ? "common_waitHall_sprite_a81" : "common_waitHall_sprite_a82";
 
             // Highlights the row of the local player by comparing role ids.
-            if (data.RoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+            if (data.RoleId == LocalPlayer.GetInstance().GetId())
             {
                 _current.SetActive(true);
             }

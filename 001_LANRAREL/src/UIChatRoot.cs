@@ -388,12 +388,12 @@ public class UIChatRoot : MBRootBase
 								{
 									// roleid is captured by the lambda, so the request uses the id
 									// parsed when the link was clicked, not a later value.
-									DanceGame.RequestSender.SendFactionApplyDefault(roleid, (sbyte)2);
+									DanceGame.RequestSender.SendFactionApplyDefault(roleid, 2);
 								};
 							}
 							else
 							{
-								DanceGame.RequestSender.SendFactionApplyDefault(roleid, (sbyte)2);
+								DanceGame.RequestSender.SendFactionApplyDefault(roleid, 2);
 							}
                         }
                         catch(Exception)

@@ -198,7 +198,7 @@ public class UIChildItem : UIListItemBase
                 // When no wing is deactivated and wingid has more than one bit set (x & (x-1)
                 // nonzero), several wings are owned, so the player must choose one in the dialog
                 // instead of toggling directly.
-                if (stage4Info.unactive_wing == 0 && (((int)stage4Info.wingid) & (((int)stage4Info.wingid) - 1)) > 0)
+                if (stage4Info.unactive_wing == 0 && (stage4Info.wingid & (stage4Info.wingid - 1)) > 0)
                 {
                     UIBabyInfoRoot pctrl = this.Parent.Controller as UIBabyInfoRoot;
                     pctrl.ShowChooseWingDlg(true);
@@ -268,7 +268,7 @@ public class UIChildItem : UIListItemBase
                 int remainTime = workingInfo.work_end_time - Game.Instance.CurrentTimeServer + 59;
                 // The cost shown is only a hint built on the client clock; the request sent on OK
                 // carries just the child id, so the charged amount is decided by the server.
-                int remainCost = (int)(remainTime / 60) * BabyManager.BabyConfig2.CashPerMin4BabyWorkAcc;
+                int remainCost = (remainTime / 60) * BabyManager.BabyConfig2.CashPerMin4BabyWorkAcc;
                 strHint = string.Format(strHint, remainCost);               
                 PopupMessage ud = SysMessageController.Popup(strHint,
                     PopupMessage.MessageBoxStyle.Confirm, true);
@@ -363,7 +363,7 @@ public class UIChildItem : UIListItemBase
 
             // Only the signed-in player's own children get the action buttons; viewing another
             // player's children hides every control.
-            if (babyManager.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+            if (babyManager.focusRoleId == LocalPlayer.GetInstance().GetId())
             {                
                 //自己能操作，如果是在界面上放生宝宝或者添加宝宝则要直接刷新数据
                 NGUITools.SetActive(_goRename, true);
@@ -415,7 +415,7 @@ public class UIChildItem : UIListItemBase
             NGUITools.SetActive(_tranfromStageInfo.gameObject, false);
             if (detailBabyData.brief_info != null)
             {
-                LANRAREL.Rpcdata.CBabyBriefInfo briefInfo = detailBabyData.brief_info as LANRAREL.Rpcdata.CBabyBriefInfo;
+                LANRAREL.Rpcdata.CBabyBriefInfo briefInfo = detailBabyData.brief_info;
                 if (briefInfo != null)
                 {                    
                     _SetBabyParentsAndOwner(briefInfo.owner);
@@ -450,7 +450,7 @@ public class UIChildItem : UIListItemBase
                 {
                     //满级，隐藏按钮
                     if (curLevel == BabyManager.BabyConfig2.talentSetting.talentWingItems.Length &&
-                       babyManager.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+                       babyManager.focusRoleId == LocalPlayer.GetInstance().GetId())
                     {
                         NGUITools.SetActive(_goFoster, false);
                     }
@@ -461,7 +461,7 @@ public class UIChildItem : UIListItemBase
                 else
                 {
                     //自己能操作的宝宝
-                    if (babyManager.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+                    if (babyManager.focusRoleId == LocalPlayer.GetInstance().GetId())
                     {
                         NGUITools.SetActive(_goFoster, true);
                     }
@@ -469,7 +469,7 @@ public class UIChildItem : UIListItemBase
 
                     // curMaxVal is greater than talent_value here, so the ratio stays below 1; a
                     // zero maximum in config would make it NaN or infinite.
-                    _sliderQuallifyVal.sliderValue = (float)stage4Info.talent_value / (float)curMaxVal;
+                    _sliderQuallifyVal.sliderValue = stage4Info.talent_value / (float)curMaxVal;
                     _labelQualifyValCur.text = stage4Info.talent_value.ToString();
                     _labelQualifyValTotal.text = curMaxVal.ToString();
                 }
@@ -484,7 +484,7 @@ public class UIChildItem : UIListItemBase
                     NGUITools.SetActive(_labelQualifyLel.gameObject, false);
                 }
                 //--------------------------
-                if (babyManager.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+                if (babyManager.focusRoleId == LocalPlayer.GetInstance().GetId())
                 {
                     bool bBabyOut = false;
                     // The child counts as deployed when the entity linked to the local player has
@@ -571,11 +571,11 @@ public class UIChildItem : UIListItemBase
                 }
                 else
                 {
-                    _sliderSatiateVal.sliderValue = (float)stage4Info.energy_value / (float)BabyManager.BabyConfig2.growthMaxValues[2];
+                    _sliderSatiateVal.sliderValue = stage4Info.energy_value / (float)BabyManager.BabyConfig2.growthMaxValues[2];
                     _labelSatiateValCur.text = stage4Info.energy_value.ToString();
                     _labelSatiateValTotal.text = BabyManager.BabyConfig2.growthMaxValues[2].ToString();
                 }
-                LANRAREL.Rpcdata.CBabyStage4ExtraInfo commonBabyData = detailBabyData.baby_common_data as LANRAREL.Rpcdata.CBabyStage4ExtraInfo;
+                LANRAREL.Rpcdata.CBabyStage4ExtraInfo commonBabyData = detailBabyData.baby_common_data;
                 if (commonBabyData != null)
                 {                    
                     _SetBabyJobLevel(commonBabyData.work_levels);
@@ -623,7 +623,7 @@ public class UIChildItem : UIListItemBase
         BabyManager.BabyCollection parentsInfoData = null;
         // Parent data comes from the own-children collection for the local player and from the
         // searched player's collection otherwise.
-        if (sys.focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+        if (sys.focusRoleId == LocalPlayer.GetInstance().GetId())
         {
             parentsInfoData = sys.curBabyParentInfoData;
         }
@@ -826,7 +826,7 @@ public class UIChildItem : UIListItemBase
         }
         
         // Countdowns refresh at most once per second and only for the local player's own children.
-        if (Time.time - _lastRefreshAbandonTime >= 1.0f && BabyManager.Instance().focusRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+        if (Time.time - _lastRefreshAbandonTime >= 1.0f && BabyManager.Instance().focusRoleId == LocalPlayer.GetInstance().GetId())
         {                        
             // Uses the parent screen's selected child, not this item's Proxy data.
             BabyManager.BabyDetail baby_detail_data = (this.Parent.Controller as UIBabyInfoRoot).curSelectedBabyDetailData;

@@ -87,7 +87,7 @@ public class UIClubListItem : UIListItemBase
             }
             else
             {
-                this.Sprite_rank.spriteName = "common_sprite_a5" + (object)(base.Proxy.GetItemIndex() + 1);
+                this.Sprite_rank.spriteName = "common_sprite_a5" + (base.Proxy.GetItemIndex() + 1);
             }
             NGUITools.SetActive(this.Label_rank.gameObject, base.Proxy.GetItemIndex() > 3);
             NGUITools.SetActive(this.Sprite_rank.gameObject, base.Proxy.GetItemIndex() <= 3);

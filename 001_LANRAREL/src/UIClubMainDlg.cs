@@ -289,7 +289,7 @@ public class UIClubMainDlg : MBDlgBase
         // The fraction of progress between the current and next level limits, clamped at 0 below.
         // Example: current 20, next 40, count 30 gives 10/20 = 0.5. A next limit not above the
         // current one shows full and avoids dividing by zero.
-        this.Slider_contribute.sliderValue = this._controller.GetNextLevelMemberLimit() <= this._controller.GetCurrentLevelMemberLimit() ? 1f : (float)Mathf.Max(0, this._controller.GetClubMemberCount() - this._controller.GetCurrentLevelMemberLimit()) / (float)(this._controller.GetNextLevelMemberLimit() - this._controller.GetCurrentLevelMemberLimit());
+        this.Slider_contribute.sliderValue = this._controller.GetNextLevelMemberLimit() <= this._controller.GetCurrentLevelMemberLimit() ? 1f : Mathf.Max(0, this._controller.GetClubMemberCount() - this._controller.GetCurrentLevelMemberLimit()) / (float)(this._controller.GetNextLevelMemberLimit() - this._controller.GetCurrentLevelMemberLimit());
         this.Label_myContribute.text = this._controller.GetClubExperience().ToString();
         this.Label_president.color = this._controller.GetGenderColor(this._controller.GetMasterGender());
         this.Label_president.text = this._controller.GetMasterName();

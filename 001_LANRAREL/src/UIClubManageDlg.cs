@@ -31,7 +31,7 @@ public class UIClubManageDlg : MBDlgBase
     {
         foreach (var item in this.list_manageList)
         {
-            (item as DanceGame.ListItemProxy).RefreshItemUI();
+            item.RefreshItemUI();
         }
     }
 

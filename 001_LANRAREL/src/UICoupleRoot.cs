@@ -29,7 +29,7 @@ public class UICoupleRoot : MBRootBase {
     void OnDestroy()
     {
 		// Detach from the controller so it never calls back into a destroyed view.
-		_controller.SetCoupleView((UICoupleRoot)null);
+		_controller.SetCoupleView(null);
     }
 
 	/// <summary>
@@ -56,7 +56,7 @@ public class UICoupleRoot : MBRootBase {
 	protected override void OnRelease()
 	{
 		Instance = null;
-		_controller.SetCoupleView((UICoupleRoot)null);
+		_controller.SetCoupleView(null);
 	}
 	
 	/// <summary>
@@ -73,7 +73,7 @@ public class UICoupleRoot : MBRootBase {
 		Hide();
 		// Owner matching the local player shows the editable self dialog; anyone else gets the
 		// modal read-only dialog.
-		if( info.Owner.RoleId == ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId() ) 
+		if( info.Owner.RoleId == Gameplay.LocalPlayer.GetInstance().GetId() ) 
 		{
 			_dlgSelf.Show(true);
 			_dlgSelf.SetInfo(info);

@@ -44,13 +44,13 @@ public class UICoverDataItem : UIListItemBase
             {
                 goLocked.SetActive(false);
                 goNormal.SetActive(true);
-                cover.Label.ApplyWhenReady(normalTexture, () => { return (object)curObj == cover.Label; });
+                cover.Label.ApplyWhenReady(normalTexture, () => { return curObj == cover.Label; });
             }
             else
             {
                 goLocked.SetActive(true);
                 goNormal.SetActive(false);
-                cover.Label.ApplyWhenReady(lockedTexture, () => { return (object)curObj == cover.Label; });
+                cover.Label.ApplyWhenReady(lockedTexture, () => { return curObj == cover.Label; });
             }
         }
     }

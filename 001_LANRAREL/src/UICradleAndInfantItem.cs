@@ -252,7 +252,7 @@ public class UICradleAndInfantItem : UIListItemBase
             // The owner-only buttons are reset to a known baseline on every update. List items are
             // reused for different babies, so stale visibility would otherwise carry over. The
             // stage branches below then override feed, upgrade and take out/back.
-            if (babyInfoData.ViewRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+            if (babyInfoData.ViewRoleId == LocalPlayer.GetInstance().GetId())
             {
                 NGUITools.SetActive(_goRename, true);
                 NGUITools.SetActive(_goFeed, true);
@@ -317,7 +317,7 @@ public class UICradleAndInfantItem : UIListItemBase
                             // this branch, which avoids the division.
                             if (BabyManager.BabyConfig2.growthMaxValues[0] <= stage3Data.growth_value)
                             {
-                                if (babyInfoData.ViewRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+                                if (babyInfoData.ViewRoleId == LocalPlayer.GetInstance().GetId())
                                 {
                                     NGUITools.SetActive(_goFeed, false);
                                     NGUITools.SetActive(_goStage2Upgrade, true);
@@ -328,7 +328,7 @@ public class UICradleAndInfantItem : UIListItemBase
                             }
                             else
                             {
-                                if (babyInfoData.ViewRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+                                if (babyInfoData.ViewRoleId == LocalPlayer.GetInstance().GetId())
                                 {
                                     NGUITools.SetActive(_goFeed, true);
                                     NGUITools.SetActive(_goStage2Upgrade, false);
@@ -349,7 +349,7 @@ public class UICradleAndInfantItem : UIListItemBase
                             _SetBabyHoroscope(stage4Data.astrology);
                             _SetBabyNameAndGrowthPeriod(stage4Data.name.getString(), stage4Data.gender, 3);
 
-                            if (babyInfoData.ViewRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+                            if (babyInfoData.ViewRoleId == LocalPlayer.GetInstance().GetId())
                             {
                                 bool isTackBack = false;
                                 // The baby counts as taken out when the player's rig link entity
@@ -392,7 +392,7 @@ public class UICradleAndInfantItem : UIListItemBase
 
                             if (BabyManager.BabyConfig2.growthMaxValues[1] <= stage4Data.growth_value)
                             {
-                                if (babyInfoData.ViewRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+                                if (babyInfoData.ViewRoleId == LocalPlayer.GetInstance().GetId())
                                 {
                                     // Zeroing the feed cooldown on the shared stage data means
                                     // later refreshes treat a fully grown stage-3 baby as never
@@ -408,7 +408,7 @@ public class UICradleAndInfantItem : UIListItemBase
                             }
                             else
                             {
-                                if (babyInfoData.ViewRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+                                if (babyInfoData.ViewRoleId == LocalPlayer.GetInstance().GetId())
                                 {
                                     NGUITools.SetActive(_goFeed, true);
                                     NGUITools.SetActive(_goStage3Upgrade, false);
@@ -467,7 +467,7 @@ public class UICradleAndInfantItem : UIListItemBase
         BabyManager.BabyCollection parentsInfo = null;
         // The owner's view uses SelfParents, and any other view uses ViewParents. parentsInfo is
         // dereferenced without a null check.
-        if (babyInfoData.ViewRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+        if (babyInfoData.ViewRoleId == LocalPlayer.GetInstance().GetId())
         {
             parentsInfo = babyInfoData.SelfParents;
         }
@@ -667,7 +667,7 @@ public class UICradleAndInfantItem : UIListItemBase
         // local player views their own babies. Visitors never see the abandon or feed countdowns.
         // _lastRefreshAbandonTime is only advanced when there is stage data, so an item without
         // data re-checks every frame.
-        if (((float)Time.time - _lastRefreshAbandonTime) >= 1f && BabyManager.GetInstance().ViewRoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+        if (((float)Time.time - _lastRefreshAbandonTime) >= 1f && BabyManager.GetInstance().ViewRoleId == LocalPlayer.GetInstance().GetId())
         {
             BabyManager.BabyDetail data = Proxy.GetData() as BabyManager.BabyDetail;
             if (data != null && data.StageInfo != null)
@@ -695,7 +695,7 @@ public class UICradleAndInfantItem : UIListItemBase
                         }
                         break;
                 }
-                _lastRefreshAbandonTime = (float)Time.time;
+                _lastRefreshAbandonTime = Time.time;
             }
         }
     }

@@ -139,7 +139,7 @@ class UIDialogVipShow : MBDlgBase
             // Remaining points are turned into a top-up amount and rounded up so the hint never
             // understates it. Example: 250 points short with a cash factor of 100 gives ceil(2.5)
             // = 3.
-            int point2 = (int)Mathf.Ceil((float)(upPoint - point) / this._cashFactor);
+            int point2 = (int)Mathf.Ceil((upPoint - point) / this._cashFactor);
             this.Label.text = this._vipString.rechargeHint1 + point2 + this._vipString.rechargeHint2 + (1 + LocalPlayer.GetInstance().VipLevel());
         }
 

@@ -14,7 +14,7 @@ class UIItemContextMenuItem : UIListItemBase
 	{
 		if (_labelName == null)
 		{
-			_labelName = ((Transform)transform.Find("Button/Label")).GetComponent<UILabel>();
+			_labelName = transform.Find("Button/Label").GetComponent<UILabel>();
 			UIEventListener.Get(transform.Find("Button").gameObject).onClick = OnClickMenu;
 		}
 	}

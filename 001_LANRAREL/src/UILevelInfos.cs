@@ -314,7 +314,7 @@ public class TextureFontInfo :ElementInfo
 			// material is matched by exact name. Only the first matching material is changed,
 			// because of the break.
 			if (mat.name == material) {
-				mat.SetTexture (texture, (Texture)Gameplay.TextureCache.GetTexture (name));
+				mat.SetTexture (texture, Gameplay.TextureCache.GetTexture (name));
 				break;
 			}
 		}

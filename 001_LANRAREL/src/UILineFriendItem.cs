@@ -166,7 +166,7 @@ class UILineFriendItem : UIListItemBase
                 // Names over 10 characters are cut to 10 plus "..."; if index 9 has the 0xD800
                 // bits set it is taken as a surrogate, and 11 chars are kept so the pair is not
                 // split. Example: a 15-char name with a surrogate at 9 shows 11 chars + "...".
-                if (((int)item.roleName[9] & 0xD800) == 0xD800)
+                if ((item.roleName[9] & 0xD800) == 0xD800)
                 {
                     _labelName.text = item.roleName.Substring(0, 11) + "...";
                 }

@@ -201,10 +201,10 @@ public class UILinearListView : UIListView
 		clipRect.y = -position.y;
 		float num3 = 0f;
 		// tileNumber must be positive; zero gives an infinite cell size.
-		float num4 = clipRect.z / (float)this.tileNumber;
+		float num4 = clipRect.z / this.tileNumber;
 		if (this.Layout == UILinearListView.LinearLayoutType.Horizontal)
 		{
-			num4 = clipRect.w / (float)this.tileNumber;
+			num4 = clipRect.w / this.tileNumber;
 		}
 		int num5 = 0;
 		foreach (DanceGame.ListItemProxy current in itemLists)

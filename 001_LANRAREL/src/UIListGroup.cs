@@ -89,7 +89,7 @@ public class UIListGroup : MonoBehaviour
 				if (_list == null)
 					_list = child.GetComponent<UIListView>();
 			}
-			var clone=UnityEngine.Object.Instantiate(_list.gameObject) as GameObject;
+			var clone=UnityEngine.Object.Instantiate(_list.gameObject);
 			_cloneList = clone.GetComponent<UIListView>();
 
 			// Clip range is read once here; z is width and w is height as used below.

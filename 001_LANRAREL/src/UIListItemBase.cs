@@ -9,7 +9,7 @@ public class UIListItemBase : MonoBehaviour
 
 	public GameObject Clone()
 	{
-		GameObject go = Instantiate(gameObject) as GameObject;
+		GameObject go = Instantiate(gameObject);
 		return go;
 	}
 

@@ -536,7 +536,7 @@ public abstract class UIListView : MonoBehaviour, IEnumerable<ListItemProxy>
 		if (value.Count == 0 && _prefabs.TryGetValue(type, out GameObject value2))
 		{
 			int num = _poolSize[type];
-			GameObject gameObject = UnityEngine.Object.Instantiate(value2) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(value2);
 			gameObject.transform.parent = value2.transform.parent;
 			gameObject.transform.localScale = value2.transform.localScale;
 			gameObject.transform.localRotation = value2.transform.localRotation;
@@ -1228,7 +1228,7 @@ public abstract class UIListView : MonoBehaviour, IEnumerable<ListItemProxy>
 				{
 					UnityEngine.Object.DestroyImmediate(uIListItemBase);
 				}
-				uIListItemBase = (UIListItemBase)_prefabs[pref].AddComponent<T>();
+				uIListItemBase = _prefabs[pref].AddComponent<T>();
 				uIListItemBase.Destroyed = true;
 			}
 		}

@@ -176,7 +176,7 @@ public class UILoversScoreItemMine : UIListItemBase
         {
             // The local score is assumed to be in this pair; if it is not, sc_item is null and the
             // next field reads throw.
-            PlayerDanceScore sc_item = _item.Scores.Find(i => i.roleid == ((Player)LocalPlayer.GetInstance()).GetId());
+            PlayerDanceScore sc_item = _item.Scores.Find(i => i.roleid == LocalPlayer.GetInstance().GetId());
             var dialog_reward = transform.Find("subdialog_reward");
             if (dialog_reward != null)
             {
@@ -369,7 +369,7 @@ public class UILoversScoreItemMine : UIListItemBase
             NGUITools.SetActive(P_ui_allcombo_01Mine, sc_item.miss_number == 0);
             NGUITools.SetActive(P_ui_allcombo_03Mine, sc_item.miss_number == 0);
 
-            sc_item = _item.Scores.Find(i => i.roleid != ((Player)LocalPlayer.GetInstance()).GetId());
+            sc_item = _item.Scores.Find(i => i.roleid != LocalPlayer.GetInstance().GetId());
             if (sc_item == null)
             {
                 NGUITools.SetActive(groupOther, false);

@@ -36,14 +36,14 @@ public class UIMusicGroupItem : UIListItemBase
 		var child = transform.Find("Checkbox_category");
 		if(child != null)
 		{
-			Checkbox_category = child.GetComponent<UICheckbox>() as UICheckbox;
+			Checkbox_category = child.GetComponent<UICheckbox>();
 		}
         // Uses Checkbox_category without a null check, so the child "Checkbox_category" must
         // exist.
         child = Checkbox_category.transform.Find("Label_rankCategory");
 		if(child != null)
 		{
-			Label_rankCategory = child.GetComponent<UILabel>() as UILabel;
+			Label_rankCategory = child.GetComponent<UILabel>();
 		}
 	}
 

@@ -55,12 +55,12 @@ public class UIMusicItem : UIListItemBase
 		var child = transform.Find("Checkbox_shuffle");
 		if(child != null)
 		{
-			Checkbox_shuffle = child.GetComponent<UICheckbox>() as UICheckbox;
+			Checkbox_shuffle = child.GetComponent<UICheckbox>();
 		}
 		child = transform.Find("Checkbox_songs");
 		if(child != null)
 		{
-			Checkbox_songs = child.GetComponent<UICheckbox>() as UICheckbox;
+			Checkbox_songs = child.GetComponent<UICheckbox>();
 			// Setting true then false forces the checkbox into a known unchecked state.
 			Checkbox_songs.isChecked = true;
 			Checkbox_songs.isChecked = false;
@@ -68,29 +68,29 @@ public class UIMusicItem : UIListItemBase
 		child = Checkbox_songs.transform.Find("Label_bPM");
 		if(child != null)
 		{
-			Label_bPM = child.GetComponent<UILabel>() as UILabel;
+			Label_bPM = child.GetComponent<UILabel>();
 		}
         child = Checkbox_songs.transform.Find("Label_songName");
 		if(child != null)
 		{
-			Label_songName = child.GetComponent<UILabel>() as UILabel;
+			Label_songName = child.GetComponent<UILabel>();
 		}
 		child = Checkbox_songs.transform.Find("Label_songSinger");
 		if(child != null)
 		{
-			Label_songSinger = child.GetComponent<UILabel>() as UILabel;
+			Label_songSinger = child.GetComponent<UILabel>();
 		}
 		child = Checkbox_songs.transform.Find("Texture_songCover");
 		if(child != null)
 		{
-			Texture_songCover = child.GetComponent<UITexture>() as UITexture;
+			Texture_songCover = child.GetComponent<UITexture>();
 			// Each row gets its own material, so covers don't share one.
 			Texture_songCover.material = new Material(Shader.Find("Unlit/Transparent Colored"));
 		}
 		child = Checkbox_songs.transform.Find("Checkbox_favorite");
 		if(child != null)
 		{
-			Checkbox_favorite = child.GetComponent<UICheckbox>() as UICheckbox;
+			Checkbox_favorite = child.GetComponent<UICheckbox>();
 		}
 		child = Checkbox_songs.transform.Find("mark_hot");
 		if(child != null)

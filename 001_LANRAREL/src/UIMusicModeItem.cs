@@ -22,7 +22,7 @@ public class UIMusicModeItem : UIListItemBase
 		var child = transform.Find("Label_mode");
 		if(child != null)
 		{
-			Label_mode = child.GetComponent<UILabel>() as UILabel;
+			Label_mode = child.GetComponent<UILabel>();
 		}
 	}
 	#endregion

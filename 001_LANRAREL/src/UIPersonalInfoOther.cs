@@ -108,7 +108,7 @@ public class UIPersonalInfoOther : MBDlgBase
 	{
 		// The local player's pose is read before the preview is dropped so the local demo player
 		// can be put back at the same place.
-		Vector3 position = (LocalPlayer.GetInstance() as SceneNode).GetPosition();
+		Vector3 position = LocalPlayer.GetInstance().GetPosition();
 		Quaternion rotation = (LocalPlayer.GetInstance() as SceneNode).GetRotation();
 		this._demoPlayer = null;
 		if (CoupleManager.Instance().OnCoupleInfoChanged != null)
@@ -126,7 +126,7 @@ public class UIPersonalInfoOther : MBDlgBase
 
 	public void OnCurRoleIdChanged()
 	{
-		BabyManager.Instance().CurrentRoleId = (LocalPlayer.GetInstance() as Player).GetId();
+		BabyManager.Instance().CurrentRoleId = LocalPlayer.GetInstance().GetId();
 	}
 
 	/// <summary>
@@ -174,9 +174,9 @@ public class UIPersonalInfoOther : MBDlgBase
 				// The window moves 4 characters per second and wraps at the string length. For a
 				// 14-character string, a counter of 15.2 wraps to 1.2 and shows Substring(1, 10).
 				this._babyNamesAnimationCounter += 4f * Time.deltaTime;
-				if (this._babyNamesAnimationCounter >= (float)this._babyNames.Length)
+				if (this._babyNamesAnimationCounter >= this._babyNames.Length)
 				{
-					this._babyNamesAnimationCounter -= (float)this._babyNames.Length;
+					this._babyNamesAnimationCounter -= this._babyNames.Length;
 				}
 				int num = (int)Mathf.Floor(this._babyNamesAnimationCounter);
 				if (this._babyNamesAnimationIndex != num)
@@ -227,7 +227,7 @@ public class UIPersonalInfoOther : MBDlgBase
 			NGUITools.SetActive(transform.Find("Label_ringRelegation").gameObject, false);
 			// Ring level n maps to ringpics_level[n - 1], so level 1 uses the first entry. A level
 			// beyond the table's length would throw.
-			int templateId = Metadata.Config.Item<MarryConfig>().ringpics_level[(int)(active_ring_level - 1)];
+			int templateId = Metadata.Config.Item<MarryConfig>().ringpics_level[active_ring_level - 1];
 			IvtrItemTemplate ivtrItemTemplate = Template.GetValue(templateId) as IvtrItemTemplate;
 			if (ivtrItemTemplate != null)
 			{
@@ -319,9 +319,9 @@ public class UIPersonalInfoOther : MBDlgBase
 		this.Label_mood.text = ((!string.IsNullOrEmpty(state.Status)) ? state.Status : _config.textDefaultSignature);
 		// state.Gender holds privacy bits: 2 hides age, 1 hides city, and 4 hides the star sign.
 		// Flags and Tier index the config tables directly, so out-of-range values throw.
-		this.Label_age.text = (((state.Gender & 2) == 0) ? _config.itemsAge[(int)state.Flags] : _config.textSecret);
+		this.Label_age.text = (((state.Gender & 2) == 0) ? _config.itemsAge[state.Flags] : _config.textSecret);
 		this.Label_cityName.text = (((state.Gender & 1) == 0) ? state.Signature : _config.textSecret);
-		this.Label_constellation.text = (((state.Gender & 4) == 0) ? _config.itemsConstellation[(int)state.Tier] : _config.textSecret);
+		this.Label_constellation.text = (((state.Gender & 4) == 0) ? _config.itemsConstellation[state.Tier] : _config.textSecret);
 		this.Label_severName.text = ServerList2.GetServerName(state.Rank);
 		this.Label_status.text = string.Empty;
 		FriendActionHelper.QueryPlayerPosition(state.RoleId, delegate(GetPlayerPosition_Re msg)
@@ -330,7 +330,7 @@ public class UIPersonalInfoOther : MBDlgBase
 			// hallName[0].
 			if (msg.roomid != 0)
 			{
-				this.Label_status.text = string.Format(this.status_format, _waithallstring.hallName[(int)(msg.hall - 1)], msg.logic_roomid);
+				this.Label_status.text = string.Format(this.status_format, _waithallstring.hallName[msg.hall - 1], msg.logic_roomid);
 			}
 		});
 		this.Button_album.transform.Find("Label_photoNumber").GetComponent<UILabel>().text = "[" + state.Draws + "]";

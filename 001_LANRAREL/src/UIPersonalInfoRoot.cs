@@ -84,7 +84,7 @@ public class UIPersonalInfoRoot : MBRootBase
 		{
 			if (issamll)
 			{
-				if (roleID == (LocalPlayer.GetInstance() as Player).GetId())
+				if (roleID == LocalPlayer.GetInstance().GetId())
 				{
 					this._dlgSelf.SetHeadImage(texture);
 				}
@@ -93,7 +93,7 @@ public class UIPersonalInfoRoot : MBRootBase
 					this._dlgOther.SetHeadImage(texture);
 				}
 			}
-			else if (roleID == (LocalPlayer.GetInstance() as Player).GetId())
+			else if (roleID == LocalPlayer.GetInstance().GetId())
 			{
 				// The own full-size photo always opens the viewer, using the gender default if no
 				// photo exists. Another player's viewer opens only when a photo came back.
@@ -118,7 +118,7 @@ public class UIPersonalInfoRoot : MBRootBase
 		// Zone 1 and the top zone are closed first so the profile is not covered by other dialogs.
 		DialogManager.Instance().CloseZoneDialogs(1);
 		DialogManager.Instance().CloseZoneDialogs(DialogManager.Instance().MaxZoneIndex);
-		if (state.RoleId == (LocalPlayer.GetInstance() as Player).GetId())
+		if (state.RoleId == LocalPlayer.GetInstance().GetId())
 		{
 			this._dlgSelf.Show(true);
 			this._dlgSelf.SetInfo(state);

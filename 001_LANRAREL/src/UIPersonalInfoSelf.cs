@@ -177,7 +177,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		// GetInstance() is checked for null before the cast.
 		if(null != Gameplay.LocalPlayer.GetInstance())
 		{
-		    ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).ShapeFlags((byte)2);
+		    Gameplay.LocalPlayer.GetInstance().ShapeFlags(2);
 		}
 		GameObject btn = targetOBJ.transform.Find("content/subdialog_button/button_adorn").gameObject;
 		// Plain assignment, not +=, replaces the previous handlers, so reopening the hint dialog
@@ -246,7 +246,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 	public void OnLoverChanged()
     {
-		((Transform)Button_lover.transform.Find("Label_loverName")).GetComponent<UILabel>().text = _config.textAlone;
+		Button_lover.transform.Find("Label_loverName").GetComponent<UILabel>().text = _config.textAlone;
 		NGUITools.SetActive(Button_lover.transform.Find("Sprite (common_checkbox_a05_background)").gameObject, false);
 
 		Button_lover.isEnabled = false;
@@ -261,8 +261,8 @@ public class UIPersonalInfoSelf : MBDlgBase {
 			// sprite by the partner's gender.
 			ActivityControllers.PlayerQueries.GetNameById(Gameplay.LocalPlayer.GetInstance().LoverId(), (long id, string name, Metadata.Gender gender) => {
 				NGUITools.SetActive(Button_lover.transform.Find("Sprite (common_checkbox_a05_background)").gameObject, true);
-				((Transform)Button_lover.transform.Find("Label_loverName")).GetComponent<UILabel>().text = name;
-				((Transform)Button_lover.transform.Find("Sprite (common_checkbox_a05_background)")).GetComponent<UISprite>().spriteName = 
+				Button_lover.transform.Find("Label_loverName").GetComponent<UILabel>().text = name;
+				Button_lover.transform.Find("Sprite (common_checkbox_a05_background)").GetComponent<UISprite>().spriteName = 
 					(gender == Gender.Male ? "common_checkbox_a05_background" : "common_checkbox_a06_background");
 
 				Button_lover.isEnabled = true;
@@ -279,17 +279,17 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		// The total experience has the cost of every completed level subtracted, which leaves the
 		// progress within the current level. For example, with costs 100 and 200 and a total of
 		// 350 at level 3, the result is 350 - 100 - 200 = 50, shown against UpgradeExperiences[2].
-		long currExp = (long)Gameplay.LocalPlayer.GetInstance().Experience();
-		for (int i = 0; i < (int)Gameplay.LocalPlayer.GetInstance().DisplayLevel() - 1; ++i) {
+		long currExp = Gameplay.LocalPlayer.GetInstance().Experience();
+		for (int i = 0; i < Gameplay.LocalPlayer.GetInstance().DisplayLevel() - 1; ++i) {
 			currExp -= levelupExps[i];
 		}
 		// DisplayLevel() - 1 is used as an index, so a level of 0 or one beyond the configured
 		// table would go out of range.
-		int levelMaxExp = (int)Config.Item<PlayerConfig>().UpgradeExperiences[Gameplay.LocalPlayer.GetInstance().DisplayLevel() - 1];
+		int levelMaxExp = Config.Item<PlayerConfig>().UpgradeExperiences[Gameplay.LocalPlayer.GetInstance().DisplayLevel() - 1];
 		
 		// Both values are cast to float so the fill is a fraction, not an integer division that
 		// would be 0 or 1.
-		Foreground.fillAmount = (float)currExp / (float)levelMaxExp;
+		Foreground.fillAmount = currExp / (float)levelMaxExp;
 		Label_expNow.text = currExp.ToString();
 		Label_expTotal.text = levelMaxExp.ToString();
 		
@@ -302,7 +302,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 		// Gender value 0 selects the male label and photo, and any other value selects the female
 		// ones. UpdateNameStr uses the same split.
-		if ((int)Gameplay.LocalPlayer.GetInstance().CurrentGender() == 0x00)
+		if (Gameplay.LocalPlayer.GetInstance().CurrentGender() == 0x00)
         {
 			Label_namemale.text = Gameplay.LocalPlayer.GetInstance().DisplayName();
 			NGUITools.SetActive(Label_nameFemale.gameObject, false);
@@ -324,11 +324,11 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		spritevip.spriteName = "common_vip_sprite_a" + state.Score;
 		
 		Input.text = string.IsNullOrEmpty(state.Status) ? _config.textDefaultSignature : state.Status;
-		((Transform)Button_age.transform.Find("Label")).GetComponent<UILabel>().text = (state.Gender & HIDE_AGE) != 0 ? _config.textSecret : _config.itemsAge[state.Flags];
-		((Transform)Button_bloodType.transform.Find("Label_bloodType")).GetComponent<UILabel>().text = _config.itemsBloodType[state.Region];
-		((Transform)Button_city.transform.Find("Label_cityName")).GetComponent<UILabel>().text = (state.Gender & HIDE_ADDRESS) != 0 ? _config.textSecret : state.Signature;
-		((Transform)Button_constellation.transform.Find("Label_constellation")).GetComponent<UILabel>().text = (state.Gender & HIDE_CONSTELLATION) != 0 ? _config.textSecret : _config.itemsConstellation[state.Tier];
-        ((Transform)Button_album.transform.Find("Label_photoNumber")).GetComponent<UILabel>().text = "[" + state.Draws + "]";
+		Button_age.transform.Find("Label").GetComponent<UILabel>().text = (state.Gender & HIDE_AGE) != 0 ? _config.textSecret : _config.itemsAge[state.Flags];
+		Button_bloodType.transform.Find("Label_bloodType").GetComponent<UILabel>().text = _config.itemsBloodType[state.Region];
+		Button_city.transform.Find("Label_cityName").GetComponent<UILabel>().text = (state.Gender & HIDE_ADDRESS) != 0 ? _config.textSecret : state.Signature;
+		Button_constellation.transform.Find("Label_constellation").GetComponent<UILabel>().text = (state.Gender & HIDE_CONSTELLATION) != 0 ? _config.textSecret : _config.itemsConstellation[state.Tier];
+        Button_album.transform.Find("Label_photoNumber").GetComponent<UILabel>().text = "[" + state.Draws + "]";
 
 		// The state is stored before the click handlers can run, because they read and write it.
 		this.state = state;
@@ -338,12 +338,12 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		// The baby list is requested with each refresh, and the reply drives RefreshBabyState.
 		DanceGame.RequestSender.SendBabyListGet(state.RoleId, 2);
 
-		ActivityControllers.PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId(), true, false);
+		ActivityControllers.PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, Gameplay.LocalPlayer.GetInstance().GetId(), true, false);
 	}
 
 	public void UpdateNameStr(string newName)
 	{
-		if((int)Gameplay.LocalPlayer.GetInstance().CurrentGender() == 0x00)
+		if(Gameplay.LocalPlayer.GetInstance().CurrentGender() == 0x00)
 		{
 			Label_namemale.text = newName;
 		}
@@ -388,10 +388,10 @@ public class UIPersonalInfoSelf : MBDlgBase {
 		Input = GetDlgItem<UIInput>("Input");
 		// The head image lives under the main Button, so Button must be looked up before this
 		// line.
-		Texture_headImage = ((Transform)Button.transform.Find("Texture_headImage")).GetComponent<UITexture>();
+		Texture_headImage = Button.transform.Find("Texture_headImage").GetComponent<UITexture>();
 
 		// the VIP sprite.
-		spritevip = GetDlgItem<UISprite>("Sprite (common_sprite_a70)") as UISprite;
+		spritevip = GetDlgItem<UISprite>("Sprite (common_sprite_a70)");
 
 		// The VIP sprite is shown only when IsVipSystemOpen() is true, which matches the Add VIP button in
 		// OnPostInit.
@@ -406,7 +406,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
     {
 		UIEventListener.Get(Button.gameObject).onClick += 
 			(GameObject g) => {
-				ActivityControllers.PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId(), false, false);
+				ActivityControllers.PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, Gameplay.LocalPlayer.GetInstance().GetId(), false, false);
 			};
 
 		UIEventListener.Get(Button_addVIP.gameObject).onClick += 
@@ -416,8 +416,8 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 		UIEventListener.Get(Button_age.gameObject).onClick += 
 			(GameObject g) => {
-				UIPersonalInfoRoot.Instance.Montify(((Transform)Button_age.transform.Find("Label_ageTitle")).GetComponent<UILabel>().text, state.Flags, _config.itemsAge, (i, item) => {
-					((Transform)Button_age.transform.Find("Label")).GetComponent<UILabel>().text = item;
+				UIPersonalInfoRoot.Instance.Montify(Button_age.transform.Find("Label_ageTitle").GetComponent<UILabel>().text, state.Flags, _config.itemsAge, (i, item) => {
+					Button_age.transform.Find("Label").GetComponent<UILabel>().text = item;
 					ActivityControllers.CoupleManager.Instance().SetAge(i);
 					// The local state is updated after the change is sent, so the next picker
 					// opens on the chosen index.
@@ -432,8 +432,8 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 		UIEventListener.Get(Button_bloodType.gameObject).onClick += 
 			(GameObject g) => {
-				UIPersonalInfoRoot.Instance.Montify(((Transform)Button_bloodType.transform.Find("Label_bloodTypeTitle")).GetComponent<UILabel>().text, state.Region, _config.itemsBloodType, (i, item) => {
-					((Transform)Button_bloodType.transform.Find("Label_bloodType")).GetComponent<UILabel>().text = item;
+				UIPersonalInfoRoot.Instance.Montify(Button_bloodType.transform.Find("Label_bloodTypeTitle").GetComponent<UILabel>().text, state.Region, _config.itemsBloodType, (i, item) => {
+					Button_bloodType.transform.Find("Label_bloodType").GetComponent<UILabel>().text = item;
 					ActivityControllers.CoupleManager.Instance().SetBloodType((sbyte)i);
 					state.Region = (sbyte)i;
 				});
@@ -443,9 +443,9 @@ public class UIPersonalInfoSelf : MBDlgBase {
 			(GameObject g) => {
 				// The picker offers two options, where index 1 means the city is secret and index
 				// 0 shows it.
-				UIPersonalInfoRoot.Instance.Montify(((Transform)Button_city.transform.Find("Label_cityTitle")).GetComponent<UILabel>().text, (state.Gender & HIDE_ADDRESS) != 0 ? 1 : 0, new string[] { _config.textCity, _config.textSecret }, (i, item) => {
+				UIPersonalInfoRoot.Instance.Montify(Button_city.transform.Find("Label_cityTitle").GetComponent<UILabel>().text, (state.Gender & HIDE_ADDRESS) != 0 ? 1 : 0, new string[] { _config.textCity, _config.textSecret }, (i, item) => {
 					bool val2 = (i == 1);
-					((Transform)Button_city.transform.Find("Label_cityName")).GetComponent<UILabel>().text = (val2) ? _config.textSecret : state.Signature;
+					Button_city.transform.Find("Label_cityName").GetComponent<UILabel>().text = (val2) ? _config.textSecret : state.Signature;
 
 					// The flags are sent only when the choice differs from the current bit. The
 					// XOR then flips only the address bit and keeps the age and constellation
@@ -459,8 +459,8 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 		UIEventListener.Get(Button_constellation.gameObject).onClick += 
 			(GameObject g) => {
-				UIPersonalInfoRoot.Instance.Montify(((Transform)Button_constellation.transform.Find("Label_constellationTitle")).GetComponent<UILabel>().text, state.Tier, _config.itemsConstellation, (i, item) => {
-					((Transform)Button_constellation.transform.Find("Label_constellation")).GetComponent<UILabel>().text = item;
+				UIPersonalInfoRoot.Instance.Montify(Button_constellation.transform.Find("Label_constellationTitle").GetComponent<UILabel>().text, state.Tier, _config.itemsConstellation, (i, item) => {
+					Button_constellation.transform.Find("Label_constellation").GetComponent<UILabel>().text = item;
 					ActivityControllers.CoupleManager.Instance().SetConstellation(i);
 					state.Tier = (sbyte)i;
 				});
@@ -489,7 +489,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 	public void onButtonLoverClick(GameObject go)
     {
 		if (Gameplay.LocalPlayer.GetInstance().LoverId() != 0) {
-			long key = ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId();
+			long key = Gameplay.LocalPlayer.GetInstance().GetId();
 			UIControllerManager.GetUIController<ActivityControllers.CoupleInfoController>("UICoupleController").RequestMarry(key, true);
 		}
 		else {
@@ -530,7 +530,7 @@ public class UIPersonalInfoSelf : MBDlgBase {
 
 		RingStateRefresh();
 
-		ActivityControllers.CoupleManager.Instance().LoadRoleInfo(((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId());
+		ActivityControllers.CoupleManager.Instance().LoadRoleInfo(Gameplay.LocalPlayer.GetInstance().GetId());
 	}
 
 	public void UpdateFormerNameButton(bool isActive)

@@ -150,8 +150,8 @@ public class UIPlayRoomAnswer : MBDlgBase
             {
                 // The question text has two variants: index 0 when the local player's id equals
                 // lastQuestionId, otherwise index 1.
-                bool isMan = ((Player)LocalPlayer.GetInstance()).GetId() == block.lastQuestionId;
-                var question = block.questionList [_beat - 1] as LANRAREL.Rpcdata.DanceModeQuestion;
+                bool isMan = LocalPlayer.GetInstance().GetId() == block.lastQuestionId;
+                var question = block.questionList [_beat - 1];
                 _questionId = question.id;
                 DebugLog.LogFormat("_questionId = {0}", new object[] { _questionId });
                 // Copies the question id into block.score.
@@ -181,7 +181,7 @@ public class UIPlayRoomAnswer : MBDlgBase
 
         // The seed mixes the player id with the tick count, so clients get different orders from
         // each other.
-        var random = new System.Random((int)(((Player)LocalPlayer.GetInstance()).GetId() + Environment.TickCount));
+        var random = new System.Random((int)(LocalPlayer.GetInstance().GetId() + Environment.TickCount));
         // This changes the caller's option list in place.
         answers.Insert(0, -923);
         foreach (int it in answers)

@@ -65,7 +65,7 @@ public class UIPlayRoomDismiss : MonoBehaviour
         if (RoomState.GetInstance().GetRoomKind() == PlayerRole.Spectator)
             return;
         ActorRegistry d = ActorRegistry.GetInstance();
-        DanceRole cc = d.Get(((Player)LocalPlayer.GetInstance()).GetId());
+        DanceRole cc = d.Get(LocalPlayer.GetInstance().GetId());
         if (cc == null)
         {
             return;
@@ -111,7 +111,7 @@ public class UIPlayRoomDismiss : MonoBehaviour
     public void UseSelfDismissBuffAndUpdate()
     {
         ActorRegistry d = ActorRegistry.GetInstance();
-        DanceRole cc = d.Get(((Player)LocalPlayer.GetInstance()).GetId());
+        DanceRole cc = d.Get(LocalPlayer.GetInstance().GetId());
         // Called after the count has dropped, so the count now points at the heart that was just
         // used.
         UseHeart(cc.MissToCoolCount());
@@ -122,7 +122,7 @@ public class UIPlayRoomDismiss : MonoBehaviour
     public void CreateMissToCoolHeart()
     {
         ActorRegistry d = ActorRegistry.GetInstance();
-        DanceRole cc = d.Get(((Player)LocalPlayer.GetInstance()).GetId());
+        DanceRole cc = d.Get(LocalPlayer.GetInstance().GetId());
         if (cc == null)
         {
             return;

@@ -73,7 +73,7 @@ public class UIPlayRoomExplosion : MBDlgBase
             {
                 // Divides by AerationIndex-1 so the last phase reaches 1; for example, with 5
                 // phases phase 2 gives 0.5.
-                _uislider.sliderValue = (float)bx.Phase() / (float)(bx.AerationIndex() - 1);
+                _uislider.sliderValue = bx.Phase() / (float)(bx.AerationIndex() - 1);
                 _UpdateCursorPos();
             }
 

@@ -39,7 +39,7 @@ public class UIPlayRoomLeft : MonoBehaviour
         if (RoomState.GetInstance().GetRoomKind() == PlayerRole.Spectator)
             return;
         ActorRegistry d = ActorRegistry.GetInstance();
-        DanceRole cc = d.Get(((Player)LocalPlayer.GetInstance()).GetId());
+        DanceRole cc = d.Get(LocalPlayer.GetInstance().GetId());
         // The score is truncated to an int for display.
         M.SetLabelString(_labelScore, ((int)cc.Score).ToString());
     }

@@ -83,7 +83,7 @@ public class UIPlayRoomLoverExplosion : MBDlgBase
     {
         ActorRegistry d = ActorRegistry.GetInstance();
 
-        short curHeart = d.Get(((Player)LocalPlayer.GetInstance()).GetId()).HeartValue();
+        short curHeart = d.Get(LocalPlayer.GetInstance().GetId()).HeartValue();
         int pt = RoomState.GetInstance().GetDefaultMusicDifficulty();
         // Difficulty is 1-based, so pt must be at least 1 and within heartInfos.
         short heartValueFull = (short)_starLoversCofig.heartInfos[pt - 1].heartFull;

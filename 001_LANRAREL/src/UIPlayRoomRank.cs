@@ -153,9 +153,9 @@ public class UIPlayRoomRank:MBDlgBase {
             for (int i=0; i<presentUserList.Count; i++) {
                 RankPlayer user=presentUserList[i];
                 List<RankPlayer> coupleList;
-                if (!couples.TryGetValue((int)user.TeamId,out coupleList)) {
+                if (!couples.TryGetValue(user.TeamId,out coupleList)) {
                     coupleList=new List<RankPlayer>();
-                    couples[(int)user.TeamId]=coupleList;
+                    couples[user.TeamId]=coupleList;
                 }
                 coupleList.Add(user);
             }

@@ -85,7 +85,7 @@ public class UIPlayRoomTestResults : MBDlgBase
 
         // The handler is cast with "as", so when the current game mode is not a StarQuestionMode
         // nothing is refreshed and the reset at the end is skipped.
-        StarQuestionMode topic = modeRuleRegistry.GetHandler(((DanceRole)StarPlayer.Instance()).GetGameMode()) as StarQuestionMode;
+        StarQuestionMode topic = modeRuleRegistry.GetHandler(StarPlayer.Instance().GetGameMode()) as StarQuestionMode;
         if (topic != null)
         {
             UnityEngine.Debug.Log(">>>>>> Question=" + topic.answerCount + ", " + topic.score);

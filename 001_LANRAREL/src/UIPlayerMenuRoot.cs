@@ -277,7 +277,7 @@ public class UIPlayerMenuRoot : MBRootBase
                                PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().promptConfirm, playername, PlayerIdMapper.Instance().GetTitleName(ClubTitle.Master, PlayerIdMapper.Instance().GetFactionId())), PopupMessage.MessageBoxStyle.Confirm);
                                data.OnOk = (userdata) =>
                                {
-                                   RequestSender.SendFactionAbdicate((sbyte)1, playerid);
+                                   RequestSender.SendFactionAbdicate(1, playerid);
                                    Hide();
                                };
                            }));
@@ -293,7 +293,7 @@ public class UIPlayerMenuRoot : MBRootBase
                                 PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().depromptConfirm, playername, PlayerIdMapper.Instance().GetTitleName(ClubTitle.Member, PlayerIdMapper.Instance().GetFactionId())), PopupMessage.MessageBoxStyle.Confirm);
                                 data.OnOk = (userdata) =>
                                 {
-                                    RequestSender.SendFactionAppoint(playerid, (sbyte)3);
+                                    RequestSender.SendFactionAppoint(playerid, 3);
                                     Hide();
                                 };
                             }));
@@ -309,7 +309,7 @@ public class UIPlayerMenuRoot : MBRootBase
                                PopupMessage data = SysMessageController.Popup(string.Format(PlayerIdMapper.Instance().GetStrings().promptConfirm, playername, PlayerIdMapper.Instance().GetTitleName(ClubTitle.Minister, PlayerIdMapper.Instance().GetFactionId())), PopupMessage.MessageBoxStyle.Confirm);
                                data.OnOk = (userdata) =>
                                {
-                                   RequestSender.SendFactionAppoint(playerid, (sbyte)2);
+                                   RequestSender.SendFactionAppoint(playerid, 2);
                                    Hide();
                                };
                            }));
@@ -338,7 +338,7 @@ public class UIPlayerMenuRoot : MBRootBase
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.ClubInvite, () =>
                             {
-                                RequestSender.SendFactionInvite(playerid, playername, (sbyte)2);
+                                RequestSender.SendFactionInvite(playerid, playername, 2);
                                 Hide();
                             }));
                         }

@@ -376,7 +376,7 @@ internal class UIRankRoot : MBRootBase {
     }
 
     public void OnCloseRankDialog() {
-        Vector3 pos = (LocalPlayer.GetInstance() as SceneNode).GetPosition();
+        Vector3 pos = LocalPlayer.GetInstance().GetPosition();
         Quaternion rotate = (LocalPlayer.GetInstance() as SceneNode).GetRotation();
         _demoPlayer = null;
         DemoBabyManager.EnterDemoPlayer(pos, rotate);

@@ -633,24 +633,24 @@ public class UIRichText : MonoBehaviour
 			switch(type)
 			{
 				case ElementKind.Text:
-					gameobj = Instantiate(LabelTemplate) as GameObject;
+					gameobj = Instantiate(LabelTemplate);
 					break;
 					
 				case ElementKind.TextLink:
-					gameobj = Instantiate(LabelTemplate) as GameObject;
+					gameobj = Instantiate(LabelTemplate);
 					break;
 				
 				case ElementKind.Image:
-					gameobj = Instantiate(SpriteTemplate) as GameObject;
+					gameobj = Instantiate(SpriteTemplate);
 					break;
 				
 				case ElementKind.LinkImage:
 				case ElementKind.Emoticon:
-					gameobj = Instantiate(SpriteTemplate) as GameObject;
+					gameobj = Instantiate(SpriteTemplate);
 					break;
 				
 				case ElementKind.LinkEmoticon:
-					gameobj = Instantiate(SpriteTemplate) as GameObject;
+					gameobj = Instantiate(SpriteTemplate);
 					break;
 			}
 			

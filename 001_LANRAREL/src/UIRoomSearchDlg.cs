@@ -139,7 +139,7 @@ public class UIRoomSearchDlg : MBDlgBase
 			{
 				for (int i = 0; i < t.valid_mode_list.Length; i++)
 				{
-					this._listMode.AddItem((ListItemData)new MusicModeData(t.valid_mode_list[i]));
+					this._listMode.AddItem(new MusicModeData(t.valid_mode_list[i]));
 				}
 			}
 			if (this.FilterDifficulty == -1 || this.FilterDifficulty == 0)

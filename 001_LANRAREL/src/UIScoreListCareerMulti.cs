@@ -160,7 +160,7 @@ public class UIScoreListCareerMulti : MBDlgBase {
 				RoleId = score.roleid,
 				Combo = (int)score.combo,
 				PlayerName = NoteRegistry.GetInstance().GetPlayer(score.roleid).Name,
-				IsSelf = score.roleid == (LocalPlayer.GetInstance() as Player).GetId()
+				IsSelf = score.roleid == LocalPlayer.GetInstance().GetId()
 			});
 		}
 

@@ -98,10 +98,10 @@ public class UIScoreListCareerSingle : MBDlgBase{
 
 	private void UpdateDisplay() {
 		// Takes the local player's entry. This throws if the score list holds no such entry.
-		var score = RoomState.GetInstance().GetDanceScores().Filter(s => s.roleid == (LocalPlayer.GetInstance() as Player).GetId() ).ToArray()[0];
+		var score = RoomState.GetInstance().GetDanceScores().Filter(s => s.roleid == LocalPlayer.GetInstance().GetId() ).ToArray()[0];
 		var subchapter = StageManager.GetInstance().GetSubChapterTemplate(	StageManager.GetInstance().GetSession().GetStarCount() );
 
-		var playeranalystics = ActorRegistry.GetInstance().Get((LocalPlayer.GetInstance() as Player).GetId()) as StarPlayer;
+		var playeranalystics = ActorRegistry.GetInstance().Get(LocalPlayer.GetInstance().GetId()) as StarPlayer;
 		
 		_goFailGfx.SetActive(false);
 		_goSuccessGfx.SetActive(false);

@@ -42,10 +42,10 @@ class UIScoreListLovers : MBDlgBase
             PlayerDanceScore s = RoomState.GetInstance().GetDanceScores()[i];
             var pl = NoteRegistry.GetInstance().GetPlayers().Find(p => p.id == s.roleid);
             List<PlayerDanceScore> players;
-            if (!levelGroup.TryGetValue((int)pl.level, out players))
+            if (!levelGroup.TryGetValue(pl.level, out players))
             {
                 players = new List<PlayerDanceScore>();
-                levelGroup[(int)pl.level] = players;
+                levelGroup[pl.level] = players;
             }
             players.Add(s);
         }
@@ -77,11 +77,11 @@ class UIScoreListLovers : MBDlgBase
         {
             // The first or last member matching the local id picks which local prefab is used;
             // other pairs get the plain row.
-            if (group.Value[0].roleid == ((Player)LocalPlayer.GetInstance()).GetId())
+            if (group.Value[0].roleid == LocalPlayer.GetInstance().GetId())
             {
                 list_scoreList.AddItem(new DanceScoreList(group.Key, group.Value, bestAccuracyList, bestComboList), "item_scoreMine1");
             }
-            else if (group.Value[group.Value.Count - 1].roleid == ((Player)LocalPlayer.GetInstance()).GetId())
+            else if (group.Value[group.Value.Count - 1].roleid == LocalPlayer.GetInstance().GetId())
             {
                 list_scoreList.AddItem(new DanceScoreList(group.Key, group.Value, bestAccuracyList, bestComboList), "item_scoreMine2");
             }

@@ -55,7 +55,7 @@ class UIScoreListNormal : MBDlgBase
 
             // Only the local player's row uses the "item_scoreMine" prefab. Every other row uses
             // the default prefab.
-            if (item.roleid == ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId())
+            if (item.roleid == Gameplay.LocalPlayer.GetInstance().GetId())
             {
                 list_scoreList.AddItem(score, "item_scoreMine");
             }

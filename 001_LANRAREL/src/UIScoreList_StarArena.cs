@@ -136,7 +136,7 @@ public class UIScoreListStarArena : MBDlgBase
 				RoleId = score.roleid,
 				Combo = (int)score.combo,
 				PlayerName = NoteRegistry.Instance().GetNoException(score.roleid).name,
-				IsMine = score.roleid == ((Player)LocalPlayer.GetInstance()).GetId(),
+				IsMine = score.roleid == LocalPlayer.GetInstance().GetId(),
 
 				FinalScore = (int)score.arena_score,
 				BuffBonus = score.arena_buff_addition,

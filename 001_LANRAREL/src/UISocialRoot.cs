@@ -419,7 +419,7 @@ public class UISocialRoot : MBRootBase
         _dlgSocial.EventDialogHide = _dlgSocial_ =>
             {
                 FocusHelper.ForceSetFocusType(FocusHelper.FocusType2.MainPage);
-                Vector3 pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+                Vector3 pos = LocalPlayer.GetInstance().GetPosition();
                 UnityEngine.Quaternion quat = ((SceneNode)LocalPlayer.GetInstance()).GetRotation();
                 DemoBabyManager.EnterDemoPlayer(pos, quat);
             };

@@ -76,7 +76,7 @@ public class UIStarRankItem : UIListItemBase
             _labelScore.text				= data.Score.ToString();
             _spriteSex.spriteName			= data.Gender == Metadata.Gender.Female ? "common_waitHall_sprite_a81" : "common_waitHall_sprite_a82";
             // Highlights the row that belongs to the local player.
-            if (data.RoleId == ((Player)LocalPlayer.GetInstance()).GetId())
+            if (data.RoleId == LocalPlayer.GetInstance().GetId())
                 _current.SetActive(true);
             else
                 _current.SetActive(false);

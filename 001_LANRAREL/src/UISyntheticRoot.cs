@@ -125,7 +125,7 @@ internal class UISyntheticRoot : MBRootBase
         // Clears the stack before hiding, so the next open starts a fresh history.
         this.diglist.Clear();
         this._dlgBack.Show(false);
-        ((MBDlgBase)this._dlgQuickSynthetic).Show(false);
+        this._dlgQuickSynthetic.Show(false);
         this._dlgSyntheticViewer.Show(false);
         this._dlgSynthetic.Show(false);
         this._dlgGiftBagViewer.Show(false);

@@ -371,7 +371,7 @@ public class UISystemSettingRoot : MBRootBase
             if(!string.IsNullOrEmpty(_userIdHint))
             {
                 string l_strMsg = _userIdHint.Replace("%playerid%", PlatformObject.GetInstance().GetUserAccount().UserId);
-                l_strMsg = l_strMsg.Replace("%roleid%", (LocalPlayer.GetInstance() as Player).GetId().ToString());
+                l_strMsg = l_strMsg.Replace("%roleid%", LocalPlayer.GetInstance().GetId().ToString());
                 SysMessageController.Popup(l_strMsg);
             }
             else

@@ -38,7 +38,7 @@ public class UITaskRoot : MBRootBase
     {
         // Unbinds here as well as in OnRelease, so the controller never calls back into a
         // destroyed root.
-        _controller.BindTaskRoot((UITaskRoot)null);
+        _controller.BindTaskRoot(null);
     }
 
     #region 实现MBRootBase
@@ -71,7 +71,7 @@ public class UITaskRoot : MBRootBase
     protected override void OnRelease()
     {
         Instance = null;
-        _controller.BindTaskRoot((UITaskRoot)null);
+        _controller.BindTaskRoot(null);
     }
 
 

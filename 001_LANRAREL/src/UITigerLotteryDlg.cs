@@ -160,8 +160,8 @@ public class UITigerLotteryDlg : MBDlgBase  {
 		_spriteButtonName.MakePixelPerfect();
 		
 		// StartRoutine() is called only to read the routine's name and colour here.
-		_labelLotteryName.text = ((ActivityControllers.LotteryController)_controller).StartRoutine().name;
-		_labelLotteryName.color = global::App.Layout.ColorHelper.ToColor(((ActivityControllers.LotteryController)_controller).StartRoutine().name_color);
+		_labelLotteryName.text = _controller.StartRoutine().name;
+		_labelLotteryName.color = global::App.Layout.ColorHelper.ToColor(_controller.StartRoutine().name_color);
 		
 		// Reels with no items are skipped because offsets cannot be computed without items. The
 		// rest are scrolled back to item 0.
@@ -221,7 +221,7 @@ public class UITigerLotteryDlg : MBDlgBase  {
 	{
 		ShowBackgroundGfx(false);
 		// Pending position is 1-based, so it is shifted to index the awards array.
-		Metadata.LotteryTemplate.Award award = ((ActivityControllers.LotteryController)_controller).StartRoutine().awards[((ActivityControllers.LotteryController)_controller).GetPendingPosition()-1];
+		Metadata.LotteryTemplate.Award award = _controller.StartRoutine().awards[((ActivityControllers.LotteryController)_controller).GetPendingPosition()-1];
 		_currentAwardDisplay = new PictureItem( award.id );
 
 		Metadata.IvtrItemTemplate item = (global::Metadata.Template.GetValue( award.id ) as Metadata.IvtrItemTemplate);
@@ -255,7 +255,7 @@ public class UITigerLotteryDlg : MBDlgBase  {
 				return true;
 			} );
 
-		Gameplay.PlayerGuideManager.Instance().TryTriggerEvent( ( "LotteryAward" + ((ActivityControllers.LotteryController)_controller).StartRoutine().id + "_" ) + ((ActivityControllers.LotteryController)_controller).GetPendingPosition() );
+		Gameplay.PlayerGuideManager.Instance().TryTriggerEvent( ( "LotteryAward" + _controller.StartRoutine().id + "_" ) + ((ActivityControllers.LotteryController)_controller).GetPendingPosition() );
 
 	}
 	

@@ -334,7 +334,7 @@ public class UITopicLotteryRoot : MBRootBase
                 break;
             case TopicLotteryState.PastTopics:
                 Debug.Log("QuizTermListGet");                
-                ProtocolSender.SendProtocol(new QuizTermListGet() { roleid = ((Player)LocalPlayer.GetInstance()).GetId() });
+                ProtocolSender.SendProtocol(new QuizTermListGet() { roleid = LocalPlayer.GetInstance().GetId() });
                 break;
             case TopicLotteryState.Exchange:
                 Refresh();
@@ -484,7 +484,7 @@ public class UITopicLotteryRoot : MBRootBase
             NGUITools.SetActive(_labelPeepDeadLine.gameObject, true);
             // The peek deadline shown is 600 seconds (ten minutes) before the term's finish time.
             // For example, a finishTime of 1000000 shows the time for 999400.
-            DateTime dt = TimeUtil.FromUnixSeconds((long)(TopicLottery.GetInstance().currentTerm.finishTime - 600));
+            DateTime dt = TimeUtil.FromUnixSeconds(TopicLottery.GetInstance().currentTerm.finishTime - 600);
             string date = string.Format(TopicLottery.topicStrings.timeFormat, dt.Month, dt.Day, dt.Hour, dt.Minute);
             _labelPeepDeadLine.text = string.Format("[FF0000]{0}:{1}", TopicLottery.topicStrings.topicPeepLimitTime, date);
 
@@ -505,7 +505,7 @@ public class UITopicLotteryRoot : MBRootBase
             // The percentage is truncated to an int, and the second side takes the remainder, so
             // the two labels always add up to 100. For example, with first 1 and second 2, 33.3
             // becomes 33%, so the labels read 33% and 67%.
-            float percentFirst = (float)first / (float)totalBet * 100;
+            float percentFirst = first / (float)totalBet * 100;
             _labelOppoBetPercent.text = string.Format("{0}%", (int)percentFirst);
             _labelPropBetPercent.text = string.Format("{0}%", 100 - (int)percentFirst);
         }
@@ -522,7 +522,7 @@ public class UITopicLotteryRoot : MBRootBase
             NGUITools.SetActive(_labelPeepDeadLine.gameObject, true);
             // Once a round is selected, SelectedRound is read as Unix seconds and shown as the
             // time the peeked progress refers to.
-            DateTime dt = TimeUtil.FromUnixSeconds((long)_controller.SelectedRound);
+            DateTime dt = TimeUtil.FromUnixSeconds(_controller.SelectedRound);
             string date = string.Format(TopicLottery.topicStrings.timeFormat, dt.Month, dt.Day, dt.Hour, dt.Minute);
             _labelPeepDeadLine.text = string.Format("[FF0000]{0}:{1}", TopicLottery.topicStrings.curTopicPeepProgTime, date);
         }
@@ -540,11 +540,11 @@ public class UITopicLotteryRoot : MBRootBase
     private void SetBetInfo(TopicLottery.TopicTermState topicInfo)
     {
         NGUITools.SetActive(_goTopicBet, true);
-        DateTime dt = TimeUtil.FromUnixSeconds((long)topicInfo.buyEndTime);
+        DateTime dt = TimeUtil.FromUnixSeconds(topicInfo.buyEndTime);
         string date = string.Format(TopicLottery.topicStrings.timeFormat, dt.Month, dt.Day, dt.Hour, dt.Minute);
         _labelBuyDeadLine.text = string.Format("[FF0000]{0}", date);
 
-        dt = TimeUtil.FromUnixSeconds((long)topicInfo.finishTime);
+        dt = TimeUtil.FromUnixSeconds(topicInfo.finishTime);
         date = string.Format(TopicLottery.topicStrings.timeFormat, dt.Month, dt.Day, dt.Hour, dt.Minute);
         _labelLotteryDeadLine.text = string.Format("[FF0000]{0}", date);
     }
@@ -568,7 +568,7 @@ public class UITopicLotteryRoot : MBRootBase
             // added to the list first.
             for (int i = TopicLottery.GetInstance().quizHistory.Count - 1; i >= 0; --i)
             {
-                CQuizHistoryInfo historyInfo = (CQuizHistoryInfo)TopicLottery.GetInstance().quizHistory[i];
+                CQuizHistoryInfo historyInfo = TopicLottery.GetInstance().quizHistory[i];
                 TopicLotteryData historyData = new TopicLotteryData()
                 {
                     IssueId = historyInfo.term_id,

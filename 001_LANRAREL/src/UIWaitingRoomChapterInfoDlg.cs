@@ -122,7 +122,7 @@ public class UIWaitingRoomChapterInfoDlg : MBDlgBase
         var tex = currentCover;
         // The condition compares against the current loader, so a cover that finishes loading
         // after a newer one replaced it is never applied to the texture.
-        tex.ApplyWhenReady(Texture_musicCover, new TextureLoader.RenderCondition(delegate { return (object)tex == (object)currentCover; }));
+        tex.ApplyWhenReady(Texture_musicCover, new TextureLoader.RenderCondition(delegate { return tex == currentCover; }));
         for (int i = 0; i < Objects_CountDown.Length; i++)
             NGUITools.SetActive(Objects_CountDown[i], false);
     }
@@ -166,7 +166,7 @@ public class UIWaitingRoomChapterInfoDlg : MBDlgBase
                     if ((num <= _tweenerStart) && (_sprite_hp_tweener == null))
                     {
                         var pre = Sprite_hp_animation;
-                        var anim = UnityEngine.Object.Instantiate(pre) as GameObject;
+                        var anim = UnityEngine.Object.Instantiate(pre);
                         anim.transform.parent = Sprite_hp_pressed.transform.parent;
                         anim.transform.localScale = pre.transform.localScale;
                         // The template's world position is converted into the parent's local space

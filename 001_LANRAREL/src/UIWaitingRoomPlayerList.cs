@@ -221,7 +221,7 @@ public class UIWaitingRoomPlayerList : MBDlgBase
                 if (item.ItemIndex == roleid)
                 {
                     _list.RemoveAtOnce(i);
-                    AddPlayer((long)roleid);
+                    AddPlayer(roleid);
                     return true;
                 }
             }

@@ -152,7 +152,7 @@ public class ElementInfo
         ElementInfo obj = Create(type);
         if (obj != null)
         {
-            ElementInfo ei = obj as ElementInfo;
+            ElementInfo ei = obj;
             ei._SetValue(attributes);
             return ei;
         }

@@ -22,7 +22,7 @@ class tp_BoneLinker : MonoBehaviour
 
         for (int i = 1; i < linkBone.Length; ++i)
         {
-            var clone = Instantiate(gameObject) as GameObject;
+            var clone = Instantiate(gameObject);
             _clones[i] = clone;
             // Clones lose their own linker so they do not clone again or attach themselves.
             Destroy(_clones[i].GetComponent<tp_BoneLinker>());

@@ -141,7 +141,7 @@ namespace Activities
                 return this.music.GetTicksForSeconds(i);
             }
             float num = i - hH.GetStartTime();
-            float num2 = (float)hH.frame * num / hH.GetDuration();
+            float num2 = hH.frame * num / hH.GetDuration();
             float num3 = hH.GetStartTick() + hH.ToTicks(num2);
             return num3;
         }
@@ -166,8 +166,8 @@ namespace Activities
                 return this.music.GetSecondsForTicks(i);
             }
             int num2 = i - hH.GetStartTick();
-            float num3 = hH.ToBeats((float)num2);
-            float num4 = num3 * hH.GetDuration() / (float)frame;
+            float num3 = hH.ToBeats(num2);
+            float num4 = num3 * hH.GetDuration() / frame;
             float num5 = hH.GetStartTime() + num4;
             return num5;
         }
@@ -800,8 +800,8 @@ namespace Activities
                 {
                     num = ~num - 1;
                 }
-                float num2 = (i - (float)this.levelStarts[num]) / (float)this.levelDeltas[num];
-                float num3 = ((float)num + num2) * 96f;
+                float num2 = (i - this.levelStarts[num]) / this.levelDeltas[num];
+                float num3 = (num + num2) * 96f;
                 return num3;
             }
 
@@ -814,7 +814,7 @@ namespace Activities
                 if (this.levelStarts == null) return 0f;
                 float num = i / 96f;
                 int num2 = Math.Min((int)num, this.levelStarts.Length - 1);
-                float num3 = (float)this.levelStarts[num2] + (num - (float)num2) * (float)this.levelDeltas[num2];
+                float num3 = this.levelStarts[num2] + (num - num2) * this.levelDeltas[num2];
                 return num3;
             }
             

@@ -480,7 +480,7 @@ namespace Activities
             ActivityAward activity = this.FindActivityById(activityObtainReward_Re.id);
             if (activity != null)
             {
-                activity.OpenAward((int)activityObtainReward_Re.retcode, (int)activityObtainReward_Re.index);
+                activity.OpenAward(activityObtainReward_Re.retcode, activityObtainReward_Re.index);
             }
             this.RaiseActivityIdChanged(activityObtainReward_Re.id);
             if (activity != null && activity.Callback != null)

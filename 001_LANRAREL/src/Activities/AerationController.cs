@@ -130,7 +130,7 @@ namespace Activities
 			// begins.
 			playerAeratinBegin.index = recorder.GetCount();
 			StarPlayer starPlayer = StarPlayer.Instance();
-			playerAeratinBegin.level = ((DanceRole)starPlayer).GetLevel();
+			playerAeratinBegin.level = starPlayer.GetLevel();
 			ProtocolSender.SendCommand(playerAeratinBegin);
 		}
 

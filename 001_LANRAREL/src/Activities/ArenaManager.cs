@@ -182,8 +182,8 @@ namespace Activities
 			ArenaStar star = this.FindCurrentStar (arena.arenaid);
 			if (star != null) {
 				this.UpdateStarScore (star, arena.score, true);
-				this.UpdateStarBest (star, (int)arena.grade);
-				this.Raise (this.RankUpdated, (int)arena.arenaid);
+				this.UpdateStarBest (star, arena.grade);
+				this.Raise (this.RankUpdated, arena.arenaid);
 			}
 		}
 		public void ApplyArenaMusic (LANRAREL.Rpcdata.ArenaMusic music)
@@ -252,7 +252,7 @@ namespace Activities
 			// unchanged, so replaying an old result cannot lower them.
 			if (score > star.Score) {
 				this.totalScore -= star.Score;
-				this.totalScore += (long)score;
+				this.totalScore += score;
 				if (star.Template.fullpoint > 0) {
 					// Each star adds its percent of fullpoint divided by the number of sets. For
 					// example, fullpoint 1000, 9 sets and score 500 add 500*100/9000 = 5. The old
@@ -298,7 +298,7 @@ namespace Activities
 				record.isFavorite = star.IsActive;
 				record.Title = star.Template.name;
 				record.goodCount = star.Rank;
-				record.missCount = (int)star.Score;
+				record.missCount = star.Score;
 				record.Artist = this.GetStarcraftName (record.Id);
 				record.maxCombo = star.Template.energyNeeded;
 			}
@@ -314,7 +314,7 @@ namespace Activities
 				foreach (LANRAREL.Rpcdata.GArenaRank current in ranks) {
 					// The rank entry of the local player sets the star's rank, and it sets
 					// Progress.Wins too when this is the current arena.
-					if (current.roleid == ((Player)LocalPlayer.GetInstance ()).GetId ()) {
+					if (current.roleid == LocalPlayer.GetInstance ().GetId ()) {
 						star.Rank = current.rank;
 						if (isCurrent) {
 							this.Progress.Wins = current.rank;
@@ -384,7 +384,7 @@ namespace Activities
 		}
 		public void OnArenaResult (LANRAREL.ArenaResultNotify notify)
 		{
-			if (notify.roleid == ((Player)LocalPlayer.GetInstance ()).GetId ()) {
+			if (notify.roleid == LocalPlayer.GetInstance ().GetId ()) {
 				this.Progress.GameScores.Clear ();
 				// conditions and scores are read at the same index as results, so they must be at
 				// least as long. Duplicate condition ids keep the last entry.
@@ -397,7 +397,7 @@ namespace Activities
 					value.is_passed = (byte)notify.results [i] == 1;
 					scores [conditionId] = value;
 				}
-				this.Progress.LastRank = (int)notify.grade;
+				this.Progress.LastRank = notify.grade;
 			}
 		}
 		public void OnArenaChanged (int arenaId)
@@ -410,7 +410,7 @@ namespace Activities
 			}
 			this.Raise (this.StarFinished, arenaId);
 			// BuffPoint is compared to the local role id, and RoundFinished fires only on a match.
-			if (this.Progress.BuffPoint == ((Player)LocalPlayer.GetInstance ()).GetId ()) {
+			if (this.Progress.BuffPoint == LocalPlayer.GetInstance ().GetId ()) {
 				this.Raise (this.RoundFinished, arenaId);
 			}
 		}
@@ -501,7 +501,7 @@ namespace Activities
 		public long GetSavedScore (int arenaId)
 		{
 			ArenaStar star = this.FindCurrentStar (arenaId);
-			return (star == null) ? 0L : ((long)star.MaxScore);
+			return (star == null) ? 0L : star.MaxScore;
 		}
 		public int GetStarBest (int arenaId)
 		{
@@ -736,7 +736,7 @@ namespace Activities
 				rangestart = rangeStart,
 				rangeend = rangeEnd,
 				tableid = tableId,
-				roleid = ((Player)LocalPlayer.GetInstance ()).GetId ()
+				roleid = LocalPlayer.GetInstance ().GetId ()
 			});
 		}
 		public HandleResult OnTopTableReply (LANRAREL.IO.Protocol protocol)

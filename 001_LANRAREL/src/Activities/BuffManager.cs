@@ -757,9 +757,9 @@ namespace Activities {
                     // Only the local player's entry counts. It is 0 if that player has recorded
                     // nothing.
                     case ChapterGradeCondition.DataFilter.Single:
-                        if (this.valuesById.ContainsKey(((Player) LocalPlayer.GetInstance()).GetId()))
+                        if (this.valuesById.ContainsKey(LocalPlayer.GetInstance().GetId()))
                         {
-                            return this.valuesById[((Player) LocalPlayer.GetInstance()).GetId()];
+                            return this.valuesById[LocalPlayer.GetInstance().GetId()];
                         }
                         return 0.0;
 
@@ -769,7 +769,7 @@ namespace Activities {
                     // Per id, not per sample. Example: id 1 gets 300 and then 200, id 2 gets 100;
                     // total 600 / count 2 = 300.
                     case ChapterGradeCondition.DataFilter.Average:
-                        return (this.total / ((double) this.count));
+                        return (this.total / this.count);
 
                     case ChapterGradeCondition.DataFilter.Lowest:
                     {

@@ -143,7 +143,7 @@ namespace Activities
 		private void ApplyTableActions()
 		{
 			ActionTimeline.Segment segment = PeekSegment();
-			if (segment == null || !IsDue ((ActionCue)segment)) {
+			if (segment == null || !IsDue (segment)) {
 				return;
 			}
 			
@@ -261,7 +261,7 @@ namespace Activities
 
 			// Waits until every non-audience player has a scene object; the local player's role
 			// comes from the room, others from their own scene kind.
-			while(ExtendedEnumerable.Any<Player>(ItemRegistry.GetInstance (),(Player p)=>(p.GetId() == ((Player)LocalPlayer.GetInstance()).GetId() ? RoomState.GetInstance().GetRoomKind() : p.SceneKind()) != PlayerRole.Audience && p.GetGameObject ()== null))
+			while(ExtendedEnumerable.Any<Player>(ItemRegistry.GetInstance (),(Player p)=>(p.GetId() == LocalPlayer.GetInstance().GetId() ? RoomState.GetInstance().GetRoomKind() : p.SceneKind()) != PlayerRole.Audience && p.GetGameObject ()== null))
 			{
 				yield return null;
 			}
@@ -271,7 +271,7 @@ namespace Activities
 			foreach(ActionTimeline.Segment segment in timeline.GetSegments())
 			{
 				string clipName = segment.GetClipName();
-				foreach(Player player in ExtendedEnumerable.Filter<Player>(ItemRegistry.GetInstance (), (Player p)=>(p.GetId() == ((Player)LocalPlayer.GetInstance()).GetId() ? RoomState.GetInstance().GetRoomKind() : p.SceneKind()) != PlayerRole.Audience))
+				foreach(Player player in ExtendedEnumerable.Filter<Player>(ItemRegistry.GetInstance (), (Player p)=>(p.GetId() == LocalPlayer.GetInstance().GetId() ? RoomState.GetInstance().GetRoomKind() : p.SceneKind()) != PlayerRole.Audience))
 				{
 					player.PrepareClip(clipName);
 				}

@@ -156,7 +156,7 @@ namespace Activities
                 for (int j = 0; j < roles.Count; j++)
                 {
                     //获得创建舞者的信息
-                    global::DanceGame.DanceRole roleInfo = DancerPlayerModelInfoHandler.Get(((LANRAREL.Rpcdata.DanceRoleInfo)roles[j]).roleid);
+                    global::DanceGame.DanceRole roleInfo = DancerPlayerModelInfoHandler.Get(roles[j].roleid);
                     if (roleInfo != null)
                     {
                         roleInfo.f(j + 1);
@@ -185,7 +185,7 @@ namespace Activities
                 List<LANRAREL.Rpcdata.DanceRoleInfo> t = new List<LANRAREL.Rpcdata.DanceRoleInfo>();
                 for (int j = 0; j < roles.Count; j++)
                 {
-                    t.Add((LANRAREL.Rpcdata.DanceRoleInfo)roles[j]);
+                    t.Add(roles[j]);
                 }
 
                 //按照team排序

@@ -153,12 +153,12 @@ namespace Activities
             ActorRegistry dd = ActorRegistry.GetInstance();
             dd.DespawnAll();
             // The tutorial runs with only the local player, in a single-player room of kind c.
-            dd.TryAdd(new StarPlayer(((Player)LocalPlayer.GetInstance()).GetId(), LocalPlayer.GetInstance().CurrentGender()));
+            dd.TryAdd(new StarPlayer(LocalPlayer.GetInstance().GetId(), LocalPlayer.GetInstance().CurrentGender()));
 
             // Fixed seeds make every tutorial run play out the same way.
             dd.Owner.Aeration(new SeededRandom(114u));
             dd.Randomizer = new SeededRandom(228u);
-            ((DanceRole)dd.Owner).g(1);
+            dd.Owner.g(1);
 
             RoomState cc = RoomState.GetInstance();
             cc.SetMaxPlayers(1);
@@ -174,7 +174,7 @@ namespace Activities
 
         private IEnumerator PlayNoteHitEffCoroutine()
         {
-            ((WorldBase)CurrentRoom.d()).SetStateId(c_config.sceneId);
+            CurrentRoom.d().SetStateId(c_config.sceneId);
             CourseController.Instance.c(null);
 
             controller = UIControllerProvider.GetStarTutorial();
@@ -465,7 +465,7 @@ namespace Activities
                     camera.gameObject.AddComponent<MBStarCameraFollower>();
                 }
 
-                DanceProcessorBase.GetInstance().SetCurrentPlayer((Player)LocalPlayer.GetInstance());
+                DanceProcessorBase.GetInstance().SetCurrentPlayer(LocalPlayer.GetInstance());
             }
         }
     }

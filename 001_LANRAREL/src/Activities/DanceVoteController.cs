@@ -80,7 +80,7 @@ namespace Activities
             {
                 // Instantiated once and reused across rounds; it stays hidden until ShowResult
                 // moves it onto a winner.
-                resultFrameVFX = UnityEngine.Object.Instantiate(CommonPrefabs.Instance.Window) as UnityEngine.GameObject;
+                resultFrameVFX = UnityEngine.Object.Instantiate(CommonPrefabs.Instance.Window);
                 ExtendedGameObject.SetActiveDeeply(resultFrameVFX, false);
             }
 
@@ -126,7 +126,7 @@ namespace Activities
                     camera.gameObject.AddComponent<MBStarCameraFollower>();
                 }
 
-                DanceProcessorBase.GetInstance().SetCurrentPlayer((Player)LocalPlayer.GetInstance());
+                DanceProcessorBase.GetInstance().SetCurrentPlayer(LocalPlayer.GetInstance());
             }
 
             var tw = DanceDirector.GetInstance();
@@ -164,7 +164,7 @@ namespace Activities
 
             int e = RoomState.GetInstance().GetMaxPlayers();
             CameraPresets formType = PoseFormation.GetFormationType(gameMode);
-            int sceneID = ((WorldBase)CurrentRoom.d()).StateId();
+            int sceneID = CurrentRoom.d().StateId();
 
             PlayerGfxType gfxType = GetPlayerGfxType();
             UnityEngine.Vector3 totalPos = UnityEngine.Vector3.zero;
@@ -538,7 +538,7 @@ namespace Activities
                 }
             });
             
-            Player player_local = (Player)LocalPlayer.GetInstance();
+            Player player_local = LocalPlayer.GetInstance();
             long localPlayerID = player_local.GetId();
 
             long firstVoterID = 0;

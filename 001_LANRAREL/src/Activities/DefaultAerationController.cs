@@ -98,8 +98,8 @@ namespace Activities
 				ChartObject[] marks = this.Create().ToArray();
 				foreach (NoteProcessor.MarkPair pair in processor.Sections())
 				{
-					int start = ((ChartObject)pair.leftMark).GetPosition();
-					int end = ((ChartObject)pair.rightMark).GetEnd();
+					int start = pair.leftMark.GetPosition();
+					int end = pair.rightMark.GetEnd();
 					ChartObject m = this.FindOverlapping(marks, start, end);
 					if (m != null)
 					{
@@ -227,7 +227,7 @@ namespace Activities
 			base.IsStarted(true);
 			if (this.wordGroup != null)
 			{
-				int location = this.wordGroup.FindIndexBefore(((ChartObject)m).GetPosition());
+				int location = this.wordGroup.FindIndexBefore(m.GetPosition());
 				ShowTimeObject mark = this.wordGroup.GetChildAt(location) as ShowTimeObject;
 				this.CountAerationNotes(mark);
 			}
@@ -243,7 +243,7 @@ namespace Activities
 		{
 			if (this.wordGroup != null && m != null)
 			{
-				MarkKind t = this.wordGroup.GetOrCreate(((ChartObject)m).GetPosition());
+				MarkKind t = this.wordGroup.GetOrCreate(m.GetPosition());
 				bool flag = t == MarkKind.Aeration;
 				if (flag)
 				{

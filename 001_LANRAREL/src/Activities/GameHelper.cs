@@ -212,7 +212,7 @@ namespace Activities
                     
                     return true;
                 }else {
-                    uIController.SetLoverId(((Player)LocalPlayer.GetInstance()).GetId());
+                    uIController.SetLoverId(LocalPlayer.GetInstance().GetId());
                 }
 
                 return true;

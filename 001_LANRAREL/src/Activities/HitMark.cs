@@ -21,7 +21,7 @@ namespace Activities
         {
             if (_judge == null)
             {
-                _judge = IsLong() ? (MarkJudgeBase)new HoldNoteJudge(this) : new ShortNoteJudge(this);
+                _judge = IsLong() ? new HoldNoteJudge(this) : new ShortNoteJudge(this);
             }
             return _judge;
         }

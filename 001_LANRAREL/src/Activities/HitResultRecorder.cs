@@ -21,7 +21,7 @@ namespace Activities
         {
             // Mode 101 uses the bubble handler, which judges per note segment. All other modes
             // send key-star packets on a fixed beat cycle.
-            __SRecord = GameModeRules.GetInstance().IsBubble() ? (HitHandler)new BubbleHitHandler() : (HitHandler)new KeyStarHitHandler();
+            __SRecord = GameModeRules.GetInstance().IsBubble() ? new BubbleHitHandler() : new KeyStarHitHandler();
 
         }
 
@@ -34,20 +34,20 @@ namespace Activities
             {
                 // Packs one hit into a short: lane in bits 8 and up, controller type in bits 4-7,
                 // the judge value in the low bits. Example: lane 2, type 1, judge 3 gives 0x213.
-                short record = (short)(((short)osuPiano.Lane() << 8) | ((short)(int)osuPiano.ControllerType() << 4) | (short)((DanceRole)judgeSystem).r());
+                short record = (short)(((short)osuPiano.Lane() << 8) | ((short)(int)osuPiano.ControllerType() << 4) | (short)judgeSystem.r());
 
                 if (osuPiano.IsActive())
                 {
                     // Bit 11 marks an active note. It overlaps the lane field once the lane
                     // reaches 8.
-                    record |= (short)2048;
+                    record |= 2048;
                 }
 
                 if (judgeSystem.MaxStreak() >= 0 && osuPiano.AerationCount() > 0)
                 {
                     // Bit 10 marks a note with aeration while the max streak is not negative. It
                     // overlaps the lane field once the lane reaches 4.
-                    record |= (short)1024;
+                    record |= 1024;
                 }
 
                 __TmpList.Add(record);
@@ -163,7 +163,7 @@ namespace Activities
 
                 // In a tutorial, bubbles go through _PlayBubble, which honours blocking steps and
                 // sends no record. Otherwise _PlayBubbleSlim sends the record to the server.
-                _LPlayBubble = isTutorial ? (Action<List<short>, bool>)_PlayBubble : _PlayBubbleSlim;
+                _LPlayBubble = isTutorial ? _PlayBubble : _PlayBubbleSlim;
             }
 
             public override void Process(List<short> notes)
@@ -214,7 +214,7 @@ namespace Activities
                 else
                 {
                     stars.ClearAllBubbles();
-                    ((DanceRole)judgeManager).c(0);
+                    judgeManager.c(0);
                 }
 
                 // The record has to be sent before the hit clip plays, and it also clears the
@@ -266,7 +266,7 @@ namespace Activities
                     else
                     {
                         stars.ClearAllBubbles();
-                        ((DanceRole)judgeManager).c(0);
+                        judgeManager.c(0);
                     }
 
                     MBStarResource.HitClipBubbleType hcbt = (MBStarResource.HitClipBubbleType)judgeType;

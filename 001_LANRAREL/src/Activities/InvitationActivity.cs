@@ -12,7 +12,7 @@ namespace Activities
 public class InvitationActivity : ActivityAward {
 	public InvitationActivity() {}
 	public override bool HandleCommand(Command i) {
-		global::UnityEngine.Debug.Log(((object) ((i.GetType().Name))));
+		global::UnityEngine.Debug.Log((i.GetType().Name));
 		bool m = false;
 		// Command types 3702, 3706 and 3707 are cast to their message types; any other returns
 		// false.

@@ -50,11 +50,11 @@ namespace Activities
         {
             // Clock and Box register a null displayer, so ShowLotteryResult logs an error for them
             // while FlushQueuedResults still reads their free flag.
-            displayersByShowType.Add("Clock", (LotteryController)null);
+            displayersByShowType.Add("Clock", null);
             showTypeFlags.Add("Clock", true);
-            displayersByShowType.Add("Box", (LotteryController)null);
+            displayersByShowType.Add("Box", null);
             showTypeFlags.Add("Box", false);
-            displayersByShowType.Add("Tiger", (LotteryController)UIControllerProvider.GetLotteryTiger());
+            displayersByShowType.Add("Tiger", UIControllerProvider.GetLotteryTiger());
             showTypeFlags.Add("Tiger", false);
         }
 

@@ -528,7 +528,7 @@ namespace Activities
 					//
 					if( GameModeRules.GetInstance().IsTouch() ) {
 						// Lifetime effects exist only on touch and are reset to sit on the visual.
-						GameObject objLifeTime = resourceManager.CreateLifeTimeAeration(((ChartObject)star).IsLong(), star.IsPaused());
+						GameObject objLifeTime = resourceManager.CreateLifeTimeAeration(star.IsLong(), star.IsPaused());
 						if(objLifeTime != null) {
 							objLifeTime.transform.parent = ShowObject().transform;
 							objLifeTime.transform.localPosition = Vector3.zero;
@@ -587,7 +587,7 @@ namespace Activities
 				}
 				else if( 0 == NoteGroup ) {
 					if( star.IsPaused() ) {
-						if( ((ChartObject)star).IsLong() ) {
+						if( star.IsLong() ) {
 							ret = MBStarResource.StarVisualKind.LongPartner;
 						}
 						else {
@@ -595,7 +595,7 @@ namespace Activities
 						}
 					}
 					else {
-						if( ((ChartObject)star).IsLong() ) {
+						if( star.IsLong() ) {
 							ret = MBStarResource.StarVisualKind.Long;
 						}
 						else {
@@ -823,7 +823,7 @@ namespace Activities
 		public bool IsJudgeWindowOpen()
 		{
 			// Open only while dancing is allowed and once the current beat has reached the note.
-			return (global::DanceGame.DanceProcessorBase.CanDance() && !((global::DanceGame.MusicPlayback.GetCurrent().GetCurrentBeat() < ((ChartObject)Note()).GetPosition())));
+			return (global::DanceGame.DanceProcessorBase.CanDance() && !((global::DanceGame.MusicPlayback.GetCurrent().GetCurrentBeat() < Note().GetPosition())));
 		}
 
 		protected abstract void ApplyJudge(JudgeType type);
@@ -831,7 +831,7 @@ namespace Activities
 		protected JudgeType JudgeNow(JudgeInfo result)
 		{
 			// The note position is turned into a beat index before judging.
-			int dir = HitResultRecorder.GetBeatIndex(((ChartObject)Note()).GetPosition());
+			int dir = HitResultRecorder.GetBeatIndex(Note().GetPosition());
 
 			return this.JudgeAtLane(dir, result);
 		}

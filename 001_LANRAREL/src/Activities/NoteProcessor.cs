@@ -164,7 +164,7 @@ namespace Activities
             // the remaining value, the note keeps its current group.
             foreach (Metadata.DynamicNoteTemplate.NoteGroupInfo noteGroupInfo in template.note_groups)
             {
-                float noteRandom = (float)noteGroupInfo.properbility;
+                float noteRandom = noteGroupInfo.properbility;
                 if (random <= noteRandom)
                 {
                     note.SetNoteGroup(noteGroupInfo.group);
@@ -194,7 +194,7 @@ namespace Activities
                     int index = count - z;
                     // The value is widened to long before the modulo, so a large unsigned draw
                     // stays non-negative and rnd stays in 0..index-1.
-                    int rnd = (int)((long)randomForTimeline.NextValue() % index);
+                    int rnd = (int)(randomForTimeline.NextValue() % index);
                     var note = enableNotes[rnd];
                     enableNotes[rnd] = enableNotes[index - 1];
 
@@ -230,7 +230,7 @@ namespace Activities
             SeededRandom randomForTimeline = new SeededRandom(director.GetRevision());
 
             var localPlayer = LocalPlayer.GetInstance();
-            SeededRandom randomForNoteChange = new SeededRandom((uint)(director.GetRevision() + ((Player)localPlayer).GetId()));
+            SeededRandom randomForNoteChange = new SeededRandom((uint)(director.GetRevision() + localPlayer.GetId()));
 
 
             //计算出满分加分
@@ -346,7 +346,7 @@ namespace Activities
             {
                 // The first other player in the same session state becomes the partner; if none
                 // match, the result is null.
-                if ((rankPlayer.a != ((Player)localPlayer).GetId()) && (rankPlayer.e == sessionState))
+                if ((rankPlayer.a != localPlayer.GetId()) && (rankPlayer.e == sessionState))
                 {
                     var player = ItemRegistry.GetInstance().FindById(rankPlayer.a);
                     return player;
@@ -359,7 +359,7 @@ namespace Activities
         private Vector3 GetHeartCenter()
         {
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            Transform transform = ((Player)localPlayer).GetTransform();
+            Transform transform = localPlayer.GetTransform();
             if (null == transform)
             {
                 return Vector3.zero;
@@ -378,7 +378,7 @@ namespace Activities
         public void SpawnFloatingHearts(int count)
         {
             var localPlayer = LocalPlayer.GetInstance();
-            Transform playerTransform = ((Player)localPlayer).GetTransform();
+            Transform playerTransform = localPlayer.GetTransform();
             if ((playerTransform == null) || (count <= 0))
             {
                 return;
@@ -402,7 +402,7 @@ namespace Activities
         public void GetSongTimer()
         {
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            Transform setAvatar = ((Player)localPlayer).GetTransform();
+            Transform setAvatar = localPlayer.GetTransform();
             Transform keyAvatar = null;
             if (this.pairedPlayer != null)
             {
@@ -662,7 +662,7 @@ namespace Activities
 
             List<NoteTrack> noteTracks = new List<NoteTrack>();
             List<ElementGroup> groups = new List<ElementGroup>();
-            foreach (ElementGroup group in (IEnumerable)this.timeline)
+            foreach (ElementGroup group in this.timeline)
             {
                 if (group.Kind() == TrackType.h)
                 {
@@ -677,7 +677,7 @@ namespace Activities
             var lanes = noteTracks.ToArray();
             this.otherGroups = groups.ToArray();
 
-            foreach (ElementGroup group in (IEnumerable)this.timeline)
+            foreach (ElementGroup group in this.timeline)
             {
                 if (group.Kind() == TrackType.j)
                 {
@@ -723,9 +723,9 @@ namespace Activities
             }
 
             var localPlayer = LocalPlayer.GetInstance();
-            if (null != ((SceneNode)localPlayer).GetTransform())
+            if (null != localPlayer.GetTransform())
             {
-                this.SetLastHeartPosition(((SceneNode)localPlayer).GetTransform().position);
+                this.SetLastHeartPosition(localPlayer.GetTransform().position);
             }
 
             var playRoom = UIControllerProvider.GetPlayRoom();
@@ -748,14 +748,14 @@ namespace Activities
             }
 
             this.laneOne = lanes[0];
-            foreach (AerationNote item in (IEnumerable<ChartObject>)this.laneOne)
+            foreach (AerationNote item in this.laneOne)
             {
                 item.ControllerType(NoteController.ControllerType.Tap);
                 item.Initialize(item.Data(), null);
             }
 
             this.laneTwo = lanes[1];
-            foreach (AerationNote item in (IEnumerable<ChartObject>)this.laneTwo)
+            foreach (AerationNote item in this.laneTwo)
             {
                 item.ControllerType(NoteController.ControllerType.Tap);
                 item.Initialize(item.Data(), null);
@@ -777,7 +777,7 @@ namespace Activities
             }
 
             this.laneThree = lanes[2];
-            foreach (AerationNote item in (IEnumerable<ChartObject>)this.laneThree)
+            foreach (AerationNote item in this.laneThree)
             {
                 item.ControllerType(NoteController.ControllerType.Swipe);
 
@@ -792,7 +792,7 @@ namespace Activities
             }
 
             this.laneFour = lanes[3];
-            foreach (AerationNote item in (IEnumerable<ChartObject>)this.laneFour)
+            foreach (AerationNote item in this.laneFour)
             {
                 item.ControllerType(NoteController.ControllerType.Swipe);
 
@@ -819,14 +819,14 @@ namespace Activities
             }
 
             this.laneFive = lanes[4];
-            foreach (AerationNote item in (IEnumerable<ChartObject>)this.laneFive)
+            foreach (AerationNote item in this.laneFive)
             {
                 item.ControllerType(NoteController.ControllerType.Flick);
                 item.Initialize(item.Data(), null);
             }
 
             this.laneSix = lanes[5];
-            foreach (AerationNote item in (IEnumerable<ChartObject>)this.laneSix)
+            foreach (AerationNote item in this.laneSix)
             {
                 item.ControllerType(NoteController.ControllerType.Flick);
                 item.Initialize(item.Data(), null);
@@ -1105,7 +1105,7 @@ namespace Activities
 
         protected override void OnStop()
         {
-            foreach (ElementGroup item in (IEnumerable)this.timeline)
+            foreach (ElementGroup item in this.timeline)
             {
                 item.Dispose();
             }
@@ -1220,7 +1220,7 @@ namespace Activities
             if ((dancer != null) && (this.judgeEffects != null))
             {
                 dancer.ApplyNoteJudge(info);
-                judge = JudgeMapper.ToJudgeType(((DanceRole)dancer).r());
+                judge = JudgeMapper.ToJudgeType(dancer.r());
                 dancer.CountJudge(judge);
 
                 // Perfect mode upgrades any non-miss to Perfect only in the returned value;
@@ -1299,7 +1299,7 @@ namespace Activities
                 yield break;
             }
 
-            foreach (ChartObject item in (IEnumerable<ChartObject>)this.showTimeGroup)
+            foreach (ChartObject item in this.showTimeGroup)
             {
                 ShowTimeObject showTime = item as ShowTimeObject;
                 if (showTime != null)

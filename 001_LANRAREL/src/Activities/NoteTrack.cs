@@ -44,7 +44,7 @@ namespace Activities
             {
                 var mk = Children()[i] as AerationNote;
                 float timeEnd = time + segmentTime * mk.Progress();
-                if (mk.State() == 0 && ((ChartObject)mk).GetPosition() > timeEnd)
+                if (mk.State() == 0 && mk.GetPosition() > timeEnd)
                 {
                     break;
                 }
@@ -77,7 +77,7 @@ namespace Activities
             foreach (AerationNote mk in this)
             {
                 ActionTimeline.Segment snode = Index < Events.Length ? Events[Index] : null;
-                if (snode != null && ((ChartObject)mk).GetPosition() >= snode.GetStartTick())
+                if (snode != null && mk.GetPosition() >= snode.GetStartTick())
                 {
                     para = snode.speed;
                     Index++;

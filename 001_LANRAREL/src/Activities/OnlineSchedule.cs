@@ -220,10 +220,10 @@ namespace Activities
             if (h.retcode == 0)
             {
                 // award_index is 1-based on the wire: index 3 sets bit 2 (mask |= 4).
-                awardMask |= (byte)(1 << (int)(h.award_index - 1));
+                awardMask |= (byte)(1 << (h.award_index - 1));
                 if (awardClaimed != null)
                 {
-                    awardClaimed((int)(h.award_index - 1));
+                    awardClaimed(h.award_index - 1);
                 }
             }
         }
@@ -263,7 +263,7 @@ namespace Activities
 
         public static bool IsAwardClaimed(int h)
         {
-            return ((int)awardMask & 1 << h) != 0;
+            return (awardMask & 1 << h) != 0;
         }
 
     }

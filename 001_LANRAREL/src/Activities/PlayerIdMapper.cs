@@ -394,7 +394,7 @@ namespace Activities
 				newDiff.Population = 1;
 				newDiff.MasterName = LocalPlayer.GetInstance().DisplayName();
 				newDiff.MasterGender = LocalPlayer.GetInstance().CurrentGender();
-				newDiff.MasterRoleId = (LocalPlayer.GetInstance() as Player).GetId();
+				newDiff.MasterRoleId = LocalPlayer.GetInstance().GetId();
 				newDiff.MarkUpdated();
 				if (null != this.factionChanged)
 				{
@@ -402,7 +402,7 @@ namespace Activities
 				}
 				if (null != this.roleFactionChanged)
 				{
-					this.roleFactionChanged((LocalPlayer.GetInstance() as Player).GetId(), originaldiff, originalname, this.factionId, this.factionName);
+					this.roleFactionChanged(LocalPlayer.GetInstance().GetId(), originaldiff, originalname, this.factionId, this.factionName);
 				}
 			}
 			if (null != this.createResult)
@@ -458,7 +458,7 @@ namespace Activities
 				diff.FactionName = re.factionname.ToString();
 				diff.SimpleName = re.factionsimplename.ToString();
 				diff.Money = re.faction_money;
-				diff.Level = (sbyte)re.level;
+				diff.Level = re.level;
 				diff.LevelRank = re.level_rank;
 				diff.LastWeekLevelRank = re.last_week_level_rank;
 				diff.MasterRoleId = re.master;
@@ -498,7 +498,7 @@ namespace Activities
 					for (int i = 0; i < diff.Members.Count; ++i)
 					{
 						LANRAREL.Rpcdata.MemberInfo info = diff.Members[i];
-						if (info.roleid == (LocalPlayer.GetInstance() as Player).GetId())
+						if (info.roleid == LocalPlayer.GetInstance().GetId())
 						{
 							if (this.selfContribution != info.contribution_total)
 							{
@@ -507,31 +507,31 @@ namespace Activities
 								if (null != this.contributionChanged)
 								{
 									// The second argument is the total before the change.
-									this.contributionChanged((LocalPlayer.GetInstance() as Player).GetId(), originalc);
+									this.contributionChanged(LocalPlayer.GetInstance().GetId(), originalc);
 								}
 							}
 							
-							if ((int)this.CurrentTitle() != (int)info.title)
+							if ((int)this.CurrentTitle() != info.title)
 							{
 								Metadata.ClubTitle origin = this.CurrentTitle();
 								this.SetCurrentTitle((Metadata.ClubTitle)info.title);
 								if (null != this.titleChanged)
 								{
-									this.titleChanged((LocalPlayer.GetInstance() as Player).GetId(), origin, this.CurrentTitle());
+									this.titleChanged(LocalPlayer.GetInstance().GetId(), origin, this.CurrentTitle());
 								}
 							}
 				
-							if (this.signInTime != info.signin_time || this.signInTimes != (int)info.signin_times)
+							if (this.signInTime != info.signin_time || this.signInTimes != info.signin_times)
 							{
 								this.signInTime = info.signin_time;
-								this.signInTimes = (int)info.signin_times;
+								this.signInTimes = info.signin_times;
 								if (null != this.signInChanged)
 								{ this.signInChanged(); }
 							}
 							else
 							{
 								this.signInTime = info.signin_time;
-								this.signInTimes = (int)info.signin_times;
+								this.signInTimes = info.signin_times;
 							}
 						}
 					}
@@ -565,7 +565,7 @@ namespace Activities
 					ClubInfo diff = ClubInfo.GetOrCreate(item.factionid, this.factions);
 					diff.FactionName = item.factionname.ToString();
 					diff.SimpleName = item.factionsimplename.ToString();
-					diff.Level = (sbyte)item.level;
+					diff.Level = item.level;
 					diff.LevelRank = item.level_rank;
 					diff.MasterGender = (Metadata.Gender)item.mastergender;
 					diff.MasterName = item.mastername.ToString();
@@ -608,7 +608,7 @@ namespace Activities
 			
 			for (int i = 0; i < input.Count; ++i)
 			{
-				LANRAREL.Rpcdata.FactionInfoBrief factionInfo = input[i] as LANRAREL.Rpcdata.FactionInfoBrief;
+				LANRAREL.Rpcdata.FactionInfoBrief factionInfo = input[i];
 				// Assumes 1-based pages of 10 clubs: page 3, entry 2 logs index 22.
 				sb.AppendFormat(
 					"index:{0},level_rank:{1},name:{2},level:{3}, master:{4}\r\n",
@@ -634,7 +634,7 @@ namespace Activities
 					ClubInfo diff = ClubInfo.GetOrCreate(item.factionid, this.factions);
 					diff.FactionName = item.factionname.ToString();
 					diff.SimpleName = item.factionsimplename.ToString();
-					diff.Level = (sbyte)item.level;
+					diff.Level = item.level;
 					diff.LevelRank = item.level_rank;
 					diff.MasterGender = (Metadata.Gender)item.mastergender;
 					diff.MasterName = item.mastername.ToString();
@@ -675,7 +675,7 @@ namespace Activities
 			if (re.retcode == 0 && !IsNoFaction(this.factionId))
 			{
 				ClubInfo diff = ClubInfo.GetOrCreate(this.factionId, this.factions);
-				diff.Level = (sbyte)re.level;
+				diff.Level = re.level;
 				if (null != this.factionChanged)
 				{
 					this.factionChanged(this.factionId);
@@ -711,7 +711,7 @@ namespace Activities
 				// 发送传位提示
 				{
 					string promoteMsg = this.GetStrings().masterAbdicateForOther;
-					if (notify.old_master == (LocalPlayer.GetInstance() as Player).GetId())
+					if (notify.old_master == LocalPlayer.GetInstance().GetId())
 					{
 						promoteMsg = this.GetStrings().masterAbdicateForOldMaster;
 						if (!string.IsNullOrEmpty(promoteMsg))
@@ -719,7 +719,7 @@ namespace Activities
 							promoteMsg = string.Format(promoteMsg, newMaster.name.ToString());
 						}
 					}
-					else if (notify.new_master == (LocalPlayer.GetInstance() as Player).GetId())
+					else if (notify.new_master == LocalPlayer.GetInstance().GetId())
 					{
 						promoteMsg = this.GetStrings().masterAbdicateForTarget;
 						if (!string.IsNullOrEmpty(promoteMsg))
@@ -748,7 +748,7 @@ namespace Activities
 					this.titleChanged(newMaster.roleid, (Metadata.ClubTitle)oldMaster.title, (Metadata.ClubTitle)newMaster.title);
 				}
 				// The club details are requested again after the local title update.
-				RequestSender.SendFactionInfo(this.GetFactionId(), (sbyte)1);
+				RequestSender.SendFactionInfo(this.GetFactionId(), 1);
 			}
 		}
 
@@ -767,7 +767,7 @@ namespace Activities
 					// counts as a demotion, so lower values rank higher.
 					if (callee.title < re.title)
 					{
-						if (re.candidate == (LocalPlayer.GetInstance() as Player).GetId())
+						if (re.candidate == LocalPlayer.GetInstance().GetId())
 						{
 							hint = this.GetStrings().demotionHintForTarget;
 							if (!string.IsNullOrEmpty(hint))
@@ -788,7 +788,7 @@ namespace Activities
 					}
 					else
 					{
-						if (re.candidate == (LocalPlayer.GetInstance() as Player).GetId())
+						if (re.candidate == LocalPlayer.GetInstance().GetId())
 						{
 							hint = this.GetStrings().promotionHintForTarget;
 							if (!string.IsNullOrEmpty(hint))
@@ -810,7 +810,7 @@ namespace Activities
 					Metadata.ClubTitle origin = (Metadata.ClubTitle)callee.title;
 					callee.title = (byte)re.title;
 
-					if(re.candidate == (LocalPlayer.GetInstance() as Player).GetId())
+					if(re.candidate == LocalPlayer.GetInstance().GetId())
 					{	// set club title change
 						this.SetCurrentTitle((Metadata.ClubTitle)re.title);
 					}
@@ -858,10 +858,10 @@ namespace Activities
 			// Stays 0 when the member is neither the local player nor found, so
 			// contributionChanged then reports 0 as the old value.
 			int originalContribution = 0;
-			if (notify.roleid == (LocalPlayer.GetInstance() as Player).GetId())
+			if (notify.roleid == LocalPlayer.GetInstance().GetId())
 			{
 				originalContribution = this.selfContribution;
-				this.selfContribution += (int)notify.contribute;
+				this.selfContribution += notify.contribute;
 			}
 			else if (null != member)
 			{
@@ -870,11 +870,11 @@ namespace Activities
 
 			if (null != member)
 			{
-				member.contribution_total = originalContribution + (int)notify.contribute;
+				member.contribution_total = originalContribution + notify.contribute;
 			}
 			
 			ClubInfo faction = ClubInfo.GetOrCreate(factionRecordId, this.factions);
-			faction.Contribution += (int)notify.contribute;
+			faction.Contribution += notify.contribute;
 
 			// ResortMember returns the index unchanged when the row stays put or the index is -1,
 			// so memberMoved fires only on a real reorder.
@@ -1127,7 +1127,7 @@ namespace Activities
 			if (0 == re.retcode)
 			{
 				string leaveClubHint = this.GetStrings().leaveClubNotifySelf;
-				if (re.roleid != (LocalPlayer.GetInstance() as Player).GetId())
+				if (re.roleid != LocalPlayer.GetInstance().GetId())
 				{
 					leaveClubHint = this.GetStrings().leaveClubNotifyOther;
 					if (!string.IsNullOrEmpty(leaveClubHint))
@@ -1162,7 +1162,7 @@ namespace Activities
 			Debug.Log("OnFactionApplyDenyNotify");
 			LANRAREL.FactionApplyDenyNotify notify = rpc as LANRAREL.FactionApplyDenyNotify;
 			
-			ClubInfo faction = ClubInfo.GetOrCreate((long)notify.factionid, this.factions);
+			ClubInfo faction = ClubInfo.GetOrCreate(notify.factionid, this.factions);
 			faction.SetJoined(false);
 
 			for (int i = 0; i < this.applies.Count; ++i)
@@ -1208,7 +1208,7 @@ namespace Activities
 				// Looked up before the local state is cleared; with originalId -1 FindMember tries
 				// the player registry and then every cached list.
 				LANRAREL.Rpcdata.MemberInfo info = this.FindMember(re.roleid, ref originalId, ref memberIndex);
-				if (re.roleid == (LocalPlayer.GetInstance() as Player).GetId())
+				if (re.roleid == LocalPlayer.GetInstance().GetId())
 				{
 					originalId = this.factionId;
 					originalName = this.factionName;
@@ -1258,7 +1258,7 @@ namespace Activities
 					if (faction.MasterRoleId == re.roleid)
 					{
 						faction.MasterRoleId = 0L;
-						RequestSender.SendFactionInfo(originalId, (sbyte)1);
+						RequestSender.SendFactionInfo(originalId, 1);
 					}
 					if (null != this.factionChanged)
 					{
@@ -1309,7 +1309,7 @@ namespace Activities
 				
 				if (null != this.roleFactionChanged)
 				{
-					this.roleFactionChanged((LocalPlayer.GetInstance() as Player).GetId(), originalId, originalName, this.factionId, this.factionName);
+					this.roleFactionChanged(LocalPlayer.GetInstance().GetId(), originalId, originalName, this.factionId, this.factionName);
 				}
 				this.factions.Remove(originalId);
 			}
@@ -1324,7 +1324,7 @@ namespace Activities
 			this.rankPosition = period;
 			if (null != this.contributionChanged)
 			{
-				this.contributionChanged((LocalPlayer.GetInstance() as Player).GetId(), this.selfContribution);
+				this.contributionChanged(LocalPlayer.GetInstance().GetId(), this.selfContribution);
 			}
 		}
 
@@ -1543,7 +1543,7 @@ namespace Activities
 			// When the local player joined: application flags are cleared, invite and recommend
 			// icons removed and the role lists requested again. Level starts at 1 and the simple
 			// name is empty until a later details reply fills them.
-			if (notify.roleid == (LocalPlayer.GetInstance() as Player).GetId())
+			if (notify.roleid == LocalPlayer.GetInstance().GetId())
 			{
 				this.factionId = notify.factionid;
 				this.factionName = notify.factionname.ToString();
@@ -1700,7 +1700,7 @@ namespace Activities
 
 			ClubInfo faction = ClubInfo.GetOrCreate(datae.factionid, this.factions);
 			faction.FactionName = datae.factionname.ToString();
-			faction.Level = (sbyte)datae.factionlevel;
+			faction.Level = datae.factionlevel;
 			faction.SimpleName = datae.factionsimplename.ToString();
 			if (null != faction.Members)
 			{
@@ -1711,20 +1711,20 @@ namespace Activities
 				{
 					Metadata.ClubTitle originalTitle = (Metadata.ClubTitle)member.title;
 					member.title = (byte)datae.factiontitle;
-					if (member.roleid != (LocalPlayer.GetInstance() as Player).GetId() && null != this.titleChanged)
+					if (member.roleid != LocalPlayer.GetInstance().GetId() && null != this.titleChanged)
 					{
 						this.titleChanged(datae.roleid, originalTitle, (Metadata.ClubTitle)datae.factiontitle);
 					}
 				}
 			}
-			if (datae.roleid == (LocalPlayer.GetInstance() as Player).GetId())
+			if (datae.roleid == LocalPlayer.GetInstance().GetId())
 			{
 				this.factionId = datae.factionid;
-				this.factionLevel = (int)datae.factionlevel;
+				this.factionLevel = datae.factionlevel;
 				this.factionName = datae.factionname.ToString();
 				this.factionSimpleName = datae.factionsimplename.ToString();
 				ClubInfo faction2 = ClubInfo.GetOrCreate(this.factionId, this.factions);
-				if ((int)this.CurrentTitle() != (int)datae.factiontitle)
+				if ((int)this.CurrentTitle() != datae.factiontitle)
 				{
 					Metadata.ClubTitle origin = this.CurrentTitle();
 					this.SetCurrentTitle((Metadata.ClubTitle)datae.factiontitle);
@@ -1760,7 +1760,7 @@ namespace Activities
 				// The total is not changed here; it is raised by HandleContributeNotify.
 				if (null != this.contributionChanged)
 				{
-					this.contributionChanged((LocalPlayer.GetInstance() as Player).GetId(), this.selfContribution);
+					this.contributionChanged(LocalPlayer.GetInstance().GetId(), this.selfContribution);
 				}
 			}
 			else
@@ -1774,7 +1774,7 @@ namespace Activities
 			LANRAREL.FactionAnnounce_Re re = rpc as LANRAREL.FactionAnnounce_Re;
 			if (re.retcode == 0)
 			{
-				if (re.roleid == (LocalPlayer.GetInstance() as Player).GetId())
+				if (re.roleid == LocalPlayer.GetInstance().GetId())
 				{
 					string value = this.GetStrings().modifyAnnounceSucc;
 					ChatMessenger.d(value);
@@ -2094,7 +2094,7 @@ namespace Activities
 			if (this.factions.ContainsKey(factionId))
 			{
 				this.factions[factionId].MarkSynced();
-				return (int)this.factions[factionId].Level;
+				return this.factions[factionId].Level;
 			}
 			return 1;
 		}
@@ -2393,7 +2393,7 @@ namespace Activities
 
 		public int GetJoinTime()
 		{
-			LANRAREL.Rpcdata.MemberInfo info = this.FindMemberInFaction((LocalPlayer.GetInstance() as Player).GetId(), this.factionId);
+			LANRAREL.Rpcdata.MemberInfo info = this.FindMemberInFaction(LocalPlayer.GetInstance().GetId(), this.factionId);
 			if (null == info)
 			{
 				return 0;
@@ -2494,7 +2494,7 @@ namespace Activities
 				this.factionId = info.factionid;
 				if (null != this.roleFactionChanged)
 				{
-					this.roleFactionChanged((LocalPlayer.GetInstance() as Player).GetId(), originId, origin, this.factionId, this.factionName);
+					this.roleFactionChanged(LocalPlayer.GetInstance().GetId(), originId, origin, this.factionId, this.factionName);
 				}
 			}
 			
@@ -2504,7 +2504,7 @@ namespace Activities
 				this.SetCurrentTitle((Metadata.ClubTitle)info.factiontitle);
 				if (null != this.titleChanged)
 				{
-					this.titleChanged((LocalPlayer.GetInstance() as Player).GetId(), origin, this.CurrentTitle());
+					this.titleChanged(LocalPlayer.GetInstance().GetId(), origin, this.CurrentTitle());
 				}
 			}
 		}

@@ -44,7 +44,7 @@ namespace Activities
 
         private static void SendGetUserOrder()
         {
-            ProtocolSender.SendProtocol(new GetUserFillOrder { roleid = ((Player)LocalPlayer.GetInstance()).GetId(), serverid = NetworkSession.Instance().ProfileIndex() });
+            ProtocolSender.SendProtocol(new GetUserFillOrder { roleid = LocalPlayer.GetInstance().GetId(), serverid = NetworkSession.Instance().ProfileIndex() });
         }
 
         public static void ForwardPendingOrder(PayOrder idSign, string data)

@@ -426,12 +426,12 @@ namespace Activities
 
                 // Waits one frame at a time until the processor phase matches the chain count. The
                 // camera then locks only if the processor is still in the prepared state.
-                while (((DanceProcessorBase)processor).GetPhase() != processor.ChainCount())
+                while (processor.GetPhase() != processor.ChainCount())
                 {
                     yield return null;
                 }
 
-                if (((DanceProcessorBase)processor).IsPreparedState())
+                if (processor.IsPreparedState())
                 {
                     _LockCamera();
                 }

@@ -562,7 +562,7 @@ namespace Activities
 
         public void UpdateStagePoint(int point)
         {
-            this.stagePoint = (long)point;
+            this.stagePoint = point;
             this.Notify(this.dataRefreshed, 0);
         }
 
@@ -630,11 +630,11 @@ namespace Activities
                 result.Add(qqqq.a);
                 if (requiredValues != null)
                 {
-                    requiredValues.Add((long)subStage.template.open_lowest_level);
+                    requiredValues.Add(subStage.template.open_lowest_level);
                 }
                 if (currentValues != null)
                 {
-                    currentValues.Add((long)LocalPlayer.GetInstance().DisplayLevel());
+                    currentValues.Add(LocalPlayer.GetInstance().DisplayLevel());
                 }
             }
             return result;
@@ -658,7 +658,7 @@ namespace Activities
                         is_passed = ((byte)p1.results[i] == 1)
                     };
                 }
-                this.GetSession().SetKillCount((int)p1.grade);
+                this.GetSession().SetKillCount(p1.grade);
             }
         }
         /// <summary>
@@ -769,10 +769,10 @@ namespace Activities
                 {
                     if (current.roleid == LocalPlayer.GetInstance().GetId())
                     {
-                        subStage.rank = (int)current.rank;
+                        subStage.rank = current.rank;
                         if (flag2)
                         {
-                            this.GetSession().SetGradeValue((int)current.rank);
+                            this.GetSession().SetGradeValue(current.rank);
                         }
                         flag = true;
                     }
@@ -793,7 +793,7 @@ namespace Activities
             if (subStage != null)
             {
                 this.UpdateStageScore(subStage, p1.score, true);
-                this.UpdateStageGrade(subStage, (int)p1.grade);
+                this.UpdateStageGrade(subStage, p1.grade);
                 this.Notify(this.stageProgress, subStage.template.id);
             }
         }
@@ -897,10 +897,10 @@ namespace Activities
                 this.GetSession().SetFinished(true);
                 this.GetSession().SetComboCount(grade);
                 this.GetSession().SetRankValue(score);
-                this.GetSession().SetReviveCount((int)p1.exp);
-                this.GetSession().SetEnergySpent((int)p1.money);
+                this.GetSession().SetReviveCount(p1.exp);
+                this.GetSession().SetEnergySpent(p1.money);
                 this.GetSession().SetMissCount(p1.itemid);
-                this.GetSession().SetPerfectCount((int)p1.itemnum);
+                this.GetSession().SetPerfectCount(p1.itemnum);
                 this.GetSession().SetDropCount(0);
             }
             if (RoomState.GetInstance().GetRoomKind() != PlayerRole.a && subStage.isCleared)
@@ -1245,12 +1245,12 @@ namespace Activities
         public long GetBestScore(int stageId)
         {
             StageManager.SubStageState subStage = this.GetSubStageState(stageId);
-            return (subStage == null) ? 0L : ((long)subStage.bestScore);
+            return (subStage == null) ? 0L : subStage.bestScore;
         }
         public long GetLastScore(int stageId)
         {
             StageManager.SubStageState subStage = this.GetSubStageState(stageId);
-            return (subStage == null) ? 0L : ((long)subStage.lastScore);
+            return (subStage == null) ? 0L : subStage.lastScore;
         }
         public int GetStageGrade(int stageId)
         {
@@ -1467,8 +1467,8 @@ namespace Activities
         {
             if (score > subStage.bestScore)
             {
-                this.totalScore -= (long)subStage.bestScore;
-                this.totalScore += (long)score;
+                this.totalScore -= subStage.bestScore;
+                this.totalScore += score;
                 subStage.bestScore = score;
                 if (notify)
                 {
@@ -1697,7 +1697,7 @@ namespace Activities
                 {
                     return 1f;
                 }
-                return (float)reachedWeight / (float)topWeight;
+                return reachedWeight / (float)topWeight;
             }
             return 0f;
         }

@@ -78,7 +78,7 @@ namespace Activities
             }
             if (command is OpenServerObtainReward_Re)
             {
-                base.OpenAward((int)(command as OpenServerObtainReward_Re).retcode, (int)(command as OpenServerObtainReward_Re).id);
+                base.OpenAward((command as OpenServerObtainReward_Re).retcode, (command as OpenServerObtainReward_Re).id);
                 return true;
             }
             return false;

@@ -117,7 +117,7 @@ namespace Activities
                 {
                     // The casts make this use Unity's object equality, so a destroyed GameObject
                     // counts as null and the rotation is skipped.
-                    if ((UnityEngine.Object)needMovePlayer.GetGameObject() != (UnityEngine.Object)null)
+                    if (needMovePlayer.GetGameObject() != null)
                     {
                         needMovePlayer.GetGameObject().transform.rotation = Quaternion.identity;
                     }
@@ -297,7 +297,7 @@ namespace Activities
                     distance = (winner.GetTransform().position - targetPosition).magnitude;
                     winner.WalkTo(targetPosition, needMovePlayer =>
                     {
-                        if ((UnityEngine.Object)needMovePlayer.GetGameObject() != (UnityEngine.Object)null)
+                        if (needMovePlayer.GetGameObject() != null)
                         {
                             needMovePlayer.GetGameObject().transform.rotation = Quaternion.identity;
                         }
@@ -371,7 +371,7 @@ namespace Activities
                 if (!scoreList.Name())
                 {
                     // StartRoutine returns milliseconds; 1500 becomes a 1.5 second wait.
-                    yield return new WaitForSeconds((float)scoreList.StartRoutine() / 1000.0f);
+                    yield return new WaitForSeconds(scoreList.StartRoutine() / 1000.0f);
                 }
                 else
                 {

@@ -88,7 +88,7 @@ namespace Activities
         {
             QuizTermBeginNotify note    = p as QuizTermBeginNotify;
             // finish_time is Unix seconds, shown as month/day/hour/minute in the broadcast.
-            DateTime breadCastDatetime  = TimeUtil.FromUnixSeconds((long)note.finish_time);
+            DateTime breadCastDatetime  = TimeUtil.FromUnixSeconds(note.finish_time);
 
             var msgBroadcast            = string.Format(topicStrings.onTopicBroadcastMsg, note.term_id,
                                         breadCastDatetime.Month, breadCastDatetime.Day, breadCastDatetime.Hour, breadCastDatetime.Minute);

@@ -180,7 +180,7 @@ namespace Activities
         {
             DanceDirector.GetInstance().GetCurrentState().PrepareDancers();
 
-            int idxScene = ((WorldBase)CurrentRoom.Instance()).StateId();
+            int idxScene = CurrentRoom.Instance().StateId();
             Gameplay.Player[] dancingPlayers = DanceDirector.GetInstance().GetCurrentState().GetDancers();
             int playerCount = dancingPlayers.Length;
             for (int i = 1; i < playerCount; ++i)

@@ -96,7 +96,7 @@ namespace Activities
         {
             LocalPlayer player = new LocalPlayer(this.mTutorialConfig.npcName, Gender.Female);
             player.SetId(1L);
-            player.DisplayLevel((short)0);
+            player.DisplayLevel(0);
             
             RoomState.GetInstance().SetRoomKind(PlayerRole.Solo);
             

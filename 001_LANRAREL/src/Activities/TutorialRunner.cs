@@ -58,7 +58,7 @@ namespace Activities {
             }
             mNextSection = mSectionList.First;
 
-            ((WorldBase)CurrentRoom.Instance()).SetStateId(mTemplate.sceneId);
+            CurrentRoom.Instance().SetStateId(mTemplate.sceneId);
             base.SetGameMode(mTemplate.gameMode);
         }
 
@@ -337,7 +337,7 @@ namespace Activities {
             registry.TryAdd(new StarPlayer(LocalPlayer.GetInstance().GetId(), LocalPlayer.GetInstance().CurrentGender()));
             registry.Owner.Aeration(new SeededRandom(114u));
             registry.Randomizer = new SeededRandom(228u);
-            ((DanceRole)registry.Owner).SetSlot(1);
+            registry.Owner.SetSlot(1);
 
             RoomState room = RoomState.GetInstance();
             room.SetGameMode(this.mTemplate.gameMode);
@@ -360,7 +360,7 @@ namespace Activities {
         /// </summary>
         private IEnumerator PreloadTutorialData()
         {
-            ((WorldBase)CurrentRoom.Instance()).SetStateId(this.mTemplate.sceneId);
+            CurrentRoom.Instance().SetStateId(this.mTemplate.sceneId);
             CourseController.Instance.c(null);
             this.mUIMTSController = UIControllerProvider.GetStarTutorial();
             yield return Game.StartCoroutine(this.mUIMTSController.StartRoutine());

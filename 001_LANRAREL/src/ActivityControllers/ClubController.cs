@@ -181,7 +181,7 @@ namespace ActivityControllers
 
 		public void OpenMemberMenu(ClubMember member)
 		{
-			if(member.RoleId != ((Player)LocalPlayer.GetInstance()).GetId())
+			if(member.RoleId != LocalPlayer.GetInstance().GetId())
 			{
 				PlayerMenuController menu = UIControllerManager.GetUIController<PlayerMenuController>("UIPlayerMenuController");
 				menu.ShowPlayerMenu(member.RoleId, member.Gender, member.RoleName);
@@ -379,7 +379,7 @@ namespace ActivityControllers
 		public int GetRemainingContribution()
 		{
 			// Never negative. For example a limit of 500 with 620 given today gives 0.
-			return (int)Mathf.Max(0f, (float)(GetDailyContributeLimit() - GetContributedToday()));
+			return (int)Mathf.Max(0f, GetDailyContributeLimit() - GetContributedToday());
 		}
 
 		public int GetContributedToday()
@@ -685,17 +685,17 @@ namespace ActivityControllers
 
 		public void KickMember(long roleid)
 		{
-			RequestSender.SendFactionApplyDefault(roleid, (sbyte)2);
+			RequestSender.SendFactionApplyDefault(roleid, 2);
 		}
 
 		public void ApproveApplication(ClubApplication item)
 		{
-			RequestSender.SendFactionInvite(item.RoleId, item.RoleName, (sbyte)1);
+			RequestSender.SendFactionInvite(item.RoleId, item.RoleName, 1);
 		}
 
 		public void RejectApplication(ClubApplication item)
 		{
-			RequestSender.SendFactionInvite(item.RoleId, item.RoleName, (sbyte)0);
+			RequestSender.SendFactionInvite(item.RoleId, item.RoleName, 0);
 		}
 
 		public void SaveTitles(Dictionary<ClubTitle, string> titles)
@@ -976,7 +976,7 @@ namespace ActivityControllers
 				}
 			}
 			m_UIRoot.UpdateClubInfo();
-			RequestSender.SendFactionInfo(myClubInfoId, (sbyte)1);
+			RequestSender.SendFactionInfo(myClubInfoId, 1);
 			RequestSender.SendGetFactionFormerName(myClubInfoId);
 		}
 
@@ -1439,7 +1439,7 @@ namespace ActivityControllers
 
 		private void OnDonateResult(long roleid, long contribution_total)
 		{
-			if(roleid == ((Player)LocalPlayer.GetInstance()).GetId() && m_UIRoot != null)
+			if(roleid == LocalPlayer.GetInstance().GetId() && m_UIRoot != null)
 			{
 				m_UIRoot.UpdateHostInfo();
 			}
@@ -1519,7 +1519,7 @@ namespace ActivityControllers
 				int index = -1;
 				for(int i=0;i<fq.list.Count;i++)
 				{
-					if((fq.list[i] as FactionInfoBrief).factionname.ToString() == findName)
+					if(fq.list[i].factionname.ToString() == findName)
 					{
 						// fq.page is 1-based, like the list reply. Example: page 2, slot 3 gives
 						// global position 13.

@@ -22,9 +22,9 @@ namespace ActivityControllers
             }
             float num2 = 0.003921569f;
             Color result = Color.white;
-            result.r = num2 * (float)(num >> 16 & 255);
-            result.g = num2 * (float)(num >> 8 & 255);
-            result.b = num2 * (float)(num & 255);
+            result.r = num2 * (num >> 16 & 255);
+            result.g = num2 * (num >> 8 & 255);
+            result.b = num2 * (num & 255);
             result.a = 1f;
             return result;
         }

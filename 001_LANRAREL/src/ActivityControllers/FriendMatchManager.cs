@@ -211,7 +211,7 @@ namespace ActivityControllers
                 item.name = current.name.getString();
                 // The age field is used as an index into the configured age labels. A value
                 // outside that table throws.
-                item.age = personalInfoString.itemsAge[(int)current.age];
+                item.age = personalInfoString.itemsAge[current.age];
                 bool flag = false;
                 Metadata.CityConfig cityConfig = Metadata.Config.Item<Metadata.CityConfig>();
                 foreach (Metadata.CityConfig.CityData current2 in cityConfig.cityDatas)
@@ -253,7 +253,7 @@ namespace ActivityControllers
             this.currentMatch.name = datingMatchedNotify.match_roleinfo.name.getString();
             // Age is looked up through the same label table as in the search results. The city
             // string is stored as it comes, with no mapping.
-            this.currentMatch.age = personalInfoString.itemsAge[(int)datingMatchedNotify.match_roleinfo.age];
+            this.currentMatch.age = personalInfoString.itemsAge[datingMatchedNotify.match_roleinfo.age];
             this.currentMatch.city = datingMatchedNotify.match_roleinfo.city.getString();
             this.currentMatch.gender = datingMatchedNotify.match_roleinfo.gender;
             this.currentMatch.serverId = datingMatchedNotify.match_roleinfo.serverid;

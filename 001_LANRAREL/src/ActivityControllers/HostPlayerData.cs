@@ -107,7 +107,7 @@ namespace ActivityControllers{
 		{
 			// Preferences keep the role id as an int, so -1 stays the "no role" marker and larger
 			// ids are cut on save.
-			this.currentRoleId = (long)PlayerPrefs.GetInt("HostPlayerRoleID", -1);
+			this.currentRoleId = PlayerPrefs.GetInt("HostPlayerRoleID", -1);
 			this.currentUserId = PlayerPrefs.GetString("HostPlayerUserID", string.Empty);
 		}
 
@@ -197,7 +197,7 @@ namespace ActivityControllers{
 			package.items.Clear();
 			for (int i = 0; i < info.equipment.Count; i++)
 			{
-				Rpcdata.GInventory ginventory = info.equipment[i] as Rpcdata.GInventory;
+				Rpcdata.GInventory ginventory = info.equipment[i];
 				IvtrItem ivtrItem = IvtrItem.Create(Template.GetValue(ginventory.id) as IvtrItemTemplate, ginventory.create_date, ginventory.expire_date, new Octets());
 				if (ivtrItem != null)
 				{
@@ -219,7 +219,7 @@ namespace ActivityControllers{
 			package.items.Clear();
 			for (int i = 0; i < info.equipment.Count; i++)
 			{
-				Rpcdata.GInventory ginventory = info.equipment[i] as Rpcdata.GInventory;
+				Rpcdata.GInventory ginventory = info.equipment[i];
 				IvtrItem ivtrItem = IvtrItem.Create(Template.GetValue(ginventory.id) as IvtrItemTemplate, ginventory.create_date, ginventory.expire_date, new Octets());
 				if (ivtrItem != null)
 				{

@@ -258,7 +258,7 @@ namespace ActivityControllers
 					InviteRoleEntry[] entries = new InviteRoleEntry[re.invite_role_list.Count]; 
 					for(int i = 0; i < re.invite_role_list.Count; i++) {
 						entries[i] = new InviteRoleEntry();
-						LANRAREL.Rpcdata.InviteRoleInfo info = re.invite_role_list[i] as LANRAREL.Rpcdata.InviteRoleInfo;
+						LANRAREL.Rpcdata.InviteRoleInfo info = re.invite_role_list[i];
 						entries[i].Gender = (Metadata.Gender)info.gender;
 						entries[i].Level = info.level;
 						entries[i].Name = info.name.getString();

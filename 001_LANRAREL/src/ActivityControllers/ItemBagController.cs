@@ -203,7 +203,7 @@ namespace ActivityControllers
 
 	        // The pose is read before the demo player is recreated, so the demo player appears
 	        // where the local player stands.
-	        Vector3 pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+	        Vector3 pos = LocalPlayer.GetInstance().GetPosition();
 	        Quaternion dir = ((SceneNode)LocalPlayer.GetInstance()).GetRotation();
 
 	        GameObject fixedCamera = GameObject.Find("FixedCamera");
@@ -451,7 +451,7 @@ namespace ActivityControllers
 
 	    private void ItemBatchSell(int id, int pocket_type)
 	    {
-	        ProtocolSender.SendCommand((Command)new ItemSell
+	        ProtocolSender.SendCommand(new ItemSell
 	        {
 	            // pocket_type is narrowed to a byte here, but to an sbyte in SellItems.
 	            pos = id,
@@ -1059,7 +1059,7 @@ namespace ActivityControllers
 	                });
 	            }
 	            ItemInventory.MultiSelling = new Dictionary<int, int>(items);
-	            ProtocolSender.SendCommand((Command)new ItemMultiSell
+	            ProtocolSender.SendCommand(new ItemMultiSell
 	            {
 	                itemlist = sellList,
 	                pocket_type = (sbyte)type

@@ -115,7 +115,7 @@ namespace ActivityControllers
             return checkReady;
         }
 		private static bool OnLoaded(object target) {
-            ((global::DanceGame.ListItemData)(target as ItemPictureSlots)).a();
+            (target as ItemPictureSlots).a();
             return true;
         }
 	}

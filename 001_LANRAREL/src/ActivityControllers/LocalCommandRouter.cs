@@ -141,7 +141,7 @@ namespace ActivityControllers
                 LocalPlayer player = LocalPlayer.GetInstance();
                 RankPlayer rankPlayer = new RankPlayer
                 {
-                    roleId = ((Player)player).GetId(),
+                    roleId = player.GetId(),
                     roleName = player.DisplayName(),
                     gender = (sbyte) player.CurrentGender(),
                     level = player.DisplayLevel(),
@@ -149,7 +149,7 @@ namespace ActivityControllers
                     score = 0
                 };
                 manager.SetRoomKind(PlayerRole.Solo);
-                ((uuuu)NoteRegistry.GetInstance()).a(rankPlayer);
+                NoteRegistry.GetInstance().a(rankPlayer);
                 GameDataSend send2 = new GameDataSend();
                 DanceStart start = new DanceStart
                 {
@@ -167,7 +167,7 @@ namespace ActivityControllers
                 start.seed = (int) UnityEngine.Random.Range(318f, 1.9840126E+07f);
                 start.players.Add(new LANRAREL.Rpcdata.DanceRoleInfo
                 {
-                    roleid = ((Player)player).GetId(),
+                    roleid = player.GetId(),
                     gender = (byte) player.CurrentGender()
                 });
                 send2.data = start.Encode();

@@ -334,7 +334,7 @@ namespace ActivityControllers
                 foreach (RankPlayer player in NoteRegistry.GetInstance().GetPlayers())
                 {
                     // The local player is left out of their own target list.
-                    if (((Player)LocalPlayer.GetInstance()).GetId() != player.Id)
+                    if (LocalPlayer.GetInstance().GetId() != player.Id)
                     {
                         var tmp = new RoomPlayerData { PlayerId = player.Id, PlayerName = player.Name };
                         list_社交列表.AddItem(tmp);
@@ -342,7 +342,7 @@ namespace ActivityControllers
                 }
                 foreach (RankPlayer player in LookerManager.GetInstance().GetLookers())
                 {
-                    if (((Player)LocalPlayer.GetInstance()).GetId() != player.Id)
+                    if (LocalPlayer.GetInstance().GetId() != player.Id)
                     {
                         // Lookers are added after room players and marked with the Leader role.
                         var tmp = new RoomPlayerData { PlayerId = player.Id, PlayerName = player.Name, Role = RoomPlayerData.PlayerRole.Leader };
@@ -556,7 +556,7 @@ namespace ActivityControllers
             PersonalInfoController pi = UIControllerManager.GetUIController<PersonalInfoController>("UIPersonalInfoController");
             if (!pi.IsSelfInfoVisible())
             {
-                pi.SetLoverId(((Player)LocalPlayer.GetInstance()).GetId());
+                pi.SetLoverId(LocalPlayer.GetInstance().GetId());
             }
             else
             {
@@ -580,7 +580,7 @@ namespace ActivityControllers
                     CoupleInfoController coupleController = UIControllerManager.GetUIController<CoupleInfoController>("UICoupleController");
 
                     if (null != coupleController)
-                        coupleController.RequestMarry(((Player)LocalPlayer.GetInstance()).GetId(), false);
+                        coupleController.RequestMarry(LocalPlayer.GetInstance().GetId(), false);
                     return;
                 }
                 else

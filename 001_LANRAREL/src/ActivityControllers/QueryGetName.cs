@@ -29,7 +29,7 @@ class QueryGetNameByID : QueryBase
     {
         Gameplay.ProtocolSender.SendProtocol(new LANRAREL.GetPlayerNameByID()
         {
-            roleid = ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId(),
+            roleid = Gameplay.LocalPlayer.GetInstance().GetId(),
             client_userdata = ticket,
             target_roleid = (long)roleid
         });
@@ -87,7 +87,7 @@ class QueryGetIDByName : QueryBase
     {
         Gameplay.ProtocolSender.SendProtocol(new LANRAREL.GetPlayerIDByName()
         {
-            roleid = ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId(),
+            roleid = Gameplay.LocalPlayer.GetInstance().GetId(),
             client_userdata = ticket,
             target_rolename = new LANRAREL.Common.Octets((string)rolename),
         });

@@ -338,7 +338,7 @@ class QueryGetPlayerInfo_Re : QueryBase
         Gameplay.ProtocolSender.SendProtocol(new LANRAREL.GetPlayerInfo()
             {
                 target_roleid = (long)roleid,
-                roleid = ((Gameplay.Player)Gameplay.LocalPlayer.GetInstance()).GetId(),
+                roleid = Gameplay.LocalPlayer.GetInstance().GetId(),
                 client_data = (sbyte)ticket
             });
     }
@@ -364,7 +364,7 @@ class QueryGetPlayerInfo_Re : QueryBase
         v.Info = pro.Clone() as GetPlayerInfo_Re;
 
         int sentTicket;
-        ticket = _sentTickets.TryGetValue((sbyte)pro.client_data, out sentTicket) ? sentTicket : pro.client_data;
+        ticket = _sentTickets.TryGetValue(pro.client_data, out sentTicket) ? sentTicket : pro.client_data;
         rd = v;
         return Gameplay.HandleResult.Handled;
     }

@@ -144,7 +144,7 @@ namespace ActivityControllers
 
         private static void SaveFlags()
         {
-            int iSaveFlags = (int)0;
+            int iSaveFlags = 0;
             iSaveFlags |= IsMute ? 1 : 0;
             iSaveFlags |= isAutoReady ? 8 : 0;
             iSaveFlags |= IsAutoPlay ? 16 : 0;

@@ -68,7 +68,7 @@ namespace ActivityControllers
 					rankEntries.Clear();
 					for (int i = 0; i < proto.ranks.Count; i++)
 					{
-						var p = proto.ranks[i] as LANRAREL.Rpcdata.GStageRank;
+						var p = proto.ranks[i];
                         RankEntry v;
 						v = new RankEntry()
 						{
@@ -462,7 +462,7 @@ namespace ActivityControllers
 			isEliteRank = is_elite;
 			var p = new LANRAREL.StageGetRank();
 			p.stageid = currentSubchapter;
-			p.roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+			p.roleid = global::Gameplay.LocalPlayer.GetInstance().GetId();
 			// The board type is stored in isEliteRank before sending, because OnStageRankReceived
 			// checks the reply against it.
 			p.rank_type = isEliteRank ? (byte)2 : (byte)1;

@@ -150,13 +150,13 @@ namespace DanceGame
 			int teamSize = GameModeRules.GetInstance().GetModeLevel(mode);
 			int maxPlayers = RoomState.GetInstance().GetMaxPlayers();
 			CameraPresets formation = PoseFormation.GetFormationType(mode);
-			int stateId = ((WorldBase)CurrentRoom.GetCurrent()).StateId();
+			int stateId = CurrentRoom.GetCurrent().StateId();
 			float totalX = 0f;
 			List<Player> visited = new List<Player>();
 			int lastTeam = -1;
 			// Integer division: with 6 slots and a team size of 2, teamCount is 3.
 			int teamCount = MaxTeamSlots / teamSize;
-			DanceVoteController voteController = ((GameHost)CourseController.Instance).CurrentActivity() as DanceVoteController;
+			DanceVoteController voteController = CourseController.Instance.CurrentActivity() as DanceVoteController;
 			for (int round = 0; round < maxPlayers; round += teamSize)
 			{
 				dancers = DanceDirector.GetInstance().GetCurrentState().GetDancers();
@@ -195,7 +195,7 @@ namespace DanceGame
 							targetX += position.x;
 							totalX += position.x;
 						}
-						targetX /= (float)teamSize;
+						targetX /= teamSize;
 					}
 				}
 				else
@@ -243,7 +243,7 @@ namespace DanceGame
 			}
 			overview = new Vector3(0f, overview.y, this.overviewDistance);
 			// In solo mode totalX stays 0, so the overview is centred on x = 0.
-			totalX /= (float)maxPlayers;
+			totalX /= maxPlayers;
 			overview.x = totalX;
 			yield return Game.StartCoroutine(this.MoveTo(transform.localPosition, overview, moveToSeeAllTime, transform));
 			transform.SendMessage("OnWatchAllPlayers", NoteRegistry.GetInstance().GetRankPlayers().Count);
@@ -327,7 +327,7 @@ namespace DanceGame
 		/// </summary>
 		public void PlayNextVisitorAnimation()
 		{
-			bool otherActivity = ((GameHost)CourseController.Instance).CurrentActivity().Priority() != 6;
+			bool otherActivity = CourseController.Instance.CurrentActivity().Priority() != 6;
 			if (!otherActivity)
 			{
 				this.visitorClipIndex++;
@@ -362,7 +362,7 @@ namespace DanceGame
 			}
 			else
 			{
-				Vector3 vector = PoseFormation.GetSpawnPosition(CameraPresets.Visitor, ((WorldBase)CurrentRoom.GetCurrent()).StateId());
+				Vector3 vector = PoseFormation.GetSpawnPosition(CameraPresets.Visitor, CurrentRoom.GetCurrent().StateId());
 				Transform transform = Camera.main.transform;
 				transform.localPosition = transform.position - vector;
 				transform.root.position = vector;

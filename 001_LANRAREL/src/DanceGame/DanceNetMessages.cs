@@ -31,10 +31,10 @@ namespace DanceGame
         {
             // The host is switched to state 6 first, so that the cast below finds a dancing scene
             // action.
-            if (((GameHost)CourseController.Instance).a().Priority() != 6) {
-                ((GameHost)CourseController.Instance).a(6, (HostOptions)null);
+            if (CourseController.Instance.a().Priority() != 6) {
+                CourseController.Instance.a(6, (HostOptions)null);
             }
-            DancingSceneAction action = ((GameHost)CourseController.Instance).a() as DancingSceneAction;
+            DancingSceneAction action = CourseController.Instance.a() as DancingSceneAction;
             action.SetProgress(sample);
 
             DebugLog.irv("DanceSync at {0}", UnityEngine.Time.time.ToString());
@@ -51,8 +51,8 @@ namespace DanceGame
 			// The accuracy is a fraction where 1.0 means perfect. For example, 0.9 lands in grade
 			// 3 and 0.69 in grade 5.
 			danceScore.accuracy = (float) NoteProcessor.GetInstance().JudgeEffects().GetScore();
-			danceScore.score = ((DanceRole) StarPlayer.Instance()).n();
-			danceScore.combo = ((DanceRole) StarPlayer.Instance()).u();
+			danceScore.score = StarPlayer.Instance().n();
+			danceScore.combo = StarPlayer.Instance().u();
 			// Misses are taken from slot 3 of the per-grade judge counts.
 			danceScore.miss_number = (short) StarPlayer.Instance().JudgeCountsByGrade()[3];
 			if(danceScore.accuracy >= 1.0f) {
@@ -66,7 +66,7 @@ namespace DanceGame
 			} else {
 				danceScore.evaluatelevel = 5;
 			}
-			danceScore.combo = ((DanceRole) StarPlayer.Instance()).v();
+			danceScore.combo = StarPlayer.Instance().v();
 			music_end.scorelist.Add(danceScore);
 			// The score goes through the course controller as state 7 instead of directly to the
 			// network.
@@ -234,7 +234,7 @@ namespace DanceGame
 			// This is the tick length of the song after the start offset. For example, 200 s,
 			// 8,820,000 samples, a start sample of 44100 and 120 bpm give 199 * 120 * 96 / 60 =
 			// 38208.
-			SetTotalBeatPos((int) (((float) GetTotalTime()) * (((float) GetTotalSamples()) - ((float) GetStartSample())) / ((float) GetTotalSamples()) * ((float) GetTempo()) * 96f / 60f));
+			SetTotalBeatPos((int) (((float) GetTotalTime()) * (GetTotalSamples() - ((float) GetStartSample())) / GetTotalSamples() * ((float) GetTempo()) * 96f / 60f));
 		}
 
 		/// <summary>

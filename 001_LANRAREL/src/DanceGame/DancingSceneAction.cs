@@ -27,7 +27,7 @@ namespace DanceGame
         public void SetProgress(int g)
         {
             // Converts the integer progress directly into the countdown in seconds.
-            DanceDirector.GetInstance().SetCountdown((float)g);
+            DanceDirector.GetInstance().SetCountdown(g);
         }
     }
 }

@@ -332,7 +332,7 @@ namespace DanceGame
 					{
 						this.modalTemplates.Add(type, gameObject2);
 					}
-					gameObject = (UnityEngine.Object.Instantiate(gameObject2) as GameObject);
+					gameObject = UnityEngine.Object.Instantiate(gameObject2);
 					UIModalPanel uIModalPanel = gameObject.AddComponent<UIModalPanel>();
 					uIModalPanel.Type = type;
 					NGUITools.SetActive(gameObject, false);
@@ -1228,8 +1228,8 @@ namespace DanceGame
 			// zones.Length + 1 parts. Each zone gets one part, and the gap between zones is a
 			// third of a part. For example, with a 100.2 range and 4 zones, each band is 20 deep
 			// and the gap is about 6.67.
-			float num3 = (num - num2) / (float)(this.zones.Length + 1);
-			float num4 = num3 / (float)(2 + 1);
+			float num3 = (num - num2) / (this.zones.Length + 1);
+			float num4 = num3 / (2 + 1);
 			for (int i = 0; i < this.zones.Length; i++)
 			{
 				// Band limits are offset by the camera's z so they are in world space. Zone 0

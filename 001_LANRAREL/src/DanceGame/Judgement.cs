@@ -147,7 +147,7 @@ namespace DanceGame
                 {
                     // A zero Say value ends the running effect: the explosion result is cleared
                     // and the phase drops to -1 before the state is refreshed.
-                    if ((int)player.Say != 0)
+                    if (player.Say != 0)
                     {
                         if (controller.GetSortKey(player.CurrentGrade()) > 0)
                         {

@@ -43,7 +43,7 @@ namespace DanceGame
 
             // Load runs as the callback once the play room scene has loaded, so the star resource
             // level is only added after it.
-            global::Gameplay.SceneLoader.Load(Game.Instance.playRoom, (global::Gameplay.CurrentRoom.d() as global::Gameplay.WorldBase).StateId(), Load);
+            global::Gameplay.SceneLoader.Load(Game.Instance.playRoom, global::Gameplay.CurrentRoom.d().StateId(), Load);
         }
 
         private void Load()
@@ -83,7 +83,7 @@ namespace DanceGame
         {
             // Returns 0 until a current room exists.
             if (global::Gameplay.CurrentRoom.d() == null) return 0.0f;
-            var loader = global::Gameplay.SceneLoader.Find(Game.Instance.playRoom, (global::Gameplay.CurrentRoom.d() as global::Gameplay.WorldBase).StateId());
+            var loader = global::Gameplay.SceneLoader.Find(Game.Instance.playRoom, global::Gameplay.CurrentRoom.d().StateId());
             if (loader == null) return 0.0f;
             return loader.Progress();
         }

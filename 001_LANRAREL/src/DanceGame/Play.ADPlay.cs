@@ -356,7 +356,7 @@ namespace DanceGame {
                     // config gets wider at slower tempos.
                     if (i.isDependOnBpm) f = bbb.NoteDeltaTime();
                     if (v >= i.left * f && v <= i.right * f) {
-                        result = (JudgeType)i.judge;
+                        result = i.judge;
 
                         base.CurrentJudge = MusicHelpers.ToJudgementGrade(result);
                         break;
@@ -441,7 +441,7 @@ namespace DanceGame {
                 if (i.isDependOnBpm) d = tm.NoteDeltaTime();
 
                 if (v >= i.left * d && v <= i.right * d) {
-                    var j = (JudgeType)i.judge;
+                    var j = i.judge;
                     code = MusicHelpers.ToJudgementGrade(j);
                     break;
                 }

@@ -15,7 +15,7 @@ namespace DanceGame
 				target_roleid = targetRoleId,
 				target_babyid = targetBabyId,
 				client_data = (int)requestType,
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -53,7 +53,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("BabyDelete");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.BabyDelete
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				babyid = babyId,
 				bdelete = (byte)((!deleteBaby) ? 0 : 1)
 			});
@@ -63,7 +63,7 @@ namespace DanceGame
 		{
 			UnityEngine.Debug.Log("BabyEquipmentGet");
 			global::LANRAREL.BabyEquipmentGet babyEquipmentGet = new global::LANRAREL.BabyEquipmentGet();
-			babyEquipmentGet.roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+			babyEquipmentGet.roleid = global::Gameplay.LocalPlayer.GetInstance().GetId();
 			babyEquipmentGet.target_roleid = targetRoleId;
 			babyEquipmentGet.target_babyid = targetBabyId;
 			babyEquipmentGet.client_data = 0;
@@ -75,7 +75,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("BabyEquipmentGet");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.BabyEquipmentGet
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				target_roleid = targetRoleId,
 				target_babyid = targetBabyId,
 				client_data = clientData
@@ -87,7 +87,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("BabyEquipmentGet");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.BabyEquipmentGet
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				target_roleid = targetRoleId,
 				target_babyid = targetBabyId,
 				client_data = 5
@@ -100,7 +100,7 @@ namespace DanceGame
 			global::LANRAREL.BabyWorkInfoGet babyWorkInfoGet = new global::LANRAREL.BabyWorkInfoGet();
 			babyWorkInfoGet.babyid = babyId;
 			babyWorkInfoGet.client_data = 0;
-			babyWorkInfoGet.roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+			babyWorkInfoGet.roleid = global::Gameplay.LocalPlayer.GetInstance().GetId();
 			global::Gameplay.ProtocolSender.SendProtocol(babyWorkInfoGet);
 		}
 
@@ -111,7 +111,7 @@ namespace DanceGame
 			{
 				babyid = babyId,
 				client_data = clientData,
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -120,7 +120,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("BabyTalentWingUnactivate:" + wing);
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.BabyTalentWingUnactivate
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				babyid = babyId,
 				unactive_wing = (byte)wing
 			});
@@ -151,7 +151,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("*****ArenaGetEachChampion : Get Champion *****");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.GetEachArenaChampion
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				serverid = global::Gameplay.NetworkSession.Instance().ProfileIndex()
 			});
 		}
@@ -159,7 +159,7 @@ namespace DanceGame
 		public static void SendGetAllArenaMusic()
 		{
 			global::LANRAREL.GetAllArenaMusic getAllArenaMusic = new global::LANRAREL.GetAllArenaMusic();
-			getAllArenaMusic.roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+			getAllArenaMusic.roleid = global::Gameplay.LocalPlayer.GetInstance().GetId();
 			getAllArenaMusic.serverid = global::Gameplay.NetworkSession.Instance().ProfileIndex();
 			UnityEngine.Debug.Log(string.Concat(new object[]
 			{
@@ -217,14 +217,14 @@ namespace DanceGame
 				page = page + 1,
 				pagecount = pageCount,
 				server_id = serverId,
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
 		public static void SendFactionCreateWithTitles(string factionName, string simpleName, string[] titles)
 		{
 			global::LANRAREL.FactionCreate factionCreate = new global::LANRAREL.FactionCreate();
-			factionCreate.roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+			factionCreate.roleid = global::Gameplay.LocalPlayer.GetInstance().GetId();
 			factionCreate.faction_officer_title_vec = new global::LANRAREL.Common.RpcDataVector<global::LANRAREL.Rpcdata.GFactionOfficerTitle>();
 			// Officer title slots are one-based and keep their position in the array. Null or
 			// empty entries are skipped without shifting the rest. For example, titles {"A", "",
@@ -253,7 +253,7 @@ namespace DanceGame
 			{
 				factionid = factionId,
 				only_basic = (sbyte)((!onlyBasic) ? 0 : 1),
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -272,7 +272,7 @@ namespace DanceGame
 				// The announcement passes through WordFilter.Censor before it is packed.
 				// SendFactionAnnounce2 sends the raw text instead.
 				announce = new global::LANRAREL.Common.Octets(global::ActivityControllers.WordFilter.Censor(announcement)),
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -314,7 +314,7 @@ namespace DanceGame
 		{
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionSignIn
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -324,7 +324,7 @@ namespace DanceGame
 			{
 				factionname = new global::LANRAREL.Common.Octets(factionName),
 				pagecount = pageCount,
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				serverid = serverId
 			});
 		}
@@ -333,7 +333,7 @@ namespace DanceGame
 		{
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionTopRankAward
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -342,7 +342,7 @@ namespace DanceGame
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionRecommend
 			{
 				recommend_roleid = recommendRoleId,
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -352,7 +352,7 @@ namespace DanceGame
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.GetFactionFormerName
 			{
 				faction_id = factionId,
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -360,7 +360,7 @@ namespace DanceGame
 		{
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.MessagePostRoom
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				chat_type = 1,
 				content = new global::LANRAREL.Common.Octets(content)
 			});
@@ -370,7 +370,7 @@ namespace DanceGame
 		{
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.MessagePostRoom
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				chat_type = 2,
 				content = ((!string.IsNullOrEmpty(content)) ? new global::LANRAREL.Common.Octets(content) : new global::LANRAREL.Common.Octets()),
 				token_timeout = (sbyte)((!timeout) ? 0 : 1)
@@ -381,7 +381,7 @@ namespace DanceGame
 		{
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.MessagePostChat
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				chat_type = 1,
 				toname = new global::LANRAREL.Common.Octets(toName),
 				content = new global::LANRAREL.Common.Octets(content)
@@ -391,7 +391,7 @@ namespace DanceGame
 		public static void SendChatMessageWithTimeout(string toName, bool timeout, string content)
 		{
 			global::LANRAREL.MessagePostChat messagePostChat = new global::LANRAREL.MessagePostChat();
-			messagePostChat.roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+			messagePostChat.roleid = global::Gameplay.LocalPlayer.GetInstance().GetId();
 			messagePostChat.chat_type = 2;
 			messagePostChat.toname = new global::LANRAREL.Common.Octets(toName);
 			messagePostChat.content = ((!string.IsNullOrEmpty(content)) ? new global::LANRAREL.Common.Octets(content) : new global::LANRAREL.Common.Octets());
@@ -411,7 +411,7 @@ namespace DanceGame
 			global::App.Layout.DebugLog.Log("MessagePostHugeSpeaker", new object[0]);
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.MessagePostHugeSpeaker
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				chat_type = 1,
 				content = new global::LANRAREL.Common.Octets(content),
 				speaker_type = (int)speakerType
@@ -422,7 +422,7 @@ namespace DanceGame
 		{
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.MessagePostHugeSpeaker
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				chat_type = 2,
 				content = ((!string.IsNullOrEmpty(content)) ? new global::LANRAREL.Common.Octets(content) : new global::LANRAREL.Common.Octets()),
 				speaker_type = (int)speakerType,
@@ -434,7 +434,7 @@ namespace DanceGame
 		{
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.MessagePostSmallSpeaker
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				content = new global::LANRAREL.Common.Octets(content)
 			});
 		}
@@ -444,7 +444,7 @@ namespace DanceGame
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.MessagePostFaction
 			{
 				chat_type = 1,
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				content = new global::LANRAREL.Common.Octets(content)
 			});
 		}
@@ -453,7 +453,7 @@ namespace DanceGame
 		{
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.MessagePostFaction
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				chat_type = 2,
 				content = ((!string.IsNullOrEmpty(content)) ? new global::LANRAREL.Common.Octets(content) : new global::LANRAREL.Common.Octets()),
 				token_timeout = (sbyte)((!timeout) ? 0 : 1)
@@ -465,7 +465,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionCreate");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionCreate
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				factionname = new global::LANRAREL.Common.Octets(factionName),
 				factionsimplename = new global::LANRAREL.Common.Octets(simpleName)
 			});
@@ -476,7 +476,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionInfo");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionInfo
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				factionid = factionId,
 				only_basic = onlyBasic
 			});
@@ -487,7 +487,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionList");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionList
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				page = page,
 				pagecount = pageCount
 			});
@@ -498,7 +498,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionApply");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionApply
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				flag = flag,
 				factionid = factionId,
 				target_roleid = targetRoleId
@@ -516,7 +516,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionEx");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionEx
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -525,7 +525,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("RoleFactionEx");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.RoleFactionEx
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -534,7 +534,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionInvite");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionInvite
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				invitee = invitee,
 				inviteename = new global::LANRAREL.Common.Octets(inviteeName),
 				flag = flag
@@ -546,7 +546,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionLeave");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionLeave
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -555,7 +555,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionDismiss");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionDismiss
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -564,7 +564,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionAppoint");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionAppoint
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				candidate = candidate,
 				title = title
 			});
@@ -575,7 +575,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionExpel");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionExpel
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				expellee = expellee
 			});
 		}
@@ -585,7 +585,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionAbdicate");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionAbdicate
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				flag = flag,
 				abdicate_id = abdicateId
 			});
@@ -596,7 +596,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionAnnounce");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionAnnounce
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				announce = new global::LANRAREL.Common.Octets(announcement)
 			});
 		}
@@ -606,7 +606,7 @@ namespace DanceGame
 			UnityEngine.Debug.Log("FactionUpgrade");
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.FactionUpgrade
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -646,18 +646,18 @@ namespace DanceGame
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.RoomInvite
 			{
 				invitee = invitee,
-				inviter = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				inviter = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
 		public static void SendInvitationPost(long invitee, global::ActivityControllers.InvitationType invitationType)
 		{
-			UnityEngine.Debug.Log(string.Format("InvationPost,type:{0}\ninvitee:{1}\ninviter:{2}", invitationType, invitee, ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()));
+			UnityEngine.Debug.Log(string.Format("InvationPost,type:{0}\ninvitee:{1}\ninviter:{2}", invitationType, invitee, global::Gameplay.LocalPlayer.GetInstance().GetId()));
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.InvationPost
 			{
 				itype = (int)invitationType,
 				invitee = invitee,
-				inviter = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				inviter = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -667,13 +667,13 @@ namespace DanceGame
 			{
 				invitationType,
 				invitee,
-				((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				data
 			}), new object[0]);
 			global::LANRAREL.InvationPost invationPost = new global::LANRAREL.InvationPost();
 			invationPost.itype = (int)invitationType;
 			invationPost.invitee = invitee;
-			invationPost.inviter = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+			invationPost.inviter = global::Gameplay.LocalPlayer.GetInstance().GetId();
 			global::LANRAREL.Common.OctetsStream octetsStream = new global::LANRAREL.Common.OctetsStream();
 			// The int payload is marshalled into a fresh stream, and the result of marshal is
 			// stored as the data field.
@@ -690,7 +690,7 @@ namespace DanceGame
 			{
 				invitationType,
 				inviter,
-				((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				ackType,
 				inviteId
 			}));
@@ -700,7 +700,7 @@ namespace DanceGame
 				inviteid = inviteId,
 				itype = (int)invitationType,
 				inviter = inviter,
-				invitee = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId()
+				invitee = global::Gameplay.LocalPlayer.GetInstance().GetId()
 			});
 		}
 
@@ -710,7 +710,7 @@ namespace DanceGame
 			{
 				invitationType,
 				inviter,
-				((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				ackType,
 				inviteId
 			}), new object[0]);
@@ -719,7 +719,7 @@ namespace DanceGame
 			invationAck.inviteid = inviteId;
 			invationAck.itype = (int)invitationType;
 			invationAck.inviter = inviter;
-			invationAck.invitee = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+			invationAck.invitee = global::Gameplay.LocalPlayer.GetInstance().GetId();
 			global::LANRAREL.Common.OctetsStream octetsStream = new global::LANRAREL.Common.OctetsStream();
 			invationAck.data = octetsStream.marshal(data);
 			global::Gameplay.ProtocolSender.SendProtocol(invationAck);
@@ -734,7 +734,7 @@ namespace DanceGame
 			});
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.InviteRoleList
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				gender = gender,
 				dance_mode = danceMode,
 				range_start = rangeStart,
@@ -839,7 +839,7 @@ namespace DanceGame
 			global::App.Layout.DebugLog.Log("GetMusicTopDancers", new object[0]);
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.GetServerMusicTopDancers
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				mp3id = mp3Id,
 				dance_mode = danceMode
 			});
@@ -855,7 +855,7 @@ namespace DanceGame
 		{
 			global::LANRAREL.GetRoomList getRoomList = new global::LANRAREL.GetRoomList();
 			getRoomList.hall = hall;
-			getRoomList.roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+			getRoomList.roleid = global::Gameplay.LocalPlayer.GetInstance().GetId();
 			getRoomList.rangestart = rangeStart;
 			getRoomList.rangeend = rangeEnd;
 			getRoomList.inidle = inIdle;
@@ -984,7 +984,7 @@ namespace DanceGame
 		{
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.GetRoomIDByLogicID
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				hall = (int)hallKind,
 				logic_id = logicId,
 				client_flag = (sbyte)clientFlag
@@ -996,7 +996,7 @@ namespace DanceGame
 			global::App.Layout.DebugLog.Log("GetRoomLogicIDByID", new object[0]);
 			global::Gameplay.ProtocolSender.SendProtocol(new global::LANRAREL.GetRoomLogicIDByID
 			{
-				roleid = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId(),
+				roleid = global::Gameplay.LocalPlayer.GetInstance().GetId(),
 				room_id = roomId
 			});
 		}

@@ -96,7 +96,7 @@ namespace DanceGame
 		{
 			StarPlayer player = StarPlayer.Instance();
 			float num = NoteBaseScoreAndModifyCombo(noteData);
-			float num2 = ActuallyComputeSingleNoteScore(player.GetJudgeGrade(), (int)player.CurrentGrade().GetDifficulty());
+			float num2 = ActuallyComputeSingleNoteScore(player.GetJudgeGrade(), player.CurrentGrade().GetDifficulty());
 			float num3 = GetComboRate(player.GetCombo());
 			float num4 = config.specCoeff;
 			float num5 = config.modeCoeff;
@@ -118,7 +118,7 @@ namespace DanceGame
 		private float NoteBaseScoreAndModifyCombo(global::Activities.NoteController.JudgeInfo noteData)
 		{
 			float num = config.noteBaseScoreTable[(int)noteData.Note.ControllerType()];
-			if ((int)noteData.Visual.NoteGroup != 0)
+			if (noteData.Visual.NoteGroup != 0)
 			{
 				num += doubleNoteBonus;
 			}
@@ -256,7 +256,7 @@ namespace DanceGame
 				if (section.GetBlood() <= 0f)
 				{
 					RequestSender.SendStarPunish();
-					int num3 = ((global::Activities.ChartObject)player.CurrentGrade()).GetPosition();
+					int num3 = player.CurrentGrade().GetPosition();
 					player.CoolCharges(num3);
 					section.SetBlood(config.bloodFull);
 					playRoom.SetLowHp(false);
@@ -275,7 +275,7 @@ namespace DanceGame
 			{
 				float num4 = section.GetBlood();
 				float num5 = config.bloodFull * 0.35f;
-				section.SetBlood(section.GetBlood() + config.recoverIncTable[(int)player.CurrentGrade().GetDifficulty()][(int)player.GetJudgeGrade()]);
+				section.SetBlood(section.GetBlood() + config.recoverIncTable[player.CurrentGrade().GetDifficulty()][(int)player.GetJudgeGrade()]);
 				if (section.GetBlood() > config.bloodFull)
 				{
 					section.SetBlood(config.bloodFull);

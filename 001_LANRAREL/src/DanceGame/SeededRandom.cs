@@ -29,7 +29,7 @@ namespace DanceGame
 
         public void SetSeed(uint seed)
         {
-            _seed = (uint)(seed <= 0 ? 1 : seed);
+            _seed = seed <= 0 ? 1 : seed;
             _seedCnt = 0;
         }
 
@@ -61,7 +61,7 @@ namespace DanceGame
         {
             // The result is in [0, 1]. For example, 999999 % 1000000 divided by 999999 gives
             // exactly 1.
-            float r = (float)(NextValue() % FloatResolution) / (float)(FloatResolution - 1);
+            float r = (NextValue() % FloatResolution) / (float)(FloatResolution - 1);
 
             return r;
         }

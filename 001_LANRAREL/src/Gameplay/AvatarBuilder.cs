@@ -578,7 +578,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
             return;
         }
 
-        switch ((ItemType)item_tmp.element_type)
+        switch (item_tmp.element_type)
         {
         // Skin colour, makeup and face entries add no display item. Their data is still applied to
         // whatever sits at their equip location.
@@ -1519,7 +1519,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
         foreach (global::Metadata.NonDanceActionRestrictTemplate temp in non_dance_actions)
         {
-            if ((int)temp.restrict_type == 0)
+            if (temp.restrict_type == 0)
             {
                 // Only restrict type 0 is checked, and only the first equip_id is compared with
                 // the ride. The result is -1 when nothing matches, or when no ride is worn.
@@ -1731,7 +1731,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 
         // Parts are copied only where neither the slot nor any conflicting slot is occupied, so
         // existing items always take precedence.
-        foreach (ItemDisplay element in (IEnumerable<ItemDisplay>)other)
+        foreach (ItemDisplay element in other)
         {
             bool occupied = false;
             if (this.GetItemAt(element.Pos) != null)

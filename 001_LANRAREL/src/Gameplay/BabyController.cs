@@ -108,8 +108,8 @@ namespace Gameplay
 			}
 			else
 			{
-				Metadata.AnimationTemplate standAction = Metadata.Template.GetValue((int)actions.standId) as Metadata.AnimationTemplate;
-				Metadata.AnimationTemplate walkAction = Metadata.Template.GetValue((int)actions.walkId) as Metadata.AnimationTemplate;
+				Metadata.AnimationTemplate standAction = Metadata.Template.GetValue(actions.standId) as Metadata.AnimationTemplate;
+				Metadata.AnimationTemplate walkAction = Metadata.Template.GetValue(actions.walkId) as Metadata.AnimationTemplate;
 
 				// Both templates must resolve. Otherwise the current actions and speed stay as
 				// they are.
@@ -157,19 +157,19 @@ namespace Gameplay
 				switch (slot)
 				{
 					case FlyAnimationSlot.PoseScene:
-						animationTanpltae = Metadata.Template.GetValue((int)actions.poseId_Scene) as Metadata.AnimationTemplate;
+						animationTanpltae = Metadata.Template.GetValue(actions.poseId_Scene) as Metadata.AnimationTemplate;
 						break;
 					case FlyAnimationSlot.SceneToVoteLink:
-						animationTanpltae = Metadata.Template.GetValue((int)actions.linkId_SceneToVote) as Metadata.AnimationTemplate;
+						animationTanpltae = Metadata.Template.GetValue(actions.linkId_SceneToVote) as Metadata.AnimationTemplate;
 						break;
 					case FlyAnimationSlot.PoseVote:
-						animationTanpltae = Metadata.Template.GetValue((int)actions.poseId_Vote) as Metadata.AnimationTemplate;
+						animationTanpltae = Metadata.Template.GetValue(actions.poseId_Vote) as Metadata.AnimationTemplate;
 						break;
 					case FlyAnimationSlot.FlyToNormalLink:
-						animationTanpltae = Metadata.Template.GetValue((int)actions.flyToNormalLinkId) as Metadata.AnimationTemplate;
+						animationTanpltae = Metadata.Template.GetValue(actions.flyToNormalLinkId) as Metadata.AnimationTemplate;
 						break;
 					case FlyAnimationSlot.NormalToFlyLink:
-						animationTanpltae = Metadata.Template.GetValue((int)actions.normalToFlyLinkId) as Metadata.AnimationTemplate;
+						animationTanpltae = Metadata.Template.GetValue(actions.normalToFlyLinkId) as Metadata.AnimationTemplate;
 						break;
 				}
 
@@ -1493,7 +1493,7 @@ namespace Gameplay
                 }
                 // The cast to object compares references, so the link is cleared only when the
                 // local player's link is this very instance.
-                if ((object)LocalPlayer.GetInstance().RigLink() == (object)this)
+                if (LocalPlayer.GetInstance().RigLink() == this)
                 {
                     LocalPlayer.GetInstance().RigLink(null);
                 }
@@ -1580,7 +1580,7 @@ namespace Gameplay
 				}
 
 				if (null != actions) {
-					Metadata.AnimationTemplate walkAnimation = Metadata.Template.GetValue ((int)actions.walkId) as Metadata.AnimationTemplate;
+					Metadata.AnimationTemplate walkAnimation = Metadata.Template.GetValue (actions.walkId) as Metadata.AnimationTemplate;
 					// While the fly adornment's walk clip is playing, the idle timer keeps
 					// restarting, so an idle action never interrupts walking.
 					if (animation.IsPlaying (walkAnimation.name)) {
@@ -1749,7 +1749,7 @@ namespace Gameplay
 			if (WorldBase.Current ().WorldType () == WorldType.WaitRoom) {
 				// The mood hint appears only for the local player's own baby, matched by the
 				// player's id or stamp.
-				if (this.BabyId () == ((Player)LocalPlayer.GetInstance ()).GetId () || this.BabyId () == ((Player)LocalPlayer.GetInstance ()).Stamp ()) {
+				if (this.BabyId () == LocalPlayer.GetInstance ().GetId () || this.BabyId () == ((Player)LocalPlayer.GetInstance ()).Stamp ()) {
 					string defaultMoodHint = this.infantMoodConfig.mood_change_hints [(int)this.Mood ()];
 					string hintsMessage = string.Format ("{0}{1}{2}", this.BabyName (), this.chatPrefixConfig.speak, defaultMoodHint);
 					ChatMessenger.ShowSystemMessage (hintsMessage);
@@ -1802,7 +1802,7 @@ namespace Gameplay
 					yield break;
 				}
 
-				((SceneNode)this).Translate2 (dir * deltaTime, true);
+				this.Translate2 (dir * deltaTime, true);
 
 				yield return null;
 			}
@@ -1911,7 +1911,7 @@ namespace Gameplay
 
 			// Lines are spoken only for the local player's baby, matched by either the player's id
 			// or stamp.
-			if (this.BabyId () != ((Player)LocalPlayer.GetInstance ()).GetId () && this.BabyId () != ((Player)LocalPlayer.GetInstance ()).Stamp ())
+			if (this.BabyId () != LocalPlayer.GetInstance ().GetId () && this.BabyId () != ((Player)LocalPlayer.GetInstance ()).Stamp ())
 				return;
 
 			if (null == this.BabyModel ())

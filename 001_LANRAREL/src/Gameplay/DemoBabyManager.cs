@@ -169,9 +169,9 @@ namespace Gameplay {
 
             } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 if (baby != null && baby.BabyType() == AvatarBuilder.AgeGroup.Child) {
-                    pos = ((SceneNode)LocalPlayer.GetInstance().RigLink()).GetPosition();
+                    pos = LocalPlayer.GetInstance().RigLink().GetPosition();
                 } else {
-                    pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+                    pos = LocalPlayer.GetInstance().GetPosition();
                 }
 
                 // Faces the demo toward the world origin on the horizontal plane. A position
@@ -303,9 +303,9 @@ namespace Gameplay {
 
             } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 if (activeBaby != null && activeBaby.BabyType() == AvatarBuilder.AgeGroup.Child) {
-                    pos = ((SceneNode)LocalPlayer.GetInstance().RigLink()).GetPosition();
+                    pos = LocalPlayer.GetInstance().RigLink().GetPosition();
                 } else {
-                    pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+                    pos = LocalPlayer.GetInstance().GetPosition();
                 }
 
                 Vector3 dir = Vector3.zero - pos;
@@ -501,8 +501,8 @@ namespace Gameplay {
                 }
                 AsyncTask.Enqueue(null, null, readyPredicate, (context) => {
 
-                    if (((Player)LocalPlayer.GetInstance()).HasVisibilityFlag(Player.VisibilityFlag.Body) && WorldBase.Current().WorldType() == WorldType.WaitRoom) {
-                        ((Player)LocalPlayer.GetInstance()).EnterWorld(_pos, _rot, WorldBase.Current().WorldType());
+                    if (LocalPlayer.GetInstance().HasVisibilityFlag(Player.VisibilityFlag.Body) && WorldBase.Current().WorldType() == WorldType.WaitRoom) {
+                        LocalPlayer.GetInstance().EnterWorld(_pos, _rot, WorldBase.Current().WorldType());
                     }
                     return true;
 
@@ -553,7 +553,7 @@ namespace Gameplay {
                 // Saves the wait-room camera so StartDemoPlayer can restore it later.
                 savedCameraPosition = fixedCam.position;
                 savedCameraRotation = fixedCam.rotation;
-                pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+                pos = LocalPlayer.GetInstance().GetPosition();
 
                 Vector3 dir = Vector3.zero - pos;
                 dir.y = 0;
@@ -668,7 +668,7 @@ namespace Gameplay {
             } else if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 savedCameraPosition = fixedCam.position;
                 savedCameraRotation = fixedCam.rotation;
-                pos = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+                pos = LocalPlayer.GetInstance().GetPosition();
 
                 Vector3 dir = Vector3.zero - pos;
                 dir.y = 0;

@@ -24,7 +24,7 @@ internal class ElsePlayerController : Player {
 	/// room adds no components.
 	/// </summary>
 	public void SetupRoomComponents(string room) {
-		if (null == ((SceneNode)this).GetTransform()) {
+		if (null == this.GetTransform()) {
 			return;
 		}
 		// 清理老组件
@@ -87,13 +87,13 @@ internal class ElsePlayerController : Player {
 					}
 					break;
 			}
-			SetUp(((SceneNode)this).GetPosition());
+			SetUp(this.GetPosition());
 		} else {// move_method
 			if (activeState != null && activeState.IsRunning()) {
 				UpdateMove();
 			}
-			base.ToWorldDirection(((SceneNode)this).GetPosition());
-			SetBaseRotation(((SceneNode)this).GetRotation());
+			base.ToWorldDirection(this.GetPosition());
+			SetBaseRotation(this.GetRotation());
 			SetRotation(GetBody());
 			// While the position is dirty the high nibble is kept and the state is forced to 3
 			// (move).
@@ -125,11 +125,11 @@ internal class ElsePlayerController : Player {
 		// Far targets (over 10000) or updates older than 0.35 s snap straight to the target;
 		// everything else steps at speed times smoothDeltaTime.
 		if (moveDistance > 10000f) {
-			((SceneNode)this).SetPosition(MainOffset());
+			this.SetPosition(MainOffset());
 		} else if (UnityEngine.Time.time - HeadNubTransform() > 0.35f) {
-			((SceneNode)this).SetPosition(MainOffset());
+			this.SetPosition(MainOffset());
 		} else {
-			((SceneNode)this).Translate2(moveDirection * t, true);
+			this.Translate2(moveDirection * t, true);
 		}
 	}
 
@@ -138,7 +138,7 @@ internal class ElsePlayerController : Player {
 			return;
 		}
 		float t = UnityEngine.Time.smoothDeltaTime * MoveSpeed();
-		((SceneNode)this).Translate2(moveDirection * t, true);
+		this.Translate2(moveDirection * t, true);
 	}
 
 	private void UpdateFlaggedAction() {
@@ -157,7 +157,7 @@ internal class ElsePlayerController : Player {
 		if (MainOffset() == Defaults.MaxVector) {
 			return;
 		}
-		moveDirection = MainOffset() - ((SceneNode)this).GetPosition();
+		moveDirection = MainOffset() - this.GetPosition();
 		moveDistance = moveDirection.magnitude;
 		// The distance is taken before normalizing; a zero offset leaves the direction at zero.
 		moveDirection.Normalize();
@@ -174,11 +174,11 @@ internal class ElsePlayerController : Player {
 		if (MainOffset() == Defaults.MaxVector) {
 			return;
 		}
-		var offset = MainOffset() - ((SceneNode)this).GetPosition();
+		var offset = MainOffset() - this.GetPosition();
 		var distance = offset.magnitude;
 		// Within 0.5 units it stops stepping and hands the current position to the base class.
 		if (distance < 0.5f) {
-			base.ToWorldDirection(((SceneNode)this).GetPosition());
+			base.ToWorldDirection(this.GetPosition());
 			return;
 		}
 		GetTransform();
@@ -188,12 +188,12 @@ internal class ElsePlayerController : Player {
 		if (distance > t) {
 			distance = t;
 		}
-		((SceneNode)this).Translate2(offset.normalized * distance, true);
+		this.Translate2(offset.normalized * distance, true);
 	}
 
 	private void UpdateLanding() {
 		HasBody();
-		((SceneNode)this).SetPosition(MainOffset());
+		this.SetPosition(MainOffset());
 	}
 
 	private void UpdateFlaggedState() {

@@ -90,7 +90,7 @@ namespace Gameplay
 				{
 					// On arrival the initiator and acceptor are linked, and the entry flag is set.
 					// CheckConditions then checks readiness instead of starting another walk.
-					initiator.FaceTowards( ((SceneNode)acceptor).GetPosition() );
+					initiator.FaceTowards( acceptor.GetPosition() );
 					UnmarkCannotEnter();
 					
 					initiator.AttachChild(acceptor);
@@ -134,7 +134,7 @@ namespace Gameplay
 		/// </summary>
 		private Vector3 Target_Position()
 		{
-			Vector3 direction = ((SceneNode)acceptor).GetPosition() - ((SceneNode)initiator).GetPosition();
+			Vector3 direction = acceptor.GetPosition() - initiator.GetPosition();
 			// Height is dropped so the walk target keeps the acceptor's height and the spot
 			// ignores the height difference.
 			direction.y = 0;
@@ -146,7 +146,7 @@ namespace Gameplay
 				direction = Vector3.right;
 			}
 			
-			return (((SceneNode)acceptor).GetPosition() - direction * half_width);
+			return (acceptor.GetPosition() - direction * half_width);
 		}
 
 		protected override void OnUpdate()
@@ -460,7 +460,7 @@ namespace Gameplay
 			acceptor.BindTo(initiator);
 			isComplete = true;
 			
-			Vector3 delta_of_Initiator_Acceptor = ((SceneNode)acceptor).GetPosition() - ((SceneNode)initiator).GetPosition();
+			Vector3 delta_of_Initiator_Acceptor = acceptor.GetPosition() - initiator.GetPosition();
 			float distance = delta_of_Initiator_Acceptor.magnitude;
 			
 			// When the actors are restricted, or less than 0.01 apart, the initiator is snapped to
@@ -473,11 +473,11 @@ namespace Gameplay
 				acceptor.PositionDirty(true);
 
 				Vector3 _t_ = Target_Position();
-				((SceneNode)initiator).SetPosition(_t_);
+				initiator.SetPosition(_t_);
 				acceptor.FaceTowards(_t_);
 
-				Vector3 _delav = ((SceneNode)acceptor).GetPosition() - _t_;
-				((SceneNode)initiator).SetRotation(Quaternion.FromToRotation(Vector3.forward, _delav));
+				Vector3 _delav = acceptor.GetPosition() - _t_;
+				initiator.SetRotation(Quaternion.FromToRotation(Vector3.forward, _delav));
 
 				IsEntryStateFinish_StartEnd = true;
 				isComplete = false;
@@ -504,7 +504,7 @@ namespace Gameplay
 				}
 				// The acceptor is pointed at the initiator's start position while the initiator
 				// walks, and it loops its current stand clip until the walk ends.
-				acceptor.FaceTowards(((SceneNode)initiator).GetPosition());
+				acceptor.FaceTowards(initiator.GetPosition());
 
 				initiator.WalkToWithBreak(Target_Position(), EndForActor, useCameraMotion);
 				acceptor.PlayClipAt(acceptor.CurrentStandClipName(), 1.0f, WrapMode.Loop);

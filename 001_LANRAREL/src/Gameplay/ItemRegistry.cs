@@ -129,7 +129,7 @@ namespace Gameplay
 		{
 			foreach (var player in _players.Values)
 			{
-				if (player.GetId() != ((Player) LocalPlayer.GetInstance()).GetId())
+				if (player.GetId() != LocalPlayer.GetInstance().GetId())
 				{
 					var controller = player as ElsePlayerController;
 					controller.ResetPlayer(false);

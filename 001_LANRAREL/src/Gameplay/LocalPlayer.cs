@@ -195,7 +195,7 @@ namespace Gameplay
 		{
 			// The low four bits of actionFlags hold the move mode: 1 sends a move, 3 sends a stop,
 			// anything else sends nothing.
-			int moveMode = (int)this.actionFlags & 15;
+			int moveMode = this.actionFlags & 15;
 			if (moveMode != 1)
 			{
 				if (moveMode != 2)

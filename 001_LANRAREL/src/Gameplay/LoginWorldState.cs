@@ -89,7 +89,7 @@ namespace Gameplay
 			Game.CurProgress = 0.9f;
 			// The extra UI data loads once per session, only at graphic level 0 and only while not
 			// yet patched.
-			if ((int)SystemSettings.GraphicLevel == 0 && !PatchConfig.HasPatched)
+			if (SystemSettings.GraphicLevel == 0 && !PatchConfig.HasPatched)
 			{
 				yield return Game.StartCoroutine(UiLoader.LoadLevelWithFlag("UIPrefabs_DanceData", false));
 				yield return Game.StartCoroutine(UiLoader.LoadLevel("UIPrefabs_DanceData"));

@@ -570,7 +570,7 @@ namespace Gameplay
             {
                 if (this.initiator is LocalPlayer || (this.acceptor != null && this.acceptor is LocalPlayer))
                 {
-                    NonDanceActionManager.SendRoomActionEnd((sbyte)0);
+                    NonDanceActionManager.SendRoomActionEnd(0);
                     this.endHandled = true;
                     return true;
                 }

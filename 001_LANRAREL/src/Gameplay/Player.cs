@@ -784,7 +784,7 @@ namespace Gameplay
 			{
 				return;
 			}
-			GameObject gameObject = this.gfxPrefabs[index].a((Action<GameObject>)null);
+			GameObject gameObject = this.gfxPrefabs[index].a(null);
 			if (null != gameObject)
 			{
 				// Effects without a bone linker are parented to the model root at zero offset.
@@ -1106,7 +1106,7 @@ namespace Gameplay
 				});
 				return false;
 			}
-			GameObject gameObject = pool.a((Action<GameObject>)null);
+			GameObject gameObject = pool.a(null);
 			if (null != gameObject)
 			{
 				tp_BoneLinker component = gameObject.GetComponent<tp_BoneLinker>();
@@ -1239,7 +1239,7 @@ namespace Gameplay
 		{
 			// Gender value 0 selects the male pool. Any other value, including Both, selects the
 			// female pool.
-			this.gfxPrefabs = (((int)this.CurrentGender() == 0) ? maleGfxPrefabs : femaleGfxPrefabs);
+			this.gfxPrefabs = ((this.CurrentGender() == 0) ? maleGfxPrefabs : femaleGfxPrefabs);
 		}
 
 		/// <summary>
@@ -1251,7 +1251,7 @@ namespace Gameplay
 			ShopAnimation shopAnimation = Config.Item<ShopAnimation>();
 			if (shopAnimation != null)
 			{
-				this.shopAnimClip = (((int)this.CurrentGender() == 0) ? shopAnimation.boy_anim : shopAnimation.girl_anim);
+				this.shopAnimClip = ((this.CurrentGender() == 0) ? shopAnimation.boy_anim : shopAnimation.girl_anim);
 				this.PrepareClip(this.shopAnimClip);
 			}
 		}
@@ -1517,7 +1517,7 @@ namespace Gameplay
 
 		public bool IsIdleState()
 		{
-			return this.activeState != null && (int)this.activeState.State() == 0;
+			return this.activeState != null && this.activeState.State() == 0;
 		}
 
 		public void SetControlEnabled(bool enable, bool isLocal)
@@ -1534,7 +1534,7 @@ namespace Gameplay
 				if (isLocal && this == LocalPlayer.GetInstance())
 				{
 					NonDanceActionBase parentState = this.bindParent.ActiveState();
-					if (parentState is InteractionActionBase && (int)parentState.State() == 0)
+					if (parentState is InteractionActionBase && parentState.State() == 0)
 					{
 						this.bindParent.activeState.EndAction(true, isLocal);
 					}
@@ -2199,7 +2199,7 @@ namespace Gameplay
 			this.NameTitle.guiText.fontSize = 0;
 			// The text scale is 1.3 at a screen height of 640 and grows in proportion; for
 			// example, 1280 px gives 2.6.
-			float scale = 1.3f * (float)Screen.height / 640f;
+			float scale = 1.3f * Screen.height / 640f;
 			this.NameTitle.guiText.fontSize = (int)(this.NameTitle.guiText.GetScreenRect().height * scale);
 			this.UpdateNameTitle(scale);
 			// Club info and badge exist only for a positive club id. Otherwise they are destroyed
@@ -2665,11 +2665,11 @@ namespace Gameplay
 			{
 				return;
 			}
-			if (WaitRoomWorld.Instance() == null || ((WorldBase)WaitRoomWorld.Instance()).StateId() != 1)
+			if (WaitRoomWorld.Instance() == null || WaitRoomWorld.Instance().StateId() != 1)
 			{
 				return;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(Game.Instance.footShadow) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(Game.Instance.footShadow);
 			gameObject.transform.parent = this.GetGameObject().transform;
 			// The foot shadow is added only in wait-room state 1. It also hides the name.
 			gameObject.transform.localPosition = new Vector3(0f, 0.2663479f, 0f);
@@ -2812,7 +2812,7 @@ namespace Gameplay
 			{
 				VIPPrivilege privilege = config.privileges[privilegeIndex];
 				int choice = this.vipChoices[privilegeIndex];
-				int[] values = ((int)this.CurrentGender() == 0) ? privilege.male_values : privilege.female_values;
+				int[] values = (this.CurrentGender() == 0) ? privilege.male_values : privilege.female_values;
 				// A stored choice outside the gender's value array returns 0 instead of indexing
 				// out of range.
 				if (choice < 0 || choice >= values.Length)
@@ -2839,7 +2839,7 @@ namespace Gameplay
 			{
 				if (this.vipChoices.ContainsKey(i))
 				{
-					int[] values = ((int)this.CurrentGender() == 0) ? privileges[i].male_values : privileges[i].female_values;
+					int[] values = (this.CurrentGender() == 0) ? privileges[i].male_values : privileges[i].female_values;
 					int choice = this.vipChoices[i];
 					// Out-of-range choices are clamped into the stored dictionary, for example a
 					// choice of 5 with 3 values becomes 2. This keeps the lookups below inside the
@@ -2863,7 +2863,7 @@ namespace Gameplay
 			{
 				VIPPrivilege colorPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 1);
 				int colorIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 1);
-				this.NameColor(((int)this.CurrentGender() == 0) ? ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.male_values, colorIndex)) : ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.female_values, colorIndex)));
+				this.NameColor((this.CurrentGender() == 0) ? ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.male_values, colorIndex)) : ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.female_values, colorIndex)));
 			}
 			else
 			{
@@ -2873,7 +2873,7 @@ namespace Gameplay
 			{
 				VIPPrivilege standPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 2);
 				int standIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 2);
-				int standTemplateId = ((int)this.CurrentGender() == 0) ? ExtendedArray.Get<int>(standPrivilege.male_values, standIndex) : ExtendedArray.Get<int>(standPrivilege.female_values, standIndex);
+				int standTemplateId = (this.CurrentGender() == 0) ? ExtendedArray.Get<int>(standPrivilege.male_values, standIndex) : ExtendedArray.Get<int>(standPrivilege.female_values, standIndex);
 				AnimationTemplate standTemplate = Metadata.Template.GetValue(standTemplateId) as AnimationTemplate;
 				if (standTemplate != null)
 				{
@@ -2888,7 +2888,7 @@ namespace Gameplay
 			{
 				VIPPrivilege walkPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 3);
 				int walkIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 3);
-				int walkTemplateId = ((int)this.CurrentGender() == 0) ? ExtendedArray.Get<int>(walkPrivilege.male_values, walkIndex) : ExtendedArray.Get<int>(walkPrivilege.female_values, walkIndex);
+				int walkTemplateId = (this.CurrentGender() == 0) ? ExtendedArray.Get<int>(walkPrivilege.male_values, walkIndex) : ExtendedArray.Get<int>(walkPrivilege.female_values, walkIndex);
 				AnimationTemplate walkTemplate = Metadata.Template.GetValue(walkTemplateId) as AnimationTemplate;
 				if (walkTemplate != null)
 				{
@@ -3505,7 +3505,7 @@ namespace Gameplay
 			{
 				return this.CurrentStandClipName();
 			}
-			if ((int)this.CurrentGender() == 0)
+			if (this.CurrentGender() == 0)
 			{
 				// An empty actions array for the group would make this Range(0, 0) index fail.
 				return idleActionGroup.actions_boy[UnityEngine.Random.Range(0, idleActionGroup.actions_boy.Length)];
@@ -3656,7 +3656,7 @@ namespace Gameplay
 			if (this.vipChoices.ContainsKey(0))
 			{
 				int index = this.vipChoices[0];
-				Color color = ((int)this.CurrentGender() == 0) ? ColorHelper.a(vipConfig.privileges[0].male_values[index]) : ColorHelper.a(vipConfig.privileges[0].female_values[index]);
+				Color color = (this.CurrentGender() == 0) ? ColorHelper.a(vipConfig.privileges[0].male_values[index]) : ColorHelper.a(vipConfig.privileges[0].female_values[index]);
 				return color;
 			}
 			return Color.white;

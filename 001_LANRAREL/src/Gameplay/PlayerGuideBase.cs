@@ -262,11 +262,11 @@ namespace Gameplay
             }
             // Reference comparisons, so only this exact instance may continue while another guide
             // is running.
-            if ((PlayerGuideManager.GlobalCurrentGuide != null) && ((object)PlayerGuideManager.GlobalCurrentGuide != (object)this))
+            if ((PlayerGuideManager.GlobalCurrentGuide != null) && (PlayerGuideManager.GlobalCurrentGuide != this))
             {
                 return false;
             }
-            if (PlayerGuideManager.Instance().IsGuideRunning() && ((object)PlayerGuideManager.Instance().CurrentGuide != (object)this))
+            if (PlayerGuideManager.Instance().IsGuideRunning() && (PlayerGuideManager.Instance().CurrentGuide != this))
             {
                 Debug.Log((("Guide " + this.Template.name) + " has not started because a active guide:" + PlayerGuideManager.Instance().CurrentGuide.Template.name) + " is existed!");
                 return false;

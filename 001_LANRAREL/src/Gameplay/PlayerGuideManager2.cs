@@ -54,9 +54,9 @@ namespace Gameplay
 				// RoleCreateRoom serves two cases: a local player id of zero or less means role
 				// creation, a positive id means the wait hall.
 				case GameStatusBase.WorldTypeDefine.RoleCreateWorld:
-					return WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom && !(((Player)LocalPlayer.GetInstance()).GetId() > 0L);
+					return WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom && !(LocalPlayer.GetInstance().GetId() > 0L);
 				case GameStatusBase.WorldTypeDefine.WaitHall:
-					return WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom && ((Player)LocalPlayer.GetInstance()).GetId() > 0L;
+					return WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom && LocalPlayer.GetInstance().GetId() > 0L;
 				case GameStatusBase.WorldTypeDefine.WaitingRoom:
 					return WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom;
 				default:

@@ -136,8 +136,8 @@ namespace Gameplay
                 break;
             }
             SetLastGameMode(GameMode.StarNormal);
-            SetChosenDifficulty((byte)10);
-            SetDefaultDifficulty((byte)5);
+            SetChosenDifficulty(10);
+            SetDefaultDifficulty(5);
             SetSceneIndex(0);
             SetDefaultMusicDifficulty(1);
             SetTimeStamp(0L);
@@ -163,8 +163,8 @@ namespace Gameplay
                 break;
             }
             SetLastGameMode(GameMode.StarNormal);
-            SetChosenDifficulty((byte)10);
-            SetDefaultDifficulty((byte)5);
+            SetChosenDifficulty(10);
+            SetDefaultDifficulty(5);
             SetSceneIndex(0);
             SetDefaultMusicDifficulty(1);
             SetTimeStamp(0L);

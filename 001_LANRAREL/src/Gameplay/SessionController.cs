@@ -348,7 +348,7 @@ namespace Gameplay
 			if (notify != null)
 			{
 				string text = Config.Item<BabyConfig>().WorkBabyExpGet;
-				string jobName = Config.Item<BabyConfig>().jobNames[(int)notify.work_type];
+				string jobName = Config.Item<BabyConfig>().jobNames[notify.work_type];
 				text = string.Format(text, new object[]
 				{
 					notify.baby_name.getString(),
@@ -654,7 +654,7 @@ namespace Gameplay
 				return HandleResult.OK;
 			}
 			LocalPlayer.GetInstance().ClubId(factionCreate_Re.factionid);
-			RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
+			RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), 0);
 			PlayerIdMapper.GetInstance().HandleFactionCreate(p);
 			return HandleResult.OK;
 		}
@@ -771,7 +771,7 @@ namespace Gameplay
 			{
 				string text2 = string.Format(clubString.kickOutMsgToOther, factionExpel_Re.expellee_name.getString());
 				ChatMessenger.d(text2);
-				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
+				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), 0);
 			}
 			return HandleResult.OK;
 		}
@@ -812,7 +812,7 @@ namespace Gameplay
 				RequestSender.SendFactionEx();
 				if (factionInvite_Re.flag == 1)
 				{
-					RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
+					RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), 0);
 				}
 			}
 			else if (factionInvite_Re.flag == 2)
@@ -861,7 +861,7 @@ namespace Gameplay
 			if (factionJoinNotify.roleid == LocalPlayer.GetInstance().GetId())
 			{
 				LocalPlayer.GetInstance().ClubId(factionJoinNotify.factionid);
-				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
+				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), 0);
 				if (this.OnFactionJoined != null)
 				{
 					this.OnFactionJoined(factionJoinNotify);
@@ -917,7 +917,7 @@ namespace Gameplay
 		private HandleResult OnFactionMasterUpdateNotify(Protocol p)
 		{
 			Debug.Log("_OnProtocol_FactionMasterUpdateNotify");
-			RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
+			RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), 0);
 			PlayerIdMapper.GetInstance().HandleMasterUpdate(p);
 			return HandleResult.OK;
 		}
@@ -1575,7 +1575,7 @@ namespace Gameplay
 			GetServerMusicTopDancers_Re getServerMusicTopDancers_Re = p as GetServerMusicTopDancers_Re;
 			if (getServerMusicTopDancers_Re.retcode != 0)
 			{
-				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(getServerMusicTopDancers_Re.retcode), PopupMessage.MessageBoxStyle.Default, (string)null);
+				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(getServerMusicTopDancers_Re.retcode), PopupMessage.MessageBoxStyle.Default, null);
 				return HandleResult.OK;
 			}
 			return HandleResult.OK;
@@ -1598,7 +1598,7 @@ namespace Gameplay
 			self.ilw = LocalPlayer.GetInstance().DisplayName();
 			self.ilx = (sbyte)LocalPlayer.GetInstance().CurrentGender();
 			self.b = (sbyte)LocalPlayer.GetInstance().DisplayLevel();
-			((uuuu)NoteRegistry.b()).a(self);
+			NoteRegistry.b().a(self);
 			Gender rivalGender = (Gender)((pvpPKNotify.rival.gender != 0) ? 1 : 0);
 			ElsePlayerController rivalPlayer = new ElsePlayerController(pvpPKNotify.rival.name.getString(), rivalGender);
 			rivalPlayer.DisplayLevel((short)pvpPKNotify.rival.level);
@@ -1614,7 +1614,7 @@ namespace Gameplay
 			rival.ilw = pvpPKNotify.rival.name.getString();
 			rival.ilx = (sbyte)pvpPKNotify.rival.gender;
 			rival.b = (sbyte)pvpPKNotify.rival.level;
-			((uuuu)NoteRegistry.b()).a(rival);
+			NoteRegistry.b().a(rival);
 			return HandleResult.OK;
 		}
 		private HandleResult OnPVPOperationRe(Protocol p)
@@ -1794,7 +1794,7 @@ namespace Gameplay
 			});
 			RequestSender.SendSelectRole(createRole_Re.roleinfo.id, Game.Instance.CurLineId);
 			HallRoomPage.IsDemoActive(true);
-			ApiManager.PlatformApi.a(this._roleInfo.id, this._roleInfo.name.ToString(), (long)Game.Instance.CurServerId, Game.Instance.CurServerName, (long)TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
+			ApiManager.PlatformApi.a(this._roleInfo.id, this._roleInfo.name.ToString(), Game.Instance.CurServerId, Game.Instance.CurServerName, TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
 			return HandleResult.OK;
 		}
 		private HandleResult OnSelectRoleRe(Protocol p)
@@ -1854,7 +1854,7 @@ namespace Gameplay
 			RequestSender.SendGetAllArenaMusic();
 			if (LocalPlayer.GetInstance().ClubId() > 0L)
 			{
-				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), (sbyte)0);
+				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), 0);
 			}
 			RequestSender.SendRoleFactionEx();
 			RequestSender.SendFactionEx();
@@ -1906,7 +1906,7 @@ namespace Gameplay
 				if (Game.Instance.NetworkState == NetworkState.Online)
 				{
 					Debug.Log("Send user data, serverid:" + Game.Instance.CurServerId);
-					ApiManager.PlatformApi.a(LocalPlayer.GetInstance().GetId(), LocalPlayer.GetInstance().DisplayName(), (int)LocalPlayer.GetInstance().DisplayLevel(), LocalPlayer.GetInstance().VipLevel(), (long)Game.Instance.CurServerId, Game.Instance.CurServerName, (long)TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
+					ApiManager.PlatformApi.a(LocalPlayer.GetInstance().GetId(), LocalPlayer.GetInstance().DisplayName(), LocalPlayer.GetInstance().DisplayLevel(), LocalPlayer.GetInstance().VipLevel(), Game.Instance.CurServerId, Game.Instance.CurServerName, TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
 				}
 			}
 			return HandleResult.OK;

@@ -80,7 +80,7 @@ namespace Gameplay
                             // checked.
                             foreach (MarryLoversNearGfxConfig.LoversNearGfxItem item in this.loversGfxConfig.loverNearGfxItems)
                             {
-                                if ((Gender)player.CurrentGender() == Gender.Female)
+                                if (player.CurrentGender() == Gender.Female)
                                 {
                                     playerEquipped = this.HasAnyEquip(player, item.femaleEquipIds);
                                 }
@@ -88,7 +88,7 @@ namespace Gameplay
                                 {
                                     playerEquipped = this.HasAnyEquip(player, item.maleEquipIds);
                                 }
-                                if ((Gender)partner.CurrentGender() == Gender.Female)
+                                if (partner.CurrentGender() == Gender.Female)
                                 {
                                     partnerEquipped = this.HasAnyEquip(partner, item.femaleEquipIds);
                                 }
@@ -98,7 +98,7 @@ namespace Gameplay
                                 }
                                 if (playerEquipped && partnerEquipped)
                                 {
-                                    if ((Gender)player.CurrentGender() == Gender.Female)
+                                    if (player.CurrentGender() == Gender.Female)
                                     {
                                         gfxType = (int)item.femaleLoverNearGfx;
                                     }
@@ -123,7 +123,7 @@ namespace Gameplay
                         }
                     }
                     // While the baby info UI reports true, every couple effect is taken off.
-                    BabyInfoController babyInfo = (BabyInfoController)UIControllerManager.GetUIController<BabyInfoController>("UIBabyInfoController");
+                    BabyInfoController babyInfo = UIControllerManager.GetUIController<BabyInfoController>("UIBabyInfoController");
                     if (babyInfo != null && babyInfo.Name())
                     {
                         showGfx = false;
@@ -226,7 +226,7 @@ namespace Gameplay
         /// </summary>
         public static new WaitRoomWorld SetStateId(int stateId)
         {
-            HallRoomPage hallPage = (HallRoomPage)UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
+            HallRoomPage hallPage = UIControllerManager.GetUIController<HallRoomPage>("UIWaitHallController");
             PlayerGuideManager.Instance().TryTriggerEvent("EnterWorldWaitRoom");
             hallPage.ResetRoomPassword();
             ItemRegistry.GetInstance().DisableOthers();
@@ -268,7 +268,7 @@ namespace Gameplay
             {
                 ((WorldBase)Instance()).SetStateId(roomState.GetWaitRoomScenes()[roomState.GetLives()].id);
             }
-            SceneLoader.Load(Game.Instance.waitRoom, ((WorldBase)Instance()).StateId(), new SceneLoader.LoadedCallback(WaitRoomWorld.OnSceneLoaded));
+            SceneLoader.Load(Game.Instance.waitRoom, Instance().StateId(), new SceneLoader.LoadedCallback(WaitRoomWorld.OnSceneLoaded));
             lastStateId = stateId;
             FriendActionHelper.RequestSocialLists();
             return world;
@@ -402,14 +402,14 @@ namespace Gameplay
                 List<MusicInfo> songs = SongLookup.a((MusicGroup)category, roomState.GetGameMode(), difficulty);
                 if (songs.Count > 0)
                 {
-                    roomState.SetTimeStamp((long)(-musicId));
+                    roomState.SetTimeStamp(-musicId);
                     roomState.SetStage(difficulty);
                 }
                 if (RoomState.GetInstance().GetRoomKind() == PlayerRole.c)
                 {
                     RequestSender.SendChooseMusic(1, roomState.GetTimeStamp(), difficulty);
                 }
-                WaitingRoomController waitingRoom = (WaitingRoomController)UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
+                WaitingRoomController waitingRoom = UIControllerManager.GetUIController<WaitingRoomController>("UIWaitingRoomController");
                 waitingRoom.RefreshRoomUI();
             }
         }
@@ -457,7 +457,7 @@ namespace Gameplay
             {
                 return 0f;
             }
-            SceneLoader loader = SceneLoader.Find(Game.Instance.waitRoom, ((WorldBase)Instance()).StateId());
+            SceneLoader loader = SceneLoader.Find(Game.Instance.waitRoom, Instance().StateId());
             if (loader == null) return 0f;
             return loader.Progress();
         }

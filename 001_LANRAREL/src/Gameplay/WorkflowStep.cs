@@ -12,7 +12,7 @@ namespace Gameplay
             // When hds is null, no position is recorded, but hdv is still set.
             if (this.acceptor != null)
             {
-                this.initiator.FaceTowards(((SceneNode)this.acceptor).GetPosition());
+                this.initiator.FaceTowards(this.acceptor.GetPosition());
             }
 
             this.endHandled = true;

@@ -612,7 +612,7 @@ namespace Gameplay
                         // initiator tells the server to end it.
                         if (initiator is LocalPlayer)
                         {
-                            SendRoomActionEnd((sbyte)0);
+                            SendRoomActionEnd(0);
                         }
                         DebugLog.irv("player in mall, action does not create");
                         return true;

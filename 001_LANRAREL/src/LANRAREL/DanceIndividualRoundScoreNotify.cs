@@ -24,15 +24,15 @@ namespace LANRAREL
         public override OctetsStream marshal(OctetsStream _os_)
         {	
 		_os_.marshal(round);
-		_os_.marshal((Marshal)players);
-		_os_.marshal((Marshal)scores);
+		_os_.marshal(players);
+		_os_.marshal(scores);
 		return _os_;
         }
         public override OctetsStream unmarshal(OctetsStream _os_)
         {	
 		round = _os_.unmarshal_int();
-		_os_.unmarshal((Marshal)players);
-		_os_.unmarshal((Marshal)scores);
+		_os_.unmarshal(players);
+		_os_.unmarshal(scores);
 		return _os_;
         }
     }

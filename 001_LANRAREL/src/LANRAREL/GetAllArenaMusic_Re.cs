@@ -43,7 +43,7 @@ namespace LANRAREL
 			os.marshal(localsid);
 			// The vector marshals through its Marshal interface after localsid. Moving it would
 			// change where the fixed fields are read.
-			os.marshal((Marshal)allmusic);
+			os.marshal(allmusic);
 			return os;
 		}
 		
@@ -55,7 +55,7 @@ namespace LANRAREL
 			localsid = os.unmarshal_uint();
 			// This reads into the vector built by the constructor, so allmusic must not be null
 			// here.
-			os.unmarshal((Marshal)allmusic);
+			os.unmarshal(allmusic);
 			return os;
 		}
 	}

@@ -29,14 +29,14 @@ namespace LANRAREL
 		{
 			// localsid follows the variable-length list, so it can only be read once the list has
 			// been read.
-			os.marshal((Marshal)blacklist);
+			os.marshal(blacklist);
 			os.marshal(localsid);
 			return os;
 		}
 		
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
-			os.unmarshal((Marshal)blacklist);
+			os.unmarshal(blacklist);
 			localsid = os.unmarshal_uint();
 			return os;
 		}

@@ -38,7 +38,7 @@ namespace LANRAREL
 			os.marshal(localsid);
 			os.marshal(retcode);
 			os.marshal(roleid);
-			os.marshal((Marshal)sell_items);
+			os.marshal(sell_items);
 			return os;
 		}
 		
@@ -47,7 +47,7 @@ namespace LANRAREL
 			localsid = os.unmarshal_int();
 			retcode = os.unmarshal_int();
 			roleid = os.unmarshal_long();
-			os.unmarshal((Marshal)sell_items);
+			os.unmarshal(sell_items);
 			return os;
 		}
 	}

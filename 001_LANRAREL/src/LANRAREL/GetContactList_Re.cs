@@ -29,14 +29,14 @@ namespace LANRAREL
 		{
 			// localsid is read only after the list, so the list's encoding determines where
 			// localsid is found.
-			os.marshal((Marshal)contactlist);
+			os.marshal(contactlist);
 			os.marshal(localsid);
 			return os;
 		}
 		
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
-			os.unmarshal((Marshal)contactlist);
+			os.unmarshal(contactlist);
 			localsid = os.unmarshal_uint();
 			return os;
 		}

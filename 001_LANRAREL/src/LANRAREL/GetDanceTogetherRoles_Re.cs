@@ -34,7 +34,7 @@ namespace LANRAREL
 		{
 			// localsid follows the list, so it is read only after the list has been read.
 			os.marshal(roleid);
-			os.marshal((Marshal)dance_togehers);
+			os.marshal(dance_togehers);
 			os.marshal(localsid);
 			return os;
 		}
@@ -42,7 +42,7 @@ namespace LANRAREL
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 			roleid = os.unmarshal_long();
-			os.unmarshal((Marshal)dance_togehers);
+			os.unmarshal(dance_togehers);
 			localsid = os.unmarshal_int();
 			return os;
 		}

@@ -44,7 +44,7 @@ namespace LANRAREL
 			os.marshal(localsid);
 			// The list goes last. Adding a field after it means both methods must also read and
 			// write it after the list.
-			os.marshal((Marshal)champions);
+			os.marshal(champions);
 			return os;
 		}
 		
@@ -54,7 +54,7 @@ namespace LANRAREL
 			roleid = os.unmarshal_long();
 			serverid = os.unmarshal_int();
 			localsid = os.unmarshal_uint();
-			os.unmarshal((Marshal)champions);
+			os.unmarshal(champions);
 			return os;
 		}
 	}

@@ -22,14 +22,14 @@ namespace LANRAREL
 		
 		public override LANRAREL.Common.OctetsStream marshal(LANRAREL.Common.OctetsStream os)
 		{
-			os.marshal((LANRAREL.Common.Marshal)data);
+			os.marshal(data);
 			return os;
 		}
 		
 		public override LANRAREL.Common.OctetsStream unmarshal(LANRAREL.Common.OctetsStream os)
 		{
 			// Reads into the data object the constructor created; it is not reassigned here.
-			os.unmarshal((LANRAREL.Common.Marshal)data);
+			os.unmarshal(data);
 			return os;
 		}
 	}

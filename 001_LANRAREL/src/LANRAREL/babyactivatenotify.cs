@@ -23,14 +23,14 @@ namespace LANRAREL
 			// roleid comes before baby; unmarshal reads in this order and fills the existing baby
 			// object rather than making a new one.
 			os.marshal(roleid);
-			os.marshal((LANRAREL.Common.Marshal)baby);
+			os.marshal(baby);
 			return os;
 		}
 		
 		public override LANRAREL.Common.OctetsStream unmarshal(LANRAREL.Common.OctetsStream os)
 		{
 			roleid = os.unmarshal_long();
-			os.unmarshal((LANRAREL.Common.Marshal)baby);
+			os.unmarshal(baby);
 			return os;
 		}
 	}

@@ -23,14 +23,14 @@ namespace LANRAREL
 			// retcode comes first; baby is always written and read after it, even when retcode
 			// reports a failure.
 			os.marshal(retcode);
-			os.marshal((LANRAREL.Common.Marshal)baby);
+			os.marshal(baby);
 			return os;
 		}
 		
 		public override LANRAREL.Common.OctetsStream unmarshal(LANRAREL.Common.OctetsStream os)
 		{
 			retcode = os.unmarshal_int();
-			os.unmarshal((LANRAREL.Common.Marshal)baby);
+			os.unmarshal(baby);
 			return os;
 		}
 	}

@@ -30,8 +30,8 @@ namespace LANRAREL
 			// this order into the objects made by the constructor.
 			os.marshal(roleid);
 			os.marshal(babyid);
-			os.marshal((LANRAREL.Common.Marshal)active_items);
-			os.marshal((LANRAREL.Common.Marshal)inactive_locations);
+			os.marshal(active_items);
+			os.marshal(inactive_locations);
 			return os;
 		}
 		
@@ -39,8 +39,8 @@ namespace LANRAREL
 		{
 			roleid = os.unmarshal_long();
 			babyid = os.unmarshal_long();
-			os.unmarshal((LANRAREL.Common.Marshal)active_items);
-			os.unmarshal((LANRAREL.Common.Marshal)inactive_locations);
+			os.unmarshal(active_items);
+			os.unmarshal(inactive_locations);
 			return os;
 		}
 	}

@@ -34,8 +34,8 @@ namespace LANRAREL
 			os.marshal(oper);
 			os.marshal(pos);
 			os.marshal(item_locate);
-			os.marshal((LANRAREL.Common.Marshal)active_items);
-			os.marshal((LANRAREL.Common.Marshal)inactive_locations);
+			os.marshal(active_items);
+			os.marshal(inactive_locations);
 			return os;
 		}
 		
@@ -47,8 +47,8 @@ namespace LANRAREL
 			item_locate = os.unmarshal_int();
 			// The vectors are read whatever retcode says, so every message must contain them, even
 			// when they are empty.
-			os.unmarshal((LANRAREL.Common.Marshal)active_items);
-			os.unmarshal((LANRAREL.Common.Marshal)inactive_locations);
+			os.unmarshal(active_items);
+			os.unmarshal(inactive_locations);
 			return os;
 		}
 	}

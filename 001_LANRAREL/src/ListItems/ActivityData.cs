@@ -117,7 +117,7 @@ namespace ListItems
         public override void Bind(UICtrlGroup ctrlGroup)
         {
             group = ctrlGroup;
-            codeInput = (UIInput) ctrlGroup.Get<UIInput>("Input");
+            codeInput = ctrlGroup.Get<UIInput>("Input");
             UIEventListener.Get(ctrlGroup.Get("Button_getAward")).onClick = OnAwardClicked;
         }
 

@@ -300,7 +300,7 @@ namespace ListItems
             {
                 return false;
             }
-            long self = ((global::Gameplay.Player)global::Gameplay.LocalPlayer.GetInstance()).GetId();
+            long self = global::Gameplay.LocalPlayer.GetInstance().GetId();
             List<global::Gameplay.RankPlayer> members = new List<global::Gameplay.RankPlayer>(global::Gameplay.NoteRegistry.b());
             members.AddRange(global::Gameplay.LookerManager.a());
             foreach (global::Gameplay.RankPlayer member in members)
@@ -458,7 +458,7 @@ namespace ListItems
             // The stage reference is cleared before the shared demo child is released.
             if (DemoStage() != null)
             {
-                DemoStage((global::Gameplay.CharacterPresenter) null);
+                DemoStage(null);
                 global::Gameplay.DemoBabyManager.ReleaseDemoBaby();
             }
         }

@@ -31,13 +31,13 @@ static RankManager() {
             lineFriendRankCache = null;
             // Every cached table must have a key here, since RequestTopTable and ClearTableCache
             // index the dictionary directly and would throw on a missing key.
-            tableCache.Add(RankManager.RankTable.PersonalLevel, (LANRAREL.TopTableGet_Re) null);
-            tableCache.Add(RankManager.RankTable.PersonalCash, (LANRAREL.TopTableGet_Re) null);
-            tableCache.Add(RankManager.RankTable.PersonalVip, (LANRAREL.TopTableGet_Re) null);
-            tableCache.Add(RankManager.RankTable.PersonalPopularity, (LANRAREL.TopTableGet_Re) null);
-            tableCache.Add(RankManager.RankTable.PersonalStagePoint, (LANRAREL.TopTableGet_Re) null);
-            tableCache.Add(RankManager.RankTable.FactionLevel, (LANRAREL.TopTableGet_Re) null);
-            tableCache.Add(RankManager.RankTable.Other, (LANRAREL.TopTableGet_Re) null);
+            tableCache.Add(RankManager.RankTable.PersonalLevel, null);
+            tableCache.Add(RankManager.RankTable.PersonalCash, null);
+            tableCache.Add(RankManager.RankTable.PersonalVip, null);
+            tableCache.Add(RankManager.RankTable.PersonalPopularity, null);
+            tableCache.Add(RankManager.RankTable.PersonalStagePoint, null);
+            tableCache.Add(RankManager.RankTable.FactionLevel, null);
+            tableCache.Add(RankManager.RankTable.Other, null);
             tableIds.Add(RankManager.RankTable.PersonalLevel, 1);
             tableIds.Add(RankManager.RankTable.PersonalCash, 2);
             tableIds.Add(RankManager.RankTable.PersonalVip, 3);
@@ -65,13 +65,13 @@ static RankManager() {
             if (lineFriendRankCache != null && lineFriendRankCache.rankstart == rankStart && lineFriendRankCache.rankend == rankEnd) {
                 // Replays the cached reply through the normal handler so listeners fire exactly as
                 // for a fresh reply.
-                OnLineFriendsRankReceived((LANRAREL.IO.Protocol) lineFriendRankCache);
+                OnLineFriendsRankReceived(lineFriendRankCache);
                 return;
             }
             LANRAREL.GetLineFriendsRank msg = new LANRAREL.GetLineFriendsRank();
             msg.rankstart = rankStart;
             msg.rankend = rankEnd;
-            msg.roleid = ((global::Gameplay.Player) global::Gameplay.LocalPlayer.GetInstance()).GetId();
+            msg.roleid = global::Gameplay.LocalPlayer.GetInstance().GetId();
             msg.friend_playerids = new LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.LinePlayerID>();
             global::App.Layout.DebugLog.irv("msg.friend_playerids:", new object[] {});
             for (int i = 0; i < lineFriends.Count; i++) {
@@ -86,14 +86,14 @@ static RankManager() {
             global::App.Layout.DebugLog.irv(
                 "msg.rankstart = {0},msg.rankend = {1},msg.roleid = {2},msg.friend_playerids.size = {3}"
                 , new object[] {msg.rankstart, msg.rankend, msg.roleid, msg.friend_playerids.Count});
-            global::Gameplay.ProtocolSender.SendProtocol((LANRAREL.IO.Protocol) msg);
+            global::Gameplay.ProtocolSender.SendProtocol(msg);
         }
         public static global::Gameplay.HandleResult OnLineFriendsRankReceived(LANRAREL.IO.Protocol protocol) {
             global::App.Layout.DebugLog.irv("_OnProtocol_GetLineFriendsRank_Re", new object[] {});
             LANRAREL.GetLineFriendsRank_Re reply = protocol as LANRAREL.GetLineFriendsRank_Re;
             for (int i = 0; i < reply.line_friends_rank.Count; i++) {
                 LANRAREL.Rpcdata.LineFriendRank
-                rank = (LANRAREL.Rpcdata.LineFriendRank) reply.line_friends_rank[i];
+                rank = reply.line_friends_rank[i];
                 global::App.Layout.DebugLog.irv(
                     "_OnProtocol_GetLineFriendsRank_Re:rank = {0},max_stage_score = {1},roleid = {2},serverid = {3}"
                     , new object[] {
@@ -166,24 +166,24 @@ static RankManager() {
         /// RequestTopTable valid.
         /// </summary>
         public static void ClearTableCache() {
-            tableCache[RankManager.RankTable.PersonalLevel] = (LANRAREL.TopTableGet_Re) null;
-            tableCache[RankManager.RankTable.PersonalCash] = (LANRAREL.TopTableGet_Re) null;
-            tableCache[RankManager.RankTable.PersonalVip] = (LANRAREL.TopTableGet_Re) null;
-            tableCache[RankManager.RankTable.PersonalPopularity] = (LANRAREL.TopTableGet_Re) null;
-            tableCache[RankManager.RankTable.PersonalStagePoint] = (LANRAREL.TopTableGet_Re) null;
-            tableCache[RankManager.RankTable.FactionLevel] = (LANRAREL.TopTableGet_Re) null;
+            tableCache[RankManager.RankTable.PersonalLevel] = null;
+            tableCache[RankManager.RankTable.PersonalCash] = null;
+            tableCache[RankManager.RankTable.PersonalVip] = null;
+            tableCache[RankManager.RankTable.PersonalPopularity] = null;
+            tableCache[RankManager.RankTable.PersonalStagePoint] = null;
+            tableCache[RankManager.RankTable.FactionLevel] = null;
             lineFriendRankCache = null;
         }
         public static void RequestTopTable(int rangeStart, int rangeEnd, RankManager.RankTable table) {
             if (tableCache[table] != null && tableCache[table].rangestart == rangeStart && tableCache[table].rangeend == rangeEnd) {
-                OnTopTableReceived((LANRAREL.IO.Protocol) tableCache[table]);
+                OnTopTableReceived(tableCache[table]);
                 return;
             }
-            global::Gameplay.ProtocolSender.SendProtocol((LANRAREL.IO.Protocol) new LANRAREL.TopTableGet() {
+            global::Gameplay.ProtocolSender.SendProtocol(new LANRAREL.TopTableGet() {
                 rangestart = rangeStart,
                 rangeend = rangeEnd,
                 tableid = tableIds[table],
-                roleid = ((global::Gameplay.Player) global::Gameplay.LocalPlayer.GetInstance()).GetId()
+                roleid = global::Gameplay.LocalPlayer.GetInstance().GetId()
             });
         }
         public static global::Gameplay.HandleResult OnTopTableReceived(LANRAREL.IO.Protocol protocol) {

@@ -260,7 +260,7 @@ class MBBabyInfoUIPlayer : MonoBehaviour
         }
         else
         {
-            SetBabyInfo((BabyBriefInfo)null, 0);
+            SetBabyInfo(null, 0);
         }
     }
 
@@ -623,7 +623,7 @@ namespace ListItems
                 }
                 else
                 {
-                    DemoBabyManager.EnterDemoPlayer(((SceneNode)LocalPlayer.GetInstance()).GetPosition(), ((SceneNode)LocalPlayer.GetInstance()).GetRotation());
+                    DemoBabyManager.EnterDemoPlayer(LocalPlayer.GetInstance().GetPosition(), ((SceneNode)LocalPlayer.GetInstance()).GetRotation());
                 }
                 yield break;
             }
@@ -667,7 +667,7 @@ namespace ListItems
             }
             else if (WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom)
             {
-                demoBabyPosition = ((SceneNode)LocalPlayer.GetInstance()).GetPosition();
+                demoBabyPosition = LocalPlayer.GetInstance().GetPosition();
                 // In the wait room the baby faces the world origin horizontally. A player at the
                 // origin gives a zero direction, which falls back to forward.
                 var lookAtDir = Vector3.zero - demoBabyPosition;

@@ -79,7 +79,7 @@ namespace ListItems
                     this.dlg.SetSelfHeadImage(this.www.texture);
                 }
                 // The head image refresh for the local player runs even when no dialog is open.
-                CoupleManager.Instance().RefreshHeadImage(((Player) LocalPlayer.GetInstance()).GetId());
+                CoupleManager.Instance().RefreshHeadImage(LocalPlayer.GetInstance().GetId());
             }
         }
 
@@ -113,8 +113,8 @@ namespace ListItems
             {
                 // The cached face photo is dropped before it is queried again, so the newly
                 // uploaded image is fetched instead of the stale copy.
-                PhotoCache.Instance.RemoveFacePhoto(Game.Instance.CurServerId, ((Player) LocalPlayer.GetInstance()).GetId(), false);
-                PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, ((Player) LocalPlayer.GetInstance()).GetId(), true, true);
+                PhotoCache.Instance.RemoveFacePhoto(Game.Instance.CurServerId, LocalPlayer.GetInstance().GetId(), false);
+                PhotoCache.Instance.QueryFacePhoto(Game.Instance.CurServerId, LocalPlayer.GetInstance().GetId(), true, true);
             }
         }
 
@@ -329,7 +329,7 @@ namespace ListItems
             }
             else
             {
-                BabyManager.Instance().SelectedRoleId = ((Player) LocalPlayer.GetInstance()).GetId();
+                BabyManager.Instance().SelectedRoleId = LocalPlayer.GetInstance().GetId();
             }
         }
 

@@ -78,7 +78,7 @@ namespace ListItems
 				else
 				{
 					var activity = global::Activities.ActivityManager.GetInstance().GetActivity(waitFor.not_first_hint_activity_id) as global::Activities.AccumulateValueActivity;
-					if (activity != null && ((global::Activities.ActivityAward)activity).IsInTimeWindow() && ((global::Activities.ActivityAward)activity).IsActive())
+					if (activity != null && activity.IsInTimeWindow() && activity.IsActive())
 					{
 						int hintIndex = activity.h();
 						if (hintIndex >= 0)

@@ -660,7 +660,7 @@ namespace ListItems
             this.shopMode = 0;
             // The player's pose is read before the preview is torn down, so the demo player comes
             // back at the same position and rotation.
-            Vector3 position = ((SceneNode) LocalPlayer.GetInstance()).GetPosition();
+            Vector3 position = LocalPlayer.GetInstance().GetPosition();
             Quaternion rotation = ((SceneNode) LocalPlayer.GetInstance()).GetRotation();
             GetActiveSession().StopFlyState();
             GameObject cameraObject = GameObject.Find("FixedCamera");

@@ -174,7 +174,7 @@ namespace ListItems
                     this.rankList.Clear();
                     for (int i = 0; i < r.ranks.Count; ++i)
                     {
-                        GArenaRank rank = (GArenaRank) r.ranks[i];
+                        GArenaRank rank = r.ranks[i];
                         // Gender 0 gets the boy placeholder texture and any other value gets the
                         // girl one. The real photo replaces it later through OnFacePhotoLoaded.
                         this.rankList.Add(new RankEntry
@@ -212,7 +212,7 @@ namespace ListItems
             this.championList.Clear();
             for (int i = 0; i < r.champions.Count; ++i)
             {
-                ArenaChampion champion = (ArenaChampion) r.champions[i];
+                ArenaChampion champion = r.champions[i];
                 this.championList.Add(new ChampionEntry
                 {
                     RoleId = champion.roleid,
@@ -427,9 +427,9 @@ namespace ListItems
             ProtocolSender.SendProtocol(new ArenaGetRank
             {
                 arenaid     = this.currentStarSetId,
-                roleid      = ((Player) LocalPlayer.GetInstance()).GetId(),
+                roleid      = LocalPlayer.GetInstance().GetId(),
                 rank_type = this.showOverallRank ? (byte) 2 : (byte) 1,
-                serverid = ((NetworkSession) NetworkSession.Instance()).ProfileIndex()
+                serverid = NetworkSession.Instance().ProfileIndex()
             });
         }
 

@@ -215,7 +215,7 @@ namespace ListItems
 					_fileNames = new string[count];
 					for (int i = 0; i < count * 2; i++)
 					{
-						_items[i] = EffectPool.a(_itemPrefab).a((Action<GameObject>)null);
+						_items[i] = EffectPool.a(_itemPrefab).a(null);
 						_transforms[i] = _items[i].transform;
 					}
 					LayoutItems();

@@ -146,7 +146,7 @@ class UIRankItem : UIListItemBase
                 // -1 means the club is not known yet, so the faction info is requested.
                 if (PlayerIdMapper.Instance().HasFactionInfo(item.PlayerId) == false)
                 {
-                    RequestSender.SendFactionInfo(item.PlayerId, (sbyte)1);
+                    RequestSender.SendFactionInfo(item.PlayerId, 1);
                 }
             }
             else if (item.Category == RankManager.RankTable.Other)

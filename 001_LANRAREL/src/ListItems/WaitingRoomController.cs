@@ -473,7 +473,7 @@ namespace ListItems
 
             // Casts LocalPlayer.GetInstance() and calls GetId without a null check, so these
             // handlers assume a local player exists.
-            Player uuidplayer = ((Player)LocalPlayer.GetInstance());
+            Player uuidplayer = LocalPlayer.GetInstance();
             if (playerId == uuidplayer.GetId())
             {
                 RefreshRoomUI();
@@ -491,7 +491,7 @@ namespace ListItems
                 lookerList.Refresh();
             }
 
-            Player uuidplayer = ((Player)LocalPlayer.GetInstance());
+            Player uuidplayer = LocalPlayer.GetInstance();
             if (playerId == uuidplayer.GetId())
             {
                 RefreshRoomUI();
@@ -509,7 +509,7 @@ namespace ListItems
                 lookerList.Refresh();
             }
 
-            Player uuidplayer = ((Player)LocalPlayer.GetInstance());
+            Player uuidplayer = LocalPlayer.GetInstance();
             if (playerId == uuidplayer.GetId())
             {
                 RefreshRoomUI();
@@ -825,7 +825,7 @@ namespace ListItems
 
         public bool IsRoomPrepared()
         {
-            RankPlayer self = NoteRegistry.b().b(((Player)LocalPlayer.GetInstance()).GetId());
+            RankPlayer self = NoteRegistry.b().b(LocalPlayer.GetInstance().GetId());
             if (self != null)
             {
                 // A player counts as prepared only when the registry entry's state c equals 2. A
@@ -968,7 +968,7 @@ namespace ListItems
         public void OpenPlayerMenu(long playerId)
         {
             Player player = ItemRegistry.GetInstance().FindById(playerId);
-            if (player != null && playerId != ((Player)LocalPlayer.GetInstance()).GetId())
+            if (player != null && playerId != LocalPlayer.GetInstance().GetId())
             {
                 PlayerMenuController menu = UIControllerManager.GetUIController<PlayerMenuController>("UIPlayerMenuController");
                 menu.ShowPlayerMenu(playerId, player.CurrentGender(), player.DisplayName());

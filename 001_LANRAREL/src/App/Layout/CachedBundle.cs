@@ -26,7 +26,7 @@ namespace App.Layout
         public void Dispose()
         {
             this.Dispose2(true);
-            GC.SuppressFinalize((object)this);
+            GC.SuppressFinalize(this);
         }
 
         protected virtual void Dispose2(bool disposing)
@@ -36,13 +36,13 @@ namespace App.Layout
                 return;
             }
 
-            if ((object)download != null && this.CanUnload())
+            if (download != null && this.CanUnload())
             {
                 if (isBundle && download.isDone && download.error == null)
                 {
                     AssetBundle bundle = download.assetBundle;
 
-                    if ((UnityEngine.Object) null != (UnityEngine.Object) bundle)
+                    if (null != bundle)
                     {
                         bundle.Unload(UnloadAllObjects);
                     }
@@ -70,7 +70,7 @@ namespace App.Layout
 
         public override string ToString()
         {
-            return string.Format("_filename ={0}, _isBundle={1}, _counter={2}, _isInWhiteList={3}, url={4}", (object)this.fileName, (object)this.isBundle.ToString(), (object)this.counter.ToString(), (object)this.isInWhiteList.ToString(), (object)this.download.url);
+            return string.Format("_filename ={0}, _isBundle={1}, _counter={2}, _isInWhiteList={3}, url={4}", this.fileName, this.isBundle.ToString(), this.counter.ToString(), this.isInWhiteList.ToString(), this.download.url);
         }
 
         public WWW GetDownload()

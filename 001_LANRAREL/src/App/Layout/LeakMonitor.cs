@@ -30,12 +30,12 @@ namespace App.Layout
       animationLabel.transform.position = new Vector3(0.05f, 0.95f, 0.0f);
       materialLabel.transform.position = new Vector3(0.05f, 0.9f, 0.0f);
       meshLabel.transform.position = new Vector3(0.05f, 0.85f, 0.0f);
-      Object.DontDestroyOnLoad((Object) textureLabel);
-      Object.DontDestroyOnLoad((Object) animationLabel);
-      Object.DontDestroyOnLoad((Object) materialLabel);
-      Object.DontDestroyOnLoad((Object) meshLabel);
+      Object.DontDestroyOnLoad(textureLabel);
+      Object.DontDestroyOnLoad(animationLabel);
+      Object.DontDestroyOnLoad(materialLabel);
+      Object.DontDestroyOnLoad(meshLabel);
       GameObject gameObject = new GameObject("MemoryLeak");
-      Object.DontDestroyOnLoad((Object) gameObject);
+      Object.DontDestroyOnLoad(gameObject);
       textureLabel.transform.parent = gameObject.transform;
       animationLabel.transform.parent = gameObject.transform;
       materialLabel.transform.parent = gameObject.transform;
@@ -52,7 +52,7 @@ namespace App.Layout
     {
       // FindObjectsOfType is slow, so counting is limited to once every 5 seconds however often
       // this is called.
-      if ((double) Time.time - (double) LeakMonitor.lastUpdateTime < 5.0)
+      if ((double) Time.time - LeakMonitor.lastUpdateTime < 5.0)
         return;
       Texture[] textureArray = (Texture[]) Object.FindObjectsOfType(typeof (Texture));
       textureLabel.guiText.text = "Texture: " + textureArray.Length.ToString();

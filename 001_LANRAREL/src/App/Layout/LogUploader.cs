@@ -44,7 +44,7 @@ namespace App.Layout
       bool isLast = lastSession;
       // The second upload flips isLast, so both the backup and current logs are sent whatever the
       // first choice was.
-      LogUploader.UploadLog(issue, desc, isLast, (Action) (() => LogUploader.UploadLog(issue, desc, !isLast, (Action) (() => SysMessageController.Popup(Config.Item<FeedbackString>().feedback_thanks)))));
+      LogUploader.UploadLog(issue, desc, isLast, () => LogUploader.UploadLog(issue, desc, !isLast, () => SysMessageController.Popup(Config.Item<FeedbackString>().feedback_thanks)));
     }
 
     private static void UploadLog(int issue, string description, bool isLast, Action onDone)
@@ -66,15 +66,15 @@ namespace App.Layout
           str4 = LocalPlayer.GetInstance().DisplayName();
         // islast is "last" for the backup log and "curr" for the current one; the role name stays
         // "notlogin" unless that check finds a player.
-        string url = LogUploader.GetUploadUrl() + "?islast=" + (!isLast ? "curr" : "last") + "&timestamp=" + str3 + "&model=" + str2 + "&userid=" + WWW.EscapeURL(NetworkSession.Instance().Account()) + "&issue=" + (object) issue + "&rolename=" + WWW.EscapeURL(str4, System.Text.Encoding.UTF8) + "&version=" + PatchConfig.SystemId;
+        string url = LogUploader.GetUploadUrl() + "?islast=" + (!isLast ? "curr" : "last") + "&timestamp=" + str3 + "&model=" + str2 + "&userid=" + WWW.EscapeURL(NetworkSession.Instance().Account()) + "&issue=" + issue + "&rolename=" + WWW.EscapeURL(str4, System.Text.Encoding.UTF8) + "&version=" + PatchConfig.SystemId;
         WWW w = new WWW(url, System.Text.Encoding.UTF8.GetBytes(str1));
         // The callback runs once the request finishes, whether it succeeded or failed; the
         // response is never read.
-        AsyncTask.Enqueue((AsyncTask) null, (object) null, (AsyncTask.TaskPredicate) (context => w.isDone), (AsyncTask.TaskPredicate) (context =>
+        AsyncTask.Enqueue(null, null, context => w.isDone, context =>
         {
           callback();
           return true;
-        }));
+        });
       }
       else
         callback();

@@ -28,7 +28,7 @@ namespace App.Layout
       this._texture = TextureCache.AcquireCached(this._path);
       // Loaded is set before the download and only cleared when a download fails.
       this.SetLoaded(true);
-      if (!((Object) this._texture == (Object) null))
+      if (!(this._texture == null))
         return;
       this._downloading = true;
       Game.TryDownloadAssetBundle(this._path, new System.Action<WebItem>(this.OnDownloaded));
@@ -40,14 +40,14 @@ namespace App.Layout
       if (this.IsRenderable() && this.HasLoaded())
       {
         texture.shader = Shader.Find("Unlit/Transparent Colored");
-        texture.mainTexture = (Texture) this._texture;
+        texture.mainTexture = this._texture;
         // Turning the object off and on again makes the widget pick up a texture that arrived
         // after it was first shown.
         if (this._needsRefresh)
         {
           this._needsRefresh = false;
-          ((Component) texture).gameObject.SetActive(false);
-          ((Component) texture).gameObject.SetActive(true);
+          texture.gameObject.SetActive(false);
+          texture.gameObject.SetActive(true);
         }
         texture.alpha = 1f;
       }
@@ -65,12 +65,12 @@ namespace App.Layout
       TextureLoader.RenderCondition canRender = condition;
       UITexture target = texture;
       target.alpha = 0.0f;
-      this._task = AsyncTask.Enqueue((AsyncTask) null, (object) null, (AsyncTask.TaskPredicate) (context => this.IsRenderable()), (AsyncTask.TaskPredicate) (context =>
+      this._task = AsyncTask.Enqueue(null, null, context => this.IsRenderable(), context =>
       {
         if (canRender == null || canRender())
           this.ApplyTexture(target);
         return true;
-      }));
+      });
     }
 
     /// <summary>
@@ -80,9 +80,9 @@ namespace App.Layout
     {
       if (this._task != null)
         AsyncTask.Cancel(this._task);
-      if ((Object) this._texture != (Object) null)
+      if (this._texture != null)
         TextureCache.ReleaseEntry(this._path);
-      this._texture = (Texture2D) null;
+      this._texture = null;
       this._released = true;
     }
 
@@ -93,7 +93,7 @@ namespace App.Layout
 
     public static bool IsUsable(TextureLoader loader)
     {
-      return loader != null && loader.HasLoaded() && (loader._downloading || !((Object) loader._texture == (Object) null)) && !TextureCache.IsTextureStale(loader._path, loader._texture);
+      return loader != null && loader.HasLoaded() && (loader._downloading || !(loader._texture == null)) && !TextureCache.IsTextureStale(loader._path, loader._texture);
     }
 
     public bool SameAsset(TextureLoader other)
@@ -106,7 +106,7 @@ namespace App.Layout
       // Also returns true after a load fails, since loaded is then false.
       if (!this.HasLoaded())
         return true;
-      return (Object) this._texture != (Object) null;
+      return this._texture != null;
     }
 
     public bool HasLoaded()
@@ -131,12 +131,12 @@ namespace App.Layout
         // The cache is checked again because another loader may have filled it during the
         // download.
         this._texture = TextureCache.AcquireCached(this._path);
-        if ((Object) this._texture != (Object) null)
+        if (this._texture != null)
         {
           this._needsRefresh = true;
           item.Dispose();
         }
-        else if (ExtendedString.IsNullOrEmpty(item.error) && (Object) item.assetBundle != (Object) null && (Object) item.assetBundle.mainAsset != (Object) null)
+        else if (ExtendedString.IsNullOrEmpty(item.error) && item.assetBundle != null && item.assetBundle.mainAsset != null)
         {
           this._texture = TextureCache.AcquireFromWeb(item);
           item.assetBundle.Unload(false);

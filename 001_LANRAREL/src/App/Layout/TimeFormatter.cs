@@ -45,7 +45,7 @@ namespace App.Layout
 
     public static System.DateTime FromUnixTime(int seconds)
     {
-      return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds((double) seconds).ToLocalTime();
+      return new System.DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(seconds).ToLocalTime();
     }
 
     public static int ToUnixTime(System.DateTime time)

@@ -23,7 +23,7 @@ namespace App.Layout
 
     public void CollectTweensFrom(Transform root, bool recursive)
     {
-      foreach (UITweener component in ((Component) root).gameObject.GetComponents<UITweener>())
+      foreach (UITweener component in root.gameObject.GetComponents<UITweener>())
         this.RegisterTween(component);
       if (!recursive)
         return;
@@ -52,7 +52,7 @@ namespace App.Layout
     {
       this._tweens.Add(tween);
       tween.Reset();
-      ((Behaviour) tween).enabled = false;
+      tween.enabled = false;
       // This replaces any finish handler the tween had, so each tween reports only here.
       tween.onFinished = new UITweener.OnFinished(this.OnTweenFinished);
       tween.style = UITweener.UU.a;
@@ -69,7 +69,7 @@ namespace App.Layout
           // starts them all together.
           current.Play(true);
           current.Reset();
-          ((Behaviour) current).enabled = false;
+          current.enabled = false;
         }
       }
     }
@@ -83,7 +83,7 @@ namespace App.Layout
           UITweener current = enumerator.Current;
           current.Play(false);
           current.Reset();
-          ((Behaviour) current).enabled = false;
+          current.enabled = false;
         }
       }
     }
@@ -138,7 +138,7 @@ namespace App.Layout
       step.sourceDelay = delay;
       step.sourceSequence = remaining;
       step.owner = this;
-      return (IEnumerator) step;
+      return step;
     }
 
     public void Restart()
@@ -150,7 +150,7 @@ namespace App.Layout
     {
       for (int index = 0; index < this._tweens.Count; ++index)
       {
-        ((Behaviour) this._tweens[index]).enabled = true;
+        this._tweens[index].enabled = true;
         if (reset)
           this._tweens[index].Reset();
       }
@@ -161,14 +161,14 @@ namespace App.Layout
       for (int index = 0; index < this._tweens.Count; ++index)
       {
         this._tweens[index].Reset();
-        ((Behaviour) this._tweens[index]).enabled = false;
+        this._tweens[index].enabled = false;
       }
     }
 
     public void DisableAll()
     {
       for (int index = 0; index < this._tweens.Count; ++index)
-        ((Behaviour) this._tweens[index]).enabled = false;
+        this._tweens[index].enabled = false;
     }
 
     private void OnTweenFinished(UITweener tween)
@@ -179,7 +179,7 @@ namespace App.Layout
         {
           UITweener current = enumerator.Current;
           // Waits until every other tween has stopped before moving on.
-          if ((UnityEngine.Object) current != (UnityEngine.Object) tween && ((Behaviour) current).enabled)
+          if (current != tween && current.enabled)
             return;
         }
       }
@@ -219,7 +219,7 @@ namespace App.Layout
         switch (this.state)
         {
           case 0:
-            this.current = (object) new WaitForSeconds(this.sec);
+            this.current = new WaitForSeconds(this.sec);
             this.state = 1;
             return true;
           case 1:

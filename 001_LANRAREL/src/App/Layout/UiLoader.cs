@@ -339,7 +339,7 @@ namespace App.Layout
 					num += ui.Progress;
 				}
 				// The average progress is computed but never used.
-				num /= (float)asw.Length;
+				num /= asw.Length;
 				bool flag = true;
 				UiLoader[] array2 = asw;
 				for (int i = 0; i < array2.Length; i++)

@@ -17,14 +17,14 @@ namespace App.Layout
 
 		private static void LogCertificateDownloaded(WWW www)
 		{
-			Debug.Log((object) ("DowloadCert Over:" + www.bytes.Length));
+			Debug.Log("DowloadCert Over:" + www.bytes.Length);
 		}
 
 		public static void ResetCertificateValidation()
 		{
 			ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
 			needClientCert = false;
-			Debug.Log((object) ("NeedClientCert:" + needClientCert));
+			Debug.Log("NeedClientCert:" + needClientCert);
 		}
 
 		public static IEnumerator DownloadClientCertificate()
@@ -41,18 +41,18 @@ namespace App.Layout
 			{
 				yield return null;
 			}
-			Debug.Log((object) ("web:" + (clientCertWww.error == null ? "no error" : clientCertWww.error)));
+			Debug.Log("web:" + (clientCertWww.error == null ? "no error" : clientCertWww.error));
 			if (clientCertWww.error == null)
 			{
 				needClientCert = true;
 				LogCertificateDownloaded(clientCertWww);
 			}
-			Debug.Log((object) ("NeedClientCert:" + needClientCert));
+			Debug.Log("NeedClientCert:" + needClientCert);
 		}
 
 		protected static bool ValidateServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
 		{
-			Debug.Log((object) ("Certificate:" + certificate.GetName()));
+			Debug.Log("Certificate:" + certificate.GetName());
 			if (errors == SslPolicyErrors.None)
 			{
 				return true;
@@ -64,7 +64,7 @@ namespace App.Layout
 					return true;
 				}
 			}
-			Debug.Log((object) ("CheckValidationResult = false:" + errors));
+			Debug.Log("CheckValidationResult = false:" + errors);
 			return false;
 		}
 
@@ -97,7 +97,7 @@ namespace App.Layout
 			}
 			catch (Exception exception)
 			{
-				Debug.LogError((object) exception.StackTrace.ToString());
+				Debug.LogError(exception.StackTrace.ToString());
 				throw new Exception(exception.Message);
 			}
 			return response;
@@ -122,7 +122,7 @@ namespace App.Layout
 			}
 			catch (Exception exception)
 			{
-				Debug.LogError((object) exception.StackTrace.ToString());
+				Debug.LogError(exception.StackTrace.ToString());
 				throw new Exception(exception.Message);
 			}
 			return response;
@@ -157,13 +157,13 @@ namespace App.Layout
 				{
 					yield return null;
 				}
-				Debug.Log((object) ("web:" + (web.error == null ? "noerror" : web.error)));
+				Debug.Log("web:" + (web.error == null ? "noerror" : web.error));
 				if (web.error == null)
 				{
 					needClientCert = true;
 				}
 			}
-			Debug.Log((object) ("NeedClientCert:" + needClientCert + " " + fileName));
+			Debug.Log("NeedClientCert:" + needClientCert + " " + fileName);
 		}
 
 		public static void TestConnection(bool useClientCert)
@@ -189,20 +189,20 @@ namespace App.Layout
 				stream = response.GetResponseStream();
 				if (contentLength == 0L)
 				{
-					Debug.Log((object) "The file is null");
+					Debug.Log("The file is null");
 					return;
 				}
-				Debug.Log((object) ("^-^:" + contentLength));
+				Debug.Log("^-^:" + contentLength);
 				return;
 			}
 			catch (WebException webException)
 			{
-				Debug.LogError((object) ("WebException : " + webException.StackTrace.ToString()));
+				Debug.LogError("WebException : " + webException.StackTrace.ToString());
 				return;
 			}
 			catch (Exception exception)
 			{
-				Debug.LogError((object) exception);
+				Debug.LogError(exception);
 				return;
 			}
 			finally
@@ -273,7 +273,7 @@ namespace App.Layout
 					}
 					else if (!string.IsNullOrEmpty(currentItem.Www.error) || currentItem.HasFailed())
 					{
-						Debug.LogError((object) ("Invalid item=" + currentItem.SourceFileName));
+						Debug.LogError("Invalid item=" + currentItem.SourceFileName);
 						currentItem = null;
 					}
 				}
@@ -294,7 +294,7 @@ namespace App.Layout
 			{
 				yield return ProcessDownloadQueue();
 			}
-			Debug.Log((object) "Down Load Complete!!!!!");
+			Debug.Log("Down Load Complete!!!!!");
 		}
 
 		private void Prepare()
@@ -338,7 +338,7 @@ namespace App.Layout
 			stream.Write(item.Www.bytes, 0, item.Www.bytes.Length);
 			stream.Close();
 			downloadedSize += item.Www.bytes.Length;
-			Debug.Log((object) ("download " + item.SourceFileName + "done!!!!!!!"));
+			Debug.Log("download " + item.SourceFileName + "done!!!!!!!");
 		}
 
 		private void ParseRemoteManifest(WWW www)
@@ -365,7 +365,7 @@ namespace App.Layout
 			}
 			catch (Exception exception)
 			{
-				Debug.LogError((object) exception);
+				Debug.LogError(exception);
 			}
 		}
 
@@ -394,7 +394,7 @@ namespace App.Layout
 				}
 				catch (Exception exception)
 				{
-					Debug.LogError((object) exception);
+					Debug.LogError(exception);
 				}
 			}
 		}
@@ -411,7 +411,7 @@ namespace App.Layout
 				string destination = PatchConfig.AndroidResourceRoot + "/" + key;
 				if (!IsInsideFolder(PatchConfig.AndroidResourceRoot, destination))
 				{
-					Debug.LogError((object) ("Invalid file name in manifest: " + key));
+					Debug.LogError("Invalid file name in manifest: " + key);
 					continue;
 				}
 				BundleDownloadItem item = new BundleDownloadItem
@@ -442,7 +442,7 @@ namespace App.Layout
 			}
 			catch (Exception exception)
 			{
-				Debug.LogError((object) exception);
+				Debug.LogError(exception);
 			}
 		}
 
@@ -454,20 +454,20 @@ namespace App.Layout
 				string localPath = PatchConfig.AndroidResourceRoot + "/" + key;
 				if (!IsInsideFolder(PatchConfig.AndroidResourceRoot, localPath))
 				{
-					Debug.LogError((object) ("Invalid file name in manifest: " + key));
+					Debug.LogError("Invalid file name in manifest: " + key);
 					continue;
 				}
-				Debug.Log((object) localPath);
+				Debug.Log(localPath);
 				string tableMd5 = localMd5Table.Get(key);
-				Debug.Log((object) (" the table md5 is :" + tableMd5));
+				Debug.Log(" the table md5 is :" + tableMd5);
 				string computedMd5 = Md5Util.GetFileMd5(localPath);
-				Debug.Log((object) (" the computed md5 is :" + computedMd5));
+				Debug.Log(" the computed md5 is :" + computedMd5);
 				if (tableMd5 == computedMd5)
 				{
-					Debug.Log((object) ("the file " + key + " is match....."));
+					Debug.Log("the file " + key + " is match.....");
 					continue;
 				}
-				Debug.Log((object) ("the file " + key + " is mismatch!!!!!!!!!!!!!!!"));
+				Debug.Log("the file " + key + " is mismatch!!!!!!!!!!!!!!!");
 				string source = PatchConfig.AndroidPatchRoot + "/" + key;
 				string destination = PatchConfig.AndroidResourceRoot + "/" + key;
 				BundleDownloadItem item = new BundleDownloadItem

@@ -46,7 +46,7 @@ namespace LANRAREL.Rpcdata
         public override OctetsStream unmarshal(OctetsStream os)
         {
             level = os.unmarshal_short();
-            signature = (Octets) os.unmarshal_Octets();
+            signature = os.unmarshal_Octets();
             server_id = os.unmarshal_int();
 
             return os;

@@ -18,11 +18,11 @@ namespace LANRAREL.Rpcdata
 		
 		public MultipleRateInfo() 
 		{
-		    multiple_rate_type = (sbyte)0;
-		    is_lover_dance_mode = (sbyte)0;
-		    multiple_rate = (float)0;
-		    start_timestamp = (int)0;
-		    end_timestamp = (int)0;
+		    multiple_rate_type = 0;
+		    is_lover_dance_mode = 0;
+		    multiple_rate = 0;
+		    start_timestamp = 0;
+		    end_timestamp = 0;
 		}
 
         public override object Clone()
@@ -53,11 +53,11 @@ namespace LANRAREL.Rpcdata
 		{
 		    // Read order mirrors marshal exactly; a mismatch corrupts every later field of the
 		    // message.
-		    multiple_rate_type = (sbyte)os.unmarshal_sbyte();
-		    is_lover_dance_mode = (sbyte)os.unmarshal_sbyte();
-		    multiple_rate = (float)os.unmarshal_float();
-		    start_timestamp = (int)os.unmarshal_int();
-		    end_timestamp = (int)os.unmarshal_int();
+		    multiple_rate_type = os.unmarshal_sbyte();
+		    is_lover_dance_mode = os.unmarshal_sbyte();
+		    multiple_rate = os.unmarshal_float();
+		    start_timestamp = os.unmarshal_int();
+		    end_timestamp = os.unmarshal_int();
 		    return os;
 		}
 	}

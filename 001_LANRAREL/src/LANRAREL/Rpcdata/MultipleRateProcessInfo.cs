@@ -18,11 +18,11 @@ namespace LANRAREL.Rpcdata
 		
 		public MultipleRateProcessInfo() 
 		{
-		    dance_mode = (int)0;
-		    multiple_rate_type = (int)0;
-		    start_timestamp = (int)0;
-		    end_timestamp = (int)0;
-		    process_state = (sbyte)0;
+		    dance_mode = 0;
+		    multiple_rate_type = 0;
+		    start_timestamp = 0;
+		    end_timestamp = 0;
+		    process_state = 0;
 		}
 
         public override object Clone()
@@ -51,11 +51,11 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Mirrors marshal field for field; changing one side alone misaligns the stream.
-		    dance_mode = (int)os.unmarshal_int();
-		    multiple_rate_type = (int)os.unmarshal_int();
-		    start_timestamp = (int)os.unmarshal_int();
-		    end_timestamp = (int)os.unmarshal_int();
-		    process_state = (sbyte)os.unmarshal_sbyte();
+		    dance_mode = os.unmarshal_int();
+		    multiple_rate_type = os.unmarshal_int();
+		    start_timestamp = os.unmarshal_int();
+		    end_timestamp = os.unmarshal_int();
+		    process_state = os.unmarshal_sbyte();
 		    return os;
 		}
 	}

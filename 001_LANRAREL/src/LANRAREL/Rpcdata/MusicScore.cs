@@ -15,9 +15,9 @@ namespace LANRAREL.Rpcdata
 		
 		public MusicScore() 
 		{
-		    mp3id = (int)0;
-		    dance_mode = (int)0;
-		    score = (int)0;
+		    mp3id = 0;
+		    dance_mode = 0;
+		    score = 0;
 		}
 
         public override object Clone()
@@ -42,9 +42,9 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Read in the same order as marshal writes.
-		    mp3id = (int)os.unmarshal_int();
-		    dance_mode = (int)os.unmarshal_int();
-		    score = (int)os.unmarshal_int();
+		    mp3id = os.unmarshal_int();
+		    dance_mode = os.unmarshal_int();
+		    score = os.unmarshal_int();
 		    return os;
 		}
 	}

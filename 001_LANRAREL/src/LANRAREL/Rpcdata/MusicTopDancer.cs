@@ -15,9 +15,9 @@ namespace LANRAREL.Rpcdata
 		
 		public MusicTopDancer() 
 		{
-		    roleid = (long)0;
+		    roleid = 0;
 		    rolename = new Octets();
-		    score = (int)0;
+		    score = 0;
 		}
 
         public override object Clone()
@@ -42,10 +42,10 @@ namespace LANRAREL.Rpcdata
 
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
-		    roleid = (long)os.unmarshal_long();
+		    roleid = os.unmarshal_long();
 		    // The name is replaced by a freshly read Octets rather than filled in place.
 		    rolename = os.unmarshal_Octets();
-		    score = (int)os.unmarshal_int();
+		    score = os.unmarshal_int();
 		    return os;
 		}
 	}

@@ -17,11 +17,11 @@ namespace LANRAREL.Rpcdata
 		
 		public PVPAeraRole() 
 		{
-		    aeraid = (int)0;
-		    goal = (int)0;
-		    quinella = (int)0;
-		    victory_num = (int)0;
-		    loss_num = (int)0;
+		    aeraid = 0;
+		    goal = 0;
+		    quinella = 0;
+		    victory_num = 0;
+		    loss_num = 0;
 		}
 
         public override object Clone()
@@ -51,11 +51,11 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Must stay in step with marshal.
-		    aeraid = (int)os.unmarshal_int();
-		    goal = (int)os.unmarshal_int();
-		    quinella = (int)os.unmarshal_int();
-		    victory_num = (int)os.unmarshal_int();
-		    loss_num = (int)os.unmarshal_int();
+		    aeraid = os.unmarshal_int();
+		    goal = os.unmarshal_int();
+		    quinella = os.unmarshal_int();
+		    victory_num = os.unmarshal_int();
+		    loss_num = os.unmarshal_int();
 		    return os;
 		}
 	}

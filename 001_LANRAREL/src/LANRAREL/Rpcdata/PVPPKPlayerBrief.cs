@@ -16,10 +16,10 @@ namespace LANRAREL.Rpcdata
 		
 		public PVPPKPlayerBrief() 
 		{
-		    roleid = (long)0;
-		    gender = (byte)0;
+		    roleid = 0;
+		    gender = 0;
 		    name = new Octets();
-		    level = (int)0;
+		    level = 0;
 		}
 
         public override object Clone()
@@ -47,10 +47,10 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Read order mirrors marshal.
-		    roleid = (long)os.unmarshal_long();
-		    gender = (byte)os.unmarshal_byte();
+		    roleid = os.unmarshal_long();
+		    gender = os.unmarshal_byte();
 		    name = os.unmarshal_Octets();
-		    level = (int)os.unmarshal_int();
+		    level = os.unmarshal_int();
 		    return os;
 		}
 	}

@@ -22,15 +22,15 @@ namespace LANRAREL.Rpcdata
 		
 		public PVPPKUnitBrief() 
 		{
-		    roleid = (long)0;
+		    roleid = 0;
 		    name = new Octets();
-		    gender = (byte)0;
-		    level = (int)0;
-		    rank = (int)0;
-		    goal = (int)0;
-		    quinella = (int)0;
-		    aera_victory_rate = (float)0;
-		    global_victory_rate = (float)0;
+		    gender = 0;
+		    level = 0;
+		    rank = 0;
+		    goal = 0;
+		    quinella = 0;
+		    aera_victory_rate = 0;
+		    global_victory_rate = 0;
 		}
 
         public override object Clone()
@@ -70,15 +70,15 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Reads must match the marshal order exactly, including the float pair at the end.
-		    roleid = (long)os.unmarshal_long();
+		    roleid = os.unmarshal_long();
 		    name = os.unmarshal_Octets();
-		    gender = (byte)os.unmarshal_byte();
-		    level = (int)os.unmarshal_int();
-		    rank = (int)os.unmarshal_int();
-		    goal = (int)os.unmarshal_int();
-		    quinella = (int)os.unmarshal_int();
-		    aera_victory_rate = (float)os.unmarshal_float();
-		    global_victory_rate = (float)os.unmarshal_float();
+		    gender = os.unmarshal_byte();
+		    level = os.unmarshal_int();
+		    rank = os.unmarshal_int();
+		    goal = os.unmarshal_int();
+		    quinella = os.unmarshal_int();
+		    aera_victory_rate = os.unmarshal_float();
+		    global_victory_rate = os.unmarshal_float();
 		    return os;
 		}
 	}

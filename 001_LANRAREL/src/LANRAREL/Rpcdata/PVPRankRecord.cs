@@ -18,11 +18,11 @@ namespace LANRAREL.Rpcdata
 		
 		public PVPRankRecord() 
 		{
-		    roleid = (long)0;
+		    roleid = 0;
 		    name = new Octets();
-		    gender = (byte)0;
-		    level = (byte)0;
-		    goal = (int)0;
+		    gender = 0;
+		    level = 0;
+		    goal = 0;
 		}
 
         public override object Clone()
@@ -51,11 +51,11 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Mirrors marshal order and widths.
-		    roleid = (long)os.unmarshal_long();
+		    roleid = os.unmarshal_long();
 		    name = os.unmarshal_Octets();
-		    gender = (byte)os.unmarshal_byte();
-		    level = (byte)os.unmarshal_byte();
-		    goal = (int)os.unmarshal_int();
+		    gender = os.unmarshal_byte();
+		    level = os.unmarshal_byte();
+		    goal = os.unmarshal_int();
 		    return os;
 		}
 	}

@@ -18,12 +18,12 @@ namespace LANRAREL.Rpcdata
 		
 		public PVPRole() 
 		{
-		    pvp_level = (int)0;
-		    pvp_exp = (int)0;
-		    victory_num = (int)0;
-		    loss_num = (int)0;
-		    goal = (int)0;
-		    star = (int)0;
+		    pvp_level = 0;
+		    pvp_exp = 0;
+		    victory_num = 0;
+		    loss_num = 0;
+		    goal = 0;
+		    star = 0;
 		}
 
         public override object Clone()
@@ -54,12 +54,12 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Must stay in step with marshal.
-		    pvp_level = (int)os.unmarshal_int();
-		    pvp_exp = (int)os.unmarshal_int();
-		    victory_num = (int)os.unmarshal_int();
-		    loss_num = (int)os.unmarshal_int();
-		    goal = (int)os.unmarshal_int();
-		    star = (int)os.unmarshal_int();
+		    pvp_level = os.unmarshal_int();
+		    pvp_exp = os.unmarshal_int();
+		    victory_num = os.unmarshal_int();
+		    loss_num = os.unmarshal_int();
+		    goal = os.unmarshal_int();
+		    star = os.unmarshal_int();
 		    return os;
 		}
 	}

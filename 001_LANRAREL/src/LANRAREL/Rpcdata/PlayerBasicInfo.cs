@@ -26,19 +26,19 @@ namespace LANRAREL.Rpcdata
 
 		public PlayerBasicInfo() 
 		{
-		    id = (long)0;
+		    id = 0;
 		    name = new Octets();
-		    gender = (byte)0;
-		    level = (int)0;
-		    hide_mask = (sbyte)0;
+		    gender = 0;
+		    level = 0;
+		    hide_mask = 0;
 		    city = new Octets();
-		    age = (byte)0;
-		    constellation = (sbyte)0;
+		    age = 0;
+		    constellation = 0;
 		    signature = new Octets();
-		    fans_count = (int)0;
-		    vip_level = (int)0;
-		    server_id = (int)0;
-		    blood_type = (sbyte)0;
+		    fans_count = 0;
+		    vip_level = 0;
+		    server_id = 0;
+		    blood_type = 0;
 		}
 
         public override object Clone()

@@ -41,35 +41,35 @@ namespace LANRAREL.Rpcdata
 		
 		public PlayerBriefInfo() 
 		{
-		    id = (long)0;
-		    server_id = (int)0;
+		    id = 0;
+		    server_id = 0;
 		    name = new Octets();
-		    gender = (byte)0;
-		    level = (int)0;
-		    hide_mask = (sbyte)0;
+		    gender = 0;
+		    level = 0;
+		    hide_mask = 0;
 		    city = new Octets();
-		    age = (byte)0;
-		    popularity = (int)0;
-		    constellation = (sbyte)0;
+		    age = 0;
+		    popularity = 0;
+		    constellation = 0;
 		    signature = new Octets();
 		    // The vectors must be non-null before unmarshal because they are filled in place, not
 		    // reassigned.
 		    equipment = new RpcDataVector<GInventory>();
-		    vip_level = (int)0;
-		    factionid = (long)0;
-		    factiontitle = (sbyte)0;
-		    factionlevel = (sbyte)0;
+		    vip_level = 0;
+		    factionid = 0;
+		    factiontitle = 0;
+		    factionlevel = 0;
 		    factionname = new Octets();
 		    factionsimplename = new Octets();
-		    lover = (long)0;
-		    lover_type = (byte)0;
-		    love_value = (int)0;
-		    affection = (int)0;
+		    lover = 0;
+		    lover_type = 0;
+		    love_value = 0;
+		    affection = 0;
 		    love_announce = new Octets();
-		    active_portrait_actionid = (int)0;
-		    ring_level = (short)0;
-		    active_ring_level = (short)0;
-		    ring_status = (byte)0;
+		    active_portrait_actionid = 0;
+		    ring_level = 0;
+		    active_ring_level = 0;
+		    ring_status = 0;
 		    former_names = new RpcDataVector<FormerNameInfo>();
 		}
 

@@ -35,24 +35,24 @@ namespace LANRAREL.Rpcdata
 		
 		public PlayerDanceScore() 
 		{
-		    roleid = (long)0;
-		    result = (byte)0;
-		    rank = (byte)0;
-		    evaluatelevel = (byte)0;
-		    score = (float)0;
-		    exp = (float)0;
-		    coin = (float)0;
-		    combo = (float)0;
-		    accuracy = (float)0;
+		    roleid = 0;
+		    result = 0;
+		    rank = 0;
+		    evaluatelevel = 0;
+		    score = 0;
+		    exp = 0;
+		    coin = 0;
+		    combo = 0;
+		    accuracy = 0;
 		    city = new Octets();
-		    perfect_number = (short)0;
-		    cool_number = (short)0;
-		    good_number = (short)0;
-		    bad_number = (short)0;
-		    miss_number = (short)0;
+		    perfect_number = 0;
+		    cool_number = 0;
+		    good_number = 0;
+		    bad_number = 0;
+		    miss_number = 0;
 		    arena_score = (float)0.0;
-		    arena_acp_addition = (int)0;
-		    arena_buff_addition = (int)0;
+		    arena_acp_addition = 0;
+		    arena_buff_addition = 0;
 		}
 
         public override object Clone()
@@ -111,25 +111,25 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Reads mirror marshal field for field.
-		    roleid = (long)os.unmarshal_long();
-		    result = (byte)os.unmarshal_byte();
-		    rank = (byte)os.unmarshal_byte();
-		    evaluatelevel = (byte)os.unmarshal_byte();
-		    score = (float)os.unmarshal_float();
-		    exp = (float)os.unmarshal_float();
-		    coin = (float)os.unmarshal_float();
-		    combo = (float)os.unmarshal_float();
-		    accuracy = (float)os.unmarshal_float();
+		    roleid = os.unmarshal_long();
+		    result = os.unmarshal_byte();
+		    rank = os.unmarshal_byte();
+		    evaluatelevel = os.unmarshal_byte();
+		    score = os.unmarshal_float();
+		    exp = os.unmarshal_float();
+		    coin = os.unmarshal_float();
+		    combo = os.unmarshal_float();
+		    accuracy = os.unmarshal_float();
 		    city = os.unmarshal_Octets();
-		    perfect_number = (short)os.unmarshal_short();
-		    cool_number = (short)os.unmarshal_short();
-		    good_number = (short)os.unmarshal_short();
-		    bad_number = (short)os.unmarshal_short();
-		    miss_number = (short)os.unmarshal_short();
+		    perfect_number = os.unmarshal_short();
+		    cool_number = os.unmarshal_short();
+		    good_number = os.unmarshal_short();
+		    bad_number = os.unmarshal_short();
+		    miss_number = os.unmarshal_short();
 		    // Arena values are read last, matching their position in marshal.
-		    arena_score = (float)os.unmarshal_float();
-		    arena_acp_addition = (int)os.unmarshal_int();
-		    arena_buff_addition = (int)os.unmarshal_int();
+		    arena_score = os.unmarshal_float();
+		    arena_acp_addition = os.unmarshal_int();
+		    arena_buff_addition = os.unmarshal_int();
 		    return os;
 		}
 	}

@@ -15,9 +15,9 @@ namespace LANRAREL.Rpcdata
 		
 		public PortraitAction() 
 		{
-		    id = (int)0;
+		    id = 0;
 		    expire_time = (int)0;
-		    reserved1 = (long)0;
+		    reserved1 = 0;
 		}
 
         public override object Clone()
@@ -42,9 +42,9 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Must mirror marshal.
-		    id = (int)os.unmarshal_int();
+		    id = os.unmarshal_int();
 		    expire_time = (int)os.unmarshal_int();
-		    reserved1 = (long)os.unmarshal_long();
+		    reserved1 = os.unmarshal_long();
 		    return os;
 		}
 	}

@@ -17,10 +17,10 @@ namespace LANRAREL.Rpcdata
 		
 		public PosInfo() 
 		{
-		    x = (float)0;
-		    y = (float)0;
-		    z = (float)0;
-		    dir = (byte)0;
+		    x = 0;
+		    y = 0;
+		    z = 0;
+		    dir = 0;
 		}
 
         public override object Clone()
@@ -47,10 +47,10 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Mirrors marshal order.
-		    x = (float)os.unmarshal_float();
-		    y = (float)os.unmarshal_float();
-		    z = (float)os.unmarshal_float();
-		    dir = (byte)os.unmarshal_byte();
+		    x = os.unmarshal_float();
+		    y = os.unmarshal_float();
+		    z = os.unmarshal_float();
+		    dir = os.unmarshal_byte();
 		    return os;
 		}
 	}

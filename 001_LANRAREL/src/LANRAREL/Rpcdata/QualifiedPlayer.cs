@@ -24,18 +24,18 @@ namespace LANRAREL.Rpcdata
 
 		public QualifiedPlayer() 
 		{
-		    roleid = (long)0;
-		    gender = (byte)0;
-		    age = (byte)0;
+		    roleid = 0;
+		    gender = 0;
+		    age = 0;
 		    name = new Octets();
 		    city = new Octets();
-		    level = (short)0;
-		    vip_level = (byte)0;
-		    marriage = (int)0;
-		    serverid = (int)0;
-		    online = (int)0;
-		    reserved1 = (int)0;
-		    reserved2 = (int)0;
+		    level = 0;
+		    vip_level = 0;
+		    marriage = 0;
+		    serverid = 0;
+		    online = 0;
+		    reserved1 = 0;
+		    reserved2 = 0;
 		}
 
         public override object Clone()

@@ -15,9 +15,9 @@ namespace LANRAREL.Rpcdata
 		
 		public ReferrerInfo() 
 		{
-		    total_value = (int)0;
-		    used_value = (int)0;
-		    max_convert_id = (short)0;
+		    total_value = 0;
+		    used_value = 0;
+		    max_convert_id = 0;
 		}
 
         public override object Clone()
@@ -42,9 +42,9 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Mirrors marshal.
-		    total_value = (int)os.unmarshal_int();
-		    used_value = (int)os.unmarshal_int();
-		    max_convert_id = (short)os.unmarshal_short();
+		    total_value = os.unmarshal_int();
+		    used_value = os.unmarshal_int();
+		    max_convert_id = os.unmarshal_short();
 		    return os;
 		}
 	}

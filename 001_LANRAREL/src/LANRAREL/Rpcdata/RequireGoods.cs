@@ -18,10 +18,10 @@ namespace LANRAREL.Rpcdata
 
 		public RequireGoods() 
 		{
-		    id = (int)0;
-		    require_id = (long)0;
+		    id = 0;
+		    require_id = 0;
 		    require_name = new Octets();
-		    require_gender = (sbyte)0;
+		    require_gender = 0;
 		    goods = new RpcDataVector<ShoppingDetail>();
 		    content = new Octets();
 		}

@@ -17,10 +17,10 @@ namespace LANRAREL.Rpcdata
 
 		public RewardItem() 
 		{
-		    id = (int)0;
-		    number = (int)0;
+		    id = 0;
+		    number = 0;
 		    expire = (int)0;
-		    bind = (sbyte)0;
+		    bind = 0;
 		    textures = new RpcDataVector<GTextureData>();
 		}
 

@@ -16,10 +16,10 @@ namespace LANRAREL.Rpcdata
 		
 		public RoleFactionApply() 
 		{
-		    factionid = (long)0;
+		    factionid = 0;
 		    factionname = new Octets();
-		    time = (int)0;
-		    faction_population = (int)0;
+		    time = 0;
+		    faction_population = 0;
 		}
 
         public override object Clone()
@@ -46,10 +46,10 @@ namespace LANRAREL.Rpcdata
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
 		    // Mirrors marshal.
-		    factionid = (long)os.unmarshal_long();
+		    factionid = os.unmarshal_long();
 		    factionname = os.unmarshal_Octets();
-		    time = (int)os.unmarshal_int();
-		    faction_population = (int)os.unmarshal_int();
+		    time = os.unmarshal_int();
+		    faction_population = os.unmarshal_int();
 		    return os;
 		}
 	}

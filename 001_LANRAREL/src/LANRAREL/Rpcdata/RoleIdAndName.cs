@@ -14,7 +14,7 @@ namespace LANRAREL.Rpcdata
 		
 		public RoleIdAndName() 
 		{
-		    roleid = (long)0;
+		    roleid = 0;
 		    rolename = new Octets();
 		}
 

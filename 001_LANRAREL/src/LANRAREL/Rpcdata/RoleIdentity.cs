@@ -14,8 +14,8 @@ namespace LANRAREL.Rpcdata
 	    
 		public RoleIdentity() 
 		{
-		    id = (long)0;
-		    server_id = (int)0;
+		    id = 0;
+		    server_id = 0;
 		}
 
         public override object Clone()
@@ -37,8 +37,8 @@ namespace LANRAREL.Rpcdata
 
 		public override OctetsStream unmarshal(OctetsStream os)
 		{
-		    id = (long)os.unmarshal_long();
-		    server_id = (int)os.unmarshal_int();
+		    id = os.unmarshal_long();
+		    server_id = os.unmarshal_int();
 		    return os;
 		}
 	}

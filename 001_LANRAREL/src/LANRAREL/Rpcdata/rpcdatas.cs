@@ -221,7 +221,7 @@ namespace LANRAREL.Rpcdata
 			os.marshal (line_playerid);
 			// The cast to Marshal selects the overload that writes a nested record, so the list is
 			// written by its own marshal method instead of being taken for a plain value.
-			os.marshal ((Marshal)rolelist);
+			os.marshal (rolelist);
 			os.marshal (last_online_time);
 			os.marshal (isfriend);
 			os.marshal (callback_flag);
@@ -234,7 +234,7 @@ namespace LANRAREL.Rpcdata
 			// The list is read into the instance that already exists rather than replaced, so
 			// whatever the stream holds becomes this record's list; Clone relies on that list
 			// never being null.
-			os.unmarshal ((Marshal)rolelist);
+			os.unmarshal (rolelist);
 			last_online_time = os.unmarshal_long ();
 			isfriend = os.unmarshal_int ();
 			callback_flag = os.unmarshal_int ();
@@ -600,7 +600,7 @@ namespace LANRAREL.Rpcdata
 			os.marshal (active_portrait_actionid);
 			// The list sits in the middle of the record, so its encoded length decides where
 			// affection and the ring fields begin when the record is read back.
-			os.marshal ((Marshal)own_portrait_actionids);
+			os.marshal (own_portrait_actionids);
 			os.marshal (affection);
 			os.marshal (ring_level);
 			os.marshal (active_ring_level);
@@ -618,7 +618,7 @@ namespace LANRAREL.Rpcdata
 			// This must read the list in the same position the marshal method writes it, between
 			// active_portrait_actionid and affection; moving it on either side shifts every later
 			// field.
-			os.unmarshal ((Marshal)own_portrait_actionids);
+			os.unmarshal (own_portrait_actionids);
 			affection = os.unmarshal_uint ();
 			ring_level = os.unmarshal_short ();
 			active_ring_level = os.unmarshal_short ();
@@ -685,8 +685,8 @@ namespace LANRAREL.Rpcdata
 		{
 			// The header is written before the body, and unmarshal reads them in the same order;
 			// swapping either side alone makes the body be read as a header.
-			os.marshal ((Marshal)head);
-			os.marshal ((Marshal)body);
+			os.marshal (head);
+			os.marshal (body);
 			return os;
 		}
 
@@ -694,8 +694,8 @@ namespace LANRAREL.Rpcdata
 		{
 			// Header and body are filled in place, so both must already exist; the constructor and
 			// Clone always supply them.
-			os.unmarshal ((Marshal)head);
-			os.unmarshal ((Marshal)body);
+			os.unmarshal (head);
+			os.unmarshal (body);
 			return os;
 		}
     }	// end of class Mail
@@ -798,7 +798,7 @@ namespace LANRAREL.Rpcdata
 			// The attachment list is last, so its variable length affects nothing after it in this
 			// record, but it does affect whatever follows a MailBody in an enclosing Mail or
 			// MailBox.
-			os.marshal ((Marshal)attachobject);
+			os.marshal (attachobject);
 			return os;
 		}
 
@@ -807,7 +807,7 @@ namespace LANRAREL.Rpcdata
 			content = os.unmarshal_Octets ();
 			attachmoney = os.unmarshal_uint ();
 			attachcash = os.unmarshal_uint ();
-			os.unmarshal ((Marshal)attachobject);
+			os.unmarshal (attachobject);
 			return os;
 		}
     }	// end of class MailBody
@@ -835,8 +835,8 @@ namespace LANRAREL.Rpcdata
 		{
 			// System mails come first on the wire and user mails second; unmarshal must keep that
 			// order or the two lists swap.
-			os.marshal ((Marshal)sysmails);
-			os.marshal ((Marshal)usermails);
+			os.marshal (sysmails);
+			os.marshal (usermails);
 			return os;
 		}
 
@@ -844,8 +844,8 @@ namespace LANRAREL.Rpcdata
 		{
 			// Both lists are filled in place, so they must exist before reading; the constructor
 			// creates them empty.
-			os.unmarshal ((Marshal)sysmails);
-			os.unmarshal ((Marshal)usermails);
+			os.unmarshal (sysmails);
+			os.unmarshal (usermails);
 			return os;
 		}
     }	// end of class MailBox
@@ -1415,7 +1415,7 @@ namespace LANRAREL.Rpcdata
 			os.marshal (end_timestamp);
 			// The cast to Marshal makes the vector write itself as a nested record; it is the last
 			// field, so its length affects nothing after it in this record.
-			os.marshal ((Marshal)weekday_vector);
+			os.marshal (weekday_vector);
 			return os;
 		}
 
@@ -1425,7 +1425,7 @@ namespace LANRAREL.Rpcdata
 			start_timestamp = os.unmarshal_int ();
 			end_timestamp = os.unmarshal_int ();
 			// Filled in place, so the vector created by the constructor or Clone must not be null.
-			os.unmarshal ((Marshal)weekday_vector);
+			os.unmarshal (weekday_vector);
 			return os;
 		}
     }	// end of class MultipleRateChangeSummary
