@@ -500,7 +500,7 @@ public class UIChapterRoot : MBRootBase
         ListItemBindingRegistry.Instance().RegisterBinding(
             "CareerSubchapterListSmall",
             _listSubChapter,
-            (lst, type, id) => { Metadata.PlayerGuideStep.ListItemGlitter.SeachType type1 = type; if(type1 != Metadata.PlayerGuideStep.ListItemGlitter.SeachType.Id) return lst.GetItems()[0].GetItemIndex() == id; var subchap = lst as ChapterController.SubchapterEntry; return subchap.Id == id; },
+            (lst, type, id) => { if(type != Metadata.PlayerGuideStep.ListItemGlitter.SeachType.Id) return lst.GetItems()[0].GetItemIndex() == id; var subchap = lst as ChapterController.SubchapterEntry; return subchap.Id == id; },
             null,
             null
         );

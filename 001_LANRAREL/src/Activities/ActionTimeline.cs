@@ -202,9 +202,8 @@ namespace Activities
         /// from version 1 on. A version newer than 1 is logged and left empty, because Dispose has
         /// already run.
         /// </summary>
-        public void Load(System.IO.BinaryReader i)
+        public void Load(System.IO.BinaryReader reader)
         {
-            System.IO.BinaryReader reader = i;
             this.Dispose();
             int version = reader.ReadInt32();
             if(version > 1)
@@ -365,10 +364,8 @@ namespace Activities
         /// Reads one segment clip: frame count, per-beat frame deltas, then note data for every
         /// NoteTrack, offset by the segment's start tick.
         /// </summary>
-        private void LoadSegment(System.IO.BinaryReader i, Segment m)
+        private void LoadSegment(System.IO.BinaryReader reader, Segment segment)
         {
-            System.IO.BinaryReader reader = i;
-            ActionTimeline.Segment ball = m;
             int version = reader.ReadInt32();
             // Only version 0 is accepted; on a newer one the segment keeps its earlier frame data.
             if(version > 0)
@@ -376,12 +373,12 @@ namespace Activities
                 App.Layout.DebugLog.irv("Invalid version={0}, current file version is {1}", new object[]{version, 0});
                 return;
             }
-            ball.frame = reader.ReadInt32();
+            segment.frame = reader.ReadInt32();
             int num2 = ActionTimeline.ReadCount(reader, 4);
-            ball.levelDeltas = new int[num2];
-            ball.levelStarts = new int[num2];
-            int[] array = ball.levelDeltas;
-            int[] array2 = ball.levelStarts;
+            segment.levelDeltas = new int[num2];
+            segment.levelStarts = new int[num2];
+            int[] array = segment.levelDeltas;
+            int[] array2 = segment.levelStarts;
             for (int j = 0; j < array.Length; j++)
             {
                 array[j] = reader.ReadInt32();
@@ -398,7 +395,7 @@ namespace Activities
                 ElementGroup p = array3[k];
                 if (p is NoteTrack)
                 {
-                    ((NoteTrack)p).Read(reader, ball.GetStartTick());
+                    ((NoteTrack)p).Read(reader, segment.GetStartTick());
                 }
             }
         }

@@ -444,7 +444,6 @@ namespace ActivityControllers
 		}
 		private static int GetServerPort ( Metadata.ServerAddress ip , int serverid )
 		{
-			int value = serverid;
 			Metadata.ServerListConfig current = Metadata.Config.Item<Metadata.ServerListConfig> ();
 			for ( int i = 0 ; i != current.zones.Length ; i++ )
 			{
@@ -452,7 +451,7 @@ namespace ActivityControllers
 				for ( int j = 0 ; j != num ; j++ )
 				{
 					Metadata.ServerListConfig.SubServerConfig subServerConfig = current.zones [i].subServers [j];
-					if ( subServerConfig.serverid == value )
+					if ( subServerConfig.serverid == serverid )
 					{
 						int num3 = UnityEngine.Random.Range ( 0 , subServerConfig.ports.Length );
 						return subServerConfig.ports [num3];
@@ -684,8 +683,7 @@ namespace ActivityControllers
 			{
 				LANRAREL.ItemUse itemUse = new LANRAREL.ItemUse ();
 				itemUse.pos = num;
-				LANRAREL.ItemUse rpcData = itemUse;
-				ProtocolSender.SendCommand ( rpcData );
+				ProtocolSender.SendCommand ( itemUse );
 				return true;
 			}
 			return false;
@@ -871,13 +869,12 @@ namespace ActivityControllers
 		}
 		protected override void OnTemplateChanged ( Metadata.LotteryTemplate lt )
 		{
-			Metadata.LotteryTemplate temp = lt;
 			DialogManager.Instance ().GetUI ( typeof ( UITigerLotteryDlg ) , delegate ( Component obj )
 			{
 				this.lotteryDialog.DoModal ();
-				this.lotteryDialog.SetIcon ( temp.element_icons );
+				this.lotteryDialog.SetIcon ( lt.element_icons );
 				this.lotteryDialog.RefreshLotteryNumber ( base.GetTicketCount () );
-				this.lotteryDialog.SetAwardDescribe ( LotteryDisplay.DescribeTemplateAwards ( temp.id ) );
+				this.lotteryDialog.SetAwardDescribe ( LotteryDisplay.DescribeTemplateAwards ( lt.id ) );
 			} );
 		}
 		public bool GetTicketCount ()

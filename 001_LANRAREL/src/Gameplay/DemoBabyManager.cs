@@ -146,10 +146,6 @@ namespace Gameplay {
         /// </summary>
         public static CharacterPresenter BuildDemoBabyScene(Gender gender, RpcDataVector<GInventory> inventory, ValidityCheck validityCheck) {
 
-            // The check is captured for the deferred callback; if it returns false by then, the
-            // lock flags are cleared, copied displays are freed and the preview is not shown.
-            var IsValid = validityCheck;
-
             Vector3 pos = Vector3.zero;
             Quaternion rot = Quaternion.identity;
 
@@ -238,7 +234,9 @@ namespace Gameplay {
                 return demo.Character().AreItemsReady();
             }, (context) => {
 
-                if (IsValid != null && !IsValid()) {
+                // The check is captured for the deferred callback; if it returns false by then, the
+                // lock flags are cleared, copied displays are freed and the preview is not shown.
+                if (validityCheck != null && !validityCheck()) {
                     // Both lock flags must be cleared on every path through the callback, or the
                     // preview would stay locked.
                     ShopController.genderLocked = false;
@@ -283,7 +281,6 @@ namespace Gameplay {
         /// dereferenced without a null check, so a baby must exist.
         /// </summary>
         public static CharacterPresenter BuildBabyScene(ValidityCheck validityCheck) {
-            var IsValid = validityCheck;
             Vector3 pos = Vector3.zero;
             Quaternion rot = Quaternion.identity;
 
@@ -342,7 +339,7 @@ namespace Gameplay {
                     }
                 }
 
-                if (IsValid != null && !IsValid()) {
+                if (validityCheck != null && !validityCheck()) {
                     IsDemoLocked = false;
                     return true;
                 }
@@ -479,9 +476,6 @@ namespace Gameplay {
         }
 
         public static void StartDemoPlayer(Vector3 pos, Quaternion rot) {
-            Vector3 _pos = pos;
-            Quaternion _rot = rot;
-
             if (WorldBase.Current().WorldType() == WorldType.WaitRoom) {
                 maleDemoPlayer.SetRenderersEnabled(false);
                 femaleDemoPlayer.SetRenderersEnabled(false);
@@ -502,7 +496,7 @@ namespace Gameplay {
                 AsyncTask.Enqueue(null, null, readyPredicate, (context) => {
 
                     if (LocalPlayer.GetInstance().HasVisibilityFlag(Player.VisibilityFlag.Body) && WorldBase.Current().WorldType() == WorldType.WaitRoom) {
-                        LocalPlayer.GetInstance().EnterWorld(_pos, _rot, WorldBase.Current().WorldType());
+                        LocalPlayer.GetInstance().EnterWorld(pos, rot, WorldBase.Current().WorldType());
                     }
                     return true;
 
@@ -525,8 +519,6 @@ namespace Gameplay {
         /// scene's "Player/player" object; the wait room places it at the local player.
         /// </summary>
         public static CharacterPresenter BuildRoleCreateDemo(Gender gender, RpcDataVector<GInventory> inventory, ValidityCheck validityCheck) {
-            var IsValid = validityCheck;
-
             Vector3 pos = Vector3.zero;
             Quaternion rot = Quaternion.identity;
 
@@ -598,7 +590,7 @@ namespace Gameplay {
             AsyncTask.Enqueue(null, null, (context) => {
                 return demo.Character().AreItemsReady();
             }, (context) => {
-                if (IsValid != null && !IsValid()) {
+                if (validityCheck != null && !validityCheck()) {
                     IsDemoLocked = false;
                     ShopController.genderLocked = false;
                     if (elements != null) {
@@ -643,7 +635,6 @@ namespace Gameplay {
         /// controller's item displays.
         /// </summary>
         public static CharacterPresenter BuildDefaultDemo(ValidityCheck validityCheck) {
-            var IsValid = validityCheck;
             Vector3 pos = Vector3.zero;
             Quaternion rot = Quaternion.identity;
 
@@ -698,7 +689,7 @@ namespace Gameplay {
                     item.Dispose();
                 }
 
-                if (IsValid != null && !IsValid()) {
+                if (validityCheck != null && !validityCheck()) {
                     IsDemoLocked = false;
                     return true;
                 }

@@ -813,7 +813,6 @@ namespace Gameplay
 
 		public void ShowGfxAt(PlayerGfxType type, Vector3 position, Player source)
 		{
-			Vector3 initPos = position;
 			if (this.gfxPrefabs == null)
 			{
 				this.SelectGfxPrefabs();
@@ -830,7 +829,7 @@ namespace Gameplay
 				{
 					gameObject = this.gfxPrefabs[index].a(delegate(GameObject obj)
 					{
-						obj.transform.position = initPos;
+						obj.transform.position = position;
 					});
 				}
 				else
@@ -1033,16 +1032,15 @@ namespace Gameplay
 
 		public static void LoadDynamicGfx(string name, string gfxPath)
 		{
-			string gfx = name;
-			if (!ExtendedString.IsNullOrEmpty(gfx) && !IsGfxRegistered(gfx))
+			if (!ExtendedString.IsNullOrEmpty(name) && !IsGfxRegistered(name))
 			{
 				// The bundle is expected at "<gfxPath>/<name>.unity3d".
-				string url = string.Format("{0}/{1}.unity3d", gfxPath, gfx);
+				string url = string.Format("{0}/{1}.unity3d", gfxPath, name);
 				Game.TryDownloadAssetBundle(url, new Action<WebItem>(delegate(WebItem web)
 				{
 					// The registry is checked again inside the callback, because another download
 					// of the same effect may have finished first.
-					if (IsGfxRegistered(gfx))
+					if (IsGfxRegistered(name))
 					{
 						return;
 					}
@@ -1050,7 +1048,7 @@ namespace Gameplay
 					{
 						if (web.assetBundle != null)
 						{
-							RegisterGfx(gfx, (GameObject)web.assetBundle.mainAsset);
+							RegisterGfx(name, (GameObject)web.assetBundle.mainAsset);
 						}
 					}
 				}));

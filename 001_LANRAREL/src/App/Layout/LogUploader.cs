@@ -39,17 +39,13 @@ namespace App.Layout
     /// </summary>
     public static void SendIssueReport(int issueId, string description, bool lastSession)
     {
-      int issue = issueId;
-      string desc = description;
-      bool isLast = lastSession;
       // The second upload flips isLast, so both the backup and current logs are sent whatever the
       // first choice was.
-      LogUploader.UploadLog(issue, desc, isLast, () => LogUploader.UploadLog(issue, desc, !isLast, () => SysMessageController.Popup(Config.Item<FeedbackString>().feedback_thanks)));
+      LogUploader.UploadLog(issueId, description, lastSession, () => LogUploader.UploadLog(issueId, description, !lastSession, () => SysMessageController.Popup(Config.Item<FeedbackString>().feedback_thanks)));
     }
 
     private static void UploadLog(int issue, string description, bool isLast, Action onDone)
     {
-      Action callback = onDone;
       string path = LogUploader.GetLogPath();
       if (isLast)
         path = LogUploader.GetBackupLogPath();
@@ -72,12 +68,12 @@ namespace App.Layout
         // response is never read.
         AsyncTask.Enqueue(null, null, context => w.isDone, context =>
         {
-          callback();
+          onDone();
           return true;
         });
       }
       else
-        callback();
+        onDone();
     }
 
     public static string GetLogPath()

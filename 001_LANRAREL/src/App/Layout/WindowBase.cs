@@ -967,15 +967,14 @@ namespace App.Layout {
             if (webitem == null) {
                 yield break;
             }
-            WebItem tempitem = webitem;
             yield return webitem.WaitForDownload();
             // A newer LoadWebTexture call replaced webTexture while waiting; this result is
             // discarded and the callback is not run.
-            if (webTexture != tempitem) {
+            if (webTexture != webitem) {
                 yield break;
             }
             // The callback runs whatever the cache returns.
-            Texture2D tex = TextureCache.AcquireFromWeb(tempitem);
+            Texture2D tex = TextureCache.AcquireFromWeb(webitem);
             if (null != mTexture) {
                 mTexture.material.mainTexture = tex;
             }
