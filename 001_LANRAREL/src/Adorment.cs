@@ -43,7 +43,7 @@ internal class Adorment : ItemDisplay
 		this.IsOnlyMesh = (1 == (adorTemplate.is_only_mesh & 0x01));
 
 		_fileName = adorTemplate.fileName;
-		if (0 == adorTemplate.gender)
+		if (Gender.Male == adorTemplate.gender)
 		{
 			_dir = adorTemplate.boy_model_path;
 		}

@@ -37,7 +37,7 @@ public class CharacterElement : ItemDisplay
         _fileName = EquipTemplate.fileName;
         _name = EquipTemplate.name;
         
-        if (0 == EquipTemplate.gender)
+        if (Gender.Male == EquipTemplate.gender)
         {
             _dir = EquipTemplate.boy_model_path;
         }

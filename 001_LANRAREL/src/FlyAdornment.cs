@@ -29,7 +29,7 @@ class FlyAdornment : ItemDisplay
 
         _fileName = tpl.fileName;
         // Only gender 0 picks the boy path; every other value falls to the girl path.
-        if (0 == tpl.gender)
+        if (Metadata.Gender.Male == tpl.gender)
         {
             _dir = tpl.boy_model_path;
         }

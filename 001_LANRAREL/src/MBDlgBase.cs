@@ -962,7 +962,7 @@ public class MBDlgBase : MonoBehaviour
         if (isShow)
         {
             // player guide
-            if (WorldBase.Current() != null && WorldBase.Current().WorldType() != 0 && PlayerGuideManager.Instance() != null)
+            if (WorldBase.Current() != null && WorldBase.Current().WorldType() != Metadata.WorldType.LoginWorld && PlayerGuideManager.Instance() != null)
             {
                 // The guide event key is "Open" followed by the parent's name and the dialog's
                 // name, with no separator between them.
@@ -984,7 +984,7 @@ public class MBDlgBase : MonoBehaviour
         else
         {
             // player guide
-            if (WorldBase.Current() != null && WorldBase.Current().WorldType() != 0 && PlayerGuideManager.Instance() != null)
+            if (WorldBase.Current() != null && WorldBase.Current().WorldType() != Metadata.WorldType.LoginWorld && PlayerGuideManager.Instance() != null)
             {
                 PlayerGuideManager.Instance().TryTriggerEvent("Close" + this.transform.parent.name + Name);
             }

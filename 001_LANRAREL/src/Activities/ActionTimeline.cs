@@ -58,7 +58,7 @@ namespace Activities
             // group receives its array position as its index.
             this.tracks = new ElementGroup[8];
             int num = 0;
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < SegmentsPerTrack; i++)
             {
                 this.tracks[num] = ElementGroup.Create(TrackType.h, num);
                 num++;

@@ -28,7 +28,7 @@ namespace Activities
 		/// Club ids of zero or below mean no club (see IsNoFaction); -1 is what leave, dismiss and
 		/// reset store.
 		/// </summary>
-		private long factionId = -1L;
+		private long factionId = InvalidFactionId;
 		/// <summary>
 		/// Set from the application list size in HandleFactionEx and decremented locally by
 		/// HandleInviteResult.
@@ -700,7 +700,7 @@ namespace Activities
 		public void HandleMasterUpdate(LANRAREL.IO.Protocol rpc)
 		{
 			LANRAREL.FactionMasterUpdateNotify notify = rpc as LANRAREL.FactionMasterUpdateNotify;
-			long factionDBId = -1;
+			long factionDBId = InvalidFactionId;
 			int memberIndex = -1;
 			int anotherIndex = -1;
 			LANRAREL.Rpcdata.MemberInfo oldMaster = this.FindMember(notify.old_master, ref factionDBId, ref memberIndex);
@@ -757,7 +757,7 @@ namespace Activities
 			LANRAREL.FactionAppoint_Re re = rpc as LANRAREL.FactionAppoint_Re;
 			if (re.retcode == 0)
 			{
-				long factionDBId = -1;
+				long factionDBId = InvalidFactionId;
 				int memberIndex = -1;
 				LANRAREL.Rpcdata.MemberInfo callee = this.FindMember(re.candidate, ref factionDBId, ref memberIndex);
 				if (null != callee)
@@ -852,7 +852,7 @@ namespace Activities
 		public void HandleContributeNotify(LANRAREL.IO.Protocol rpc)
 		{
 			LANRAREL.FactionContributeNotify notify = rpc as LANRAREL.FactionContributeNotify;
-			long factionRecordId = -1;
+			long factionRecordId = InvalidFactionId;
 			int memberIndex = -1;
 			LANRAREL.Rpcdata.MemberInfo member = this.FindMember(notify.roleid, ref factionRecordId, ref memberIndex);
 			// Stays 0 when the member is neither the local player nor found, so
@@ -1201,7 +1201,7 @@ namespace Activities
 		{
 			if (0 == re.retcode)
 			{
-				long originalId = -1;
+				long originalId = InvalidFactionId;
 				string originalName = null;
 				int memberIndex = -1;
 				long diffCont = 0;
@@ -1212,7 +1212,7 @@ namespace Activities
 				{
 					originalId = this.factionId;
 					originalName = this.factionName;
-					this.factionId = -1;
+					this.factionId = InvalidFactionId;
 					this.factionLevel = -1;
 					this.factionName = string.Empty;
 					this.factionSimpleName = string.Empty;
@@ -1300,7 +1300,7 @@ namespace Activities
 				}
 				long originalId = this.factionId;
 				string originalName = this.factionName;
-				this.factionId = -1;
+				this.factionId = InvalidFactionId;
 				this.factionLevel = -1;
 				this.factionName = string.Empty;
 				this.factionSimpleName = string.Empty;
@@ -1479,7 +1479,7 @@ namespace Activities
 			Debug.Log("OnFactionJoinNotify");
 			LANRAREL.FactionJoinNotify notify = rpc as LANRAREL.FactionJoinNotify;
 
-			long factionRecordId = -1;
+			long factionRecordId = InvalidFactionId;
 			int memberIndex = -1;
 			LANRAREL.Rpcdata.MemberInfo callee = this.FindMember(notify.roleid, ref factionRecordId, ref memberIndex);
 			
@@ -1610,7 +1610,7 @@ namespace Activities
 			if (null != this.roleFactionChanged)
 			{
 				// Joiners are reported with -1 and null as their previous club.
-				this.roleFactionChanged(notify.roleid, -1L, null, notify.factionid, notify.factionname.ToString());
+				this.roleFactionChanged(notify.roleid, InvalidFactionId, null, notify.factionid, notify.factionname.ToString());
 			}
 		}
 
@@ -2514,7 +2514,7 @@ namespace Activities
 		/// </summary>
 		private void ResetState()
 		{
-			this.factionId = -1L;
+			this.factionId = InvalidFactionId;
 			this.factionLevel = -1;
 			this.factionName = string.Empty;
 			this.factionSimpleName = string.Empty;
@@ -2618,7 +2618,7 @@ namespace Activities
 		{
 			// Fields
 			private bool joined = false;
-			public long FactionId = -1;
+			public long FactionId = InvalidFactionId;
 			public string FactionName = null;
 			public string SimpleName = null;
 			public long MasterRoleId = -1;

@@ -429,7 +429,7 @@ namespace ActivityControllers
 			}
 			list.Sort(itemComparer);
 			IvtrItem[] listtmp = list.ToArray();
-			IvtrItem[] result = new IvtrItem[8];
+			IvtrItem[] result = new IvtrItem[PageSize];
 			// The list is built before this check. A null name makes Contains throw first, so only
 			// an empty name reaches this return.
 			if (ExtendedString.IsNullOrEmpty(name))
@@ -437,8 +437,8 @@ namespace ActivityControllers
 				return result;
 			}
 			// Unlike GetPagedItems, this counts from 0, so page 1 covers list indices 8..15.
-			int start = pageNo * 8;
-			int end = start + 8;
+			int start = pageNo * PageSize;
+			int end = start + PageSize;
 			if (start >= listtmp.Length)
 			{
 				return result;
@@ -447,7 +447,7 @@ namespace ActivityControllers
 			for (int j = start; j < end && j < listtmp.Length; j++)
 			{
 				result[count++] = listtmp[j];
-				if (count >= 8)
+				if (count >= PageSize)
 				{
 					break;
 				}
@@ -786,7 +786,7 @@ namespace ActivityControllers
 		public int GetPageTotal()
 		{
 			// Pages of 8 over occupied bag slots. 9 items give 2 pages.
-			return (this.GetOccupiedCount() + 8 - 1) / 8;
+			return (this.GetOccupiedCount() + PageSize - 1) / PageSize;
 		}
 		
 		protected void SetOffset(int value)

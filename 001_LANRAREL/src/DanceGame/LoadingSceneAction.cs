@@ -247,19 +247,19 @@ namespace DanceGame
                 // Gender 0 picks the boy lists. Pose arrays are indexed by seat, so each array
                 // needs at least as many entries as there are dancers; the fallback config has one
                 // entry.
-                string scenePoseActionName = player.CurrentGender() == 0 ? global::Activities.CourseController.GetCourseConfig().scene_poseActionName_boy[i] :
+                string scenePoseActionName = player.CurrentGender() == Metadata.Gender.Male ? global::Activities.CourseController.GetCourseConfig().scene_poseActionName_boy[i] :
                                                                         global::Activities.CourseController.GetCourseConfig().scene_poseActionName_girl[i];
                 player.PrepareClip(scenePoseActionName);
 
-                string voteReadyPoseActionName = player.CurrentGender() == 0 ? global::Activities.CourseController.GetCourseConfig().vote_poseActionName_boy[i] :
+                string voteReadyPoseActionName = player.CurrentGender() == Metadata.Gender.Male ? global::Activities.CourseController.GetCourseConfig().vote_poseActionName_boy[i] :
                                                                             global::Activities.CourseController.GetCourseConfig().vote_poseActionName_girl[i];
                 player.PrepareClip(voteReadyPoseActionName);
 
-                string voteWinnerActionName = player.CurrentGender() == 0 ? global::Activities.CourseController.GetCourseConfig().vote_winnerActionName_boy :
+                string voteWinnerActionName = player.CurrentGender() == Metadata.Gender.Male ? global::Activities.CourseController.GetCourseConfig().vote_winnerActionName_boy :
                                                                         global::Activities.CourseController.GetCourseConfig().vote_winnerActionName_girl;
                 player.PrepareClip(voteWinnerActionName);
 
-                string voteNoWinActionName = player.CurrentGender() == 0 ? global::Activities.CourseController.GetCourseConfig().vote_noWinActionName_boy :
+                string voteNoWinActionName = player.CurrentGender() == Metadata.Gender.Male ? global::Activities.CourseController.GetCourseConfig().vote_noWinActionName_boy :
                                                                         global::Activities.CourseController.GetCourseConfig().vote_noWinActionName_girl;
                 player.PrepareClip(voteNoWinActionName);
             }

@@ -10,8 +10,7 @@ namespace Gameplay
 /// </summary>
 internal class ElsePlayerController : Player {
 	/// <summary>
-	/// Public counterpart of the 0.35-second stale-update window that UpdateIdle checks with a
-	/// literal.
+	/// The 0.35-second stale-update window that UpdateIdle checks.
 	/// </summary>
 	public const float StuckTimeout = 0.35f;
 
@@ -126,7 +125,7 @@ internal class ElsePlayerController : Player {
 		// everything else steps at speed times smoothDeltaTime.
 		if (moveDistance > 10000f) {
 			this.SetPosition(MainOffset());
-		} else if (UnityEngine.Time.time - HeadNubTransform() > 0.35f) {
+		} else if (UnityEngine.Time.time - HeadNubTransform() > StuckTimeout) {
 			this.SetPosition(MainOffset());
 		} else {
 			this.Translate2(moveDirection * t, true);

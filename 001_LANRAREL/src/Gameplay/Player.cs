@@ -221,7 +221,7 @@ namespace Gameplay
 
 		protected string clubIconName;
 
-		protected Vector3 nameOffset = new Vector3(0f, 4.8f, 0f);
+		protected Vector3 nameOffset = new Vector3(0f, HeadOffsetHeight, 0f);
 
 		protected AvatarBuilder characterController;
 
@@ -1237,7 +1237,7 @@ namespace Gameplay
 		{
 			// Gender value 0 selects the male pool. Any other value, including Both, selects the
 			// female pool.
-			this.gfxPrefabs = ((this.CurrentGender() == 0) ? maleGfxPrefabs : femaleGfxPrefabs);
+			this.gfxPrefabs = ((this.CurrentGender() == Gender.Male) ? maleGfxPrefabs : femaleGfxPrefabs);
 		}
 
 		/// <summary>
@@ -1249,7 +1249,7 @@ namespace Gameplay
 			ShopAnimation shopAnimation = Config.Item<ShopAnimation>();
 			if (shopAnimation != null)
 			{
-				this.shopAnimClip = ((this.CurrentGender() == 0) ? shopAnimation.boy_anim : shopAnimation.girl_anim);
+				this.shopAnimClip = ((this.CurrentGender() == Gender.Male) ? shopAnimation.boy_anim : shopAnimation.girl_anim);
 				this.PrepareClip(this.shopAnimClip);
 			}
 		}
@@ -1515,7 +1515,7 @@ namespace Gameplay
 
 		public bool IsIdleState()
 		{
-			return this.activeState != null && this.activeState.State() == 0;
+			return this.activeState != null && this.activeState.State() == NonDanceActionState.None;
 		}
 
 		public void SetControlEnabled(bool enable, bool isLocal)
@@ -1532,7 +1532,7 @@ namespace Gameplay
 				if (isLocal && this == LocalPlayer.GetInstance())
 				{
 					NonDanceActionBase parentState = this.bindParent.ActiveState();
-					if (parentState is InteractionActionBase && parentState.State() == 0)
+					if (parentState is InteractionActionBase && parentState.State() == NonDanceActionState.None)
 					{
 						this.bindParent.activeState.EndAction(true, isLocal);
 					}
@@ -2810,7 +2810,7 @@ namespace Gameplay
 			{
 				VIPPrivilege privilege = config.privileges[privilegeIndex];
 				int choice = this.vipChoices[privilegeIndex];
-				int[] values = (this.CurrentGender() == 0) ? privilege.male_values : privilege.female_values;
+				int[] values = (this.CurrentGender() == Gender.Male) ? privilege.male_values : privilege.female_values;
 				// A stored choice outside the gender's value array returns 0 instead of indexing
 				// out of range.
 				if (choice < 0 || choice >= values.Length)
@@ -2837,7 +2837,7 @@ namespace Gameplay
 			{
 				if (this.vipChoices.ContainsKey(i))
 				{
-					int[] values = (this.CurrentGender() == 0) ? privileges[i].male_values : privileges[i].female_values;
+					int[] values = (this.CurrentGender() == Gender.Male) ? privileges[i].male_values : privileges[i].female_values;
 					int choice = this.vipChoices[i];
 					// Out-of-range choices are clamped into the stored dictionary, for example a
 					// choice of 5 with 3 values becomes 2. This keeps the lookups below inside the
@@ -2861,7 +2861,7 @@ namespace Gameplay
 			{
 				VIPPrivilege colorPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 1);
 				int colorIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 1);
-				this.NameColor((this.CurrentGender() == 0) ? ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.male_values, colorIndex)) : ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.female_values, colorIndex)));
+				this.NameColor((this.CurrentGender() == Gender.Male) ? ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.male_values, colorIndex)) : ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.female_values, colorIndex)));
 			}
 			else
 			{
@@ -2871,7 +2871,7 @@ namespace Gameplay
 			{
 				VIPPrivilege standPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 2);
 				int standIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 2);
-				int standTemplateId = (this.CurrentGender() == 0) ? ExtendedArray.Get<int>(standPrivilege.male_values, standIndex) : ExtendedArray.Get<int>(standPrivilege.female_values, standIndex);
+				int standTemplateId = (this.CurrentGender() == Gender.Male) ? ExtendedArray.Get<int>(standPrivilege.male_values, standIndex) : ExtendedArray.Get<int>(standPrivilege.female_values, standIndex);
 				AnimationTemplate standTemplate = Metadata.Template.GetValue(standTemplateId) as AnimationTemplate;
 				if (standTemplate != null)
 				{
@@ -2886,7 +2886,7 @@ namespace Gameplay
 			{
 				VIPPrivilege walkPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 3);
 				int walkIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 3);
-				int walkTemplateId = (this.CurrentGender() == 0) ? ExtendedArray.Get<int>(walkPrivilege.male_values, walkIndex) : ExtendedArray.Get<int>(walkPrivilege.female_values, walkIndex);
+				int walkTemplateId = (this.CurrentGender() == Gender.Male) ? ExtendedArray.Get<int>(walkPrivilege.male_values, walkIndex) : ExtendedArray.Get<int>(walkPrivilege.female_values, walkIndex);
 				AnimationTemplate walkTemplate = Metadata.Template.GetValue(walkTemplateId) as AnimationTemplate;
 				if (walkTemplate != null)
 				{
@@ -3166,9 +3166,9 @@ namespace Gameplay
 				}
 				// The tracked point is 4.8 units above the neck bone, the same head offset used
 				// for the name.
-				if (!FloatUtil.a(this.FollowTransform.position.y + 4.8f - this.trackedPosition.y))
+				if (!FloatUtil.a(this.FollowTransform.position.y + HeadOffsetHeight - this.trackedPosition.y))
 				{
-					this.trackedPosition.y = this.FollowTransform.position.y + 4.8f;
+					this.trackedPosition.y = this.FollowTransform.position.y + HeadOffsetHeight;
 				}
 				if (!FloatUtil.a(this.FollowTransform.position.z - this.trackedPosition.z))
 				{
@@ -3503,7 +3503,7 @@ namespace Gameplay
 			{
 				return this.CurrentStandClipName();
 			}
-			if (this.CurrentGender() == 0)
+			if (this.CurrentGender() == Gender.Male)
 			{
 				// An empty actions array for the group would make this Range(0, 0) index fail.
 				return idleActionGroup.actions_boy[UnityEngine.Random.Range(0, idleActionGroup.actions_boy.Length)];
@@ -3654,7 +3654,7 @@ namespace Gameplay
 			if (this.vipChoices.ContainsKey(0))
 			{
 				int index = this.vipChoices[0];
-				Color color = (this.CurrentGender() == 0) ? ColorHelper.a(vipConfig.privileges[0].male_values[index]) : ColorHelper.a(vipConfig.privileges[0].female_values[index]);
+				Color color = (this.CurrentGender() == Gender.Male) ? ColorHelper.a(vipConfig.privileges[0].male_values[index]) : ColorHelper.a(vipConfig.privileges[0].female_values[index]);
 				return color;
 			}
 			return Color.white;

@@ -160,7 +160,7 @@ class UIRankItem : UIListItemBase
                 Texture_headImage.alpha = 1;
                 if (item.HeadTexture == null)
                 {
-                    Texture_headImage.mainTexture = item.Gender == 0 ? PhotoCache.Instance.boyPhotoTexture : PhotoCache.Instance.girlTexture;
+                    Texture_headImage.mainTexture = item.Gender == Metadata.Gender.Male ? PhotoCache.Instance.boyPhotoTexture : PhotoCache.Instance.girlTexture;
                 }
                 else
                 {
@@ -174,7 +174,7 @@ class UIRankItem : UIListItemBase
                 Texture_headImage.alpha = 1;
                 if (item.HeadTexture == null)
                 {
-                    Texture_headImage.mainTexture = item.Gender == 0 ? PhotoCache.Instance.boyPhotoTexture : PhotoCache.Instance.girlTexture;
+                    Texture_headImage.mainTexture = item.Gender == Metadata.Gender.Male ? PhotoCache.Instance.boyPhotoTexture : PhotoCache.Instance.girlTexture;
                 }
                 else
                 {

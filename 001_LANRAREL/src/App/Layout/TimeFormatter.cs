@@ -18,8 +18,8 @@ namespace App.Layout
     public static void SplitDuration(int seconds, ref int days, ref int hours, ref int minutes, ref int secs)
     {
       int num1 = seconds / TimeFormatter.SecondsPerDay;
-      int num2 = seconds / 3600;
-      int num3 = seconds / 60;
+      int num2 = seconds / TimeFormatter.SecondsPerHour;
+      int num3 = seconds / TimeFormatter.SecondsPerMinute;
       // Fields that are not reached keep their earlier values, so callers must pass zeros.
       if (num1 > 0)
       {
@@ -30,13 +30,13 @@ namespace App.Layout
       else if (num2 > 0)
       {
         hours = num2;
-        seconds -= num2 * 3600;
+        seconds -= num2 * TimeFormatter.SecondsPerHour;
         TimeFormatter.SplitDuration(seconds, ref days, ref hours, ref minutes, ref secs);
       }
       else if (num3 > 0)
       {
         minutes = num3;
-        seconds -= num3 * 60;
+        seconds -= num3 * TimeFormatter.SecondsPerMinute;
         TimeFormatter.SplitDuration(seconds, ref days, ref hours, ref minutes, ref secs);
       }
       else
@@ -104,8 +104,8 @@ namespace App.Layout
         return string.Empty;
       // Units above seconds are shown only when not zero. Example: 3725 gives "01h02m05s" with the
       // configured unit text.
-      string str = (seconds % 60).ToString("D2") + itemBagConfig.second;
-      int num1 = seconds / 60;
+      string str = (seconds % TimeFormatter.SecondsPerMinute).ToString("D2") + itemBagConfig.second;
+      int num1 = seconds / TimeFormatter.SecondsPerMinute;
       if (num1 != 0)
         str = (num1 % 60).ToString("D2") + itemBagConfig.minute + str;
       int num2 = num1 / 60;

@@ -521,7 +521,7 @@ namespace App.Layout
 
 		private Queue<WebItem> pendingItems = new Queue<WebItem>();
 
-		private WebItem[] activeItems = new WebItem[2];
+		private WebItem[] activeItems = new WebItem[MaxCoroutines];
 
 		public void Enqueue(WebItem item, QueuePriority priority)
 		{
@@ -530,7 +530,7 @@ namespace App.Layout
 				return;
 			}
 			pendingItems.Enqueue(item);
-			if (runningCoroutines < 2)
+			if (runningCoroutines < MaxCoroutines)
 			{
 				Game.StartCoroutine(RunDownloads());
 			}
@@ -585,7 +585,7 @@ namespace App.Layout
 
 		private Queue<WebItem> pendingItems = new Queue<WebItem>();
 
-		private WebItem[] activeItems = new WebItem[1];
+		private WebItem[] activeItems = new WebItem[MaxCoroutines];
 
 		public void Enqueue(WebItem item, QueuePriority priority)
 		{
@@ -594,7 +594,7 @@ namespace App.Layout
 				return;
 			}
 			pendingItems.Enqueue(item);
-			if (runningCoroutines < 1)
+			if (runningCoroutines < MaxCoroutines)
 			{
 				Game.StartCoroutine(RunDownloads());
 			}
@@ -638,14 +638,14 @@ namespace App.Layout
 					{
 						item.Handle();
 					}
-					else if (item.retryNumber < 5)
+					else if (item.retryNumber < PatchConfig.MaxRetryCount)
 					{
 						Game.StartCoroutine(RetryAfterDelay(item));
 					}
 					else
 					{
 						item.isCancelDownload = true;
-						DebugLog.LogFormat("====<> Failed download, item={0}, exceed maxRetryNumber={1}", item, 5);
+						DebugLog.LogFormat("====<> Failed download, item={0}, exceed maxRetryNumber={1}", item, PatchConfig.MaxRetryCount);
 					}
 				}
 			}
@@ -718,7 +718,7 @@ namespace App.Layout
 
 		private Queue<WebItem> backgroundQueue = new Queue<WebItem>();
 
-		private WebItem[] activeItems = new WebItem[2];
+		private WebItem[] activeItems = new WebItem[MaxCoroutines];
 
 		public void Enqueue(WebItem item, QueuePriority priority)
 		{
@@ -734,7 +734,7 @@ namespace App.Layout
 		{
 			DebugLog.Assert(!(null == item));
 			queue.Enqueue(item);
-			if (runningCoroutines < 2)
+			if (runningCoroutines < MaxCoroutines)
 			{
 				Game.StartCoroutine(RunDownloads());
 			}
@@ -807,14 +807,14 @@ namespace App.Layout
 					{
 						item.Handle();
 					}
-					else if (item.retryNumber < 5)
+					else if (item.retryNumber < PatchConfig.MaxRetryCount)
 					{
 						Game.StartCoroutine(RetryAfterDelay(item, retryQueue));
 					}
 					else
 					{
 						item.isCancelDownload = true;
-						DebugLog.LogFormat("====<> Failed download, item={0}, exceed maxRetryNumber={1}", item, 5);
+						DebugLog.LogFormat("====<> Failed download, item={0}, exceed maxRetryNumber={1}", item, PatchConfig.MaxRetryCount);
 					}
 				}
 			}
