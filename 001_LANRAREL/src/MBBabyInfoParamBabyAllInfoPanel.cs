@@ -7,6 +7,6 @@ class MBBabyInfoParamBabyAllInfoPanel : MonoBehaviour
     void OnEnable()
     {
         // Copies the id from CoupleManager into BabyManager each time this panel becomes enabled.
-        BabyManager.e().anb = CoupleManager.GetInstance().CurrentCouple.meInfo.id;
+        BabyManager.GetInstance().ViewedRoleId = CoupleManager.GetInstance().CurrentCouple.meInfo.id;
     }
 }

@@ -70,9 +70,9 @@ public class UIBabyChooseJob : MBDlgBase
         if (_JobChooseIdx >= 0)
         {
             BabyManager.BabyDetail babyInfo = this._controller.GetSelectedBabyDetail();
-            if (babyInfo != null && babyInfo.a != null)
+            if (babyInfo != null && babyInfo.Brief != null)
             {
-                BabyRequests.g(babyInfo.a.id, _JobChooseIdx);
+                BabyRequests.g(babyInfo.Brief.id, _JobChooseIdx);
             }
             this.Show(false);
         }

@@ -76,16 +76,12 @@ namespace DanceGame
 			public CBabyBriefInfo m_data { get { return Brief; } }
 			public CBabyBriefInfo Info { get { return Brief; } }
 			public CBabyBriefInfo info { get { return Brief; } }
-			public new CBabyBriefInfo a { get { return Brief; } }
 			public BabyStage curStage { get { return Stage; } }
 			public BabyStage detail_in_stage { get { return Stage; } }
-			public BabyStage anw { get { return Stage; } }
 			public MarshalData Data { get { return StageInfo; } }
 			public MarshalData childInfo { get { return StageInfo; } }
 			public MarshalData baby_data { get { return StageInfo; } }
 			public MarshalData m_pBaby { get { return StageInfo; } }
-			public MarshalData anx { get { return StageInfo; } }
-			public RpcDataVector<GInventory> anz { get { return items; } }
 
 			/// <summary>Takes the stage data of a BabyGet answer: stage and detail blob.</summary>
 			public void ApplyCommonInfo(CBabyCommonInfo common)
@@ -197,7 +193,6 @@ namespace DanceGame
 
 		public static BabyManager Instance() { return instance; }
 		public static BabyManager GetInstance() { return instance; }
-		public static BabyManager e() { return instance; }
 
 		/// <summary>The making data of the local player's baby: the work info.</summary>
 		public static BabyManager GetCurPlayerBabyData() { return instance; }
@@ -223,7 +218,6 @@ namespace DanceGame
 		public long CurRoleId { get { return ViewedRoleId; } set { ViewedRoleId = value; } }
 		public long focusRoleId { get { return ViewedRoleId; } set { ViewedRoleId = value; } }
 		public long _playerID { get { return ViewedRoleId; } set { ViewedRoleId = value; } }
-		public long anb { get { return ViewedRoleId; } set { ViewedRoleId = value; } }
 
 		/// <summary>The baby to select when the list next refreshes; 0 for none.</summary>
 		public long FocusBabyId { get; set; }
@@ -402,7 +396,7 @@ namespace DanceGame
 		#region protocols (handed over by SessionController)
 
 		/// <summary>BabyWorkInfoGet_Re: the work data, for the making screen or the job choice.</summary>
-		public HandleResult a(Protocol p)
+		public HandleResult OnWorkInfoGetRe(Protocol p)
 		{
 			BabyWorkInfoGet_Re re = (BabyWorkInfoGet_Re)p;
 			if (re.retcode != 0)
@@ -430,7 +424,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyWorkCancel_Re: the baby stops working.</summary>
-		public HandleResult b(Protocol p)
+		public HandleResult OnWorkCancelRe(Protocol p)
 		{
 			BabyWorkCancel_Re re = (BabyWorkCancel_Re)p;
 			if (Failed(re.retcode)) { return HandleResult.OK; }
@@ -448,7 +442,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyWorkFinishNotify: the work is done and its reward waits.</summary>
-		public HandleResult c(Protocol p)
+		public HandleResult OnWorkFinishNotify(Protocol p)
 		{
 			BabyWorkFinishNotify notify = (BabyWorkFinishNotify)p;
 			BabyDetail detail = FindDetail(notify.babyid);
@@ -467,7 +461,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyCreateNotify: a pregnancy joins the local player's list.</summary>
-		public HandleResult d(Protocol p)
+		public HandleResult OnCreateNotify(Protocol p)
 		{
 			BabyCreateNotify notify = (BabyCreateNotify)p;
 			HasCreatedFirstBaby = true;
@@ -490,7 +484,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyGet_Re: one baby's stage data, for the screen, a feed or a baby in the world.</summary>
-		public HandleResult e(Protocol p)
+		public HandleResult OnBabyGetRe(Protocol p)
 		{
 			BabyGet_Re re = (BabyGet_Re)p;
 			if (Failed(re.retcode)) { return HandleResult.OK; }
@@ -526,7 +520,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyListGet_Re: a role's list, for the baby screen or a personal card.</summary>
-		public HandleResult f(Protocol p)
+		public HandleResult OnListGetRe(Protocol p)
 		{
 			BabyListGet_Re re = (BabyListGet_Re)p;
 			if (Failed(re.retcode)) { return HandleResult.OK; }
@@ -573,7 +567,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyEquipmentGet_Re: what the baby wears, for its demo model.</summary>
-		public HandleResult g(Protocol p)
+		public HandleResult OnEquipmentGetRe(Protocol p)
 		{
 			BabyEquipmentGet_Re re = (BabyEquipmentGet_Re)p;
 			if (Failed(re.retcode)) { return HandleResult.OK; }
@@ -587,7 +581,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyStage1UpgradeNotify: the pregnancy is born into the cradle.</summary>
-		public HandleResult h(Protocol p)
+		public HandleResult OnStage1UpgradeNotify(Protocol p)
 		{
 			BabyStage1UpgradeNotify notify = (BabyStage1UpgradeNotify)p;
 			Upgrade(notify.stage1_babyid, notify.stage2_baby.id, BabyStage.Cradle, notify.stage2_baby);
@@ -595,7 +589,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyStage2UpgradeNotify: the cradle baby becomes an infant.</summary>
-		public HandleResult i(Protocol p)
+		public HandleResult OnStage2UpgradeNotify(Protocol p)
 		{
 			BabyStage2UpgradeNotify notify = (BabyStage2UpgradeNotify)p;
 			Upgrade(notify.stage2_babyid, notify.stage3_baby.id, BabyStage.Infant, notify.stage3_baby);
@@ -603,7 +597,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyStage3UpgradeNotify: the infant becomes a child.</summary>
-		public HandleResult j(Protocol p)
+		public HandleResult OnStage3UpgradeNotify(Protocol p)
 		{
 			BabyStage3UpgradeNotify notify = (BabyStage3UpgradeNotify)p;
 			Upgrade(notify.stage3_babyid, notify.stage4_baby.id, BabyStage.Child, notify.stage4_baby);
@@ -611,7 +605,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyDelete_Re: abandoning started (delete time set) or was taken back.</summary>
-		public HandleResult k(Protocol p)
+		public HandleResult OnDeleteRe(Protocol p)
 		{
 			BabyDelete_Re re = (BabyDelete_Re)p;
 			if (Failed(re.retcode)) { return HandleResult.OK; }
@@ -625,7 +619,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyDeleteCompleteNotify: the abandoned baby leaves the lists.</summary>
-		public HandleResult l(Protocol p)
+		public HandleResult OnDeleteCompleteNotify(Protocol p)
 		{
 			BabyDeleteCompleteNotify notify = (BabyDeleteCompleteNotify)p;
 			int removed = own.Details.RemoveAll(d => d.Id == notify.babyid) + other.Details.RemoveAll(d => d.Id == notify.babyid);
@@ -639,7 +633,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyModifyNameNotify.</summary>
-		public HandleResult m(Protocol p)
+		public HandleResult OnModifyNameNotify(Protocol p)
 		{
 			BabyModifyNameNotify notify = (BabyModifyNameNotify)p;
 			BabyDetail detail = FindDetail(notify.babyid);
@@ -659,7 +653,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyChangeAstrologyNotify: the pregnancy's sign was chosen.</summary>
-		public HandleResult n(Protocol p)
+		public HandleResult OnChangeAstrologyNotify(Protocol p)
 		{
 			BabyChangeAstrologyNotify notify = (BabyChangeAstrologyNotify)p;
 			BabyDetail detail = FindDetail(notify.babyid);
@@ -673,7 +667,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyChangeGenderNotify: the pregnancy's gender was chosen.</summary>
-		public HandleResult o(Protocol p)
+		public HandleResult OnChangeGenderNotify(Protocol p)
 		{
 			BabyChangeGenderNotify notify = (BabyChangeGenderNotify)p;
 			BabyDetail detail = FindDetail(notify.babyid);
@@ -692,7 +686,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyTalentWingUnactivate_Re: the local player's wing choice.</summary>
-		public HandleResult p(Protocol p)
+		public HandleResult OnTalentWingUnactivateRe(Protocol p)
 		{
 			BabyTalentWingUnactivate_Re re = (BabyTalentWingUnactivate_Re)p;
 			if (Failed(re.retcode)) { return HandleResult.OK; }
@@ -701,7 +695,7 @@ namespace DanceGame
 		}
 
 		/// <summary>BabyTalentWingUnactivateNotify: a viewed baby's wing changed.</summary>
-		public HandleResult q(Protocol p)
+		public HandleResult OnTalentWingUnactivateNotify(Protocol p)
 		{
 			BabyTalentWingUnactivateNotify notify = (BabyTalentWingUnactivateNotify)p;
 			SetUnactiveWing(notify.target_babyid, notify.unactive_wing);

@@ -283,63 +283,63 @@ namespace Gameplay
 		}
 		private HandleResult OnBabyProtocol9112(Protocol p)
 		{
-			return BabyManager.e().e(p);
+			return BabyManager.GetInstance().OnBabyGetRe(p);
 		}
 		private HandleResult OnBabyProtocol9133(Protocol p)
 		{
-			return BabyManager.e().d(p);
+			return BabyManager.GetInstance().OnCreateNotify(p);
 		}
 		private HandleResult OnBabyProtocol9110(Protocol p)
 		{
-			return BabyManager.e().f(p);
+			return BabyManager.GetInstance().OnListGetRe(p);
 		}
 		private HandleResult OnBabyProtocol9132(Protocol p)
 		{
-			return BabyManager.e().m(p);
+			return BabyManager.GetInstance().OnModifyNameNotify(p);
 		}
 		private HandleResult OnBabyProtocol9131(Protocol p)
 		{
-			return BabyManager.e().o(p);
+			return BabyManager.GetInstance().OnChangeGenderNotify(p);
 		}
 		private HandleResult OnBabyProtocol9130(Protocol p)
 		{
-			return BabyManager.e().n(p);
+			return BabyManager.GetInstance().OnChangeAstrologyNotify(p);
 		}
 		private HandleResult OnBabyProtocol9118(Protocol p)
 		{
-			return BabyManager.e().h(p);
+			return BabyManager.GetInstance().OnStage1UpgradeNotify(p);
 		}
 		private HandleResult OnBabyProtocol9119(Protocol p)
 		{
-			return BabyManager.e().i(p);
+			return BabyManager.GetInstance().OnStage2UpgradeNotify(p);
 		}
 		private HandleResult OnBabyProtocol9120(Protocol p)
 		{
-			return BabyManager.e().j(p);
+			return BabyManager.GetInstance().OnStage3UpgradeNotify(p);
 		}
 		private HandleResult OnBabyProtocol9114(Protocol p)
 		{
-			return BabyManager.e().k(p);
+			return BabyManager.GetInstance().OnDeleteRe(p);
 		}
 		private HandleResult OnBabyProtocol9115(Protocol p)
 		{
-			return BabyManager.e().l(p);
+			return BabyManager.GetInstance().OnDeleteCompleteNotify(p);
 		}
 		private HandleResult OnBabyProtocol9126(Protocol p)
 		{
-			return BabyManager.e().p(p);
+			return BabyManager.GetInstance().OnTalentWingUnactivateRe(p);
 		}
 		private HandleResult OnBabyProtocol9156(Protocol p)
 		{
-			return BabyManager.e().q(p);
+			return BabyManager.GetInstance().OnTalentWingUnactivateNotify(p);
 		}
 		private HandleResult OnBabyProtocol9141(Protocol p)
 		{
-			return BabyManager.e().g(p);
+			return BabyManager.GetInstance().OnEquipmentGetRe(p);
 		}
 		private HandleResult OnBabyProtocol9153(Protocol p)
 		{
-			return BabyManager.e().b(p);
+			return BabyManager.GetInstance().OnWorkCancelRe(p);
 		}
 		private HandleResult OnBabyWorkExpDeltaNotify(Protocol p)
 		{
@@ -383,11 +383,11 @@ namespace Gameplay
 		}
 		private HandleResult OnBabyProtocol9151(Protocol p)
 		{
-			return BabyManager.e().a(p);
+			return BabyManager.GetInstance().OnWorkInfoGetRe(p);
 		}
 		private HandleResult OnBabyProtocol9129(Protocol p)
 		{
-			return BabyManager.e().c(p);
+			return BabyManager.GetInstance().OnWorkFinishNotify(p);
 		}
 		private HandleResult OnBabyWorkCancelNotify(Protocol p)
 		{

@@ -201,24 +201,24 @@ class MBBabyInfoUIPlayer : MonoBehaviour
 
         BabyBriefInfo bbi = new BabyBriefInfo();
 
-        bbi.BabyPeriod = babyDetailData.anw;
+        bbi.BabyPeriod = babyDetailData.Stage;
 
-        switch (babyDetailData.anw)
+        switch (babyDetailData.Stage)
         {
             case BabyManager.BabyStage.b:
-                GBabyStage2Info gbs2i = babyDetailData.anx as GBabyStage2Info;
+                GBabyStage2Info gbs2i = babyDetailData.StageInfo as GBabyStage2Info;
                 bbi.Identity = new BabyBasicInfo();
                 bbi.Identity.BabyId = gbs2i.id;
                 bbi.Identity.Gender = gbs2i.gender;
                 break;
             case BabyManager.BabyStage.c:
-                GBabyStage3Info gbs3i = babyDetailData.anx as GBabyStage3Info;
+                GBabyStage3Info gbs3i = babyDetailData.StageInfo as GBabyStage3Info;
                 bbi.Identity = new BabyBasicInfo();
                 bbi.Identity.BabyId = gbs3i.id;
                 bbi.Identity.Gender = gbs3i.gender;
                 break;
             case BabyManager.BabyStage.d:
-                GBabyStage4Info gbs4i = babyDetailData.anx as GBabyStage4Info;
+                GBabyStage4Info gbs4i = babyDetailData.StageInfo as GBabyStage4Info;
                 bbi.Identity = new BabyBasicInfo();
                 bbi.Identity.BabyId = gbs4i.id;
                 bbi.Identity.Gender = gbs4i.gender;
@@ -242,17 +242,17 @@ class MBBabyInfoUIPlayer : MonoBehaviour
                 break;
         }
 
-        bbi.Inventory = babyDetailData.anz;
+        bbi.Inventory = babyDetailData.items;
 
         return bbi;
     }
 
     public void SetBabyInfo(BabyManager.BabyDetail curBabyDetailData)
     {
-        BabyManager babyService = BabyManager.e();
+        BabyManager babyService = BabyManager.GetInstance();
 
         // Stage a counts as no baby and clears the stored info.
-        if (curBabyDetailData != null && curBabyDetailData != null && curBabyDetailData.anw != BabyManager.BabyStage.a)  // To defensive Suprise Error
+        if (curBabyDetailData != null && curBabyDetailData != null && curBabyDetailData.Stage != BabyManager.BabyStage.a)  // To defensive Suprise Error
         {
             BabyBriefInfo bbri = null;
             bbri = _CreateBabyBriefInfo(curBabyDetailData);
