@@ -72,7 +72,7 @@ public class UIBabyChooseJob : MBDlgBase
             BabyManager.BabyDetail babyInfo = this._controller.GetSelectedBabyDetail();
             if (babyInfo != null && babyInfo.Brief != null)
             {
-                BabyRequests.g(babyInfo.Brief.id, _JobChooseIdx);
+                BabyRequests.reqStartBabyWork(babyInfo.Brief.id, _JobChooseIdx);
             }
             this.Show(false);
         }

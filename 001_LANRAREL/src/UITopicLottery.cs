@@ -290,7 +290,7 @@ public class UITopicBet : MBDlgBase
         }
 
         //投注
-        BabyRequests.a(currentTopicLottery.termId, _betNum, go.name == _betOppo.gameObject.name);
+        BabyRequests.PlaceBet(currentTopicLottery.termId, _betNum, go.name == _betOppo.gameObject.name);
 
         Show(false);
     }

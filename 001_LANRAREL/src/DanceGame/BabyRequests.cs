@@ -114,7 +114,7 @@ namespace DanceGame
 		/// <summary>
 		/// Sends the baby to work at the job of that index.
 		/// </summary>
-		public static void g(long babyId, int job)
+		public static void reqStartBabyWork(long babyId, int job)
 		{
 			ProtocolSender.SendCommand(new BabyWorkStart() { babyid = babyId, work_type = (byte)job });
 		}
@@ -137,7 +137,7 @@ namespace DanceGame
 		/// <summary>
 		/// Bets on a lottery term: the votes for the second side when oppo is set, else the first.
 		/// </summary>
-		public static void a(int termId, int votes, bool oppo)
+		public static void PlaceBet(int termId, int votes, bool oppo)
 		{
 			ProtocolSender.SendCommand(new QuizVote() { term_id = termId, flag = (byte)(oppo ? 1 : 0), vote_num = votes });
 		}
@@ -145,7 +145,7 @@ namespace DanceGame
 		/// <summary>
 		/// Asks for the terms drawn so far, which the lottery's rank shows.
 		/// </summary>
-		public static void DoBet()
+		public static void RequestTermList()
 		{
 			ProtocolSender.SendProtocol(new QuizTermListGet() { roleid = LocalPlayer.GetInstance().GetId() });
 		}

@@ -250,9 +250,9 @@ namespace ListItems
 
         private void GoTopicRank(MessageContext msg)
         {
-            // The bet is sent first. The list is refreshed locally only while the first entry is
-            // selected.
-            BabyRequests.DoBet();// 下注
+            // The drawn terms are asked for first. The list is refreshed locally only while the
+            // first entry is selected.
+            BabyRequests.RequestTermList();
             if (SelectedIndex == 0)
             {
                 RefreshLottery();
