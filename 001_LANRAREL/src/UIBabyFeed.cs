@@ -123,10 +123,10 @@ public class UIBabyFeed : MBDlgBase
             switch (_controller.CurrentStage)
             {
                 case BabyManager.BabyStage.Cradle: 
-                    BabyRequests.FeedInfant(curBaybUID, feedItemIndex);
+                    BabyRequests.FeedCradle(curBaybUID, feedItemIndex);
                     break;
                 case BabyManager.BabyStage.Infant: 
-                    BabyRequests.FeedChild(curBaybUID, feedItemIndex);
+                    BabyRequests.FeedInfant(curBaybUID, feedItemIndex);
                     break;
                 case BabyManager.BabyStage.Adult:
                     LANRAREL.Rpcdata.GBabyStage4Info curBaby = _controller.CurrentBabyData as LANRAREL.Rpcdata.GBabyStage4Info;

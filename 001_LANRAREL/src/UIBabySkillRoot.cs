@@ -292,7 +292,7 @@ public class UIBabySkillRoot : MBRootBase
     public void SetItemMakeJobMisc(int JobLevel, bool meetAllCond)
     {
         int curLv =  0;
-        LANRAREL.Rpcdata.GBabyWorkInfo info = BabyManager.GetCurPlayerBabyData().BabyWorkInfo;
+        LANRAREL.Rpcdata.GBabyWorkInfo info = BabyManager.GetInstance().BabyWorkInfo;
 
         if (info != null && info.work_levels != null) {
             int skillIdx = _curSkillIdx;

@@ -194,9 +194,6 @@ namespace DanceGame
 		public static BabyManager Instance() { return instance; }
 		public static BabyManager GetInstance() { return instance; }
 
-		/// <summary>The making data of the local player's baby: the work info.</summary>
-		public static BabyManager GetCurPlayerBabyData() { return instance; }
-
 		public event Action OnShowBabyInfo;
 		public event Action OnBabyListChanged;
 		public event Action OnCurrentBabyChanged;

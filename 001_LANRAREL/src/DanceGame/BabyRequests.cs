@@ -68,12 +68,12 @@ namespace DanceGame
 		/// <summary>
 		/// Feeds a cradle baby the food at that index of the stage's feed items.
 		/// </summary>
-		public static void FeedInfant(long babyId, int food)
+		public static void FeedCradle(long babyId, int food)
 		{
 			ProtocolSender.SendCommand(new BabyStage2Feed() { babyid = babyId, foodid = (byte)food });
 		}
 
-		public static void FeedChild(long babyId, int food)
+		public static void FeedInfant(long babyId, int food)
 		{
 			ProtocolSender.SendCommand(new BabyStage3Feed() { babyid = babyId, foodid = (byte)food });
 		}
