@@ -52,7 +52,7 @@ internal static class Program
 				Console.WriteLine("Host: frame " + n + ", dance " + (state == null ? "none" : state.GetType().Name));
 				if (state is Activities.StatisticsState && DanceGame.StarPlayer.Instance() != null)
 				{
-					Console.WriteLine("Host: judged perfect, cool, nice, miss: " + string.Join(", ", DanceGame.StarPlayer.Instance().JudgeCountsByGrade()) + "; score " + ((DanceGame.DanceRole)DanceGame.StarPlayer.Instance()).n());
+					Console.WriteLine("Host: judged perfect, cool, nice, miss: " + string.Join(", ", DanceGame.StarPlayer.Instance().JudgeCountsByGrade()) + "; score " + ((DanceGame.DanceRole)DanceGame.StarPlayer.Instance()).GetScore());
 				}
 			}
 			SceneObjects.PutUp();

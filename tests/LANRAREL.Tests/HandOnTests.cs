@@ -420,7 +420,7 @@ namespace LANRAREL.Tests
 				Receive(new StarPlayerStatusNotify { roleid = 42, score = 500f, blood = 80f, combo = 3f });
 				DanceGame.DanceRole other = DanceGame.ActorRegistry.GetInstance().Get(42);
 				Assert.Equal(new[] { 500f, 80f, 3f }, new[] { other.GetScore(), other.GetBlood(), other.GetCombo() });
-				Assert.Equal(new[] { 1, 2 }, new[] { other.A(), DanceGame.ActorRegistry.GetInstance().Get(41).A() });
+				Assert.Equal(new[] { 1, 2 }, new[] { other.GetScoreRank(), DanceGame.ActorRegistry.GetInstance().Get(41).GetScoreRank() });
 
 				Receive(new RoomNotify { oper = 21, roleid = 41, para1 = 42 });
 				Assert.Equal(PlayerRole.Normal, RoomState.GetInstance().GetRoomKind());

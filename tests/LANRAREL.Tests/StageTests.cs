@@ -313,7 +313,7 @@ namespace LANRAREL.Tests
 			}, 600));
 			Assert.Equal(new[] { 4, 0, 0, 0 }, StarPlayer.Instance().JudgeCountsByGrade());
 			MusicEnd end = new MusicEnd();
-			end.scorelist.Add(new LANRAREL.Rpcdata.PlayerDanceScore { roleid = 41, score = ((DanceRole)StarPlayer.Instance()).n(), rank = 1 });
+			end.scorelist.Add(new LANRAREL.Rpcdata.PlayerDanceScore { roleid = 41, score = ((DanceRole)StarPlayer.Instance()).GetScore(), rank = 1 });
 			HandOnTests.Receive(end);
 			HandOnTests.Receive(result);
 			HandOnTests.Receive(finish);

@@ -130,7 +130,7 @@ namespace Activities
 			// begins.
 			playerAeratinBegin.index = recorder.GetCount();
 			StarPlayer starPlayer = StarPlayer.Instance();
-			playerAeratinBegin.level = starPlayer.GetLevel();
+			playerAeratinBegin.level = starPlayer.GetAeratinLevel();
 			ProtocolSender.SendCommand(playerAeratinBegin);
 		}
 

@@ -159,8 +159,8 @@ namespace Activities
                     global::DanceGame.DanceRole roleInfo = DancerPlayerModelInfoHandler.Get(roles[j].roleid);
                     if (roleInfo != null)
                     {
-                        roleInfo.f(j + 1);
-                        roleInfo.g(j + 1);
+                        roleInfo.SetSlot(j + 1);
+                        roleInfo.SetSeatIndex(j + 1);
                     }
                 }
             }
@@ -176,8 +176,8 @@ namespace Activities
                     {
                         continue;
                     }
-                    array[j].f(j + 1);
-                    array[j].g(j + 1);
+                    array[j].SetSlot(j + 1);
+                    array[j].SetSeatIndex(j + 1);
                 }
             }
             else if (requiredm.IsTeam(CurrentMode()))
@@ -206,8 +206,8 @@ namespace Activities
                     {
                         continue;
                     }
-                    tt[j].f(j + 1);
-                    tt[j].g(j + 1);
+                    tt[j].SetSlot(j + 1);
+                    tt[j].SetSeatIndex(j + 1);
                 }
             }
 

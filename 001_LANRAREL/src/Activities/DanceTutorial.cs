@@ -158,7 +158,7 @@ namespace Activities
             // Fixed seeds make every tutorial run play out the same way.
             dd.Owner.Aeration(new SeededRandom(114u));
             dd.Randomizer = new SeededRandom(228u);
-            dd.Owner.g(1);
+            dd.Owner.SetSeatIndex(1);
 
             RoomState cc = RoomState.GetInstance();
             cc.SetMaxPlayers(1);

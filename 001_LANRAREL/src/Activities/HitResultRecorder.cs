@@ -34,7 +34,7 @@ namespace Activities
             {
                 // Packs one hit into a short: lane in bits 8 and up, controller type in bits 4-7,
                 // the judge value in the low bits. Example: lane 2, type 1, judge 3 gives 0x213.
-                short record = (short)(((short)osuPiano.Lane() << 8) | ((short)(int)osuPiano.ControllerType() << 4) | (short)judgeSystem.r());
+                short record = (short)(((short)osuPiano.Lane() << 8) | ((short)(int)osuPiano.ControllerType() << 4) | (short)judgeSystem.GetJudgeGrade());
 
                 if (osuPiano.IsActive())
                 {
@@ -214,7 +214,7 @@ namespace Activities
                 else
                 {
                     stars.ClearAllBubbles();
-                    judgeManager.c(0);
+                    judgeManager.SetJudgeGrade(0);
                 }
 
                 // The record has to be sent before the hit clip plays, and it also clears the
@@ -266,7 +266,7 @@ namespace Activities
                     else
                     {
                         stars.ClearAllBubbles();
-                        judgeManager.c(0);
+                        judgeManager.SetJudgeGrade(0);
                     }
 
                     MBStarResource.HitClipBubbleType hcbt = (MBStarResource.HitClipBubbleType)judgeType;

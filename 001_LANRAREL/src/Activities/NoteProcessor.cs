@@ -1220,7 +1220,7 @@ namespace Activities
             if ((dancer != null) && (this.judgeEffects != null))
             {
                 dancer.ApplyNoteJudge(info);
-                judge = JudgeMapper.ToJudgeType(dancer.r());
+                judge = JudgeMapper.ToJudgeType(dancer.GetJudgeGrade());
                 dancer.CountJudge(judge);
 
                 // Perfect mode upgrades any non-miss to Perfect only in the returned value;

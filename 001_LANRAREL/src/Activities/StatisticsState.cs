@@ -100,14 +100,14 @@ namespace Activities
                 {
                     continue;
                 }
-                DebugLog.irv("dancePlayer.CurScoreOrder = {0}", role.A());
+                DebugLog.irv("dancePlayer.CurScoreOrder = {0}", role.GetScoreRank());
                 // A() is a 1-based slot number, so slot 1 uses element 0 of every lovers array.
                 // As in the rank path, a missing player or role is skipped here.
-                var poseName = rankPoses[role.A() - 1];
-                var clamp = clamps[role.A() - 1];
-                Vector3 target = new Vector3(endPositions[role.A() - 1].x + spawnPoint.x, endPositions[role.A() - 1].y + spawnPoint.y, endPositions[role.A() - 1].z + spawnPoint.z);
+                var poseName = rankPoses[role.GetScoreRank() - 1];
+                var clamp = clamps[role.GetScoreRank() - 1];
+                Vector3 target = new Vector3(endPositions[role.GetScoreRank() - 1].x + spawnPoint.x, endPositions[role.GetScoreRank() - 1].y + spawnPoint.y, endPositions[role.GetScoreRank() - 1].z + spawnPoint.z);
                 player.PrepareClip(poseName);
-                player.PrepareClip(showPoses[role.A() - 1]);
+                player.PrepareClip(showPoses[role.GetScoreRank() - 1]);
                 float distance = (player.GetTransform().position - target).magnitude;
                 if (distance > maxDistance)
                 {
@@ -161,7 +161,7 @@ namespace Activities
                 {
                     continue;
                 }
-                DebugLog.irv("dancePlayer.CurScoreOrder = {0}", role.A());
+                DebugLog.irv("dancePlayer.CurScoreOrder = {0}", role.GetScoreRank());
                 string poseName;
                 bool playPose = true;
                 // The top scorer and the vote winner skip the rank pose here, because
@@ -346,7 +346,7 @@ namespace Activities
                     {
                         continue;
                     }
-                    UnityEngine.AnimationState animationState = PlayPose(player, poseNames[role.A() - 1], true);
+                    UnityEngine.AnimationState animationState = PlayPose(player, poseNames[role.GetScoreRank() - 1], true);
                     if (animationState != null)
                     {
                         // Only the last non-null pose length is kept. It assumes every show pose

@@ -165,7 +165,7 @@ namespace DanceGame {
 
 		//	更新表情
 		private static void UpdateActorExpression(DanceRole s) {
-			s.a(RoomState.GetInstance().GetGameMode());
+			s.Initialize(RoomState.GetInstance().GetGameMode());
 		}
 
 		//	返回需要切自由闲置状态的玩家

@@ -51,8 +51,8 @@ namespace DanceGame
 			// The accuracy is a fraction where 1.0 means perfect. For example, 0.9 lands in grade
 			// 3 and 0.69 in grade 5.
 			danceScore.accuracy = (float) NoteProcessor.GetInstance().JudgeEffects().GetScore();
-			danceScore.score = StarPlayer.Instance().n();
-			danceScore.combo = StarPlayer.Instance().u();
+			danceScore.score = StarPlayer.Instance().GetScore();
+			danceScore.combo = StarPlayer.Instance().GetCombo();
 			// Misses are taken from slot 3 of the per-grade judge counts.
 			danceScore.miss_number = (short) StarPlayer.Instance().JudgeCountsByGrade()[3];
 			if(danceScore.accuracy >= 1.0f) {
@@ -66,7 +66,7 @@ namespace DanceGame
 			} else {
 				danceScore.evaluatelevel = 5;
 			}
-			danceScore.combo = StarPlayer.Instance().v();
+			danceScore.combo = StarPlayer.Instance().GetMaxCombo();
 			music_end.scorelist.Add(danceScore);
 			// The score goes through the course controller as state 7 instead of directly to the
 			// network.

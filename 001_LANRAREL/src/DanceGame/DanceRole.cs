@@ -27,11 +27,6 @@ namespace DanceGame
 			this.gender = gender;
 		}
 
-		public bool a(GameMode mode)
-		{
-			return Initialize(mode);
-		}
-
 		public virtual bool Initialize(GameMode mode)
 		{
 			return EnterMode(mode);
@@ -126,17 +121,12 @@ namespace DanceGame
 			slot = value;
 		}
 
-		public void f(int value)
-		{
-			SetSlot(value);
-		}
-
 		public int GetSeatIndex()
 		{
 			return pos;
 		}
 
-		public void g(int value)
+		public void SetSeatIndex(int value)
 		{
 			pos = value;
 		}
@@ -144,7 +134,7 @@ namespace DanceGame
 		/// <summary>
 		/// 1-based place by score among the registered dancers; equal scores share a place.
 		/// </summary>
-		public int A()
+		public int GetScoreRank()
 		{
 			int order = 1;
 			foreach (DanceRole role in ActorRegistry.GetInstance().Entries.Values)
@@ -175,11 +165,6 @@ namespace DanceGame
 			return score;
 		}
 
-		public float n()
-		{
-			return score;
-		}
-
 		public int Combo
 		{
 			get { return combo; }
@@ -191,14 +176,9 @@ namespace DanceGame
 			return combo;
 		}
 
-		public int u()
-		{
-			return combo;
-		}
-
 		public int MaxCombo { get; set; }
 
-		public int v()
+		public int GetMaxCombo()
 		{
 			return MaxCombo;
 		}
@@ -223,19 +203,9 @@ namespace DanceGame
 			return CurrentJudge;
 		}
 
-		public JudgeGrade r()
-		{
-			return CurrentJudge;
-		}
-
-		public void c(int grade)
+		public void SetJudgeGrade(int grade)
 		{
 			CurrentJudge = (JudgeGrade)grade;
-		}
-
-		public JudgeGrade Say
-		{
-			get { return CurrentJudge; }
 		}
 
 		public int GetPerfectCombo()
@@ -296,11 +266,6 @@ namespace DanceGame
 		public int GetHeartCount()
 		{
 			return aeration;
-		}
-
-		public int GetLevel()
-		{
-			return aeratinLevel;
 		}
 
 		public int GetAeratinLevel()

@@ -145,9 +145,9 @@ namespace DanceGame
                 AerationController controller = processor.EffectController();
                 if (controller.IsStarted())
                 {
-                    // A zero Say value ends the running effect: the explosion result is cleared
+                    // A zero CurrentJudge ends the running effect: the explosion result is cleared
                     // and the phase drops to -1 before the state is refreshed.
-                    if (player.Say != 0)
+                    if (player.CurrentJudge != 0)
                     {
                         if (controller.GetSortKey(player.CurrentGrade()) > 0)
                         {
