@@ -21,9 +21,9 @@ namespace Activities
 
         public static void RegisterServiceHandlers()
         {
-            MessageBus.a("Recharge.RechargeService", 10022, 3000, new MessageBus.ProtocolHandler(OnOrderIdNotify));
-            MessageBus.a("Recharge.RechargeService", 8863, 3000, new MessageBus.ProtocolHandler(OnGetUserOrderResponse));
-            MessageBus.a("Recharge.RechargeService", SystemMessageReciever.MSG_PLATFORM_PAYORDER, 3000, new MessageBus.MessageHandler(PayOver));
+            MessageBus.Register("Recharge.RechargeService", 10022, 3000, new MessageBus.ProtocolHandler(OnOrderIdNotify));
+            MessageBus.Register("Recharge.RechargeService", 8863, 3000, new MessageBus.ProtocolHandler(OnGetUserOrderResponse));
+            MessageBus.Register("Recharge.RechargeService", SystemMessageReciever.MSG_PLATFORM_PAYORDER, 3000, new MessageBus.MessageHandler(PayOver));
         }
 
         // 创建订单

@@ -26,9 +26,9 @@ internal class ChooseMusicController : ControllerBase {
 	
 	public ChooseMusicController(string name):base(name)
 	{
-		MessageBus.a(name, LANRAREL.MusicCollectionGet_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnCollectionGot));
-		MessageBus.a(name, LANRAREL.MusicCollectionAdd_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnCollectionAdded));
-		MessageBus.a(name, LANRAREL.MusicCollectionRemove_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnCollectionRemoved));
+		MessageBus.Register(name, LANRAREL.MusicCollectionGet_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnCollectionGot));
+		MessageBus.Register(name, LANRAREL.MusicCollectionAdd_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnCollectionAdded));
+		MessageBus.Register(name, LANRAREL.MusicCollectionRemove_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnCollectionRemoved));
 		SetMode(false);
 		if(WaitRoomWorld.Instance() != null) 
 			WaitRoomWorld.StopDance();

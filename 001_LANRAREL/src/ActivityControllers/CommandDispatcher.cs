@@ -76,7 +76,7 @@ namespace Gameplay
 				ActivityControllers.CustomizeData.Instance.Load(baseInfo.customize_data);
 			}
 			ActivityControllers.CoupleManager.GetInstance().HandleCommand(command);
-			MessageBus.b(command);
+			MessageBus.Publish(command);
 			return HandleResult.OK;
 		}
 	}

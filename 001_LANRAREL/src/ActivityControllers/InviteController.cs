@@ -32,7 +32,7 @@ namespace ActivityControllers
 		/// </summary>
 		public InviteController(string name) : base( name ) {
 			SetIsOpen(false);
-			DanceGame.MessageBus.a( name, 602, 3000, new DanceGame.MessageBus.ProtocolHandler( OnInviteRoleListReceived ) );
+			DanceGame.MessageBus.Register( name, 602, 3000, new DanceGame.MessageBus.ProtocolHandler( OnInviteRoleListReceived ) );
 		}
 
 		/// <summary>

@@ -745,7 +745,7 @@ namespace DanceGame
 			UiLoader.MarkPreloadedReady();
 			DialogManager.Instance().ClearLoadingLevels();
 			UIControllerManager.ClearUIController();
-			MessageBus.a();
+			MessageBus.Clear();
 			PlatformObject.GetInstance().InitializeStatus();
 			RechargeService.RegisterServiceHandlers();
 			ActivityManager.EnsureInstance();
@@ -772,7 +772,7 @@ namespace DanceGame
 			{
 				DialogManager.exitHandler = new MessageBus.MessageHandler(DialogManager.OnPlatformExit);
 			}
-			MessageBus.a(channel, messageId, timeout, DialogManager.exitHandler);
+			MessageBus.Register(channel, messageId, timeout, DialogManager.exitHandler);
 		}
 
 		private void RegisterUiLevels()

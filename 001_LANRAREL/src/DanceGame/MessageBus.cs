@@ -47,40 +47,20 @@ namespace DanceGame
 			Add(owner, type, handler);
 		}
 
-		public static void a(string owner, int type, int timeout, ProtocolHandler handler)
-		{
-			Add(owner, type, handler);
-		}
-
-		public static void a(string owner, int type, int timeout, CommandHandler handler)
-		{
-			Add(owner, type, handler);
-		}
-
-		public static void a(string owner, int type, int timeout, MessageHandler handler)
-		{
-			Add(owner, type, handler);
-		}
-
 		public static void Unregister(string owner, int type)
 		{
 			entries.RemoveAll(e => e.Owner == owner && e.Type == type);
 		}
 
-		public static void b(string owner, int type)
-		{
-			Unregister(owner, type);
-		}
-
 		/// <summary>
 		/// Drops every registration.
 		/// </summary>
-		public static void a()
+		public static void Clear()
 		{
 			entries.Clear();
 		}
 
-		public static void b(Protocol protocol)
+		public static void Publish(Protocol protocol)
 		{
 			foreach (Entry entry in Find(protocol.getProtocolType()))
 			{
@@ -92,7 +72,7 @@ namespace DanceGame
 			}
 		}
 
-		public static void b(Command command)
+		public static void Publish(Command command)
 		{
 			foreach (Entry entry in Find(command.getCommandType()))
 			{

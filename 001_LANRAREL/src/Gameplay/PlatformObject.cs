@@ -285,11 +285,11 @@ namespace Gameplay
 		private void RegisterMessageHandlers()
 		{
 			// All handlers share the title and the value 6000 and return false.
-			MessageBus.a(MessageTitle, SystemMessageReciever.MSG_PLATFORM_LOGIN, 6000, OnPlatformLogin);
-			MessageBus.a(MessageTitle, SystemMessageReciever.MSG_PLATFORM_LOGOUT, 6000, OnPlatformLogout);
-			MessageBus.a(MessageTitle, SystemMessageReciever.MSG_PLATFORM_BACKTOGAME, 6000, OnBackToGame);
-			MessageBus.a(MessageTitle, SystemMessageReciever.MSG_PLATFORM_STATUS_MASK_CHANGE, 6000, OnStatusMaskChange);
-			MessageBus.a(MessageTitle, SystemMessageReciever.MSG_PLATFORM_IAP_RECEIPT, 6000, OnIapReceipt);
+			MessageBus.Register(MessageTitle, SystemMessageReciever.MSG_PLATFORM_LOGIN, 6000, OnPlatformLogin);
+			MessageBus.Register(MessageTitle, SystemMessageReciever.MSG_PLATFORM_LOGOUT, 6000, OnPlatformLogout);
+			MessageBus.Register(MessageTitle, SystemMessageReciever.MSG_PLATFORM_BACKTOGAME, 6000, OnBackToGame);
+			MessageBus.Register(MessageTitle, SystemMessageReciever.MSG_PLATFORM_STATUS_MASK_CHANGE, 6000, OnStatusMaskChange);
+			MessageBus.Register(MessageTitle, SystemMessageReciever.MSG_PLATFORM_IAP_RECEIPT, 6000, OnIapReceipt);
 		}
 
 		public void RequestPayment(global::Activities.PayOrder order, string description)

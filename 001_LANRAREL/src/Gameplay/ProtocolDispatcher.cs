@@ -61,7 +61,7 @@ namespace Gameplay
 			}
 			// Every non-null protocol is published to the message bus, whatever the handler
 			// result, including unknown types.
-			global::DanceGame.MessageBus.b(k);
+			global::DanceGame.MessageBus.Publish(k);
 			return result;
 		}
 

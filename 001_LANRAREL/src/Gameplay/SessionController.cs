@@ -2211,7 +2211,7 @@ namespace Gameplay
 					type.ToString()
 				});
 			}
-			MessageBus.b(p);
+			MessageBus.Publish(p);
 			return result;
 		}
 		private HandleResult OnGameDataSend(Protocol p)

@@ -23,8 +23,8 @@ namespace ListItems
         {
             // The handlers below answer gift results by closing the dialog and showing a success
             // message or one chosen by retcode.
-            global::DanceGame.MessageBus.a("UIGiveController", 4020, 3000, new global::DanceGame.MessageBus.CommandHandler(OnItemInfo));
-            global::DanceGame.MessageBus.a("UIGiveController", 4018, 3000, new global::DanceGame.MessageBus.CommandHandler(OnItemSended));
+            global::DanceGame.MessageBus.Register("UIGiveController", 4020, 3000, new global::DanceGame.MessageBus.CommandHandler(OnItemInfo));
+            global::DanceGame.MessageBus.Register("UIGiveController", 4018, 3000, new global::DanceGame.MessageBus.CommandHandler(OnItemSended));
         }
 
         /// <summary>
@@ -32,8 +32,8 @@ namespace ListItems
         /// </summary>
         public override void Unsubscribe()
         {
-            global::DanceGame.MessageBus.b("UIGiveController", 4020);
-            global::DanceGame.MessageBus.b("UIGiveController", 4018);
+            global::DanceGame.MessageBus.Unregister("UIGiveController", 4020);
+            global::DanceGame.MessageBus.Unregister("UIGiveController", 4018);
         }
 
         public override IEnumerator CreateRoutine()

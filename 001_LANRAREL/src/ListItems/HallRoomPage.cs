@@ -88,19 +88,19 @@ namespace ListItems
             hallType = Game.Instance.HallType;
             global::Gameplay.RoomState.GetInstance().LoadWaitRoomConfig(Game.Instance.HallType);
 
-            global::DanceGame.MessageBus.a(name,
+            global::DanceGame.MessageBus.Register(name,
                           1406,
                           6000,
                           new global::DanceGame.MessageBus.ProtocolHandler(this.OnRoomIdByLogicId));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomEnterRe));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomRandomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomRandomEnterRe));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomCreate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomCreateRe));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomDetailInfo_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomDetailInfo));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomMember_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomMemberRe));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomNotify.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomNotify));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomOperate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomOperateRe));
-            global::DanceGame.MessageBus.a(name, LANRAREL.RoomLeave_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomLeft));
-            global::DanceGame.MessageBus.a(name, LANRAREL.GetPlayerShowInfo_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnPlayerShowInfo));
+            global::DanceGame.MessageBus.Register(name, LANRAREL.RoomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomEnterRe));
+            global::DanceGame.MessageBus.Register(name, LANRAREL.RoomRandomEnter_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomRandomEnterRe));
+            global::DanceGame.MessageBus.Register(name, LANRAREL.RoomCreate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomCreateRe));
+            global::DanceGame.MessageBus.Register(name, LANRAREL.RoomDetailInfo_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomDetailInfo));
+            global::DanceGame.MessageBus.Register(name, LANRAREL.RoomMember_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomMemberRe));
+            global::DanceGame.MessageBus.Register(name, LANRAREL.RoomNotify.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomNotify));
+            global::DanceGame.MessageBus.Register(name, LANRAREL.RoomOperate_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomOperateRe));
+            global::DanceGame.MessageBus.Register(name, LANRAREL.RoomLeave_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnRoomLeft));
+            global::DanceGame.MessageBus.Register(name, LANRAREL.GetPlayerShowInfo_Re.COMMAND_TYPE, 6000, new global::DanceGame.MessageBus.CommandHandler(this.OnPlayerShowInfo));
         }
 
         private bool OnRoomEnterRe(global::LANRAREL.Command cmd)

@@ -19,7 +19,7 @@ namespace ListItems
  		public RoleCreateController(string name) : base(name)
 		{
 			// Returning false from the handler below is what the bus expects from this controller.
-			global::DanceGame.MessageBus.a(name, 92, 1000, new global::DanceGame.MessageBus.ProtocolHandler(OnRandomName));
+			global::DanceGame.MessageBus.Register(name, 92, 1000, new global::DanceGame.MessageBus.ProtocolHandler(OnRandomName));
 		}
 
 		bool OnRandomName(LANRAREL.IO.Protocol protocol)

@@ -15,7 +15,7 @@ namespace ListItems
 
         public SyntheticController(string u) : base(u)
         {
-            MessageBus.a(u, ItemCombine_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnItemCombined));
+            MessageBus.Register(u, ItemCombine_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(OnItemCombined));
         }
 
         /// <summary>

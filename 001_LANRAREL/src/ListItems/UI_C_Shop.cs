@@ -38,7 +38,7 @@ namespace ListItems
 			UIControllerProvider.GetFastBuy();
 			UIControllerProvider.GetRenew();
 			UIControllerProvider.GetGive();
-			MessageBus.a(name, LANRAREL.ItemShopping_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(this.OnItemShopping));
+			MessageBus.Register(name, LANRAREL.ItemShopping_Re.COMMAND_TYPE, 3000, new MessageBus.CommandHandler(this.OnItemShopping));
 		}
 
 		/// <summary>

@@ -81,7 +81,7 @@ namespace ListItems
             StageManager.GetInstance().AddDataRefreshedListener(OnArenaEnergyChanged);
             // Registers OnRoomLogicIdReceived for the logic-id reply. The reply is only applied
             // when its room id matches the current round.
-            MessageBus.a(name, 1408, 3000, OnRoomLogicIdReceived);
+            MessageBus.Register(name, 1408, 3000, OnRoomLogicIdReceived);
         }
 
         /// <summary>
