@@ -58,12 +58,12 @@ public class UINavigationPageRoot : MBRootBase
             // The line button only gets wired and shown when the platform reports 0, and it is
             // hidden when it reports 1. For any other value it is left exactly as the prefab set
             // it.
-            if (ApiManager.PlatformApi.b() == 0)
+            if (ApiManager.PlatformApi.GetLoginStatus() == 0)
             {
                 NGUITools.SetActive(buttonLine.gameObject, true);
                 _dlgNavigation.GetEventHandler("Button_line").onClick = OnClickLineButton;
             }
-            else if (ApiManager.PlatformApi.b() == 1)
+            else if (ApiManager.PlatformApi.GetLoginStatus() == 1)
             {
                 NGUITools.SetActive(buttonLine.gameObject, false);
             }

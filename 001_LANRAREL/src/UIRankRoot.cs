@@ -70,13 +70,13 @@ internal class UIRankRoot : MBRootBase {
             // With no platform login and no linked account, the dialog opens directly; otherwise
             // opening first asks the platform for played friends, whose callback opens the dialog
             // via RankController.
-            if(ApiManager.PlatformApi.b() == 0 && !FriendActionHelper.IsLineAccountBound()) {
+            if(ApiManager.PlatformApi.GetLoginStatus() == 0 && !FriendActionHelper.IsLineAccountBound()) {
                 _dlgRank.Show(isShow);
-            } else if(ApiManager.PlatformApi.b() == 1 ||
-                     (ApiManager.PlatformApi.b() == 0 && FriendActionHelper.IsLineAccountBound())) {
+            } else if(ApiManager.PlatformApi.GetLoginStatus() == 1 ||
+                     (ApiManager.PlatformApi.GetLoginStatus() == 0 && FriendActionHelper.IsLineAccountBound())) {
                 if(isShow) {
                     DebugLog.irv("UIRankRoot:Show---GetPlatformPlayedFriendList()", new object[] {});
-                    ApiManager.PlatformApi.i();
+                    ApiManager.PlatformApi.GetPlatformPlayedFriendList();
                 } else {
                     _dlgRank.Show(isShow);
                 }
@@ -331,9 +331,9 @@ internal class UIRankRoot : MBRootBase {
             Sprite_upAndDown = _dlgRank.GetDlgItem<UISprite>("Sprite_upAndDown");
             // The friends category is listed first, and only when logged into the platform or with
             // a linked account, matching the branch in Show.
-            if (ApiManager.PlatformApi.b() != 0 || FriendActionHelper.IsLineAccountBound()) {
+            if (ApiManager.PlatformApi.GetLoginStatus() != 0 || FriendActionHelper.IsLineAccountBound()) {
                 Debug.Log("******_InitUIComponent list_category added TOP_LINEFRIEND_STAGE_POINT, when GetLoginStatus:"
-                    + ApiManager.PlatformApi.b() + ", IsBindLineAccount:" + FriendActionHelper.IsLineAccountBound());
+                    + ApiManager.PlatformApi.GetLoginStatus() + ", IsBindLineAccount:" + FriendActionHelper.IsLineAccountBound());
                 list_category.AddItem(new RankCategoryData(RankManager.RankTable.LineFriendStagePoint, false));
             } else {
                 Debug.Log("******_InitUIComponent passed the condition, why still has this fucking thing?");

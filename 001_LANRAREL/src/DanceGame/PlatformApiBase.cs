@@ -34,13 +34,9 @@ namespace DanceGame
 
         // Callers reach these members under other names too.
         public int PlatformSys { get { return GetLoginStatus(); } }
-        public int b() { return GetLoginStatus(); }
-        public void i() { GetPlatformPlayedFriendList(); }
         public bool IsExitHandledByPlatform() { return ConfirmExit(); }
         public void ExitGame() { NotifyExited(); }
         public void ShowConsortiumBoard() { EnterAccountForum(); }
-        public void a(long roleId, string roleName, long serverid, string serverName, long partyId) { CreateRole(roleId, roleName, serverid, serverName, partyId); }
-        public void a(long roleId, string roleName, int level, int vipLevel, long serverid, string serverName, long partyId) { SetRoleInfo(roleId, roleName, level, vipLevel, serverid, serverName, partyId); }
 
         #region platform api
 
@@ -134,9 +130,9 @@ namespace DanceGame
         }
 
         /// <summary>
-        /// int.MaxValue means no rank limit unless a subclass sets one.
+        /// int.MaxValue sets every status bit unless a subclass sets another mask.
         /// </summary>
-        public virtual int GetMaximumRank()
+        public virtual int GetDefaultStatusMask()
         {
             return int.MaxValue;
         }

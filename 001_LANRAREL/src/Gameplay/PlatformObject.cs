@@ -248,7 +248,7 @@ namespace Gameplay
 		public void InitializeStatus()
 		{
 			RegisterMessageHandlers();
-			SetStatusMask(ApiManager.PlatformApi.GetMaximumRank());
+			SetStatusMask(ApiManager.PlatformApi.GetDefaultStatusMask());
 			// int.MaxValue refreshes every bit from 0 to 30.
 			RefreshStatusBits(int.MaxValue);
 		}
@@ -368,7 +368,7 @@ namespace Gameplay
 
 		private bool OnStatusMaskChange(string[] args)
 		{
-			// A missing or unparsable first argument falls back to the API maximum rank as the
+			// A missing or unparsable first argument falls back to the API's default status
 			// mask.
 			if (args.Length != 0 && int.TryParse(args[0], out var result))
 			{
@@ -376,7 +376,7 @@ namespace Gameplay
 			}
 			else
 			{
-				SetStatusMask(ApiManager.PlatformApi.GetMaximumRank());
+				SetStatusMask(ApiManager.PlatformApi.GetDefaultStatusMask());
 			}
 			Debug.Log("StatusMask set to:0x" + GetStatusMask().ToString("X8") + ", msg is:" + (args.Length > 0 ? args[0] : string.Empty) + "," + (args.Length > 1 ? args[1] : string.Empty));
 			// The second argument picks which bits to refresh; missing or invalid means all of

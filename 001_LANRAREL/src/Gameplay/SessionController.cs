@@ -1794,7 +1794,7 @@ namespace Gameplay
 			});
 			RequestSender.SendSelectRole(createRole_Re.roleinfo.id, Game.Instance.CurLineId);
 			HallRoomPage.IsDemoActive(true);
-			ApiManager.PlatformApi.a(this._roleInfo.id, this._roleInfo.name.ToString(), Game.Instance.CurServerId, Game.Instance.CurServerName, TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
+			ApiManager.PlatformApi.CreateRole(this._roleInfo.id, this._roleInfo.name.ToString(), Game.Instance.CurServerId, Game.Instance.CurServerName, TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
 			return HandleResult.OK;
 		}
 		private HandleResult OnSelectRoleRe(Protocol p)
@@ -1906,7 +1906,7 @@ namespace Gameplay
 				if (Game.Instance.NetworkState == NetworkState.Online)
 				{
 					Debug.Log("Send user data, serverid:" + Game.Instance.CurServerId);
-					ApiManager.PlatformApi.a(LocalPlayer.GetInstance().GetId(), LocalPlayer.GetInstance().DisplayName(), LocalPlayer.GetInstance().DisplayLevel(), LocalPlayer.GetInstance().VipLevel(), Game.Instance.CurServerId, Game.Instance.CurServerName, TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
+					ApiManager.PlatformApi.SetRoleInfo(LocalPlayer.GetInstance().GetId(), LocalPlayer.GetInstance().DisplayName(), LocalPlayer.GetInstance().DisplayLevel(), LocalPlayer.GetInstance().VipLevel(), Game.Instance.CurServerId, Game.Instance.CurServerName, TimeFormatter.ToUnixTime(this.GetRoleCreateTime()));
 				}
 			}
 			return HandleResult.OK;
