@@ -92,7 +92,7 @@ public class IvtrItemListUI : UIListItemBase
 	    if (itemHolder != null && !(this.Parent.Controller as UIItemSelectDlg).IsConfirmPhase)
 	    {
 	        (this.Parent.Controller as UIItemSelectDlg).OnClickItem(itemHolder.ItemPos);
-	        itemHolder.a();
+	        itemHolder.Refresh();
 	    }
 	}
 	

@@ -99,9 +99,9 @@ public class UIClubTitleEditDlg : MBDlgBase
         {
             // Empty names are left out, so the dictionary holds only titles that were given a
             // name. Row i maps to title i+1.
-            if (!string.IsNullOrEmpty((list_editPosition[i].k() as TitleEditItem).Name))
+            if (!string.IsNullOrEmpty((list_editPosition[i].GetItemData() as TitleEditItem).Name))
             {
-                ret.Add((ClubTitle)(i + 1), (list_editPosition[i].k() as TitleEditItem).Name);
+                ret.Add((ClubTitle)(i + 1), (list_editPosition[i].GetItemData() as TitleEditItem).Name);
             }
         }
         // This throws if no handler is subscribed; UIClubRoot subscribes in OnPostInit.

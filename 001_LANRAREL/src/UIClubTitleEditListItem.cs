@@ -37,9 +37,9 @@ public class UIClubTitleEditListItem : UIListItemBase
             FindCtrl();
             // The placeholder and the position label both show the default name of title index+1,
             // matching the slot layout of the edit dialog.
-            Input_positionName.defaultText = controller.GetDefaultTitleName((ClubTitle)(Proxy.f() + 1));
+            Input_positionName.defaultText = controller.GetDefaultTitleName((ClubTitle)(Proxy.GetItemIndex() + 1));
             Input_positionName.text = itemData.Name;
-            Label_position.text = controller.GetDefaultTitleName((ClubTitle)(Proxy.f() + 1));
+            Label_position.text = controller.GetDefaultTitleName((ClubTitle)(Proxy.GetItemIndex() + 1));
             Label_authority.text = itemData.Authority;
         }
     }
@@ -52,7 +52,7 @@ public class UIClubTitleEditListItem : UIListItemBase
     private void OnInputChange(string context)
     {
         // Only the bound data item is updated, so the typed name survives the list being rebuilt.
-        var data = Proxy.k() as UIClubTitleEditDlg.TitleEditItem;
+        var data = Proxy.GetItemData() as UIClubTitleEditDlg.TitleEditItem;
         if (data != null)
         {
             string filterText = Filter(Input_positionName.text);

@@ -71,7 +71,7 @@ public class UICoveredSelectRoot : MBRootBase
         {
             // With nothing selected this returns 0, the same value as the first option.
             if (_list.CurrentSelectedItem == null) return 0;
-            return _list.CurrentSelectedItem.f();
+            return _list.CurrentSelectedItem.GetItemIndex();
         }
     }
 

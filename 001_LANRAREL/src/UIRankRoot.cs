@@ -116,7 +116,7 @@ internal class UIRankRoot : MBRootBase {
                     RankCategoryData i = g.GetItemData() as RankCategoryData;
                     // Exactly one category stays checked, the one matching the new table.
                     i.IsChecked = i.Table == curtable;
-                    i.a();
+                    i.Refresh();
                 }
                 RefreshTable();
             }
@@ -177,7 +177,7 @@ internal class UIRankRoot : MBRootBase {
                     proxy.IsPending = texture == null;
                     Debug.Log("SetPhoto " + proxy.PlayerName + ", texture" + (texture == null ? "==null" : "!=null"));
                     if (_dlgRank.IsShow()) {
-                        proxy.a();
+                        proxy.Refresh();
                     }
                     // Advances the photo cursor only for the matching row, letting Update move to
                     // the next one.
@@ -198,7 +198,7 @@ internal class UIRankRoot : MBRootBase {
                 if (proxy != null && proxy.Category == RankManager.RankTable.FactionLevel && proxy.PlayerId == id) {
                     Debug.Log("SetClubIcon " + proxy.PlayerName);
                     if (_dlgRank.IsShow()) {
-                        proxy.a();
+                        proxy.Refresh();
                     }
                     break;
                 }

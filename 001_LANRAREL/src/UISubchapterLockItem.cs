@@ -25,7 +25,7 @@ public class UISubchapterLockItem : UIListItemBase
     void OnClickMe(GameObject go)
     {
         // The entry is read from the proxy at click time, so a reused row opens its current entry.
-        ChapterController.SubchapterEntry data = Proxy.DummyItemData as ChapterController.SubchapterEntry;
+        ChapterController.SubchapterEntry data = Proxy.Data as ChapterController.SubchapterEntry;
         if (data != null)
         {
             ChapterController uic = UIControllerManager.GetUIController<ChapterController>("UIChapterController");
@@ -44,7 +44,7 @@ public class UISubchapterLockItem : UIListItemBase
             if (item.IsUnlocked)
             {
                 // Only unlocked entries set the animation name; locked ones leave it unchanged.
-                Proxy.AnimName = "item_levelSmall";
+                Proxy.PrefabName = "item_levelSmall";
             }
         }
     }

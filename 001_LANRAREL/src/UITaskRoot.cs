@@ -181,7 +181,7 @@ public class UITaskRoot : MBRootBase
             // it compares the item's position in the list.
             ListItemBindingRegistry.Instance().RegisterBinding("TaskList", list_taskName, delegate (DanceGame.ListItemData lst, PlayerGuideStep.ListItemGlitter.SeachType searchType, int intcontext)
             {
-                int result = lst.b()[0].GetItemIndex();
+                int result = lst.GetProxies()[0].GetItemIndex();
                 if (searchType == PlayerGuideStep.ListItemGlitter.SeachType.Id)
                 {
                     result = (lst as TaskItemData).Task.a();

@@ -230,7 +230,7 @@ public class dialog_mailBox : MBDlgBase
                 {
                     ListItemProxy item = list_mail[j];
                     ((MailListItem)item.GetItemData()).IsMarked = true;
-                    ((MailListItem)item.GetItemData()).a();
+                    ((MailListItem)item.GetItemData()).Refresh();
                 }
             }
             else if(list_mail.All(p => ((MailListItem)p.GetItemData()).IsMarked))
@@ -239,7 +239,7 @@ public class dialog_mailBox : MBDlgBase
                 {
                     ListItemProxy item = list_mail[j];
                     ((MailListItem)item.GetItemData()).IsMarked = false;
-                    ((MailListItem)item.GetItemData()).a();
+                    ((MailListItem)item.GetItemData()).Refresh();
                 } 
             }
         });

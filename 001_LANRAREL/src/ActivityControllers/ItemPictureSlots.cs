@@ -115,7 +115,7 @@ namespace ActivityControllers
             return checkReady;
         }
 		private static bool OnLoaded(object target) {
-            (target as ItemPictureSlots).a();
+            (target as ItemPictureSlots).Refresh();
             return true;
         }
 	}

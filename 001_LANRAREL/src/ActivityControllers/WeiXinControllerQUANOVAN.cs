@@ -282,7 +282,7 @@ namespace ActivityControllers
 				if (info.RoleId == p)
 				{
 					info.Avatar = texture;
-					info.a();
+					info.Refresh();
 				}
 			}
 		}
@@ -309,7 +309,7 @@ namespace ActivityControllers
 				if (p.IsPendingPlay && global::Activities.StageManager.GetInstance().CompareStages(p.Id, i) == -1)
 				{
 					p.IsPendingPlay = false;
-					p.a();
+					p.Refresh();
 				}
 			}
 		}
@@ -381,7 +381,7 @@ namespace ActivityControllers
 						}
 						p.Price = global::Activities.StageManager.GetInstance().GetBestScore(stageId);
 						p.IsUnlocked = global::Activities.StageManager.GetInstance().IsStageCleared(stageId);
-						p.a();
+						p.Refresh();
 						break;
 					}
 				}

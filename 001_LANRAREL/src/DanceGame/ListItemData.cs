@@ -22,12 +22,7 @@ namespace DanceGame
 			return proxies;
 		}
 
-		public List<ListItemProxy> b()
-		{
-			return proxies;
-		}
-
-		public void a(ListItemProxy proxy)
+		public void AddProxy(ListItemProxy proxy)
 		{
 			if (!proxies.Contains(proxy))
 			{
@@ -37,17 +32,17 @@ namespace DanceGame
 
 		public void SetProxy(ListItemProxy proxy)
 		{
-			a(proxy);
+			AddProxy(proxy);
 		}
 
-		public void b(ListItemProxy proxy)
+		public void RemoveProxy(ListItemProxy proxy)
 		{
 			proxies.Remove(proxy);
 		}
 
 		public virtual void OnRemoveItem(ListItemProxy proxy)
 		{
-			b(proxy);
+			RemoveProxy(proxy);
 		}
 
 		/// <summary>
@@ -62,11 +57,6 @@ namespace DanceGame
 		}
 
 		public void NotifyChanged()
-		{
-			Refresh();
-		}
-
-		public void a()
 		{
 			Refresh();
 		}

@@ -431,16 +431,16 @@ namespace DanceGame
         }
         /// <summary>
         /// Unregisters from the previous data and then registers with the new data. Passing null
-        /// data would throw on the a() call.
+        /// data would throw on the AddProxy call.
         /// </summary>
         public void SetItemData(ListItemData itemData)
         {
             if (_itemData != null)
             {
-                _itemData.b(this);
+                _itemData.RemoveProxy(this);
             }
             _itemData = itemData;
-            _itemData.a(this);
+            _itemData.AddProxy(this);
             RefreshItemUI();
         }
         public void RefreshLayout()
@@ -646,24 +646,19 @@ namespace DanceGame
         // The rows call the same members under these names.
         public ListItemData Data { get { return _itemData; } }
         public ListItemData data { get { return _itemData; } }
-        public ListItemData DummyItemData { get { return _itemData; } }
         public ListItemData ListData { get { return _itemData; } }
         public UIListItemBase listItem { get { return _itemUI; } }
         public int Index { get { return _itemIndex; } }
         public bool Selected { get { return IsHighlighted(); } set { SetHighlighted(value); } }
-        public string AnimName { get { return _prefabName; } set { SetPrefabName(value); } }
+        public string PrefabName { get { return _prefabName; } set { SetPrefabName(value); } }
         public ListItemData GetData() { return _itemData; }
         public ListItemData GetInfo() { return _itemData; }
-        public ListItemData k() { return _itemData; }
-        public void a(ListItemData itemData) { SetItemData(itemData); }
         public int GetIndex() { return _itemIndex; }
         public int PosIndex() { return _itemIndex; }
-        public int f() { return _itemIndex; }
         public bool IsSelect() { return IsHighlighted(); }
         public void SetSelect(bool selected) { SetHighlighted(selected); }
         public void RefreshContent() { RefreshItemUI(); }
         public void RefreshItemSelf() { RefreshItemUI(); }
-        public void w() { RefreshLayout(); }
 
         /// <summary>
         /// 1 for the first row.

@@ -96,7 +96,7 @@ namespace ListItems
 
 		private bool OnDone(object context)
 		{
-            base.a();
+            base.Refresh();
             return true;
         }
 	}

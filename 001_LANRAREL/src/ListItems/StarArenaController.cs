@@ -536,7 +536,7 @@ namespace ListItems
                         star.RemainingTime = ArenaManager.GetInstance().GetCurrentScore(starSetId);
                         star.Value = ArenaManager.GetInstance().GetStarPercent(starSetId);
                         star.IsActive = ArenaManager.GetInstance().IsStarActive(starSetId);
-                        star.a();
+                        star.Refresh();
                         break;
                     }
                     Debug.LogError("*********OnStarRefresh: CurrentStarList error*******");

@@ -69,7 +69,7 @@ using UnityEngine;
 
 			private bool OnPictureReady(object u)
 			{
-				base.a();
+				base.Refresh();
 				return true;
 			}
 

@@ -119,7 +119,7 @@ public class UIBugFeedBackDlg : MBDlgBase
             for ( int i = 0 ; i < listIssues.Length ; i ++)
             {
                 if( listIssues[i].Selected){
-                  issueIdx =  (listIssues[i].DummyItemData as IssueData).IssueIndex;	
+                  issueIdx =  (listIssues[i].Data as IssueData).IssueIndex;	
                 }
             }	
             bool lastTime = _checkLastTime.isChecked;

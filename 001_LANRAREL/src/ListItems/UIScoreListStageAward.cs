@@ -57,7 +57,7 @@ public class UIStageAwardItem : UIListItemBase
                 UIScoreListStageAward controller = Parent.Controller as UIScoreListStageAward;
                 if (controller != null)
                 {
-                    if (this.Proxy.k() != null)
+                    if (this.Proxy.GetItemData() != null)
                     {
                         // Clicks act only in Ready, to pick, and in Finished, to close. They are
                         // ignored while the sequence runs.
@@ -65,7 +65,7 @@ public class UIStageAwardItem : UIListItemBase
                             controller.MyState == UIScoreListStageAward.AwardState.Finished
                             )
                         {
-                            controller.OnHitAward(this.Proxy.k() as AwardItemData3);
+                            controller.OnHitAward(this.Proxy.GetItemData() as AwardItemData3);
                         }
                     }
                 }
@@ -224,7 +224,7 @@ public class UIScoreListStageAward : MBDlgBase
         {
             // This slot later receives the player's award through the swap in SwitchState, so it
             // is read before switching.
-            _selectedIndex = data.b()[0].f();
+            _selectedIndex = data.GetProxies()[0].GetItemIndex();
             SwitchState(AwardState.Picking);
             // Picking lasts 1 s, Revealing 0.1 s and Summary 0.5 s, for 1.6 s before Finished.
             StartCoroutine(_CoStatusControl());
@@ -276,7 +276,7 @@ public class UIScoreListStageAward : MBDlgBase
                         int randomIndex = UnityEngine.Random.Range(0, i);
                         int temp = orders[randomIndex];
                         orders[randomIndex] = orders[i];
-                        var data = _listAward[i].k() as AwardItemData3;
+                        var data = _listAward[i].GetItemData() as AwardItemData3;
                         var template = Template.GetValue(starData.award_items[temp]) as IvtrItemTemplate;
                         bool expire = false;
                         // A life of 0 is passed as 0 rather than as the current server time.
@@ -301,10 +301,10 @@ public class UIScoreListStageAward : MBDlgBase
                     // player's. With no match, nothing is marked and Picking reveals no card.
                     if (choicedTo >= 0)
                     {
-                        var temp = _listAward[_selectedIndex].k();
-                        _listAward[_selectedIndex].a(_listAward[choicedTo].k());
-                        _listAward[choicedTo].a(temp);
-                        (_listAward[_selectedIndex].k() as AwardItemData3).IsMine = true;
+                        var temp = _listAward[_selectedIndex].GetItemData();
+                        _listAward[_selectedIndex].SetItemData(_listAward[choicedTo].GetItemData());
+                        _listAward[choicedTo].SetItemData(temp);
+                        (_listAward[_selectedIndex].GetItemData() as AwardItemData3).IsMine = true;
                     }
                 }
                 else if (RoomState.GetInstance().IsActiveGame())
@@ -321,7 +321,7 @@ public class UIScoreListStageAward : MBDlgBase
                         int randomIndex = UnityEngine.Random.Range(0, i);
                         int temp = orders[randomIndex];
                         orders[randomIndex] = orders[i];
-                        var data = _listAward[i].k() as AwardItemData3;
+                        var data = _listAward[i].GetItemData() as AwardItemData3;
                         var template = Template.GetValue(subchapterData.award_items[temp]) as IvtrItemTemplate;
                         bool expire = false;
                         data.TimeLimitText = TimeFormatter.FormatCountdown(subchapterData.award_life[temp] == 0 ? 0 : Game.Instance.CurrentTimeServer + subchapterData.award_life[temp], Game.Instance.CurrentTimeServer, itemConfig.forever, itemConfig.day, itemConfig.hour, itemConfig.minute, itemConfig.second, itemConfig.outofdate, ref expire);
@@ -338,10 +338,10 @@ public class UIScoreListStageAward : MBDlgBase
                     }
                     if (choicedTo >= 0)
                     {
-                        var temp = _listAward[_selectedIndex].k();
-                        _listAward[_selectedIndex].a(_listAward[choicedTo].k());
-                        _listAward[choicedTo].a(temp);
-                        (_listAward[_selectedIndex].k() as AwardItemData3).IsMine = true;
+                        var temp = _listAward[_selectedIndex].GetItemData();
+                        _listAward[_selectedIndex].SetItemData(_listAward[choicedTo].GetItemData());
+                        _listAward[choicedTo].SetItemData(temp);
+                        (_listAward[_selectedIndex].GetItemData() as AwardItemData3).IsMine = true;
                     }
                 }
                 else
@@ -398,7 +398,7 @@ public class UIScoreListStageAward : MBDlgBase
     private void UpdateLayout()
     {
         for (int i = 0; i < _listAward.Length; ++i)
-            _listAward[i].w();
+            _listAward[i].RefreshLayout();
 
         switch (MyState)
         {

@@ -130,7 +130,7 @@ class UIStarArenaScoreItem : UIListItemBase
 
     void OnFollow(GameObject go)
     {
-        var masterItem = Proxy.k() as StarArenaScoreData;
+        var masterItem = Proxy.GetItemData() as StarArenaScoreData;
         if (masterItem != null)
         {
             FriendActionHelper.Follow(masterItem.RoleId);
@@ -223,7 +223,7 @@ class UIStarArenaScoreItem : UIListItemBase
                 // The rank sprite name ends in one more than Proxy.f(), so a value of 2 gives
                 // "common_sprite_a53".
                 if (Proxy != null)
-                    _squaroNornk.spriteName = "common_sprite_a5" + (1 + Proxy.f());
+                    _squaroNornk.spriteName = "common_sprite_a5" + (1 + Proxy.GetItemIndex());
         }
     }
 }
