@@ -110,7 +110,7 @@ namespace LANRAREL.Tests
 		{
 			Receive(new BaseInfoNotify { level = 1, customize_data = customizeData ?? new Common.OctetsStream()
 				.marshal(2u).marshal(0u).marshal(true).marshal(false).marshal(starNormalDone).marshal(true) });
-			DanceGame.PlayRoomScene.c();
+			DanceGame.PlayRoomScene.Enter();
 			Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == WorldType.RoleCreateRoom.ToString(), 60));
 			SceneObjects.PutUp();
 		}
@@ -221,7 +221,7 @@ namespace LANRAREL.Tests
 			Boot(false);
 			// The hall, entered as the world is, and what the start puts up once its level loaded.
 			NetworkSession.Instance();
-			DanceGame.PlayRoomScene.c();
+			DanceGame.PlayRoomScene.Enter();
 			FrameLoop.Step();
 			SceneObjects.PutUp();
 			TaskManager tasks = TaskManager.GetInstance();

@@ -431,7 +431,7 @@ namespace Activities
                 case ExitTarget.PlayRoom:
                     {
                         Game.Instance.HallType = HallKind.e;
-                        PlayRoomScene.c();
+                        PlayRoomScene.Enter();
                         break;
                     }
             }

@@ -238,7 +238,7 @@ namespace Activities
             hostPlayer.RemoveGfxByName(Defaults.DefaultGfxName);
             hostPlayer.SetControlEnabled(true, false);
             hostPlayer.InvitationReward();
-            PlayRoomScene.Clear();
+            PlayRoomScene.Enter();
 
             // Frees the music clips that were added to CreatedObjects during preload.
             CreatedObjects.ForEach (o => GameObject.Destroy (o));

@@ -25,7 +25,7 @@ namespace DanceGame
 		/// the hall's controllers (main menu, settings, navigation, ...) are made; once they are, a
 		/// player whose role was chosen when the world was entered enters the hall.
 		/// </summary>
-		public static PlayRoomScene c()
+		public static PlayRoomScene Enter()
 		{
 			PlayRoomScene world = new PlayRoomScene();
 			Game.StartCoroutine(ListItems.UIControllerProvider.GetRoleCreateRoom().CreateRoutine());
@@ -41,14 +41,6 @@ namespace DanceGame
 			{
 				ListItems.UIControllerProvider.GetWaitHall().EnterHall();
 			}
-		}
-
-		/// <summary>
-		/// Leaves the tutorial's dance room for the hall.
-		/// </summary>
-		public static void Clear()
-		{
-			c();
 		}
 	}
 }

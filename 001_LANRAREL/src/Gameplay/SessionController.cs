@@ -1736,7 +1736,7 @@ namespace Gameplay
 			else if (this._roleInfo == null)
 			{
 				this.SetIsSelectingRole(true);
-				PlayRoomScene.c();
+				PlayRoomScene.Enter();
 			}
 			else if (SessionController.GetInstance().GetRoleId() > 0L)
 			{
@@ -1748,7 +1748,7 @@ namespace Gameplay
 			}
 			else
 			{
-				PlayRoomScene.c();
+				PlayRoomScene.Enter();
 			}
 			return HandleResult.OK;
 		}
@@ -1885,7 +1885,7 @@ namespace Gameplay
 					playerBriefInfo.level = roleRecord.level;
 					playerBriefInfo.equipment = HostPlayerData.Current.BuildEquipmentInventory();
 					LocalPlayer.GetInstance().InitFromBriefInfo(playerBriefInfo);
-					PlayRoomScene.c();
+					PlayRoomScene.Enter();
 				}
 				else
 				{
@@ -2255,7 +2255,7 @@ namespace Gameplay
 					SysStatusController.SetStatus(SysStatusController.SysStatus.None);
 				}
 				LocalPlayer.GetInstance().InitFromBriefInfo(ar.Info.playerinfo);
-				PlayRoomScene.c();
+				PlayRoomScene.Enter();
 			}
 			else
 			{

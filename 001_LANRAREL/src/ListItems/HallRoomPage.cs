@@ -318,7 +318,7 @@ namespace ListItems
             if (roleid == self)
             {
                 global::Gameplay.RoomState.GetInstance().SetRoomKind(global::Gameplay.PlayerRole.Normal);
-                global::DanceGame.PlayRoomScene.c();
+                global::DanceGame.PlayRoomScene.Enter();
             }
             return false;
         }
