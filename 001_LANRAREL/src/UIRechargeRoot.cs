@@ -62,7 +62,7 @@ public class UIRechargeMoneyItem : UIListItemBase {
             _labelR.text = (p.Amount * 100).ToString();
 
             // The cast truncates, so a fractional amount such as 0.015 maps to 1.
-            TextureLoader icon = CurrencyFormatter.b((long)(p.Amount * 100));
+            TextureLoader icon = CurrencyFormatter.GetRechargeIcon((long)(p.Amount * 100));
             if(_moneyicon != null)
                 _moneyicon.Release();
             _moneyicon = icon;

@@ -286,21 +286,21 @@ namespace Activities
             string img = string.Empty;
             if (info is Metadata.ActivityAwardExp)
             {
-                img = CurrencyFormatter.FormatNumber((info as Metadata.ActivityAwardExp).exp);
+                img = CurrencyFormatter.GetExpIcon((info as Metadata.ActivityAwardExp).exp);
             }
             if (info is Metadata.ActivityAwardMoney)
             {
                 if ((info as Metadata.ActivityAwardMoney).cash > 0)
                 {
-                    img = CurrencyFormatter.FormatMoney((info as Metadata.ActivityAwardMoney).cash);
+                    img = CurrencyFormatter.GetMoneyIcon((info as Metadata.ActivityAwardMoney).cash);
                 }
                 else if ((info as Metadata.ActivityAwardMoney).bindCash > 0)
                 {
-                    img = CurrencyFormatter.FormatBindMoney((info as Metadata.ActivityAwardMoney).bindCash);
+                    img = CurrencyFormatter.GetBindMoneyIcon((info as Metadata.ActivityAwardMoney).bindCash);
                 }
                 else
                 {
-                    img = CurrencyFormatter.FormatGameMoney((info as Metadata.ActivityAwardMoney).gameCoin);
+                    img = CurrencyFormatter.GetGameMoneyIcon((info as Metadata.ActivityAwardMoney).gameCoin);
                 }
             }
             if (info is Metadata.ActivityAwardPackage)

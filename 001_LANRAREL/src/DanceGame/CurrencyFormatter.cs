@@ -11,22 +11,22 @@ public static class CurrencyFormatter
 	public const string BindMoneyIcon = "icon_bindmoney";
 	public const string GameMoneyIcon = "icon_gamecoin";
 
-	public static string FormatNumber(long exp)
+	public static string GetExpIcon(long exp)
 	{
 		return ExpIcon;
 	}
 
-	public static string FormatMoney(long cash)
+	public static string GetMoneyIcon(long cash)
 	{
 		return MoneyIcon;
 	}
 
-	public static string FormatBindMoney(long bindCash)
+	public static string GetBindMoneyIcon(long bindCash)
 	{
 		return BindMoneyIcon;
 	}
 
-	public static string FormatGameMoney(long gameCoin)
+	public static string GetGameMoneyIcon(long gameCoin)
 	{
 		return GameMoneyIcon;
 	}
@@ -34,8 +34,8 @@ public static class CurrencyFormatter
 	/// <summary>
 	/// The icon of a recharge of the given amount of money.
 	/// </summary>
-	public static TextureLoader b(long money)
+	public static TextureLoader GetRechargeIcon(long money)
 	{
-		return new TextureLoader(FormatMoney(money));
+		return new TextureLoader(GetMoneyIcon(money));
 	}
 }
