@@ -413,8 +413,8 @@ namespace Activities
         /// </summary>
         private void ExitTo(ExitTarget target)
         {
-            CameraManager.b().a(TrackEvent.c);
-            CameraManager.b().a();
+            CameraManager.GetInstance().RemoveCamera(TrackEvent.c);
+            CameraManager.GetInstance().Refresh();
             MBStarResource resource = MBStarResource.Instance;
             resource.ClearHitClips();
             resource.DestroyGameObjectPool();
@@ -436,8 +436,8 @@ namespace Activities
                     }
             }
             CourseController.Instance.e(null);
-            CameraManager.b().b(TrackEvent.c);
-            CameraManager.b().a();
+            CameraManager.GetInstance().AddCamera(TrackEvent.c);
+            CameraManager.GetInstance().Refresh();
         }
         /// <summary>
         /// A clamped clip holds its last frame with ClampForever; an unclamped one plays once.

@@ -21,11 +21,6 @@ namespace ActivityControllers
 			return instance;
 		}
 
-		public static CameraManager b()
-		{
-			return GetInstance();
-		}
-
 		public void AddCamera(TrackEvent camera)
 		{
 			int count;
@@ -40,24 +35,6 @@ namespace ActivityControllers
 			{
 				useCounts[camera] = count - 1;
 			}
-		}
-
-		/// <summary>
-		/// Stops a camera for a scene switch; b(camera) starts it again.
-		/// </summary>
-		public void a(TrackEvent camera)
-		{
-			RemoveCamera(camera);
-		}
-
-		public void b(TrackEvent camera)
-		{
-			AddCamera(camera);
-		}
-
-		public void a()
-		{
-			Refresh();
 		}
 
 		public int GetUseCount(TrackEvent camera)
