@@ -359,7 +359,7 @@ public class UIPlayerMenuRoot : MBRootBase
                         if (WorldBase.Current().WorldType() == Metadata.WorldType.RoleCreateRoom ||
                             WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom
                             && NoteRegistry.GetInstance().FindPlayer(playerid) == null
-                            && LookerManager.Instance().GetInvitationByRoleID(playerid) == null)
+                            && LookerManager.Instance().Find(playerid) == null)
                         {
                             list_button.AddItem(new MenuButtonData(_PlayerMenuConfig.FindTA, () =>
                             {

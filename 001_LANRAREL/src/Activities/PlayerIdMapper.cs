@@ -2537,8 +2537,8 @@ namespace Activities
 		
 		/// <summary>
 		/// Drops cached clubs except the local player's and, in PlayRoom and WaitRoom worlds, the
-		/// clubs of players listed by NoteRegistry.b() and LookerManager.a(). Keys are copied first
-		/// because removing from a Dictionary while enumerating it throws.
+		/// clubs of players listed by NoteRegistry.b() and LookerManager.GetInstance(). Keys are
+		/// copied first because removing from a Dictionary while enumerating it throws.
 		/// </summary>
 		public void PruneStaleFactions()
 		{
@@ -2560,7 +2560,7 @@ namespace Activities
 							list.Remove(p.ClubId());
 						}
 					}
-					foreach (RankPlayer item in LookerManager.a())
+					foreach (RankPlayer item in LookerManager.GetInstance())
 					{
 						Player p = ItemRegistry.GetInstance().FindById(item.a);
 						if (p != null)

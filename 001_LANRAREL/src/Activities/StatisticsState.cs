@@ -381,7 +381,7 @@ namespace Activities
                         yield return null;
                     }
                 }
-                NoteRegistry.b().a();
+                NoteRegistry.b().Clear();
             }
             if (RoomState.GetInstance().IsResultPhase())
             {

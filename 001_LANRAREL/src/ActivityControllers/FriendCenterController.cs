@@ -40,11 +40,11 @@ namespace ActivityControllers
             FriendMatchManager.GetInstance().RefreshState();
             // Note and looker changes turn the meet room button off while the local player is
             // added and back on when removed.
-            NoteRegistry.b().ilz += new uuuu.vvvv(this.OnNoteAdded);
-            NoteRegistry.b().imb += new uuuu.vvvv(this.OnNoteRemoved);
-            LookerManager.a().ilz += new uuuu.vvvv(this.OnLookerAdded);
-            LookerManager.a().imb += new uuuu.vvvv(this.OnLookerRemoved);
-            LookerManager.a().imc += new System.Action(this.OnLookersCleared);
+            NoteRegistry.b().PlayerAdded += new RoomPlayerList.RoleIdHandler(this.OnNoteAdded);
+            NoteRegistry.b().PlayerRemoved += new RoomPlayerList.RoleIdHandler(this.OnNoteRemoved);
+            LookerManager.GetInstance().PlayerAdded += new RoomPlayerList.RoleIdHandler(this.OnLookerAdded);
+            LookerManager.GetInstance().PlayerRemoved += new RoomPlayerList.RoleIdHandler(this.OnLookerRemoved);
+            LookerManager.GetInstance().Cleared += new System.Action(this.OnLookersCleared);
         }
 
         /// <summary>
@@ -239,11 +239,11 @@ namespace ActivityControllers
             FriendMatchManager.GetInstance().LeftByChoice -= new FriendMatchManager.LeftByChoiceHandler(this.OnMeetMatchClosed);
             FriendMatchManager.GetInstance().TimeEnded -= new FriendMatchManager.TimeEndedHandler(this.NotifyMeetingTimer);
             PhotoCache.Instance.RemoveFacePhotoHandler(new PhotoCache.FacePhotoHandler(this.OnGetPhoto));
-            NoteRegistry.b().ilz -= new uuuu.vvvv(this.OnNoteAdded);
-            NoteRegistry.b().imb -= new uuuu.vvvv(this.OnNoteRemoved);
-            LookerManager.a().ilz -= new uuuu.vvvv(this.OnLookerAdded);
-            LookerManager.a().imb -= new uuuu.vvvv(this.OnLookerRemoved);
-            LookerManager.a().imc -= new System.Action(this.OnLookersCleared);
+            NoteRegistry.b().PlayerAdded -= new RoomPlayerList.RoleIdHandler(this.OnNoteAdded);
+            NoteRegistry.b().PlayerRemoved -= new RoomPlayerList.RoleIdHandler(this.OnNoteRemoved);
+            LookerManager.GetInstance().PlayerAdded -= new RoomPlayerList.RoleIdHandler(this.OnLookerAdded);
+            LookerManager.GetInstance().PlayerRemoved -= new RoomPlayerList.RoleIdHandler(this.OnLookerRemoved);
+            LookerManager.GetInstance().Cleared -= new System.Action(this.OnLookersCleared);
         }
 
         private void OnViewLoaded(Component q)

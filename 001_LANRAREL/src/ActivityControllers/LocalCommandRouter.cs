@@ -149,7 +149,7 @@ namespace ActivityControllers
                     score = 0
                 };
                 manager.SetRoomKind(PlayerRole.Solo);
-                NoteRegistry.GetInstance().a(rankPlayer);
+                NoteRegistry.GetInstance().Add(rankPlayer);
                 GameDataSend send2 = new GameDataSend();
                 DanceStart start = new DanceStart
                 {

@@ -6,14 +6,9 @@ namespace Gameplay
 	/// <summary>
 	/// The lookers (spectators) of the current room.
 	/// </summary>
-	public class LookerManager : uuuu
+	public class LookerManager : RoomPlayerList
 	{
 		private static readonly LookerManager instance = new LookerManager();
-
-		public static LookerManager a()
-		{
-			return instance;
-		}
 
 		public static LookerManager GetInstance()
 		{
@@ -27,12 +22,7 @@ namespace Gameplay
 
 		public List<RankPlayer> GetLookers()
 		{
-			return c();
-		}
-
-		public RankPlayer GetInvitationByRoleID(long roleId)
-		{
-			return b(roleId);
+			return GetList();
 		}
 	}
 }

@@ -87,9 +87,9 @@ namespace Gameplay
             {
                 foreach (System.Collections.Generic.KeyValuePair<long, byte> keyValuePair in FlagStore.flags)
                 {
-                    // Entries that LookerManager.a().b returns non-null for are skipped, whatever
+                    // Entries that LookerManager's Find returns non-null for are skipped, whatever
                     // their stored value is.
-                    bool flag = LookerManager.a().b(keyValuePair.Key) != null;
+                    bool flag = LookerManager.GetInstance().Find(keyValuePair.Key) != null;
                     if (!flag)
                     {
                         bool flag2 = keyValuePair.Value < 100;

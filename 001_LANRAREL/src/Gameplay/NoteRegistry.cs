@@ -5,7 +5,7 @@ namespace Gameplay
 	/// <summary>
 	/// The dancers of the current room, keyed by role id.
 	/// </summary>
-	public class NoteRegistry : ActivityControllers.uuuu
+	public class NoteRegistry : ActivityControllers.RoomPlayerList
 	{
 		private static readonly NoteRegistry instance = new NoteRegistry();
 
@@ -26,32 +26,32 @@ namespace Gameplay
 
 		public List<RankPlayer> GetPlayers()
 		{
-			return c();
+			return GetList();
 		}
 
 		public List<RankPlayer> GetRankPlayers()
 		{
-			return c();
+			return GetList();
 		}
 
 		public List<RankPlayer> GetMembers()
 		{
-			return c();
+			return GetList();
 		}
 
 		public RankPlayer FindPlayer(long roleId)
 		{
-			return b(roleId);
+			return Find(roleId);
 		}
 
 		public RankPlayer GetPlayer(long roleId)
 		{
-			return b(roleId);
+			return Find(roleId);
 		}
 
 		public RankPlayer GetRoomMember(long roleId)
 		{
-			return b(roleId);
+			return Find(roleId);
 		}
 
 		/// <summary>
@@ -59,12 +59,12 @@ namespace Gameplay
 		/// </summary>
 		public RankPlayer GetNoException(long roleId)
 		{
-			return b(roleId) ?? new RankPlayer();
+			return Find(roleId) ?? new RankPlayer();
 		}
 
 		public void AddPlayer(RankPlayer player)
 		{
-			a(player);
+			Add(player);
 		}
 	}
 }

@@ -350,7 +350,7 @@ namespace Gameplay
                 }
                 RequestSender.SendChooseMusic(music.a, roomState.GetTimeStamp(), music.gty);
             }
-            RequestSender.SendRoomBegin(NoteRegistry.b().c().Count);
+            RequestSender.SendRoomBegin(NoteRegistry.b().GetList().Count);
             PlayerGuideManager.Instance().TryTriggerEvent("StartDance");
         }
 
@@ -474,7 +474,7 @@ namespace Gameplay
         /// </summary>
         public static long GetFirstTimestamp()
         {
-            foreach (RankPlayer player in NoteRegistry.b().c())
+            foreach (RankPlayer player in NoteRegistry.b().GetList())
             {
                 if (player.status == 3)
                 {

@@ -150,8 +150,8 @@ namespace ListItems
                 room.SetGameMode((Metadata.GameMode)info.mode);
                 room.SetSceneIndex(info.music);
                 room.SetSceneIndexField(room.FindPlayRoomSceneIndex(info.dancescene));
-                global::Gameplay.NoteRegistry.b().a();
-                ((global::ActivityControllers.uuuu)global::Gameplay.LookerManager.a()).a();
+                global::Gameplay.NoteRegistry.b().Clear();
+                ((global::ActivityControllers.RoomPlayerList)global::Gameplay.LookerManager.GetInstance()).Clear();
                 foreach (RoomRoleInfo member in info.list)
                 {
                     this.OnRoomMember(member);
@@ -190,8 +190,8 @@ namespace ListItems
                     target_roleid = info.roleid
                 });
             }
-            (looker ? (global::ActivityControllers.uuuu)global::Gameplay.NoteRegistry.b() : global::Gameplay.LookerManager.a()).Remove(info.roleid);
-            (looker ? (global::ActivityControllers.uuuu)global::Gameplay.LookerManager.a() : global::Gameplay.NoteRegistry.b()).a(new global::Gameplay.RankPlayer
+            (looker ? (global::ActivityControllers.RoomPlayerList)global::Gameplay.NoteRegistry.b() : global::Gameplay.LookerManager.GetInstance()).Remove(info.roleid);
+            (looker ? (global::ActivityControllers.RoomPlayerList)global::Gameplay.LookerManager.GetInstance() : global::Gameplay.NoteRegistry.b()).Add(new global::Gameplay.RankPlayer
             {
                 roleId = info.roleid,
                 name = info.name.getString(),
@@ -250,14 +250,14 @@ namespace ListItems
             {
             case 2:
             case 3:
-                global::Gameplay.RankPlayer member = global::Gameplay.NoteRegistry.b().b(roleid);
+                global::Gameplay.RankPlayer member = global::Gameplay.NoteRegistry.b().Find(roleid);
                 if (member != null)
                 {
                     member.state = oper == 2 ? 2 : 0;
                 }
                 break;
             case 21:
-                foreach (global::Gameplay.RankPlayer dancer in global::Gameplay.NoteRegistry.b().c())
+                foreach (global::Gameplay.RankPlayer dancer in global::Gameplay.NoteRegistry.b().GetList())
                 {
                     if (dancer.status == 3 || dancer.roleId == para1)
                     {
@@ -302,13 +302,13 @@ namespace ListItems
             }
             long self = global::Gameplay.LocalPlayer.GetInstance().GetId();
             List<global::Gameplay.RankPlayer> members = new List<global::Gameplay.RankPlayer>(global::Gameplay.NoteRegistry.b());
-            members.AddRange(global::Gameplay.LookerManager.a());
+            members.AddRange(global::Gameplay.LookerManager.GetInstance());
             foreach (global::Gameplay.RankPlayer member in members)
             {
                 if (roleid == self || member.roleId == roleid)
                 {
                     global::Gameplay.NoteRegistry.b().Remove(member.roleId);
-                    global::Gameplay.LookerManager.a().Remove(member.roleId);
+                    global::Gameplay.LookerManager.GetInstance().Remove(member.roleId);
                     if (member.roleId != self)
                     {
                         global::Gameplay.ItemRegistry.GetInstance().RemoveById(member.roleId);

@@ -68,12 +68,12 @@ namespace ListItems
             joystickTargets.Add(new DialogManager.Condition2(DialogManager.Instance().HasActiveBackHandler));
             // Every handler added here is removed again in Unsubscribe. Keep the two lists
             // matched, or the singletons keep this controller alive and call into stale widgets.
-            NoteRegistry.b().ilz += OnPlayerAdded;
-            NoteRegistry.b().imb += OnPlayerRemoved;
-            NoteRegistry.b().ima += OnPlayerRefresh;
-            LookerManager.a().ilz += OnLookerAdded;
-            LookerManager.a().imb += OnLookerRemoved;
-            LookerManager.a().ima += OnLookerListRefresh;
+            NoteRegistry.b().PlayerAdded += OnPlayerAdded;
+            NoteRegistry.b().PlayerRemoved += OnPlayerRemoved;
+            NoteRegistry.b().PlayerRefreshed += OnPlayerRefresh;
+            LookerManager.GetInstance().PlayerAdded += OnLookerAdded;
+            LookerManager.GetInstance().PlayerRemoved += OnLookerRemoved;
+            LookerManager.GetInstance().PlayerRefreshed += OnLookerListRefresh;
             // OnArenaEnergyChanged listens to both BuffManager and StageManager, so it can run
             // twice for one change.
             StageManager.GetInstance().AddDataRefreshedListener(OnChapterEnergyChanged);
@@ -285,12 +285,12 @@ namespace ListItems
 
         public override void Unsubscribe()
         {
-            NoteRegistry.b().ilz -= OnPlayerAdded;
-            NoteRegistry.b().imb -= OnPlayerRemoved;
-            NoteRegistry.b().ima -= OnPlayerRefresh;
-            LookerManager.a().ilz -= OnLookerAdded;
-            LookerManager.a().imb -= OnLookerRemoved;
-            LookerManager.a().ima -= OnLookerListRefresh;
+            NoteRegistry.b().PlayerAdded -= OnPlayerAdded;
+            NoteRegistry.b().PlayerRemoved -= OnPlayerRemoved;
+            NoteRegistry.b().PlayerRefreshed -= OnPlayerRefresh;
+            LookerManager.GetInstance().PlayerAdded -= OnLookerAdded;
+            LookerManager.GetInstance().PlayerRemoved -= OnLookerRemoved;
+            LookerManager.GetInstance().PlayerRefreshed -= OnLookerListRefresh;
             StageManager.GetInstance().RemoveDataRefreshedListener(OnChapterEnergyChanged);
             BuffManager.GetInstance().RemoveValueChangedListener(OnArenaEnergyChanged);
             StageManager.GetInstance().RemoveDataRefreshedListener(OnArenaEnergyChanged);
@@ -825,7 +825,7 @@ namespace ListItems
 
         public bool IsRoomPrepared()
         {
-            RankPlayer self = NoteRegistry.b().b(LocalPlayer.GetInstance().GetId());
+            RankPlayer self = NoteRegistry.b().Find(LocalPlayer.GetInstance().GetId());
             if (self != null)
             {
                 // A player counts as prepared only when the registry entry's state c equals 2. A

@@ -10,40 +10,40 @@ namespace ActivityControllers
 	/// refreshed and for the whole list cleared. The dancers (NoteRegistry) and the lookers
 	/// (LookerManager) are each one.
 	/// </summary>
-	public class uuuu : IEnumerable<RankPlayer>
+	public class RoomPlayerList : IEnumerable<RankPlayer>
 	{
-		public delegate void vvvv(long roleId);
+		public delegate void RoleIdHandler(long roleId);
 
-		public event vvvv ilz;
-		public event vvvv imb;
-		public event vvvv ima;
-		public event Action imc;
+		public event RoleIdHandler PlayerAdded;
+		public event RoleIdHandler PlayerRemoved;
+		public event RoleIdHandler PlayerRefreshed;
+		public event Action Cleared;
 
 		private readonly List<RankPlayer> players = new List<RankPlayer>();
 
 		/// <summary>
 		/// Adds the player, replacing an entry with the same role id, which counts as a refresh.
 		/// </summary>
-		public void a(RankPlayer player)
+		public void Add(RankPlayer player)
 		{
 			int index = players.FindIndex(p => p.a == player.a);
 			if (index >= 0)
 			{
 				players[index] = player;
-				if (ima != null)
+				if (PlayerRefreshed != null)
 				{
-					ima(player.a);
+					PlayerRefreshed(player.a);
 				}
 				return;
 			}
 			players.Add(player);
-			if (ilz != null)
+			if (PlayerAdded != null)
 			{
-				ilz(player.a);
+				PlayerAdded(player.a);
 			}
 		}
 
-		public RankPlayer b(long roleId)
+		public RankPlayer Find(long roleId)
 		{
 			return players.Find(p => p.a == roleId);
 		}
@@ -53,23 +53,23 @@ namespace ActivityControllers
 		/// </summary>
 		public void Remove(long roleId)
 		{
-			if (players.RemoveAll(p => p.a == roleId) > 0 && imb != null)
+			if (players.RemoveAll(p => p.a == roleId) > 0 && PlayerRemoved != null)
 			{
-				imb(roleId);
+				PlayerRemoved(roleId);
 			}
 		}
 
-		public List<RankPlayer> c()
+		public List<RankPlayer> GetList()
 		{
 			return players;
 		}
 
-		public void a()
+		public void Clear()
 		{
 			players.Clear();
-			if (imc != null)
+			if (Cleared != null)
 			{
-				imc();
+				Cleared();
 			}
 		}
 
