@@ -223,7 +223,7 @@ namespace ActivityControllers
                 int startIndex = s.IndexOf("{");
                 int endIndex = s.LastIndexOf("}");
                 s = s.Substring(startIndex, endIndex - startIndex + 1);
-                Hashtable hashlist = (Hashtable)I.a(s);
+                Hashtable hashlist = (Hashtable)JsonParser.Parse(s);
                 // A status field "s" of "0" means no photo. Otherwise the fields "f" and "i" build
                 // the image path, with "_s_" or "_b_" picking the small or big variant. For
                 // example, f=ab, server 3, role 77, small, i=5 gives .../ab/3/77_s_5.jpg.
@@ -368,7 +368,7 @@ namespace ActivityControllers
                 int startIndex = text.IndexOf("{");
                 int endIndex = text.LastIndexOf("}");
                 text = text.Substring(startIndex, endIndex - startIndex + 1);
-                Hashtable hashlist = (Hashtable)I.a(text);
+                Hashtable hashlist = (Hashtable)JsonParser.Parse(text);
                 // An empty or missing "url" field means the role has no photo. Otherwise the url
                 // points to an asset bundle, not a plain image.
                 string url = (string)hashlist["url"];

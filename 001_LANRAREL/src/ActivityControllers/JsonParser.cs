@@ -7,9 +7,9 @@ namespace ActivityControllers
 	/// Reads JSON text into plain objects: an object becomes a Hashtable, an array an ArrayList, a
 	/// number a double, and true, false, null and strings stay themselves. Malformed text gives null.
 	/// </summary>
-	internal static class I
+	internal static class JsonParser
 	{
-		public static object a(string json)
+		public static object Parse(string json)
 		{
 			try
 			{
