@@ -300,14 +300,6 @@ namespace ActivityControllers
             RefreshCommandButtons();
         }
 
-        /// <summary>
-        /// The action menu state as an interaction ends.
-        /// </summary>
-        public void f(bool state)
-        {
-            SetMainMenu(state);
-        }
-
         public void SetMenuVisible(bool state)
         {
             ShowMainMenu(state);

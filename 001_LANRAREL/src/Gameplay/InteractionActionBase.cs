@@ -454,7 +454,7 @@ namespace Gameplay
 			   ( acceptor is LocalPlayer))
 			{
 				var ui_controller = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");	
-				ui_controller.f(true);
+				ui_controller.SetMainMenu(true);
 			}
 
 			acceptor.BindTo(initiator);

@@ -275,7 +275,7 @@ namespace Gameplay
                 if (this.initiator is LocalPlayer || (this.acceptor != null && this.acceptor is LocalPlayer))
                 {
                     MainMenuController mainMenu = UIControllerManager.GetUIController<MainMenuController>("UIMainMenuController");
-                    mainMenu.f(false);
+                    mainMenu.SetMainMenu(false);
                 }
             }
 
