@@ -116,7 +116,7 @@ namespace Activities
                 // Award indexes are 1-based: index 1 reads awards[0], so an index of 0 throws.
                 // showTypeFlags must hold the template's show_type or the lookup throws.
                 string s = FormatAwardLine((int)LotteryDisplay.pendingAwardIndexes[i], showTypeFlags[(LotteryDisplay.pendingTemplates[i] as LotteryTemplate).show_type], (LotteryDisplay.pendingTemplates[i] as LotteryTemplate).awards[(int)LotteryDisplay.pendingAwardIndexes[i] - 1]);
-                ChatMessenger.c(s);
+                ChatMessenger.AddSystemMessage(s);
             }
             // Cleared only after the whole loop, so an exception part way leaves every entry
             // queued for the next flush.

@@ -686,7 +686,7 @@ namespace Activities
 					if (!string.IsNullOrEmpty(message))
 					{
 						message = string.Format(message, re.level);
-						ChatMessenger.d(message);
+						ChatMessenger.AddFactionMessage(message);
 					}
 				}
 			}
@@ -734,7 +734,7 @@ namespace Activities
 					
 					if (!string.IsNullOrEmpty(promoteMsg))
 					{
-						ChatMessenger.d(promoteMsg);
+						ChatMessenger.AddFactionMessage(promoteMsg);
 					}
 				}
 				
@@ -839,7 +839,7 @@ namespace Activities
 					Debug.Log("hint:" + hint);
 					if(!string.IsNullOrEmpty(hint))
 					{
-						ChatMessenger.d(hint);
+						ChatMessenger.AddFactionMessage(hint);
 					}
 				}
 			}
@@ -893,7 +893,7 @@ namespace Activities
 					value = string.Format(value,
 						notify.rolename.ToString(), this.GetStrings().contribute_method.Length > notify.flag ?
 						this.GetStrings().contribute_method[notify.flag] : "undefined", notify.contribute);
-					ChatMessenger.d(value);
+					ChatMessenger.AddFactionMessage(value);
 				}
 			}
 			
@@ -994,7 +994,7 @@ namespace Activities
 				{
 					str = string.Format(str, builder.ToString());
 					SysMessageController.Popup(str);
-					ChatMessenger.d(str);
+					ChatMessenger.AddFactionMessage(str);
 				}
 			}
 			else
@@ -1145,7 +1145,7 @@ namespace Activities
 				
 				if (!string.IsNullOrEmpty(leaveClubHint))
 				{
-					ChatMessenger.d(leaveClubHint);
+					ChatMessenger.AddFactionMessage(leaveClubHint);
 				}
 				// Runs after the hint because it clears factionName, which the local player's hint
 				// reads.
@@ -1188,7 +1188,7 @@ namespace Activities
 				if (!string.IsNullOrEmpty(value))
 				{
 					value = string.Format(value, notify.factionname.ToString());
-					ChatMessenger.c(value);
+					ChatMessenger.AddSystemMessage(value);
 				}
 			}
 		}
@@ -1374,7 +1374,7 @@ namespace Activities
 							}
 						}
 						value = string.Format(value, diff.FactionName, string.Join(",", titles));
-						ChatMessenger.c(value);
+						ChatMessenger.AddSystemMessage(value);
 					}
 				}
 			}
@@ -1420,7 +1420,7 @@ namespace Activities
 						}
 					}
 					value = string.Format(value, string.Join(",", titles));
-					ChatMessenger.d(value);
+					ChatMessenger.AddFactionMessage(value);
 				}
 			}
 		}
@@ -1443,7 +1443,7 @@ namespace Activities
 					if (null != value)
 					{
 						value = string.Format(value, notify.former_faction_name.ToString(), notify.former_faction_simplename.ToString(), diff.FactionName, diff.SimpleName);
-						ChatMessenger.d(value);
+						ChatMessenger.AddFactionMessage(value);
 					}
 				}
 				
@@ -1459,7 +1459,7 @@ namespace Activities
 					if (null != value)
 					{
 						value = string.Format(value, notify.former_faction_name.ToString(), notify.former_faction_simplename.ToString(), diff.FactionName, diff.SimpleName);
-						ChatMessenger.c(value);
+						ChatMessenger.AddSystemMessage(value);
 					}
 				}
 			}
@@ -1596,7 +1596,7 @@ namespace Activities
 					if (null != hint)
 					{
 						hint = string.Format(hint, this.factionName);
-						ChatMessenger.d(hint);
+						ChatMessenger.AddFactionMessage(hint);
 					}
 				}
 			}
@@ -1658,7 +1658,7 @@ namespace Activities
 					if (!string.IsNullOrEmpty(value))
 					{
 						value = string.Format(value, faction.FactionName);
-						ChatMessenger.c(value);
+						ChatMessenger.AddSystemMessage(value);
 					}
 				}
 				faction.FactionName = re.factionname.ToString();
@@ -1777,7 +1777,7 @@ namespace Activities
 				if (re.roleid == LocalPlayer.GetInstance().GetId())
 				{
 					string value = this.GetStrings().modifyAnnounceSucc;
-					ChatMessenger.d(value);
+					ChatMessenger.AddFactionMessage(value);
 				}
 				ClubInfo diff = ClubInfo.GetOrCreate(this.factionId, this.factions);
 				diff.Announcement = re.announce.ToString();
@@ -1813,7 +1813,7 @@ namespace Activities
 						}
 					}
 					value = string.Format(value, string.Join(",", titles));
-					ChatMessenger.d(value);
+					ChatMessenger.AddFactionMessage(value);
 					
 					SysMessageController.Popup(value);
 				}
@@ -1838,7 +1838,7 @@ namespace Activities
 					string value = this.GetStrings().modifyNameSucc;
 					value = string.Format(value, re.new_faction_name.ToString(), re.new_faction_simplename.ToString());
 					
-					ChatMessenger.d(value);
+					ChatMessenger.AddFactionMessage(value);
 					SysMessageController.Popup(value);
 				}
 

@@ -863,7 +863,7 @@ namespace Activities
                         // The hint text must contain the %item% placeholder for the item name to
                         // appear.
                         text = text.Replace("%item%", ivtrItemTemplate.name);
-                        ChatMessenger.c(text);
+                        ChatMessenger.AddSystemMessage(text);
                     }
                 }
             }

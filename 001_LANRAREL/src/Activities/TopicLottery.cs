@@ -92,7 +92,7 @@ namespace Activities
 
             var msgBroadcast            = string.Format(topicStrings.onTopicBroadcastMsg, note.term_id,
                                         breadCastDatetime.Month, breadCastDatetime.Day, breadCastDatetime.Hour, breadCastDatetime.Minute);
-            ChatMessenger.c(msgBroadcast);
+            ChatMessenger.AddSystemMessage(msgBroadcast);
             return EResult.a;
         }
 
@@ -234,7 +234,7 @@ namespace Activities
 
                     // 通知内容马上完成
                     var msgBroadcast = string.Format(topicStrings.finishNotify2, note.term_id);
-                    ChatMessenger.c(msgBroadcast);
+                    ChatMessenger.AddSystemMessage(msgBroadcast);
                 }
             }
             return EResult.a;
@@ -331,7 +331,7 @@ namespace Activities
                     var msgBroadcast = string.Format(topicStrings.exchangeSucc);
                     if (!string.IsNullOrEmpty(msgBroadcast))
                     {
-                        ChatMessenger.c(msgBroadcast);
+                        ChatMessenger.AddSystemMessage(msgBroadcast);
                     }
 
                     if (OnUpdated != null) OnUpdated();

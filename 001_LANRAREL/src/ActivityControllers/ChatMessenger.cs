@@ -108,7 +108,7 @@ namespace ActivityControllers
 		/// A received chat protocol (whisper, room, speaker, club or system); other protocols, such
 		/// as the post replies, add nothing.
 		/// </summary>
-		public static void a(Protocol p)
+		public static void OnChatProtocol(Protocol p)
 		{
 			switch (p.getProtocolType())
 			{
@@ -123,19 +123,18 @@ namespace ActivityControllers
 		}
 
 		/// <summary>A system notice.</summary>
-		public static void c(string text)
+		public static void AddSystemMessage(string text)
 		{
 			Append(ChatMessage2.CreateSystem(text));
 		}
 
-		public static void ShowSystemMessage(string text) { c(text); }
-		public static void ShowSystemNotice(string text) { c(text); }
-		public static void AddSystemMessage(string text) { c(text); }
-		public static void ShowHint(string text) { c(text); }
-		public static void ShowMessage(string text) { c(text); }
+		public static void ShowSystemMessage(string text) { AddSystemMessage(text); }
+		public static void ShowSystemNotice(string text) { AddSystemMessage(text); }
+		public static void ShowHint(string text) { AddSystemMessage(text); }
+		public static void ShowMessage(string text) { AddSystemMessage(text); }
 
 		/// <summary>A club notice.</summary>
-		public static void d(string text)
+		public static void AddFactionMessage(string text)
 		{
 			Append(ChatMessage2.CreateFaction(text));
 		}
@@ -143,7 +142,7 @@ namespace ActivityControllers
 		/// <summary>
 		/// The server refused a voice post for its token: the token is dropped and the clip too.
 		/// </summary>
-		public static void d()
+		public static void OnVoiceTokenRefused()
 		{
 			hasToken = false;
 			CancelVoice();
@@ -220,7 +219,7 @@ namespace ActivityControllers
 				ChatString chatString = Config.Item<ChatString>();
 				if (chatString != null)
 				{
-					c(chatString.voiceTooShort);
+					AddSystemMessage(chatString.voiceTooShort);
 				}
 				return false;
 			}
@@ -307,7 +306,7 @@ namespace ActivityControllers
 
 		public static void PlayChatVoice(ChannelType channel, string fileName, long voiceLength, GameObject link) { SetVoiceHiperLink(channel, fileName, voiceLength, link); }
 
-		public static void a(GtTokenNotify p)
+		public static void OnGtTokenNotify(GtTokenNotify p)
 		{
 			if (p == null)
 			{
@@ -325,7 +324,7 @@ namespace ActivityControllers
 			tokenTimeout = p.gt_token_type == 0;
 		}
 
-		public static void a(GtCanPushFileWithoutToken p)
+		public static void OnGtCanPushFileWithoutToken(GtCanPushFileWithoutToken p)
 		{
 			if (p != null && p.retcode == 0)
 			{
@@ -334,7 +333,7 @@ namespace ActivityControllers
 			}
 		}
 
-		public static void a(GtPullFileGetToken_Re p)
+		public static void OnGtPullFileGetTokenRe(GtPullFileGetToken_Re p)
 		{
 			if (p != null && p.retcode != 0)
 			{
@@ -345,7 +344,7 @@ namespace ActivityControllers
 		/// <summary>
 		/// The asked clip has arrived; the voice listeners hear that its playing is over.
 		/// </summary>
-		public static void a(PullFileResp p)
+		public static void OnPullFileResp(PullFileResp p)
 		{
 			pendingPullFile = null;
 			if (voiceListeners != null)

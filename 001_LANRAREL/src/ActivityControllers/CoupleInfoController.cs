@@ -86,7 +86,7 @@ namespace ActivityControllers
             // method returns. The result flag is captured in a local for that reason.
             PlayerQueries.GetNameById(g, (long roleID, string lovername, Gender gender) =>
             {
-                ChatMessenger.c(string.Format(succeed ? personalInfoStrings.textAccept_BeLove : personalInfoStrings.textRefuse_BeLove, lovername));
+                ChatMessenger.AddSystemMessage(string.Format(succeed ? personalInfoStrings.textAccept_BeLove : personalInfoStrings.textRefuse_BeLove, lovername));
             });
         }
 
@@ -96,7 +96,7 @@ namespace ActivityControllers
             bool succeed = l;
             PlayerQueries.GetNameById(g, (long roleID, string lovername, Gender gender) =>
             {
-                ChatMessenger.c(string.Format(succeed ? personalInfoStrings.textAccept_BreakLove : personalInfoStrings.textRefuse_BreakLove, lovername));
+                ChatMessenger.AddSystemMessage(string.Format(succeed ? personalInfoStrings.textAccept_BreakLove : personalInfoStrings.textRefuse_BreakLove, lovername));
             });
             // The view is hidden right away on success. It does not wait for the name lookup.
             if (succeed)

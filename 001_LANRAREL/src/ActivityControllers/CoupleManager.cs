@@ -323,7 +323,7 @@ namespace ActivityControllers
 		{
 			if (response.retcode != 0)
 			{
-				ChatMessenger.c(Config.Item<MarryConfig>().marryReject);
+				ChatMessenger.AddSystemMessage(Config.Item<MarryConfig>().marryReject);
 			}
 		}
 		#endregion
@@ -345,7 +345,7 @@ namespace ActivityControllers
 			PlayerSendLove_Re re = p as PlayerSendLove_Re;
 			if (re.retcode != 0)
 			{
-				ChatMessenger.c(ErrorMessages.Instance().GetErrorMessage(re.retcode));
+				ChatMessenger.AddSystemMessage(ErrorMessages.Instance().GetErrorMessage(re.retcode));
 				return HandleResult.FAILED;
 			}
 			return HandleResult.OK;
@@ -355,7 +355,7 @@ namespace ActivityControllers
 		public HandleResult OnPlayerSendLoveNotify(Protocol p)
 		{
 			PlayerSendLoveNotify notify = p as PlayerSendLoveNotify;
-			ChatMessenger.c(string.Format(Strings().formatReceiveKiss, notify.rolename.getString()));
+			ChatMessenger.AddSystemMessage(string.Format(Strings().formatReceiveKiss, notify.rolename.getString()));
 			return HandleResult.OK;
 		}
 

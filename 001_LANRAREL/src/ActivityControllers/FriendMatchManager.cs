@@ -416,7 +416,7 @@ namespace ActivityControllers
             switch ((FriendMatchManager.LeaveReason)datingCancelNotify.cancel_type)
             {
                 case FriendMatchManager.LeaveReason.SelfLeave:
-                    ChatMessenger.c(string.Format(Metadata.Config.Item<Metadata.FriendCenterConfig>().cancelMatchSystemHint, datingCancelNotify.cancelby_rolename.ToString()));
+                    ChatMessenger.AddSystemMessage(string.Format(Metadata.Config.Item<Metadata.FriendCenterConfig>().cancelMatchSystemHint, datingCancelNotify.cancelby_rolename.ToString()));
                     this.GetCurrentMatch().Reset();
                     if (this.LeftByChoice != null)
                     {

@@ -71,7 +71,7 @@ namespace Gameplay
 			UnityEngine.Debug.Log("_OnProtocol_PullFileResp");
 			// The as cast yields null if the object is not a PullFileResp, and that null is passed
 			// on unchecked.
-			global::ActivityControllers.ChatMessenger.a(k as PullFileResp);
+			global::ActivityControllers.ChatMessenger.OnPullFileResp(k as PullFileResp);
 			return HandleResult.a;
 		}
 	}

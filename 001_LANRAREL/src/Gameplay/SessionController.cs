@@ -356,7 +356,7 @@ namespace Gameplay
 					notify.delta_work_exp.ToString(),
 					jobName
 				});
-				ChatMessenger.c(text);
+				ChatMessenger.AddSystemMessage(text);
 			}
 			return HandleResult.OK;
 		}
@@ -377,7 +377,7 @@ namespace Gameplay
 			}
 			if (!ExtendedString.IsNullOrEmpty(text))
 			{
-				ChatMessenger.c(text);
+				ChatMessenger.AddSystemMessage(text);
 			}
 			return HandleResult.OK;
 		}
@@ -398,19 +398,19 @@ namespace Gameplay
 				string text = string.Format(Config.Item<BabyConfig>().workStopedByOther, notify.baby_name.ToString());
 				if (!ExtendedString.IsNullOrEmpty(text))
 				{
-					ChatMessenger.c(text);
+					ChatMessenger.AddSystemMessage(text);
 				}
 			}
 			return HandleResult.OK;
 		}
 		private HandleResult OnChatProtocol151(Protocol p)
 		{
-			ChatMessenger.a(p);
+			ChatMessenger.OnChatProtocol(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnChatProtocol148(Protocol p)
 		{
-			ChatMessenger.a(p);
+			ChatMessenger.OnChatProtocol(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnChatProtocol154(Protocol p)
@@ -419,12 +419,12 @@ namespace Gameplay
 		}
 		private HandleResult OnChatProtocol157(Protocol p)
 		{
-			ChatMessenger.a(p);
+			ChatMessenger.OnChatProtocol(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnChatProtocol160(Protocol p)
 		{
-			ChatMessenger.a(p);
+			ChatMessenger.OnChatProtocol(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnMessagePostRoomRe(Protocol p)
@@ -435,12 +435,12 @@ namespace Gameplay
 			{
 				if (messagePostRoom_Re.retcode == 1814 || messagePostRoom_Re.retcode == 1815)
 				{
-					ChatMessenger.d();
+					ChatMessenger.OnVoiceTokenRefused();
 				}
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(messagePostRoom_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
 			}
-			ChatMessenger.a(p);
+			ChatMessenger.OnChatProtocol(p);
 			return HandleResult.OK;
 		}
 		private HandleResult OnMessagePostChatRe(Protocol p)
@@ -451,7 +451,7 @@ namespace Gameplay
 			{
 				if (messagePostChat_Re.retcode == 1814 || messagePostChat_Re.retcode == 1815)
 				{
-					ChatMessenger.d();
+					ChatMessenger.OnVoiceTokenRefused();
 				}
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(messagePostChat_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
@@ -466,7 +466,7 @@ namespace Gameplay
 			{
 				if (messagePostSmallSpeaker_Re.retcode == 1814 || messagePostSmallSpeaker_Re.retcode == 1815)
 				{
-					ChatMessenger.d();
+					ChatMessenger.OnVoiceTokenRefused();
 				}
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(messagePostSmallSpeaker_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
@@ -481,7 +481,7 @@ namespace Gameplay
 			{
 				if (messagePostHugeSpeaker_Re.retcode == 1814 || messagePostHugeSpeaker_Re.retcode == 1815)
 				{
-					ChatMessenger.d();
+					ChatMessenger.OnVoiceTokenRefused();
 				}
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(messagePostHugeSpeaker_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.OK;
@@ -496,7 +496,7 @@ namespace Gameplay
 			{
 				if (messagePostFaction_Re.retcode == 1814 || messagePostFaction_Re.retcode == 1815)
 				{
-					ChatMessenger.d();
+					ChatMessenger.OnVoiceTokenRefused();
 				}
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(messagePostFaction_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
 				return HandleResult.FAILED;
@@ -541,19 +541,19 @@ namespace Gameplay
 		private HandleResult OnGtTokenNotify(Protocol p)
 		{
 			Debug.Log("_OnProtocol_GtTokenNotify");
-			ChatMessenger.a(p as GtTokenNotify);
+			ChatMessenger.OnGtTokenNotify(p as GtTokenNotify);
 			return HandleResult.OK;
 		}
 		private HandleResult OnGtCanPushFileWithoutToken(Protocol p)
 		{
 			Debug.Log("_OnProtocol_GtCanPushFileWithoutToken");
-			ChatMessenger.a(p as GtCanPushFileWithoutToken);
+			ChatMessenger.OnGtCanPushFileWithoutToken(p as GtCanPushFileWithoutToken);
 			return HandleResult.OK;
 		}
 		private HandleResult OnGtPullFileGetTokenRe(Protocol p)
 		{
 			Debug.Log("_OnProtocol_GtPullFileGetToken_Re");
-			ChatMessenger.a(p as GtPullFileGetToken_Re);
+			ChatMessenger.OnGtPullFileGetTokenRe(p as GtPullFileGetToken_Re);
 			return HandleResult.OK;
 		}
 		private HandleResult HandleSystemMessage(SystemMsg p)
@@ -582,7 +582,7 @@ namespace Gameplay
 					}
 					else
 					{
-						ChatMessenger.c(text2);
+						ChatMessenger.AddSystemMessage(text2);
 					}
 				}
 				break;
@@ -616,7 +616,7 @@ namespace Gameplay
 							}
 							else
 							{
-								ChatMessenger.c(text3);
+								ChatMessenger.AddSystemMessage(text3);
 							}
 						});
 					});
@@ -634,7 +634,7 @@ namespace Gameplay
 				}
 				else
 				{
-					ChatMessenger.c(systemMsg.text);
+					ChatMessenger.AddSystemMessage(systemMsg.text);
 				}
 				break;
 			}
@@ -760,7 +760,7 @@ namespace Gameplay
 			if (factionExpel_Re.expellee == host.GetId())
 			{
 				string text = string.Format(clubString.kickOutMsgToSelf, host.ClubTitleName());
-				ChatMessenger.c(text);
+				ChatMessenger.AddSystemMessage(text);
 				host.ClubId(0L);
 				if (this.OnFactionLeft != null)
 				{
@@ -770,7 +770,7 @@ namespace Gameplay
 			else
 			{
 				string text2 = string.Format(clubString.kickOutMsgToOther, factionExpel_Re.expellee_name.getString());
-				ChatMessenger.d(text2);
+				ChatMessenger.AddFactionMessage(text2);
 				RequestSender.SendFactionInfo(LocalPlayer.GetInstance().ClubId(), 0);
 			}
 			return HandleResult.OK;
@@ -820,7 +820,7 @@ namespace Gameplay
 				string inviteSucc = PlayerIdMapper.GetInstance().GetStrings().inviteSucc;
 				if (inviteSucc != null)
 				{
-					ChatMessenger.c(string.Format(inviteSucc, factionInvite_Re.inviteename.ToString()));
+					ChatMessenger.AddSystemMessage(string.Format(inviteSucc, factionInvite_Re.inviteename.ToString()));
 				}
 			}
 			return HandleResult.OK;
@@ -837,7 +837,7 @@ namespace Gameplay
 			string recommendSucc = PlayerIdMapper.GetInstance().GetStrings().recommendSucc;
 			if (recommendSucc != null)
 			{
-				ChatMessenger.c(string.Format(recommendSucc, factionRecommend_Re.recommend_rolename.ToString()));
+				ChatMessenger.AddSystemMessage(string.Format(recommendSucc, factionRecommend_Re.recommend_rolename.ToString()));
 			}
 			return HandleResult.OK;
 		}
@@ -870,7 +870,7 @@ namespace Gameplay
 			else
 			{
 				string text = string.Format(clubString.joinSuccessHint1, factionJoinNotify.rolename.getString());
-				ChatMessenger.d(text);
+				ChatMessenger.AddFactionMessage(text);
 			}
 			PlayerIdMapper.GetInstance().HandleJoinNotify(p);
 			return HandleResult.OK;
@@ -1144,7 +1144,7 @@ namespace Gameplay
 			RoomInvite_Re roomInvite_Re = p as RoomInvite_Re;
 			if (roomInvite_Re.retcode != 0)
 			{
-				ChatMessenger.c(ErrorMessages.Instance().GetErrorMessage(roomInvite_Re.retcode));
+				ChatMessenger.AddSystemMessage(ErrorMessages.Instance().GetErrorMessage(roomInvite_Re.retcode));
 				return HandleResult.OK;
 			}
 			return HandleResult.OK;

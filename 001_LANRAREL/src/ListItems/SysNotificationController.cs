@@ -60,7 +60,7 @@ namespace ListItems {
 			// Each shown notice starts with a count of 3 and records the time it was shown.
 			this.DisplayCount = 3;
 			this.CurrentMessage = msg;
-			global::ActivityControllers.ChatMessenger.c (msg);
+			global::ActivityControllers.ChatMessenger.AddSystemMessage (msg);
 			global::DanceGame.DialogManager.Instance().GetUI (typeof(UISysNotificationRoot), delegate(UnityEngine.Component obj) {
 				if (this.notificationRoot == null) {
 					return;

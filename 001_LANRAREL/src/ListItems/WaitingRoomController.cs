@@ -1088,7 +1088,7 @@ namespace ListItems
                 string message = Config.Item<InviteString>().inviteSucc;
                 if (message != null)
                 {
-                    ChatMessenger.c(message);
+                    ChatMessenger.AddSystemMessage(message);
                 }
             }
         }
