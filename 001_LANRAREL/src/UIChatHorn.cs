@@ -61,8 +61,8 @@ class UIChatHorn : MBDlgBase
 
         Horn_label = subdialog_horn.GetChildByName("Label").GetComponent<UIRichText>();
         Horn_labelCross = subdialog_hornCross.GetChildByName("Label").GetComponent<UIRichText>();
-        Horn_label.EmoticonMap = ChatMessenger.FacePath();
-        Horn_labelCross.EmoticonMap = ChatMessenger.FacePath();
+        Horn_label.EmoticonMap = ChatMessenger.GetEmoticonMap();
+        Horn_labelCross.EmoticonMap = ChatMessenger.GetEmoticonMap();
 
         Horn_label.LinkCilck += OnLinkCilck;
         Horn_labelCross.LinkCilck += OnLinkCilck;

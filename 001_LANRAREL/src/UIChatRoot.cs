@@ -486,10 +486,10 @@ public class UIChatRoot : MBRootBase
         {
             if (!isRecord)
             {
-                // Music is muted before SendVoice is checked. If SendVoice fails, isRecord stays
-                // false and the music is unmuted again at once.
+                // Music is muted before StartRecord is checked. If StartRecord fails, isRecord
+                // stays false and the music is unmuted again at once.
                 Gameplay.BackgroundMusicPlayer.Instance().SetMute(true);
-                if (ActivityControllers.ChatMessenger.SendVoice())
+                if (ActivityControllers.ChatMessenger.StartRecord())
                 {
                     _chatVoice.ShowPanel(true);
                     isRecord = true;

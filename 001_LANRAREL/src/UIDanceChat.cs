@@ -201,7 +201,7 @@ class UIDanceChat :MBDlgBase
 		// Waits up to 10 s for encoded audio before sending. After a successful send, the upload
 		// label stays on for another 10 s.
 		yield return StartCoroutine(ChatMessenger.RequestAmrMp3Data(10f));
-		if (!ChatMessenger.SendChat(ChannelType.World, null))
+		if (!ChatMessenger.SendVoice(ChannelType.World, null))
 		{
 			Debug.Log("SendVoice Failed");
 			ChatMessenger.StopPlayVoice();

@@ -72,7 +72,6 @@ namespace ActivityControllers
 		}
 
 		public static IDictionary<string, UIRichText.EmoticonInfo> Emoticons() { return GetEmoticonMap(); }
-		public static IDictionary<string, UIRichText.EmoticonInfo> FacePath() { return GetEmoticonMap(); }
 
 		public static void Reset()
 		{
@@ -188,7 +187,7 @@ namespace ActivityControllers
 		/// <summary>
 		/// Starts recording a clip; false while one is being recorded.
 		/// </summary>
-		public static bool SendVoice()
+		public static bool StartRecord()
 		{
 			if (recording)
 			{
@@ -199,8 +198,6 @@ namespace ActivityControllers
 			recordedSeconds = 0f;
 			return true;
 		}
-
-		public static bool StartRecord() { return SendVoice(); }
 
 		/// <summary>
 		/// Ends the recording; a clip under one second is dropped with the too-short notice.
@@ -292,8 +289,6 @@ namespace ActivityControllers
 			recordedSeconds = 0f;
 			return true;
 		}
-
-		public static bool SendChat(ChannelType channel, string whisperTo) { return SendVoice(channel, whisperTo); }
 
 		/// <summary>
 		/// A voice link was clicked: the clip's file is asked of the file service.
