@@ -101,7 +101,7 @@ public class UITaskRoot : MBRootBase
         list_taskName.RemoveAll();
         foreach (var item in taskList)
         {
-            Debug.Log(item.a());
+            Debug.Log(item.GetTaskId());
 
             var newItem = list_taskName.AddItem(new ListItems.TaskItemData(item));
             TaskItemCallbacks callbacks = newItem.GetHandler() as TaskItemCallbacks;
@@ -116,12 +116,12 @@ public class UITaskRoot : MBRootBase
             };
             callbacks.OnClicked = delegate (DanceGame.ListItemProxy go, bool ischecked)
             {
-                PlayerGuideManager.Instance().TryTriggerEvent("SelectTask" + ((TaskItemData)CurrentItem.GetItemData()).Task.a());
+                PlayerGuideManager.Instance().TryTriggerEvent("SelectTask" + ((TaskItemData)CurrentItem.GetItemData()).Task.GetTaskId());
             };
 
             // The first item is taken as a fallback, then overwritten by a later item whose id
             // matches. With id 7 and tasks 3, 7, 9, task 7 ends up selected.
-            if (selectedData == null || id != 0 && item.a() == id || id == 0 && previousData != null && item.a() == previousData.Task.a())
+            if (selectedData == null || id != 0 && item.GetTaskId() == id || id == 0 && previousData != null && item.GetTaskId() == previousData.Task.GetTaskId())
             {
                 selectedData = newItem.GetItemData() as ListItems.TaskItemData;
                 selectedItem = newItem;
@@ -184,7 +184,7 @@ public class UITaskRoot : MBRootBase
                 int result = lst.GetProxies()[0].GetItemIndex();
                 if (searchType == PlayerGuideStep.ListItemGlitter.SeachType.Id)
                 {
-                    result = (lst as TaskItemData).Task.a();
+                    result = (lst as TaskItemData).Task.GetTaskId();
                 }
                 return result == intcontext;
             }, null, null);
@@ -214,7 +214,7 @@ public class UITaskRoot : MBRootBase
                         // The button's action follows the task state: c deletes after a confirm
                         // popup, b accepts if the task manager allows it, d claims the reward, and
                         // a does nothing. The button is also hidden for a in UpdateTask.
-                        switch (taskData.Task.b())
+                        switch (taskData.Task.GetStatus())
                         {
                             case TaskState2.c:
                                 PopupMessage message = SysMessageController.Popup(_TaskStringConfig.delete_task_hint, ListItems.PopupMessage.MessageBoxStyle.Confirm);
@@ -223,21 +223,21 @@ public class UITaskRoot : MBRootBase
                                     // taskData is captured, so the request uses the task selected
                                     // when the button was pressed, even if the selection changes
                                     // before OK.
-                                    RequestSender.SendDeleteTask(taskData.Task.a());
+                                    RequestSender.SendDeleteTask(taskData.Task.GetTaskId());
                                 };
                                 break;
                             case TaskState2.b:
-                                if (TaskManager.a().b(taskData.Task.a()))
+                                if (TaskManager.a().b(taskData.Task.GetTaskId()))
                                 {
-                                    PlayerGuideManager.Instance().TryTriggerEvent("AcceptTask" + taskData.Task.a());
-                                    RequestSender.SendObtainTask(taskData.Task.a());
+                                    PlayerGuideManager.Instance().TryTriggerEvent("AcceptTask" + taskData.Task.GetTaskId());
+                                    RequestSender.SendObtainTask(taskData.Task.GetTaskId());
                                 }
                                 break;
                             case TaskState2.a:
                                 break;
                             case TaskState2.d:
-                                PlayerGuideManager.Instance().TryTriggerEvent("FetchTaskAward" + taskData.Task.a());
-                                RequestSender.SendObtainTaskReward(taskData.Task.a());
+                                PlayerGuideManager.Instance().TryTriggerEvent("FetchTaskAward" + taskData.Task.GetTaskId());
+                                RequestSender.SendObtainTaskReward(taskData.Task.GetTaskId());
                                 break;
                         }
                     }
@@ -292,11 +292,11 @@ public class UITaskRoot : MBRootBase
         {
             TaskItemData taskData = _currentItem.GetItemData() as ListItems.TaskItemData;
 
-            NGUITools.SetActive(Button_function.gameObject, taskData.Task.b() != TaskState2.a);
+            NGUITools.SetActive(Button_function.gameObject, taskData.Task.GetStatus() != TaskState2.a);
             // The button caption is indexed by the state's integer value, so task_oper_string
             // needs an entry for every TaskState2 value.
-            this.Label_function.text = this._TaskStringConfig.task_oper_string[(int)taskData.Task.b()];
-            switch (taskData.Task.b())
+            this.Label_function.text = this._TaskStringConfig.task_oper_string[(int)taskData.Task.GetStatus()];
+            switch (taskData.Task.GetStatus())
             {
                 case TaskState2.c:
                     this.Label_description.text = taskData.Template.desc;
@@ -317,15 +317,15 @@ public class UITaskRoot : MBRootBase
             // progress.
             if (taskData.Template.repeat_count == 0)
             {
-                Label_progressNumber.text = ((taskData.Task.b() == TaskState2.d) ? "1/1" : "0/1");
+                Label_progressNumber.text = ((taskData.Task.GetStatus() == TaskState2.d) ? "1/1" : "0/1");
             }
-            else if (taskData.Task.b() == TaskState2.d)
+            else if (taskData.Task.GetStatus() == TaskState2.d)
             {
                 Label_progressNumber.text = taskData.Template.repeat_count + "/" + taskData.Template.repeat_count;
             }
             else
             {
-                Label_progressNumber.text = taskData.Task.c() + "/" + taskData.Template.repeat_count;
+                Label_progressNumber.text = taskData.Task.GetRepeatCount1() + "/" + taskData.Template.repeat_count;
             }
             Label_reward.text = taskData.Template.awardDesc;
             list_item.RemoveAll();
@@ -370,7 +370,7 @@ public class UITaskRoot : MBRootBase
     /// </summary>
     public void OnTaskChanged(int id)
     {
-        if (CurrentItem != null && ((TaskItemData)CurrentItem.GetItemData()).Task.a() == id)
+        if (CurrentItem != null && ((TaskItemData)CurrentItem.GetItemData()).Task.GetTaskId() == id)
         {
             this.UpdateTask(CurrentItem);
         }

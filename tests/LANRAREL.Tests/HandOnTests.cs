@@ -236,7 +236,7 @@ namespace LANRAREL.Tests
 				info.state.activelist.Add(Detail(990003, TaskState2.Accepted, 0));
 				Assert.Equal(HandleResult.OK, Receive(info));
 				Assert.Equal(TaskState2.Accepted, tasks.GetActiveTasks()[990001].GetStatus());
-				Assert.Equal(3, tasks.GetActiveTasks()[990001].c());
+				Assert.Equal(3, tasks.GetActiveTasks()[990001].GetRepeatCount1());
 				Assert.Equal(TaskState2.Completed, tasks.GetActiveTasks()[990002].GetStatus());
 
 				Receive(new VaryTaskNotify { vary = Detail(990001, TaskState2.Completed, 5) });

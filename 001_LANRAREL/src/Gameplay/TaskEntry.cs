@@ -43,21 +43,6 @@ namespace Gameplay
 			get { return status; }
 		}
 
-		public int a()
-		{
-			return taskId;
-		}
-
-		public TaskState2 b()
-		{
-			return status;
-		}
-
-		public int c()
-		{
-			return repeatCount1;
-		}
-
 		public void SetStatus(TaskState2 value)
 		{
 			status	= value;
