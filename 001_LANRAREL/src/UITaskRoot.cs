@@ -227,7 +227,7 @@ public class UITaskRoot : MBRootBase
                                 };
                                 break;
                             case TaskState2.b:
-                                if (TaskManager.a().b(taskData.Task.GetTaskId()))
+                                if (TaskManager.GetInstance().CanAcceptTask(taskData.Task.GetTaskId()))
                                 {
                                     PlayerGuideManager.Instance().TryTriggerEvent("AcceptTask" + taskData.Task.GetTaskId());
                                     RequestSender.SendObtainTask(taskData.Task.GetTaskId());

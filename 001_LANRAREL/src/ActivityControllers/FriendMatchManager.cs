@@ -614,14 +614,14 @@ namespace ActivityControllers
             TaskController taskController = UIControllerManager.GetUIController<TaskController>("UITaskController");
             // A task in state d is preferred, then one in state b. With neither, ShowTask gets 0.
             // This assumes the task controller is registered.
-            if (ExtendedEnumerable.Any<TaskEntry>(TaskManager.a().f().Values, p => p.GetStatus() == TaskState2.d))
+            if (ExtendedEnumerable.Any<TaskEntry>(TaskManager.GetInstance().GetActiveTasks().Values, p => p.GetStatus() == TaskState2.d))
             {
-                taskController.ShowTask(true, ExtendedEnumerable.FirstOrDefault<KeyValuePair<int, TaskEntry>>(TaskManager.a().f(), kvp => kvp.Value.GetStatus() == TaskState2.d, default(KeyValuePair<int, TaskEntry>)).Key);
+                taskController.ShowTask(true, ExtendedEnumerable.FirstOrDefault<KeyValuePair<int, TaskEntry>>(TaskManager.GetInstance().GetActiveTasks(), kvp => kvp.Value.GetStatus() == TaskState2.d, default(KeyValuePair<int, TaskEntry>)).Key);
                 return;
             }
-            if (ExtendedEnumerable.Any<TaskEntry>(TaskManager.a().f().Values, p => p.GetStatus() == TaskState2.b))
+            if (ExtendedEnumerable.Any<TaskEntry>(TaskManager.GetInstance().GetActiveTasks().Values, p => p.GetStatus() == TaskState2.b))
             {
-                taskController.ShowTask(true, ExtendedEnumerable.FirstOrDefault<KeyValuePair<int, TaskEntry>>(TaskManager.a().f(), kvp => kvp.Value.GetStatus() == TaskState2.b, default(KeyValuePair<int, TaskEntry>)).Key);
+                taskController.ShowTask(true, ExtendedEnumerable.FirstOrDefault<KeyValuePair<int, TaskEntry>>(TaskManager.GetInstance().GetActiveTasks(), kvp => kvp.Value.GetStatus() == TaskState2.b, default(KeyValuePair<int, TaskEntry>)).Key);
                 return;
             }
             taskController.ShowTask(true, 0);

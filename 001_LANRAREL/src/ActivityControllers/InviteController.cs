@@ -213,11 +213,11 @@ namespace ActivityControllers
 				return true;
 			if(inviteConfig == null)
 				inviteConfig = Metadata.Config.Item<Metadata.InviteConfig>();
-			if(inviteConfig == null || global::Gameplay.TaskManager.a().g() == null)
+			if(inviteConfig == null || global::Gameplay.TaskManager.GetInstance().GetCompletedTasks() == null)
 				return false;
 			if(inviteConfig.tasksNeedFinish != null)
 				foreach(var v in inviteConfig.tasksNeedFinish)
-					if(!global::Gameplay.TaskManager.a().g().ContainsKey(v))
+					if(!global::Gameplay.TaskManager.GetInstance().GetCompletedTasks().ContainsKey(v))
 						return false;
 			return true;
 		}

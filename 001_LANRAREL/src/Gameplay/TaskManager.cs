@@ -122,11 +122,6 @@ namespace Gameplay
 			get { return GetInstance(); }
 		}
 
-		public static TaskManager a()
-		{
-			return GetInstance();
-		}
-		
 		// 清空任务
 		public void Reset()
 		{
@@ -818,21 +813,6 @@ namespace Gameplay
 		}
  	
 		public Dictionary<int, TaskEntry> GetCompletedTasks()
-		{
-			return completedTasks;
-		}
-
-		public bool b(int taskId)
-		{
-			return CanAcceptTask(taskId);
-		}
-
-		public Dictionary<int, TaskEntry> f()
-		{
-			return activeTasks;
-		}
-
-		public Dictionary<int, TaskEntry> g()
 		{
 			return completedTasks;
 		}
