@@ -79,7 +79,7 @@ namespace LANRAREL.Tests
 			HandOnTests.SelectRole(1);
 			Input.SetKey(Key, false);
 			RoomState.GetInstance().Initialize();
-			NoteRegistry.b().Clear();
+			NoteRegistry.GetInstance().Clear();
 			CurrentRoom.Enter(-1, CurrentRoom.EnterKind.WaitHall, GameMode.VOSNormal4Key);
 			RoomState.GetInstance().SetDefaultMusicDifficulty(1);
 
@@ -410,7 +410,7 @@ namespace LANRAREL.Tests
 				// The room state and the room's dancers live as long as the process: other tests
 				// left theirs, so they start over from the loaded metadata.
 				RoomState.GetInstance().Initialize();
-				NoteRegistry.b().Clear();
+				NoteRegistry.GetInstance().Clear();
 
 				ListItems.UIControllerProvider.GetLogin().SetOfflineCallback();
 				ListItems.PopupMessage popup = ListItems.UIControllerProvider.GetSysMessage().CurrentPopup();

@@ -125,7 +125,7 @@ namespace Activities
             foreach (global::Gameplay.Player player in dict.Values)
             {
                 //playroom:排除NULL
-                if (global::Gameplay.NoteRegistry.b().Find(player.GetId()) != null)
+                if (global::Gameplay.NoteRegistry.GetInstance().Find(player.GetId()) != null)
                 {
                     if (localPlayer == player)
                     {

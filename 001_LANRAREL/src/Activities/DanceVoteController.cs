@@ -181,7 +181,7 @@ namespace Activities
             Player player = null;
             if (n > 1)
             {
-                foreach (RankPlayer attr in NoteRegistry.b().GetList())
+                foreach (RankPlayer attr in NoteRegistry.GetInstance().GetList())
                 {
                     if (attr.e == s)
                     {
@@ -349,7 +349,7 @@ namespace Activities
                 yield return null;
             }
 
-            int playerCount = NoteRegistry.b().GetList().Count;
+            int playerCount = NoteRegistry.GetInstance().GetList().Count;
             // The vote result is shown only with more than one ranked player and when not active;
             // otherwise the code goes straight to the confirm.
             if (playerCount > 1 && GetIsActive() == false)
@@ -395,9 +395,9 @@ namespace Activities
             // Only players found in the item registry and having a transform get sorted by x; the
             // sorted list is not used beyond that.
             List<Player> players = new List<Player>();
-            for (int m = 0; m < NoteRegistry.b().GetList().Count; m++)
+            for (int m = 0; m < NoteRegistry.GetInstance().GetList().Count; m++)
             {
-                RankPlayer attr = NoteRegistry.b().GetList()[m];
+                RankPlayer attr = NoteRegistry.GetInstance().GetList()[m];
                 Player player = ItemRegistry.GetInstance().FindById(attr.a);
                 if (player != null)
                 {

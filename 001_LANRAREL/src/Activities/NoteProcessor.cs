@@ -342,7 +342,7 @@ namespace Activities
         {
             int sessionState = (int)RoomState.GetInstance().GetSessionState();
             LocalPlayer localPlayer = LocalPlayer.GetInstance();
-            foreach (RankPlayer rankPlayer in (IEnumerable<RankPlayer>)NoteRegistry.b())
+            foreach (RankPlayer rankPlayer in (IEnumerable<RankPlayer>)NoteRegistry.GetInstance())
             {
                 // The first other player in the same session state becomes the partner; if none
                 // match, the result is null.

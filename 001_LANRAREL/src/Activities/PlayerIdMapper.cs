@@ -2537,7 +2537,7 @@ namespace Activities
 		
 		/// <summary>
 		/// Drops cached clubs except the local player's and, in PlayRoom and WaitRoom worlds, the
-		/// clubs of players listed by NoteRegistry.b() and LookerManager.GetInstance(). Keys are
+		/// clubs of players listed by NoteRegistry.GetInstance() and LookerManager.GetInstance(). Keys are
 		/// copied first because removing from a Dictionary while enumerating it throws.
 		/// </summary>
 		public void PruneStaleFactions()
@@ -2552,7 +2552,7 @@ namespace Activities
 				if (WorldBase.Current().WorldType() == Metadata.WorldType.PlayRoom 
 				    || WorldBase.Current().WorldType() == Metadata.WorldType.WaitRoom)
 				{
-					foreach (RankPlayer item in NoteRegistry.b())
+					foreach (RankPlayer item in NoteRegistry.GetInstance())
 					{
 						Player p = ItemRegistry.GetInstance().FindById(item.a);
 						if (p != null)

@@ -381,7 +381,7 @@ namespace Activities
                         yield return null;
                     }
                 }
-                NoteRegistry.b().Clear();
+                NoteRegistry.GetInstance().Clear();
             }
             if (RoomState.GetInstance().IsResultPhase())
             {

@@ -40,8 +40,8 @@ namespace ActivityControllers
             FriendMatchManager.GetInstance().RefreshState();
             // Note and looker changes turn the meet room button off while the local player is
             // added and back on when removed.
-            NoteRegistry.b().PlayerAdded += new RoomPlayerList.RoleIdHandler(this.OnNoteAdded);
-            NoteRegistry.b().PlayerRemoved += new RoomPlayerList.RoleIdHandler(this.OnNoteRemoved);
+            NoteRegistry.GetInstance().PlayerAdded += new RoomPlayerList.RoleIdHandler(this.OnNoteAdded);
+            NoteRegistry.GetInstance().PlayerRemoved += new RoomPlayerList.RoleIdHandler(this.OnNoteRemoved);
             LookerManager.GetInstance().PlayerAdded += new RoomPlayerList.RoleIdHandler(this.OnLookerAdded);
             LookerManager.GetInstance().PlayerRemoved += new RoomPlayerList.RoleIdHandler(this.OnLookerRemoved);
             LookerManager.GetInstance().Cleared += new System.Action(this.OnLookersCleared);
@@ -239,8 +239,8 @@ namespace ActivityControllers
             FriendMatchManager.GetInstance().LeftByChoice -= new FriendMatchManager.LeftByChoiceHandler(this.OnMeetMatchClosed);
             FriendMatchManager.GetInstance().TimeEnded -= new FriendMatchManager.TimeEndedHandler(this.NotifyMeetingTimer);
             PhotoCache.Instance.RemoveFacePhotoHandler(new PhotoCache.FacePhotoHandler(this.OnGetPhoto));
-            NoteRegistry.b().PlayerAdded -= new RoomPlayerList.RoleIdHandler(this.OnNoteAdded);
-            NoteRegistry.b().PlayerRemoved -= new RoomPlayerList.RoleIdHandler(this.OnNoteRemoved);
+            NoteRegistry.GetInstance().PlayerAdded -= new RoomPlayerList.RoleIdHandler(this.OnNoteAdded);
+            NoteRegistry.GetInstance().PlayerRemoved -= new RoomPlayerList.RoleIdHandler(this.OnNoteRemoved);
             LookerManager.GetInstance().PlayerAdded -= new RoomPlayerList.RoleIdHandler(this.OnLookerAdded);
             LookerManager.GetInstance().PlayerRemoved -= new RoomPlayerList.RoleIdHandler(this.OnLookerRemoved);
             LookerManager.GetInstance().Cleared -= new System.Action(this.OnLookersCleared);

@@ -408,7 +408,7 @@ namespace DanceGame {
 			if(processor == null) {
 				//	试玩为空
 
-				foreach (RankPlayer rank in NoteRegistry.b())
+				foreach (RankPlayer rank in NoteRegistry.GetInstance())
 				{
 					var p = ItemRegistry.GetInstance().FindById(rank.a);
 					if(p == null)

@@ -9,11 +9,6 @@ namespace Gameplay
 	{
 		private static readonly NoteRegistry instance = new NoteRegistry();
 
-		public static NoteRegistry b()
-		{
-			return instance;
-		}
-
 		public static NoteRegistry GetInstance()
 		{
 			return instance;

@@ -1598,7 +1598,7 @@ namespace Gameplay
 			self.ilw = LocalPlayer.GetInstance().DisplayName();
 			self.ilx = (sbyte)LocalPlayer.GetInstance().CurrentGender();
 			self.b = (sbyte)LocalPlayer.GetInstance().DisplayLevel();
-			NoteRegistry.b().Add(self);
+			NoteRegistry.GetInstance().Add(self);
 			Gender rivalGender = (Gender)((pvpPKNotify.rival.gender != 0) ? 1 : 0);
 			ElsePlayerController rivalPlayer = new ElsePlayerController(pvpPKNotify.rival.name.getString(), rivalGender);
 			rivalPlayer.DisplayLevel((short)pvpPKNotify.rival.level);
@@ -1614,7 +1614,7 @@ namespace Gameplay
 			rival.ilw = pvpPKNotify.rival.name.getString();
 			rival.ilx = (sbyte)pvpPKNotify.rival.gender;
 			rival.b = (sbyte)pvpPKNotify.rival.level;
-			NoteRegistry.b().Add(rival);
+			NoteRegistry.GetInstance().Add(rival);
 			return HandleResult.OK;
 		}
 		private HandleResult OnPVPOperationRe(Protocol p)

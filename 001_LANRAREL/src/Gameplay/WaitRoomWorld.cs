@@ -350,7 +350,7 @@ namespace Gameplay
                 }
                 RequestSender.SendChooseMusic(music.a, roomState.GetTimeStamp(), music.gty);
             }
-            RequestSender.SendRoomBegin(NoteRegistry.b().GetList().Count);
+            RequestSender.SendRoomBegin(NoteRegistry.GetInstance().GetList().Count);
             PlayerGuideManager.Instance().TryTriggerEvent("StartDance");
         }
 
@@ -474,7 +474,7 @@ namespace Gameplay
         /// </summary>
         public static long GetFirstTimestamp()
         {
-            foreach (RankPlayer player in NoteRegistry.b().GetList())
+            foreach (RankPlayer player in NoteRegistry.GetInstance().GetList())
             {
                 if (player.status == 3)
                 {

@@ -150,7 +150,7 @@ namespace ListItems
                 room.SetGameMode((Metadata.GameMode)info.mode);
                 room.SetSceneIndex(info.music);
                 room.SetSceneIndexField(room.FindPlayRoomSceneIndex(info.dancescene));
-                global::Gameplay.NoteRegistry.b().Clear();
+                global::Gameplay.NoteRegistry.GetInstance().Clear();
                 ((global::ActivityControllers.RoomPlayerList)global::Gameplay.LookerManager.GetInstance()).Clear();
                 foreach (RoomRoleInfo member in info.list)
                 {
@@ -190,8 +190,8 @@ namespace ListItems
                     target_roleid = info.roleid
                 });
             }
-            (looker ? (global::ActivityControllers.RoomPlayerList)global::Gameplay.NoteRegistry.b() : global::Gameplay.LookerManager.GetInstance()).Remove(info.roleid);
-            (looker ? (global::ActivityControllers.RoomPlayerList)global::Gameplay.LookerManager.GetInstance() : global::Gameplay.NoteRegistry.b()).Add(new global::Gameplay.RankPlayer
+            (looker ? (global::ActivityControllers.RoomPlayerList)global::Gameplay.NoteRegistry.GetInstance() : global::Gameplay.LookerManager.GetInstance()).Remove(info.roleid);
+            (looker ? (global::ActivityControllers.RoomPlayerList)global::Gameplay.LookerManager.GetInstance() : global::Gameplay.NoteRegistry.GetInstance()).Add(new global::Gameplay.RankPlayer
             {
                 roleId = info.roleid,
                 name = info.name.getString(),
@@ -250,14 +250,14 @@ namespace ListItems
             {
             case 2:
             case 3:
-                global::Gameplay.RankPlayer member = global::Gameplay.NoteRegistry.b().Find(roleid);
+                global::Gameplay.RankPlayer member = global::Gameplay.NoteRegistry.GetInstance().Find(roleid);
                 if (member != null)
                 {
                     member.state = oper == 2 ? 2 : 0;
                 }
                 break;
             case 21:
-                foreach (global::Gameplay.RankPlayer dancer in global::Gameplay.NoteRegistry.b().GetList())
+                foreach (global::Gameplay.RankPlayer dancer in global::Gameplay.NoteRegistry.GetInstance().GetList())
                 {
                     if (dancer.status == 3 || dancer.roleId == para1)
                     {
@@ -301,13 +301,13 @@ namespace ListItems
                 return false;
             }
             long self = global::Gameplay.LocalPlayer.GetInstance().GetId();
-            List<global::Gameplay.RankPlayer> members = new List<global::Gameplay.RankPlayer>(global::Gameplay.NoteRegistry.b());
+            List<global::Gameplay.RankPlayer> members = new List<global::Gameplay.RankPlayer>(global::Gameplay.NoteRegistry.GetInstance());
             members.AddRange(global::Gameplay.LookerManager.GetInstance());
             foreach (global::Gameplay.RankPlayer member in members)
             {
                 if (roleid == self || member.roleId == roleid)
                 {
-                    global::Gameplay.NoteRegistry.b().Remove(member.roleId);
+                    global::Gameplay.NoteRegistry.GetInstance().Remove(member.roleId);
                     global::Gameplay.LookerManager.GetInstance().Remove(member.roleId);
                     if (member.roleId != self)
                     {

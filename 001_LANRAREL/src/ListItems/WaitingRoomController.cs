@@ -68,9 +68,9 @@ namespace ListItems
             joystickTargets.Add(new DialogManager.Condition2(DialogManager.Instance().HasActiveBackHandler));
             // Every handler added here is removed again in Unsubscribe. Keep the two lists
             // matched, or the singletons keep this controller alive and call into stale widgets.
-            NoteRegistry.b().PlayerAdded += OnPlayerAdded;
-            NoteRegistry.b().PlayerRemoved += OnPlayerRemoved;
-            NoteRegistry.b().PlayerRefreshed += OnPlayerRefresh;
+            NoteRegistry.GetInstance().PlayerAdded += OnPlayerAdded;
+            NoteRegistry.GetInstance().PlayerRemoved += OnPlayerRemoved;
+            NoteRegistry.GetInstance().PlayerRefreshed += OnPlayerRefresh;
             LookerManager.GetInstance().PlayerAdded += OnLookerAdded;
             LookerManager.GetInstance().PlayerRemoved += OnLookerRemoved;
             LookerManager.GetInstance().PlayerRefreshed += OnLookerListRefresh;
@@ -285,9 +285,9 @@ namespace ListItems
 
         public override void Unsubscribe()
         {
-            NoteRegistry.b().PlayerAdded -= OnPlayerAdded;
-            NoteRegistry.b().PlayerRemoved -= OnPlayerRemoved;
-            NoteRegistry.b().PlayerRefreshed -= OnPlayerRefresh;
+            NoteRegistry.GetInstance().PlayerAdded -= OnPlayerAdded;
+            NoteRegistry.GetInstance().PlayerRemoved -= OnPlayerRemoved;
+            NoteRegistry.GetInstance().PlayerRefreshed -= OnPlayerRefresh;
             LookerManager.GetInstance().PlayerAdded -= OnLookerAdded;
             LookerManager.GetInstance().PlayerRemoved -= OnLookerRemoved;
             LookerManager.GetInstance().PlayerRefreshed -= OnLookerListRefresh;
@@ -825,7 +825,7 @@ namespace ListItems
 
         public bool IsRoomPrepared()
         {
-            RankPlayer self = NoteRegistry.b().Find(LocalPlayer.GetInstance().GetId());
+            RankPlayer self = NoteRegistry.GetInstance().Find(LocalPlayer.GetInstance().GetId());
             if (self != null)
             {
                 // A player counts as prepared only when the registry entry's state c equals 2. A
