@@ -18,14 +18,6 @@ public static class NameFormatter
 	}
 
 	/// <summary>
-	/// The level name of an interface bundle path; see GetResNameWithoutBundle.
-	/// </summary>
-	public static string f(string path)
-	{
-		return GetResNameWithoutBundle(path);
-	}
-
-	/// <summary>
 	/// "Root/Panel/Bg" gives "Root", the object a layout path starts from.
 	/// </summary>
 	public static string GetUiParentPath(string path)
@@ -42,14 +34,6 @@ public static class NameFormatter
 	{
 		int slash = path.IndexOf('/');
 		return slash < 0 ? string.Empty : path.Substring(slash + 1);
-	}
-
-	/// <summary>
-	/// The path of a layout element below its root; see GetChildName.
-	/// </summary>
-	public static string g(string path)
-	{
-		return GetChildName(path);
 	}
 
 	/// <summary>
@@ -74,7 +58,7 @@ public static class NameFormatter
 	/// <summary>
 	/// A value for a log upload field, with its spaces turned to '_'.
 	/// </summary>
-	public static string c(string value)
+	public static string SpacesToUnderscores(string value)
 	{
 		return value.Replace(' ', '_');
 	}

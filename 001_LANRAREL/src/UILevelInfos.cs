@@ -33,9 +33,9 @@ public class ImageButtonInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		// Child paths go through NameFormatter.g before Transform.Find, so saved paths are in the
-		// form that method expects, not raw hierarchy names.
-		Transform tran = container.Find (NameFormatter.g (path));
+		// Child paths go through NameFormatter.GetChildName before Transform.Find, so saved paths
+		// are in the form that method expects, not raw hierarchy names.
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			Debug.Log ("ImageButtonInfo: " + path + " not found");
 			return;
@@ -45,7 +45,7 @@ public class ImageButtonInfo :ElementInfo
 		// two components on the object.
 		UIImageButton ib = target.AddComponent<UIImageButton> ();
 		if (!sprite.IsNullOrEmpty ()) {
-			target = container.Find (NameFormatter.g (sprite)).gameObject;
+			target = container.Find (NameFormatter.GetChildName (sprite)).gameObject;
 			if (null != target) {
 				ib.target = target.GetComponent<UISprite> ();
 			}
@@ -121,7 +121,7 @@ public class CheckBoxInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		Transform tran = container.Find (NameFormatter.g (path));
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			Debug.Log ("CheckBoxInfo: " + path + " not found");
 			return;
@@ -129,19 +129,19 @@ public class CheckBoxInfo :ElementInfo
 		GameObject target = tran.gameObject;
 		UICheckbox ib = target.AddComponent<UICheckbox> ();
 		if (!checkSprite.IsNullOrEmpty ()) {
-			GameObject go = container.Find (NameFormatter.g (checkSprite)).gameObject;
+			GameObject go = container.Find (NameFormatter.GetChildName (checkSprite)).gameObject;
 			if (null != go) {
 				ib.checkSprite = go.GetComponent<UISprite> ();
 			}
 		}
 		if (!eventReceiver.IsNullOrEmpty ()) {
-			GameObject go = container.Find (NameFormatter.g (eventReceiver)).gameObject;
+			GameObject go = container.Find (NameFormatter.GetChildName (eventReceiver)).gameObject;
 			ib.eventReceiver = go;
 		}
 		ib.functionName = functionName;
 		ib.startsChecked = startsChecked;
 		if (!radioRoot.IsNullOrEmpty ()) {
-			Transform t = container.Find (NameFormatter.g (radioRoot));
+			Transform t = container.Find (NameFormatter.GetChildName (radioRoot));
 			if (null != t) {
 				ib.radioButtonRoot = t.transform;
 			}
@@ -214,7 +214,7 @@ public class LableInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		Transform tran = container.Find (NameFormatter.g (path));
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			Debug.Log ("LableInfo: " + path + " not found");
 			return;
@@ -301,7 +301,7 @@ public class TextureFontInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		Transform tran = container.Find (NameFormatter.g (path));
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			Debug.Log ("LableInfo: " + path + " not found");
 			return;
@@ -364,7 +364,7 @@ public class PopupListInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		Transform tran = container.Find (NameFormatter.g (path));
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			Debug.Log ("PopupListInfo: " + path + " not found");
 			return;
@@ -379,7 +379,7 @@ public class PopupListInfo :ElementInfo
 		// A label is only wired when a name was saved. The "lable" key is optional in _SetValue
 		// and otherwise stays string.Empty.
 		if (!lable.IsNullOrEmpty ()) {
-			ib.textLabel = container.Find (NameFormatter.g (lable)).GetComponent<UILabel> ();
+			ib.textLabel = container.Find (NameFormatter.GetChildName (lable)).GetComponent<UILabel> ();
 		}
 		ib.backgroundSprite = background;
 		ib.highlightSprite = highlight;
@@ -406,7 +406,7 @@ public class PopupListInfo :ElementInfo
 		ib.padding = new Vector2 (padding.x, padding.y);
 		// The receiver is looked up even when the name is empty. If nothing is found, the popup's
 		// receiver keeps its default.
-		Transform obj = container.Find (NameFormatter.g (eventReceiver));
+		Transform obj = container.Find (NameFormatter.GetChildName (eventReceiver));
 		if (null != obj) {
             ib.eventReceiver = obj.gameObject;
 		}
@@ -487,7 +487,7 @@ public class ImageButtonLableInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		Transform tran = container.Find (NameFormatter.g (path));
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			Debug.Log ("ImageButtonLableInfo: " + path + " not found");
 			return;
@@ -495,7 +495,7 @@ public class ImageButtonLableInfo :ElementInfo
 		GameObject target = tran.gameObject;
 		UIImageButtonLabel ib = target.AddComponent<UIImageButtonLabel> ();
 		if (!lable.IsNullOrEmpty ()) {
-			ib.label = container.Find (NameFormatter.g (lable)).GetComponent<UILabel> ();
+			ib.label = container.Find (NameFormatter.GetChildName (lable)).GetComponent<UILabel> ();
 		}
 		// Hover and pressed each get their own UIlabelColor instance, so changing one state's
 		// colours later does not alter the other.
@@ -565,7 +565,7 @@ public class CheckBoxLableInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		Transform tran = container.Find (NameFormatter.g (path));
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			Debug.Log ("CheckBoxLableInfo: " + path + " not found");
 			return;
@@ -573,7 +573,7 @@ public class CheckBoxLableInfo :ElementInfo
 		GameObject target = tran.gameObject;
 		UICheckboxLabel ib = target.AddComponent<UICheckboxLabel> ();
 		if (!lable.IsNullOrEmpty ()) {
-			ib.label = container.Find (NameFormatter.g (lable)).GetComponent<UILabel> ();
+			ib.label = container.Find (NameFormatter.GetChildName (lable)).GetComponent<UILabel> ();
 		}
 		if (ib.checkColor == null) {
 			ib.checkColor = new UIlabelColor ();
@@ -639,14 +639,14 @@ public class UIInputInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		Transform tran = container.Find (NameFormatter.g (path));
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			return;
 		}
 		GameObject target = tran.gameObject;
 		UIInput ib = target.AddComponent<UIInput> ();
 		if (!label.IsNullOrEmpty ()) {
-			ib.label = container.Find (NameFormatter.g (label)).GetComponent<UILabel> ();
+			ib.label = container.Find (NameFormatter.GetChildName (label)).GetComponent<UILabel> ();
 		}
 		ib.maxChars = maxChars;
 		ib.caratChar = caratChar;
@@ -656,7 +656,7 @@ public class UIInputInfo :ElementInfo
 		ib.isPassword = isPassword;
 		ib.activeColor = activeColor.ToColor4 ();
 		if (!eventReciever.IsNullOrEmpty ()) {
-			ib.eventReceiver = container.Find (NameFormatter.g (eventReciever)).gameObject;
+			ib.eventReceiver = container.Find (NameFormatter.GetChildName (eventReciever)).gameObject;
 		}
 		ib.functionName = functionName;
 		if (transinfo != null) {
@@ -722,7 +722,7 @@ public class UITextListInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		Transform tran = container.Find (NameFormatter.g (path));
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			Debug.Log ("UITextListInfo: " + path + " not found");
 			return;
@@ -734,7 +734,7 @@ public class UITextListInfo :ElementInfo
 		ib.maxWidth = maxWidth;
 		ib.maxHeight = maxHeight;
 		ib.maxEntries = maxEntries;
-		ib.textLabel = container.Find (NameFormatter.g (textLabel)).GetComponent<UILabel> ();
+		ib.textLabel = container.Find (NameFormatter.GetChildName (textLabel)).GetComponent<UILabel> ();
 		if (transinfo != null) {
 			tran.localPosition = new Vector3 (transinfo.pos.x, transinfo.pos.y, transinfo.pos.z);
 			tran.localRotation = Quaternion.Euler (new Vector3 (transinfo.rot.x, transinfo.rot.y, transinfo.rot.z));
@@ -798,7 +798,7 @@ public class UIRichTextInfo :ElementInfo
 			Debug.Log (levelName + " root cant be found.");
 			return;
 		}
-		Transform tran = container.Find (NameFormatter.g (path));
+		Transform tran = container.Find (NameFormatter.GetChildName (path));
 		if (null == tran) {
 			Debug.Log ("UIRichTextInfo: " + path + " not found");
 			return;
@@ -807,11 +807,11 @@ public class UIRichTextInfo :ElementInfo
 		UIRichText ib = target.AddComponent<UIRichText> ();
 		// Emptiness is tested on the formatted name, so the sprite template is optional. The label
 		// template below is always looked up.
-		string txt = NameFormatter.g (SpriteTemplate);
+		string txt = NameFormatter.GetChildName (SpriteTemplate);
 		if (!txt.IsNullOrEmpty ()) {
-			ib.SpriteTemplate = container.Find (NameFormatter.g (SpriteTemplate)).gameObject;
+			ib.SpriteTemplate = container.Find (NameFormatter.GetChildName (SpriteTemplate)).gameObject;
 		}
-		ib.LabelTemplate = container.Find (NameFormatter.g (LabelTemplate)).gameObject;
+		ib.LabelTemplate = container.Find (NameFormatter.GetChildName (LabelTemplate)).gameObject;
 		ib.LinkColor = LinkColor.ToColor4 ();
 		ib.Width = Width;
 		ib.Height = Height;

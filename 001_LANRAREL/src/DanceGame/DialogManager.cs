@@ -630,7 +630,7 @@ namespace DanceGame
 		{
 			for (int i = 0; i < levels.Count; i++)
 			{
-				string text = NameFormatter.f(levels[i]).ToLower();
+				string text = NameFormatter.GetResNameWithoutBundle(levels[i]).ToLower();
 				DialogManager.levelPriorities[text] = priorities[i];
 			}
 		}

@@ -55,8 +55,8 @@ namespace App.Layout
       {
         StreamReader streamReader = new StreamReader(path);
         string str1 = description + "\n" + streamReader.ReadToEnd();
-        string str2 = WWW.EscapeURL(NameFormatter.c(ApiManager.SystemApi.GetSystemModel() + ":" + ApiManager.SystemApi.GetOSInfo()));
-        string str3 = WWW.EscapeURL(NameFormatter.c(DateTime.Now.ToString("yyyy-MM-dd-HH-mm")));
+        string str2 = WWW.EscapeURL(NameFormatter.SpacesToUnderscores(ApiManager.SystemApi.GetSystemModel() + ":" + ApiManager.SystemApi.GetOSInfo()));
+        string str3 = WWW.EscapeURL(NameFormatter.SpacesToUnderscores(DateTime.Now.ToString("yyyy-MM-dd-HH-mm")));
         string str4 = "notlogin";
         if (LoginWorldState.CurrentType() == null && LocalPlayer.GetInstance() != null)
           str4 = LocalPlayer.GetInstance().DisplayName();

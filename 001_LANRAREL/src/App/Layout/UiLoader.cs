@@ -129,7 +129,7 @@ namespace App.Layout
                 if (downloaded.webItem.noerror)
                 {
                     UiLoader value = new UiLoader(downloaded.webItem.assetBundle.mainAsset, downloaded.webItem);
-                    yield return Game.StartCoroutine(UiLoader2.LoadLevelCoroutine(NameFormatter.f(downloaded.path), Game.Instance.language));
+                    yield return Game.StartCoroutine(UiLoader2.LoadLevelCoroutine(NameFormatter.GetResNameWithoutBundle(downloaded.path), Game.Instance.language));
                     // Add throws if the path is already present, for example after a
                     // LoadLevelWithUis call registered it during this wait.
                     UiLoader.abDict.Add(downloaded.path, value);
