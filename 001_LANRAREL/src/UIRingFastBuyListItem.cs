@@ -34,7 +34,7 @@ public class UIRingFastBuyListItem : UIListItemBase
             {
                 // The rarity sprite is set only when the template resolves to an inventory item;
                 // otherwise the previous sprite remains.
-                _spriteColorName.spriteName = Shop.mapFromColor2Sprite[ App.Layout.ColorHelper.a(item.name_color)];
+                _spriteColorName.spriteName = Shop.mapFromColor2Sprite[ App.Layout.ColorHelper.ToColor(item.name_color)];
             }
         }
     }

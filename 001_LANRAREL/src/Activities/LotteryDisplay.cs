@@ -204,7 +204,7 @@ namespace Activities
             s = string.Format(s, i);
             // Item name is wrapped in its quality colour, then colour is reset to white before the
             // " X count" suffix.
-            s = s + UIBaseStaticHelper._GetColorString(ColorHelper.a(ivtrItemTemplate.name_color)) + ivtrItemTemplate.name + UIBaseStaticHelper._GetColorString(UnityEngine.Color.white) + " X " + m.count;
+            s = s + UIBaseStaticHelper._GetColorString(ColorHelper.ToColor(ivtrItemTemplate.name_color)) + ivtrItemTemplate.name + UIBaseStaticHelper._GetColorString(UnityEngine.Color.white) + " X " + m.count;
 
             return s;
         }

@@ -446,7 +446,7 @@ namespace ActivityControllers
 		/// </summary>
 		public Color GetGenderColor(Gender gender)
 		{
-			return ColorHelper.ConvertStringToColor(PlayerIdMapper.Instance().GetConfig().nameColors[(int)gender]);
+			return ColorHelper.ToColor(PlayerIdMapper.Instance().GetConfig().nameColors[(int)gender]);
 		}
 		#endregion
 		#region 查看帮会帮助信息

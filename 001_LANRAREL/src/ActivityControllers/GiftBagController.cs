@@ -63,7 +63,7 @@ namespace ActivityControllers
 				gifts.Add(new GiftBagController.GiftEntry() {
 					GiftIndex = i,
 					Name = ivtrItem.name,
-					NameColor = global::App.Layout.ColorHelper.a(ivtrItem.name_color),
+					NameColor = global::App.Layout.ColorHelper.ToColor(ivtrItem.name_color),
 					Count = this.StartRoutine().gifts[i].count,
 					IconName = ivtrItem.boy_icon_name, // 目前物品名称是男icon.
 				});

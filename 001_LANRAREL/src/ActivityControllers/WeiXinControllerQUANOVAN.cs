@@ -681,7 +681,7 @@ namespace ActivityControllers
 							ItemName = item.name,
 							TimeLimitText = global::App.Layout.TimeFormatter.FormatCountdown(sub.award_life[i] == 0 ? 0 : Game.Instance.CurrentTimeServer + sub.award_life[i], Game.Instance.CurrentTimeServer, config.forever, config.day, config.hour, config.minute, config.second, config.outofdate, ref unused),
 							ItemCount = sub.award_count == null ? 1 : sub.award_count[i],
-							NameColor = global::App.Layout.ColorHelper.a(item.name_color)
+							NameColor = global::App.Layout.ColorHelper.ToColor(item.name_color)
 						});
 					}
 				}
@@ -1101,7 +1101,7 @@ namespace ActivityControllers
 					Icon = new global::App.Layout.TextureLoader(item.boy_icon_name),
 					State2 = p.isClaimed ? BadgeEntry.State.HasFetched : (myNormal >= p.badgeCount ? BadgeEntry.State.Avaliable : BadgeEntry.State.NotAvaliable),
 					ItemId = p.badgeCount,
-					Sprite = Shop.mapFromColor2Sprite[global::App.Layout.ColorHelper.a(item.name_color)]
+					Sprite = Shop.mapFromColor2Sprite[global::App.Layout.ColorHelper.ToColor(item.name_color)]
 				});
 			}
 			
@@ -1120,7 +1120,7 @@ namespace ActivityControllers
 					State2 = p.isClaimed ? BadgeEntry.State.HasFetched : (myElite >= p.badgeCount ? BadgeEntry.State.Avaliable : BadgeEntry.State.NotAvaliable),
 					ItemId = p.badgeCount,
 					BadgeType = Metadata.SubChapterTemplate.BadgeType.Elite,
-					Sprite = Shop.mapFromColor2Sprite[global::App.Layout.ColorHelper.a(item.name_color)]
+					Sprite = Shop.mapFromColor2Sprite[global::App.Layout.ColorHelper.ToColor(item.name_color)]
 				});
 			}
 			if (shopDialog != null)

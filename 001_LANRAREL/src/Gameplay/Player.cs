@@ -2861,7 +2861,7 @@ namespace Gameplay
 			{
 				VIPPrivilege colorPrivilege = ExtendedArray.Get<VIPPrivilege>(config.privileges, 1);
 				int colorIndex = ExtendedIDictionary.Get<int, int>(this.vipChoices, 1);
-				this.NameColor((this.CurrentGender() == Gender.Male) ? ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.male_values, colorIndex)) : ColorHelper.a(ExtendedArray.Get<int>(colorPrivilege.female_values, colorIndex)));
+				this.NameColor((this.CurrentGender() == Gender.Male) ? ColorHelper.ToColor(ExtendedArray.Get<int>(colorPrivilege.male_values, colorIndex)) : ColorHelper.ToColor(ExtendedArray.Get<int>(colorPrivilege.female_values, colorIndex)));
 			}
 			else
 			{
@@ -3654,7 +3654,7 @@ namespace Gameplay
 			if (this.vipChoices.ContainsKey(0))
 			{
 				int index = this.vipChoices[0];
-				Color color = (this.CurrentGender() == Gender.Male) ? ColorHelper.a(vipConfig.privileges[0].male_values[index]) : ColorHelper.a(vipConfig.privileges[0].female_values[index]);
+				Color color = (this.CurrentGender() == Gender.Male) ? ColorHelper.ToColor(vipConfig.privileges[0].male_values[index]) : ColorHelper.ToColor(vipConfig.privileges[0].female_values[index]);
 				return color;
 			}
 			return Color.white;

@@ -226,7 +226,7 @@ namespace Gameplay
             if (NameLabel != null)
             {
                 NameLabel.text = itemTemplate.name;
-                NameLabel.color = ColorHelper.StringToColor(itemTemplate.name_color);
+                NameLabel.color = ColorHelper.ToColor(itemTemplate.name_color);
             }
             if (CountRoot != null)
             {
@@ -320,7 +320,7 @@ namespace Gameplay
             {
                 // This reads the map by indexer, so a name colour with no entry throws a
                 // KeyNotFoundException instead of keeping a default.
-                string spriteName = Shop.mapFromColor2Sprite[ColorHelper.StringToColor(itemTemplate.name_color)];
+                string spriteName = Shop.mapFromColor2Sprite[ColorHelper.ToColor(itemTemplate.name_color)];
                 this.ColorFrame.spriteName = spriteName;
             }
         }

@@ -601,7 +601,7 @@ namespace ListItems
                                 TimeLimitText = TimeFormatter.FormatCountdown(starsTemplate.award_life[i] == 0 ? 0 : (Game.Instance.CurrentTimeServer + starsTemplate.award_life[i]), Game.Instance.CurrentTimeServer, itemBagConfig.forever, itemBagConfig.day,
                                                          itemBagConfig.hour, itemBagConfig.minute, itemBagConfig.second, itemBagConfig.outofdate, ref isOutOfDate),
                                 ItemCount = starsTemplate.award_count == null ? 1 : starsTemplate.award_count[i],
-                                NameColor = ColorHelper.a(awardIvtrItem.name_color)
+                                NameColor = ColorHelper.ToColor(awardIvtrItem.name_color)
                                 });
                     }
                 }

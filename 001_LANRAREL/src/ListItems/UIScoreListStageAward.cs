@@ -286,9 +286,9 @@ public class UIScoreListStageAward : MBDlgBase
                         data.IconName = template.boy_icon_name;
                         // Without a count array, every award counts as 1.
                         data.ItemCount = starData.award_count == null ? 1 : starData.award_count[temp];
-                        data.NameColor = ColorHelper.a(template.name_color);
+                        data.NameColor = ColorHelper.ToColor(template.name_color);
                         data.IsMine = false;
-                        data.NameColor = ColorHelper.a(template.name_color);
+                        data.NameColor = ColorHelper.ToColor(template.name_color);
                         // This is the slot whose item id and count equal Progress.j() and
                         // Progress.k(). The loop runs downward, so with duplicates the lowest
                         // matching slot wins.
@@ -328,9 +328,9 @@ public class UIScoreListStageAward : MBDlgBase
                         data.ItemName = template.name;
                         data.IconName = template.boy_icon_name;
                         data.ItemCount = subchapterData.award_count == null ? 1 : subchapterData.award_count[temp];
-                        data.NameColor = ColorHelper.a(template.name_color);
+                        data.NameColor = ColorHelper.ToColor(template.name_color);
                         data.IsMine = false;
-                        data.NameColor = ColorHelper.a(template.name_color);
+                        data.NameColor = ColorHelper.ToColor(template.name_color);
                         if (subchapterData.award_items[temp] == StageManager.GetInstance().GetSession().j() && data.ItemCount == StageManager.GetInstance().GetSession().k())
                         {
                             choicedTo = i;

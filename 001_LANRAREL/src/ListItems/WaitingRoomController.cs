@@ -170,7 +170,7 @@ namespace ListItems
                         StringBuilder description = new StringBuilder(template.description);
                         style.Text = description.ToString();
                         style.Style = new TextureLoader(template.boy_icon_name);
-                        style.TextColor = ColorHelper.a(template.name_color);
+                        style.TextColor = ColorHelper.ToColor(template.name_color);
                     }
                     else
                     {

@@ -13,14 +13,11 @@ namespace App.Layout
 			return ExtendedUInt.ToColor3((uint)rgb);
 		}
 
-		public static Color a(int rgb) { return ToColor(rgb); }
 		public static Color UintToColor(int rgb) { return ToColor(rgb); }
 		public static Color FromRgb(int rgb) { return ToColor(rgb); }
 		public static Color FromRGB(int rgb) { return ToColor(rgb); }
 		public static Color GetColor(int rgb) { return ToColor(rgb); }
-		public static Color StringToColor(int rgb) { return ToColor(rgb); }
 		public static Color RestoreFromUInt(int rgb) { return ToColor(rgb); }
 		public static Color decodeNameColor(int rgb) { return ToColor(rgb); }
-		public static Color ConvertStringToColor(int rgb) { return ToColor(rgb); }
 	}
 }
