@@ -41,11 +41,6 @@ public class EffectPool
 		return pool;
 	}
 
-	public static EffectPool a(GameObject prefab)
-	{
-		return Create(prefab);
-	}
-
 	/// <summary>
 	/// The pool a copy came from, or null for an object no pool made.
 	/// </summary>
@@ -72,11 +67,6 @@ public class EffectPool
 		if (null != onCreate)
 			onCreate(go);
 		return go;
-	}
-
-	public GameObject a(Action<GameObject> onCreate)
-	{
-		return Create(onCreate);
 	}
 
 	public GameObject Pop(Action<GameObject> onCreate)
@@ -107,7 +97,7 @@ public class EffectPool
 	/// <summary>
 	/// Hides go and keeps it for the next Create; beyond Max kept copies it is destroyed.
 	/// </summary>
-	public void b(GameObject go)
+	public void Recycle(GameObject go)
 	{
 		if (null == go)
 			return;
@@ -125,11 +115,6 @@ public class EffectPool
 	/// <summary>
 	/// Destroys every copy the pool made and forgets the prefab's pool.
 	/// </summary>
-	public void b()
-	{
-		Free();
-	}
-
 	public void Free()
 	{
 		foreach (GameObject go in _all)

@@ -11,7 +11,7 @@ public static class GameObjectExtensionDestroyByPool
 			return;
 		EffectPool pool = EffectPool.Owner(go);
 		if (null != pool)
-			pool.b(go);
+			pool.Recycle(go);
 		else
 			Object.Destroy(go);
 	}

@@ -23,7 +23,7 @@ namespace Activities
             EffectPool pool = EffectPool.Owner(effect);
             if (pool != null)
             {
-                pool.b(effect);
+                pool.Recycle(effect);
             }
             effect = null;
         }

@@ -105,14 +105,14 @@ namespace Activities
         {
             foreach (EffectPool pool in prefabEffectComTable.Values)
             {
-                pool.b();
+                pool.Free();
             }
             prefabEffectComTable.Clear();
             foreach (EffectPool pool in new EffectPool[] { prefabEffectCom, GlowRingCom, GlowRingCom_Enemy, GlowRingCom_Couple })
             {
                 if (pool != null)
                 {
-                    pool.b();
+                    pool.Free();
                 }
             }
         }

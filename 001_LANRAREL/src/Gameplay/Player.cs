@@ -498,21 +498,21 @@ namespace Gameplay
 				ExtendedEnumerable.ForEach<MonoBehaviour>(componentsInChildren, new Action<MonoBehaviour>(DestroyBehaviour));
 				if (this.shadowPool != null)
 				{
-					this.shadowPool.b();
+					this.shadowPool.Free();
 				}
-				this.shadowPool = EffectPool.a(gameObject);
+				this.shadowPool = EffectPool.Create(gameObject);
 				// The template is deactivated, so pool instances are created from an inactive
 				// source.
 				ExtendedGameObject.SetActiveDeeply(gameObject, false);
 			}
-			return this.shadowPool.a(new Action<GameObject>(this.HideShadowObject));
+			return this.shadowPool.Create(new Action<GameObject>(this.HideShadowObject));
 		}
 
 		public void ApplyGfxTo(GameObject shadow)
 		{
 			if (this.shadowPool != null)
 			{
-				this.shadowPool.b(shadow);
+				this.shadowPool.Recycle(shadow);
 			}
 		}
 
@@ -784,7 +784,7 @@ namespace Gameplay
 			{
 				return;
 			}
-			GameObject gameObject = this.gfxPrefabs[index].a(null);
+			GameObject gameObject = this.gfxPrefabs[index].Create(null);
 			if (null != gameObject)
 			{
 				// Effects without a bone linker are parented to the model root at zero offset.
@@ -827,7 +827,7 @@ namespace Gameplay
 			{
 				if (this.gfxPrefabs[index] != null)
 				{
-					gameObject = this.gfxPrefabs[index].a(delegate(GameObject obj)
+					gameObject = this.gfxPrefabs[index].Create(delegate(GameObject obj)
 					{
 						obj.transform.position = position;
 					});
@@ -1080,7 +1080,7 @@ namespace Gameplay
 		public static void RegisterGfx(string name, GameObject prefab)
 		{
 			DebugLog.irv("AddDynamicGfx: name " + prefab.name, new object[0]);
-			dynamicGfxPrefabs[name] = EffectPool.a(prefab);
+			dynamicGfxPrefabs[name] = EffectPool.Create(prefab);
 		}
 
 		public static bool IsGfxRegistered(string name)
@@ -1104,7 +1104,7 @@ namespace Gameplay
 				});
 				return false;
 			}
-			GameObject gameObject = pool.a(null);
+			GameObject gameObject = pool.Create(null);
 			if (null != gameObject)
 			{
 				tp_BoneLinker component = gameObject.GetComponent<tp_BoneLinker>();
@@ -1156,14 +1156,14 @@ namespace Gameplay
 				// existing pools.
 				if (null != config.MaleGfxItems[i] && maleGfxPrefabs[i] == null)
 				{
-					maleGfxPrefabs[i] = EffectPool.a(config.MaleGfxItems[i]);
+					maleGfxPrefabs[i] = EffectPool.Create(config.MaleGfxItems[i]);
 				}
 			}
 			for (int j = 0; j != config.FemaleGfxItems.Length; j++)
 			{
 				if (null != config.FemaleGfxItems[j] && femaleGfxPrefabs[j] == null)
 				{
-					femaleGfxPrefabs[j] = EffectPool.a(config.FemaleGfxItems[j]);
+					femaleGfxPrefabs[j] = EffectPool.Create(config.FemaleGfxItems[j]);
 				}
 			}
 		}
@@ -1174,7 +1174,7 @@ namespace Gameplay
 			{
 				if (maleGfxPrefabs[i] != null)
 				{
-					maleGfxPrefabs[i].b();
+					maleGfxPrefabs[i].Free();
 				}
 				maleGfxPrefabs[i] = null;
 			}
@@ -1182,7 +1182,7 @@ namespace Gameplay
 			{
 				if (femaleGfxPrefabs[j] != null)
 				{
-					femaleGfxPrefabs[j].b();
+					femaleGfxPrefabs[j].Free();
 				}
 				femaleGfxPrefabs[j] = null;
 			}

@@ -194,7 +194,7 @@ namespace ListItems
 				{
 					for (int i = 0; i < _itemCount * 2; i++)
 					{
-						EffectPool.a(_itemPrefab).b(_items[i]);
+						EffectPool.Create(_itemPrefab).Recycle(_items[i]);
 						if (null != _items[i].transform.parent)
 						{
 							_items[i].transform.parent.gameObject.GetComponent<UIPanel>().RemoveWidget(_items[i].GetComponent<UITexture>());
@@ -215,7 +215,7 @@ namespace ListItems
 					_fileNames = new string[count];
 					for (int i = 0; i < count * 2; i++)
 					{
-						_items[i] = EffectPool.a(_itemPrefab).a(null);
+						_items[i] = EffectPool.Create(_itemPrefab).Create(null);
 						_transforms[i] = _items[i].transform;
 					}
 					LayoutItems();
