@@ -32,7 +32,7 @@ internal class MBPlayerWaiting : MonoBehaviour
 		Vector3 pos = player.BaseOffset();
 		// Waits while the base offset is flagged by FloatUtil, so the player is not placed at an
 		// invalid position and left falling.
-		while(FloatUtil.a(pos))
+		while(FloatUtil.IsUnset(pos))
 		{
 			yield return null;
 			pos = player.BaseOffset();

@@ -48,8 +48,8 @@ internal abstract class VirtualObjectManager : IEnumerable<EntityBase>
 
 	public EntityBase SearchObject(long id)
 	{
-		// Ids rejected by FloatUtil.a are never looked up, so such an id always reads as absent.
-		if (FloatUtil.a(id))
+		// Ids rejected by FloatUtil.IsZero are never looked up, so such an id always reads as absent.
+		if (FloatUtil.IsZero(id))
 		{
 			return null;
 		}

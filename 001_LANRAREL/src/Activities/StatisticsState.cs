@@ -142,9 +142,9 @@ namespace Activities
             // This re-sorts the room's own score list in place. It replaces the rank order set in
             // OnEnter, so later readers of GetDanceScores see score order.
             scores.Sort(CompareByScoreDescending);
-            // When the top two scores compare equal under FloatUtil.a, nobody gets the top-scorer
-            // spotlight. The first player then takes the ordinary pose at index 0.
-            if (scores != null && scores.Count > 1 && FloatUtil.a(scores[0].score - scores[1].score))
+            // When the top two scores compare equal under FloatUtil.IsZero, nobody gets the
+            // top-scorer spotlight. The first player then takes the ordinary pose at index 0.
+            if (scores != null && scores.Count > 1 && FloatUtil.IsZero(scores[0].score - scores[1].score))
             {
                 hasWinner = false;
             }

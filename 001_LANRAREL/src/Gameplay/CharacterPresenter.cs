@@ -653,14 +653,14 @@ namespace Gameplay
 				}
 			
 				// The cached value is updated per axis only when the difference fails the
-				// FloatUtil.a check. The y axis sits 4.8 units above the neck bone.
-				if (!global::App.Layout.FloatUtil.a(CharacterTransform.position.x - cachedHeadPosition.x ) ) {
+				// FloatUtil.IsZero check. The y axis sits 4.8 units above the neck bone.
+				if (!global::App.Layout.FloatUtil.IsZero(CharacterTransform.position.x - cachedHeadPosition.x ) ) {
 					cachedHeadPosition.x = this.CharacterTransform.position.x;
 				}
-				if (!global::App.Layout.FloatUtil.a(CharacterTransform.position.y + HeadHeightOffset - cachedHeadPosition.y) ) {
+				if (!global::App.Layout.FloatUtil.IsZero(CharacterTransform.position.y + HeadHeightOffset - cachedHeadPosition.y) ) {
 					cachedHeadPosition.y = this.CharacterTransform.position.y + HeadHeightOffset;
 				}
-				if (!global::App.Layout.FloatUtil.a(CharacterTransform.position.z - cachedHeadPosition.z) ) {
+				if (!global::App.Layout.FloatUtil.IsZero(CharacterTransform.position.z - cachedHeadPosition.z) ) {
 					cachedHeadPosition.z = this.CharacterTransform.position.z;
 				}
 				

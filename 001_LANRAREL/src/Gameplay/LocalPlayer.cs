@@ -447,7 +447,7 @@ namespace Gameplay
 			// Intersects the tap ray with the horizontal plane at the avatar's height. A flat ray
 			// gives a division by zero, which the check below is meant to reject.
 			float rayDistance = (y - y2) / this.clickRay.direction.y;
-			if (global::App.Layout.FloatUtil.itx(rayDistance))
+			if (global::App.Layout.FloatUtil.IsNaNOrInfinity(rayDistance))
 			{
 				return false;
 			}

@@ -2951,7 +2951,7 @@ namespace Gameplay
 			{
 				// A zero starting distance finishes immediately. The callback and the stand clip
 				// run only if a callback was given.
-				if (FloatUtil.a(distance))
+				if (FloatUtil.IsZero(distance))
 				{
 					if (callback != null)
 					{
@@ -3160,17 +3160,17 @@ namespace Gameplay
 				{
 					return Vector3.zero;
 				}
-				if (!FloatUtil.a(this.FollowTransform.position.x - this.trackedPosition.x))
+				if (!FloatUtil.IsZero(this.FollowTransform.position.x - this.trackedPosition.x))
 				{
 					this.trackedPosition.x = this.FollowTransform.position.x;
 				}
 				// The tracked point is 4.8 units above the neck bone, the same head offset used
 				// for the name.
-				if (!FloatUtil.a(this.FollowTransform.position.y + HeadOffsetHeight - this.trackedPosition.y))
+				if (!FloatUtil.IsZero(this.FollowTransform.position.y + HeadOffsetHeight - this.trackedPosition.y))
 				{
 					this.trackedPosition.y = this.FollowTransform.position.y + HeadOffsetHeight;
 				}
-				if (!FloatUtil.a(this.FollowTransform.position.z - this.trackedPosition.z))
+				if (!FloatUtil.IsZero(this.FollowTransform.position.z - this.trackedPosition.z))
 				{
 					this.trackedPosition.z = this.FollowTransform.position.z;
 				}
@@ -3188,23 +3188,23 @@ namespace Gameplay
 				}
 				// A zero tracked position snaps to the neck at once. After that, each axis is
 				// moved through FloatUtil only when its difference fails that check.
-				if (FloatUtil.a(this.trackedPosition))
+				if (FloatUtil.IsUnset(this.trackedPosition))
 				{
 					this.trackedPosition = this.FollowTransform.position;
 				}
 				else
 				{
-					if (!FloatUtil.b(this.FollowTransform.position.x - this.trackedPosition.x))
+					if (!FloatUtil.IsNegligible(this.FollowTransform.position.x - this.trackedPosition.x))
 					{
-						FloatUtil.a(ref this.trackedPosition.x, this.FollowTransform.position.x);
+						FloatUtil.MoveHalfway(ref this.trackedPosition.x, this.FollowTransform.position.x);
 					}
-					if (!FloatUtil.b(this.FollowTransform.position.y - this.trackedPosition.y))
+					if (!FloatUtil.IsNegligible(this.FollowTransform.position.y - this.trackedPosition.y))
 					{
-						FloatUtil.a(ref this.trackedPosition.y, this.FollowTransform.position.y);
+						FloatUtil.MoveHalfway(ref this.trackedPosition.y, this.FollowTransform.position.y);
 					}
-					if (!FloatUtil.b(this.FollowTransform.position.z - this.trackedPosition.z))
+					if (!FloatUtil.IsNegligible(this.FollowTransform.position.z - this.trackedPosition.z))
 					{
-						FloatUtil.a(ref this.trackedPosition.z, this.FollowTransform.position.z);
+						FloatUtil.MoveHalfway(ref this.trackedPosition.z, this.FollowTransform.position.z);
 					}
 				}
 				return this.trackedPosition;

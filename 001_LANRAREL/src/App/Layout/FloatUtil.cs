@@ -10,40 +10,30 @@ namespace App.Layout
 	{
 		private const float Step = 0.01f;
 
-		public static bool a(float value)
+		public static bool IsZero(float value)
 		{
 			return value.IsZero();
 		}
 
-		public static bool IsZero(float value)
-		{
-			return a(value);
-		}
-
-		public static bool a(long id)
-		{
-			return id == 0L;
-		}
-
 		public static bool IsZero(long id)
 		{
-			return a(id);
+			return id == 0L;
 		}
 
 		/// <summary>
 		/// A position that is not set yet: all zero, holding a NaN, or Defaults.MaxVector.
 		/// </summary>
-		public static bool a(Vector3 v)
+		public static bool IsUnset(Vector3 v)
 		{
-			return (a(v.x) && a(v.y) && a(v.z)) || IsInvalid(v);
+			return (IsZero(v.x) && IsZero(v.y) && IsZero(v.z)) || IsInvalid(v);
 		}
 
 		public static bool IsInvalid(Vector3 v)
 		{
-			return itx(v.x) || itx(v.y) || itx(v.z) || v == Defaults.MaxVector;
+			return IsNaNOrInfinity(v.x) || IsNaNOrInfinity(v.y) || IsNaNOrInfinity(v.z) || v == Defaults.MaxVector;
 		}
 
-		public static bool itx(float value)
+		public static bool IsNaNOrInfinity(float value)
 		{
 			return float.IsNaN(value) || float.IsInfinity(value);
 		}
@@ -51,7 +41,7 @@ namespace App.Layout
 		/// <summary>
 		/// True when a difference is too small to follow.
 		/// </summary>
-		public static bool b(float value)
+		public static bool IsNegligible(float value)
 		{
 			return Mathf.Abs(value) < Step;
 		}
@@ -59,7 +49,7 @@ namespace App.Layout
 		/// <summary>
 		/// Moves value half way to target.
 		/// </summary>
-		public static void a(ref float value, float target)
+		public static void MoveHalfway(ref float value, float target)
 		{
 			value += (target - value) * 0.5f;
 		}
