@@ -28,8 +28,8 @@ public class MBAutoScale : MonoBehaviour {
     }
 
     public void Init (float baseScale) {
-        DebugLog.irv(null != _transform);
-        DebugLog.irv(null == collider,
+        DebugLog.AssertCondition(null != _transform);
+        DebugLog.AssertConditionFormatted(null == collider,
                 "The gameObject attched with MBAutoScale should have no collider, for it will be extremely slow down the frame rate.");
         BaseScale = baseScale;
 

@@ -16,7 +16,7 @@ public class MBAutoTranslate : MonoBehaviour {
     }
 
     public void MoveTo (Vector3 srcPos, Vector3 destPos, float lifeTime) {
-        DebugLog.irv(null != _transform);
+        DebugLog.AssertCondition(null != _transform);
         // ScreenToWorldPoint needs a depth, and fixing z at 35 keeps every note on one plane in
         // front of the camera.
         float zConstant = 35f;
@@ -33,7 +33,7 @@ public class MBAutoTranslate : MonoBehaviour {
     }
 
     void Update() {
-        DebugLog.irv(null != _transform);
+        DebugLog.AssertCondition(null != _transform);
 
         _nowTime += Time.deltaTime;
         // The clamp holds the offset at 1, so the note rests on the destination.

@@ -25,7 +25,7 @@ public class MBAutoTranslateLongNote : MonoBehaviour {
     /// value counts as zero.
     /// </summary>
     public void MoveTo (Vector3 srcPos, Vector3 destPos, float lifeTime, float deltaTime) {
-        DebugLog.irv (null != _transform);
+        DebugLog.AssertCondition (null != _transform);
         float zConstant = 35f;
         _destPos = destPos;
         _destPos.z = zConstant;

@@ -45,7 +45,7 @@ public class MBAutoTranslateLongTouchNote : MonoBehaviour {
     }
     
     public void MoveTo (Vector3 srcPos, float lifeTime, float deltaTime) {
-        DebugLog.irv (null != _transform);
+        DebugLog.AssertCondition (null != _transform);
         // The outer ring turns 360 degrees over deltaTime; e.g. deltaTime 2 gives 180 degrees per
         // second.
         float zConstant = 360f;
@@ -92,7 +92,7 @@ public class MBAutoTranslateLongTouchNote : MonoBehaviour {
     }
     
     void Update() {
-        DebugLog.irv(null != _transform);
+        DebugLog.AssertCondition(null != _transform);
         float zConstant = 35f;
         // Re-projecting every frame keeps the note on srcPos's screen point if the camera moves.
         Vector3 temp = _camera.WorldToScreenPoint(_srcPos);

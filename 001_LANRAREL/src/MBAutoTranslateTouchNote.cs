@@ -21,7 +21,7 @@ public class MBAutoTranslateTouchNote : MonoBehaviour {
     }
 
 	public void MoveTo (Vector3 srcPos, float lifeTime) {
-		DebugLog.irv(null != _transform);
+		DebugLog.AssertCondition(null != _transform);
         // The prefab may name the ring either way, and the partner name is the fallback.
         _aeration = _transform.Find("LifeTimeAeration");
         if (_aeration == null) {
@@ -39,8 +39,8 @@ public class MBAutoTranslateTouchNote : MonoBehaviour {
 	}
 
 	void Update() {
-		DebugLog.irv(null != _transform);
-        DebugLog.irv(null != _aeration);
+		DebugLog.AssertCondition(null != _transform);
+        DebugLog.AssertCondition(null != _aeration);
 		float zConstant = 35f;
 		// Re-projecting every frame at depth 35 keeps the note on srcPos's screen point if the
 		// camera moves.

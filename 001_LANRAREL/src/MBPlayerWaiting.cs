@@ -37,7 +37,7 @@ internal class MBPlayerWaiting : MonoBehaviour
 			yield return null;
 			pos = player.BaseOffset();
 		}
-		DebugLog.irv("MBPlayerWaiting pos: {0}", player.BaseOffset());
+		DebugLog.Log("MBPlayerWaiting pos: {0}", player.BaseOffset());
 		MBCameraWaiting.Instance.SetWithTargetPosition(pos);
 
 		WaitRoomWorld room = WaitRoomWorld.Instance();
@@ -114,7 +114,7 @@ internal class MBPlayerWaiting : MonoBehaviour
 	{
 		if(player == null)
 		{
-			DebugLog.irv("player is null");
+			DebugLog.Log("player is null");
 			player = ItemRegistry.GetInstance().GetHolder();
 			if(player == null)
 			{

@@ -12,7 +12,7 @@ public class MBPlayerXZFollowerList : MonoBehaviour
 	{
 		_transform = transform;
 		_bipTransform = _transform.Find("bip");
-		DebugLog.irv(null != _bipTransform);
+		DebugLog.AssertCondition(null != _bipTransform);
 	}
 
 	private void Update()

@@ -75,7 +75,7 @@ internal class UIRankRoot : MBRootBase {
             } else if(ApiManager.PlatformApi.GetLoginStatus() == 1 ||
                      (ApiManager.PlatformApi.GetLoginStatus() == 0 && FriendActionHelper.IsLineAccountBound())) {
                 if(isShow) {
-                    DebugLog.irv("UIRankRoot:Show---GetPlatformPlayedFriendList()", new object[] {});
+                    DebugLog.Log("UIRankRoot:Show---GetPlatformPlayedFriendList()", new object[] {});
                     ApiManager.PlatformApi.GetPlatformPlayedFriendList();
                 } else {
                     _dlgRank.Show(isShow);
@@ -268,7 +268,7 @@ internal class UIRankRoot : MBRootBase {
         if (info.line_friends_rank.Count > 0) {
             int num = info.rankstart + 1;    //排名的序列号
             foreach (Rpcdata.LineFriendRank item in info.line_friends_rank) {
-                DebugLog.irv("UpdateLineFrdRankUI:roleid = {0},serverid = {1},max_stage_score = {2}", item.roleid, item.serverid, item.max_stage_score);
+                DebugLog.Log("UpdateLineFrdRankUI:roleid = {0},serverid = {1},max_stage_score = {2}", item.roleid, item.serverid, item.max_stage_score);
                 string roleName = null;
                 List<TripleText> list = RankManager.GetLineFriends();
                 foreach (var gUser in list) {

@@ -11,7 +11,7 @@ public class WebItemWWW : WebItem
     protected override CachedBundle _CreateCacheItem()
     {
         string fname = this.filename;
-		DebugLog.irv(!fname.EndsWith(".unity3d"), @"Invalid download type, filename= {0}", fname);
+		DebugLog.AssertConditionFormatted(!fname.EndsWith(".unity3d"), @"Invalid download type, filename= {0}", fname);
 
 		{
 			WWW www = null;

@@ -208,7 +208,7 @@ namespace Activities
             int version = reader.ReadInt32();
             if(version > 1)
             {
-                App.Layout.DebugLog.irv("Invalid version={0}, current file version is {1}", new object[]{version, 1});
+                App.Layout.DebugLog.Log("Invalid version={0}, current file version is {1}", new object[]{version, 1});
                 return;
             }
             // Minimum of 16 bytes per segment: beat, speed, level count and clip name count, so a
@@ -370,7 +370,7 @@ namespace Activities
             // Only version 0 is accepted; on a newer one the segment keeps its earlier frame data.
             if(version > 0)
             {
-                App.Layout.DebugLog.irv("Invalid version={0}, current file version is {1}", new object[]{version, 0});
+                App.Layout.DebugLog.Log("Invalid version={0}, current file version is {1}", new object[]{version, 0});
                 return;
             }
             segment.frame = reader.ReadInt32();

@@ -70,7 +70,7 @@ namespace Activities
 				controller.Tick();
 			}
 			else {
-				App.Layout.DebugLog.irv("error");
+				App.Layout.DebugLog.Log("error");
 			}
 
 			if(this.AerationCount() > 0) 
@@ -153,7 +153,7 @@ namespace Activities
 		public void Deserialize(BinaryReader rdr)
 		{
 			// Expects no marker loaded yet; a second load replaces the first.
-			App.Layout.DebugLog.irv(null == Data());
+			App.Layout.DebugLog.AssertCondition(null == Data());
 
 			this.Data(new PositionMarker());
 			

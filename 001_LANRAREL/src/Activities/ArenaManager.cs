@@ -208,7 +208,7 @@ namespace Activities
 							starSet.ActiveStars.Add (current);
 							starSet.NewStars.Remove (current);
 							starSet.CurrentStarId = current.Template.id;
-							DebugLog.irv ("*******Update ArenaMusic: switch {0} to {1}.******* ", new object[] {
+							DebugLog.Log ("*******Update ArenaMusic: switch {0} to {1}.******* ", new object[] {
 							template.musicId,
 							music.musicid
 						});
@@ -228,7 +228,7 @@ namespace Activities
 								starSet.ActiveStars.Add (current2);
 								starSet.OldStars.Remove (current2);
 								starSet.CurrentStarId = current2.Template.id;
-								DebugLog.irv ("*******Update ArenaMusic: switch {0} to {1}.******* ", new object[] {
+								DebugLog.Log ("*******Update ArenaMusic: switch {0} to {1}.******* ", new object[] {
 								template.musicId,
 								music.musicid
 							});
@@ -241,7 +241,7 @@ namespace Activities
 				// CurrentStarId -1, so FindCurrentStar returns null for this set until the
 				// templates are loaded again.
 				if (starSet.CurrentStarId < 0) {
-					DebugLog.c ("****Update ArenaMusic Failed!****", new object[0]);
+					DebugLog.LogError ("****Update ArenaMusic Failed!****", new object[0]);
 				}
 				this.Raise (this.MusicUpdated, music.arenaid);
 			}

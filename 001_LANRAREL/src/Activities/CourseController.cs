@@ -100,7 +100,7 @@ namespace Activities
         /// </summary>
         public void OnReceiveDanceStart2(LANRAREL.DanceStart i)
         {
-            global::App.Layout.DebugLog.irv("OnReceiveDanceStart()");
+            global::App.Layout.DebugLog.Log("OnReceiveDanceStart()");
 
             //这里的代码不规范，不应该穿透到playroom里面去
             global::Gameplay.RoomState.GetInstance().SetMaxPlayers(i.players.Count);
@@ -250,7 +250,7 @@ namespace Activities
             //wait data init done
             if (_voteType == RoleKind.c)
             {
-                global::App.Layout.DebugLog.irv("pvp room player count" + dict.Count);
+                global::App.Layout.DebugLog.Log("pvp room player count" + dict.Count);
                 global::Gameplay.CurrentRoom.a(-1);
             }
             else
@@ -280,7 +280,7 @@ namespace Activities
         /// </summary>
         private IEnumerator _lpfnWaitRoomReadyToLoadScene(Int32 roomId)
         {
-            global::App.Layout.DebugLog.irv("Wait for IsWaitRoomReady");
+            global::App.Layout.DebugLog.Log("Wait for IsWaitRoomReady");
             while (!global::Gameplay.RoomState.GetInstance().GetIsReady())
                 yield return null;
 

@@ -612,7 +612,7 @@ namespace Activities
 
         private void Send()                         //提交投票数据       投票结束时将投票数据发送给服务器
         {
-            DebugLog.irv("_Send_PlayerVote:" + GetLocalPlayerId());
+            DebugLog.Log("_Send_PlayerVote:" + GetLocalPlayerId());
             ProtocolSender.SendCommand(new PlayerVote()
                 {
                     voteto = GetLocalPlayerId()
@@ -628,16 +628,16 @@ namespace Activities
                 return HandleResult.a;
             }
 
-            DebugLog.irv("_OnCommand_DanceVoteInfo:" + UnityEngine.Time.time);
+            DebugLog.Log("_OnCommand_DanceVoteInfo:" + UnityEngine.Time.time);
             //保证只处理一次
-            DebugLog.irv(!votingNetReady);
+            DebugLog.AssertCondition(!votingNetReady);
             // Set before the data is checked, so an empty command still lets the result coroutine
             // carry on and show no result.
             votingNetReady = true;
 
             DanceVoteInfo cmd = q as DanceVoteInfo;
 
-            DebugLog.irv(votingInfos.Count == 0);
+            DebugLog.AssertCondition(votingInfos.Count == 0);
 
             // voter and votee are parallel lists: entry j says voter[j] voted for votee[j].
             if (cmd.voter.Count == 0 || cmd.votee.Count == 0)

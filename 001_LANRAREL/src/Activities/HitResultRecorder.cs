@@ -322,7 +322,7 @@ namespace Activities
                 if (processor.LaneOne().Current() == null && processor.LaneTwo().Current() == null && processor.LaneThree().Current() == null &&
                     processor.LaneFour().Current() == null && processor.LaneFive().Current() == null && processor.LaneSix().Current() == null)
                 {
-                    DebugLog.irv("bubble mode, no note anymore!");
+                    DebugLog.Log("bubble mode, no note anymore!");
                 }
             }
 

@@ -738,7 +738,7 @@ namespace Activities
 
 		protected NoteController(AerationNote star)
 		{
-			App.Layout.DebugLog.irv(!(null == star));
+			App.Layout.DebugLog.AssertCondition(!(null == star));
 			this.Note(star);
 		}
 

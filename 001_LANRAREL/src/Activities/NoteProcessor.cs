@@ -107,7 +107,7 @@ namespace Activities
                     // multiplier of 2 and 99 gives 1. SetNoteMultiplier also floors the result at
                     // 1.
                     this.SetNoteMultiplier(1 + buffTemplate.inc_ratio / 100);
-                    DebugLog.irv("DynamicNoteMutiply={0}, item.inc_ratio={1}", ActivatePlayers().ToString(), buffTemplate.inc_ratio.ToString());
+                    DebugLog.Log("DynamicNoteMutiply={0}, item.inc_ratio={1}", ActivatePlayers().ToString(), buffTemplate.inc_ratio.ToString());
                 }
             }
         }
@@ -219,7 +219,7 @@ namespace Activities
             Metadata.DynamicNoteTemplate template = this.FindDynamicNoteTemplate();
             if (template == null)
             {
-                DebugLog.c("DynamicNoteTemplate is null");
+                DebugLog.LogError("DynamicNoteTemplate is null");
                 return;
             }
 
@@ -451,7 +451,7 @@ namespace Activities
             if (marks.Count == 0)
             {
                 this.SetNoteMarks(new ShowTimeObject[0]);
-                DebugLog.c("noteMarks.Count = 0");
+                DebugLog.LogError("noteMarks.Count = 0");
                 return;
             }
 
@@ -543,7 +543,7 @@ namespace Activities
                 builder.Append("\n");
             }
 
-            DebugLog.irv(builder.ToString());
+            DebugLog.Log(builder.ToString());
         }
 
         public NoteProcessor.MarkPair[] Sections()
@@ -1156,7 +1156,7 @@ namespace Activities
             if (IsPracticeMode())
             {
                 float mul = BuffManager.GetInstance().GetEffectOfType(Metadata.BuffSetTemplate.Type.Speed);
-                DebugLog.irv("*********ShowNoteDeltaTime : {0}/{1} = {2}*********", this.NoteDeltaTime(), mul, this.NoteDeltaTime() / mul);
+                DebugLog.Log("*********ShowNoteDeltaTime : {0}/{1} = {2}*********", this.NoteDeltaTime(), mul, this.NoteDeltaTime() / mul);
                 this.SetNoteDeltaTime(this.NoteDeltaTime() / mul);
             }
 
@@ -1180,7 +1180,7 @@ namespace Activities
             {
                 if (!base.IsFinishedState())
                 {
-                    DebugLog.c("danceHost is null");
+                    DebugLog.LogError("danceHost is null");
                 }
                 return;
             }
@@ -1188,7 +1188,7 @@ namespace Activities
             Metadata.JudgeSection[] judgeSections = dancer.JudgeSections();
             if (judgeSections == null || judgeSections.Length == 0)
             {
-                DebugLog.c("judgeSections is null or Length== 0");
+                DebugLog.LogError("judgeSections is null or Length== 0");
                 return;
             }
 

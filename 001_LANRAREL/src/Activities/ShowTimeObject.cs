@@ -107,7 +107,7 @@ namespace Activities
                             // in show-time mode.
                             if (!showtime.IsCameraStarted() && !IsCameraStopped() && !DanceProcessorBase.GetInstance().IsFinishedState())
                             {
-                                DebugLog.irv("IsShowTimePlayerMoved = false, showtime camera force stop");
+                                DebugLog.Log("IsShowTimePlayerMoved = false, showtime camera force stop");
                                 Camera.main.SendMessage("_OnCameraShowTimeStop");
                             }
                         }
@@ -292,7 +292,7 @@ namespace Activities
                 bc.ActivatePlayers();
                 if (!bc.IsFinishedState())
                 {
-                    DebugLog.irv(null == effect);
+                    DebugLog.AssertCondition(null == effect);
                     effect = ChatChannel.a(CameraEffectKind.a);
                     Camera.main.SendMessage("_OnCameraShowTimeStart", GetOwner());
                 }
@@ -410,7 +410,7 @@ namespace Activities
 
                 if (!bc.IsFinishedState())
                 {
-                    DebugLog.irv(null == effect);
+                    DebugLog.AssertCondition(null == effect);
                     effect = ChatChannel.a(CameraEffectKind.a);
 
                     // This flag tells the owner that the camera really started. It is false when

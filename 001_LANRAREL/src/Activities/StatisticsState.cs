@@ -100,7 +100,7 @@ namespace Activities
                 {
                     continue;
                 }
-                DebugLog.irv("dancePlayer.CurScoreOrder = {0}", role.GetScoreRank());
+                DebugLog.Log("dancePlayer.CurScoreOrder = {0}", role.GetScoreRank());
                 // A() is a 1-based slot number, so slot 1 uses element 0 of every lovers array.
                 // As in the rank path, a missing player or role is skipped here.
                 var poseName = rankPoses[role.GetScoreRank() - 1];
@@ -161,7 +161,7 @@ namespace Activities
                 {
                     continue;
                 }
-                DebugLog.irv("dancePlayer.CurScoreOrder = {0}", role.GetScoreRank());
+                DebugLog.Log("dancePlayer.CurScoreOrder = {0}", role.GetScoreRank());
                 string poseName;
                 bool playPose = true;
                 // The top scorer and the vote winner skip the rank pose here, because
@@ -306,7 +306,7 @@ namespace Activities
                         int victoryAction = winner.GetVipValue(7);
                         if (victoryAction > 0) {
                             var template = Metadata.Template.GetValue(victoryAction) as AnimationTemplate;
-                            DebugLog.irv(template != null);
+                            DebugLog.AssertCondition(template != null);
                             poseName = template.name;
                         } else {
                             if (needMovePlayer.CurrentGender() == Metadata.Gender.Male)
@@ -324,7 +324,7 @@ namespace Activities
                 // The distance stays 0 when there is no top scorer, so the end wait is then
                 // exactly 2.5 seconds.
                 waitSeconds = distance / Player.WalkSpeed + 2.5f;
-                DebugLog.irv("waitTime = " + waitSeconds);
+                DebugLog.Log("waitTime = " + waitSeconds);
                 // This call is always reached, so the round ends whether or not anyone was
                 // spotlighted.
                 Game.StartCoroutine(WaitDanceEndRoutine(waitSeconds));
@@ -332,7 +332,7 @@ namespace Activities
         }
         private IEnumerator WaitDanceEndRoutine(float waitTime)
         {
-            DebugLog.irv("_CoWaitDanceEnd");
+            DebugLog.Log("_CoWaitDanceEnd");
             yield return new WaitForSeconds(waitTime);
             if (GameModeRules.GetInstance().IsLovers())
             {
@@ -354,7 +354,7 @@ namespace Activities
                         snapshotDuration = animationState.length;
                     }
                 }
-                DebugLog.irv("doubleend_01_01 time: " + snapshotDuration);
+                DebugLog.Log("doubleend_01_01 time: " + snapshotDuration);
                 UnityEngine.Camera.main.SendMessage("_PlayLoverSnapShotAnimation", snapshotDuration);
                 if (null != UIPlayRoomRank.Instance)
                 {

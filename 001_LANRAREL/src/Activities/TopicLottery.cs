@@ -155,7 +155,7 @@ namespace Activities
                         latestTerm.winner = new TopicLottery.TopicWinner();
                     }
                     LANRAREL.Rpcdata.RoleVotes   winner = note.term_info.max_role;
-                    DebugLog.irv("~~~~~~~~~~~~winner:{0}, primary:{1}, second:{2}, OppoWin:{3}", winner.name.ToString(), winner.primary_votes, winner.second_votes,  note.term_info.primary_votes < note.term_info.second_votes);
+                    DebugLog.Log("~~~~~~~~~~~~winner:{0}, primary:{1}, second:{2}, OppoWin:{3}", winner.name.ToString(), winner.primary_votes, winner.second_votes,  note.term_info.primary_votes < note.term_info.second_votes);
                     latestTerm.winner.roleName = winner.name.ToString();
 
                     // 在回应中会接受策划配置, 某些情况下会收到0值; 因此为0时采用默认值

@@ -194,7 +194,7 @@ namespace ActivityControllers
             LANRAREL.FindQualifiedFriends_Re findQualifiedFriends_Re = q as LANRAREL.FindQualifiedFriends_Re;
             if (findQualifiedFriends_Re.retcode != 0)
             {
-                DebugLog.c("Recv_FindQualifiedFriends_Re retcode = {0}", new object[]
+                DebugLog.LogError("Recv_FindQualifiedFriends_Re retcode = {0}", new object[]
                 {
                     findQualifiedFriends_Re.retcode
                 });
@@ -228,7 +228,7 @@ namespace ActivityControllers
                 if (!flag)
                 {
                     item.city = string.Empty;
-                    DebugLog.irv("Recv_FindQualifiedFriends_Re:city ia not find!", new object[0]);
+                    DebugLog.Log("Recv_FindQualifiedFriends_Re:city ia not find!", new object[0]);
                 }
                 item.gender = current.gender;
                 item.serverId = current.serverid;
@@ -243,7 +243,7 @@ namespace ActivityControllers
 
         public HandleResult OnDatingMatchedNotify(LANRAREL.IO.Protocol q)
         {
-            DebugLog.irv("Recv_DatingMatchedNotify", new object[0]);
+            DebugLog.Log("Recv_DatingMatchedNotify", new object[0]);
             Metadata.PersonalInfoString personalInfoString = Metadata.Config.Item<Metadata.PersonalInfoString>();
             LANRAREL.DatingMatchedNotify datingMatchedNotify = q as LANRAREL.DatingMatchedNotify;
             // Reset runs before filling, so nothing from the previous match survives except
@@ -267,7 +267,7 @@ namespace ActivityControllers
 
         public HandleResult OnDatingActivityStartNotify(LANRAREL.IO.Protocol q)
         {
-            DebugLog.irv("Recv_DatingActivityStartNotify", new object[0]);
+            DebugLog.Log("Recv_DatingActivityStartNotify", new object[0]);
             this.SetHasRoom(true);
             NavigationPresenter r = UIControllerManager.GetUIController<NavigationPresenter>("UINavigationPageController");
             if (r != null)
@@ -283,7 +283,7 @@ namespace ActivityControllers
 
         public HandleResult OnDatingActivityEndNotify(LANRAREL.IO.Protocol q)
         {
-            DebugLog.irv("Recv_DatingActivityEndNotify", new object[0]);
+            DebugLog.Log("Recv_DatingActivityEndNotify", new object[0]);
             this.SetHasRoom(false);
             NavigationPresenter r = UIControllerManager.GetUIController<NavigationPresenter>("UINavigationPageController");
             if (r != null)
@@ -331,13 +331,13 @@ namespace ActivityControllers
 
         public HandleResult OnDatingAttendRe(LANRAREL.IO.Protocol q)
         {
-            DebugLog.irv("Recv_DatingAttend_Re", new object[0]);
+            DebugLog.Log("Recv_DatingAttend_Re", new object[0]);
             LANRAREL.DatingAttend_Re datingAttend_Re = q as LANRAREL.DatingAttend_Re;
             // Attended is raised even when the server returns an error, so listeners also refresh
             // on failure.
             if (datingAttend_Re.retcode != 0)
             {
-                DebugLog.c("Recv_DatingAttend_Re retcode = {0}", new object[]
+                DebugLog.LogError("Recv_DatingAttend_Re retcode = {0}", new object[]
                 {
                     datingAttend_Re.retcode
                 });
@@ -361,11 +361,11 @@ namespace ActivityControllers
 
         public HandleResult OnDatingLeaveRe(LANRAREL.IO.Protocol q)
         {
-            DebugLog.irv("Recv_DatingLeave_Re", new object[0]);
+            DebugLog.Log("Recv_DatingLeave_Re", new object[0]);
             LANRAREL.DatingLeave_Re datingLeave_Re = q as LANRAREL.DatingLeave_Re;
             if (datingLeave_Re.retcode != 0)
             {
-                DebugLog.c("Recv_DatingLeave_Re retcode = {0}", new object[]
+                DebugLog.LogError("Recv_DatingLeave_Re retcode = {0}", new object[]
                 {
                     datingLeave_Re.retcode
                 });
@@ -410,7 +410,7 @@ namespace ActivityControllers
 
         public HandleResult OnDatingCancelNotify(LANRAREL.IO.Protocol q)
         {
-            DebugLog.irv("Recv_DatingCancelNotify", new object[0]);
+            DebugLog.Log("Recv_DatingCancelNotify", new object[0]);
             LANRAREL.DatingCancelNotify datingCancelNotify = q as LANRAREL.DatingCancelNotify;
             // Only SelfLeave and Timeout are handled. PartnerLeave and unknown values are ignored.
             switch ((FriendMatchManager.LeaveReason)datingCancelNotify.cancel_type)
@@ -436,7 +436,7 @@ namespace ActivityControllers
 
         public HandleResult OnDatingTimeEndNotify(LANRAREL.IO.Protocol q)
         {
-            DebugLog.irv("Recv_DatingTimeEndNotify", new object[0]);
+            DebugLog.Log("Recv_DatingTimeEndNotify", new object[0]);
             if (this.TimeEnded != null)
             {
                 this.TimeEnded();
@@ -454,11 +454,11 @@ namespace ActivityControllers
 
         public HandleResult OnDatingRoomInviteRe(LANRAREL.IO.Protocol q)
         {
-            DebugLog.irv("Recv_DatingRoomInvite_Re", new object[0]);
+            DebugLog.Log("Recv_DatingRoomInvite_Re", new object[0]);
             LANRAREL.DatingRoomInvite_Re datingRoomInvite_Re = q as LANRAREL.DatingRoomInvite_Re;
             if (datingRoomInvite_Re.retcode != 0)
             {
-                DebugLog.c("Recv_DatingRoomInvite_Re retcode = {0}", new object[]
+                DebugLog.LogError("Recv_DatingRoomInvite_Re retcode = {0}", new object[]
                 {
                     datingRoomInvite_Re.retcode
                 });
@@ -474,7 +474,7 @@ namespace ActivityControllers
         /// </summary>
         public void SubscribeTaskCallbacks()
         {
-            DebugLog.irv("Recv_DatingTaskNotify", new object[0]);
+            DebugLog.Log("Recv_DatingTaskNotify", new object[0]);
             Metadata.FriendCenterConfig friendCenterConfig = Metadata.Config.Item<Metadata.FriendCenterConfig>();
             if (friendCenterConfig != null)
             {

@@ -85,7 +85,7 @@ namespace ActivityControllers
         /// </summary>
         public void QueryLinePhoto(string lineId, string url)
         {
-            DebugLog.irv("QueryLineFacePhoto:lineId_ = {0},url = {1}", lineId, url);
+            DebugLog.Log("QueryLineFacePhoto:lineId_ = {0},url = {1}", lineId, url);
             LineKey key = new LineKey { lineId = lineId };
             if (!linePhotos.ContainsKey(key))
             {
@@ -100,7 +100,7 @@ namespace ActivityControllers
         /// </summary>
         public void QueryLinePhotoWithOwner(string lineId, string url, MonoBehaviour owner)
         {
-            DebugLog.irv("QueryLineFacePhoto2:lineId_ = {0},url = {1}", lineId, url);
+            DebugLog.Log("QueryLineFacePhoto2:lineId_ = {0},url = {1}", lineId, url);
             LineKey key = new LineKey { lineId = lineId };
             if (!linePhotos.ContainsKey(key) && owner != null)
             {
@@ -111,7 +111,7 @@ namespace ActivityControllers
         #region
         private IEnumerator DownloadLinePhoto(LineKey key, string url)
         {
-            DebugLog.irv("Try Download texture " + url);
+            DebugLog.Log("Try Download texture " + url);
 
             // A failed download only logs. Line photo handlers get no callback at all in that
             // case, not even with null.
@@ -122,13 +122,13 @@ namespace ActivityControllers
 
             if (www.error != null)
             {
-                DebugLog.irv("Download Error:" + www.error);
+                DebugLog.Log("Download Error:" + www.error);
             }
 
             else
             {
                 Texture2D t = www.texture;
-                DebugLog.irv(t == null ? "texture == null" : "texture != null");
+                DebugLog.Log(t == null ? "texture == null" : "texture != null");
                 this.OnLinePhotoLoaded(key, t);
             }
         }
@@ -175,7 +175,7 @@ namespace ActivityControllers
 
             else
             {
-                DebugLog.irv("cached!, {0},{1}", key.serverId, key.roleId);
+                DebugLog.Log("cached!, {0},{1}", key.serverId, key.roleId);
                 this.OnFacePhotoLoaded(key, facePhotos[key]);
             }
         }
@@ -318,7 +318,7 @@ namespace ActivityControllers
             }
             else
             {
-                DebugLog.irv("QueryFacePhoto2 cached!, {0},{1}", key.serverId, key.roleId);
+                DebugLog.Log("QueryFacePhoto2 cached!, {0},{1}", key.serverId, key.roleId);
                 this.NotifyFaceSubscribers(key, facePhotos[key]);
             }
         }
@@ -332,7 +332,7 @@ namespace ActivityControllers
         #region
         private IEnumerator QueryFacePhotoRoutine(int serverId, long roleId, FaceKey key)
         {
-            DebugLog.irv("_CoQueryFacePhoto_Client2");
+            DebugLog.Log("_CoQueryFacePhoto_Client2");
             bool isSelf = roleId == LocalPlayer.GetInstance().GetId();
 
             WWWForm form = new WWWForm();
@@ -344,9 +344,9 @@ namespace ActivityControllers
 
             // The form body is logged using the platform default encoding.
             string s = "formData:" + Encoding.Default.GetString(form.data);
-            DebugLog.irv(s);
+            DebugLog.Log(s);
             string s2 = "www:http://photo.example/photo/touchUpload!getFacePic.action?callback=?";
-            DebugLog.irv(s2);
+            DebugLog.Log(s2);
             WWW www = new WWW("http://photo.example/photo/touchUpload!getFacePic.action?callback=?", form);
             // The HTTP error is checked right after the yield, and a failure caches null just like
             // an empty url does.
@@ -363,7 +363,7 @@ namespace ActivityControllers
             else
             {
                 string s3 = "www.text:" + www.text;
-                DebugLog.irv(s3);
+                DebugLog.Log(s3);
                 string text = www.text;
                 int startIndex = text.IndexOf("{");
                 int endIndex = text.LastIndexOf("}");
@@ -374,7 +374,7 @@ namespace ActivityControllers
                 string url = (string)hashlist["url"];
 
                 string s4 = "url from json:" + url;
-                DebugLog.irv(s4);
+                DebugLog.Log(s4);
                 if (url == null || url.Length < 1)
                 {
 
@@ -428,7 +428,7 @@ namespace ActivityControllers
         #region
         private void NotifyFaceSubscribers(FaceKey key, Texture2D photo)
         {
-            DebugLog.irv("OnGetPhoto2");
+            DebugLog.Log("OnGetPhoto2");
             // Subscribers are notified whether or not a FacePhotoHandler is registered.
             {
                 if (faceSubscribers.ContainsKey(key))
@@ -436,7 +436,7 @@ namespace ActivityControllers
                     List<IFacePhotoSubscriber> list = faceSubscribers[key];
                     foreach (IFacePhotoSubscriber subscriber in list)
                     {
-                        DebugLog.irv("FireEvent");
+                        DebugLog.Log("FireEvent");
                         subscriber.a(key.serverId, key.roleId, photo);
                     }
                     // Subscriptions are one-shot: the whole list for the key is dropped after it
@@ -445,7 +445,7 @@ namespace ActivityControllers
                 }
                 else
                 {
-                    DebugLog.irv("No PhotoSubscriber, {0},{1}", key.serverId, key.roleId);
+                    DebugLog.Log("No PhotoSubscriber, {0},{1}", key.serverId, key.roleId);
                 }
             }
         }

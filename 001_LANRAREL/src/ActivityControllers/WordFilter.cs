@@ -54,7 +54,7 @@ namespace ActivityControllers
 			}
 			catch (Exception ex)
 			{
-				DebugLog.c("web= {0}, error = {1}", new object[]
+				DebugLog.LogError("web= {0}, error = {1}", new object[]
 				{
 					g,
 					ex

@@ -69,7 +69,7 @@ namespace DanceGame {
 				processor = new JudgeController();
 				break;
 			case DanceType.f:
-				DebugLog.irv("_danceProcessor\t= new StarDanceProcessor();", new object[0]);
+				DebugLog.Log("_danceProcessor\t= new StarDanceProcessor();", new object[0]);
 				processor = new NoteProcessor();
 				break;
 			}
@@ -193,7 +193,7 @@ namespace DanceGame {
 		public string ReadDanceTitle(string fileName) {
 			var stream = streams.Get(fileName);
 			if(stream == null) {
-				DebugLog.c("Can not find *.dw ={0} in zip files", fileName);
+				DebugLog.LogError("Can not find *.dw ={0} in zip files", fileName);
 				return string.Empty;
 			}
 
@@ -205,7 +205,7 @@ namespace DanceGame {
 				BinaryReader r = new BinaryReader(stream);
 				int version = r.ReadInt32();
 				if(version < MinDanceFileVersion || version > CurrentDanceFileVersion) {
-					DebugLog.c("Invalid version={0}, _kMinVersion= {1}, _kCurrentDWFileVersion={2}", version, MinDanceFileVersion, CurrentDanceFileVersion);
+					DebugLog.LogError("Invalid version={0}, _kMinVersion= {1}, _kCurrentDWFileVersion={2}", version, MinDanceFileVersion, CurrentDanceFileVersion);
 					return string.Empty;
 				}
 
@@ -214,7 +214,7 @@ namespace DanceGame {
 				string title = MusicHelpers.ReadLengthPrefixedString(r);
 				return title;
 			} catch(System.Exception ex) {
-				DebugLog.c("dwFileName= {0}, error={1}", fileName, ex);
+				DebugLog.LogError("dwFileName= {0}, error={1}", fileName, ex);
 			}
 			return string.Empty;
 		}
@@ -224,7 +224,7 @@ namespace DanceGame {
 		/// </summary>
 		public bool StartDance()
 		{
-			DebugLog.irv("DanceData:Start, PlayerManager.Instance.Count = {0}", ItemRegistry.GetInstance().GetCount());
+			DebugLog.Log("DanceData:Start, PlayerManager.Instance.Count = {0}", ItemRegistry.GetInstance().GetCount());
 			// Starting is refused unless a chart is loaded and the director is idle, so a second
 			// start during a dance does nothing.
 			if(!IsReady() || !IsIdle()) {
@@ -346,7 +346,7 @@ namespace DanceGame {
 						}
 
 						if(currentBeat < 768) {
-							DebugLog.c("Unexpected overstep TotalBeatPos, Music={0}", new object[] { GetMusic().ToString() });
+							DebugLog.LogError("Unexpected overstep TotalBeatPos, Music={0}", new object[] { GetMusic().ToString() });
 						}
 
 						// Event c makes the music fade out instead of stopping at once, and it
@@ -473,14 +473,14 @@ namespace DanceGame {
 		//	从主角的Dw文件里解析
 		public void LoadDanceFile(string fileName) {
 			if(string.IsNullOrEmpty(fileName)) {
-				DebugLog.c("fname is null or empty", new object[] { });
+				DebugLog.LogError("fname is null or empty", new object[] { });
 				return;
 			}
 
 			var stream = streams.Get(fileName);
 
 			if(stream == null) {
-				DebugLog.c("Can not find *.dw ={0} in zip files", fileName);
+				DebugLog.LogError("Can not find *.dw ={0} in zip files", fileName);
 				return;
 			}
 
@@ -495,7 +495,7 @@ namespace DanceGame {
 				int version = r.ReadInt32();
 
 				if(version < MinDanceFileVersion || version > CurrentDanceFileVersion) {
-					DebugLog.c("Invalid version={0}, dwFileName={1}, _kMinVersion= {2}, _kCurrentDWFileVersion={3}", version.ToString(), fileName, MinDanceFileVersion.ToString(), CurrentDanceFileVersion.ToString());
+					DebugLog.LogError("Invalid version={0}, dwFileName={1}, _kMinVersion= {2}, _kCurrentDWFileVersion={3}", version.ToString(), fileName, MinDanceFileVersion.ToString(), CurrentDanceFileVersion.ToString());
 
 					return;
 				}
@@ -504,7 +504,7 @@ namespace DanceGame {
 				// processor and any extra scene are chosen from it.
 				SetKind((DanceType)r.ReadInt32());
 
-				DebugLog.irv("*.dw file loaded, dwFileName={0}, version={1}, Type={2}, _kCurrentDWFileVersion={3}", fileName, version.ToString(), GetKind().ToString(), CurrentDanceFileVersion.ToString());
+				DebugLog.Log("*.dw file loaded, dwFileName={0}, version={1}, Type={2}, _kCurrentDWFileVersion={3}", fileName, version.ToString(), GetKind().ToString(), CurrentDanceFileVersion.ToString());
 
 				// The music block and then the scoring block follow the header in this order in
 				// the stream. Both are told the version so they can read older layouts.
@@ -518,14 +518,14 @@ namespace DanceGame {
 					LoadStarDifficulty(starStageDanceFileName);
 				}
 			} catch(System.Exception ex) {
-				DebugLog.c("fname= {0}, error={1}", fileName, ex);
+				DebugLog.LogError("fname= {0}, error={1}", fileName, ex);
 			}
 		}
 
 		private void LoadStarDifficulty(string fileName) {
 			var stream = streams.Get(fileName);
 			if(stream == null) {
-				DebugLog.c("Can not find *.sad={0} in zip files", fileName);
+				DebugLog.LogError("Can not find *.sad={0} in zip files", fileName);
 			}
 
 			ActionTimeline timeline = ActionTimeline.Instance;
@@ -549,7 +549,7 @@ namespace DanceGame {
 
 				timeline.Rebuild(level);
 			} catch(System.Exception ex) {
-				DebugLog.c("fname= {0}, error={1}", fileName, ex);
+				DebugLog.LogError("fname= {0}, error={1}", fileName, ex);
 			}
 		}
 

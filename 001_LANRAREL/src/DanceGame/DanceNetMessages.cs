@@ -18,7 +18,7 @@ namespace DanceGame
 		/// </summary>
 		public static void SendDanceStartConfirm()
 		{
-			DebugLog.irv("---->SendDanceStartConfirm", new object[0]);
+			DebugLog.Log("---->SendDanceStartConfirm", new object[0]);
 			DanceStartConfirm confirm = new DanceStartConfirm();
 			ProtocolSender.SendCommand(confirm);
 		}
@@ -37,7 +37,7 @@ namespace DanceGame
             DancingSceneAction action = CourseController.Instance.a() as DancingSceneAction;
             action.SetProgress(sample);
 
-            DebugLog.irv("DanceSync at {0}", UnityEngine.Time.time.ToString());
+            DebugLog.Log("DanceSync at {0}", UnityEngine.Time.time.ToString());
         }
 
 		/// <summary>
@@ -258,7 +258,7 @@ namespace DanceGame
 				return;
 			}
 			UnityEngine.AudioSource u = Game.Instance.audio;
-			DebugLog.irv(!u.isPlaying);
+			DebugLog.AssertCondition(!u.isPlaying);
 			u.Play();
 			if(isMiddlePlay) {
 				// When joining partway through, the clip is moved to the played time plus the
@@ -270,7 +270,7 @@ namespace DanceGame
 				// The music stays muted during the tutorial.
 				u.mute = true;
 			}
-			DebugLog.irv("audio.volume= {0}, audio.isPlaying= {1}, audio.mute={2}, audio.time={3}, PlayedTime={4}, StartTime={5}, isMiddlePlay={6}", u.volume.ToString(), u.isPlaying.ToString(), u.mute.ToString(), u.time.ToString(), GetPlayedTime().ToString(), GetStartTime().ToString(), isMiddlePlay.ToString());
+			DebugLog.Log("audio.volume= {0}, audio.isPlaying= {1}, audio.mute={2}, audio.time={3}, PlayedTime={4}, StartTime={5}, isMiddlePlay={6}", u.volume.ToString(), u.isPlaying.ToString(), u.mute.ToString(), u.time.ToString(), GetPlayedTime().ToString(), GetStartTime().ToString(), isMiddlePlay.ToString());
 		}
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace DanceGame
 
         public void OnEnter(global::App.Layout.HostOptions h)
         {
-            global::App.Layout.DebugLog.irv("LoadingSceneAction:OnEnter()");
+            global::App.Layout.DebugLog.Log("LoadingSceneAction:OnEnter()");
 
             var levels = new List<string>();
             levels.Add("UIdanceRoom");
@@ -90,7 +90,7 @@ namespace DanceGame
 
         public void OnLeave(global::App.Layout.HostOptions h)
         {
-            global::App.Layout.DebugLog.irv("LoadingSceneAction:OnLeave()");
+            global::App.Layout.DebugLog.Log("LoadingSceneAction:OnLeave()");
         }
 
         IEnumerator _lpfnLoadUI()
@@ -129,7 +129,7 @@ namespace DanceGame
             MBLoadingUIRoot.Instance.Close();
             if (null != MBPlayRoomAudioClips.Instance)
             {
-                global::App.Layout.DebugLog.irv("LoadingSceneAction:_lpfnLoadUI() ----------playing entry play room music");
+                global::App.Layout.DebugLog.Log("LoadingSceneAction:_lpfnLoadUI() ----------playing entry play room music");
                 NGUITools.PlaySound(MBPlayRoomAudioClips.Instance.EnterPlayRoom);
             }
         }
@@ -141,11 +141,11 @@ namespace DanceGame
         /// </summary>
         IEnumerator _lpfnWaitPlayerDone()
         {
-            global::App.Layout.DebugLog.irv("LoadingSceneAction:_lpfnWaitPlayerDone() ----------Start");
+            global::App.Layout.DebugLog.Log("LoadingSceneAction:_lpfnWaitPlayerDone() ----------Start");
             DanceProcessorBase processor = DanceProcessorBase.GetInstance();
             if (processor == null)
             {
-                global::App.Layout.DebugLog.c("DanceProcessorBase.Current is null");
+                global::App.Layout.DebugLog.LogError("DanceProcessorBase.Current is null");
                 yield break;
             }
 
@@ -158,7 +158,7 @@ namespace DanceGame
 
             if (dancingPlayers.Length == 0)
             {
-                global::App.Layout.DebugLog.c("dancingPlayers.Length = 0");
+                global::App.Layout.DebugLog.LogError("dancingPlayers.Length = 0");
                 yield break;
             }
 
@@ -201,7 +201,7 @@ namespace DanceGame
 
             global::Activities.CourseController.Instance.a((int)global::Activities.CourseController.SceneId.PresentScene, (global::App.Layout.HostOptions)null);
 
-            global::App.Layout.DebugLog.irv("LoadingSceneAction:_lpfnWaitPlayerDone() ----------End");
+            global::App.Layout.DebugLog.Log("LoadingSceneAction:_lpfnWaitPlayerDone() ----------End");
         }
 
         /// <summary>
@@ -210,8 +210,8 @@ namespace DanceGame
         /// </summary>
         void _OrderDancingPlayers(global::Gameplay.Player[] players, int lookId)
         {
-            global::App.Layout.DebugLog.irv("_OrderDancingPlayers");
-            global::App.Layout.DebugLog.irv(players != null && players.Length > 0);
+            global::App.Layout.DebugLog.Log("_OrderDancingPlayers");
+            global::App.Layout.DebugLog.AssertCondition(players != null && players.Length > 0);
 
             int playerLength = players.Length;
 

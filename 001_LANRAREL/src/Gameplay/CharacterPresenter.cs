@@ -1233,7 +1233,7 @@ namespace Gameplay
 		private void CoWatchLocationChange(bool activedItem, int watchLocation, 
 			AvatarBuilder.MountType priviousState, AvatarBuilder.MountType curState, int toNormalStateLinkActonID)
         {
-			global::App.Layout.DebugLog.irv("~~~~~~~~~~~~~~priviousState:{0}, curState:{1},toNormalStateLinkActonID:{2}"
+			global::App.Layout.DebugLog.Log("~~~~~~~~~~~~~~priviousState:{0}, curState:{1},toNormalStateLinkActonID:{2}"
 				, new object[] { priviousState, curState, toNormalStateLinkActonID });
 			
 			// Called before a new pendingSetup is chosen so that coroutines from an earlier mount

@@ -281,7 +281,7 @@ namespace Gameplay
                     bool flag2 = this.linkClient.GetSession() != null;
                     if (flag2)
                     {
-                        App.Layout.DebugLog.irv("haha, not close!!!", new object[]
+                        App.Layout.DebugLog.Log("haha, not close!!!", new object[]
                         {
 
                         });
@@ -298,7 +298,7 @@ namespace Gameplay
                 }
                 catch (System.Exception ex)
                 {
-                    App.Layout.DebugLog.irv(ex.Message, new object[]
+                    App.Layout.DebugLog.Log(ex.Message, new object[]
                     {
 
                     });
@@ -316,7 +316,7 @@ namespace Gameplay
         /// </summary>
         public void Logout(bool notify)
         {
-            App.Layout.DebugLog.irv("GameSession:Logout", new object[]
+            App.Layout.DebugLog.Log("GameSession:Logout", new object[]
             {
             });
             this.linkClient.Logout();

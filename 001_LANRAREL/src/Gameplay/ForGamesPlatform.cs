@@ -52,7 +52,7 @@ namespace Gameplay
 			byte[] tokenBytes = Encoding.UTF8.GetBytes(token);
 			Octets hash = new Octets();
 			hash.replace(tokenBytes);
-			DebugLog.irv("_OnProtocol_Challenge For ForGames sdk");
+			DebugLog.Log("_OnProtocol_Challenge For ForGames sdk");
 			HMAC_MD5Hash hmac = new HMAC_MD5Hash();
 			md5.Update(hash);
 			md5.Final(hash);

@@ -41,7 +41,7 @@ namespace Gameplay
 			identity.replace(accountBytes);
 			Octets hash = new Octets();
 			hash.replace(tokenBytes);
-			DebugLog.irv("_OnProtocol_Challenge handlered by InnerPlatformObject: name={0}, name.Length={1}", account, account.Length);
+			DebugLog.Log("_OnProtocol_Challenge handlered by InnerPlatformObject: name={0}, name.Length={1}", account, account.Length);
 			HMAC_MD5Hash hmac = new HMAC_MD5Hash();
 			// Unlike the SDK channels, the account bytes precede the token in the MD5 input, so
 			// the hash is MD5(account + token).

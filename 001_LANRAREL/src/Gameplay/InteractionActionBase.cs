@@ -100,7 +100,7 @@ namespace Gameplay
 					
 					state = NonDanceActionState.Waiting;
 					
-					DebugLog.irv("StartFinished, {0} pos: {1}, {2} pos: {3}, targetPos: {4}",
+					DebugLog.Log("StartFinished, {0} pos: {1}, {2} pos: {3}, targetPos: {4}",
 					             new object[]{ initiator.DisplayName(), initiator.GetTransform().position,
 					                           acceptor.DisplayName(), acceptor.GetTransform().position,
 					                           Target_Position() });
@@ -153,7 +153,7 @@ namespace Gameplay
 		{	
 			AnimationState state_initiator = null, state_acceptor = null;
 
-			DebugLog.irv("_PlayPrepareAction, {0} pos: {1}, {2} pos: {3}, targetPos: {4}",
+			DebugLog.Log("_PlayPrepareAction, {0} pos: {1}, {2} pos: {3}, targetPos: {4}",
 			             new object[]{ initiator.DisplayName(), initiator.GetTransform().position,
 			                           acceptor.DisplayName(), acceptor.GetTransform().position,
 			                           Target_Position() });
@@ -220,12 +220,12 @@ namespace Gameplay
 			
 			if(state_initiator == null)
 			{
-				DebugLog.c("state_initiator == null", new object[0]);
+				DebugLog.LogError("state_initiator == null", new object[0]);
 			}
 			
 			if(state_acceptor == null)
 			{
-				DebugLog.c("state_acceptor == null", new object[0]);
+				DebugLog.LogError("state_acceptor == null", new object[0]);
 			}
 			
 			// Without clips, effects start at once. Otherwise they start after the longer clip,
@@ -267,8 +267,8 @@ namespace Gameplay
 
 		protected override void ClearAnimTagsAndNotify()
 		{	
-			DebugLog.irv( initiator !=  null );
-			DebugLog.irv(acceptor != null);
+			DebugLog.AssertCondition( initiator !=  null );
+			DebugLog.AssertCondition(acceptor != null);
 
 			TryPlayEndEffect();
 			
@@ -403,7 +403,7 @@ namespace Gameplay
 			{
 				if(acceptor.Rig()[EndAcceptorAction] == null)
 				{
-					DebugLog.irv("_endActionAcceptor", new object[0]);
+					DebugLog.Log("_endActionAcceptor", new object[0]);
 					return false;
 				}
 				if(!AnimationGfxMapper.GetInstance().IsGfxAvailable(acceptor, EndAcceptorAction))
@@ -440,12 +440,12 @@ namespace Gameplay
 		{
 			if(initiator == null)
 			{
-				DebugLog.c("player is NULL!!", new object[0]);
+				DebugLog.LogError("player is NULL!!", new object[0]);
 				return;
 			}
 			else if(acceptor == null)
 			{
-				DebugLog.c("target player is NULL!!", new object[0]);
+				DebugLog.LogError("target player is NULL!!", new object[0]);
 				initiator.SetControlEnabled(true, true);
 				return;
 			}
@@ -486,7 +486,7 @@ namespace Gameplay
 
 				initiator.HasBody();
 				
-				DebugLog.irv("roomEnter, {0} pos: {1}, {2} pos: {3}, targetPos: {4}",
+				DebugLog.Log("roomEnter, {0} pos: {1}, {2} pos: {3}, targetPos: {4}",
 				             new object[]{ initiator.DisplayName(), initiator.GetTransform().position,
 				                           acceptor.DisplayName(), acceptor.GetTransform().position,
 				                           Target_Position() });

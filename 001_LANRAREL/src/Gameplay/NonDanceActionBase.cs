@@ -161,7 +161,7 @@ namespace Gameplay
 
         private static NonDanceActionBase CreateByType(Player initiator, NonDanceActionType type, Metadata.Template template, Player target)
         {
-            DebugLog.irv(initiator != null);
+            DebugLog.AssertCondition(initiator != null);
             NonDanceActionBase action = null;
             switch (type)
             {
@@ -184,7 +184,7 @@ namespace Gameplay
                     action = new RoomSwitchState(initiator, template, target);
                     break;
                 default:
-                    DebugLog.c("unexpected non dance action type");
+                    DebugLog.LogError("unexpected non dance action type");
                     break;
             }
 
@@ -201,7 +201,7 @@ namespace Gameplay
         /// </summary>
         public void Tick()
         {
-            DebugLog.irv(this.initiator != null);
+            DebugLog.AssertCondition(this.initiator != null);
             switch (this.state)
             {
                 case NonDanceActionState.Waiting:
@@ -260,8 +260,8 @@ namespace Gameplay
         /// </summary>
         public void EndAction(bool immediate, bool notifyServer)
         {
-            DebugLog.irv("EndAction, actionid = " + this.ActionId());
-            DebugLog.irv(this.initiator != null);
+            DebugLog.Log("EndAction, actionid = " + this.ActionId());
+            DebugLog.AssertCondition(this.initiator != null);
             if (this.actionType == NonDanceActionType.None || this.state == NonDanceActionState.Finished)
             {
                 return;
@@ -387,7 +387,7 @@ namespace Gameplay
                 // The acceptor animations are checked on the initiator's rig and graphics.
                 if (this.initiator.Rig()[this.acceptorRequiredAnim] == null)
                 {
-                    DebugLog.irv("_endActionInitiator");
+                    DebugLog.Log("_endActionInitiator");
                     return false;
                 }
 
@@ -783,14 +783,14 @@ namespace Gameplay
 
             if (this.initiatorCallbacks != null)
             {
-                DebugLog.irv("callBackInitiator");
+                DebugLog.Log("callBackInitiator");
                 this.initiatorCallbacks.Invoke(this.initiator);
             }
 
             // Acceptor callbacks run with the acceptor, which may be null for single actions.
             if (this.acceptorCallbacks != null)
             {
-                DebugLog.irv("callBackAcceptor");
+                DebugLog.Log("callBackAcceptor");
                 this.acceptorCallbacks.Invoke(this.acceptor);
             }
         }

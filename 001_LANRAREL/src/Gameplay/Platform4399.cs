@@ -47,7 +47,7 @@ namespace Gameplay
 			identity.replace(accountBytes);
 			Octets hash = new Octets();
 			hash.replace(tokenBytes);
-			DebugLog.irv("_OnProtocol_Challenge: name={0}, name.Length={1}", account, account.Length);
+			DebugLog.Log("_OnProtocol_Challenge: name={0}, name.Length={1}", account, account.Length);
 			HMAC_MD5Hash hmac = new HMAC_MD5Hash();
 			// Only the token is hashed, giving MD5(token) as the HMAC key.
 			md5.Update(hash);

@@ -434,7 +434,7 @@ namespace Gameplay
 				transform = ExtendedTransform.GetChildByName(this.GetTransform(), boneName);
 				if (null == transform)
 				{
-					DebugLog.irv("bone is null, boneName={0}, Transform={1}", new object[]
+					DebugLog.Log("bone is null, boneName={0}, Transform={1}", new object[]
 					{
 						boneName,
 						this.GetTransform()
@@ -561,7 +561,7 @@ namespace Gameplay
 				}
 				this.bipTransform = transform.Find("bip");
 				// Logs when the model has no direct child named "bip".
-				DebugLog.irv(null != this.bipTransform, "_bipTransform should not be null", new object[0]);
+				DebugLog.AssertConditionFormatted(null != this.bipTransform, "_bipTransform should not be null", new object[0]);
 				return this.bipTransform;
 			}
 		}
@@ -999,7 +999,7 @@ namespace Gameplay
 					this.CurrentStandClipName(this.shopAnimClip);
 					this.ShowGfx(PlayerGfxType.Shop);
 					this.ActiveController().SetEquipVisible(EquipType.Vehicle, false);
-					DebugLog.irv("{0} EnterMallGfx", new object[]
+					DebugLog.Log("{0} EnterMallGfx", new object[]
 					{
 						this.DisplayName()
 					});
@@ -1023,7 +1023,7 @@ namespace Gameplay
 				this.CurrentStandClipName(this.savedStandClip);
 				this.HideGfx(PlayerGfxType.Shop);
 				this.ActiveController().SetEquipVisible(EquipType.Vehicle, true);
-				DebugLog.irv("{0} LeaveMallGfx", new object[]
+				DebugLog.Log("{0} LeaveMallGfx", new object[]
 				{
 					this.DisplayName()
 				});
@@ -1079,7 +1079,7 @@ namespace Gameplay
 
 		public static void RegisterGfx(string name, GameObject prefab)
 		{
-			DebugLog.irv("AddDynamicGfx: name " + prefab.name, new object[0]);
+			DebugLog.Log("AddDynamicGfx: name " + prefab.name, new object[0]);
 			dynamicGfxPrefabs[name] = EffectPool.Create(prefab);
 		}
 
@@ -1098,7 +1098,7 @@ namespace Gameplay
 			EffectPool pool = ExtendedIDictionary.Get<string, EffectPool>(dynamicGfxPrefabs, name);
 			if (pool == null)
 			{
-				DebugLog.c("no {0} gfx", new object[]
+				DebugLog.LogError("no {0} gfx", new object[]
 				{
 					name
 				});
@@ -1121,7 +1121,7 @@ namespace Gameplay
 				this.namedGfx[name] = gameObject;
 				return true;
 			}
-			DebugLog.irv("name: {0} null", new object[]
+			DebugLog.Log("name: {0} null", new object[]
 			{
 				name
 			});
@@ -1584,7 +1584,7 @@ namespace Gameplay
 
 		public void BindTo(Player parent)
 		{
-			DebugLog.irv("{0} bindwith {1}", new object[]
+			DebugLog.Log("{0} bindwith {1}", new object[]
 			{
 				this.DisplayName(),
 				parent.DisplayName()
@@ -1611,7 +1611,7 @@ namespace Gameplay
 
 		public void ResetBinding()
 		{
-			DebugLog.irv("{0} resetbind", new object[]
+			DebugLog.Log("{0} resetbind", new object[]
 			{
 				this.DisplayName()
 			});
@@ -1660,7 +1660,7 @@ namespace Gameplay
 
 		public void DetachChild()
 		{
-			DebugLog.irv("{0} ResetChildPlayer", new object[]
+			DebugLog.Log("{0} ResetChildPlayer", new object[]
 			{
 				this.DisplayName()
 			});
@@ -1932,7 +1932,7 @@ namespace Gameplay
 				float lastEnd = segment.GetStartTime() + segment.GetDuration();
 				if (hideTime - lastEnd > 0.159f)
 				{
-					DebugLog.c("Invalid shadowHidePostion={0}, lastActionPostion={1}", new object[]
+					DebugLog.LogError("Invalid shadowHidePostion={0}, lastActionPostion={1}", new object[]
 					{
 						ticks,
 						segment.GetStartTick()
@@ -1952,7 +1952,7 @@ namespace Gameplay
 			}
 			else
 			{
-				DebugLog.irv("shadowHideTime={0}, action.StartTime={1}", new object[]
+				DebugLog.Log("shadowHideTime={0}, action.StartTime={1}", new object[]
 				{
 					hideTime,
 					segment.GetStartTime()
@@ -2815,7 +2815,7 @@ namespace Gameplay
 				// out of range.
 				if (choice < 0 || choice >= values.Length)
 				{
-					DebugLog.c("vip choise index out of range", new object[0]);
+					DebugLog.LogError("vip choise index out of range", new object[0]);
 					return 0;
 				}
 				return values[choice];
@@ -2831,7 +2831,7 @@ namespace Gameplay
 			// below.
 			if (privileges.Length > 8)
 			{
-				DebugLog.c("VIP Setting Config is Wrong!", new object[0]);
+				DebugLog.LogError("VIP Setting Config is Wrong!", new object[0]);
 			}
 			for (int i = 0; i != privileges.Length; i++)
 			{
@@ -2845,12 +2845,12 @@ namespace Gameplay
 					if (choice < 0)
 					{
 						this.vipChoices[i] = 0;
-						DebugLog.c("VIP Setting " + i + " < 0", new object[0]);
+						DebugLog.LogError("VIP Setting " + i + " < 0", new object[0]);
 					}
 					else if (choice >= values.Length)
 					{
 						this.vipChoices[i] = values.Length - 1;
-						DebugLog.c("VIP Setting " + i + " out of range", new object[0]);
+						DebugLog.LogError("VIP Setting " + i + " out of range", new object[0]);
 					}
 				}
 			}
@@ -2945,7 +2945,7 @@ namespace Gameplay
 			this.SetRotation(Quaternion.LookRotation(direction, Vector3.up));
 			this.MainOffset(destPos);
 			BoxCollider boxCollider = this.GetGameObject().collider as BoxCollider;
-			DebugLog.irv(null != boxCollider);
+			DebugLog.AssertCondition(null != boxCollider);
 			bool arrived = false;
 			while (true)
 			{
@@ -2990,7 +2990,7 @@ namespace Gameplay
 					// half the collider width. It is cast only as far as this frame's step.
 					if (Physics.CapsuleCast(position, new Vector3(position.x, position.y + boxCollider.size.y, position.z), boxCollider.size.x * 0.5f, direction, out hit, step, obstacleMask))
 					{
-						DebugLog.irv("CapsuleCast collided " + hit.collider.gameObject, new object[0]);
+						DebugLog.Log("CapsuleCast collided " + hit.collider.gameObject, new object[0]);
 						// On a hit the step is still taken before the walk stops with a failure
 						// callback and the obstacle message.
 						this.Translate2(direction * step, true);
@@ -3062,7 +3062,7 @@ namespace Gameplay
 		public void SetDisplayName(string name)
 		{
 			this.displayName = name;
-			DebugLog.irv("player name = {0} id = {1}", new object[]
+			DebugLog.Log("player name = {0} id = {1}", new object[]
 			{
 				this.displayName,
 				this.GetId()

@@ -42,7 +42,7 @@ namespace Gameplay
 			if (!handlers.TryGetValue(n, out handler))
 			{
 				// An unknown type is logged and then still passed on with a null handler.
-				global::App.Layout.DebugLog.c("Received invalid protocol type ={0}", new object[]
+				global::App.Layout.DebugLog.LogError("Received invalid protocol type ={0}", new object[]
 				{
 					n.ToString()
 				});
@@ -54,7 +54,7 @@ namespace Gameplay
 			// HandleResult.c is reported as an error for every type except the disconnect id.
 			if (result == HandleResult.c && n != PROTOCOL_DISCONNECT)
 			{
-				global::App.Layout.DebugLog.c("An Error occured: Protocol type={0}", new object[]
+				global::App.Layout.DebugLog.LogError("An Error occured: Protocol type={0}", new object[]
 				{
 					n.ToString()
 				});

@@ -349,7 +349,7 @@ namespace Gameplay
             }
             else
             {
-                DebugLog.c("Invalid status: scenes={0}, idxScene={1}, scenes.Length={2}",
+                DebugLog.LogError("Invalid status: scenes={0}, idxScene={1}, scenes.Length={2}",
                       scenes, idx, scenes == null ? -1 : scenes.Length);
                 return default(Scene);
             }
@@ -373,7 +373,7 @@ namespace Gameplay
             }
             else
             {
-                DebugLog.c("Invalid status: scenes={0}, idxScene={1}, scenes.Length={2}",
+                DebugLog.LogError("Invalid status: scenes={0}, idxScene={1}, scenes.Length={2}",
                       scenes, idx, scenes == null ? -1 : scenes.Length);
                 return default(Scene);
             }

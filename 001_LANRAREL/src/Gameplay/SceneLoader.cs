@@ -288,7 +288,7 @@ namespace Gameplay
             {
                 return;
             }
-            DebugLog.irv("!!!!!Scene Visible" + visible, new object[0]);
+            DebugLog.Log("!!!!!Scene Visible" + visible, new object[0]);
             GameObject sceneRoot = GameObject.Find(mainAsset.name);
             if (sceneRoot == null)
             {

@@ -429,7 +429,7 @@ namespace Gameplay
 		}
 		private HandleResult OnMessagePostRoomRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_MessagePostRoom_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_MessagePostRoom_Re", new object[0]);
 			MessagePostRoom_Re messagePostRoom_Re = p as MessagePostRoom_Re;
 			if (messagePostRoom_Re.retcode != 0)
 			{
@@ -445,7 +445,7 @@ namespace Gameplay
 		}
 		private HandleResult OnMessagePostChatRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_MessagePostChat_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_MessagePostChat_Re", new object[0]);
 			MessagePostChat_Re messagePostChat_Re = p as MessagePostChat_Re;
 			if (messagePostChat_Re.retcode != 0)
 			{
@@ -460,7 +460,7 @@ namespace Gameplay
 		}
 		private HandleResult OnMessagePostSmallSpeakerRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_MessagePostSmallSpeaker_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_MessagePostSmallSpeaker_Re", new object[0]);
 			MessagePostSmallSpeaker_Re messagePostSmallSpeaker_Re = p as MessagePostSmallSpeaker_Re;
 			if (messagePostSmallSpeaker_Re.retcode != 0)
 			{
@@ -475,7 +475,7 @@ namespace Gameplay
 		}
 		private HandleResult OnMessagePostHugeSpeakerRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_MessagePostHugeSpeaker_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_MessagePostHugeSpeaker_Re", new object[0]);
 			MessagePostHugeSpeaker_Re messagePostHugeSpeaker_Re = p as MessagePostHugeSpeaker_Re;
 			if (messagePostHugeSpeaker_Re.retcode != 0)
 			{
@@ -490,7 +490,7 @@ namespace Gameplay
 		}
 		private HandleResult OnMessagePostFactionRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_MessagePostFaction_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_MessagePostFaction_Re", new object[0]);
 			MessagePostFaction_Re messagePostFaction_Re = p as MessagePostFaction_Re;
 			if (messagePostFaction_Re.retcode != 0)
 			{
@@ -505,7 +505,7 @@ namespace Gameplay
 		}
 		private HandleResult OnMessageRecvSystem(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_MessageRecvSystem", new object[0]);
+			DebugLog.Log("_OnProtocol_MessageRecvSystem", new object[0]);
 			MessageRecvSystem messageRecvSystem = p as MessageRecvSystem;
 			if (this.HandleSystemMessage(messageRecvSystem.message) == HandleResult.FAILED)
 			{
@@ -519,7 +519,7 @@ namespace Gameplay
 		}
 		private HandleResult OnSystemNotify(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_SystemNotify", new object[0]);
+			DebugLog.Log("_OnProtocol_SystemNotify", new object[0]);
 			SysNotificationController notificationController = UIControllerManager.GetUIController<SysNotificationController>("UISysNotificationController");
 			SystemNotify systemNotify = p as SystemNotify;
 			if (systemNotify.notice == 1)
@@ -1044,17 +1044,17 @@ namespace Gameplay
 		}
 		private HandleResult OnGMForbidRoleChatRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_GMForbidRoleChat_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_GMForbidRoleChat_Re", new object[0]);
 			return HandleResult.OK;
 		}
 		private HandleResult OnGMForbidRoleLoginRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_GMForbidRoleLogin_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_GMForbidRoleLogin_Re", new object[0]);
 			return HandleResult.OK;
 		}
 		private HandleResult OnGMHideRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_GMHide_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_GMHide_Re", new object[0]);
 			return HandleResult.OK;
 		}
 		private HandleResult OnGetPlayerPositionRe(Protocol p)
@@ -1064,7 +1064,7 @@ namespace Gameplay
 		}
 		private HandleResult OnAnnounceForbidInfo(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_AnnounceForbidInfo", new object[0]);
+			DebugLog.Log("_OnProtocol_AnnounceForbidInfo", new object[0]);
 			return HandleResult.OK;
 		}
 		private HandleResult OnGetRoomListRe(Protocol p)
@@ -1119,7 +1119,7 @@ namespace Gameplay
 			}
 			else
 			{
-				DebugLog.irv("An error occured, retcode: ", new object[]
+				DebugLog.Log("An error occured, retcode: ", new object[]
 				{
 					getRoomLogicIDByID_Re.retcode
 				});
@@ -1151,7 +1151,7 @@ namespace Gameplay
 		}
 		private HandleResult OnRoomInviteRequest(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_RoomInviteRequest", new object[0]);
+			DebugLog.Log("_OnProtocol_RoomInviteRequest", new object[0]);
 			RoomInviteRequest invite = p as RoomInviteRequest;
 			WorldBase world = WorldBase.Current();
 			if (world != null && world.WorldType() != WorldType.PlayRoom)
@@ -1194,7 +1194,7 @@ namespace Gameplay
 		}
 		private HandleResult OnInviteRoleListRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_InviteRoleList_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_InviteRoleList_Re", new object[0]);
 			InviteRoleList_Re inviteRoleList_Re = p as InviteRoleList_Re;
 			WaitRoomWorld waitRoomWorld = WaitRoomWorld.Instance();
 			if (waitRoomWorld != null && this.OnInviteRoleListReceived != null)
@@ -1214,7 +1214,7 @@ namespace Gameplay
 		}
 		private HandleResult OnChallenge(Protocol p)
 		{
-			DebugLog.irv("323232323232323232_OnProtocol_Challenge, _isLoggedIn={0}, _glink={1}", new object[]
+			DebugLog.Log("323232323232323232_OnProtocol_Challenge, _isLoggedIn={0}, _glink={1}", new object[]
 			{
 				this._isLoggedIn,
 				this._glink
@@ -1235,7 +1235,7 @@ namespace Gameplay
 			else if (this._glink.Status == LinkState.Disconnected && this._glink.LinkCloseCode != CloseCode.CLOSE_ACTIVE)
 			{
 				LocalPlayer host = LocalPlayer.GetInstance();
-				DebugLog.irv("DisconnectResponse, host={0}", new object[]
+				DebugLog.Log("DisconnectResponse, host={0}", new object[]
 				{
 					host
 				});
@@ -1275,7 +1275,7 @@ namespace Gameplay
 		}
 		private HandleResult OnKeyExchange(Protocol p)
 		{
-			DebugLog.irv("KeyExchange", new object[0]);
+			DebugLog.Log("KeyExchange", new object[0]);
 			KeyExchange keyExchange = p as KeyExchange;
 			Octets octets = new Octets();
 			octets = this.ComputeHmac(this._nonceKey, keyExchange.nonce, octets);
@@ -1291,7 +1291,7 @@ namespace Gameplay
 		}
 		private HandleResult OnGuestKeyExchange(Protocol p)
 		{
-			DebugLog.irv("GuesetKeyExchange", new object[0]);
+			DebugLog.Log("GuesetKeyExchange", new object[0]);
 			GuestKeyExchange guestKeyExchange = p as GuestKeyExchange;
 			this._glink.SetOSecurity(this._glink.GetSession(), "ARCFOURSECURITY", guestKeyExchange.key);
 			Octets octets = new Octets();
@@ -1318,12 +1318,12 @@ namespace Gameplay
 		}
 		private HandleResult OnWebResponseRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_WebResponse_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_WebResponse_Re", new object[0]);
 			return HandleResult.OK;
 		}
 		private HandleResult OnMatrixChallenge(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_MatrixChallenge", new object[0]);
+			DebugLog.Log("_OnProtocol_MatrixChallenge", new object[0]);
 			return HandleResult.OK;
 		}
 		private HandleResult OnGuestAnnounce(Protocol p)
@@ -1339,18 +1339,18 @@ namespace Gameplay
 		}
 		private HandleResult OnLineList(Protocol p)
 		{
-			DebugLog.irv("todo: Protocol LineList", new object[0]);
+			DebugLog.Log("todo: Protocol LineList", new object[0]);
 			return HandleResult.OK;
 		}
 		private HandleResult OnPasswordOutdated(Protocol p)
 		{
-			DebugLog.irv("todo:password is outdate", new object[0]);
+			DebugLog.Log("todo:password is outdate", new object[0]);
 			return HandleResult.OK;
 		}
 		private HandleResult OnErrorInfo(Protocol p)
 		{
 			ErrorInfo errorInfo = p as ErrorInfo;
-			DebugLog.irv("retcode={0}, info={1}", new object[]
+			DebugLog.Log("retcode={0}, info={1}", new object[]
 			{
 				errorInfo.retcode.ToString(),
 				Encoding.UTF8.GetString(errorInfo.info.getBytes())
@@ -1412,7 +1412,7 @@ namespace Gameplay
 			WorldType worldType = WorldBase.Current().WorldType();
 			if (worldType != WorldType.LoginWorld)
 			{
-				DebugLog.irv("LoginWorld.Start()", new object[0]);
+				DebugLog.Log("LoginWorld.Start()", new object[0]);
 				LoginWorldState.Enter(true);
 			}
 		}
@@ -1438,7 +1438,7 @@ namespace Gameplay
 						LANRAREL.Common.ThreadPool.AddTask(new ReconnectTask(this._glink, 1));
 						Debug.Log("_lpfnOnClientCloseSession reconnectCounter=" + reconnectCounter);
 						yield return new WaitForSeconds(3f);
-						DebugLog.irv("_isLoggedIn={0}, _glink={1}", new object[]
+						DebugLog.Log("_isLoggedIn={0}, _glink={1}", new object[]
 						{
 							this._isLoggedIn,
 							this._glink
@@ -1454,7 +1454,7 @@ namespace Gameplay
 					SysStatusController.SetStatus(SysStatusController.SysStatus.None);
 				}
 			}
-			DebugLog.irv("_isLoggedIn={0}, _glink={1}, isResponsed={2}", new object[]
+			DebugLog.Log("_isLoggedIn={0}, _glink={1}, isResponsed={2}", new object[]
 			{
 				this._isLoggedIn,
 				this._glink,
@@ -1474,7 +1474,7 @@ namespace Gameplay
 		}
 		private HandleResult OnClientCloseSession(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_ClientCloseSession, _closeSessionRoutineCount= {0}, _glink={1}", new object[]
+			DebugLog.Log("_OnProtocol_ClientCloseSession, _closeSessionRoutineCount= {0}, _glink={1}", new object[]
 			{
 				this._closeSessionRoutineCount,
 				this._glink
@@ -1527,7 +1527,7 @@ namespace Gameplay
 		}
 		private HandleResult OnUseGiftCardRe(Protocol p)
 		{
-			DebugLog.irv("_OnProtocol_UseGiftCard_Re", new object[0]);
+			DebugLog.Log("_OnProtocol_UseGiftCard_Re", new object[0]);
 			UseGiftCard_Re useGiftCard_Re = p as UseGiftCard_Re;
 			if (useGiftCard_Re.retcode != 0)
 			{
@@ -1692,7 +1692,7 @@ namespace Gameplay
 		}
 		private HandleResult OnRoleListRe(Protocol p)
 		{
-			DebugLog.irv("RoleList_re", new object[0]);
+			DebugLog.Log("RoleList_re", new object[0]);
 			RoleList_Re roleList_Re = p as RoleList_Re;
 			if (roleList_Re.retcode != 0)
 			{
@@ -1703,11 +1703,11 @@ namespace Gameplay
 			Debug.Log("RoleList Get:" + roleinfo.id);
 			if (roleinfo.id > 0L)
 			{
-				DebugLog.irv("A role already existed", new object[0]);
+				DebugLog.Log("A role already existed", new object[0]);
 				this._roleInfo = roleinfo;
 				this._roleId = roleinfo.id;
 				this.SetRoleCreateTime(TimeFormatter.FromUnixTime(this._roleInfo.create_time));
-				DebugLog.irv("Role Create time:{0} == {1}", new object[]
+				DebugLog.Log("Role Create time:{0} == {1}", new object[]
 				{
 					TimeFormatter.ToUnixTime(this.GetRoleCreateTime()),
 					this._roleInfo.create_time
@@ -1740,7 +1740,7 @@ namespace Gameplay
 			}
 			else if (SessionController.GetInstance().GetRoleId() > 0L)
 			{
-				DebugLog.irv("current line id = {0}", new object[]
+				DebugLog.Log("current line id = {0}", new object[]
 				{
 					Game.Instance.CurLineId
 				});
@@ -1760,9 +1760,9 @@ namespace Gameplay
 		}
 		private HandleResult OnCreateRoleRe(Protocol p)
 		{
-			DebugLog.irv("CreateRole_Re", new object[0]);
+			DebugLog.Log("CreateRole_Re", new object[0]);
 			CreateRole_Re createRole_Re = p as CreateRole_Re;
-			DebugLog.irv("CreateRole_Re_retcode: " + createRole_Re.retcode, new object[0]);
+			DebugLog.Log("CreateRole_Re_retcode: " + createRole_Re.retcode, new object[0]);
 			if (createRole_Re.retcode != 0)
 			{
 				SysMessageController.Popup(ErrorMessages.Instance().GetErrorMessage(createRole_Re.retcode), PopupMessage.MessageBoxStyle.Default, true);
@@ -1774,7 +1774,7 @@ namespace Gameplay
 				return HandleResult.FAILED;
 			}
 			this._roleId = createRole_Re.roleinfo.id;
-			DebugLog.irv("Create Role: " + this._roleId, new object[0]);
+			DebugLog.Log("Create Role: " + this._roleId, new object[0]);
 			this._roleInfo = createRole_Re.roleinfo;
 			Game.Instance.CurServerId = this._roleInfo.server_id;
 			HostPlayerData.Current.ApplyRoleInfo(createRole_Re.roleinfo);
@@ -1788,7 +1788,7 @@ namespace Gameplay
 			{
 				roleCreateController2.SetVisible(false);
 			}
-			DebugLog.irv("current line id = {0}", new object[]
+			DebugLog.Log("current line id = {0}", new object[]
 			{
 				Game.Instance.CurLineId
 			});
@@ -1822,7 +1822,7 @@ namespace Gameplay
 			ItemRegistry.GetInstance().SetHolder(LocalPlayer.GetInstance());
 			ItemRegistry.GetInstance().Add(LocalPlayer.GetInstance());
 			Debug.Log("Role Selected.");
-			DebugLog.irv("p.auth.Count = {0}", new object[]
+			DebugLog.Log("p.auth.Count = {0}", new object[]
 			{
 				selectRole_Re.auth.Count
 			});
@@ -1842,7 +1842,7 @@ namespace Gameplay
 			{
 				return HandleResult.FAILED;
 			}
-			DebugLog.irv("EnterWorld_Re", new object[0]);
+			DebugLog.Log("EnterWorld_Re", new object[0]);
 			GetServerTime p2 = new GetServerTime();
 			ProtocolSender.SendProtocol(p2);
 			ProtocolSender.SendCommand(new InventoryGet());
@@ -1925,7 +1925,7 @@ namespace Gameplay
 			{
 				return HandleResult.FAILED;
 			}
-			DebugLog.irv("Role Deleted.", new object[0]);
+			DebugLog.Log("Role Deleted.", new object[0]);
 			this._roleId = -1L;
 			LocalPlayer.GetInstance().SetDisplayName("");
 			return HandleResult.OK;
@@ -2206,7 +2206,7 @@ namespace Gameplay
 			HandleResult result = (handler == null) ? HandleResult.OK : handler(p);
 			if (result == HandleResult.FAILED && type != 34)
 			{
-				DebugLog.c("An Error occured: Protocol type={0}", new object[]
+				DebugLog.LogError("An Error occured: Protocol type={0}", new object[]
 				{
 					type.ToString()
 				});

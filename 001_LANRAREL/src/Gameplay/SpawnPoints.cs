@@ -46,7 +46,7 @@ namespace Gameplay
             }
             else
             {
-                App.Layout.DebugLog.c("sceneId = {0} is out of range! spawn_points.Length = {1}", new object[] { sceneId, config.spawn_points.Length });
+                App.Layout.DebugLog.LogError("sceneId = {0} is out of range! spawn_points.Length = {1}", new object[] { sceneId, config.spawn_points.Length });
             }
             SpawnPoints.pointCount = SpawnPoints.points.Count;
             if (SpawnPoints.pointCount > 0)

@@ -275,7 +275,7 @@ namespace Gameplay
             action.targetroleid = LocalPlayer.GetInstance().SelectedPlayer().GetId();
             action.actionnum = 1;
             ProtocolSender.SendCommand(action);
-            DebugLog.irv("RoomAction Send!!! actiontype: {0}, actionid: {1}, targetroleid: {2}", action.actiontype, action.actionid, action.targetroleid);
+            DebugLog.Log("RoomAction Send!!! actiontype: {0}, actionid: {1}, targetroleid: {2}", action.actiontype, action.actionid, action.targetroleid);
         }
 		 
 		private bool CheckSingleConditions(Metadata.NonDanceActionSingleTemplate particular, out string error)
@@ -327,7 +327,7 @@ namespace Gameplay
             if (particular.action_restrict > 0)
 			{
 				Metadata.NonDanceActionRestrictTemplate limit = Metadata.Template.GetValue(particular.action_restrict) as Metadata.NonDanceActionRestrictTemplate;
-                DebugLog.irv(limit != null);
+                DebugLog.AssertCondition(limit != null);
 				if (CheckRestriction(limit) < 0)
 				{
                     error = limit.invalid_description;
@@ -588,7 +588,7 @@ namespace Gameplay
 		{
 			LANRAREL.RoomActionEnd actionEnd = new LANRAREL.RoomActionEnd();
 			ProtocolSender.SendCommand(actionEnd);
-            DebugLog.irv("RoomActionEnd!!!!!!!!!!");
+            DebugLog.Log("RoomActionEnd!!!!!!!!!!");
 		}
 
         public bool TryCreateActionBetween(int actionId, sbyte actionType, long initiatorId, long acceptorId, bool fromPending)
@@ -614,7 +614,7 @@ namespace Gameplay
                         {
                             SendRoomActionEnd(0);
                         }
-                        DebugLog.irv("player in mall, action does not create");
+                        DebugLog.Log("player in mall, action does not create");
                         return true;
                     }
                 }
@@ -914,7 +914,7 @@ namespace Gameplay
 
         protected override void ClearAnimTagsAndNotify()
 		{
-            DebugLog.irv(initiator != null);
+            DebugLog.AssertCondition(initiator != null);
 			this.TryPlayEndEffect();
 			initiator.PositionDirty(false);
 			this.state = this.GetThirdState();

@@ -374,7 +374,7 @@ namespace ListItems
                     {
                         yield break;
                     }
-                    global::App.Layout.DebugLog.irv(DemoStage().Character().LifeStage() == activeBaby.BabyType());
+                    global::App.Layout.DebugLog.AssertCondition(DemoStage().Character().LifeStage() == activeBaby.BabyType());
                     global::Gameplay.AvatarBuilder character = DemoStage().Character();
                     RpcDataVector<GInventory> equipments = new RpcDataVector<GInventory>();
                     // With no inventory an empty list is still loaded, so earlier equipment does

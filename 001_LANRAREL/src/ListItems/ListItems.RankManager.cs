@@ -59,7 +59,7 @@ static RankManager() {
             lineFriends.Clear();
         }
         public static void RequestLineFriendsRank(int rankStart, int rankEnd) {
-            global::App.Layout.DebugLog.irv("Send_GetLineFriendsRank", new object[] {});
+            global::App.Layout.DebugLog.Log("Send_GetLineFriendsRank", new object[] {});
             // A hit only when both bounds match the cached reply, e.g. a cached 0..19 does not
             // serve a request for 20..39.
             if (lineFriendRankCache != null && lineFriendRankCache.rankstart == rankStart && lineFriendRankCache.rankend == rankEnd) {
@@ -73,9 +73,9 @@ static RankManager() {
             msg.rankend = rankEnd;
             msg.roleid = global::Gameplay.LocalPlayer.GetInstance().GetId();
             msg.friend_playerids = new LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.LinePlayerID>();
-            global::App.Layout.DebugLog.irv("msg.friend_playerids:", new object[] {});
+            global::App.Layout.DebugLog.Log("msg.friend_playerids:", new object[] {});
             for (int i = 0; i < lineFriends.Count; i++) {
-                global::App.Layout.DebugLog.irv("lineId:{0}", new object[] {lineFriends[i].PrimaryText});
+                global::App.Layout.DebugLog.Log("lineId:{0}", new object[] {lineFriends[i].PrimaryText});
                 LANRAREL.Rpcdata.LinePlayerID playerId = new LANRAREL.Rpcdata.LinePlayerID();
                 // Friend ids are sent as UTF-8 bytes of PrimaryText; UpdateLineFrdRankUI decodes
                 // them back with utf-8 to match names.
@@ -83,18 +83,18 @@ static RankManager() {
                     System.Text.Encoding.UTF8.GetBytes(lineFriends[i].PrimaryText));
                 msg.friend_playerids.Add(playerId);
             }
-            global::App.Layout.DebugLog.irv(
+            global::App.Layout.DebugLog.Log(
                 "msg.rankstart = {0},msg.rankend = {1},msg.roleid = {2},msg.friend_playerids.size = {3}"
                 , new object[] {msg.rankstart, msg.rankend, msg.roleid, msg.friend_playerids.Count});
             global::Gameplay.ProtocolSender.SendProtocol(msg);
         }
         public static global::Gameplay.HandleResult OnLineFriendsRankReceived(LANRAREL.IO.Protocol protocol) {
-            global::App.Layout.DebugLog.irv("_OnProtocol_GetLineFriendsRank_Re", new object[] {});
+            global::App.Layout.DebugLog.Log("_OnProtocol_GetLineFriendsRank_Re", new object[] {});
             LANRAREL.GetLineFriendsRank_Re reply = protocol as LANRAREL.GetLineFriendsRank_Re;
             for (int i = 0; i < reply.line_friends_rank.Count; i++) {
                 LANRAREL.Rpcdata.LineFriendRank
                 rank = reply.line_friends_rank[i];
-                global::App.Layout.DebugLog.irv(
+                global::App.Layout.DebugLog.Log(
                     "_OnProtocol_GetLineFriendsRank_Re:rank = {0},max_stage_score = {1},roleid = {2},serverid = {3}"
                     , new object[] {
                         rank.rank, rank.max_stage_score, rank.roleid, rank.serverid
@@ -113,13 +113,13 @@ static RankManager() {
         /// list; anything else is ignored. Always returns false.
         /// </summary>
         public static bool HandleLineFriendsPlayed(string[] param) {
-            global::App.Layout.DebugLog.irv("OnGetLineFriendWithPlayed", new object[] {});
+            global::App.Layout.DebugLog.Log("OnGetLineFriendWithPlayed", new object[] {});
             if (param != null && param.Length == 2) {
-                global::App.Layout.DebugLog.irv("OnGetLineFriendWithPlayed param.Length={0}", new object[] {param.Length});
+                global::App.Layout.DebugLog.Log("OnGetLineFriendWithPlayed param.Length={0}", new object[] {param.Length});
                 // int.Parse throws on a non-numeric status rather than falling through.
                 if (param[0] != null && int.Parse(param[0]) == 1) {
                     if (param[1] != null) {
-                        global::App.Layout.DebugLog.irv("OnGetLineFriendWithPlayed param[1]={0}", new object[] {param[1]});
+                        global::App.Layout.DebugLog.Log("OnGetLineFriendWithPlayed param[1]={0}", new object[] {param[1]});
                         ClearLineFriends();
                         // Friends are split on char 20 and each friend's fields on char 19; the
                         // first chunk is the friend count, e.g. "2<20>a<19>b<19>c<20>d<19>e<19>f"
@@ -128,13 +128,13 @@ static RankManager() {
                         string[] friends = param[1].Split(friendSeparator);
                         char fieldSeparator = (char) 19;
                         int friendCount = int.Parse(friends[0]);
-                        global::App.Layout.DebugLog.irv("OnGetLineFriendWithPlayed friendCount={0}", new object[] {
+                        global::App.Layout.DebugLog.Log("OnGetLineFriendWithPlayed friendCount={0}", new object[] {
                             friendCount
                         });
                         // A count mismatch is only logged; every chunk after the first is still
                         // parsed.
                         if (friendCount != friends.Length - 1) {
-                            global::App.Layout.DebugLog.c("The played line friend count is error!", new object[] {});
+                            global::App.Layout.DebugLog.LogError("The played line friend count is error!", new object[] {});
                         }
                         for (int i = 1; i < friends.Length; i++) {
                             // Each chunk needs at least three fields (name, id, head url) or
@@ -144,7 +144,7 @@ static RankManager() {
                             friend.SecondaryText = fields[0];
                             friend.PrimaryText = fields[1];
                             friend.TertiaryText = fields[2];
-                            global::App.Layout.DebugLog.irv(
+                            global::App.Layout.DebugLog.Log(
                                 "OnGetLineFriendWithPlayed linename={0},lineId={1},headurl={2}"
                                 , new object[] {friend.SecondaryText, friend.PrimaryText, friend.TertiaryText});
                             AddLineFriend(friend);
@@ -155,7 +155,7 @@ static RankManager() {
                         controller.ShowRankDialog();
                     }
                 } else if (param[0] != null && int.Parse(param[0]) == 0) {
-                    global::App.Layout.DebugLog.c("OnGetLineFriendWithPlayed:fail!", new object[] {});
+                    global::App.Layout.DebugLog.LogError("OnGetLineFriendWithPlayed:fail!", new object[] {});
                     SysMessageController.Popup(global::ActivityControllers.ErrorMessages.Instance().GetErrorMessage(10402));
                 }
             }

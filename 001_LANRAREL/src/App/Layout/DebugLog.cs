@@ -82,21 +82,6 @@ namespace App.Layout
             return (args == null || args.Length == 0) ? l : string.Format(l, args);
         }
 
-        public static void irv(bool l)
-        {
-            AssertCondition(l);
-        }
-
-        public static void irv(bool l, string o, params object[] args)
-        {
-            AssertConditionFormatted(l, o, args);
-        }
-
-        public static void irv(string l, params object[] args)
-        {
-            Log(l, args);
-        }
-
         public static void Log(string l, params object[] args)
         {
             LogMessage(Format(l, args));
@@ -135,39 +120,29 @@ namespace App.Layout
             Warning(l, args);
         }
 
-        public static void c(object l)
+        public static void LogError(object l)
         {
             LogErrorMessage(l);
         }
 
-        public static void c(string l, params object[] args)
+        public static void LogError(string l, params object[] args)
         {
             LogErrorMessage(Format(l, args));
         }
 
         public static void Error(string l, params object[] args)
         {
-            c(l, args);
-        }
-
-        public static void LogError(object l)
-        {
-            c(l);
-        }
-
-        public static void LogError(string l, params object[] args)
-        {
-            c(l, args);
+            LogError(l, args);
         }
 
         public static void LogErrorFormat(string l, params object[] args)
         {
-            c(l, args);
+            LogError(l, args);
         }
 
         public static void ErrorFormat(string l, params object[] args)
         {
-            c(l, args);
+            LogError(l, args);
         }
 
         public static void Assert(bool l)

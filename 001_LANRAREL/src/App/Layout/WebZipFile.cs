@@ -19,7 +19,7 @@ namespace App.Layout
             Action<Dictionary<string, Stream>> _handler = handler;
             return Game.TryDownload(_key, delegate (WebItem web)
             {
-                DebugLog.irv("WebZipFile:TryDownload() done---> fname={0}", new object[]
+                DebugLog.Log("WebZipFile:TryDownload() done---> fname={0}", new object[]
                 {
                     _key
                 });
@@ -29,7 +29,7 @@ namespace App.Layout
                 }
                 catch (Exception ex)
                 {
-                    DebugLog.c("url= {0}, error = {1}", new object[]
+                    DebugLog.LogError("url= {0}, error = {1}", new object[]
                     {
                         web.url,
                         ex
@@ -48,7 +48,7 @@ namespace App.Layout
             Action<Dictionary<string, Stream>> _handler = handler;
             return Game.TryDownloadAssetBundle(_key, delegate (WebItem web)
             {
-                DebugLog.irv("WebZipFile:TryDownloadAssetBundle() done---> fname={0}", new object[]
+                DebugLog.Log("WebZipFile:TryDownloadAssetBundle() done---> fname={0}", new object[]
                 {
                     _key
                 });
@@ -57,7 +57,7 @@ namespace App.Layout
                     TextAsset textAsset = web.assetBundle.mainAsset as TextAsset;
                     if (null == textAsset)
                     {
-                        DebugLog.c("Invalid assetBundle, web={0}", new object[]
+                        DebugLog.LogError("Invalid assetBundle, web={0}", new object[]
                         {
                             web
                         });
@@ -71,7 +71,7 @@ namespace App.Layout
                 }
                 catch (Exception ex)
                 {
-                    DebugLog.c("url= {0}, error = {1}", new object[]
+                    DebugLog.LogError("url= {0}, error = {1}", new object[]
                     {
                         web.url,
                         ex
