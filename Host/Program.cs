@@ -46,9 +46,9 @@ internal static class Program
 				hallFrame = n;
 				Console.WriteLine("Host: frame " + n + ", world " + (world == null ? "none" : world.WorldType() + " (" + world.GetType().Name + ")"));
 			}
-			if (Activities.CourseController.Instance.a() != state)
+			if (Activities.CourseController.Instance.GetCurrentState() != state)
 			{
-				state = Activities.CourseController.Instance.a();
+				state = Activities.CourseController.Instance.GetCurrentState();
 				Console.WriteLine("Host: frame " + n + ", dance " + (state == null ? "none" : state.GetType().Name));
 				if (state is Activities.StatisticsState && DanceGame.StarPlayer.Instance() != null)
 				{

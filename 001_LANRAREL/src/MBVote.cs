@@ -7,14 +7,14 @@ using UnityEngine;
 /// </summary>
 public class MBVote : MonoBehaviour
 {
-    private Activities.DanceVoteController _vba = Activities.CourseController.Instance.a() as Activities.DanceVoteController;
+    private Activities.DanceVoteController _vba = Activities.CourseController.Instance.GetCurrentState() as Activities.DanceVoteController;
 
     // Event::::::::::::::::::::::::::::::::::
     private void Start()
     {
         // Fetched again on Start because the course's current state can change between
         // construction and Start.
-        _vba = Activities.CourseController.Instance.a() as Activities.DanceVoteController;
+        _vba = Activities.CourseController.Instance.GetCurrentState() as Activities.DanceVoteController;
     }
 
     // Update is called once per frame

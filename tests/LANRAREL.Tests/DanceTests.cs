@@ -107,9 +107,9 @@ namespace LANRAREL.Tests
 			ActorRegistry.GetInstance().DespawnAll();
 			StarPlayer player = new StarPlayer(1L, Metadata.Gender.Male);
 			ActorRegistry.GetInstance().TryAdd(player);
-			CourseController.Instance.a((int)CourseController.SceneId.PresentScene, (App.Layout.HostOptions)null);
+			CourseController.Instance.ChangeState((int)CourseController.SceneId.PresentScene, (App.Layout.HostOptions)null);
 			CommandDispatcher.Instance.DispatchCommand(new DanceSync { sec = 0 });
-			Assert.IsType<DancingSceneAction>(CourseController.Instance.a());
+			Assert.IsType<DancingSceneAction>(CourseController.Instance.GetCurrentState());
 			Assert.False(director.IsIdle());
 			return player;
 		}
@@ -354,7 +354,7 @@ namespace LANRAREL.Tests
 					end.scorelist.Add(new PlayerDanceScore { roleid = 99 });
 				}
 				HandOnTests.Receive(end);
-				Assert.IsType<StatisticsState>(CourseController.Instance.a());
+				Assert.IsType<StatisticsState>(CourseController.Instance.GetCurrentState());
 				Assert.True(DanceDirector.GetInstance().IsIdle());
 				Assert.Equal(player.Score, RoomState.GetInstance().GetDanceScores()[0].score);
 				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is WaitRoomWorld
@@ -473,11 +473,11 @@ namespace LANRAREL.Tests
 				Assert.Equal(192, lane.Children()[0].GetPosition());
 				Assert.Equal(PositionMarker.Direction.Option7, ((AerationNote)lane.Children()[0]).Data().GetDirection());
 				Assert.Equal(1152, director.GetMusic().GetTotalBeatPos());
-				Assert.IsType<LoadingSceneAction>(CourseController.Instance.a());
+				Assert.IsType<LoadingSceneAction>(CourseController.Instance.GetCurrentState());
 				Assert.True(FrameLoop.RunUntil(() => Application.loadedLevelName == Game.Instance.playRoom, 30));
 
 				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return director.GetStatus() == DanceStatus.d; }, 600));
-				Assert.IsType<DancingSceneAction>(CourseController.Instance.a());
+				Assert.IsType<DancingSceneAction>(CourseController.Instance.GetCurrentState());
 				Assert.Single(DanceProcessorBase.GetInstance().GetDancers());
 				foreach (int frame in new[] { 48, 108 })
 				{
@@ -486,7 +486,7 @@ namespace LANRAREL.Tests
 					FrameLoop.Step();
 					Input.touches = null;
 				}
-				Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.a() is StatisticsState, 300));
+				Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.GetCurrentState() is StatisticsState, 300));
 				Assert.Equal(new[] { 2, 0, 0, 2 }, StarPlayer.Instance().JudgeCountsByGrade());
 				Assert.Equal(200f, RoomState.GetInstance().GetDanceScores()[0].score);
 				Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is PlayRoomScene, 900));

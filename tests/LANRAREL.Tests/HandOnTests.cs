@@ -411,10 +411,10 @@ namespace LANRAREL.Tests
 				start.players.Add(new DanceRoleInfo { roleid = 42 });
 				Receive(start);
 				Assert.Equal(2, DanceGame.ActorRegistry.GetInstance().Count);
-				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Activities.CourseController.Instance.a() is Activities.DanceVoteController; }, 600));
+				Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return Activities.CourseController.Instance.GetCurrentState() is Activities.DanceVoteController; }, 600));
 				Assert.Equal(Game.Instance.playRoom, Application.loadedLevelName);
 				Receive(new DanceSync { sec = 1 });
-				Assert.IsType<DanceGame.DancingSceneAction>(Activities.CourseController.Instance.a());
+				Assert.IsType<DanceGame.DancingSceneAction>(Activities.CourseController.Instance.GetCurrentState());
 				Assert.True(FrameLoop.RunUntil(() => DanceGame.DanceDirector.GetInstance().GetStatus() == DanceGame.DanceStatus.d, 60));
 				// The server's status of the other dancer during the round puts it ahead of us in the rank.
 				Receive(new StarPlayerStatusNotify { roleid = 42, score = 500f, blood = 80f, combo = 3f });

@@ -299,7 +299,7 @@ namespace LANRAREL.Tests
 			DanceStart start = new DanceStart { musicid = music, mode = (int)GameMode.StarNormal };
 			start.players.Add(new LANRAREL.Rpcdata.DanceRoleInfo { roleid = 41 });
 			HandOnTests.Receive(start);
-			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return CourseController.Instance.a() is PresentSceneAction; }, 300));
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return CourseController.Instance.GetCurrentState() is PresentSceneAction; }, 300));
 			HandOnTests.Receive(new DanceSync { sec = 1 });
 			DanceDirector director = DanceDirector.GetInstance();
 			float tapped = 0f;

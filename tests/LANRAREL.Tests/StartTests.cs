@@ -188,7 +188,7 @@ namespace LANRAREL.Tests
 						FrameLoop.Step();
 						Input.touches = null;
 					}
-					Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.a() is StatisticsState, 300));
+					Assert.True(FrameLoop.RunUntil(() => CourseController.Instance.GetCurrentState() is StatisticsState, 300));
 					Assert.Equal(new[] { 2, 0, 0 }, StarPlayer.Instance().JudgeCountsByGrade().Take(3));
 					Assert.Equal(1L, Assert.Single(RoomState.GetInstance().GetDanceScores()).roleid);
 					Assert.True(FrameLoop.RunUntil(() => WorldBase.Current() is WaitRoomWorld && Application.loadedLevelName == Game.Instance.waitRoom, 900));

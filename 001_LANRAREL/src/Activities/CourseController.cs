@@ -31,14 +31,14 @@ namespace Activities
 
         private void _lpfnInitByStateMachineData()
         {
-            base.a((int)SceneId.LoadingScene, new global::DanceGame.LoadingSceneAction());
-            base.a((int)SceneId.PresentScene, new global::DanceGame.PresentSceneAction());
-            base.a((int)SceneId.Intermission, new DanceVoteController());
-            base.a((int)SceneId.Dancing, new global::DanceGame.DancingSceneAction());
-            base.a((int)SceneId.Results, new StatisticsState());
+            base.AddState((int)SceneId.LoadingScene, new global::DanceGame.LoadingSceneAction());
+            base.AddState((int)SceneId.PresentScene, new global::DanceGame.PresentSceneAction());
+            base.AddState((int)SceneId.Intermission, new DanceVoteController());
+            base.AddState((int)SceneId.Dancing, new global::DanceGame.DancingSceneAction());
+            base.AddState((int)SceneId.Results, new StatisticsState());
             // LoadingScene is registered first and started last, so every state exists before the
             // first switch.
-            base.a((int)SceneId.LoadingScene);
+            base.SetStartState((int)SceneId.LoadingScene);
         }
 
         public void SetMode(Metadata.GameMode i)
@@ -89,7 +89,7 @@ namespace Activities
 
         private bool OnMusicEnd(LANRAREL.Command command)
         {
-            a((int)SceneId.Results, new StatisticsState.MusicEndMessage() { Logger = (LANRAREL.MusicEnd)command });
+            ChangeState((int)SceneId.Results, new StatisticsState.MusicEndMessage() { Logger = (LANRAREL.MusicEnd)command });
             return true;
         }
 

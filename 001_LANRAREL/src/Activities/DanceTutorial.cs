@@ -175,7 +175,7 @@ namespace Activities
         private IEnumerator PlayNoteHitEffCoroutine()
         {
             CurrentRoom.d().SetStateId(c_config.sceneId);
-            CourseController.Instance.c(null);
+            CourseController.Instance.Start(null);
 
             controller = UIControllerProvider.GetStarTutorial();
 

@@ -435,7 +435,7 @@ namespace Activities
                         break;
                     }
             }
-            CourseController.Instance.e(null);
+            CourseController.Instance.Stop(null);
             CameraManager.GetInstance().AddCamera(TrackEvent.c);
             CameraManager.GetInstance().Refresh();
         }

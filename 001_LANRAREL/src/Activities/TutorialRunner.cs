@@ -361,7 +361,7 @@ namespace Activities {
         private IEnumerator PreloadTutorialData()
         {
             CurrentRoom.Instance().SetStateId(this.mTemplate.sceneId);
-            CourseController.Instance.c(null);
+            CourseController.Instance.Start(null);
             this.mUIMTSController = UIControllerProvider.GetStarTutorial();
             yield return Game.StartCoroutine(this.mUIMTSController.StartRoutine());
 

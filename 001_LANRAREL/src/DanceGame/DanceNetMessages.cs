@@ -31,10 +31,10 @@ namespace DanceGame
         {
             // The host is switched to state 6 first, so that the cast below finds a dancing scene
             // action.
-            if (CourseController.Instance.a().Priority() != 6) {
-                CourseController.Instance.a(6, (HostOptions)null);
+            if (CourseController.Instance.GetCurrentState().Priority() != 6) {
+                CourseController.Instance.ChangeState(6, (HostOptions)null);
             }
-            DancingSceneAction action = CourseController.Instance.a() as DancingSceneAction;
+            DancingSceneAction action = CourseController.Instance.GetCurrentState() as DancingSceneAction;
             action.SetProgress(sample);
 
             DebugLog.Log("DanceSync at {0}", UnityEngine.Time.time.ToString());
@@ -70,7 +70,7 @@ namespace DanceGame
 			music_end.scorelist.Add(danceScore);
 			// The score goes through the course controller as state 7 instead of directly to the
 			// network.
-			CourseController.Instance.a(7, new StatisticsState.MusicEndMessage() {Logger = music_end});
+			CourseController.Instance.ChangeState(7, new StatisticsState.MusicEndMessage() {Logger = music_end});
 		}
 
 		public static bool IsNetworkAvailable() {

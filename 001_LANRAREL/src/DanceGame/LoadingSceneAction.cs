@@ -199,7 +199,7 @@ namespace DanceGame
                 _OrderDancingPlayers(dancingPlayers, playRoom.StateId());
             }
 
-            global::Activities.CourseController.Instance.a((int)global::Activities.CourseController.SceneId.PresentScene, (global::App.Layout.HostOptions)null);
+            global::Activities.CourseController.Instance.ChangeState((int)global::Activities.CourseController.SceneId.PresentScene, (global::App.Layout.HostOptions)null);
 
             global::App.Layout.DebugLog.Log("LoadingSceneAction:_lpfnWaitPlayerDone() ----------End");
         }

@@ -73,7 +73,7 @@ namespace Gameplay
 		{
 			CurrentRoom room = new CurrentRoom(roomId, EnterKind.WaitHall);
 			room.SetStateId(RoomState.GetInstance().GetCurrentScene().id);
-			CourseController.Instance.c(null);
+			CourseController.Instance.Start(null);
 			return room;
 		}
 

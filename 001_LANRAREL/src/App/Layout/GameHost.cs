@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace App.Layout
 {
 	/// <summary>
-	/// State machine that holds its states by id. c starts it in the state chosen last by a(id),
-	/// a(id, options) moves to another state, and e stops it.
+	/// State machine that holds its states by id. Start starts it in the state chosen last by
+	/// SetStartState, ChangeState moves to another state, and Stop stops it.
 	/// </summary>
 	public class GameHost
 	{
@@ -16,17 +16,17 @@ namespace App.Layout
 
 		private bool running;
 
-		public void a(int id, GameState state)
+		public void AddState(int id, GameState state)
 		{
 			states[id] = state;
 		}
 
-		public void a(int id)
+		public void SetStartState(int id)
 		{
 			startId = id;
 		}
 
-		public GameState a()
+		public GameState GetCurrentState()
 		{
 			return current;
 		}
@@ -36,22 +36,17 @@ namespace App.Layout
 			return current;
 		}
 
-		public GameState GetCurrentState()
-		{
-			return current;
-		}
-
-		public void c(HostOptions options)
+		public void Start(HostOptions options)
 		{
 			running = true;
 			OnEnter(options);
-			a(startId, options);
+			ChangeState(startId, options);
 		}
 
 		/// <summary>
 		/// Leaves the current state for the one under id; an unknown id leaves no state current.
 		/// </summary>
-		public void a(int id, HostOptions options)
+		public void ChangeState(int id, HostOptions options)
 		{
 			if (current != null)
 			{
@@ -64,12 +59,7 @@ namespace App.Layout
 			}
 		}
 
-		public void ChangeState(int id, HostOptions options)
-		{
-			a(id, options);
-		}
-
-		public void e(HostOptions options)
+		public void Stop(HostOptions options)
 		{
 			if (!running)
 			{
