@@ -457,7 +457,7 @@ namespace LANRAREL.Tests
 					Assert.Equal(song, RoomState.GetInstance().GetSelectedSceneIndex());
 				}
 				WaitRoomWorld.StartDance();
-				Assert.True(FrameLoop.RunUntil(() => CurrentRoom.d() != null, 30));
+				Assert.True(FrameLoop.RunUntil(() => CurrentRoom.GetInstance() != null, 30));
 
 				// The start names the StarTouch song, whose touch chart the director now holds: the
 				// star round's processor, six seconds long, the first lane of the timeline the chart's

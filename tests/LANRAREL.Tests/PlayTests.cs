@@ -87,11 +87,11 @@ namespace LANRAREL.Tests
 		[Fact]
 		public void PlayRoomWorld_ReplacesTheCurrentOne_AndTellsTheTutorialHowItWasEntered()
 		{
-			CurrentRoom first = CurrentRoom.a(CurrentRoom.GameModeType.a);
+			CurrentRoom first = CurrentRoom.Enter(CurrentRoom.EntrySource.a);
 			Assert.Same(first, WorldBase.Current());
 
-			CurrentRoom.a(CurrentRoom.GameModeType.a);
-			Assert.NotSame(first, CurrentRoom.d());
+			CurrentRoom.Enter(CurrentRoom.EntrySource.a);
+			Assert.NotSame(first, CurrentRoom.GetInstance());
 			Assert.Equal(WorldType.PlayRoom, WorldBase.CurrentType());
 			Assert.False(TutorialManager.Instance().IsCreatingRole());
 			Assert.True(TutorialManager.Instance().IsRoleOrWaitState());

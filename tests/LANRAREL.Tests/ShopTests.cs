@@ -28,7 +28,7 @@ namespace LANRAREL.Tests
 			HandOnTests.SelectRole(1, created: created);
 			HandOnTests.EnterHall();
 			Game.Instance.Inventory = GameSingleton.GetZeroTypeBagItems();
-			CurrentRoom.a(CurrentRoom.GameModeType.a);
+			CurrentRoom.Enter(CurrentRoom.EntrySource.a);
 			return server;
 		}
 

@@ -251,7 +251,7 @@ namespace Activities
             if (_voteType == RoleKind.c)
             {
                 global::App.Layout.DebugLog.Log("pvp room player count" + dict.Count);
-                global::Gameplay.CurrentRoom.a(-1);
+                global::Gameplay.CurrentRoom.Enter(-1);
             }
             else
             {
@@ -284,7 +284,7 @@ namespace Activities
             while (!global::Gameplay.RoomState.GetInstance().GetIsReady())
                 yield return null;
 
-            global::Gameplay.CurrentRoom.a(roomId);
+            global::Gameplay.CurrentRoom.Enter(roomId);
         }
 
         /// <summary>

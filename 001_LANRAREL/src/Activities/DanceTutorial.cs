@@ -174,7 +174,7 @@ namespace Activities
 
         private IEnumerator PlayNoteHitEffCoroutine()
         {
-            CurrentRoom.d().SetStateId(c_config.sceneId);
+            CurrentRoom.GetInstance().SetStateId(c_config.sceneId);
             CourseController.Instance.Start(null);
 
             controller = UIControllerProvider.GetStarTutorial();

@@ -103,7 +103,7 @@ namespace Activities
 
         public void OnLeave(HostOptions q)
         {
-            if (CurrentRoom.d() == null)
+            if (CurrentRoom.GetInstance() == null)
             {
                 return;
             }
@@ -164,7 +164,7 @@ namespace Activities
 
             int e = RoomState.GetInstance().GetMaxPlayers();
             CameraPresets formType = PoseFormation.GetFormationType(gameMode);
-            int sceneID = CurrentRoom.d().StateId();
+            int sceneID = CurrentRoom.GetInstance().StateId();
 
             PlayerGfxType gfxType = GetPlayerGfxType();
             UnityEngine.Vector3 totalPos = UnityEngine.Vector3.zero;

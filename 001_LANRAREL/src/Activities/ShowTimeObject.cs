@@ -247,10 +247,10 @@ namespace Activities
 
             protected void RaiseEvent(CurrentRoom.GameEventType kcState)
             {
-                var client = CurrentRoom.d();
+                var client = CurrentRoom.GetInstance();
                 if (client != null)
                 {
-                    client.a(kcState);
+                    client.NotifyEvent(kcState);
                 }
             }
 

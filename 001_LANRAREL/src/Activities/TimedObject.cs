@@ -60,7 +60,7 @@ namespace Activities
 
         private void _CreateKeepAlive()
         {
-            var kp = CurrentRoom.d();
+            var kp = CurrentRoom.GetInstance();
             if (kp != null)
             {
             }
@@ -68,7 +68,7 @@ namespace Activities
 
         private void _DestroyKeepAlive()
         {
-            var kp = CurrentRoom.d();
+            var kp = CurrentRoom.GetInstance();
             if (kp != null)
             {
             }

@@ -124,7 +124,7 @@ namespace DanceGame {
 		public bool IsReady() {
 			// Ready needs both a processor (set by SetKind, cleared by HandleEvent) and a current
 			// room.
-			return GetCurrentState() != null && !(null == CurrentRoom.d());
+			return GetCurrentState() != null && !(null == CurrentRoom.GetInstance());
 		}
 
 		public bool IsIdle() {
@@ -401,7 +401,7 @@ namespace DanceGame {
 		}
 
 		private void PlayLeisureActions(Metadata.Config config, bool isForcePlay) {
-			if(CurrentRoom.d() == null) return;
+			if(CurrentRoom.GetInstance() == null) return;
 			if(config == null) return;
 			// With no processor, the dancers come from the rank list and the partner list;
 			// otherwise the processor supplies them.

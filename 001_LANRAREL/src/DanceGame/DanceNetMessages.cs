@@ -123,12 +123,12 @@ namespace DanceGame
 			const float toVolume = 0f;
 			// The fade is linear to silence over 10 s and stops early if the room goes away. The
 			// volume is restored afterwards so the next song is not silent.
-			while (UnityEngine.Time.time < toTime && CurrentRoom.d() != null)
+			while (UnityEngine.Time.time < toTime && CurrentRoom.GetInstance() != null)
 			{
 				audio.volume = UnityEngine.Mathf.Lerp(fromVolume, toVolume, (UnityEngine.Time.time - fromTime) / 10.0f);
 				yield return null;
 			}
-			if (CurrentRoom.d() != null)
+			if (CurrentRoom.GetInstance() != null)
 				audio.Stop();
 			audio.volume = fromVolume;
 		}
@@ -247,9 +247,9 @@ namespace DanceGame
 			bool s = false;
 			this.PlayAudio(s);
 			Conductor.bpq.a(this.GetTempo());
-			CurrentRoom room = CurrentRoom.d();
+			CurrentRoom room = CurrentRoom.GetInstance();
 			if(room != null) {
-				room.a(CurrentRoom.GameEventType.b);
+				room.NotifyEvent(CurrentRoom.GameEventType.b);
 			}
 		}
 

@@ -43,7 +43,7 @@ namespace DanceGame
 
             // Load runs as the callback once the play room scene has loaded, so the star resource
             // level is only added after it.
-            global::Gameplay.SceneLoader.Load(Game.Instance.playRoom, global::Gameplay.CurrentRoom.d().StateId(), Load);
+            global::Gameplay.SceneLoader.Load(Game.Instance.playRoom, global::Gameplay.CurrentRoom.GetInstance().StateId(), Load);
         }
 
         private void Load()
@@ -82,8 +82,8 @@ namespace DanceGame
         public float GetProgress()
         {
             // Returns 0 until a current room exists.
-            if (global::Gameplay.CurrentRoom.d() == null) return 0.0f;
-            var loader = global::Gameplay.SceneLoader.Find(Game.Instance.playRoom, global::Gameplay.CurrentRoom.d().StateId());
+            if (global::Gameplay.CurrentRoom.GetInstance() == null) return 0.0f;
+            var loader = global::Gameplay.SceneLoader.Find(Game.Instance.playRoom, global::Gameplay.CurrentRoom.GetInstance().StateId());
             if (loader == null) return 0.0f;
             return loader.Progress();
         }
@@ -192,7 +192,7 @@ namespace DanceGame
                 player.SetVisibilityFlag(false, global::Gameplay.Player.VisibilityFlag.c);
             }
 
-            global::Gameplay.CurrentRoom playRoom = global::Gameplay.CurrentRoom.d();
+            global::Gameplay.CurrentRoom playRoom = global::Gameplay.CurrentRoom.GetInstance();
 
             if (playRoom != null)
             {

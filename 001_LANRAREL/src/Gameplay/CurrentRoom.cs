@@ -26,7 +26,7 @@ namespace Gameplay
 			CreateRole
 		}
 
-		public enum GameModeType
+		public enum EntrySource
 		{
 			a,
 			b
@@ -49,27 +49,22 @@ namespace Gameplay
 			return Metadata.WorldType.PlayRoom;
 		}
 
-		public static CurrentRoom d()
+		public static CurrentRoom GetInstance()
 		{
 			return Current() as CurrentRoom;
 		}
 
-		public static CurrentRoom GetInstance()
-		{
-			return d();
-		}
-
 		public static CurrentRoom Instance()
 		{
-			return d();
+			return GetInstance();
 		}
 
 		public static CurrentRoom GetCurrent()
 		{
-			return d();
+			return GetInstance();
 		}
 
-		public static CurrentRoom a(int roomId)
+		public static CurrentRoom Enter(int roomId)
 		{
 			CurrentRoom room = new CurrentRoom(roomId, EnterKind.WaitHall);
 			room.SetStateId(RoomState.GetInstance().GetCurrentScene().id);
@@ -88,9 +83,9 @@ namespace Gameplay
 		/// b enters straight from the create-role room, a from the wait hall. Entering from the
 		/// create-role room starts the first tutorial in the game mode the hall set.
 		/// </summary>
-		public static CurrentRoom a(GameModeType type)
+		public static CurrentRoom Enter(EntrySource type)
 		{
-			if (type != GameModeType.b)
+			if (type != EntrySource.b)
 			{
 				return new CurrentRoom(-1, EnterKind.WaitHall);
 			}
@@ -124,14 +119,9 @@ namespace Gameplay
 			SceneLoader.Load(Game.Instance.playRoom, StateId());
 		}
 
-		public void a(GameEventType type)
-		{
-			lastEvent = type;
-		}
-
 		public void NotifyEvent(GameEventType type)
 		{
-			a(type);
+			lastEvent = type;
 		}
 	}
 }

@@ -673,7 +673,7 @@ namespace ListItems
             if (!global::Activities.TutorialManager.Instance().IsBubbleFinished() && Game.Instance.ClientMode != global::Activities.ClientMode2.b)
             {
                 global::Gameplay.RoomState.GetInstance().SetGameMode(Metadata.GameMode.StarTouch);
-                global::Gameplay.CurrentRoom.a(global::Gameplay.CurrentRoom.GameModeType.b);
+                global::Gameplay.CurrentRoom.Enter(global::Gameplay.CurrentRoom.EntrySource.b);
                 return;
             }
             // Activities start only from the role-create room world.
