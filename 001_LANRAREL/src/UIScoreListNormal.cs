@@ -67,7 +67,7 @@ class UIScoreListNormal : MBDlgBase
 
         NGUITools.SetActive(Button_share.gameObject, false);
 
-        var song = Gameplay.SongLookup.a(Gameplay.RoomState.GetInstance().GetSelectedSceneIndex());
+        var song = Gameplay.SongLookup.GetMusic(Gameplay.RoomState.GetInstance().GetSelectedSceneIndex());
         for (var i = 0; i < Sprite_stars.Length; ++i)
         {
             // The first song.gty stars get one sprite and the rest get the other. For example, gty

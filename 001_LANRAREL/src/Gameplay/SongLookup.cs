@@ -13,27 +13,22 @@ namespace Gameplay
 	{
 		private static readonly HashSet<int> collection = new HashSet<int>();
 
-		public static MusicInfo a(int musicId)
+		public static MusicInfo GetMusic(int musicId)
 		{
 			return MusicCatalog.Instance().FindTrack(musicId);
 		}
 
-		public static MusicInfo GetMusic(int musicId)
-		{
-			return a(musicId);
-		}
-
 		public static MusicInfo GetSong(int musicId)
 		{
-			return a(musicId);
+			return GetMusic(musicId);
 		}
 
 		public static MusicInfo GetTotalSongInfo(int musicId)
 		{
-			return a(musicId);
+			return GetMusic(musicId);
 		}
 
-		public static MusicInfo a(int musicId, int difficulty, GameMode mode)
+		public static MusicInfo GetMusic(int musicId, int difficulty, GameMode mode)
 		{
 			return MusicCatalog.Instance().FindVariant(musicId, difficulty);
 		}
@@ -78,7 +73,7 @@ namespace Gameplay
 		/// or the collected ones. A group with songs opens with its own entry, the random pick of
 		/// the group: its id is negative, and the room reads it as the group (MusicInfo.EntrySubTable).
 		/// </summary>
-		public static List<MusicInfo> a(MusicGroup group, GameMode mode, int difficulty)
+		public static List<MusicInfo> GetMusicList(MusicGroup group, GameMode mode, int difficulty)
 		{
 			List<MusicInfo> songs = new List<MusicInfo>();
 			foreach (MusicInfo music in MusicCatalog.Instance().GetTracksOfType(ToMusicType(mode)))
@@ -98,11 +93,6 @@ namespace Gameplay
 				songs.Insert(0, new MusicInfo { musicId = -1 - (int)group });
 			}
 			return songs;
-		}
-
-		public static IEnumerable<MusicInfo> GetMusicList(MusicGroup group, GameMode mode, int difficulty)
-		{
-			return a(group, mode, difficulty);
 		}
 
 		/// <summary>

@@ -334,7 +334,7 @@ namespace Gameplay
             RoomState roomState = RoomState.GetInstance();
             if (!roomState.IsActiveGame() && !roomState.IsResultPhase() && roomState.GetTimeStamp() != -1L)
             {
-                List<MusicInfo> songs = SongLookup.a((MusicGroup)((int)roomState.GetTimeStamp()), roomState.GetGameMode(), roomState.GetDefaultMusicDifficulty());
+                List<MusicInfo> songs = SongLookup.GetMusicList((MusicGroup)((int)roomState.GetTimeStamp()), roomState.GetGameMode(), roomState.GetDefaultMusicDifficulty());
                 MusicInfo music = new MusicInfo();
                 if (songs.Count > 1)
                 {
@@ -346,7 +346,7 @@ namespace Gameplay
                     int seed = (int)((mixed >> 16) & 32767L);
                     System.Random random = new System.Random(seed);
                     int pick = random.Next(songs.Count - 1);
-                    music = SongLookup.a(songs[pick + 1].a, roomState.GetDefaultMusicDifficulty(), roomState.GetGameMode());
+                    music = SongLookup.GetMusic(songs[pick + 1].a, roomState.GetDefaultMusicDifficulty(), roomState.GetGameMode());
                 }
                 RequestSender.SendChooseMusic(music.a, roomState.GetTimeStamp(), music.gty);
             }
@@ -390,7 +390,7 @@ namespace Gameplay
             if (musicId > 0)
             {
                 roomState.SetTimeStamp(-1L);
-                MusicInfo music = SongLookup.a(musicId, difficulty, roomState.GetGameMode());
+                MusicInfo music = SongLookup.GetMusic(musicId, difficulty, roomState.GetGameMode());
                 if (RoomState.GetInstance().GetRoomKind() == PlayerRole.c)
                 {
                     RequestSender.SendChooseMusic(music.a, roomState.GetTimeStamp(), music.gty);
@@ -399,7 +399,7 @@ namespace Gameplay
             else
             {
                 int category = -musicId;
-                List<MusicInfo> songs = SongLookup.a((MusicGroup)category, roomState.GetGameMode(), difficulty);
+                List<MusicInfo> songs = SongLookup.GetMusicList((MusicGroup)category, roomState.GetGameMode(), difficulty);
                 if (songs.Count > 0)
                 {
                     roomState.SetTimeStamp(-musicId);
