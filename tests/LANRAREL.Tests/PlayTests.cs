@@ -31,25 +31,25 @@ namespace LANRAREL.Tests
 			SessionController session = SessionController.GetInstance();
 			List<int> told = new List<int>();
 			RoomListService.RoomListChanged listener = info => told.Add(info.Rooms().Count);
-			RoomListService.c().ilv += listener;
+			RoomListService.GetInstance().ListChanged += listener;
 			try
 			{
 				GetRoomList_Re page = new GetRoomList_Re { totalroom = 13, rangestart = 6, rangeend = 11 };
 				page.list.Add(new RoomBriefInfo());
 				page.list.Add(new RoomBriefInfo());
 				Assert.Equal(HandleResult.OK, session.DispatchProtocol(page));
-				Assert.Equal(13, RoomListService.c().f());
-				Assert.Equal(6, RoomListService.c().g());
+				Assert.Equal(13, RoomListService.GetInstance().GetTotalRooms());
+				Assert.Equal(6, RoomListService.GetInstance().GetRangeStart());
 
 				GetRoomList_Re next = new GetRoomList_Re { totalroom = 13, rangestart = 12, rangeend = 17 };
 				next.list.Add(new RoomBriefInfo());
 				session.DispatchProtocol(next);
 				Assert.Equal(new List<int> { 2, 1 }, told);
-				Assert.Equal(12, RoomListService.c().g());
+				Assert.Equal(12, RoomListService.GetInstance().GetRangeStart());
 			}
 			finally
 			{
-				RoomListService.c().ilv -= listener;
+				RoomListService.GetInstance().ListChanged -= listener;
 			}
 		}
 

@@ -4,14 +4,14 @@ using LANRAREL.Rpcdata;
 namespace Gameplay
 {
 	/// <summary>
-	/// The page of the wait hall's room list last sent by the server. ilv fires once a new page is
-	/// in.
+	/// The page of the wait hall's room list last sent by the server. ListChanged fires once a new
+	/// page is in.
 	/// </summary>
 	public class RoomListService
 	{
 		public delegate void RoomListChanged(RoomListService info);
 
-		public event RoomListChanged ilv;
+		public event RoomListChanged ListChanged;
 
 		private static readonly RoomListService instance = new RoomListService();
 
@@ -25,51 +25,51 @@ namespace Gameplay
 
 		private byte idleOnly;
 
-		public static RoomListService c()
+		public static RoomListService GetInstance()
 		{
 			return instance;
 		}
 
-		public void b(int total)
+		public void SetTotalRooms(int total)
 		{
 			totalRooms = total;
 		}
 
-		public void c(int start)
+		public void SetRangeStart(int start)
 		{
 			rangeStart = start;
 		}
 
-		public void d(int end)
+		public void SetRangeEnd(int end)
 		{
 			rangeEnd = end;
 		}
 
-		public void a(byte inIdle)
+		public void SetIdleOnly(byte inIdle)
 		{
 			idleOnly = inIdle;
 		}
 
-		public void d()
+		public void ClearRooms()
 		{
 			rooms.Clear();
 		}
 
-		public void a(IEnumerable<RoomBriefInfo> list)
+		public void AddRooms(IEnumerable<RoomBriefInfo> list)
 		{
 			rooms.AddRange(list);
-			if (ilv != null)
+			if (ListChanged != null)
 			{
-				ilv(this);
+				ListChanged(this);
 			}
 		}
 
-		public int f()
+		public int GetTotalRooms()
 		{
 			return totalRooms;
 		}
 
-		public int g()
+		public int GetRangeStart()
 		{
 			return rangeStart;
 		}

@@ -1071,17 +1071,17 @@ namespace Gameplay
 		{
 			Debug.Log("_OnProtocol_GetRoomList_Re");
 			GetRoomList_Re getRoomList_Re = p as GetRoomList_Re;
-			RoomListService roomListHandler = RoomListService.c();
+			RoomListService roomListHandler = RoomListService.GetInstance();
 			if (roomListHandler == null)
 			{
 				return HandleResult.OK;
 			}
-			roomListHandler.b(getRoomList_Re.totalroom);
-			roomListHandler.c(getRoomList_Re.rangestart);
-			roomListHandler.d(getRoomList_Re.rangeend);
-			roomListHandler.a(getRoomList_Re.inidle);
-			roomListHandler.d();
-			roomListHandler.a(getRoomList_Re.list);
+			roomListHandler.SetTotalRooms(getRoomList_Re.totalroom);
+			roomListHandler.SetRangeStart(getRoomList_Re.rangestart);
+			roomListHandler.SetRangeEnd(getRoomList_Re.rangeend);
+			roomListHandler.SetIdleOnly(getRoomList_Re.inidle);
+			roomListHandler.ClearRooms();
+			roomListHandler.AddRooms(getRoomList_Re.list);
 			return HandleResult.OK;
 		}
 		private HandleResult OnGetRoomIdByLogicIdRe(Protocol p)

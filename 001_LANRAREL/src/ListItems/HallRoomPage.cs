@@ -725,14 +725,14 @@ namespace ListItems
                 {
                     // Unsubscribing before subscribing keeps exactly one handler attached however
                     // often the list is opened.
-                    global::Gameplay.RoomListService.c().ilv -= this.OnRoomListChanged;
-                    global::Gameplay.RoomListService.c().ilv += this.OnRoomListChanged;
+                    global::Gameplay.RoomListService.GetInstance().ListChanged -= this.OnRoomListChanged;
+                    global::Gameplay.RoomListService.GetInstance().ListChanged += this.OnRoomListChanged;
                     StartRefreshTimer();
                     global::Gameplay.PlayerGuideManager.Instance().TryTriggerEvent("OpenRoomList");
                 }
                 else
                 {
-                    global::Gameplay.RoomListService.c().ilv -= this.OnRoomListChanged;
+                    global::Gameplay.RoomListService.GetInstance().ListChanged -= this.OnRoomListChanged;
                 }
 
                 RefreshWaitHallMoney();
@@ -1239,10 +1239,10 @@ namespace ListItems
         {
             // Total pages rounded up from the server's room count, e.g. 13 rooms give ((13-1)/6)+1
             // = 3 pages; 0 rooms also gives 1 page through integer division of -1.
-            pageCount = ((info.f() - 1) / RoomsPerPage) + 1;
+            pageCount = ((info.GetTotalRooms() - 1) / RoomsPerPage) + 1;
             // Current page is recomputed from the server's first-row offset, so a page request the
             // server clamps is reflected here, e.g. offset 12 gives page 3.
-            pageIndex = (info.g() / RoomsPerPage) + 1;
+            pageIndex = (info.GetRangeStart() / RoomsPerPage) + 1;
             if (waitHallRoot != null)
             {
                 waitHallRoot.RefreshRoomList(info, this.PageCount(), this.PageIndex());
