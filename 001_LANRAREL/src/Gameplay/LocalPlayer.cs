@@ -304,7 +304,7 @@ namespace Gameplay
 					}
 				}
 			}
-			else if (!UIWaitingRoomJoyStick.Instance.IsJoystickDown() && !i.e() && !i.f())
+			else if (!UIWaitingRoomJoyStick.Instance.IsJoystickDown() && !i.IsVerticalHeld() && !i.IsHorizontalHeld())
 			{
 				this.StopMoving();
 			}
@@ -313,13 +313,13 @@ namespace Gameplay
 				// Key angles are relative to the camera's facing: 0 forward, ±90 sideways, 180
 				// back, ±45 and ±135 for diagonals.
 				float angle = 0f;
-				if (i.a())
+				if (i.IsUpHeld())
 				{
-					if (i.c())
+					if (i.IsLeftHeld())
 					{
 						angle = -45f;
 					}
-					else if (i.d())
+					else if (i.IsRightHeld())
 					{
 						angle = 45f;
 					}
@@ -328,13 +328,13 @@ namespace Gameplay
 						angle = 0f;
 					}
 				}
-				else if (i.b())
+				else if (i.IsDownHeld())
 				{
-					if (i.c())
+					if (i.IsLeftHeld())
 					{
 						angle = -135f;
 					}
-					else if (i.d())
+					else if (i.IsRightHeld())
 					{
 						angle = 135f;
 					}
@@ -343,11 +343,11 @@ namespace Gameplay
 						angle = 180f;
 					}
 				}
-				else if (i.c())
+				else if (i.IsLeftHeld())
 				{
 					angle = -90f;
 				}
-				else if (i.d())
+				else if (i.IsRightHeld())
 				{
 					angle = 90f;
 				}
@@ -376,7 +376,7 @@ namespace Gameplay
 
 		public bool GetCurrentPosition()
 		{
-			return this.TryPickGroundTarget() || i.f() || i.e();
+			return this.TryPickGroundTarget() || i.IsHorizontalHeld() || i.IsVerticalHeld();
 		}
 
 		public int GetMoneyAmount(Metadata.MoneyType type)
@@ -428,7 +428,7 @@ namespace Gameplay
 		private bool TryPickGroundTarget()
 		{
 			// Key input cancels any tap target.
-			if (i.e() || i.f())
+			if (i.IsVerticalHeld() || i.IsHorizontalHeld())
 			{
 				this.SetMovingToTarget(false);
 				return false;

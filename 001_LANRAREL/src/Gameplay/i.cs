@@ -3,39 +3,39 @@ using UnityEngine;
 namespace Gameplay
 {
 	/// <summary>
-	/// The keys that walk the local player: a up, b down, c left, d right (arrows or WASD); e and f
-	/// tell whether a vertical or a horizontal key is held.
+	/// The keys that walk the local player: up, down, left and right (arrows or WASD);
+	/// IsVerticalHeld and IsHorizontalHeld tell whether a vertical or a horizontal key is held.
 	/// </summary>
 	internal static class i
 	{
-		public static bool a()
+		public static bool IsUpHeld()
 		{
 			return Input.GetKey(KeyCode.UpArrow) || Input.GetKey(KeyCode.W);
 		}
 
-		public static bool b()
+		public static bool IsDownHeld()
 		{
 			return Input.GetKey(KeyCode.DownArrow) || Input.GetKey(KeyCode.S);
 		}
 
-		public static bool c()
+		public static bool IsLeftHeld()
 		{
 			return Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A);
 		}
 
-		public static bool d()
+		public static bool IsRightHeld()
 		{
 			return Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D);
 		}
 
-		public static bool e()
+		public static bool IsVerticalHeld()
 		{
-			return a() || b();
+			return IsUpHeld() || IsDownHeld();
 		}
 
-		public static bool f()
+		public static bool IsHorizontalHeld()
 		{
-			return c() || d();
+			return IsLeftHeld() || IsRightHeld();
 		}
 	}
 }
