@@ -304,7 +304,7 @@ namespace Gameplay
 					}
 				}
 			}
-			else if (!UIWaitingRoomJoyStick.Instance.IsJoystickDown() && !i.IsVerticalHeld() && !i.IsHorizontalHeld())
+			else if (!UIWaitingRoomJoyStick.Instance.IsJoystickDown() && !WalkKeys.IsVerticalHeld() && !WalkKeys.IsHorizontalHeld())
 			{
 				this.StopMoving();
 			}
@@ -313,13 +313,13 @@ namespace Gameplay
 				// Key angles are relative to the camera's facing: 0 forward, ±90 sideways, 180
 				// back, ±45 and ±135 for diagonals.
 				float angle = 0f;
-				if (i.IsUpHeld())
+				if (WalkKeys.IsUpHeld())
 				{
-					if (i.IsLeftHeld())
+					if (WalkKeys.IsLeftHeld())
 					{
 						angle = -45f;
 					}
-					else if (i.IsRightHeld())
+					else if (WalkKeys.IsRightHeld())
 					{
 						angle = 45f;
 					}
@@ -328,13 +328,13 @@ namespace Gameplay
 						angle = 0f;
 					}
 				}
-				else if (i.IsDownHeld())
+				else if (WalkKeys.IsDownHeld())
 				{
-					if (i.IsLeftHeld())
+					if (WalkKeys.IsLeftHeld())
 					{
 						angle = -135f;
 					}
-					else if (i.IsRightHeld())
+					else if (WalkKeys.IsRightHeld())
 					{
 						angle = 135f;
 					}
@@ -343,11 +343,11 @@ namespace Gameplay
 						angle = 180f;
 					}
 				}
-				else if (i.IsLeftHeld())
+				else if (WalkKeys.IsLeftHeld())
 				{
 					angle = -90f;
 				}
-				else if (i.IsRightHeld())
+				else if (WalkKeys.IsRightHeld())
 				{
 					angle = 90f;
 				}
@@ -376,7 +376,7 @@ namespace Gameplay
 
 		public bool GetCurrentPosition()
 		{
-			return this.TryPickGroundTarget() || i.IsHorizontalHeld() || i.IsVerticalHeld();
+			return this.TryPickGroundTarget() || WalkKeys.IsHorizontalHeld() || WalkKeys.IsVerticalHeld();
 		}
 
 		public int GetMoneyAmount(Metadata.MoneyType type)
@@ -428,7 +428,7 @@ namespace Gameplay
 		private bool TryPickGroundTarget()
 		{
 			// Key input cancels any tap target.
-			if (i.IsVerticalHeld() || i.IsHorizontalHeld())
+			if (WalkKeys.IsVerticalHeld() || WalkKeys.IsHorizontalHeld())
 			{
 				this.SetMovingToTarget(false);
 				return false;

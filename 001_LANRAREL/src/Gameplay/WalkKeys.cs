@@ -6,7 +6,7 @@ namespace Gameplay
 	/// The keys that walk the local player: up, down, left and right (arrows or WASD);
 	/// IsVerticalHeld and IsHorizontalHeld tell whether a vertical or a horizontal key is held.
 	/// </summary>
-	internal static class i
+	internal static class WalkKeys
 	{
 		public static bool IsUpHeld()
 		{
