@@ -29,7 +29,7 @@ namespace App.Layout
     {
         private const string vKey = "version";
 
-        public const Gameplay.FFF Platform = Gameplay.FFF.b;
+        public const Gameplay.BuildPlatform Platform = Gameplay.BuildPlatform.b;
 
         public const string ChannelTag = "linetl";
 

@@ -3,7 +3,7 @@ namespace Gameplay
 	/// <summary>
 	/// The platform a build is made for.
 	/// </summary>
-	public enum FFF
+	public enum BuildPlatform
 	{
 		b
 	}
