@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace App.Layout
 {
-    public class CachedBundle : IDisposable, j
+    public class CachedBundle : IDisposable, ICachedDownload
     {
         public bool IsReserved;
         public bool UnloadAllObjects;

@@ -3,7 +3,7 @@ namespace App.Layout
 	/// <summary>
 	/// A cached download that counts the users holding it.
 	/// </summary>
-	public interface j
+	public interface ICachedDownload
 	{
 	}
 }
