@@ -274,7 +274,7 @@ internal class UIRankRoot : MBRootBase {
                 foreach (var gUser in list) {
                     if (gUser.PrimaryText.Equals(item.line_playerid.getString("utf-8"))) {
                         string tempName = gUser.SecondaryText;
-                        tempName = C.b(tempName);
+                        tempName = ExternalNames.StripSurrogates(tempName);
                         if (!ExtendedString.IsNullOrEmpty(tempName)) {
                             // Names over 10 characters are cut to 10 plus "...".
                             if (tempName.Length > 10) {
