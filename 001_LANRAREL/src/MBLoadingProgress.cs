@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class MBLoadingProgress : MonoBehaviour
 {
-	public delegate float oo();
+	public delegate float ProgressGetter();
 
-	public static oo progressDelegate;
+	public static ProgressGetter progressDelegate;
 
 	UISlider _slider;
 

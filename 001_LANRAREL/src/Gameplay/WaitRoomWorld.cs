@@ -33,7 +33,7 @@ namespace Gameplay
 
         private RoomWedInfoNotify roomInfo;
 
-        private static MBLoadingProgress.oo progressDelegate;
+        private static MBLoadingProgress.ProgressGetter progressDelegate;
 
         private float gfxCheckInterval = 0.5f;
 
@@ -248,7 +248,7 @@ namespace Gameplay
             {
                 // The delegate is cached in a static so the loading bar always receives the same
                 // instance.
-                progressDelegate = new MBLoadingProgress.oo(WaitRoomWorld.GetLoadingProgress);
+                progressDelegate = new MBLoadingProgress.ProgressGetter(WaitRoomWorld.GetLoadingProgress);
             }
             MBLoadingProgress.progressDelegate = progressDelegate;
             LocalPlayer.GetInstance().SetMovingFlag(false);
