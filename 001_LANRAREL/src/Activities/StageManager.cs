@@ -594,7 +594,7 @@ namespace Activities
             return 1;
         }
 
-        public List<qqqq> GetUnlockRequirements(int stageId)
+        public List<StageUnlockCondition> GetUnlockRequirements(int stageId)
         {
             return this.CollectUnlockRequirements(stageId, null, null);
         }
@@ -604,15 +604,15 @@ namespace Activities
         /// two optional lists, when given, get one required/current pair per condition in the same
         /// order.
         /// </summary>
-        public List<qqqq> CollectUnlockRequirements(int stageId, List<long> requiredValues, List<long> currentValues)
+        public List<StageUnlockCondition> CollectUnlockRequirements(int stageId, List<long> requiredValues, List<long> currentValues)
         {
             StageManager.SubStageState subStage = this.GetSubStageState(stageId);
-            List<qqqq> result = new List<qqqq>();
-            // An unknown id yields a single qqqq.b entry with 0/0 values, so it never counts as
-            // openable.
+            List<StageUnlockCondition> result = new List<StageUnlockCondition>();
+            // An unknown id yields a single StageUnlockCondition.b entry with 0/0 values, so it
+            // never counts as openable.
             if (subStage == null)
             {
-                result.Add(qqqq.b);
+                result.Add(StageUnlockCondition.b);
                 if (requiredValues != null)
                 {
                     requiredValues.Add(0L);
@@ -627,7 +627,7 @@ namespace Activities
             // template's minimum level.
             if (subStage.template.open_lowest_level > LocalPlayer.GetInstance().DisplayLevel())
             {
-                result.Add(qqqq.a);
+                result.Add(StageUnlockCondition.a);
                 if (requiredValues != null)
                 {
                     requiredValues.Add(subStage.template.open_lowest_level);

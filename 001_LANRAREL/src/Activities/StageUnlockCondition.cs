@@ -1,6 +1,6 @@
 namespace Activities
 {
-    public enum qqqq
+    public enum StageUnlockCondition
     {
         a,
         b
