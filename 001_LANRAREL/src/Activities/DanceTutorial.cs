@@ -21,7 +21,7 @@ namespace Activities
         private AudioClip m_clip_dance_;
         private float m_musicTimeBak;
         private StarTutorialController controller;
-        private t hint;
+        private TutorialStage hint;
 
         public DanceTutorial() : base()
         {
@@ -117,7 +117,7 @@ namespace Activities
         {
         }
 
-        public void ChangeStatus(t status)
+        public void ChangeStatus(TutorialStage status)
         {
             SetCurrentSection(status);
             EnterState((int)status);
@@ -314,12 +314,12 @@ namespace Activities
             return base.SceneTime() >= 1f;
         }
 
-        public t GetCurrentSection()
+        public TutorialStage GetCurrentSection()
         {
             return hint;
         }
 
-        private void SetCurrentSection(t value)
+        private void SetCurrentSection(TutorialStage value)
         {
             hint = value;
         }

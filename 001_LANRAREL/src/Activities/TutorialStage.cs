@@ -1,6 +1,6 @@
 namespace Activities
 {
-    public enum t
+    public enum TutorialStage
     {
         Welcome,
         StageOne,
