@@ -28,11 +28,6 @@ namespace Activities
             get { return Instance; }
         }
 
-        public static Conductor bpq
-        {
-            get { return Instance; }
-        }
-
         public static Conductor Effects
         {
             get { return Instance; }
@@ -43,19 +38,9 @@ namespace Activities
             bpmProvider = provider;
         }
 
-        public void a(IBpmProvider provider)
-        {
-            SetBpmProvider(provider);
-        }
-
         public void SetBpm(float value)
         {
             bpm = value;
-        }
-
-        public void a(float value)
-        {
-            SetBpm(value);
         }
 
         public void Beat(int index)

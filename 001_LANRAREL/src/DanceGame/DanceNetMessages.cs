@@ -88,7 +88,7 @@ namespace DanceGame
 			// The most recently built instance becomes the static current one and is registered as
 			// the conductor's tempo source.
 			SetCurrent(this);
-			Conductor.bpq.a(this);
+			Conductor.Instance.SetBpmProvider(this);
 		}
 
 		public override string ToString() {
@@ -246,7 +246,7 @@ namespace DanceGame
 			this.stopRequested = true;
 			bool s = false;
 			this.PlayAudio(s);
-			Conductor.bpq.a(this.GetTempo());
+			Conductor.Instance.SetBpm(this.GetTempo());
 			CurrentRoom room = CurrentRoom.GetInstance();
 			if(room != null) {
 				room.NotifyEvent(CurrentRoom.GameEventType.b);
