@@ -71,7 +71,7 @@ public class Game : MonoBehaviour
 	/// <summary>The local player's buffs as the last buff notify listed them.</summary>
 	public IEnumerable<LANRAREL.Rpcdata.Buff> GetAllBuff()
 	{
-		foreach (List<LANRAREL.Rpcdata.Buff> buffs in NoteStore.b().ddk.Values)
+		foreach (List<LANRAREL.Rpcdata.Buff> buffs in NoteStore.GetInstance().buffsByType.Values)
 		{
 			foreach (LANRAREL.Rpcdata.Buff buff in buffs)
 			{

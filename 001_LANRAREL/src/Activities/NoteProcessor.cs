@@ -85,8 +85,8 @@ namespace Activities
             // Practice mode also turns on when only one dancer is present.
             base.SetSingleDancer(base.IsSingleDancerState() || base.GetDancers().Length == 1);
 
-            NoteStore noteStore = NoteStore.b();
-            if (noteStore != null && noteStore.a() > 0)
+            NoteStore noteStore = NoteStore.GetInstance();
+            if (noteStore != null && noteStore.GetBuffCount() > 0)
             {
                 this.ApplyDynamicNoteTemplate();
                 ApplyNoteMultiplierBuff();
@@ -95,7 +95,7 @@ namespace Activities
 
         private void ApplyNoteMultiplierBuff()
         {
-            var buffsByKey = NoteStore.b().ddk;
+            var buffsByKey = NoteStore.GetInstance().buffsByType;
             var buffs = ExtendedIDictionary.Get<BuffKey, List<LANRAREL.Rpcdata.Buff>>(buffsByKey, BuffKey.ADD_STAR);
             if (buffs != null && buffs.Count > 0)
             {

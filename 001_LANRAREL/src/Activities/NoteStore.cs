@@ -12,9 +12,9 @@ namespace Activities
     {
         private static readonly NoteStore instance = new NoteStore();
 
-        public Dictionary<BuffKey, List<Buff>> ddk = new Dictionary<BuffKey, List<Buff>>();
+        public Dictionary<BuffKey, List<Buff>> buffsByType = new Dictionary<BuffKey, List<Buff>>();
 
-        public static NoteStore b()
+        public static NoteStore GetInstance()
         {
             return instance;
         }
@@ -22,10 +22,10 @@ namespace Activities
         /// <summary>
         /// How many buffs the player has.
         /// </summary>
-        public int a()
+        public int GetBuffCount()
         {
             int count = 0;
-            foreach (List<Buff> buffs in ddk.Values)
+            foreach (List<Buff> buffs in buffsByType.Values)
             {
                 count += buffs.Count;
             }
@@ -42,7 +42,7 @@ namespace Activities
         /// </summary>
         private bool OnBuffNotify(Command command)
         {
-            ddk.Clear();
+            buffsByType.Clear();
             foreach (Buff buff in ((BuffNotify)command).buffs)
             {
                 Metadata.BuffTemplate template = Metadata.Template.GetValue(buff.itemid) as Metadata.BuffTemplate;
@@ -51,10 +51,10 @@ namespace Activities
                     continue;
                 }
                 List<Buff> buffs;
-                if (!ddk.TryGetValue((BuffKey)template.buff_type, out buffs))
+                if (!buffsByType.TryGetValue((BuffKey)template.buff_type, out buffs))
                 {
                     buffs = new List<Buff>();
-                    ddk.Add((BuffKey)template.buff_type, buffs);
+                    buffsByType.Add((BuffKey)template.buff_type, buffs);
                 }
                 buffs.Add(buff);
             }

@@ -750,7 +750,7 @@ namespace DanceGame
 			RechargeService.RegisterServiceHandlers();
 			ActivityManager.EnsureInstance();
 			ActivityManager.GetInstance().RegisterProtocolHandlers();
-			NoteStore.b().RegisterHandlers();
+			NoteStore.GetInstance().RegisterHandlers();
 			BabyManager.Instance().Clear();
 			BabyManager.Instance().RegisterHandlers();
 			TaskManager.GetInstance().RegisterHandlers();

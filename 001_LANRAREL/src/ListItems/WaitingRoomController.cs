@@ -140,7 +140,7 @@ namespace ListItems
                     // style is dropped without calling Release on its texture.
                     currentBuffs[index] = null;
                 }
-                if (NoteStore.b().ddk.TryGetValue((BuffKey)index, out buffs) && buffs.Count > 0)
+                if (NoteStore.GetInstance().buffsByType.TryGetValue((BuffKey)index, out buffs) && buffs.Count > 0)
                 {
                     if (reusable.Count > 0)
                     {
