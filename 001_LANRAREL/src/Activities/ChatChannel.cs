@@ -11,7 +11,7 @@ namespace Activities
     {
         private GameObject effect;
 
-        public static ChatChannel a(CameraEffectKind kind)
+        public static ChatChannel Create(CameraEffectKind kind)
         {
             ChatChannel channel = new ChatChannel();
             channel.effect = Conductor.Instance.CreateEffect(kind.ToString());

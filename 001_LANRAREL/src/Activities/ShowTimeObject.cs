@@ -293,7 +293,7 @@ namespace Activities
                 if (!bc.IsFinishedState())
                 {
                     DebugLog.AssertCondition(null == effect);
-                    effect = ChatChannel.a(CameraEffectKind.a);
+                    effect = ChatChannel.Create(CameraEffectKind.a);
                     Camera.main.SendMessage("_OnCameraShowTimeStart", GetOwner());
                 }
 
@@ -411,7 +411,7 @@ namespace Activities
                 if (!bc.IsFinishedState())
                 {
                     DebugLog.AssertCondition(null == effect);
-                    effect = ChatChannel.a(CameraEffectKind.a);
+                    effect = ChatChannel.Create(CameraEffectKind.a);
 
                     // This flag tells the owner that the camera really started. It is false when
                     // the game already finished or the sync never arrived.
