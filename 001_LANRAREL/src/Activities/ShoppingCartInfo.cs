@@ -47,7 +47,7 @@ namespace Activities
         /// <summary>
         /// How many items the cart holds.
         /// </summary>
-        public int h()
+        public int GetItemCount()
         {
             return sellItems.Count;
         }
@@ -55,7 +55,7 @@ namespace Activities
         /// <summary>
         /// The cart's shop items with their counts; an item the shop lacks is left out.
         /// </summary>
-        public List<ShopItem> g()
+        public List<ShopItem> GetItems()
         {
             List<ShopItem> items = new List<ShopItem>();
             foreach (GPair pair in sellItems)

@@ -21,10 +21,10 @@ namespace ActivityControllers
         public new void OpenDetail()
         {
             ShoppingCartInfo dddShopInfo = this.GetCurrentActivity() as ShoppingCartInfo;
-            if (dddShopInfo.h() > 0)
+            if (dddShopInfo.GetItemCount() > 0)
             {
                 ShopController2 c = UIControllerManager.GetUIController<ShopController2>("UIShoppingCartController");
-                c.OpenCartWithItems(true, dddShopInfo.g(), purchaseCallback ?? (purchaseCallback = OnCartPurchase));
+                c.OpenCartWithItems(true, dddShopInfo.GetItems(), purchaseCallback ?? (purchaseCallback = OnCartPurchase));
             }
             else
             {
