@@ -225,8 +225,8 @@ namespace LANRAREL.Tests
 
 				HandOnTests.Receive(new ActivityAccumulateChargeNotify { info = { activity_id = 2800102, accumulate = 30 } });
 				HandOnTests.Receive(new ActivityAccumulateComsumeNotify { info = { activity_id = 2800006, accumulate = 40 } });
-				Assert.Equal(70f, ((AccumulateValueActivity)activities.GetActivity(2800102)).c(0));
-				Assert.Equal(60f, ((AccumulateValueActivity)activities.GetActivity(2800006)).c(0));
+				Assert.Equal(70f, ((AccumulateValueActivity)activities.GetActivity(2800102)).GetValueLacking(0));
+				Assert.Equal(60f, ((AccumulateValueActivity)activities.GetActivity(2800006)).GetValueLacking(0));
 			}
 			finally
 			{

@@ -44,7 +44,7 @@ namespace Activities
         /// <summary>
         /// The first stage the total has not reached, or -1 once every stage is reached.
         /// </summary>
-        public int h()
+        public int GetNextStageIndex()
         {
             AccumulateValueActivityStage[] stages = GetTemplate().stages;
             for (int i = 0; i < stages.Length; i++)
@@ -60,7 +60,7 @@ namespace Activities
         /// <summary>
         /// The total a stage needs.
         /// </summary>
-        public float b(int stage)
+        public float GetValueNeeded(int stage)
         {
             return GetTemplate().stages[stage].value_need;
         }
@@ -68,9 +68,9 @@ namespace Activities
         /// <summary>
         /// What the total still lacks for a stage, 0 once reached.
         /// </summary>
-        public float c(int stage)
+        public float GetValueLacking(int stage)
         {
-            return System.Math.Max(0f, b(stage) - accumulate);
+            return System.Math.Max(0f, GetValueNeeded(stage) - accumulate);
         }
     }
 }

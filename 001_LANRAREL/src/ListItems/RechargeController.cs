@@ -80,14 +80,14 @@ namespace ListItems
 					var activity = global::Activities.ActivityManager.GetInstance().GetActivity(waitFor.not_first_hint_activity_id) as global::Activities.AccumulateValueActivity;
 					if (activity != null && activity.IsInTimeWindow() && activity.IsActive())
 					{
-						int hintIndex = activity.h();
+						int hintIndex = activity.GetNextStageIndex();
 						if (hintIndex >= 0)
 						{
 							// The index is clamped to the last hint, so a larger index reuses the
 							// final text.
 							string rawString = waitFor.not_first_hint[Mathf.Min(waitFor.not_first_hint.Length - 1, hintIndex)];
-							string resultString = rawString.Replace("%moneyleft%", Mathf.Ceil(activity.c(hintIndex)).ToString());
-							resultString = resultString.Replace("%moneyall%", Mathf.Ceil(activity.b(hintIndex)).ToString());
+							string resultString = rawString.Replace("%moneyleft%", Mathf.Ceil(activity.GetValueLacking(hintIndex)).ToString());
+							resultString = resultString.Replace("%moneyall%", Mathf.Ceil(activity.GetValueNeeded(hintIndex)).ToString());
 							return resultString;
 						}
 					}
