@@ -875,7 +875,7 @@ public class UIStartServerStageItem : UIListItemBase
                 case AwardEntry.AwardState.Completed:
                     // Stages before the current claimable one count as expired, whatever their own
                     // state.
-                    if (activity.GetCurrentActivityGetAwardState() > Proxy.PosIndex())
+                    if (activity.GetCurrentStage() > Proxy.PosIndex())
                     {
                         ui.expiredObject.gameObject.SetActive(true);
                         ui.getAwardLabel.gameObject.SetActive(false);
@@ -895,7 +895,7 @@ public class UIStartServerStageItem : UIListItemBase
                     ui.gotObject.gameObject.SetActive(true);
                     break;
                 case AwardEntry.AwardState.None:
-                    if (activity.GetCurrentActivityGetAwardState() > Proxy.PosIndex())
+                    if (activity.GetCurrentStage() > Proxy.PosIndex())
                     {
                         ui.expiredObject.gameObject.SetActive(true);
                         ui.getAwardLabel.gameObject.SetActive(false);
@@ -913,7 +913,7 @@ public class UIStartServerStageItem : UIListItemBase
 
             // The claim button is only enabled for a completed award on the current stage. Every
             // other row shows it disabled.
-            if (award.IsCompleted && Proxy.PosIndex() == activity.GetCurrentActivityGetAwardState())
+            if (award.IsCompleted && Proxy.PosIndex() == activity.GetCurrentStage())
             {
                 UIHelper.SetChildWidgetsEnabled(ui.getAwardButton.gameObject, true, new string[] { "Label", "Background" });
             }
@@ -938,7 +938,7 @@ public class UIStartServerStageItem : UIListItemBase
             }
             // Stages after the current one show only the preview panel. Note that activity is
             // dereferenced here even when the controller lookup returned null.
-            if (activity.GetCurrentActivityGetAwardState() < Proxy.PosIndex())
+            if (activity.GetCurrentStage() < Proxy.PosIndex())
             {
                 rootExpect.gameObject.SetActive(true);
                 rootDetail.gameObject.SetActive(false);

@@ -46,17 +46,17 @@ public class UIStartServerStyleActivityDetailDlg : MBDlgBase
 
     public void RefreshContent(StageProgress activity)
     {
-        Metadata.StartServerActivityTemplate template = activity.cfc as Metadata.StartServerActivityTemplate;
+        Metadata.StartServerActivityTemplate template = activity.Template as Metadata.StartServerActivityTemplate;
         // A different activity id clears the list so no stale rows remain; the same id keeps rows
         // and rewrites them in place.
-        if (_lastActivityId != activity.cfc.id)
+        if (_lastActivityId != activity.Template.id)
             _listStages.RemoveAll();
-        _lastActivityId = activity.cfc.id;
+        _lastActivityId = activity.Template.id;
         for (int i = 0; i < template.stages.Length; ++ i)
         {
             // Each stage needs at least two award lists: index 1 fills the primary tab and index 0
             // the secondary one.
-            List<AwardEntry> items = activity.c(i);
+            List<AwardEntry> items = activity.GetStageAwards(i);
             // Rows that already exist are updated rather than re-added, so repeated refreshes
             // never grow the list.
             if (_listStages.Length > i)

@@ -24,16 +24,7 @@ namespace Activities
         /// <summary>
         /// Returns the zero-based current day, which stays 0 until the first detail notify.
         /// </summary>
-        public int IsInTimeWindow()
-        {
-            return currentDay;
-        }
-
-        // The activity screens read the day, the day's awards and the template under these names.
         public int GetCurrentStage() { return currentDay; }
-        public int GetCurrentActivityGetAwardState() { return currentDay; }
-        public List<AwardEntry> c(int day) { return SetInfoId(day); }
-        public Metadata.ActivityTemplate cfc { get { return Template; } }
         public override void OnRefresh()
         {
             StartServerActivityTemplate startServerActivityTemplate = Template as StartServerActivityTemplate;
@@ -55,7 +46,7 @@ namespace Activities
         /// <summary>
         /// A day out of range gives a new empty list, never null.
         /// </summary>
-        public List<AwardEntry> SetInfoId(int day)
+        public List<AwardEntry> GetStageAwards(int day)
         {
             List<AwardEntry> result = new List<AwardEntry>();
             if (day >= 0 && day < awardsByDay.Count)
@@ -66,8 +57,8 @@ namespace Activities
         }
         public override List<AwardEntry> GetAwards()
         {
-            int day = this.IsInTimeWindow();
-            return this.SetInfoId(day);
+            int day = this.GetCurrentStage();
+            return this.GetStageAwards(day);
         }
         public override bool HandleCommand(LANRAREL.Command command)
         {
@@ -214,7 +205,7 @@ namespace Activities
             return result;
         }
 
-        public bool SetInfoId(int index)
+        public bool IsRewardObtained(int index)
         {
             return (obtainMask >> index & 1L) == 1L;
         }
@@ -226,7 +217,7 @@ namespace Activities
             {
                 for (int i = 0; i < upgradeAwardActivityTemplate.levels.Length; i++)
                 {
-                    if (LocalPlayer.GetInstance().DisplayLevel() >= upgradeAwardActivityTemplate.levels[i] && !this.SetInfoId(i))
+                    if (LocalPlayer.GetInstance().DisplayLevel() >= upgradeAwardActivityTemplate.levels[i] && !this.IsRewardObtained(i))
                     {
                         return AwardEntry.AwardState.Completed;
                     }
