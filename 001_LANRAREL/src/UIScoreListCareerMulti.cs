@@ -107,8 +107,8 @@ public class UIScoreListCareerMulti : MBDlgBase {
 		var chapterState = StageManager.GetInstance().GetSession();
 		var chapterManager = StageManager.GetInstance();
 		
-		var subchapter = StageManager.GetInstance().GetSubChapterTemplate( chapterState.GetStarCount() );
-		_labelName.text = chapterManager.GetStageTitle(chapterState.GetStarCount()) + " " + 
+		var subchapter = StageManager.GetInstance().GetSubChapterTemplate( chapterState.GetStageId() );
+		_labelName.text = chapterManager.GetStageTitle(chapterState.GetStageId()) + " " + 
 						(subchapter != null ? subchapter.name : "----");
 		
 		_goFailGfx.SetActive(false);
@@ -118,7 +118,7 @@ public class UIScoreListCareerMulti : MBDlgBase {
 		else
 			_goFailGfx.SetActive(true);
 
-		// Per-type scores replace the single rank value and hide the score title.
+		// Per-type scores replace the single score and hide the score title.
 		if ( chapterState.gameScores.Count > 0 )
 		{
 			if ( GetDlgItem("medals_success/Label_scoreTitle") != null ) {
@@ -131,12 +131,12 @@ public class UIScoreListCareerMulti : MBDlgBase {
 			if ( GetDlgItem("medals_success/Label_scoreTitle") != null ) {
 				NGUITools.SetActive(GetDlgItem("medals_success/Label_scoreTitle"), true);
 			}
-			_labelScore.text = chapterState.GetRankValue().ToString();
+			_labelScore.text = chapterState.GetScore().ToString();
 		}
 		
-		// A negative kill count means none is tracked, so combo count is used for the badge
+		// A negative result grade means none is tracked, so the grade is used for the badge
 		// sequence instead.
-		UIChapterRoot.ShowBadgeIcon( _spritesMedal, chapterManager.GetBadgeSequence(chapterState.GetStarCount(), (chapterState.GetKillCount() >= 0 ? chapterState.GetKillCount() : chapterState.GetComboCount())) );
+		UIChapterRoot.ShowBadgeIcon( _spritesMedal, chapterManager.GetBadgeSequence(chapterState.GetStageId(), (chapterState.GetResultGrade() >= 0 ? chapterState.GetResultGrade() : chapterState.GetGrade())) );
 		_listScore.RemoveAll();
 
 		_goClickHint.SetActive(RoomState.GetInstance().GetRoomKind() != PlayerRole.Leisure);

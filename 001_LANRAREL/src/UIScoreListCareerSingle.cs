@@ -99,7 +99,7 @@ public class UIScoreListCareerSingle : MBDlgBase{
 	private void UpdateDisplay() {
 		// Takes the local player's entry. This throws if the score list holds no such entry.
 		var score = RoomState.GetInstance().GetDanceScores().Filter(s => s.roleid == LocalPlayer.GetInstance().GetId() ).ToArray()[0];
-		var subchapter = StageManager.GetInstance().GetSubChapterTemplate(	StageManager.GetInstance().GetSession().GetStarCount() );
+		var subchapter = StageManager.GetInstance().GetSubChapterTemplate(	StageManager.GetInstance().GetSession().GetStageId() );
 
 		var playeranalystics = ActorRegistry.GetInstance().Get(LocalPlayer.GetInstance().GetId()) as StarPlayer;
 		
@@ -128,8 +128,8 @@ public class UIScoreListCareerSingle : MBDlgBase{
 		_labelScore.text = score.score.ToString();
 		
 		UIChapterRoot.ShowBadgeIcon( _spritesBadge, 
-									StageManager.GetInstance().GetBadgeSequence (	StageManager.GetInstance().GetSession().GetStarCount(),
-																				StageManager.GetInstance().GetSession().GetComboCount()) );
+									StageManager.GetInstance().GetBadgeSequence (	StageManager.GetInstance().GetSession().GetStageId(),
+																				StageManager.GetInstance().GetSession().GetGrade()) );
 		// Levels outside 1–6 keep the sprite from the last showing.
 		switch (score.evaluatelevel) 
 		{

@@ -20,19 +20,19 @@ namespace Activities
             }
 
             private Int64 elapsedTime;
-            private int starCount;
+            private int stageId;
             private bool finished;
             private bool rankLoaded;
             private bool rewardPending;
-            private int rankValue;
-            private int gradeValue;
-            private int comboCount;
-            private int killCount;
-            private int missCount;
-            private int perfectCount;
-            private int energySpent;
+            private int score;
+            private int rank;
+            private int grade;
+            private int resultGrade;
+            private int awardItemId;
+            private int awardItemCount;
+            private int money;
             private int dropCount;
-            private int reviveCount;
+            private int exp;
             public Dictionary<int, GameScore> gameScores = new Dictionary<int, GameScore>();
             public List<RoleIdAndName> challengeRoles = new List<RoleIdAndName>();
             public List<GStageRank> stageRanks = new List<GStageRank>();
@@ -47,14 +47,14 @@ namespace Activities
                 this.elapsedTime = value;
             }
 
-            public int GetStarCount()
+            public int GetStageId()
             {
-                return starCount;
+                return stageId;
             }
 
-            internal void SetStarCount(int value)
+            internal void SetStageId(int value)
             {
-                this.starCount = value;
+                this.stageId = value;
             }
 
             public bool IsFinished()
@@ -89,76 +89,76 @@ namespace Activities
                 this.rewardPending = value;
             }
 
-            public int GetRankValue()
+            public int GetScore()
             {
-                return rankValue;
+                return score;
             }
 
-            internal void SetRankValue(int value)
+            internal void SetScore(int value)
             {
-                this.rankValue = value;
+                this.score = value;
             }
 
-            public int GetGradeValue()
+            public int GetRank()
             {
-                return gradeValue;
+                return rank;
             }
 
-            internal void SetGradeValue(int value)
+            internal void SetRank(int value)
             {
-                this.gradeValue = value;
+                this.rank = value;
             }
 
 
 
-            public int GetComboCount()
+            public int GetGrade()
             {
-                return comboCount;
+                return grade;
             }
 
-            internal void SetComboCount(int value)
+            internal void SetGrade(int value)
             {
-                this.comboCount = value;
+                this.grade = value;
             }
 
-            public int GetKillCount()
+            public int GetResultGrade()
             {
-                return killCount;
+                return resultGrade;
             }
 
-            internal void SetKillCount(int value)
+            internal void SetResultGrade(int value)
             {
-                this.killCount = value;
+                this.resultGrade = value;
             }
 
-            public int GetMissCount()
+            public int GetAwardItemId()
             {
-                return missCount;
+                return awardItemId;
             }
 
-            internal void SetMissCount(int value)
+            internal void SetAwardItemId(int value)
             {
-                this.missCount = value;
+                this.awardItemId = value;
             }
 
-            public int GetPerfectCount()
+            public int GetAwardItemCount()
             {
-                return perfectCount;
+                return awardItemCount;
             }
 
-            internal void SetPerfectCount(int value)
+            internal void SetAwardItemCount(int value)
             {
-                this.perfectCount = value;
+                this.awardItemCount = value;
             }
 
-            public int GetEnergySpent()
+            public int GetMoney()
             {
-                return energySpent;
+                return money;
             }
 
-            internal void SetEnergySpent(int value)
+            internal void SetMoney(int value)
             {
-                this.energySpent = value;
+                this.money = value;
             }
 
             public int GetDropCount()
@@ -171,33 +171,24 @@ namespace Activities
                 this.dropCount = value;
             }
 
-            public int GetReviveCount()
+            public int GetExp()
             {
-                return reviveCount;
+                return exp;
             }
 
-            internal void SetReviveCount(int value)
+            internal void SetExp(int value)
             {
-                this.reviveCount = value;
+                this.exp = value;
             }
 
             public bool HasEarnedStars()
             {
-                return IsFinished() && GetComboCount() > 0;
+                return IsFinished() && GetGrade() > 0;
             }
 
-            // The result screens read the stage id, award item, its count, money, exp and the
-            // finished flag under these names.
-            public int b() { return starCount; }
-            public int j() { return missCount; }
-            public int k() { return perfectCount; }
-            public int l() { return energySpent; }
-            public int n() { return reviveCount; }
-            public bool o() { return finished; }
-
             /// <summary>
-            /// Combo count and kill count are set to -1 to mean no result yet, so HasEarnedStars
-            /// stays false until a finish sets a combo count of 0 or more.
+            /// Grade and result grade are set to -1 to mean no result yet, so HasEarnedStars
+            /// stays false until a finish sets a grade of 0 or more.
             /// </summary>
             internal void ResetSession()
             {
@@ -206,11 +197,11 @@ namespace Activities
                 challengeRoles.Clear();
                 stageRanks.Clear();
                 this.SetRewardPending(false);
-                this.SetComboCount(-1);
-                this.SetRankValue(0);
-                this.SetGradeValue(0);
+                this.SetGrade(-1);
+                this.SetScore(0);
+                this.SetRank(0);
                 gameScores.Clear();
-                this.SetKillCount(-1);
+                this.SetResultGrade(-1);
             }
         }
         public class ChallengeEntry
@@ -544,8 +535,8 @@ namespace Activities
             return true;
         }
         /// <summary>
-        /// Resets the session, then stores the stage id in the star count field, which later
-        /// handlers compare against incoming stage ids.
+        /// Resets the session, then stores the stage id in it, which later handlers compare
+        /// against incoming stage ids.
         /// </summary>
         public void HandleStageStart(int stageId)
         {
@@ -556,7 +547,7 @@ namespace Activities
                 RoomState.GetInstance().SetGameMode(subChapterTemplate.game_mode);
             }
             this.GetSession().ResetSession();
-            this.GetSession().SetStarCount(stageId);
+            this.GetSession().SetStageId(stageId);
             Debug.Log("OnStartStage:" + stageId);
         }
 
@@ -658,7 +649,7 @@ namespace Activities
                         is_passed = ((byte)p1.results[i] == 1)
                     };
                 }
-                this.GetSession().SetKillCount(p1.grade);
+                this.GetSession().SetResultGrade(p1.grade);
             }
         }
         /// <summary>
@@ -754,15 +745,14 @@ namespace Activities
             }
         }
         /// <summary>
-        /// Stores the local player's rank on the sub-stage. The session's rank list and grade value
-        /// are filled only when this stage is the one held in the session's star count field, which
-        /// HandleStageStart sets to the stage id.
+        /// Stores the local player's rank on the sub-stage. The session's rank list and rank are
+        /// filled only when this stage is the session's stage id, which HandleStageStart sets.
         /// </summary>
         public void HandleStageRanks(int stageId, LANRAREL.Common.RpcDataVector<GStageRank> ranks)
         {
             StageManager.SubStageState subStage = this.GetSubStageState(stageId);
             bool flag = false;
-            bool flag2 = this.GetSession().GetStarCount() == stageId;
+            bool flag2 = this.GetSession().GetStageId() == stageId;
             if (subStage != null)
             {
                 foreach (GStageRank current in ranks)
@@ -772,7 +762,7 @@ namespace Activities
                         subStage.rank = current.rank;
                         if (flag2)
                         {
-                            this.GetSession().SetGradeValue(current.rank);
+                            this.GetSession().SetRank(current.rank);
                         }
                         flag = true;
                     }
@@ -799,14 +789,14 @@ namespace Activities
         }
         public void HandleStageExit(int stageId)
         {
-            // The session is matched against the id stored by HandleStageStart. Grade and combo
+            // The session is matched against the id stored by HandleStageStart. Rank and grade
             // are set to -1 so HasEarnedStars reports false for an exit.
-            if (stageId == this.GetSession().GetStarCount())
+            if (stageId == this.GetSession().GetStageId())
             {
                 this.GetSession().SetFinished(true);
                 this.GetSession().SetRankLoaded(true);
-                this.GetSession().SetGradeValue(-1);
-                this.GetSession().SetComboCount(-1);
+                this.GetSession().SetRank(-1);
+                this.GetSession().SetGrade(-1);
             }
             this.Notify(this.stageEntered, stageId);
             // Compares elapsed time with the player id. stageFinished fires only when these happen
@@ -892,15 +882,15 @@ namespace Activities
                 Debug.Log("OnFinishSubchapterError: substage " + stageid + " info not found!");
                 return;
             }
-            if (stageid == this.GetSession().GetStarCount())
+            if (stageid == this.GetSession().GetStageId())
             {
                 this.GetSession().SetFinished(true);
-                this.GetSession().SetComboCount(grade);
-                this.GetSession().SetRankValue(score);
-                this.GetSession().SetReviveCount(p1.exp);
-                this.GetSession().SetEnergySpent(p1.money);
-                this.GetSession().SetMissCount(p1.itemid);
-                this.GetSession().SetPerfectCount(p1.itemnum);
+                this.GetSession().SetGrade(grade);
+                this.GetSession().SetScore(score);
+                this.GetSession().SetExp(p1.exp);
+                this.GetSession().SetMoney(p1.money);
+                this.GetSession().SetAwardItemId(p1.itemid);
+                this.GetSession().SetAwardItemCount(p1.itemnum);
                 this.GetSession().SetDropCount(0);
             }
             if (RoomState.GetInstance().GetRoomKind() != PlayerRole.a && subStage.isCleared)
@@ -955,7 +945,7 @@ namespace Activities
             {
                 PlayerGuideManager2.GetInstance().FinishGuidesOfKind(PlayerGuideManager2.GuideStatusKind.Career);
             }
-            if (p1.stageid == this.GetSession().GetStarCount())
+            if (p1.stageid == this.GetSession().GetStageId())
             {
                 this.GetSession().SetRankLoaded(true);
                 foreach (RoleIdAndName item in p1.challenge_roles)

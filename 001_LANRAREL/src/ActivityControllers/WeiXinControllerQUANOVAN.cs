@@ -94,7 +94,7 @@ namespace ActivityControllers
 		public void IsReady()
 		{
 			if (restorePending)
-				SetProgress(-1, -1, global::Activities.StageManager.GetInstance().GetSession().b());
+				SetProgress(-1, -1, global::Activities.StageManager.GetInstance().GetSession().GetStageId());
 		}
 		public void HideAll()
 		{
@@ -114,7 +114,7 @@ namespace ActivityControllers
 			// and the selection is rebuilt from the session's teaching stage.
 			if (restorePending)
 			{
-				SetProgress(-1, -1, global::Activities.StageManager.GetInstance().GetSession().b());
+				SetProgress(-1, -1, global::Activities.StageManager.GetInstance().GetSession().GetStageId());
 			}
 			else
 			{
@@ -266,7 +266,7 @@ namespace ActivityControllers
             // Moves on to the next substage only when there is one (id above zero) and the session
             // allows it; otherwise the selection stays on the finished stage.
             var n = global::Activities.StageManager.GetInstance().GetNextSubStageId(i, 1);
-			if (n > 0 && global::Activities.StageManager.GetInstance().GetSession().o())
+			if (n > 0 && global::Activities.StageManager.GetInstance().GetSession().IsFinished())
 				SetProgress(-1, -1, n);
 		}
 		/// <summary>
@@ -966,7 +966,7 @@ namespace ActivityControllers
             if(restorePending)
             {
                 UnityEngine.Debug.Log("Restored finish notify!");
-                OnStageFinished(global::Activities.StageManager.GetInstance().GetSession().b());
+                OnStageFinished(global::Activities.StageManager.GetInstance().GetSession().GetStageId());
             }
         }
         private void OnSubchapterShown(UnityEngine.Component component)

@@ -28,7 +28,7 @@ namespace ListItems
 			bScoreListShow = false;
 			if(global::Gameplay.RoomState.GetInstance().GetRoomKind() != global::Gameplay.PlayerRole.d &&
 				global::Gameplay.RoomState.GetInstance().GetRoomKind() != global::Gameplay.PlayerRole.a &&
-				global::Activities.StageManager.GetInstance().GetSession().o())
+				global::Activities.StageManager.GetInstance().GetSession().IsFinished())
 			{
 				var target = UIControllerManager.GetUIController<CareerAwardController> ("UICareerCompleteAwardController");
 				target.StartRoutine();

@@ -23,7 +23,7 @@ namespace ListItems
 		{
 			bScoreListShow = false;
 			// The award is shown only in room kind c when the session reports completion.
-			if(global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c && global::Activities.StageManager.GetInstance().GetSession().o())
+			if(global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c && global::Activities.StageManager.GetInstance().GetSession().IsFinished())
 			{
 				var target = UIControllerManager.GetUIController<CareerAwardController> ("UICareerCompleteAwardController");
 				target.StartRoutine();

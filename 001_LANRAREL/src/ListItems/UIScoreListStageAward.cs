@@ -309,7 +309,7 @@ public class UIScoreListStageAward : MBDlgBase
                 }
                 else if (RoomState.GetInstance().IsActiveGame())
                 {
-                    var subchapterData = StageManager.GetInstance().GetSubChapterTemplate(StageManager.GetInstance().GetSession().b());
+                    var subchapterData = StageManager.GetInstance().GetSubChapterTemplate(StageManager.GetInstance().GetSession().GetStageId());
                     var itemConfig = Metadata.Config.Item<ItemBagConfig>();
 
                     int[] orders = new int[subchapterData.award_items.Length];
@@ -331,7 +331,7 @@ public class UIScoreListStageAward : MBDlgBase
                         data.NameColor = ColorHelper.ToColor(template.name_color);
                         data.IsMine = false;
                         data.NameColor = ColorHelper.ToColor(template.name_color);
-                        if (subchapterData.award_items[temp] == StageManager.GetInstance().GetSession().j() && data.ItemCount == StageManager.GetInstance().GetSession().k())
+                        if (subchapterData.award_items[temp] == StageManager.GetInstance().GetSession().GetAwardItemId() && data.ItemCount == StageManager.GetInstance().GetSession().GetAwardItemCount())
                         {
                             choicedTo = i;
                         }
@@ -377,7 +377,7 @@ public class UIScoreListStageAward : MBDlgBase
         }
         else if (RoomState.GetInstance().IsActiveGame())
         {
-            var subchapterData = StageManager.GetInstance().GetSubChapterTemplate(StageManager.GetInstance().GetSession().b());
+            var subchapterData = StageManager.GetInstance().GetSubChapterTemplate(StageManager.GetInstance().GetSession().GetStageId());
             if (subchapterData != null) awardNum = subchapterData.award_items.Length;
         }
 
@@ -414,8 +414,8 @@ public class UIScoreListStageAward : MBDlgBase
                 }
                 else if (RoomState.GetInstance().IsActiveGame())
                 {
-                    _labelGameCoin.text = StageManager.GetInstance().GetSession().l().ToString();
-                    _labelExp.text = StageManager.GetInstance().GetSession().n().ToString();
+                    _labelGameCoin.text = StageManager.GetInstance().GetSession().GetMoney().ToString();
+                    _labelExp.text = StageManager.GetInstance().GetSession().GetExp().ToString();
                 }
                 break;
             default:
