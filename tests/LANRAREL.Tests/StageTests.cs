@@ -228,7 +228,7 @@ namespace LANRAREL.Tests
 					stages.GetSubChapterTemplate(1202).musicId, new StageCurrentNotify { stageid = 1202 }, stageResult,
 					stageFinish, () => UIControllerManager
 						.GetUIController<SingleScoreListController>("UISingleStageScoreListController").StartRoutine());
-				Assert.True(stages.IsStageCleared(1202));
+				Assert.True(stages.IsStageUnlocked(1202));
 				Assert.Equal(2, stages.GetStageGrade(1202));
 				Assert.Equal(400, stages.GetBestScore(1202));
 				Assert.True(stages.GetBadgeCount(SubChapterTemplate.BadgeType.Normal) > badges);

@@ -229,23 +229,23 @@ namespace Activities
             public int lastScore;
             public int rank;
             public int grade;
-            public bool isCleared = false;
+            public bool isUnlocked = false;
             public bool isHidden = false;
             public List<StageManager.ChallengeEntry> rewards = new List<StageManager.ChallengeEntry>();
 
             /// <summary>
-            /// Only the first visible sub-stage of the first chapter starts cleared, so every stage
-            /// tree is always entered through its opening stage.
+            /// Only the first visible sub-stage of the first chapter starts unlocked, so every
+            /// stage tree is always entered through its opening stage.
             /// </summary>
             public void ResetSubStage()
             {
                 if (this.subIndex == 0 && this.chapterState.chapterIndex == 0 && !this.isHidden)
                 {
-                    this.isCleared = true;
+                    this.isUnlocked = true;
                 }
                 else
                 {
-                    this.isCleared = false;
+                    this.isUnlocked = false;
                 }
                 this.grade = 0;
                 this.rank = 0;
@@ -263,18 +263,18 @@ namespace Activities
             public List<StageManager.SubStageState> visibleSubStates;
             public List<StageManager.SubStageState> hiddenSubStates;
 
-            public bool HasClearedSubStage()
+            public bool HasUnlockedSubStage()
             {
                 foreach (StageManager.SubStageState subStage in this.visibleSubStates)
                 {
-                    if (subStage.isCleared)
+                    if (subStage.isUnlocked)
                     {
                         return true;
                     }
                 }
                 foreach (StageManager.SubStageState hiddenSubStage in this.hiddenSubStates)
                 {
-                    if (hiddenSubStage.isCleared)
+                    if (hiddenSubStage.isUnlocked)
                     {
                         return true;
                     }
@@ -302,11 +302,11 @@ namespace Activities
             public List<StageManager.ChapterState> hiddenChapters;
             public bool isExtra = false;
 
-            public bool HasClearedChapter()
+            public bool HasUnlockedChapter()
             {
                 foreach (StageManager.ChapterState chapter in this.normalChapters)
                 {
-                    if (chapter.HasClearedSubStage())
+                    if (chapter.HasUnlockedSubStage())
                     {
                         return true;
                     }
@@ -335,7 +335,7 @@ namespace Activities
         private StageManager.StageIdHandler stageEntered;
         private StageManager.StageIdHandler stageProgress;
         private StageManager.StageIdHandler stageFinished;
-        private StageManager.StageIdHandler stageCompleted;
+        private StageManager.StageIdHandler stageUnlocked;
         private StageManager.StageIdHandler badgeChanged;
         private StageManager.StageIdHandler scoreImproved;
         private StageManager.StageIdHandler dataRefreshed;
@@ -383,13 +383,13 @@ namespace Activities
         {
             this.stageFinished -= handler;
         }
-        public void AddStageCompletedListener(StageManager.StageIdHandler handler)
+        public void AddStageUnlockedListener(StageManager.StageIdHandler handler)
         {
-            this.stageCompleted += handler;
+            this.stageUnlocked += handler;
         }
-        public void RemoveStageCompletedListener(StageManager.StageIdHandler handler)
+        public void RemoveStageUnlockedListener(StageManager.StageIdHandler handler)
         {
-            this.stageCompleted -= handler;
+            this.stageUnlocked -= handler;
         }
         public void AddBadgeChangedListener(StageManager.StageIdHandler handler)
         {
@@ -558,11 +558,11 @@ namespace Activities
         }
 
         /// <summary>
-        /// Walks opened stages and chapters in order and returns the last cleared sub-stage before
-        /// the first uncleared one. It returns 0 if the very first one is uncleared, and 1 if all
-        /// are cleared.
+        /// Walks opened stages and chapters in order and returns the last unlocked sub-stage before
+        /// the first locked one. It returns 0 if the very first one is locked, and 1 if all are
+        /// unlocked.
         /// </summary>
-        public int FindFirstUnclearedStage()
+        public int FindLastUnlockedStage()
         {
             int num = 0;
             foreach (int stageId in this.EnumerateMainStageIds(false, true))
@@ -571,7 +571,7 @@ namespace Activities
                 {
                     foreach (int current2 in this.EnumerateSubStageIds(current, false, false))
                     {
-                        if (this.IsStageCleared(current2))
+                        if (this.IsStageUnlocked(current2))
                         {
                             num = current2;
                         }
@@ -661,11 +661,11 @@ namespace Activities
         {
             this.SetSyncing(true);
             ResetProgress();
-            // Unlocked hidden stages are marked cleared first. Passed stages then apply their
+            // Unlocked hidden stages are marked unlocked first. Passed stages then apply their
             // scores and grades, and unlock the next visible sub-stage.
             foreach (LANRAREL.Rpcdata.Integer current in p1.stage_info.unlocked_hide_stages)
             {
-                this.MarkStageCleared(current.value);
+                this.UnlockStage(current.value);
             }
             foreach (LANRAREL.Rpcdata.Stage current2 in p1.stage_info.passed_stages)
             {
@@ -680,7 +680,7 @@ namespace Activities
                         // pending id is held, so a later one overwrites an earlier one.
                         if (this.GetUnlockRequirements(num).Count == 0)
                         {
-                            this.MarkStageCleared(num);
+                            this.UnlockStage(num);
                         }
                         else
                         {
@@ -731,16 +731,16 @@ namespace Activities
         {
             if (this.pendingStageId >= 0 && this.GetUnlockRequirements(this.pendingStageId).Count == 0)
             {
-                this.MarkStageCleared(this.pendingStageId);
+                this.UnlockStage(this.pendingStageId);
                 this.pendingStageId = -1;
             }
             foreach (KeyValuePair<int, StageManager.ChapterState> current in this.chapters)
             {
                 // Chapters with no visible sub-stages are skipped, which avoids indexing [0] on an
                 // empty list.
-                if (current.Value != null && current.Value.visibleSubStates != null && current.Value.visibleSubStates.Count > 0 && !current.Value.visibleSubStates[0].isCleared && this.GetUnlockRequirements(current.Value.visibleSubStates[0].template.id).Count == 0)
+                if (current.Value != null && current.Value.visibleSubStates != null && current.Value.visibleSubStates.Count > 0 && !current.Value.visibleSubStates[0].isUnlocked && this.GetUnlockRequirements(current.Value.visibleSubStates[0].template.id).Count == 0)
                 {
-                    this.MarkStageCleared(current.Value.visibleSubStates[0].template.id);
+                    this.UnlockStage(current.Value.visibleSubStates[0].template.id);
                 }
             }
         }
@@ -893,7 +893,7 @@ namespace Activities
                 this.GetSession().SetAwardItemCount(p1.itemnum);
                 this.GetSession().SetDropCount(0);
             }
-            if (RoomState.GetInstance().GetRoomKind() != PlayerRole.a && subStage.isCleared)
+            if (RoomState.GetInstance().GetRoomKind() != PlayerRole.a && subStage.isUnlocked)
             {
                 if (!this.IsSyncing())
                 {
@@ -914,7 +914,7 @@ namespace Activities
                         {
                             if (this.GetUnlockRequirements(num).Count == 0)
                             {
-                                this.MarkStageCleared(num);
+                                this.UnlockStage(num);
                             }
                             else
                             {
@@ -936,7 +936,7 @@ namespace Activities
         /// </summary>
         public void HandleStageFinishRank(LANRAREL.StageFinishRankNotify p1)
         {
-            if (RoomState.GetInstance().GetRoomKind() == PlayerRole.a || !this.IsStageCleared(p1.stageid))
+            if (RoomState.GetInstance().GetRoomKind() == PlayerRole.a || !this.IsStageUnlocked(p1.stageid))
             {
                 return;
             }
@@ -958,19 +958,19 @@ namespace Activities
         }
 
         /// <summary>
-        /// stageCompleted fires only on the first transition to cleared. stageProgress fires on
-        /// every call, even when the stage was already cleared.
+        /// stageUnlocked fires only on the first transition to unlocked. stageProgress fires on
+        /// every call, even when the stage was already unlocked.
         /// </summary>
-        public void MarkStageCleared(int stageId)
+        public void UnlockStage(int stageId)
         {
             StageManager.SubStageState subStage = this.GetSubStageState(stageId);
             if (subStage != null)
             {
-                if (!subStage.isCleared)
+                if (!subStage.isUnlocked)
                 {
-                    this.Notify(this.stageCompleted, subStage.template.id);
+                    this.Notify(this.stageUnlocked, subStage.template.id);
                 }
-                subStage.isCleared = true;
+                subStage.isUnlocked = true;
                 this.Notify(this.stageProgress, subStage.template.id);
                 if (!this.IsSyncing())
                 {
@@ -978,10 +978,10 @@ namespace Activities
                 }
             }
         }
-        public bool IsStageCleared(int stageId)
+        public bool IsStageUnlocked(int stageId)
         {
             StageManager.SubStageState subStage = this.GetSubStageState(stageId);
-            return subStage != null && subStage.isCleared;
+            return subStage != null && subStage.isUnlocked;
         }
 
         /// <summary>
@@ -993,10 +993,10 @@ namespace Activities
             StageManager.SubStageState subStage = this.GetSubStageState(stageId);
             return subStage.grade > 0;
         }
-        public bool IsChapterCleared(int chapterId)
+        public bool IsChapterUnlocked(int chapterId)
         {
             StageManager.ChapterState chapter = this.GetChapterState(chapterId);
-            return chapter != null && chapter.HasClearedSubStage();
+            return chapter != null && chapter.HasUnlockedSubStage();
         }
         public bool AreSubStagesCleared(int chapterId, bool hidden)
         {
@@ -1105,10 +1105,10 @@ namespace Activities
             }
             return text;
         }
-        public bool IsMainStageCleared(int stageId)
+        public bool IsMainStageUnlocked(int stageId)
         {
             StageManager.StageState stage = this.GetStageState(stageId);
-            return stage != null && stage.HasClearedChapter();
+            return stage != null && stage.HasUnlockedChapter();
         }
         public bool AreStageChaptersCleared(int stageId, bool hidden, bool hiddenSubStages)
         {
@@ -1148,7 +1148,7 @@ namespace Activities
             return string.Format(chapter_name_format, chapter.chapterIndex + 1);
         }
 
-        public int CountClearableChapters(int stageId, bool hidden, bool hiddenSubStages)
+        public int CountClearedChapters(int stageId, bool hidden, bool hiddenSubStages)
         {
             StageManager.StageState stage = this.GetStageState(stageId);
             if (stage == null)
@@ -1374,7 +1374,7 @@ namespace Activities
                 }
                 record.mode = subStage.template.game_mode;
                 record.rank = subStage.grade;
-                record.isFavorite = subStage.isCleared;
+                record.isFavorite = subStage.isUnlocked;
                 record.Title = subStage.template.name;
                 record.goodCount = subStage.rank;
                 record.missCount = subStage.bestScore;
@@ -1635,7 +1635,7 @@ namespace Activities
         }
 
         /// <summary>
-        /// With opened set, only the cleared sub-stages, the ones a player may enter.
+        /// With opened set, only the unlocked sub-stages, the ones a player may enter.
         /// </summary>
         private IEnumerator<int> CreateSubStageIdEnumerator(int chapterId, bool hidden, bool opened)
         {
@@ -1646,7 +1646,7 @@ namespace Activities
             }
             foreach (StageManager.SubStageState subStage in (hidden ? chapter.hiddenSubStates : chapter.visibleSubStates))
             {
-                if (!opened || subStage.isCleared)
+                if (!opened || subStage.isUnlocked)
                 {
                     yield return subStage.template.id;
                 }
@@ -1798,7 +1798,7 @@ namespace Activities
             }
             foreach (StageManager.ChapterState chapter in (hidden ? stage.hiddenChapters : stage.normalChapters))
             {
-                if (!opened || chapter.HasClearedSubStage())
+                if (!opened || chapter.HasUnlockedSubStage())
                 {
                     yield return chapter.chapterTemplate.id;
                 }
@@ -1840,7 +1840,7 @@ namespace Activities
         {
             foreach (StageManager.StageState stage in (hidden ? this.extraStages : this.mainStages))
             {
-                if (!opened || stage.HasClearedChapter())
+                if (!opened || stage.HasUnlockedChapter())
                 {
                     yield return stage.stageTemplate.id;
                 }
@@ -2133,8 +2133,8 @@ namespace Activities
                         stage.normalChapters.Add(chapter);
                     }
                 }
-                // Applies the default cleared state straight after building. Only sub-stage 0 of
-                // chapter 0 that is not hidden starts cleared, so the first stage of every stage
+                // Applies the default unlocked state straight after building. Only sub-stage 0 of
+                // chapter 0 that is not hidden starts unlocked, so the first stage of every stage
                 // tree is playable.
                 stage.ResetStage();
             }

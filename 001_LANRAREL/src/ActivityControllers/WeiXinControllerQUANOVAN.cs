@@ -20,7 +20,7 @@ namespace ActivityControllers
 		{
 			UIControllerManager.AddUIController(new ChapterShopController("UIChapterShopController"));
 			global::Activities.StageManager.GetInstance().AddStageFinishedListener(new global::Activities.StageManager.StageIdHandler(OnStageFinished));
-			global::Activities.StageManager.GetInstance().AddStageCompletedListener(new global::Activities.StageManager.StageIdHandler(OnStageStateChanged));
+			global::Activities.StageManager.GetInstance().AddStageUnlockedListener(new global::Activities.StageManager.StageIdHandler(OnStageStateChanged));
 			global::Activities.StageManager.GetInstance().AddStageProgressListener(new global::Activities.StageManager.StageIdHandler(RefreshSubchapter));
 			global::Activities.StageManager.GetInstance().AddDataRefreshedListener(new global::Activities.StageManager.StageIdHandler(OnEnergyChanged));
 			global::Activities.StageManager.GetInstance().AddScoreImprovedListener(new global::Activities.StageManager.StageIdHandler(OnCommonInfoChanged));
@@ -34,7 +34,7 @@ namespace ActivityControllers
 			// with standard C# delegate equality two delegates over the same method and target
 			// compare equal, so this detaches the handlers added in the constructor.
 			global::Activities.StageManager.GetInstance().RemoveStageFinishedListener(new global::Activities.StageManager.StageIdHandler(OnStageFinished));
-			global::Activities.StageManager.GetInstance().RemoveStageCompletedListener(new global::Activities.StageManager.StageIdHandler(OnStageStateChanged));
+			global::Activities.StageManager.GetInstance().RemoveStageUnlockedListener(new global::Activities.StageManager.StageIdHandler(OnStageStateChanged));
 			global::Activities.StageManager.GetInstance().RemoveStageProgressListener(new global::Activities.StageManager.StageIdHandler(RefreshSubchapter));
 			global::Activities.StageManager.GetInstance().RemoveDataRefreshedListener(new global::Activities.StageManager.StageIdHandler(OnEnergyChanged));
 			global::Activities.StageManager.GetInstance().RemoveScoreImprovedListener(new global::Activities.StageManager.StageIdHandler(OnCommonInfoChanged));
@@ -373,14 +373,14 @@ namespace ActivityControllers
 					if (p.Id == stageId)
 					{
 						// Badges are recomputed only when the grade changes; best score and
-						// cleared state are refreshed every time.
+						// unlocked state are refreshed every time.
 						if (p.Grade != global::Activities.StageManager.GetInstance().GetStageGrade(stageId))
 						{
 							p.Grade = global::Activities.StageManager.GetInstance().GetStageGrade(stageId);
 							p.Badges = global::Activities.StageManager.GetInstance().GetGradeBadges(stageId, p.Grade, 3);
 						}
 						p.Price = global::Activities.StageManager.GetInstance().GetBestScore(stageId);
-						p.IsUnlocked = global::Activities.StageManager.GetInstance().IsStageCleared(stageId);
+						p.IsUnlocked = global::Activities.StageManager.GetInstance().IsStageUnlocked(stageId);
 						p.Refresh();
 						break;
 					}
@@ -393,9 +393,9 @@ namespace ActivityControllers
 
 		public bool IsMultiplayerAvailable()
 		{
-			// Besides a multiplayer-enabled, cleared stage, this needs either a world that is not
+			// Besides a multiplayer-enabled, unlocked stage, this needs either a world that is not
 			// the wait room, or a room kind equal to PlayerRole.c.
-			return IsSubchapterMultiplayer() && global::Activities.StageManager.GetInstance().IsStageCleared(CurrentSubchapter()) && (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.WaitRoom || global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c);
+			return IsSubchapterMultiplayer() && global::Activities.StageManager.GetInstance().IsStageUnlocked(CurrentSubchapter()) && (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.WaitRoom || global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c);
 		}
 		public int GetEnergyCost()
 		{
@@ -403,7 +403,7 @@ namespace ActivityControllers
 		}
 		public bool CanEnterSubchapter()
 		{
-			return global::Activities.StageManager.GetInstance().IsStageCleared(CurrentSubchapter()) && (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.WaitRoom || global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c);
+			return global::Activities.StageManager.GetInstance().IsStageUnlocked(CurrentSubchapter()) && (global::Gameplay.WorldBase.Current().WorldType() != Metadata.WorldType.WaitRoom || global::Gameplay.RoomState.GetInstance().GetRoomKind() == global::Gameplay.PlayerRole.c);
 		}
 
 		public void ShowPlayerMenu(long playerId, Gender gender, string name)
@@ -735,10 +735,10 @@ namespace ActivityControllers
 			foreach (var subchapterId in global::Activities.StageManager.GetInstance().EnumerateChapterStageIds(currentSection, false, false))
 			{
 				// The first chapter listed is the default. It is replaced by the last chapter that
-				// is cleared but still has uncleared substages.
+				// is unlocked but still has uncleared substages.
 				if (firstLock < 0)
 					firstLock = subchapterId;
-				if (global::Activities.StageManager.GetInstance().IsChapterCleared(subchapterId) && !global::Activities.StageManager.GetInstance().AreSubStagesCleared(subchapterId, false))
+				if (global::Activities.StageManager.GetInstance().IsChapterUnlocked(subchapterId) && !global::Activities.StageManager.GetInstance().AreSubStagesCleared(subchapterId, false))
 				{
 					firstAvailable = subchapterId;
 					availableExist = true;
@@ -749,7 +749,7 @@ namespace ActivityControllers
 					Name = chapter == null ? subchapterId.ToString() : chapter.name,
 					CoverPath = chapter == null ? subchapterId.ToString() : chapter.cover_path,
 					IsCompleted = global::Activities.StageManager.GetInstance().AreSubStagesCleared(subchapterId, false),
-					IsLocked = !global::Activities.StageManager.GetInstance().IsChapterCleared(subchapterId),
+					IsLocked = !global::Activities.StageManager.GetInstance().IsChapterUnlocked(subchapterId),
 					Description = global::Activities.StageManager.GetInstance().GetChapterName(subchapterId),
 					OpenLowestLevel = global::Activities.StageManager.GetInstance().GetSubChapterTemplate(global::Activities.StageManager.GetInstance().GetSubStageId(subchapterId, 0, false)).open_lowest_level
 				});
@@ -775,7 +775,7 @@ namespace ActivityControllers
 				{
 					Id = stageId,
                     Name = stageInfo == null ? stageId.ToString() : stageInfo.name,
-					IsUnlocked = global::Activities.StageManager.GetInstance().IsStageCleared(stageId),
+					IsUnlocked = global::Activities.StageManager.GetInstance().IsStageUnlocked(stageId),
 					Price = global::Activities.StageManager.GetInstance().GetBestScore(stageId),
 					Grade = global::Activities.StageManager.GetInstance().GetStageGrade(stageId),
 					Badges = global::Activities.StageManager.GetInstance().GetGradeBadges(stageId, global::Activities.StageManager.GetInstance().GetStageGrade(stageId), 3),
@@ -791,9 +791,9 @@ namespace ActivityControllers
 				if (firstLock == null)
 					firstLock = p;
 
-				// firstValid ends up as the last cleared substage; allComplete is set when any
-				// substage is not cleared, so the default moves to firstValid only in that case.
-				if (global::Activities.StageManager.GetInstance().IsStageCleared(stageId))
+				// firstValid ends up as the last unlocked substage; allComplete is set when any
+				// substage is not unlocked, so the default moves to firstValid only in that case.
+				if (global::Activities.StageManager.GetInstance().IsStageUnlocked(stageId))
 				{
 					firstValid = p;
                 }

@@ -199,9 +199,9 @@ namespace Gameplay
 				// A subchapter of zero or less skips the career check entirely.
 				if (careerStatus.subchapter > 0)
 				{
-					// isopen must equal the cleared state, so isopen=false requires the stage not
-					// to be cleared.
-					if (careerStatus.isopen != global::Activities.StageManager.GetInstance().IsStageCleared(careerStatus.subchapter))
+					// isopen must equal the unlocked state, so isopen=false requires the stage not
+					// to be unlocked.
+					if (careerStatus.isopen != global::Activities.StageManager.GetInstance().IsStageUnlocked(careerStatus.subchapter))
 					{
 						return false;
 					}
