@@ -332,7 +332,7 @@ namespace Activities
         private int notDrawRewardCount;
         private int maxEnergy;
         private static StageManager instance;
-        private StageManager.StageIdHandler stageEntered;
+        private StageManager.StageIdHandler stageEnded;
         private StageManager.StageIdHandler stageProgress;
         private StageManager.StageIdHandler stageFinished;
         private StageManager.StageIdHandler stageUnlocked;
@@ -359,13 +359,13 @@ namespace Activities
         {
             BuildStageTree();
         }
-        public void AddStageEnteredListener(StageManager.StageIdHandler handler)
+        public void AddStageEndedListener(StageManager.StageIdHandler handler)
         {
-            this.stageEntered += handler;
+            this.stageEnded += handler;
         }
-        public void RemoveStageEnteredListener(StageManager.StageIdHandler handler)
+        public void RemoveStageEndedListener(StageManager.StageIdHandler handler)
         {
-            this.stageEntered -= handler;
+            this.stageEnded -= handler;
         }
         public void AddStageProgressListener(StageManager.StageIdHandler handler)
         {
@@ -798,7 +798,7 @@ namespace Activities
                 this.GetSession().SetRank(-1);
                 this.GetSession().SetGrade(-1);
             }
-            this.Notify(this.stageEntered, stageId);
+            this.Notify(this.stageEnded, stageId);
             // Compares elapsed time with the player id. stageFinished fires only when these happen
             // to be equal.
             if (this.GetSession().GetElapsedTime() == LocalPlayer.GetInstance().GetId())
@@ -924,7 +924,7 @@ namespace Activities
                     }
                 }
             }
-            this.Notify(this.stageEntered, stageid);
+            this.Notify(this.stageEnded, stageid);
             if (RoomState.GetInstance().GetRoomKind() != PlayerRole.a)
             {
                 this.Notify(this.stageResult, stageid, p1.itemid);
