@@ -56,7 +56,7 @@ public class UIScoreListStarArena : MBDlgBase
 		ArenaManager.ArenaProgress res = ArenaManager.GetInstance ().Progress;
 		// Chooses which medal's name label gets the star set name; this must run before
 		// OnShowDialog writes to _labelName.
-		if (res.IsEnteredWithEntries ())
+		if (res.HasEarnedStars ())
 		{
 			_labelName = _labelSuccessStarName;
 		}
@@ -75,7 +75,7 @@ public class UIScoreListStarArena : MBDlgBase
 		ArenaManager.ArenaProgress gameRes = ArenaManager.GetInstance ().Progress;
 		ArenaManager.GetInstance () ;
 
-		Metadata.StarSetTemplate t = ArenaManager.GetInstance ().GetStarSetTemplate (gameRes.Level);
+		Metadata.StarSetTemplate t = ArenaManager.GetInstance ().GetStarSetTemplate (gameRes.ArenaId);
 		if (t != null)
 			_labelName.text = t.name;
 		else
@@ -83,7 +83,7 @@ public class UIScoreListStarArena : MBDlgBase
 
 		_goFailGfx.SetActive (false);
 		_goSuccessGfx.SetActive (false);
-		if (gameRes.IsEnteredWithEntries ())
+		if (gameRes.HasEarnedStars ())
 		{
 			_goSuccessGfx.SetActive (true);
 		}
@@ -94,7 +94,7 @@ public class UIScoreListStarArena : MBDlgBase
 
 		if (GetDlgItem("medals_success/Label_starLv") != null)
 			NGUITools.SetActive(GetDlgItem("medals_success/Label_starLv"), true);
-		_labelSuccessLev.text = "LV" + gameRes.LastRank.ToString();
+		_labelSuccessLev.text = "LV" + gameRes.ResultGrade.ToString();
 
 		if (gameRes.GameScores.Count > 0)
 		{
@@ -110,7 +110,7 @@ public class UIScoreListStarArena : MBDlgBase
 				NGUITools.SetActive(GetDlgItem("medals_success/Label_scoreTitle"), true);
 			
 
-			_labelScore.text = gameRes.Attempts.ToString();
+			_labelScore.text = gameRes.Score.ToString();
 		}
 
 

@@ -50,13 +50,13 @@ namespace LANRAREL.Tests
 
 			HandOnTests.Receive(new ArenaCurrentNotify { arenaid = 7 });
 			Assert.Equal(7, arenas.CurrentArenaId);
-			Assert.Equal(7, arenas.Progress.Level);
+			Assert.Equal(7, arenas.Progress.ArenaId);
 			ArenaResultNotify result = new ArenaResultNotify { roleid = 1L, arenaid = 7, grade = 2 };
 			result.conditions.Add(5);
 			result.scores.Add(0.9);
 			result.results.Add((byte)1);
 			HandOnTests.Receive(result);
-			Assert.Equal(2, arenas.Progress.LastRank);
+			Assert.Equal(2, arenas.Progress.ResultGrade);
 			Assert.True(arenas.Progress.GameScores[5].is_passed);
 			ArenaFinishNotify star = new ArenaFinishNotify { roleid = 1L };
 			star.arena.arenaid = 1310;

@@ -306,18 +306,18 @@ namespace Activities
 		public void ApplyArenaRanks (int arenaId, LANRAREL.Common.RpcDataVector<LANRAREL.Rpcdata.GArenaRank> ranks)
 		{
 			bool found = false;
-			// Only the arena that matches Progress.Level collects the full rank list. Ranks are
+			// Only the arena that matches Progress.ArenaId collects the full rank list. Ranks are
 			// appended, so they pile up until ResetProgress clears them.
-			bool isCurrent = this.Progress.Level == arenaId;
+			bool isCurrent = this.Progress.ArenaId == arenaId;
 			ArenaStar star = this.FindCurrentStar (arenaId);
 			if (star != null) {
 				foreach (LANRAREL.Rpcdata.GArenaRank current in ranks) {
 					// The rank entry of the local player sets the star's rank, and it sets
-					// Progress.Wins too when this is the current arena.
+					// Progress.Rank too when this is the current arena.
 					if (current.roleid == LocalPlayer.GetInstance ().GetId ()) {
 						star.Rank = current.rank;
 						if (isCurrent) {
-							this.Progress.Wins = current.rank;
+							this.Progress.Rank = current.rank;
 						}
 						found = true;
 					}
@@ -341,8 +341,8 @@ namespace Activities
 				return;
 			}
 			this.ApplyArenaRanks (notify.arenaid, notify.ranks);
-			if (notify.arenaid == this.Progress.Level) {
-				this.Progress.IsRewardClaimed = true;
+			if (notify.arenaid == this.Progress.ArenaId) {
+				this.Progress.IsRankLoaded = true;
 				foreach (LANRAREL.Rpcdata.RoleIdAndName roleidAndName in notify.challenge_roles) {
 					this.Progress.ChallengeRoles.Add (roleidAndName);
 				}
@@ -360,14 +360,14 @@ namespace Activities
 				Debug.LogError ("OnFinishStar Error: star " + starId + " info not found!");
 				return;
 			}
-			if (starId == this.Progress.Level) {
-				this.Progress.IsEntered = true;
-				this.Progress.EntryCount = grade;
-				this.Progress.Attempts = score;
-				this.Progress.Streak = notify.exp;
-				this.Progress.Deaths = notify.money;
-				this.Progress.MaxCombo = notify.itemid;
-				this.Progress.Kills = notify.itemnum;
+			if (starId == this.Progress.ArenaId) {
+				this.Progress.IsFinished = true;
+				this.Progress.Grade = grade;
+				this.Progress.Score = score;
+				this.Progress.Exp = notify.exp;
+				this.Progress.Money = notify.money;
+				this.Progress.AwardItemId = notify.itemid;
+				this.Progress.AwardItemCount = notify.itemnum;
 				this.Progress.Duration = 0;
 			}
 			if (RoomState.GetInstance ().GetRoomKind () != PlayerRole.a) {
@@ -397,16 +397,16 @@ namespace Activities
 					value.is_passed = (byte)notify.results [i] == 1;
 					scores [conditionId] = value;
 				}
-				this.Progress.LastRank = notify.grade;
+				this.Progress.ResultGrade = notify.grade;
 			}
 		}
 		public void OnArenaChanged (int arenaId)
 		{
-			if (arenaId == this.Progress.Level) {
-				this.Progress.IsEntered = true;
-				this.Progress.IsRewardClaimed = true;
-				this.Progress.Wins = -1;
-				this.Progress.EntryCount = -1;
+			if (arenaId == this.Progress.ArenaId) {
+				this.Progress.IsFinished = true;
+				this.Progress.IsRankLoaded = true;
+				this.Progress.Rank = -1;
+				this.Progress.Grade = -1;
 			}
 			this.Raise (this.StarFinished, arenaId);
 			// BuffPoint is compared to the local role id, and RoundFinished fires only on a match.
@@ -417,12 +417,12 @@ namespace Activities
 		public void OnNotDrawRewardNotify (LANRAREL.ArenaNotDrawRewardNotify notify)
 		{
 			this.notDrawRewardCount = notify.not_draw_reward;
-			this.Progress.IsSubmitted = true;
+			this.Progress.IsRewardPending = true;
 		}
 		public void OnObtainNotDrawRewardReply (LANRAREL.ArenaObtainNotDrawReward_Re reply)
 		{
 			if (reply.retcode == 0) {
-				this.Progress.IsSubmitted = false;
+				this.Progress.IsRewardPending = false;
 				this.notDrawRewardCount = 0;
 			}
 		}
@@ -699,7 +699,7 @@ namespace Activities
 				RoomState.GetInstance ().SetGameMode (template.game_mode);
 			}
 			this.Progress.ResetProgress ();
-			this.Progress.Level = arenaId;
+			this.Progress.ArenaId = arenaId;
 		}
 		public void OnArenaInfoAll (LANRAREL.ArenaInfoAllNotify notify)
 		{
@@ -862,45 +862,37 @@ namespace Activities
 			{
 			}
 			public long BuffPoint { get; internal set; }
-			public int Level { get; internal set; }
-			public bool IsEntered { get; internal set; }
-			public bool IsRewardClaimed { get; internal set; }
-			public bool IsSubmitted { get; internal set; }
-			public int Attempts { get; internal set; }
-			public int Wins { get; internal set; }
-			public int EntryCount { get; internal set; }
-			public int LastRank { get; internal set; }
-			public int MaxCombo { get; internal set; }
-			public int Kills { get; internal set; }
-			public int Deaths { get; internal set; }
+			public int ArenaId { get; internal set; }
+			public bool IsFinished { get; internal set; }
+			public bool IsRankLoaded { get; internal set; }
+			public bool IsRewardPending { get; internal set; }
+			public int Score { get; internal set; }
+			public int Rank { get; internal set; }
+			public int Grade { get; internal set; }
+			public int ResultGrade { get; internal set; }
+			public int AwardItemId { get; internal set; }
+			public int AwardItemCount { get; internal set; }
+			public int Money { get; internal set; }
 			public int Duration { get; internal set; }
-			public int Streak { get; internal set; }
-			public bool IsEnteredWithEntries ()
+			public int Exp { get; internal set; }
+			public bool HasEarnedStars ()
 			{
-				return this.IsEntered && this.EntryCount > 0;
+				return this.IsFinished && this.Grade > 0;
 			}
-			// The result screens read the arena id, award item, its count, money, exp and the
-			// entered flag under these names.
-			public int b () { return this.Level; }
-			public int j () { return this.MaxCombo; }
-			public int k () { return this.Kills; }
-			public int l () { return this.Deaths; }
-			public int n () { return this.Streak; }
-			public bool o () { return this.IsEntered; }
 			/// <summary>
-			/// EntryCount and LastRank reset to -1, while Level, BuffPoint and the stats are kept.
+			/// Grade and ResultGrade reset to -1, while ArenaId, BuffPoint and the stats are kept.
 			/// </summary>
 			internal void ResetProgress ()
 			{
-				this.IsEntered = false;
-				this.IsRewardClaimed = false;
+				this.IsFinished = false;
+				this.IsRankLoaded = false;
 				this.ChallengeRoles.Clear ();
 				this.Ranks.Clear ();
-				this.IsSubmitted = false;
-				this.EntryCount = -1;
-				this.Attempts = 0;
-				this.Wins = 0;
-				this.LastRank = -1;
+				this.IsRewardPending = false;
+				this.Grade = -1;
+				this.Score = 0;
+				this.Rank = 0;
+				this.ResultGrade = -1;
 			}
 
 			public struct GameScore {

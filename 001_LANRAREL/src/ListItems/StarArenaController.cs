@@ -1156,7 +1156,7 @@ namespace ListItems
             this.arenaRoot.ShowStar(true);
             if (this.pendingModeSwitch)
             {
-                this.SwitchStarMode(ArenaManager.GetInstance().Progress.b());
+                this.SwitchStarMode(ArenaManager.GetInstance().Progress.ArenaId);
             }
         }
 

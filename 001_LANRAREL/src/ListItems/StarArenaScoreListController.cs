@@ -24,7 +24,7 @@ namespace ListItems
 			// Room kinds d and a never show the arena award.
 			if(global::Gameplay.RoomState.GetInstance().GetRoomKind() != global::Gameplay.PlayerRole.d &&
 				global::Gameplay.RoomState.GetInstance().GetRoomKind() != global::Gameplay.PlayerRole.a &&
-				global::Activities.ArenaManager.GetInstance().Progress.o())
+				global::Activities.ArenaManager.GetInstance().Progress.IsFinished)
 			{
 				var target = UIControllerManager.GetUIController<CareerAwardController> ("UICareerCompleteAwardController");
 				target.StartRoutine();

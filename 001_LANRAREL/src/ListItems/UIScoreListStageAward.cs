@@ -260,7 +260,7 @@ public class UIScoreListStageAward : MBDlgBase
                 {
                     // The arena and stage branches run the same logic on different template
                     // sources.
-                    var starData = ArenaManager.GetInstance().GetStarTemplate(ArenaManager.GetInstance().Progress.b());
+                    var starData = ArenaManager.GetInstance().GetStarTemplate(ArenaManager.GetInstance().Progress.ArenaId);
                     var itemConfig = Metadata.Config.Item<ItemBagConfig>();
                     int[] orders = new int[starData.award_items.Length];
                     for (int i = 0; i < orders.Length; ++i)
@@ -289,10 +289,10 @@ public class UIScoreListStageAward : MBDlgBase
                         data.NameColor = ColorHelper.ToColor(template.name_color);
                         data.IsMine = false;
                         data.NameColor = ColorHelper.ToColor(template.name_color);
-                        // This is the slot whose item id and count equal Progress.j() and
-                        // Progress.k(). The loop runs downward, so with duplicates the lowest
-                        // matching slot wins.
-                        if (starData.award_items[temp] == ArenaManager.GetInstance().Progress.j() && data.ItemCount == ArenaManager.GetInstance().Progress.k())
+                        // This is the slot whose item id and count equal Progress.AwardItemId and
+                        // Progress.AwardItemCount. The loop runs downward, so with duplicates the
+                        // lowest matching slot wins.
+                        if (starData.award_items[temp] == ArenaManager.GetInstance().Progress.AwardItemId && data.ItemCount == ArenaManager.GetInstance().Progress.AwardItemCount)
                         {
                             choicedTo = i;
                         }
@@ -372,7 +372,7 @@ public class UIScoreListStageAward : MBDlgBase
 
         if (RoomState.GetInstance().IsResultPhase())
         {
-            var starData = ArenaManager.GetInstance().GetStarTemplate(ArenaManager.GetInstance().Progress.b());
+            var starData = ArenaManager.GetInstance().GetStarTemplate(ArenaManager.GetInstance().Progress.ArenaId);
             if (starData != null) awardNum = starData.award_items.Length;
         }
         else if (RoomState.GetInstance().IsActiveGame())
@@ -409,8 +409,8 @@ public class UIScoreListStageAward : MBDlgBase
             case AwardState.Summary:
                 if (RoomState.GetInstance().IsResultPhase())
                 {
-                    _labelGameCoin.text = ArenaManager.GetInstance().Progress.l().ToString();
-                    _labelExp.text = ArenaManager.GetInstance().Progress.n().ToString();
+                    _labelGameCoin.text = ArenaManager.GetInstance().Progress.Money.ToString();
+                    _labelExp.text = ArenaManager.GetInstance().Progress.Exp.ToString();
                 }
                 else if (RoomState.GetInstance().IsActiveGame())
                 {
