@@ -374,7 +374,7 @@ namespace Activities
 				this.ApplyArenaResult (notify.arena);
 				// star was null-checked at the top, so this test always passes.
 				if (star != null) {
-					star.MaxScore = score;
+					star.LastScore = score;
 				}
 			}
 			this.Raise (this.StarFinished, starId);
@@ -488,7 +488,7 @@ namespace Activities
 			}
 			return star.Template.energyNeeded;
 		}
-		public long GetCurrentScore (int arenaId)
+		public long GetBestScore (int arenaId)
 		{
 			ArenaStar star = this.FindCurrentStar (arenaId);
 			return (star == null) ? 0L : star.Score;
@@ -498,10 +498,10 @@ namespace Activities
 			ArenaStar star = this.FindCurrentStar (arenaId);
 			return (star == null || star.StarSet == null) ? null : star.StarSet.Template.spritename;
 		}
-		public long GetSavedScore (int arenaId)
+		public long GetLastScore (int arenaId)
 		{
 			ArenaStar star = this.FindCurrentStar (arenaId);
-			return (star == null) ? 0L : star.MaxScore;
+			return (star == null) ? 0L : star.LastScore;
 		}
 		public int GetStarBest (int arenaId)
 		{
@@ -907,7 +907,7 @@ namespace Activities
 			public int Index;
 			public int Score;
 			public int Percent;
-			public int MaxScore;
+			public int LastScore;
 			public int Rank;
 			public int Best;
 			public bool IsActive;
@@ -920,7 +920,7 @@ namespace Activities
 				this.Best = 0;
 				this.Rank = 0;
 				this.Score = 0;
-				this.MaxScore = 0;
+				this.LastScore = 0;
 				this.Percent = 0;
 			}
 		}

@@ -533,7 +533,7 @@ namespace ListItems
                         {
                             star.Count = ArenaManager.GetInstance().GetStarBest(starSetId);
                         }
-                        star.RemainingTime = ArenaManager.GetInstance().GetCurrentScore(starSetId);
+                        star.RemainingTime = ArenaManager.GetInstance().GetBestScore(starSetId);
                         star.Value = ArenaManager.GetInstance().GetStarPercent(starSetId);
                         star.IsActive = ArenaManager.GetInstance().IsStarActive(starSetId);
                         star.Refresh();
@@ -1040,7 +1040,7 @@ namespace ListItems
                     StarName = starsTemplate == null ? ii.ToString() : starsTemplate.name,
                     Summary = ArenaManager.GetInstance().GetSpriteName(this.currentStarSetId),
                     IsActive = ArenaManager.GetInstance().IsStarActive(this.currentStarSetId),
-                    RemainingTime = ArenaManager.GetInstance().GetCurrentScore(this.currentStarSetId),
+                    RemainingTime = ArenaManager.GetInstance().GetBestScore(this.currentStarSetId),
                     Count = ArenaManager.GetInstance().GetStarBest(this.currentStarSetId),
                     Value = ArenaManager.GetInstance().GetStarPercent(this.currentStarSetId),
                     Hint = ArenaManager.GetInstance().GetStarName(this.currentStarSetId),
