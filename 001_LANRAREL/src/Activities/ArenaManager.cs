@@ -135,7 +135,7 @@ namespace Activities
 		}
 		private bool OnArenaFailNotify (LANRAREL.Command command)
 		{
-			this.OnArenaChanged (((LANRAREL.ArenaFailNotify)command).arenaid);
+			this.OnArenaFail (((LANRAREL.ArenaFailNotify)command).arenaid);
 			return true;
 		}
 		public void EnterArena (int arenaId, int roomParam, HallKind hallKind)
@@ -400,7 +400,7 @@ namespace Activities
 				this.Progress.ResultGrade = notify.grade;
 			}
 		}
-		public void OnArenaChanged (int arenaId)
+		public void OnArenaFail (int arenaId)
 		{
 			if (arenaId == this.Progress.ArenaId) {
 				this.Progress.IsFinished = true;
