@@ -565,9 +565,9 @@ namespace Activities
         public int FindLastUnlockedStage()
         {
             int num = 0;
-            foreach (int stageId in this.EnumerateMainStageIds(false, true))
+            foreach (int stageId in this.EnumerateStageIds(false, true))
             {
-                foreach (int current in this.EnumerateChapterStageIds(stageId, false, true))
+                foreach (int current in this.EnumerateChapterIds(stageId, false, true))
                 {
                     foreach (int current2 in this.EnumerateSubStageIds(current, false, false))
                     {
@@ -1784,7 +1784,7 @@ namespace Activities
             return list[index].chapterTemplate.id;
         }
 
-        public IEnumerable<int> EnumerateChapterStageIds(int stageId, bool hidden, bool opened)
+        public IEnumerable<int> EnumerateChapterIds(int stageId, bool hidden, bool opened)
         {
             return new EnumerableWrapper<int>(this.CreateChapterIdEnumerator(stageId, hidden, opened));
         }
@@ -1823,7 +1823,7 @@ namespace Activities
             return list[index].stageTemplate.id;
         }
 
-        public IEnumerable<int> EnumerateMainStageIds(bool hidden, bool opened)
+        public IEnumerable<int> EnumerateStageIds(bool hidden, bool opened)
         {
             return new EnumerableWrapper<int>(this.CreateStageIdEnumerator(hidden, opened));
         }

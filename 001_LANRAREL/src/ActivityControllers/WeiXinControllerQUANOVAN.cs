@@ -720,7 +720,7 @@ namespace ActivityControllers
 		{
 			var current = -1;
 			// The last id the enumeration yields wins; with no ids the section becomes -1.
-			foreach (var p in global::Activities.StageManager.GetInstance().EnumerateMainStageIds(false, true))
+			foreach (var p in global::Activities.StageManager.GetInstance().EnumerateStageIds(false, true))
 			{
 				current = p;
 			}
@@ -732,7 +732,7 @@ namespace ActivityControllers
 			int firstAvailable = -1;
 			bool availableExist = false;
 			stageEntries.Clear();
-			foreach (var subchapterId in global::Activities.StageManager.GetInstance().EnumerateChapterStageIds(currentSection, false, false))
+			foreach (var subchapterId in global::Activities.StageManager.GetInstance().EnumerateChapterIds(currentSection, false, false))
 			{
 				// The first chapter listed is the default. It is replaced by the last chapter that
 				// is unlocked but still has uncleared substages.
