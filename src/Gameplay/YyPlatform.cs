@@ -68,9 +68,6 @@ namespace Gameplay
 			// 0x0000000100000002 gives 1 and 2.
 			response.timestamp = (int)(gameValue >> 32);
 			response.melvotix_userid = (int)(gameValue & 0xFFFFFFFFu);
-			// Both split fields are reset to zero here, so the values sent are always zero.
-			response.timestamp = 0;
-			response.melvotix_userid = 0;
 			response.from_zone = 0;
 			response.from_aid = 0;
 			response.fatigue = 0;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using ActivityControllers;
@@ -88,6 +89,7 @@ namespace LANRAREL.Tests
 			Assert.Equal("bc", got.ranks[1].rolename.getString());
 			Assert.Equal(-1, got.ranks[0].gender);
 			Assert.Equal(800, got.ranks[1].score);
+
 		}
 
 		[Fact]
@@ -164,6 +166,52 @@ namespace LANRAREL.Tests
 			Assert.Equal(CloseCode.CLOSE_ONRECV, link.LinkCloseCode);
 			Assert.Equal(LinkState.Disconnected, link.Status);
 			link.Logout();
+		}
+
+		/// <summary>
+		/// The YY channel's challenge response sends the account's game value, its high half as the
+		/// timestamp and its low half as the user id.
+		/// </summary>
+		[Fact]
+		public void YyPlatform_ChallengeResponse_SendsTheGameValuesHalves()
+		{
+			FieldInfo platform = typeof(Gameplay.PlatformObject).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+			object kept = platform.GetValue(null);
+			Gameplay.YyPlatform yy = new Gameplay.YyPlatform();
+			platform.SetValue(null, yy);
+			yy.GetUserAccount().Game = "4294967298";
+			yy.GetUserAccount().Token = "token";
+			FrameLoop.Reset();
+			new GameObject("Game").AddComponent<Game>().enabled = false;
+			Game.Instance.NetworkState = NetworkState.Online;
+			GLinkClient link = GLinkClient.GetInstance();
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			link.HostName = "127.0.0.1";
+			link.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			Protocol.Client(link);
+			PollIO.Init();
+			using Socket server = listener.AcceptSocket();
+			listener.Stop();
+			try
+			{
+				Assert.NotNull(WaitFor(link.GetSession));
+				yy.BuildChallengeResponse(new Challenge(), link);
+				byte[] buffer = new byte[1024];
+				server.ReceiveTimeout = 5000;
+				int length = server.Receive(buffer);
+				WebResponse got = Assert.IsType<WebResponse>(Protocol.Decode(new OctetsStream(new Octets(buffer, 0, length))));
+				Assert.Equal(1, got.timestamp);
+				Assert.Equal(2, got.melvotix_userid);
+			}
+			finally
+			{
+				link.Logout();
+				WaitFor(() => link.GetSession() == null ? link : null);
+				link.FetchNewProtocols(new List<Protocol>());
+				platform.SetValue(null, kept);
+				FrameLoop.Reset();
+			}
 		}
 
 		/// <summary>
