@@ -15,10 +15,9 @@ namespace LANRAREL
 		public uint	localsid;
 
 		/// <summary>
-		/// The size limit is only 32 though the vector can grow; the last constructor argument is 0
-		/// here, unlike every other message.
+		/// The size limit leaves room for the vector's entries, 14 bytes each.
 		/// </summary>
-		public MultipleRateInfosNotify() : base(10005, 32, 0)
+		public MultipleRateInfosNotify() : base(10005, 1024, 0)
 		{
 			roleid = 0L;
 			multi_rate_infos = new RpcDataVector<Rpcdata.MultipleRateInfo>();

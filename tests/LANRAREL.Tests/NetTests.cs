@@ -90,6 +90,12 @@ namespace LANRAREL.Tests
 			Assert.Equal(-1, got.ranks[0].gender);
 			Assert.Equal(800, got.ranks[1].score);
 
+			MultipleRateInfosNotify rates = new MultipleRateInfosNotify { roleid = 9 };
+			rates.multi_rate_infos.Add(new MultipleRateInfo { multiple_rate = 2f, end_timestamp = 100 });
+			rates.multi_rate_infos.Add(new MultipleRateInfo { multiple_rate = 3f, end_timestamp = 200 });
+			MultipleRateInfosNotify gotRates = (MultipleRateInfosNotify)Protocol.Decode(Frame(rates));
+			Assert.Equal(9, gotRates.roleid);
+			Assert.Equal(new[] { 2f, 3f }, new[] { gotRates.multi_rate_infos[0].multiple_rate, gotRates.multi_rate_infos[1].multiple_rate });
 		}
 
 		[Fact]
