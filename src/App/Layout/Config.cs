@@ -143,11 +143,11 @@ namespace App.Layout
         private static readonly string[][] _debugPatchUrls = new string[][]
         {
             new string[] {"http://203.0.113.20",
-                "http://patch.example/touch_th_mobi_songshen",
+                "https://patch.example/touch_th_mobi_songshen",
                 "App review"},
 
             new string[] {"http://203.0.113.20",
-                          "http://patch.touch.example/touch_th_mobi",
+                          "https://patch.touch.example/touch_th_mobi",
                           "Oversea"}
         };
 
