@@ -106,11 +106,11 @@ namespace Gameplay
 
             m_guideMask = 0;
 
-            GlobalCurrentGuide = null;
             if (m_dicSystemGuides != null)
             {
                 m_dicSystemGuides.Clear();
             }
+            GlobalCurrentGuide = null;
         }
 
         /// <summary>

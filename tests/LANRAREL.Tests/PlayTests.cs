@@ -144,8 +144,10 @@ namespace LANRAREL.Tests
 		/// Online, a new role (made now, after the guides' cut-off date, no system guide done)
 		/// enters the hall, whose entry routine runs to its end, and the shipped system guide
 		/// starts with its markers on the main menu's left switch. Another button's event leaves it
-		/// there; the switch's event sends its progress and takes it on to the shop's close, marked
-		/// once the shop opens, whose event ends it: its bit is saved in the customize data sent.
+		/// there; the switch's event sends its progress and takes it on to the shop's close. Logged
+		/// out there, the next login starts it anew on the switch, whose event takes it on to the
+		/// shop's close, marked once the shop opens, whose event ends it: its bit is saved in the
+		/// customize data sent.
 		/// The role's next login, with that data, starts no guide.
 		/// </summary>
 		[Fact]
@@ -184,6 +186,13 @@ namespace LANRAREL.Tests
 				PlayerGuide progress = Assert.Single(HandOnTests.Sent<PlayerGuide>(server));
 				Assert.Equal(new[] { 1500, 0 }, new[] { progress.guide_id, progress.step_id });
 				Assert.Empty(left.GetComponentsInChildren<MBPlayerGuideGlitter>());
+				// Logged out before the shop opens, the next login starts the guide anew, on the
+				// left switch.
+				HandOnTests.LogOut(server);
+				server = EnterHall(null);
+				left = GameObject.Find("UIMainMenuRoot/dialog_mainmenu/ImageButton_left");
+				Assert.Equal(2, left.GetComponentsInChildren<MBPlayerGuideGlitter>().Length);
+				left.SendMessage("OnClick");
 				UIControllerManager.GetUIController<ListItems.NavigationPresenter>("UINavigationPageController")
 					.OpenShop();
 				GameObject close = GameObject.Find("UIShopRoot/dialog_shop/Button_close");
