@@ -47,12 +47,12 @@ namespace Activities
         {
             Debug.Log("OnLevelChanged:" + level);
 
-            // While listeners are being notified, Register and Unregister only queue, because
-            // changing _listAll during the foreach would break the ArrayList enumeration.
-            _hasNotifiedChanged = true;
             // Pending changes are applied before notifying, while the flag still allows direct
             // edits.
             UpdateRegisteredList();
+            // While listeners are being notified, Register and Unregister only queue, because
+            // changing _listAll during the foreach would break the ArrayList enumeration.
+            _hasNotifiedChanged = true;
             foreach (var obj in _listAll)
             {
                 var mb = (ILevelListener) obj;

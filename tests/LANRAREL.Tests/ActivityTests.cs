@@ -115,6 +115,42 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
+		/// A level change that shows a level's object, whose level controller registers as the
+		/// listeners are told, tells that controller the next level change.
+		/// </summary>
+		[Fact]
+		public void LevelControllerShownByALevelChangeIsToldTheNextOne()
+		{
+			LevelManager levels = LevelManager.Instance;
+			int level = levels.GetCurrentLevel();
+			levels.SetCurrentLevel(0);
+			GameObject shown = new GameObject("shown");
+			GameObject controlled = new GameObject("controlled");
+			shown.SetActive(false);
+			MBGfxLevelController_GameObject controller = shown.AddComponent<MBGfxLevelController_GameObject>();
+			controller.GameObjects = new[] { controlled };
+			controller.Enable = new bool[4];
+			GameObject root = new GameObject("hierarchy");
+			root.SetActive(false);
+			MBHierarchy hierarchy = root.AddComponent<MBHierarchy>();
+			hierarchy.Level1GameObjects = hierarchy.Level2GameObjects = hierarchy.Level3GameObjects = new GameObject[0];
+			hierarchy.Level4GameObjects = new[] { shown };
+			root.SetActive(true);
+			try
+			{
+				levels.SetCurrentLevel(3);
+				Assert.True(shown.activeSelf);
+				levels.SetCurrentLevel(2);
+				Assert.False(controlled.activeSelf);
+			}
+			finally
+			{
+				root.SetActive(false);
+				levels.SetCurrentLevel(level);
+			}
+		}
+
+		/// <summary>
 		/// In the hall, with the activity screen the start puts up opened by the hall's activity
 		/// button, the activity list's notice makes a row a listed activity, with its name, the
 		/// sign-in's marked claimable while today is unsigned, and shows the first's detail, the
