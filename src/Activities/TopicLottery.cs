@@ -172,11 +172,11 @@ namespace Activities
                     // payout is 140.
                     if (note.term_info.primary_votes < note.term_info.second_votes)
                     {
-                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.primary_votes;
+                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.second_votes;
                     }
                     else
                     {
-                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.second_votes;
+                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.primary_votes;
                     }
                 }
                 // Runs on errors too, so the view refreshes after a failed request.
