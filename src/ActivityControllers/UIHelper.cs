@@ -52,10 +52,12 @@ namespace ActivityControllers {
 		}
 
 		/// <summary>
-		/// Iterates a freshly created empty dictionary, so the loop body never runs.
+		/// Works on a copy of PanelStates, as HidePanels does. Closes every registered panel still
+		/// active except the given one.
 		/// </summary>
 		public static void RestorePanelsExcept(GameObject except) {
 			Dictionary<string, PanelStateCallback> panels = new Dictionary<string, PanelStateCallback>();
+			ExtendedIDictionary.AddRange<string, PanelStateCallback>(panels, PanelStates);
 			foreach (KeyValuePair<string, PanelStateCallback> pair in panels) {
 				if (GetFullPath(except) != pair.Key) {
 					GameObject panel = GameObject.Find(pair.Key);
@@ -68,6 +70,7 @@ namespace ActivityControllers {
 
 		public static void RestorePanelsExceptLogged(GameObject except) {
 			Dictionary<string, PanelStateCallback> panels = new Dictionary<string, PanelStateCallback>();
+			ExtendedIDictionary.AddRange<string, PanelStateCallback>(panels, PanelStates);
 			foreach (KeyValuePair<string, PanelStateCallback> pair in panels) {
 				if (GetFullPath(except) != pair.Key) {
 					DebugLog.Log(pair.Key);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
@@ -147,6 +148,29 @@ namespace LANRAREL.Tests
 			{
 				root.SetActive(false);
 				levels.SetCurrentLevel(level);
+			}
+		}
+
+		/// <summary>
+		/// Restoring the registered panels but one, with or without its log, closes the others
+		/// still shown.
+		/// </summary>
+		[Fact]
+		public void RestoringPanelsClosesTheRegisteredOnesButTheGivenOne()
+		{
+			GameObject kept = new GameObject("panel_kept");
+			List<string> told = new List<string>();
+			ActivityControllers.UIHelper.RegisterPanel(kept, show => told.Add("kept " + show));
+			ActivityControllers.UIHelper.RegisterPanel(new GameObject("panel_closed"), show => told.Add("closed " + show));
+			try
+			{
+				ActivityControllers.UIHelper.RestorePanelsExcept(kept);
+				ActivityControllers.UIHelper.RestorePanelsExceptLogged(kept);
+				Assert.Equal(new[] { "closed False", "closed False" }, told);
+			}
+			finally
+			{
+				ActivityControllers.UIHelper.PanelStates.Clear();
 			}
 		}
 
