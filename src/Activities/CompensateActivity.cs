@@ -50,8 +50,8 @@ public class CompensateActivity : ActivityAward {
 	private void OnDetailNotify(ActivityMaintainCompensationDetailNotify i) {
 		// Notices for other activity ids are ignored.
 		if (i.detail.activity_id == Template.id) {
-			// Bit 0 of obtain_reward_mask set means the reward is still claimable (Pending); clear
-			// means already claimed.
+			// Bit 0 of obtain_reward_mask set means the reward is already claimed (Pending); clear
+			// means still claimable (Completed).
 			if ((i.detail.obtain_reward_mask & 1) > 0) {
 				award.State = AwardEntry.AwardState.Pending;
 			} else {
