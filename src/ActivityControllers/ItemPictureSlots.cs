@@ -63,12 +63,12 @@ namespace ActivityControllers
         /// </summary>
         protected override void OnVisibilityChanged(bool isOpen) {
              if(base.IsActive() == false && isOpen) {
-                base.OnVisibilityChanged(isOpen);
                 for(int i = 0; i < slots.Length; i++) {
                     if(slots[i] != null)
                         slots[i].ClearDisplay();
                 }
             }
+            base.OnVisibilityChanged(isOpen);
         }
 
         public void LoadPictures() {

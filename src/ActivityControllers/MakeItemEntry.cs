@@ -21,16 +21,15 @@ namespace ActivityControllers
 
         protected override void OnVisibilityChanged(bool visible)
         {
-            // The icon is only dropped when the row becomes visible while inactive. Other
-            // transitions skip the base handler too.
+            // The icon is only dropped when the row becomes visible while inactive.
             if (!IsActive() && visible)
             {
-                base.OnVisibilityChanged(visible);
                 if (ItemData != null)
                 {
                     ItemData.DestroyIcon();
                 }
             }
+            base.OnVisibilityChanged(visible);
         }
 
         public void StartLoading()

@@ -210,6 +210,34 @@ namespace LANRAREL.Tests
 			}
 		}
 
+		/// <summary>
+		/// A row's data counts as open only while its row is, so a row closed and opened again
+		/// drops the pictures it held before: the bag's page of slots and the make list's icon.
+		/// </summary>
+		[Fact]
+		public void ListRowDataDropsItsPicturesWhenItsRowOpensAgain()
+		{
+			ItemPictureSlots page = new ItemPictureSlots();
+			page.slots[0] = new ActivityControllers.ItemSlot();
+			MakeItemEntry entry = new MakeItemEntry();
+			DanceGame.ListItemProxy pageRow = new DanceGame.ListItemProxy(), entryRow = new DanceGame.ListItemProxy();
+			pageRow.SetItemData(page);
+			entryRow.SetItemData(entry);
+			pageRow.SetVisible(false);
+			entryRow.SetVisible(false);
+			pageRow.SetVisible(true);
+			entryRow.SetVisible(true);
+			page.slots[0].itemDisplay = new PictureItem(0);
+			entry.ItemData.Icon = new PictureItem(0);
+
+			pageRow.SetVisible(false);
+			entryRow.SetVisible(false);
+			pageRow.SetVisible(true);
+			entryRow.SetVisible(true);
+			Assert.Null(page.slots[0].itemDisplay);
+			Assert.Null(entry.ItemData.Icon);
+		}
+
 		[Fact]
 		public void ActivityLayoutFollowsTheTemplateLayoutType()
 		{
