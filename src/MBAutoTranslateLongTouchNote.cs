@@ -52,14 +52,14 @@ public class MBAutoTranslateLongTouchNote : MonoBehaviour {
         _aerationIn = _transform.Find("LongLifeTimeAeration/In");
         if (_aerationIn == null) {
             _aerationIn = _transform.Find("LongLifeTimeAerationPartner/In");
-            _aerationInOldRotation = _aerationIn.localRotation;
         }
+        _aerationInOldRotation = _aerationIn.localRotation;
 
         _aerationOut = _transform.Find("LongLifeTimeAeration/Out");
         if (_aerationOut == null) {
             _aerationOut = _transform.Find("LongLifeTimeAerationPartner/Out");
-            _aerationOutOldRotation = _aerationOut.localRotation;
         }
+        _aerationOutOldRotation = _aerationOut.localRotation;
 
         _gfx = _transform.Find("LongLifeTimeAeration/Out/gfx");
         if (_gfx == null) {

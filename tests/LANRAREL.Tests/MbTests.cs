@@ -103,6 +103,44 @@ namespace LANRAREL.Tests
 			}
 		}
 
+		/// <summary>
+		/// A long touch note turns its rings while it lives and sets them back to the prefab's
+		/// rotations as it is disabled.
+		/// </summary>
+		[Fact]
+		public void LongTouchNoteSetsItsRingsBackWhenDisabled()
+		{
+			FrameLoop.Reset();
+			try
+			{
+				GameObject camera = new GameObject("mb_camera");
+				camera.tag = "MainCamera";
+				camera.AddComponent<Camera>();
+				GameObject note = new GameObject("mb_longNote");
+				Transform rings = new GameObject("LongLifeTimeAeration").transform;
+				rings.parent = note.transform;
+				Transform inner = new GameObject("In").transform;
+				inner.parent = rings;
+				Transform outer = new GameObject("Out").transform;
+				outer.parent = rings;
+				Quaternion prefab = Quaternion.Euler(0f, 0f, 30f);
+				inner.localRotation = prefab;
+				outer.localRotation = prefab;
+
+				note.AddComponent<MBAutoTranslateLongTouchNote>().MoveTo(Vector3.zero, 0.01f, 1f);
+				FrameLoop.Step();
+				FrameLoop.Step();
+				Assert.False(prefab == inner.localRotation);
+				note.SetActive(false);
+				Assert.True(prefab == inner.localRotation);
+				Assert.True(prefab == outer.localRotation);
+			}
+			finally
+			{
+				FrameLoop.Reset();
+			}
+		}
+
 		[Fact]
 		public void BinarySearchGivesFirstMatchOrComplementOfInsertionPoint()
 		{
