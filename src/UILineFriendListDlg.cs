@@ -109,8 +109,8 @@ public class UILineFriendListDlg : MBDlgBase
                 {
                     item.headImage = texture;
                     item.Refresh();
-                    bSetSuccess = true;
                 }
+                bSetSuccess = true;
             }
         }
 

@@ -141,6 +141,51 @@ namespace LANRAREL.Tests
 			}
 		}
 
+		/// <summary>
+		/// A friend's head texture delivered again to the row that already shows it stays that
+		/// row's; one that no row takes is destroyed.
+		/// </summary>
+		[Fact]
+		public void LineFriendListKeepsAHeadTextureItsRowAlreadyShows()
+		{
+			FrameLoop.Reset();
+			try
+			{
+				SceneObjects.PutUpUICameras();
+				GameObject root = new GameObject("dialog_socialLINE");
+				root.AddComponent<MBDialog>().Name = "dialog_socialLINE";
+				foreach (string button in new[] { "Button_cancel", "Button_up", "Button_down", "Button_search" })
+					Child(root, button).AddComponent<UIImageButton>();
+				Child(root, "Label_playerName").AddComponent<UILabel>();
+				Child(root, "Input_searchPlayers").AddComponent<UIInput>();
+				UILinearListView list = Child(root, "list_socialCategory").AddComponent<UILinearListView>();
+				UILineFriendListDlg dlg = root.AddComponent<UILineFriendListDlg>();
+				dlg.StartOnce();
+				dlg.InitUIComponent();
+				list.AddItem(new UILineFriendItemData(new ListItems.LineFriendInfo2 { LineId = "line_a" }));
+				Texture2D head = new Texture2D(1, 1), stray = new Texture2D(1, 1);
+
+				dlg.SetHeadImage("line_a", head);
+				dlg.SetHeadImage("line_a", head);
+				dlg.SetHeadImage("line_b", stray);
+				FrameLoop.Step();
+				Assert.Same(head, ((UILineFriendItemData)list[0].GetItemData()).headImage);
+				Assert.True(head != null);
+				Assert.True(stray == null);
+			}
+			finally
+			{
+				FrameLoop.Reset();
+			}
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
 		[Fact]
 		public void BinarySearchGivesFirstMatchOrComplementOfInsertionPoint()
 		{
