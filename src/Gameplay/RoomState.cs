@@ -207,8 +207,7 @@ namespace Gameplay
             switch (hallType)
             {
             case HallKind.NewHand:
-                // The new-hand hall takes its play-room scenes from the free-hall index list.
-                SetPlayRoomScenes(playrooms.freeHallSceneIndexs, playrooms.scenes);
+                SetPlayRoomScenes(playrooms.newhandHallSceneIndexs, playrooms.scenes);
                 SetDefaultMusicDifficulty(hallmusic.newHandHallDefaultMusicDifficulty);
                 SetMusicMaxDifficulty(hallmusic.newHandHallMusicMaxDifficulty);
                 SetHallGameModes(gmconf.newhandHallGameModes);

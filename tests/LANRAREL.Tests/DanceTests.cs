@@ -216,6 +216,28 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
+		/// The new-hand hall's config gives the rooms the play-room scenes of the new-hand hall's
+		/// own list (the shipped scene), not those of the free hall's (here none).
+		/// </summary>
+		[Fact]
+		public void NewHandHallConfig_TakesThePlayRoomScenesOfTheNewHandHallsList()
+		{
+			HandOnTests.LoadShippedMetadata();
+			PlayRoomSceneConfig playrooms = Config.Item<PlayRoomSceneConfig>();
+			try
+			{
+				playrooms.freeHallSceneIndexs = new int[0];
+				RoomState.GetInstance().LoadHallConfig(HallKind.NewHand);
+				Assert.Equal(new[] { playrooms.scenes[0] }, RoomState.GetInstance().GetPlayRoomScenes());
+			}
+			finally
+			{
+				HandOnTests.LoadShippedMetadata();
+				RoomState.GetInstance().Initialize();
+			}
+		}
+
+		/// <summary>
 		/// A room in each mode with its own rules, online, logged in to the test's listener and
 		/// entered as the server's replies enter it, set as the server answers the mode and song
 		/// choice, plays its round on the shipped records with the server's start, sync and results
