@@ -427,8 +427,8 @@ namespace Activities
 
         #region p
         /// <summary>
-        /// Loaded once and cached. When the config is missing, a built-in default with single-entry
-        /// pose arrays is used, which supports one seat only.
+        /// Loaded once and cached. When the config is missing, a built-in default with a pose entry
+        /// for each of the six seats is used.
         /// </summary>
         public static Metadata.StarGameCourse GetCourseConfig()
         {
@@ -439,8 +439,8 @@ namespace Activities
                 {
                     _starGameCourse = new Metadata.StarGameCourse
                     {
-                        scene_poseActionName_boy = new string[] { "walk" },
-                        scene_poseActionName_girl = new string[] { "walk" },
+                        scene_poseActionName_boy = new string[] { "walk", "walk", "walk", "walk", "walk", "walk" },
+                        scene_poseActionName_girl = new string[] { "walk", "walk", "walk", "walk", "walk", "walk" },
 
                         vote_cameraMoveToNextPlayerTime = 1.0f,
                         vote_cameraMoveToSeeAllTime = 1.0f,
@@ -453,13 +453,13 @@ namespace Activities
                         vote_noWinActionName_boy = "stand",
                         vote_noWinActionName_girl = "stand",
 
-                        vote_poseActionName_boy = new string[] { "boy_ready_01" },
-                        vote_poseActionName_girl = new string[] { "girl_ready_01" },
+                        vote_poseActionName_boy = new string[] { "boy_ready_01", "boy_ready_01", "boy_ready_01", "boy_ready_01", "boy_ready_01", "boy_ready_01" },
+                        vote_poseActionName_girl = new string[] { "girl_ready_01", "girl_ready_01", "girl_ready_01", "girl_ready_01", "girl_ready_01", "girl_ready_01" },
 
                         dance_glowRing_Particle_ShowComboCount = new int[] { 10, 20, 30, 40 },
 
-                        end_poseRank_boy = new string[] { "boy_ready_01" },
-                        end_poseRank_girl = new string[] { "girl_ready_01" },
+                        end_poseRank_boy = new string[] { "boy_ready_01", "boy_ready_01", "boy_ready_01", "boy_ready_01", "boy_ready_01", "boy_ready_01" },
+                        end_poseRank_girl = new string[] { "girl_ready_01", "girl_ready_01", "girl_ready_01", "girl_ready_01", "girl_ready_01", "girl_ready_01" },
                         is_end_pose_clamp = new bool[] { true,      // walk.AlB
                                                         false,      // first.AlB
                                                         false,      // sec.AlB

@@ -245,8 +245,7 @@ namespace DanceGame
                 global::Gameplay.Player player = players[i];
 
                 // Gender 0 picks the boy lists. Pose arrays are indexed by seat, so each array
-                // needs at least as many entries as there are dancers; the fallback config has one
-                // entry.
+                // needs at least as many entries as there are dancers.
                 string scenePoseActionName = player.CurrentGender() == Metadata.Gender.Male ? global::Activities.CourseController.GetCourseConfig().scene_poseActionName_boy[i] :
                                                                         global::Activities.CourseController.GetCourseConfig().scene_poseActionName_girl[i];
                 player.PrepareClip(scenePoseActionName);
