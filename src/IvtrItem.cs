@@ -410,14 +410,6 @@ public class IvtrItem
 
         AvatarBuilder bbplayer = baby.BabyModel();
         var itemDisLst = new List<ItemDisplay>();
-        foreach (var other in OtherUsedItems)
-        {
-            var disList = _SetItemDisplay(bbplayer, other);
-            if (disList != null) 
-            { 
-                itemDisLst.AddRange(disList);
-            }
-        }
         if (!Active )
         {
             // FindItemById is dereferenced without a null check, so the item must currently be
@@ -427,6 +419,14 @@ public class IvtrItem
            ItemDisplay normal = bbplayer.TakeItemAt(id.Pos);
            Debug.Log("Removed from avtivate baby");
            if (normal != null) { itemDisLst.Add(normal); }
+        }
+        foreach (var other in OtherUsedItems)
+        {
+            var disList = _SetItemDisplay(bbplayer, other);
+            if (disList != null) 
+            { 
+                itemDisLst.AddRange(disList);
+            }
         }
         if (Active)
         {
