@@ -81,12 +81,12 @@ public class UIChangeSex : MBDlgBase
         {
             _cboxBoy.isChecked = false;
             _cboxGirl.isChecked = false;
-            // A current gender of 0 checks the girl box and any other value checks the boy box,
-            // which is the reverse of the mapping used by GenderSelected.
+            // A current gender of 0 checks the boy box and any other value checks the girl box,
+            // the mapping used by GenderSelected.
             if (_curGender == 0) {
-                _cboxGirl.isChecked = true;
-            } else {
                 _cboxBoy.isChecked = true;
+            } else {
+                _cboxGirl.isChecked = true;
             }
         } 
     }

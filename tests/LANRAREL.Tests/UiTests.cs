@@ -57,6 +57,32 @@ namespace LANRAREL.Tests
 			Assert.Null(dlg.GetDlgItem("ctrlgroup_missing/Label_title"));
 		}
 
+		/// <summary>
+		/// The gender dialog opens on the box of the gender it is given (0 the boy, 1 the girl), and
+		/// its confirm with nothing changed passes that gender back.
+		/// </summary>
+		[Fact]
+		public void GenderDialogOpensOnTheCurrentGenderAndConfirmsItUnchanged()
+		{
+			HandOnTests.Boot(false);
+			GameObject dialog = SceneObjects.Dialog(new GameObject("UIBabyInfoRoot"), UIChangeSex.DialogName, typeof(UILabel),
+				"Label_message", typeof(UIImageButton), "Button_confirm", "Button_cancel", typeof(UICheckbox), "checkbox_boy", "checkbox_girl");
+			UICheckbox boy = dialog.transform.Find("checkbox_boy").GetComponent<UICheckbox>();
+			UICheckbox girl = dialog.transform.Find("checkbox_girl").GetComponent<UICheckbox>();
+			UIChangeSex sex = dialog.AddComponent<UIChangeSex>();
+			sex.StartOnce();
+			foreach (int gender in new[] { 0, 1 })
+			{
+				int picked = -1;
+				sex.UpdateUI(gender, chosen => picked = chosen);
+				sex.Show(true);
+				Assert.Equal(gender == 0, boy.isChecked);
+				Assert.Equal(gender == 1, girl.isChecked);
+				dialog.transform.Find("Button_confirm").SendMessage("OnClick");
+				Assert.Equal(gender, picked);
+			}
+		}
+
 		static GameObject Child(GameObject parent, string name)
 		{
 			GameObject go = new GameObject(name);
