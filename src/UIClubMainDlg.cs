@@ -347,9 +347,9 @@ public class UIClubMainDlg : MBDlgBase
         NGUITools.SetActive(this.Button_search.gameObject, this._currentShow == ShowMode.AllAssociations);
         // The apply-number badge shows only once the controller is ready and the count is
         // positive. The label text below is set either way.
-        NGUITools.SetActive(this.goApplyNumber, this._controller.IsReady() && this._controller.GetClubLevelCap() > 0);
+        NGUITools.SetActive(this.goApplyNumber, this._controller.IsReady() && this._controller.GetPendingApplyCount() > 0);
         NGUITools.SetActive(this.Button_usedName, this._controller.GetFormerNames().Count > 0);
-        this.Label_applyNumber.text = this._controller.GetClubLevelCap().ToString();
+        this.Label_applyNumber.text = this._controller.GetPendingApplyCount().ToString();
     }
 
     private void _UpdateClubList()

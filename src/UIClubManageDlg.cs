@@ -56,7 +56,7 @@ public class UIClubManageDlg : MBDlgBase
             {
                 (this.list_manageList[this.list_manageList.Length - 1].GetItemData() as ManageOperationItem).NumberSource = () =>
                 {
-                    return this._controller.IsReady() ? this._controller.GetClubLevelCap() : 0;
+                    return this._controller.IsReady() ? this._controller.GetPendingApplyCount() : 0;
                 };
             }
         }

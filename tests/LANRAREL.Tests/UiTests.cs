@@ -1,3 +1,4 @@
+using System.Linq;
 using DanceGame;
 using UnityEngine;
 using Xunit;
@@ -80,6 +81,49 @@ namespace LANRAREL.Tests
 				Assert.Equal(gender == 1, girl.isChecked);
 				dialog.transform.Find("Button_confirm").SendMessage("OnClick");
 				Assert.Equal(gender, picked);
+			}
+		}
+
+		/// <summary>
+		/// In the hall, the master of a club just created, with the club screen the start puts up:
+		/// the club's application list badges the main dialog's manage button and the manage list's
+		/// application row with the count of the applications, none at first.
+		/// </summary>
+		[Fact]
+		public void ClubManageButtonsShowThePendingApplicationCount()
+		{
+			HandOnTests.Start();
+			System.Net.Sockets.Socket server = HandOnTests.LogIn();
+			HandOnTests.SelectRole(101);
+			HandOnTests.EnterHall();
+			Activities.PlayerIdMapper clubs = Activities.PlayerIdMapper.GetInstance();
+			try
+			{
+				HandOnTests.Receive(new FactionCreate_Re { factionid = 7, factionname = new Common.Octets("Stars"), factionsimplename = new Common.Octets("S") });
+				ListItems.UIControllerProvider.GetClubMain().ToggleMain(true);
+				MBDlgBase main = DialogManager.FindDialog("dialog_association");
+				GameObject badge = main.GetDlgItem("Button_manage").transform.Find("applyNumber").gameObject;
+				main.GetDlgItem("Button_manage").SendMessage("OnClick");
+				UIListView list = DialogManager.FindDialog("dialog_managebuttonlist").GetDlgItem<UIListView>("list_manageButton");
+				UIClubManageDlg.ManageOperationItem apply = Enumerable.Range(0, list.Length)
+					.Select(i => list[i].GetItemData() as UIClubManageDlg.ManageOperationItem)
+					.Single(item => item.Operation == Metadata.ClubManageOperation.ManageApply);
+				Assert.False(badge.activeSelf);
+				Assert.Equal(0, apply.NumberSource());
+
+				FactionEx_Re applies = new FactionEx_Re();
+				applies.apply_vec.Add(new Rpcdata.GFactionApply { roleid = 102, rolename = new Common.Octets("friend") });
+				applies.apply_vec.Add(new Rpcdata.GFactionApply { roleid = 103, rolename = new Common.Octets("other") });
+				HandOnTests.Receive(applies);
+				Assert.True(badge.activeSelf);
+				Assert.Equal("2", badge.transform.Find("Label_number").GetComponent<UILabel>().text);
+				Assert.Equal(2, apply.NumberSource());
+			}
+			finally
+			{
+				HandOnTests.LogOut(server);
+				clubs.Reset();
+				FrameLoop.Reset();
 			}
 		}
 
