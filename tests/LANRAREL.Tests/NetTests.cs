@@ -143,18 +143,25 @@ namespace LANRAREL.Tests
 			Assert.Equal("40AF0AD3", Convert.ToHexString(rc4.Update(new Octets(Encoding.ASCII.GetBytes("text"))).getBytes()));
 		}
 
-		[Fact]
-		public void GLinkClient_HandsOnWhatArrivesAndReportsThePeersClose()
+		/// <summary>The link connected to a listener of the test's own, whose end it gives.</summary>
+		static Socket Connect(GLinkClient link)
 		{
-			GLinkClient link = GLinkClient.GetInstance();
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
 			link.HostName = "127.0.0.1";
 			link.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
 			Protocol.Client(link);
 			PollIO.Init();
-			using Socket server = listener.AcceptSocket();
+			Socket server = listener.AcceptSocket();
 			listener.Stop();
+			return server;
+		}
+
+		[Fact]
+		public void GLinkClient_HandsOnWhatArrivesAndReportsThePeersClose()
+		{
+			GLinkClient link = GLinkClient.GetInstance();
+			using Socket server = Connect(link);
 			Assert.NotNull(WaitFor(link.GetSession));
 
 			OctetsStream two = Frame(new AddFriend { roleid = 5, dstname = new Octets("x") });
@@ -191,14 +198,7 @@ namespace LANRAREL.Tests
 			new GameObject("Game").AddComponent<Game>().enabled = false;
 			Game.Instance.NetworkState = NetworkState.Online;
 			GLinkClient link = GLinkClient.GetInstance();
-			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			link.HostName = "127.0.0.1";
-			link.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			Protocol.Client(link);
-			PollIO.Init();
-			using Socket server = listener.AcceptSocket();
-			listener.Stop();
+			using Socket server = Connect(link);
 			try
 			{
 				Assert.NotNull(WaitFor(link.GetSession));
