@@ -125,12 +125,12 @@ public class UIClubListItem : UIListItemBase
                 NGUITools.SetActive(this.Label_waitApprove.gameObject, entry.GetApplyEnabled());
                 ActivityControllers.UIHelper.SetChildWidgetsEnabled(this.Button_apply.gameObject, !entry.GetApplyEnabled(), new string[] { "Background", "Label", "Label_waiting" });
                 // For the current club, the people labels stay visible only if it is the player's
-                // club or the player is in no club.
+                // club or the player is in a club (IsNotInAnyClub is true for a player in one).
                 NGUITools.SetActive(this.Label_people.gameObject, controller.GetCurrentClubId() != entry.FactionId || controller.GetPlayerId() == entry.FactionId || controller.IsNotInAnyClub());
                 NGUITools.SetActive(this.Label_peopleMax.gameObject, controller.GetCurrentClubId() != entry.FactionId || controller.GetPlayerId() == entry.FactionId || controller.IsNotInAnyClub());
                 NGUITools.SetActive(this.Label_peopleSlash.gameObject, controller.GetCurrentClubId() != entry.FactionId || controller.GetPlayerId() == entry.FactionId || controller.IsNotInAnyClub());
                 // Overrides the visibility set above: the button shows only on the current club,
-                // and only when the player is in a club.
+                // and only when the player is in no club.
                 NGUITools.SetActive(this.Button_apply.gameObject, controller.GetCurrentClubId() == entry.FactionId && !controller.IsNotInAnyClub());
             }
             else if (entry == null || entry.FactionId == -2L)

@@ -571,9 +571,9 @@ namespace ActivityControllers
 
 		public ClubOperation[] GetAvailableOperations(long roleID)
 		{
-			// Operations are offered only when the local rank value is greater than the target's
-			// rank value.
-			if((int)PlayerIdMapper.Instance().GetSelfTitle() > (int)PlayerIdMapper.Instance().GetRoleTitle(roleID))
+			// Operations are offered only when the local rank value is less than the target's
+			// rank value (a lower value ranks higher).
+			if((int)PlayerIdMapper.Instance().GetSelfTitle() < (int)PlayerIdMapper.Instance().GetRoleTitle(roleID))
 				return PlayerIdMapper.Instance().GetTitlePowers(PlayerIdMapper.Instance().GetSelfTitle());
 			return new ClubOperation[0];
 		}

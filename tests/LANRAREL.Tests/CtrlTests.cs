@@ -238,6 +238,32 @@ namespace LANRAREL.Tests
 			Assert.Null(entry.ItemData.Icon);
 		}
 
+		/// <summary>
+		/// A lower title value ranks higher: in the hall, the master of a club just created, given
+		/// the powers the shipped club config leaves out, has them over a member (an unknown role
+		/// counts as one).
+		/// </summary>
+		[Fact]
+		public void ClubOperationsGoToTheHigherTitleOverTheLower()
+		{
+			HandOnTests.Start();
+			HandOnTests.SelectRole(1);
+			HandOnTests.EnterHall();
+			Activities.PlayerIdMapper clubs = Activities.PlayerIdMapper.GetInstance();
+			ClubConfig config = clubs.GetConfig();
+			config.titlePowerConfig = new[] { null, new[] { ClubOperation.Fire }, null, null };
+			try
+			{
+				Receive(new FactionCreate_Re { factionid = 7, factionname = new Octets("Stars"), factionsimplename = new Octets("S") });
+				Assert.Equal(new[] { ClubOperation.Fire }, UIControllerProvider.GetClubMain().GetAvailableOperations(99));
+			}
+			finally
+			{
+				config.titlePowerConfig = null;
+				clubs.Reset();
+			}
+		}
+
 		[Fact]
 		public void ActivityLayoutFollowsTheTemplateLayoutType()
 		{
