@@ -1211,7 +1211,8 @@ namespace Activities
         }
 
         /// <summary>
-        /// The swap has no effect on the result. Any non-equal pair returns 1.
+        /// The swap has no effect on the result, which is CompareStages's: 1 when stageId comes
+        /// after otherStageId, -1 when before.
         /// </summary>
         public int ResolveStageOrder(int stageId, int otherStageId)
         {
@@ -1228,7 +1229,7 @@ namespace Activities
                 subStage = otherSubStage;
                 otherSubStage = swap;
             }
-            return 1;
+            return num;
         }
 
 
@@ -1267,9 +1268,7 @@ namespace Activities
 
             for (int i = 0; i < array.Length; i++)
             {
-                // The bound check uses `Length < grade`, so grade equal to Length passes here and
-                // then indexes past the end of grades.
-                array[i] = ((subChapterTemplate == null) || (subChapterTemplate.grades.Length < grade || grade < 0) || (subChapterTemplate.grades[grade].badges == null) || (subChapterTemplate.grades[grade].badges.Length <= i)) ? Metadata.SubChapterTemplate.BadgeType.None : subChapterTemplate.grades[grade].badges[i];
+                array[i] = ((subChapterTemplate == null) || (subChapterTemplate.grades.Length <= grade || grade < 0) || (subChapterTemplate.grades[grade].badges == null) || (subChapterTemplate.grades[grade].badges.Length <= i)) ? Metadata.SubChapterTemplate.BadgeType.None : subChapterTemplate.grades[grade].badges[i];
             }
 
             return array;

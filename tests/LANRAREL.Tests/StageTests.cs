@@ -68,6 +68,21 @@ namespace LANRAREL.Tests
 		}
 
 		/// <summary>
+		/// From the start, the shipped sub-stages resolve in their order, either way round, and a
+		/// grade one past a sub-stage's grades has no badges.
+		/// </summary>
+		[Fact]
+		public void SubStages_ResolveInOrder_AndAGradePastTheTemplateHasNoBadges()
+		{
+			HandOnTests.Start();
+			StageManager stages = StageManager.GetInstance();
+			Assert.Equal(-1, stages.ResolveStageOrder(1201, 1202));
+			Assert.Equal(1, stages.ResolveStageOrder(1202, 1201));
+			int grades = stages.GetSubChapterTemplate(1201).grades.Length;
+			Assert.All(stages.GetGradeBadges(1201, grades + 1, 3), badge => Assert.Equal(SubChapterTemplate.BadgeType.None, badge));
+		}
+
+		/// <summary>
 		/// Online, logged in to a listener of the test's own, in the hall of a role made as the
 		/// role-create screen makes it, with the shipped chart the start fetched: before the
 		/// star-normal tutorial is done, the chapter's sub-stage in the prompt's range (1201),
