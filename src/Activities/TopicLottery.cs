@@ -167,16 +167,16 @@ namespace Activities
                     {
                         topicStrings.lossRate = 10;
                     }
-                    // The payout uses the winner's votes on the side that won: if second beat
-                    // primary, the winner's second votes count; for 7 such votes at rate 20,
-                    // payout is 140.
+                    // The payout uses the winner's votes on the side that won, the side with fewer
+                    // votes (a tie goes to the second), as the win markers show: if primary had
+                    // fewer, the winner's primary votes count; for 7 such votes at rate 20, payout is 140.
                     if (note.term_info.primary_votes < note.term_info.second_votes)
                     {
-                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.second_votes;
+                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.primary_votes;
                     }
                     else
                     {
-                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.primary_votes;
+                        latestTerm.winner.bounsNum = topicStrings.winRate * winner.second_votes;
                     }
                 }
                 // Runs on errors too, so the view refreshes after a failed request.
