@@ -56,8 +56,8 @@ public class UIList : MonoBehaviour, IAlphaTarget
 	public UIList.DragOverHandler OnDragOver;
 
 	/// <summary>
-	/// Seconds without press, drag or momentum before LateUpdate forces a release of a touch that
-	/// is still held.
+	/// Seconds without press, drag or momentum before LateUpdate forces a release of a touch whose
+	/// release never arrived (one no longer down).
 	/// </summary>
 	public float lostControlTime = 1f;
 	private float lastControl;
@@ -513,13 +513,17 @@ public class UIList : MonoBehaviour, IAlphaTarget
 	}
 
 	/// <summary>
-	/// Timeout release covers a touch whose release never arrives, so the list does not stay held.
+	/// Timeout release covers a touch whose release never arrives, so the list does not stay held;
+	/// a touch still down (a finger held still) keeps the list, its drags and its own release.
 	/// </summary>
 	private void LateUpdate()
 	{
 		this.ApplyMementum(Time.deltaTime);
         if (Time.time - this.lastControl > lostControlTime){
-            if (this._controlled && (_touchID != InvalidTouchID)){
+            // Only a touch no longer down: negative ids are the mouse buttons (-1 the left), others
+            // finger ids.
+            if (this._controlled && (_touchID != InvalidTouchID) && !(_touchID < 0
+                ? Input.GetMouseButton(-1 - _touchID) : System.Array.Exists(Input.touches, t => t.fingerId == _touchID))){
                 this._OnPress(false);
 			}
 		}

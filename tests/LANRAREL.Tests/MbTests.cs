@@ -179,6 +179,38 @@ namespace LANRAREL.Tests
 			}
 		}
 
+		/// <summary>
+		/// A list pressed and held still past its lost-control time keeps the touch while the
+		/// button is down: its drag ends once, at the release.
+		/// </summary>
+		[Fact]
+		public void ListHeldStillKeepsItsTouchUntilReleased()
+		{
+			FrameLoop.Reset();
+			try
+			{
+				GameObject go = Child(new GameObject("mb_listPanel", typeof(UIPanel)), "mb_list");
+				go.AddComponent<UILinearListView>();
+				UIList list = go.AddComponent<UIList>();
+				int finished = 0;
+				list.onDragFinished = () => finished++;
+				Input.SetKey(KeyCode.Mouse0, true);
+				list.OnPress(true);
+				for (int i = 0; i < 45; i++)
+				{
+					FrameLoop.Step();
+				}
+				Assert.Equal(0, finished);
+				Input.SetKey(KeyCode.Mouse0, false);
+				list.OnPress(false);
+				Assert.Equal(1, finished);
+			}
+			finally
+			{
+				FrameLoop.Reset();
+			}
+		}
+
 		static GameObject Child(GameObject parent, string name)
 		{
 			GameObject go = new GameObject(name);
