@@ -2,14 +2,13 @@ using System;
 using System.IO;
 using System.Collections;
 using ICSharpCode.SharpZipLib.Zip;
-using System.Threading;
 using UnityEngine;
 
 namespace App.Layout
 {
 	/// <summary>
-	/// Copies bundled StreamingAssets resources into the writable resource root on a background
-	/// thread; Progress and IsComplete are polled.
+	/// Copies bundled StreamingAssets resources into the writable resource root in a coroutine on
+	/// the main thread, as WWW asks; Progress and IsComplete are polled.
 	/// </summary>
 	public class ResourceUpdater2
     {
@@ -55,8 +54,7 @@ namespace App.Layout
             }
 
             Debug.Log("Files:" + this._filesToCopy.Length);
-			Thread thread = new Thread(Instance.DoCopyResource);
-			thread.Start();
+			Game.StartCoroutine(Instance.DoCopyResource());
 			
 			
         }
@@ -125,8 +123,7 @@ namespace App.Layout
         {
             if (_filesToCopy == null || _filesToCopy.Length == 0) 
                 return 1;
-            // _copiedCount is written by the copy thread and read here without locking; e.g. 3 of
-            // 12 gives 0.25.
+            // _copiedCount is written by the copy coroutine; e.g. 3 of 12 gives 0.25.
             return (float)(_copiedCount)/_filesToCopy.Length;
         }
 
@@ -142,10 +139,10 @@ namespace App.Layout
 		
 		///////////////////////////////////////////////////////////
 		//文件复制
-        private void DoCopyResource() {
+        private IEnumerator DoCopyResource() {
             try
             {
-                // Runs off the main thread; each WWW is polled with 10 ms sleeps.
+                // Runs on the main thread; each WWW is polled once a frame.
                 foreach (string file in this._filesToCopy) {
 					string path = PatchConfig.ResourceRoot + "/" + file;
 					string dir = Path.GetDirectoryName(path);
@@ -157,7 +154,7 @@ namespace App.Layout
                     {
                         Debug.Log("CopyFile:" + www.url + "-->" + path);
 					    while(!www.isDone) {
-						    Thread.Sleep(10);
+						    yield return null;
                         }
                         if (!string.IsNullOrEmpty(www.error))
                         {
@@ -172,13 +169,11 @@ namespace App.Layout
 				    // fails.
 				    _copiedCount ++;
                 }
-
-                // An exception ends the copy early, but IsComplete still turns true.
-                _isCopied = true;
             }
-            catch (Exception e)
+            finally
             {
-                Debug.LogException(e);
+                // An exception ends the copy early (the coroutine's runner logs it), but IsComplete
+                // still turns true.
                 _isCopied = true;
             }
 
