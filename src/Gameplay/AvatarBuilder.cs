@@ -72,6 +72,9 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 	//缓存所有动作文件
 	private static Dictionary<string, AnimationClip> _clip_map = new Dictionary<string, AnimationClip>();
 
+	// The clips this character is downloading: PlayAnimationDeley waits for a clip only while it is here.
+	private HashSet<string> _loadingClips = new HashSet<string>();
+
 	public AvatarBuilder(Gender gender, AgeGroup ageGroup)
 	{
 		this.CharacterGender(gender);
@@ -433,9 +436,7 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
 				UnityEngine.Object.Destroy(boneTransform.gameObject.GetComponent<tp_ObjectLinker>());
 			}
 		}
-		// After this, _boneLinkList is null, so a later attach or detach through GetBoneCache
-		// would throw.
-		_boneLinkList = null;
+		_boneLinkList.Clear();
 	}
 
 	private List<Transform> GetBoneCache(Transform boneTransform)
@@ -1228,7 +1229,9 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
                     //客户端配置路径
                     string path = e.dir + '/' + e.fileName + ".unity3d";
                     //客户端下载AnimationClip
+                    _loadingClips.Add(clipName);
                     Game.TryDownloadAssetBundle(path, (web) => {
+                        _loadingClips.Remove(clipName);
                         if (web.noerror)
                         {   //看看是否已有缓存
                             // The key uses the template's gender, which may be Both, so a shared
@@ -1321,7 +1324,8 @@ public class AvatarBuilder : AvatarBase, IEnumerable, IEnumerable<ItemDisplay>
         }
 
         //等待动作文件加载
-        while (null != anima && null == anima[clipName])
+        // A failed download, or a name no template has, adds no clip: the wait ends then.
+        while (null != anima && null == anima[clipName] && _loadingClips.Contains(clipName))
         {
             yield return null;
         }

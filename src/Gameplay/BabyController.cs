@@ -1355,7 +1355,7 @@ namespace Gameplay
 				UnityEngine.Object.DestroyImmediate (this.scriptRunner);
 			}
 
-			this.scriptRunner = new GameObject ("baby_scriptRunner", typeof(MonoBehaviour));
+			this.scriptRunner = new GameObject ("baby_scriptRunner", typeof(CharacterPresenter.ScriptRunner));
 		}
 
         public void HasBody()

@@ -1343,7 +1343,14 @@ namespace Gameplay
 			// Recreates the coroutine host: any coroutine running on the previous host object
 			// stops when it is destroyed, so every call cancels pending fly, stand and expression
 			// waits started through StartRoutine.
-			this.mDemoPlayerScriptRunner = new GameObject("demoPlayer_scriptRunner", typeof(MonoBehaviour));
+			this.mDemoPlayerScriptRunner = new GameObject("demoPlayer_scriptRunner", typeof(ScriptRunner));
+		}
+
+		/// <summary>
+		/// The script a coroutine host object carries: the engine adds no bare MonoBehaviour.
+		/// </summary>
+		internal class ScriptRunner : MonoBehaviour
+		{
 		}
 
 		public bool IsRotating

@@ -406,7 +406,7 @@ namespace Gameplay
 					UnityEngine.Object.Destroy(component);
 				}
 			}
-			this.boneAttachments = null;
+			this.boneAttachments.Clear();
 		}
 
 		private List<Transform> GetAttachmentList(Transform bone)
@@ -1809,13 +1809,13 @@ namespace Gameplay
 			// Each call takes a fresh serial number; after the wait, only the coroutine whose
 			// serial is still current restores the position and resyncs, so an older overlapping
 			// beat clip gives way to the newer one.
-			this.clipSyncCurrent = ++this.clipSyncSerial;
+			int serial = this.clipSyncCurrent = ++this.clipSyncSerial;
 			yield return new WaitForSeconds(duration);
 			if (WorldBase.Current().WorldType() != Metadata.WorldType.PlayRoom)
 			{
 				yield break;
 			}
-			if (this.clipSyncCurrent != this.clipSyncSerial)
+			if (serial != this.clipSyncCurrent)
 			{
 				yield break;
 			}

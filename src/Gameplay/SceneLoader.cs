@@ -172,9 +172,9 @@ namespace Gameplay
             // loaded before.
             loader.isLoaded = false;
             loader.BeginDownload();
-            // Loops until the download is done and has no error. A download that fails is never
-            // ready, so this routine keeps waiting and never calls the callbacks.
-            while (!loader.IsDownloadReady())
+            // Loops until the download is done, with or without an error: a failed one is
+            // cancelled below, and the level and the callbacks still go on.
+            while (!loader.download.isDone)
             {
                 yield return null;
             }

@@ -318,10 +318,12 @@ namespace Gameplay
 
             if (ColorFrame != null)
             {
-                // This reads the map by indexer, so a name colour with no entry throws a
-                // KeyNotFoundException instead of keeping a default.
-                string spriteName = Shop.mapFromColor2Sprite[ColorHelper.ToColor(itemTemplate.name_color)];
-                this.ColorFrame.spriteName = spriteName;
+                // A name colour with no entry in the map leaves the frame sprite as it was.
+                if (Shop.mapFromColor2Sprite.ContainsKey(ColorHelper.ToColor(itemTemplate.name_color)))
+                {
+                    string spriteName = Shop.mapFromColor2Sprite[ColorHelper.ToColor(itemTemplate.name_color)];
+                    this.ColorFrame.spriteName = spriteName;
+                }
             }
         }
     }

@@ -14,8 +14,8 @@ namespace LANRAREL.Tests
 {
 	/// <summary>
 	/// The play part's jobs: the wait hall's room list, the dispatch of both links, the
-	/// countdown the item screens show, the play room world, the download queue and the player
-	/// guide.
+	/// countdown the item screens show, the play room world, the download queue, the player
+	/// guide, a dancer's clips and bones, a scene load and the item view's frame.
 	/// </summary>
 	[Collection("Engine")]
 	public class PlayTests
@@ -215,6 +215,110 @@ namespace LANRAREL.Tests
 				HandOnTests.LogOut(server);
 				FrameLoop.Reset();
 			}
+		}
+
+		/// <summary>
+		/// Our created role in a room whose other member, role 42, wears the shipped body: the
+		/// waiting room puts up that dancer's model (blank art: no clips, its children standing
+		/// for the bones).
+		/// </summary>
+		static Player WaitingRoomDancer()
+		{
+			HandOnTests.Start();
+			HandOnTests.SelectRole(41, created: true);
+			HandOnTests.Receive(new RoomEnter_Re { roomid = 7 });
+			RoomDetailInfo_Re detail = new RoomDetailInfo_Re { roomid = 7, roomname = new Common.Octets("room") };
+			detail.list.Add(new RoomRoleInfo { roleid = 41, player_type = 3 });
+			detail.list.Add(new RoomRoleInfo { roleid = 42, player_type = 2 });
+			HandOnTests.Receive(detail);
+			GetPlayerShowInfo_Re show = new GetPlayerShowInfo_Re { target_roleid = 42 };
+			show.equipment.Add(new GInventory { id = 1001, pos = 1 });
+			HandOnTests.Receive(show);
+			Player dancer = ItemRegistry.GetInstance().FindById(42);
+			Assert.True(FrameLoop.RunUntil(() => { SceneObjects.PutUp(); return dancer.HasTransform(); }, 60));
+			return dancer;
+		}
+
+		/// <summary>
+		/// A clip that no template names never arrives: the model hidden while it loads shows
+		/// again.
+		/// </summary>
+		[Fact]
+		public void AClipThatNeverArrives_ShowsTheModelAgain()
+		{
+			try
+			{
+				AvatarBuilder body = WaitingRoomDancer().ActiveController();
+				body.PlayAnimationWrapped("no_such_clip", WrapMode.Loop);
+				Assert.True(FrameLoop.RunUntil(() => body.ModelRoot().activeSelf, 10));
+			}
+			finally
+			{
+				FrameLoop.Reset();
+			}
+		}
+
+		/// <summary>
+		/// Once every attachment was let go, a bone of the player and of its body takes one again.
+		/// </summary>
+		[Fact]
+		public void AfterAllAttachmentsWereLetGo_ABoneTakesOneAgain()
+		{
+			try
+			{
+				Player dancer = WaitingRoomDancer();
+				Transform target = new GameObject("attachment").transform;
+				XYZBool all = new XYZBool { x = true, y = true, z = true };
+				dancer.AttachToBone("Title", target, all, all);
+				dancer.DetachAllFromBones();
+				FrameLoop.Step();
+				Assert.Null(target.GetComponent<tp_ObjectLinker>());
+				dancer.AttachToBone("Title", target, all, all);
+				Assert.NotNull(target.GetComponent<tp_ObjectLinker>());
+
+				AvatarBuilder body = dancer.ActiveController();
+				body.DetachAllFromBones();
+				FrameLoop.Step();
+				body.AttachToBone("Title", target, all, all);
+				Assert.NotNull(target.GetComponent<tp_ObjectLinker>());
+			}
+			finally
+			{
+				FrameLoop.Reset();
+			}
+		}
+
+		/// <summary>
+		/// A scene whose bundle fails to download still ends its load: the callback runs.
+		/// </summary>
+		[Fact]
+		public void SceneWhoseDownloadFails_StillEndsItsLoad()
+		{
+			try
+			{
+				FrameLoop.DataRoot = AppContext.BaseDirectory;
+				Game.WebRoot = null;
+				HandOnTests.Boot(false);
+				bool loaded = false;
+				SceneLoader.Load("NoSuchScene", 1, () => loaded = true);
+				Assert.True(FrameLoop.RunUntil(() => loaded, 30));
+			}
+			finally
+			{
+				FrameLoop.Reset();
+			}
+		}
+
+		/// <summary>
+		/// An item whose name colour has no frame sprite binds, its frame left as it was.
+		/// </summary>
+		[Fact]
+		public void ItemView_ANameColourWithNoFrameSprite_KeepsTheFrame()
+		{
+			ItemInfoView view = new ItemInfoView { ColorFrame = new GameObject("frame").AddComponent<UISprite>() };
+			view.ColorFrame.spriteName = "common_itemColor_01";
+			view.Bind(new IvtrItemTemplate { name_color = 0x123456 });
+			Assert.Equal("common_itemColor_01", view.ColorFrame.spriteName);
 		}
 	}
 }
